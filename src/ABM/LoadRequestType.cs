@@ -1,0 +1,11 @@
+namespace ABM
+{
+	public enum LoadRequestType
+	{
+		/// <summary>
+		/// SingleResource is 0, the default.
+		/// </summary>
+		SingleResource,
+		MultipleResources				
+	}	
+}

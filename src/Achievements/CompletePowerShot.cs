@@ -1,0 +1,69 @@
+using FootballManagement;
+using Utils;
+
+namespace Achievements
+{
+    /// <summary>
+    /// Unlocks when the PowerFeat skill is trained to exactly level 5, also checked at link time
+    /// from the stored level.
+    /// </summary>
+    public class CompletePowerShot : AchievementController
+    {
+        private static IAchievementDescriptor achievement;
+        private static IAchievementController controller;
+
+        public CompletePowerShot()
+        {
+        }
+
+        public override void Bind()
+        {
+
+        }
+
+        public override void Unbind()
+        {
+
+        }
+
+        public static void Link()
+        {
+            achievement = AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_COMPLETE_POWER_SHOT");
+            controller = AchievementConnector.Instance.NewController<CompletePowerShot>();
+
+            ManagementDataManager.GetInstance().OnMainPlayerChange += MainPlayerChanged;
+            ManagementDataManager.GetInstance().MainPlayer.OnTrainedSkill += TrainedSkill;
+
+            // Index 5 of SkillsTrainLevel is read here at link time, while the event path tests
+            // PowerFeat; both must refer to the same skill.
+            if (ManagementDataManager.GetInstance().MainPlayer.Data.SkillsTrainLevel[5] == 5)
+            {
+                CheckSkill();
+            }
+        }
+
+        /// <summary>
+        /// A new main player has its own events, so the training handler is attached again.
+        /// </summary>
+        private static void MainPlayerChanged()
+        {
+            ManagementDataManager.GetInstance().MainPlayer.OnTrainedSkill += TrainedSkill;
+        }
+
+        private static void CheckSkill()
+        {
+            AchievementManager _mgr = new AchievementManager(achievement, controller);
+            _mgr.Start();
+            controller.Unlock();
+            _mgr.Stop();
+        }
+
+        static void TrainedSkill(PlayerData.PlayerFootballSkill arg1, int arg2)
+        {
+            if (arg1 == PlayerData.PlayerFootballSkill.PowerFeat && arg2 == 5)
+            {
+                CheckSkill();
+            }
+        }
+    }
+}

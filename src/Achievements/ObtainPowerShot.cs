@@ -1,0 +1,47 @@
+using UnityEngine;
+
+namespace Achievements {
+    public class ObtainPowerShot : AchievementController {
+
+        public ObtainPowerShot() : base() { }
+
+        public override void Bind() {
+        }
+
+        public override void Unbind() {
+        }
+
+        private static IAchievementDescriptor achievement;
+        private static IAchievementController controller;
+
+        public static void Link () {
+            achievement = AchievementConnector.Instance.GetAchievement ("ACHIEVEMENT_ID_OBTAIN_POWER_SHOT");
+            controller = AchievementConnector.Instance.NewController<ObtainPowerShot> (0);
+
+            FootballManagement.ManagementDataManager.GetInstance().OnMainPlayerChange += MainPlayerChanged;
+			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnTrainedSkill += TrainedSkill;
+
+			if (FootballManagement.ManagementDataManager.GetInstance ().MainPlayer.Data.SkillsTrainLevel [(int)FootballManagement.PlayerData.PlayerFootballSkill.PowerFeat] > 0)
+				CheckSkill ();
+		}
+
+        static void MainPlayerChanged() 
+		{
+			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnTrainedSkill += TrainedSkill;
+		}
+
+		static void CheckSkill()
+		{
+			var mgr = new AchievementManager (achievement, controller);
+			mgr.Start ();
+			controller.Unlock ();
+			mgr.Stop ();
+		}
+
+		static void TrainedSkill (FootballManagement.PlayerData.PlayerFootballSkill arg1, int arg2) 
+		{
+			if (arg1 == FootballManagement.PlayerData.PlayerFootballSkill.PowerFeat)
+				CheckSkill ();
+		}
+    }
+}

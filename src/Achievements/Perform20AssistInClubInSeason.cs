@@ -1,0 +1,46 @@
+using UnityEngine;
+using FootballManagement;
+
+namespace Achievements {
+	public class Perform20AssistInClubInSeason : AchievementController {
+
+		public Perform20AssistInClubInSeason() : base() { }
+
+		public override void Bind() {
+		}
+
+		public override void Unbind() {
+		}
+
+		private static IAchievementDescriptor achievement;
+		private static IAchievementController controller;
+
+		public static void Link () {
+			achievement = AchievementConnector.Instance.GetAchievement ("ACHIEVEMENT_ID_20_ASSISTS_IN_SEASON");
+			controller = AchievementConnector.Instance.NewController<Perform20AssistInClubInSeason> (0);
+
+			ManagementDataManager.GetInstance().MainPlayer.OnCompletedMatch += CompletedMatch;
+			ManagementDataManager.GetInstance().OnMainPlayerChange += MainPlayerChanged;
+		}
+
+		static void MainPlayerChanged() 
+		{
+			ManagementDataManager.GetInstance().MainPlayer.OnCompletedMatch += CompletedMatch;
+		}
+
+		static void CompletedMatch(MatchSimulationType simulationType, Match match)
+		{
+			if (simulationType == MatchSimulationType.Complete)
+			{
+				var endTeamStats = ManagementDataManager.GetInstance ().MainPlayer.Data.GetStatistics (GameModeCategory.Season);
+
+				if (endTeamStats.assists > 19) {
+					var mgr = new AchievementManager (achievement, controller);
+					mgr.Start ();
+					controller.Unlock ();
+					mgr.Stop ();
+				}
+			}
+		}
+	}
+}

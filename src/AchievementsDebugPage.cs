@@ -1,0 +1,16 @@
+using UnityEngine;
+using Kit.UI;
+
+/// <summary>
+/// Start and OnDestroy are empty, so this component runs no logic of its own.
+/// </summary>
+public class AchievementsDebugPage : MonoBehaviour {
+
+    void Start()
+    {
+    }
+
+    void OnDestroy()
+    {
+    }
+}

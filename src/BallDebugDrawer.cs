@@ -1,0 +1,8 @@
+using UnityEngine;
+using FastLoc;
+
+/// <summary>
+/// No members, so adding this component has no effect of its own.
+/// </summary>
+public class BallDebugDrawer : MonoBehaviour {
+}

@@ -1,0 +1,8 @@
+namespace Commentary
+{
+	public class FXParam
+	{
+		public float intervalBetweenFXs;
+		public float lifetime;
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using UIMenu;
+using StaticConf.Game;
+using FootballManagement;
+using Enums;
+
+namespace FSMStates
+{
+    /// <summary>
+    /// Shows only the match reward menu, with the scene camera turned off.
+    /// </summary>
+    public sealed class FSMStateMatchReward : FSMStateWithCamera
+	{
+		private FSMStateMatchReward() : base("match_reward")
+		{
+            
+		}
+		
+		public static FSMState Create()
+		{
+			FSMStateMatchReward ret = new FSMStateMatchReward ();
+			return ret;
+		}
+
+        public override void OnEnteringState()
+        {
+            UIController.Menu.ShowContentsAndHideAll(MenuConfiguratorId.ConfMatchReward);
+            ActivateSceneCamera(false);
+        }
+
+        public override void OnEnteredState()
+        {}
+        
+        public override void OnLeavingState ()
+        {}
+	}
+
+}

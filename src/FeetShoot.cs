@@ -1,0 +1,8 @@
+/// <summary>
+/// Right is 0, the default foot.
+/// </summary>
+public enum FeetShoot
+{
+	Right,
+	Left
+}

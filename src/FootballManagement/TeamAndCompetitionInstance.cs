@@ -1,0 +1,11 @@
+namespace FootballManagement
+{
+    /// <summary>
+    /// Pairs a team with the competition instance it belongs to.
+    /// </summary>
+    public struct TeamAndCompetitionInstance
+    {
+        public Team team;
+        public CompetitionInstanceData competitionInstance;
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves a trail to follow screen points on the 2D camera at a fixed depth z.
+/// </summary>
+public class FreeHandDrawing : MonoBehaviour
+{
+	[SerializeField]
+	private TrailRenderer	trail;
+	[SerializeField]
+	private Camera			camera2D;
+	[SerializeField]
+	private float			z;
+
+	void Awake()
+	{
+		enabled				= false;
+	}
+
+	public void Draw (Vector3 pos)
+	{
+		Vector3 v3			= camera2D.ScreenToWorldPoint(pos);
+		// Overwrites the depth so the trail stays on one plane.
+		v3.z				=  z;
+		transform.position	= v3;
+		trail.transform.position	= v3;
+	}
+
+	void OnDestroy ()
+	{
+		camera2D			= null;
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields of its own; the prefab name and path are fixed, so every instance gets the same
+/// key.
+/// </summary>
+public class HairSetLoaderParam : BaseResourceParams
+{
+    public HairSetLoaderParam()
+    {
+        resourceType = 17;
+    }
+
+    public string HairSetPrefabName { get { return "PlayerHairPresets"; } }
+    public string HairSetPrefabPath { get { return "Players/PlayerHairPresets"; } }
+
+    public override string GetUniqueId()
+    {
+        return "HairSet_" + HairSetPrefabPath;
+    }
+
+    /// <summary>
+    /// A new instance equals any other, since nothing varies between them.
+    /// </summary>
+    public override BaseResourceParams Clone()
+    {
+        return new HairSetLoaderParam()
+        {
+        };
+    }
+}

@@ -1,0 +1,7 @@
+public interface ISoccerTeamBehaviour
+{
+	/// <summary>
+	/// Restores the skills of every player on the team.
+	/// </summary>
+	void RestoreTeamSkills();
+}

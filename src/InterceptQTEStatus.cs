@@ -1,0 +1,9 @@
+/// <summary>
+/// Started is the initial state. Intercepted and Missed are outcomes.
+/// </summary>
+public enum InterceptQTEStatus
+{
+	Started,
+	Intercepted,
+	Missed
+}

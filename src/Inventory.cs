@@ -1,0 +1,11 @@
+using FootballManagement;
+
+/// <summary>
+/// No state or behaviour yet.
+/// </summary>
+public class Inventory
+{
+    public Inventory()
+    {
+    }
+}

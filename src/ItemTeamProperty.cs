@@ -1,0 +1,10 @@
+/// <summary>
+/// UNDEFINED is 0, the default.
+/// </summary>
+public enum ItemTeamProperty
+{
+    UNDEFINED,
+    DEFENSE,
+    ATTACK,
+    OVERALL
+}

@@ -1,0 +1,13 @@
+namespace LifeEvents
+{
+	public class LifeEventsRepositoryConfigurator : LifeEventsConfigurator
+	{
+        /// <summary>
+        /// Registers no events.
+        /// </summary>
+        protected override void Configure()
+        {  
+           
+        }
+    }
+}

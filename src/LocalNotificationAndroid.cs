@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Lazily created singleton. The constants name the Unity player class, its current-activity field
+/// and the notification plugin class.
+/// </summary>
+public class LocalNotificationAndroid  
+{
+	private const string unityPlayer = "com.unity3d.player.UnityPlayer";
+	private const string pellaniaPlugin = "com.pellania.notificationplugin.NotificationAlarmManager";
+	private const string currentActivity = "currentActivity";
+
+	private AndroidJavaObject notificationManagerAndroid = null;
+
+	private LocalNotificationAndroid()
+    { 
+    }
+
+	private static LocalNotificationAndroid instance = null;
+	public static LocalNotificationAndroid Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new LocalNotificationAndroid();
+            }
+            return instance;
+        }
+    }
+
+	public void SetNotificationAlarm(int id, string title, string message, string iconName, int timeFromCurrentTime)
+    {
+    }
+
+    public void ClearAll()
+    {
+    }
+}

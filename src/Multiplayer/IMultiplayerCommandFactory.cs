@@ -1,0 +1,12 @@
+namespace Multiplayer
+{
+    public interface IMultiplayerCommandFactory
+    {
+        /// <summary>
+        /// Text describing the factory.
+        /// </summary>
+        string Description { get; }
+
+        MultiplayerCommand CreateUsedMatches();
+    }
+}

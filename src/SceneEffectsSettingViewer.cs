@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SceneEffectsSettingViewer : MonoBehaviour
+{
+	public SceneEffects sceneEffectsToView;
+	public CamerasManager sceneCamerasManager;
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Command that shows the challenge timer UI, resetting the timer only when it is not already
+/// running.
+/// </summary>
+public class StartChallengeTimerCommand : BaseCommand 
+{
+	//Senza CreateAssetMenu
+	public static StartChallengeTimerCommand Create()
+	{
+		return ScriptableObject.CreateInstance<StartChallengeTimerCommand>();
+	}
+
+	protected override void Execute_pv()
+	{
+        // A running timer is left alone, so time keeps adding up across repeated shots in one
+        // challenge.
+        if (!GameLogic.GameTimerHUB.Instance.IsTimerRunning(GameLogic.GameTimerHUB.TimerIdentifier.CHALLENGE_TIMER))
+        {
+            GameLogic.GameTimerHUB.Instance.ResetTimer(GameLogic.GameTimerHUB.TimerIdentifier.CHALLENGE_TIMER);
+        }
+
+		UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>("TrainingInfoMenuContent".GetHashCode()).ChallengeTimerUI = true;
+        commandEndCallback();
+	}
+
+    //interrompe tutto
+	protected override void Interrupt_pv()
+	{
+        base.Interrupt_pv();
+	}
+}

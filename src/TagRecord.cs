@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class TagRecord {
+	public string tag;
+	public string text;
+}

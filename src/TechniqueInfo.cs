@@ -1,0 +1,8 @@
+using UnityEngine;
+	
+/// <summary>
+/// Carries no data of its own beyond EnhancedTrainingInfo.
+/// </summary>
+public class TechniqueInfo : EnhancedTrainingInfo {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using FastLoc;
+using GoalbookUtils;
+
+/// <summary>
+/// All button callbacks that take parameters must inherit from UIDebugButtonParamCallback.
+/// </summary>
+public abstract class UIDebugButtonParamCallback : UIDebugCallback {}
