@@ -1,0 +1,113 @@
+// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine.StandIn
+{
+	internal static class Cloner
+	{
+		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+		internal static Object Clone(Object original, Transform parent)
+		{
+			if (!Object.IsAlive(original))
+				throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject go = original as GameObject;
+			Component comp = original as Component;
+			if ((object)go == null && (object)comp == null)
+			{
+				Object copy = original.CopyObject();
+				copy.name = original.name + "(Clone)";
+				return copy;
+			}
+			GameObject source = (object)go != null ? go : comp.gameObject;
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+			GameObject clone = CopyTree(source, map);
+			clone.NameCore = source.NameCore + "(Clone)";
+			foreach (KeyValuePair<Object, Object> pair in map)
+				if (pair.Key is Component && !(pair.Key is Transform))
+					CopyFields(pair.Key, pair.Value, map);
+			clone.transform.CopyPlacement(source.transform);
+			if ((object)parent != null)
+				clone.transform.SetParent(parent, false);
+			if (clone.activeInHierarchy)
+				clone.ActivateTree();
+			return (object)go != null ? clone : (Object)map[comp];
+		}
+
+		// Makes the objects and components (not yet awake, inactive while built) and maps each original to its copy.
+		static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
+		{
+			GameObject copy = new GameObject(source.NameCore);
+			bool active = source.m_ActiveSelf;
+			copy.m_ActiveSelf = false;
+			copy.tag = source.tag;
+			copy.layer = source.layer;
+			map[source] = copy;
+			map[source.transform] = copy.transform;
+			copy.transform.CopyLocal(source.transform);
+			foreach (Component c in source.m_Components)
+			{
+				if (c is Transform || c.m_Destroyed)
+					continue;
+				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.AttachComponent(cc);
+				map[c] = cc;
+			}
+			foreach (Transform child in source.transform.ChildrenCopy())
+			{
+				GameObject childCopy = CopyTree(child.gameObject, map);
+				childCopy.transform.SetParent(copy.transform, false);
+			}
+			copy.m_ActiveSelf = active;
+			return copy;
+		}
+
+		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
+		{
+			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					if (f.IsInitOnly && f.FieldType.IsValueType == false && f.GetValue(to) != null && !(f.GetValue(from) is Object))
+						continue;
+					f.SetValue(to, Remap(f.GetValue(from), map));
+				}
+			}
+			Behaviour b = from as Behaviour;
+			if ((object)b != null)
+				((Behaviour)to).EnabledField = b.EnabledField;
+		}
+
+		// References into the copied tree point at the copies; arrays and lists of engine objects are new lists.
+		static object Remap(object value, Dictionary<Object, Object> map)
+		{
+			Object o = value as Object;
+			if ((object)o != null)
+			{
+				Object mapped;
+				return map.TryGetValue(o, out mapped) ? mapped : o;
+			}
+			Array arr = value as Array;
+			if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+			{
+				Array copy = (Array)arr.Clone();
+				for (int i = 0; i < copy.Length; i++)
+					copy.SetValue(Remap(copy.GetValue(i), map), i);
+				return copy;
+			}
+			IList list = value as IList;
+			if (list != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
+				&& typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+			{
+				IList copy = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object item in list)
+					copy.Add(Remap(item, map));
+				return copy;
+			}
+			return value;
+		}
+	}
+}

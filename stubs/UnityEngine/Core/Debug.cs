@@ -1,0 +1,80 @@
+// Stand-in for the Unity engine: Debug, writing the game's log to standard output.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static bool isDebugBuild
+		{
+			get { return true; }
+		}
+
+		static void Write(string kind, object message)
+		{
+			string text = message == null ? "Null" : message.ToString();
+			if (StandIn.Host.LogEnabled)
+				Console.Out.WriteLine(kind + text);
+		}
+
+		public static void Log(object message)
+		{
+			Write(string.Empty, message);
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Write(string.Empty, message);
+		}
+
+		public static void LogFormat(string format, params object[] args)
+		{
+			Write(string.Empty, string.Format(format, args));
+		}
+
+		public static void LogWarning(object message)
+		{
+			Write("Warning: ", message);
+		}
+
+		public static void LogWarning(object message, Object context)
+		{
+			Write("Warning: ", message);
+		}
+
+		public static void LogWarningFormat(string format, params object[] args)
+		{
+			Write("Warning: ", string.Format(format, args));
+		}
+
+		public static void LogError(object message)
+		{
+			Write("Error: ", message);
+		}
+
+		public static void LogError(object message, Object context)
+		{
+			Write("Error: ", message);
+		}
+
+		public static void LogErrorFormat(string format, params object[] args)
+		{
+			Write("Error: ", string.Format(format, args));
+		}
+
+		public static void LogException(Exception exception)
+		{
+			StandIn.Host.LastException = exception;
+			Write("Exception: ", exception);
+		}
+
+		public static void LogException(Exception exception, Object context)
+		{
+			LogException(exception);
+		}
+
+		public static void Break()
+		{
+		}
+	}
+}

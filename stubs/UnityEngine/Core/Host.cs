@@ -1,0 +1,501 @@
+// Stand-in for the Unity engine: the host side. The player and the tests drive the engine through this class:
+// one frame at a time (Frame), with settings for the Resources folder, the saved-data folder and the scene builder.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine.StandIn
+{
+	public static class Host
+	{
+		static readonly List<GameObject> s_GameObjects = new List<GameObject>();
+		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
+		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
+		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
+		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+		static string s_ResourcesPath;
+		static string s_DataPath;
+
+		sealed class InvokeEntry
+		{
+			internal MonoBehaviour Target;
+			internal string Method;
+			internal float At;
+			internal float Repeat;
+		}
+
+		/// <summary>Seconds of game time that Frame() advances (default 1/30).</summary>
+		public static float FrameTime = 1f / 30f;
+
+		/// <summary>Whether Debug.Log writes to standard output (default true).</summary>
+		public static bool LogEnabled = true;
+
+		/// <summary>The last exception that a script callback threw (the engine logs it and goes on, as Unity does).</summary>
+		public static Exception LastException;
+
+		/// <summary>The Resources folder. Default: "Resources" beside the executing assembly, else the nearest one above it
+		/// or above the working directory.</summary>
+		public static string ResourcesPath
+		{
+			get { return s_ResourcesPath ?? (s_ResourcesPath = LocateResources()); }
+			set { s_ResourcesPath = value; }
+		}
+
+		/// <summary>The folder of PlayerPrefs and Application.persistentDataPath. Default: the UNITY_STANDIN_DATA
+		/// environment variable, else "unity-standin-data" in the temp folder. Created on first use.</summary>
+		public static string DataPath
+		{
+			get
+			{
+				if (s_DataPath == null)
+				{
+					string env = Environment.GetEnvironmentVariable("UNITY_STANDIN_DATA");
+					s_DataPath = string.IsNullOrEmpty(env) ? Path.Combine(Path.GetTempPath(), "unity-standin-data") : env;
+				}
+				Directory.CreateDirectory(s_DataPath);
+				return s_DataPath;
+			}
+			set { s_DataPath = value; }
+		}
+
+		// ---- registry ----
+
+		internal static void Register(GameObject go)
+		{
+			s_GameObjects.Add(go);
+		}
+
+		internal static void Unregister(GameObject go)
+		{
+			s_GameObjects.Remove(go);
+		}
+
+		internal static void RegisterComponent(Component c)
+		{
+		}
+
+		internal static void RegisterLive(MonoBehaviour mb)
+		{
+			if (!s_Behaviours.Contains(mb))
+				s_Behaviours.Add(mb);
+		}
+
+		internal static IEnumerable<GameObject> AllGameObjects()
+		{
+			return s_GameObjects.ToArray();
+		}
+
+		internal static int RootIndex(Transform t)
+		{
+			return s_GameObjects.Where(go => (object)go.transform.parent == null).ToList().IndexOf(t.gameObject);
+		}
+
+		internal static IEnumerable<Object> FindObjectsOfType(Type type)
+		{
+			foreach (GameObject go in AllGameObjects())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				if (type.IsInstanceOfType(go))
+					yield return go;
+				foreach (Component c in go.m_Components.ToArray())
+					if (!c.m_Destroyed && type.IsInstanceOfType(c))
+						yield return c;
+			}
+		}
+
+		internal static GameObject FindGameObject(string name)
+		{
+			if (name == null)
+				return null;
+			if (name.Contains("/"))
+			{
+				string path = name.TrimStart('/');
+				int slash = path.IndexOf('/');
+				string rootName = slash < 0 ? path : path.Substring(0, slash);
+				foreach (GameObject go in AllGameObjects())
+				{
+					if ((object)go.transform.parent != null || go.NameCore != rootName || !go.activeInHierarchy)
+						continue;
+					Transform t = slash < 0 ? go.transform : go.transform.Find(path.Substring(slash + 1));
+					if ((object)t != null && t.gameObject.activeInHierarchy)
+						return t.gameObject;
+				}
+				return null;
+			}
+			return AllGameObjects().FirstOrDefault(go => go.NameCore == name && go.activeInHierarchy);
+		}
+
+		internal static Type FindType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type t = a.GetType(name, false);
+				if (t != null)
+					return t;
+			}
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try
+				{
+					types = a.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					types = e.Types.Where(t => t != null).ToArray();
+				}
+				foreach (Type t in types)
+					if (t.Name == name)
+						return t;
+			}
+			return null;
+		}
+
+		internal static bool TypeIsNamed(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType)
+				if (t.Name == name || t.FullName == name)
+					return true;
+			return false;
+		}
+
+		// ---- coroutines ----
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			if (routine == null)
+				return null;
+			if ((object)owner.gameObject != null && !owner.gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
+			Coroutine co = new Coroutine();
+			co.Owner = owner;
+			co.Root = routine;
+			co.MethodName = methodName;
+			co.Stack.Push(routine);
+			s_Coroutines.Add(co);
+			Advance(co);
+			return co;
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		{
+			foreach (Coroutine co in s_Coroutines.ToArray())
+			{
+				if (ReferenceEquals(co.Owner, owner) && !co.Done && which(co))
+				{
+					co.Done = true;
+					s_Coroutines.Remove(co);
+				}
+			}
+		}
+
+		// Runs the coroutine until it yields something to wait for, or ends.
+		static void Advance(Coroutine co)
+		{
+			while (co.Stack.Count > 0 && !co.Done)
+			{
+				IEnumerator top = co.Stack.Peek();
+				bool more;
+				try
+				{
+					more = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+					Finish(co);
+					return;
+				}
+				if (co.Done)
+					return;
+				if (!more)
+				{
+					co.Stack.Pop();
+					continue;
+				}
+				object y = top.Current;
+				if (y is IEnumerator)
+				{
+					co.Stack.Push((IEnumerator)y);
+					continue;
+				}
+				co.Waiting = y;
+				co.YieldFrame = Time.frameCount;
+				WaitForSeconds wait = y as WaitForSeconds;
+				if (wait != null)
+					co.ResumeAt = Time.time + wait.m_Seconds;
+				return;
+			}
+			Finish(co);
+		}
+
+		static void Finish(Coroutine co)
+		{
+			co.Done = true;
+			s_Coroutines.Remove(co);
+		}
+
+		enum Phase
+		{
+			Fixed,
+			Update,
+			EndOfFrame
+		}
+
+		static bool Ready(Coroutine co, Phase phase)
+		{
+			object y = co.Waiting;
+			if (y is WaitForEndOfFrame)
+				return phase == Phase.EndOfFrame;
+			if (y is WaitForFixedUpdate)
+				return phase == Phase.Fixed && Time.frameCount > co.YieldFrame;
+			if (phase != Phase.Update)
+				return false;
+			if (y is Coroutine)
+				return ((Coroutine)y).Done;
+			if (y is IStandInAwaitable)
+				return ((IStandInAwaitable)y).IsDone;
+			if (Time.frameCount <= co.YieldFrame)
+				return false;
+			if (y is WaitForSeconds)
+				return Time.time >= co.ResumeAt;
+			return true;
+		}
+
+		static void StepCoroutines(Phase phase)
+		{
+			foreach (Coroutine co in s_Coroutines.ToArray())
+			{
+				if (co.Done)
+					continue;
+				if (!Object.IsAlive(co.Owner))
+				{
+					Finish(co);
+					continue;
+				}
+				if (Ready(co, phase))
+					Advance(co);
+			}
+		}
+
+		// ---- invoke ----
+
+		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+		{
+			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time, Repeat = repeat });
+		}
+
+		internal static void CancelInvoke(MonoBehaviour target, string method)
+		{
+			s_Invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
+		}
+
+		internal static bool IsInvoking(MonoBehaviour target, string method)
+		{
+			return s_Invokes.Any(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
+		}
+
+		static void StepInvokes()
+		{
+			foreach (InvokeEntry e in s_Invokes.ToArray())
+			{
+				if (!s_Invokes.Contains(e) || Time.time < e.At)
+					continue;
+				if (!Object.IsAlive(e.Target))
+				{
+					s_Invokes.Remove(e);
+					continue;
+				}
+				if (e.Repeat > 0f)
+					e.At += e.Repeat;
+				else
+					s_Invokes.Remove(e);
+				if (Callbacks.Find(e.Target.GetType(), e.Method, 0) == null)
+					Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
+				else
+					Callbacks.Call(e.Target, e.Method);
+			}
+		}
+
+		// ---- destroy ----
+
+		internal static void ScheduleDestroy(Object obj, float delay)
+		{
+			s_Destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+		}
+
+		static void StepDestroys()
+		{
+			foreach (KeyValuePair<Object, float> d in s_Destroys.ToArray())
+			{
+				if (d.Value > Time.time)
+					continue;
+				s_Destroys.Remove(d);
+				if (Object.IsAlive(d.Key))
+					d.Key.DestroyNow();
+			}
+		}
+
+		// ---- the frame ----
+
+		static MonoBehaviour[] Running()
+		{
+			s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
+			return s_Behaviours.Where(mb => mb.isActiveAndEnabled).ToArray();
+		}
+
+		static void Each(string message, bool startedOnly)
+		{
+			foreach (MonoBehaviour mb in Running())
+			{
+				if (mb.m_Destroyed || !mb.isActiveAndEnabled || (startedOnly && !mb.m_Started))
+					continue;
+				Callbacks.Message(mb, message);
+			}
+		}
+
+		/// <summary>Runs one frame of FrameTime seconds.</summary>
+		public static void Frame()
+		{
+			Frame(FrameTime);
+		}
+
+		/// <summary>Runs one frame: time advances by deltaTime (scaled by Time.timeScale), a requested scene loads,
+		/// then Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines and destroys.</summary>
+		public static void Frame(float deltaTime)
+		{
+			Time.frameCount++;
+			Time.unscaledDeltaTime = deltaTime;
+			Time.unscaledTime += deltaTime;
+			Time.deltaTime = deltaTime * Time.timeScale;
+			Time.time += Time.deltaTime;
+
+			LoadPendingScene();
+
+			foreach (MonoBehaviour mb in Running())
+			{
+				if (mb.m_Started || mb.m_Destroyed || !mb.isActiveAndEnabled)
+					continue;
+				mb.m_Started = true;
+				Callbacks.Message(mb, "Start");
+			}
+			Each("FixedUpdate", true);
+			StepCoroutines(Phase.Fixed);
+			Each("Update", true);
+			StepInvokes();
+			StepCoroutines(Phase.Update);
+			Each("LateUpdate", true);
+			StepCoroutines(Phase.EndOfFrame);
+			StepDestroys();
+		}
+
+		/// <summary>Runs frames until the condition holds or maxFrames have run; true if it holds.</summary>
+		public static bool RunUntil(Func<bool> condition, int maxFrames)
+		{
+			for (int i = 0; i < maxFrames; i++)
+			{
+				if (condition())
+					return true;
+				Frame();
+			}
+			return condition();
+		}
+
+		/// <summary>Destroys every game object and forgets coroutines, invokes and the loaded scene (between tests).</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in AllGameObjects())
+				if ((object)go.transform.parent == null)
+					go.DestroyNow();
+			s_Behaviours.Clear();
+			s_Coroutines.Clear();
+			s_Invokes.Clear();
+			s_Destroys.Clear();
+			s_PendingScene = null;
+			LastException = null;
+		}
+
+		// ---- scenes ----
+
+		/// <summary>The scenes of the build, in order (Application.LoadLevel(int) takes the name from here).</summary>
+		public static readonly List<string> SceneNames = new List<string>();
+
+		/// <summary>Builds a scene's root objects when it loads (the player sets it): gets the scene name.</summary>
+		public static Action<string> SceneBuilder;
+
+		internal static float LevelLoadTime;
+		static string s_PendingScene;
+		static bool s_PendingAdditive;
+		static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
+
+		internal static string LoadedSceneName = string.Empty;
+		internal static int LoadedSceneIndex;
+
+		internal static int SceneIndex(string name)
+		{
+			return SceneNames.IndexOf(name);
+		}
+
+		internal static string SceneName(int index)
+		{
+			return index >= 0 && index < SceneNames.Count ? SceneNames[index] : index.ToString();
+		}
+
+		internal static AsyncOperation RequestScene(string name, bool additive)
+		{
+			s_PendingScene = name;
+			s_PendingAdditive = additive;
+			AsyncOperation op = new AsyncOperation();
+			s_PendingOps.Add(op);
+			return op;
+		}
+
+		static void LoadPendingScene()
+		{
+			if (s_PendingScene == null)
+				return;
+			string name = s_PendingScene;
+			bool additive = s_PendingAdditive;
+			s_PendingScene = null;
+			if (!additive)
+			{
+				foreach (GameObject go in AllGameObjects())
+					if ((object)go.transform.parent == null && !go.m_DontDestroyOnLoad && !go.m_Destroyed)
+						go.DestroyNow();
+				LoadedSceneName = name;
+				LoadedSceneIndex = SceneIndex(name);
+				LevelLoadTime = Time.time;
+			}
+			if (SceneBuilder != null)
+				SceneBuilder(name);
+			foreach (AsyncOperation op in s_PendingOps)
+				op.Complete();
+			s_PendingOps.Clear();
+			foreach (MonoBehaviour mb in Running())
+				if (!mb.m_Destroyed)
+					Callbacks.Message(mb, "OnLevelWasLoaded", SceneIndex(name));
+			SceneManagement.SceneManager.RaiseSceneLoaded(name, additive);
+		}
+
+		static string LocateResources()
+		{
+			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+			{
+				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				{
+					string p = Path.Combine(d.FullName, "Resources");
+					if (Directory.Exists(p))
+						return p;
+				}
+			}
+			return Path.Combine(AppContext.BaseDirectory, "Resources");
+		}
+	}
+}
