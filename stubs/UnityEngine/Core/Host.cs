@@ -481,7 +481,6 @@ namespace UnityEngine.StandIn
 			foreach (MonoBehaviour mb in Running())
 				if (!mb.m_Destroyed)
 					Callbacks.Message(mb, "OnLevelWasLoaded", SceneIndex(name));
-			SceneManagement.SceneManager.RaiseSceneLoaded(name, additive);
 		}
 
 		static string LocateResources()
