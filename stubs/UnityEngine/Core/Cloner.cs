@@ -12,6 +12,12 @@ namespace UnityEngine.StandIn
 
 		internal static Object Clone(Object original, Transform parent)
 		{
+			return Clone(original, parent, null, null);
+		}
+
+		// A copy; placed at position/rotation (world) when given, else where the original is (or at its local place under parent).
+		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+		{
 			if (!Object.IsAlive(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject;
@@ -29,9 +35,17 @@ namespace UnityEngine.StandIn
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields(pair.Key, pair.Value, map);
-			clone.transform.CopyPlacement(source.transform);
 			if ((object)parent != null)
 				clone.transform.SetParent(parent, false);
+			else
+			{
+				clone.transform.position = source.transform.position;
+				clone.transform.rotation = source.transform.rotation;
+			}
+			if (position.HasValue)
+				clone.transform.position = position.Value;
+			if (rotation.HasValue)
+				clone.transform.rotation = rotation.Value;
 			if (clone.activeInHierarchy)
 				clone.ActivateTree();
 			return (object)go != null ? clone : (Object)map[comp];

@@ -153,6 +153,21 @@ namespace UnityEngine
 			return StandIn.Cloner.Clone(original, parent);
 		}
 
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return StandIn.Cloner.Clone(original, null, position, rotation);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+		{
+			return StandIn.Cloner.Clone(original, parent, position, rotation);
+		}
+
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return (T)StandIn.Cloner.Clone(original, null, position, rotation);
+		}
+
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)StandIn.Cloner.Clone(original, null);
