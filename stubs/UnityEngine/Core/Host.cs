@@ -61,6 +61,32 @@ namespace UnityEngine.StandIn
 			set { s_DataPath = value; }
 		}
 
+		/// <summary>Supplies assets that are not text files (prefabs, ScriptableObjects, ...) to Resources.Load:
+		/// gets the path and the asked type, returns the asset or null (then the Resources folder is read).</summary>
+		public static Func<string, Type, Object> AssetProvider;
+
+		/// <summary>Application.systemLanguage (default English).</summary>
+		public static SystemLanguage SystemLanguage = SystemLanguage.English;
+
+		/// <summary>Application.internetReachability (default ReachableViaLocalAreaNetwork).</summary>
+		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+		/// <summary>Screen.width and Screen.height (default 1280 x 720).</summary>
+		public static int ScreenWidth = 1280;
+		public static int ScreenHeight = 720;
+
+		/// <summary>Set by Application.Quit.</summary>
+		public static bool QuitRequested;
+
+		/// <summary>Input: the current touches, mouse position, keys held, keys pressed or released this frame
+		/// (KeysDown and KeysUp are cleared at the end of each frame), mouse buttons held.</summary>
+		public static readonly List<Touch> Touches = new List<Touch>();
+		public static Vector3 MousePosition;
+		public static readonly HashSet<KeyCode> KeysHeld = new HashSet<KeyCode>();
+		public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
+		public static readonly HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
+		public static readonly HashSet<int> MouseButtonsHeld = new HashSet<int>();
+
 		// ---- registry ----
 
 		internal static void Register(GameObject go)
@@ -394,6 +420,8 @@ namespace UnityEngine.StandIn
 			Each("LateUpdate", true);
 			StepCoroutines(Phase.EndOfFrame);
 			StepDestroys();
+			KeysDown.Clear();
+			KeysUp.Clear();
 		}
 
 		/// <summary>Runs frames until the condition holds or maxFrames have run; true if it holds.</summary>
