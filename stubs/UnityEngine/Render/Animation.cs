@@ -1,0 +1,238 @@
+// Stand-in for the Unity engine: Animation, AnimationClip, AnimationState, AnimationEvent.
+// Nothing is posed. An Animation keeps its clips and their states by name; a played state's time
+// runs with Time.time (times its speed), and a clip that does not loop stops at its length.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum AnimationBlendMode
+	{
+		Blend = 0,
+		Additive = 1
+	}
+
+	public enum AnimationCullingType
+	{
+		AlwaysAnimate = 0,
+		BasedOnRenderers = 1
+	}
+
+	public sealed class AnimationEvent
+	{
+		public string functionName = string.Empty;
+		public string stringParameter = string.Empty;
+		public float time;
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
+		public float length;
+		public WrapMode wrapMode = WrapMode.Default;
+
+		public AnimationEvent[] events
+		{
+			get { return m_Events.ToArray(); }
+		}
+
+		public void AddEvent(AnimationEvent evt)
+		{
+			m_Events.Add(evt);
+		}
+	}
+
+	public sealed class AnimationState
+	{
+		float m_Time;
+		float m_Stamp;
+		bool m_Enabled;
+
+		internal AnimationState(AnimationClip clip, string name)
+		{
+			this.clip = clip;
+			this.name = name;
+			wrapMode = clip.wrapMode;
+		}
+
+		public AnimationClip clip { get; private set; }
+		public string name { get; set; }
+		public float weight { get; set; }
+		public float speed { get; set; } = 1f;
+		public WrapMode wrapMode { get; set; }
+		public AnimationBlendMode blendMode { get; set; }
+
+		public float length
+		{
+			get { return clip.length; }
+		}
+
+		bool Loops
+		{
+			get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever; }
+		}
+
+		// While enabled the time runs on with the game clock; a clip played once ends (and disables) at its end.
+		void Advance()
+		{
+			if (!m_Enabled)
+				return;
+			float now = Time.time;
+			m_Time += (now - m_Stamp) * speed;
+			m_Stamp = now;
+			if (!Loops && speed >= 0f && m_Time >= length)
+			{
+				m_Time = 0f;
+				m_Enabled = false;
+			}
+		}
+
+		public bool enabled
+		{
+			get { Advance(); return m_Enabled; }
+			set { Advance(); m_Enabled = value; m_Stamp = Time.time; }
+		}
+
+		public float time
+		{
+			get { Advance(); return m_Time; }
+			set { Advance(); m_Time = value; }
+		}
+
+		public float normalizedTime
+		{
+			get { return length > 0f ? time / length : 0f; }
+			set { time = value * length; }
+		}
+
+		public float normalizedSpeed
+		{
+			get { return length > 0f ? speed / length : 0f; }
+			set { speed = value * length; }
+		}
+	}
+
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		readonly List<AnimationState> m_States = new List<AnimationState>();
+
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public bool animatePhysics;
+		public WrapMode wrapMode = WrapMode.Default;
+		public AnimationCullingType cullingType = AnimationCullingType.AlwaysAnimate;
+
+		public AnimationState this[string name]
+		{
+			get { return m_States.Find(s => s.name == name); }
+		}
+
+		public bool isPlaying
+		{
+			get
+			{
+				foreach (AnimationState s in m_States)
+					if (s.enabled)
+						return true;
+				return false;
+			}
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return m_States.ToArray().GetEnumerator();
+		}
+
+		public int GetClipCount()
+		{
+			return m_States.Count;
+		}
+
+		public AnimationClip GetClip(string name)
+		{
+			AnimationState s = this[name];
+			return s != null ? s.clip : null;
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			RemoveClip(newName);
+			m_States.Add(new AnimationState(clip, newName));
+		}
+
+		public void RemoveClip(string clipName)
+		{
+			m_States.RemoveAll(s => s.name == clipName);
+		}
+
+		public void RemoveClip(AnimationClip clip)
+		{
+			m_States.RemoveAll(s => s.clip == clip);
+		}
+
+		public bool IsPlaying(string name)
+		{
+			AnimationState s = this[name];
+			return s != null && s.enabled;
+		}
+
+		// Plays the default clip (added under its own name when missing).
+		public bool Play()
+		{
+			if (clip == null)
+				return false;
+			if (this[clip.name] == null)
+				AddClip(clip, clip.name);
+			return Play(clip.name);
+		}
+
+		// Like Unity's default mode: stops the other states and plays this one from its start.
+		public bool Play(string animation)
+		{
+			AnimationState state = this[animation];
+			if (state == null)
+				return false;
+			foreach (AnimationState s in m_States)
+				if (s != state)
+					s.enabled = false;
+			state.time = 0f;
+			state.weight = 1f;
+			state.enabled = true;
+			return true;
+		}
+
+		// No blending happens here: the fade ends at once.
+		public void CrossFade(string animation)
+		{
+			Play(animation);
+		}
+
+		public void Stop()
+		{
+			foreach (AnimationState s in m_States)
+			{
+				s.enabled = false;
+				s.time = 0f;
+			}
+		}
+
+		public void Rewind()
+		{
+			foreach (AnimationState s in m_States)
+				s.time = 0f;
+		}
+
+		public void Rewind(string name)
+		{
+			AnimationState s = this[name];
+			if (s != null)
+				s.time = 0f;
+		}
+
+		// Poses the object at the states' current times in Unity; nothing is posed here.
+		public void Sample()
+		{
+		}
+	}
+}

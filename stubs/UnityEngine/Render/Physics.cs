@@ -1,0 +1,376 @@
+// Stand-in for the Unity engine: colliders, Rigidbody, collisions, ray casts and physic materials.
+// Nothing is simulated: a Rigidbody keeps its values (forces change its velocity as one physics
+// step would, nothing moves it), and ray casts answer from the enabled colliders placed in the
+// scene, by their world bounds (spheres by their radius); where none was placed nothing is hit.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ForceMode
+	{
+		Force = 0,
+		Impulse = 1,
+		VelocityChange = 2,
+		Acceleration = 5
+	}
+
+	public enum PhysicMaterialCombine
+	{
+		Average = 0,
+		Multiply = 1,
+		Minimum = 2,
+		Maximum = 3
+	}
+
+	public class PhysicMaterial : Object
+	{
+		public float bounciness;
+		public PhysicMaterialCombine bounceCombine = PhysicMaterialCombine.Average;
+	}
+
+	public class Collider : Component
+	{
+		internal static readonly List<Collider> s_All = new List<Collider>();
+
+		public bool enabled = true;
+		public bool isTrigger;
+		public PhysicMaterial sharedMaterial;
+
+		public Collider()
+		{
+			s_All.Add(this);
+		}
+
+		// Like Unity: reading material gives this collider its own copy of the shared one.
+		public PhysicMaterial material
+		{
+			get
+			{
+				if (sharedMaterial == null)
+					sharedMaterial = new PhysicMaterial();
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; }
+		}
+
+		public Rigidbody attachedRigidbody
+		{
+			get { return GetComponentInParent<Rigidbody>(); }
+		}
+
+		// World-space axis-aligned box around the collider.
+		public virtual Bounds bounds
+		{
+			get { return new Bounds(transform.position, Vector3.zero); }
+		}
+
+		// Distance along the ray to the collider's surface, or false when it misses (or starts inside, as in Unity).
+		internal virtual bool Cast(Ray ray, out float distance)
+		{
+			Bounds b = bounds;
+			if (b.Contains(ray.origin))
+			{
+				distance = 0f;
+				return false;
+			}
+			return b.IntersectRay(ray, out distance);
+		}
+
+		// The eight corners of a local box, taken to world space and wrapped.
+		internal Bounds WorldBox(Vector3 center, Vector3 size)
+		{
+			Vector3 e = size * 0.5f;
+			Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
+				b.Encapsulate(transform.TransformPoint(center + corner));
+			}
+			return b;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+
+		public override Bounds bounds
+		{
+			get { return WorldBox(center, size); }
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+
+		float WorldRadius
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+			}
+		}
+
+		public override Bounds bounds
+		{
+			get
+			{
+				float r = WorldRadius;
+				return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
+			}
+		}
+
+		internal override bool Cast(Ray ray, out float distance)
+		{
+			distance = 0f;
+			Vector3 c = transform.TransformPoint(center);
+			float r = WorldRadius;
+			Vector3 oc = ray.origin - c;
+			float b = Vector3.Dot(oc, ray.direction);
+			float q = Vector3.Dot(oc, oc) - r * r;
+			float disc = b * b - q;
+			if (q <= 0f || disc < 0f)
+				return false;
+			distance = -b - Mathf.Sqrt(disc);
+			return distance >= 0f;
+		}
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		public float height = 2f;
+		public int direction = 1;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 size = new Vector3(radius * 2f, radius * 2f, radius * 2f);
+				float h = Mathf.Max(height, radius * 2f);
+				if (direction == 0) size.x = h;
+				else if (direction == 1) size.y = h;
+				else size.z = h;
+				return WorldBox(center, size);
+			}
+		}
+	}
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				if (sharedMesh == null)
+					return base.bounds;
+				return WorldBox(sharedMesh.bounds.center, sharedMesh.bounds.size);
+			}
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public float mass = 1f;
+		public bool isKinematic;
+		public bool useGravity = true;
+
+		bool m_Sleeping;
+
+		public Vector3 position
+		{
+			get { return transform.position; }
+			set { transform.position = value; }
+		}
+
+		public Quaternion rotation
+		{
+			get { return transform.rotation; }
+			set { transform.rotation = value; }
+		}
+
+		public void MovePosition(Vector3 position)
+		{
+			transform.position = position;
+		}
+
+		public void AddForce(Vector3 force)
+		{
+			AddForce(force, ForceMode.Force);
+		}
+
+		// The velocity change one physics step of this force would give.
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic)
+				return;
+			velocity += VelocityChange(force, mode);
+			m_Sleeping = false;
+		}
+
+		public void AddForceAtPosition(Vector3 force, Vector3 position)
+		{
+			AddForce(force, ForceMode.Force);
+		}
+
+		public void AddTorque(Vector3 torque)
+		{
+			AddTorque(torque, ForceMode.Force);
+		}
+
+		public void AddTorque(Vector3 torque, ForceMode mode)
+		{
+			if (isKinematic)
+				return;
+			angularVelocity += VelocityChange(torque, mode);
+			m_Sleeping = false;
+		}
+
+		Vector3 VelocityChange(Vector3 f, ForceMode mode)
+		{
+			float m = mass > 0f ? mass : 1f;
+			switch (mode)
+			{
+				case ForceMode.Impulse: return f / m;
+				case ForceMode.VelocityChange: return f;
+				case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
+				default: return f * (Time.fixedDeltaTime / m);
+			}
+		}
+
+		public void Sleep()
+		{
+			m_Sleeping = true;
+			velocity = Vector3.zero;
+			angularVelocity = Vector3.zero;
+		}
+
+		public void WakeUp()
+		{
+			m_Sleeping = false;
+		}
+
+		public bool IsSleeping()
+		{
+			return m_Sleeping;
+		}
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
+		public Collider thisCollider { get; internal set; }
+		public Collider otherCollider { get; internal set; }
+	}
+
+	// What OnCollisionEnter/Stay/Exit receive. Nothing here collides, so only a host or test makes one.
+	public class Collision
+	{
+		public Collision(Collider collider, ContactPoint[] contacts)
+		{
+			this.collider = collider;
+			this.contacts = contacts ?? new ContactPoint[0];
+		}
+
+		public Collider collider { get; private set; }
+		public ContactPoint[] contacts { get; private set; }
+
+		public GameObject gameObject
+		{
+			get { return collider != null ? collider.gameObject : null; }
+		}
+
+		public Transform transform
+		{
+			get { return collider != null ? collider.transform : null; }
+		}
+
+		public Rigidbody rigidbody
+		{
+			get { return collider != null ? collider.attachedRigidbody : null; }
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; internal set; }
+
+		public Transform transform
+		{
+			get { return collider != null ? collider.transform : null; }
+		}
+
+		public Rigidbody rigidbody
+		{
+			get { return collider != null ? collider.attachedRigidbody : null; }
+		}
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+		public static float maxAngularVelocity { get; set; } = 7f;
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
+		}
+
+		// The nearest enabled collider on an active object in the mask whose shape the ray meets within maxDistance.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			Ray ray = new Ray(origin, direction);
+			float best = float.PositiveInfinity;
+			Collider.s_All.RemoveAll(c => c == null);
+			foreach (Collider c in Collider.s_All)
+			{
+				if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0)
+					continue;
+				float d;
+				if (c.Cast(ray, out d) && d <= maxDistance && d < best)
+				{
+					best = d;
+					Vector3 p = ray.GetPoint(d);
+					hitInfo = new RaycastHit { point = p, distance = d, collider = c, normal = SurfaceNormal(c, p, ray.direction) };
+				}
+			}
+			return hitInfo.collider != null;
+		}
+
+		static Vector3 SurfaceNormal(Collider c, Vector3 point, Vector3 rayDirection)
+		{
+			Vector3 n;
+			if (c is SphereCollider)
+				n = point - c.transform.TransformPoint(((SphereCollider)c).center);
+			else
+			{
+				Bounds b = c.bounds;
+				Vector3 local = point - b.center;
+				Vector3 e = b.extents;
+				float dx = e.x > 0f ? Mathf.Abs(local.x) / e.x : 0f;
+				float dy = e.y > 0f ? Mathf.Abs(local.y) / e.y : 0f;
+				float dz = e.z > 0f ? Mathf.Abs(local.z) / e.z : 0f;
+				if (dx >= dy && dx >= dz) n = new Vector3(Mathf.Sign(local.x), 0f, 0f);
+				else if (dy >= dz) n = new Vector3(0f, Mathf.Sign(local.y), 0f);
+				else n = new Vector3(0f, 0f, Mathf.Sign(local.z));
+			}
+			return n.sqrMagnitude > 0f ? n.normalized : -rayDirection;
+		}
+	}
+}

@@ -1,0 +1,223 @@
+// Stand-in for the Unity engine: Texture, Texture2D and RenderTexture. A Texture2D holds its
+// pixels in memory (GetPixel/SetPixel(s)/Apply, PNG encoding); render textures hold their size.
+// Nothing is rendered, so ReadPixels finds a blank (transparent black) target.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+
+namespace UnityEngine
+{
+	public enum TextureFormat
+	{
+		RGB24 = 3,
+		ARGB32 = 5
+	}
+
+	public enum RenderTextureFormat
+	{
+		ARGB32 = 0
+	}
+
+	public enum TextureWrapMode
+	{
+		Repeat = 0,
+		Clamp = 1
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+		public FilterMode filterMode = FilterMode.Bilinear;
+		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
+	}
+
+	public sealed class Texture2D : Texture
+	{
+		Color[] m_Pixels;
+		int m_Width;
+		int m_Height;
+
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true)
+		{
+		}
+
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		{
+			m_Width = Math.Max(0, width);
+			m_Height = Math.Max(0, height);
+			this.format = format;
+			m_Pixels = new Color[m_Width * m_Height];
+		}
+
+		public TextureFormat format { get; private set; }
+
+		public override int width
+		{
+			get { return m_Width; }
+			set { throw new UnityException("Texture2D width cannot be set"); }
+		}
+
+		public override int height
+		{
+			get { return m_Height; }
+			set { throw new UnityException("Texture2D height cannot be set"); }
+		}
+
+		public Color GetPixel(int x, int y)
+		{
+			if (m_Width == 0 || m_Height == 0)
+				return new Color(0f, 0f, 0f, 0f);
+			x = wrapMode == TextureWrapMode.Clamp ? Mathf.Clamp(x, 0, m_Width - 1) : ((x % m_Width) + m_Width) % m_Width;
+			y = wrapMode == TextureWrapMode.Clamp ? Mathf.Clamp(y, 0, m_Height - 1) : ((y % m_Height) + m_Height) % m_Height;
+			return m_Pixels[y * m_Width + x];
+		}
+
+		public void SetPixel(int x, int y, Color color)
+		{
+			if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
+				return;
+			m_Pixels[y * m_Width + x] = Store(color);
+		}
+
+		public Color[] GetPixels()
+		{
+			return (Color[])m_Pixels.Clone();
+		}
+
+		public void SetPixels(Color[] colors)
+		{
+			SetPixels(0, 0, m_Width, m_Height, colors);
+		}
+
+		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+		{
+			if (colors == null || colors.Length < blockWidth * blockHeight)
+				throw new ArgumentException("Array size must be at least width*height");
+			if (x < 0 || y < 0 || x + blockWidth > m_Width || y + blockHeight > m_Height)
+				throw new ArgumentException("Texture rectangle is out of bounds");
+			for (int j = 0; j < blockHeight; j++)
+				for (int i = 0; i < blockWidth; i++)
+					m_Pixels[(y + j) * m_Width + x + i] = Store(colors[j * blockWidth + i]);
+		}
+
+		// Copies from the active render target; nothing is rendered, so the copied block is blank.
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			int w = (int)source.width;
+			int h = (int)source.height;
+			for (int j = 0; j < h; j++)
+				for (int i = 0; i < w; i++)
+					SetPixel(destX + i, destY + j, new Color(0f, 0f, 0f, 0f));
+		}
+
+		// Uploads to the GPU in Unity; the pixels already are where they are read from.
+		public void Apply()
+		{
+		}
+
+		public void Apply(bool updateMipmaps)
+		{
+		}
+
+		public void Compress(bool highQuality)
+		{
+		}
+
+		Color Store(Color c)
+		{
+			return format == TextureFormat.RGB24 ? new Color(c.r, c.g, c.b, 1f) : c;
+		}
+
+		// An 8-bit RGBA PNG of the pixels, top row first as PNG wants (Unity's rows go bottom up).
+		public byte[] EncodeToPNG()
+		{
+			var raw = new MemoryStream();
+			for (int y = m_Height - 1; y >= 0; y--)
+			{
+				raw.WriteByte(0);
+				for (int x = 0; x < m_Width; x++)
+				{
+					Color c = m_Pixels[y * m_Width + x];
+					raw.WriteByte(ToByte(c.r));
+					raw.WriteByte(ToByte(c.g));
+					raw.WriteByte(ToByte(c.b));
+					raw.WriteByte(ToByte(c.a));
+				}
+			}
+			var packed = new MemoryStream();
+			using (var z = new ZLibStream(packed, CompressionLevel.Optimal, true))
+				raw.WriteTo(z);
+
+			var png = new MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+			var header = new List<byte>();
+			header.AddRange(BigEndian(m_Width));
+			header.AddRange(BigEndian(m_Height));
+			header.AddRange(new byte[] { 8, 6, 0, 0, 0 });
+			WriteChunk(png, "IHDR", header.ToArray());
+			WriteChunk(png, "IDAT", packed.ToArray());
+			WriteChunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static byte ToByte(float f)
+		{
+			return (byte)Mathf.Clamp(Mathf.RoundToInt(f * 255f), 0, 255);
+		}
+
+		static byte[] BigEndian(int v)
+		{
+			return new byte[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+		}
+
+		static void WriteChunk(Stream s, string type, byte[] data)
+		{
+			byte[] typeBytes = System.Text.Encoding.ASCII.GetBytes(type);
+			s.Write(BigEndian(data.Length), 0, 4);
+			s.Write(typeBytes, 0, 4);
+			s.Write(data, 0, data.Length);
+			uint crc = 0xFFFFFFFFu;
+			foreach (byte b in typeBytes) crc = Crc(crc, b);
+			foreach (byte b in data) crc = Crc(crc, b);
+			s.Write(BigEndian((int)(crc ^ 0xFFFFFFFFu)), 0, 4);
+		}
+
+		static uint Crc(uint crc, byte b)
+		{
+			crc ^= b;
+			for (int k = 0; k < 8; k++)
+				crc = (crc & 1) != 0 ? 0xEDB88320u ^ (crc >> 1) : crc >> 1;
+			return crc;
+		}
+	}
+
+	public sealed class RenderTexture : Texture
+	{
+		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+		{
+			this.width = width;
+			this.height = height;
+			this.depth = depth;
+			this.format = format;
+		}
+
+		public int depth { get; set; }
+		public RenderTextureFormat format { get; set; }
+
+		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
+		{
+			return new RenderTexture(width, height, depthBuffer, format);
+		}
+
+		public static void ReleaseTemporary(RenderTexture temp)
+		{
+		}
+
+		// Tells Unity a restore without clear is meant; nothing to track here.
+		public void MarkRestoreExpected()
+		{
+		}
+	}
+}
