@@ -11,7 +11,7 @@ namespace UnityEngine
 		DontRequireReceiver = 1
 	}
 
-	public class Component : Object
+	public partial class Component : Object
 	{
 		internal GameObject m_GameObject;
 

@@ -179,6 +179,27 @@ namespace UnityEngine
 			}
 		}
 
+		// The downloaded image, blank at the size that a PNG header gives (images are not decoded here).
+		public Texture2D texture
+		{
+			get
+			{
+				byte[] b = bytes;
+				bool png = b.Length >= 24 && b[0] == 0x89 && b[1] == (byte)'P' && b[2] == (byte)'N' && b[3] == (byte)'G';
+				int w = png ? (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19] : 8;
+				int h = png ? (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23] : 8;
+				return new Texture2D(w, h);
+			}
+		}
+
+		// The downloaded sound; sounds are not decoded here, so the clip is silent.
+		public AudioClip GetAudioClip(bool threeD)
+		{
+			AudioClip clip = new AudioClip();
+			clip.name = m_Url;
+			return clip;
+		}
+
 		public void Dispose()
 		{
 		}
