@@ -56,6 +56,13 @@ namespace UnityEngine
 			wrapMode = clip.wrapMode;
 		}
 
+		internal AnimationState Copy()
+		{
+			AnimationState s = (AnimationState)MemberwiseClone();
+			s.Advance();
+			return s;
+		}
+
 		public AnimationClip clip { get; private set; }
 		public string name { get; set; }
 		public float weight { get; set; }
@@ -115,7 +122,32 @@ namespace UnityEngine
 
 	public sealed class Animation : Behaviour, IEnumerable
 	{
-		readonly List<AnimationState> m_States = new List<AnimationState>();
+		// The states with the Animation they belong to: a copy made by Instantiate (fields copied
+		// one by one) shares the table until it first reads it, then takes its own states.
+		sealed class StateTable
+		{
+			public Animation owner;
+			public List<AnimationState> states = new List<AnimationState>();
+		}
+
+		StateTable m_Table;
+
+		List<AnimationState> m_States
+		{
+			get
+			{
+				if (m_Table == null)
+					m_Table = new StateTable { owner = this };
+				else if (!ReferenceEquals(m_Table.owner, this))
+				{
+					StateTable own = new StateTable { owner = this };
+					foreach (AnimationState s in m_Table.states)
+						own.states.Add(s.Copy());
+					m_Table = own;
+				}
+				return m_Table.states;
+			}
+		}
 
 		public AnimationClip clip;
 		public bool playAutomatically = true;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Camera. Nothing is drawn; the camera keeps its fields and
-// computes projections (world <-> screen/viewport, screen rays) from its transform and fields.
+// computes projections (world <-> screen/viewport, screen rays) from its transform, fields and
+// projection matrix.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +8,6 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		Color = 2,
 		SolidColor = 2,
 		Depth = 3,
 		Nothing = 4
@@ -18,6 +18,8 @@ namespace UnityEngine
 		static readonly List<Camera> s_Cameras = new List<Camera>();
 
 		float m_Aspect = -1f;
+		Matrix4x4 m_Projection;
+		bool m_CustomProjection;
 
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
@@ -47,17 +49,12 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera current
-		{
-			get { return main; }
-		}
-
-		public int pixelWidth
+		int pixelWidth
 		{
 			get { return targetTexture != null ? targetTexture.width : Screen.width; }
 		}
 
-		public int pixelHeight
+		int pixelHeight
 		{
 			get { return targetTexture != null ? targetTexture.height : Screen.height; }
 		}
@@ -68,42 +65,30 @@ namespace UnityEngine
 			set { m_Aspect = value; }
 		}
 
+		// Perspective from the fields, unless the game set its own matrix.
 		public Matrix4x4 projectionMatrix
 		{
-			get { return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane); }
+			get { return m_CustomProjection ? m_Projection : Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane); }
+			set { m_Projection = value; m_CustomProjection = true; }
+		}
+
+		// World to camera space; like Unity's, camera space looks down -z.
+		Matrix4x4 worldToCameraMatrix
+		{
+			get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
 		}
 
 		public void Render()
 		{
 		}
 
-		// Point in camera space (x right, y up, z forward) from a world point.
-		Vector3 ToCamera(Vector3 world)
-		{
-			Vector3 p = transform.position;
-			return RenderMath.Rotate(RenderMath.Conjugate(transform.rotation), new Vector3(world.x - p.x, world.y - p.y, world.z - p.z));
-		}
-
-		Vector3 ToWorld(Vector3 local)
-		{
-			Vector3 r = RenderMath.Rotate(transform.rotation, local);
-			Vector3 p = transform.position;
-			return new Vector3(r.x + p.x, r.y + p.y, r.z + p.z);
-		}
-
-		float HalfHeightAt(float z)
-		{
-			return z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-		}
-
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
-			Vector3 c = ToCamera(position);
-			float h = HalfHeightAt(c.z);
-			float w = h * aspect;
-			if (h == 0f)
-				return new Vector3(0.5f, 0.5f, c.z);
-			return new Vector3(0.5f + 0.5f * c.x / w, 0.5f + 0.5f * c.y / h, c.z);
+			Vector3 v = worldToCameraMatrix.MultiplyPoint(position);
+			Vector4 clip = projectionMatrix * new Vector4(v.x, v.y, v.z, 1f);
+			if (clip.w == 0f)
+				return new Vector3(0.5f, 0.5f, -v.z);
+			return new Vector3((clip.x / clip.w + 1f) * 0.5f, (clip.y / clip.w + 1f) * 0.5f, -v.z);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -111,11 +96,17 @@ namespace UnityEngine
 			return ViewportToScreenPoint(WorldToViewportPoint(position));
 		}
 
+		// The point of the viewport position's line of sight that lies position.z in front of the camera.
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
-			float h = HalfHeightAt(position.z);
-			float w = h * aspect;
-			return ToWorld(new Vector3((position.x - 0.5f) * 2f * w, (position.y - 0.5f) * 2f * h, position.z));
+			Matrix4x4 unproject = projectionMatrix.inverse;
+			float nx = position.x * 2f - 1f;
+			float ny = position.y * 2f - 1f;
+			Vector3 a = unproject.MultiplyPoint(new Vector3(nx, ny, -1f));
+			Vector3 b = unproject.MultiplyPoint(new Vector3(nx, ny, 1f));
+			float t = b.z != a.z ? (-position.z - a.z) / (b.z - a.z) : 0f;
+			Vector3 local = a + (b - a) * t;
+			return worldToCameraMatrix.inverse.MultiplyPoint(local);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -128,37 +119,18 @@ namespace UnityEngine
 			return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
 		}
 
-		public Vector3 ViewportToScreenPoint(Vector3 position)
+		Vector3 ViewportToScreenPoint(Vector3 position)
 		{
 			return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
 		}
 
+		// From the near plane through the screen point.
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 v = ScreenToViewportPoint(position);
 			Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-			Vector3 p = transform.position;
-			return new Ray(near, new Vector3(near.x - p.x, near.y - p.y, near.z - p.z));
-		}
-	}
-
-	// Quaternion rotation on raw components, for the stand-in's own use.
-	static class RenderMath
-	{
-		public static Quaternion Conjugate(Quaternion q)
-		{
-			return new Quaternion(-q.x, -q.y, -q.z, q.w);
-		}
-
-		public static Vector3 Rotate(Quaternion q, Vector3 v)
-		{
-			float tx = 2f * (q.y * v.z - q.z * v.y);
-			float ty = 2f * (q.z * v.x - q.x * v.z);
-			float tz = 2f * (q.x * v.y - q.y * v.x);
-			return new Vector3(
-				v.x + q.w * tx + (q.y * tz - q.z * ty),
-				v.y + q.w * ty + (q.z * tx - q.x * tz),
-				v.z + q.w * tz + (q.x * ty - q.y * tx));
+			Vector3 further = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane + 1f));
+			return new Ray(near, further - near);
 		}
 	}
 }

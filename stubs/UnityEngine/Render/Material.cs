@@ -6,19 +6,54 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
-		readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
-		readonly HashSet<string> m_Keywords = new HashSet<string>();
+		// The property tables, with the material they belong to: a copy made by Instantiate
+		// (a plain member copy) shares them until it first touches them, then takes its own.
+		sealed class Properties
+		{
+			public Dictionary<string, Color> colors = new Dictionary<string, Color>();
+			public Dictionary<string, float> floats = new Dictionary<string, float>();
+			public Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
+			public Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+			public Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+			public Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+			public HashSet<string> keywords = new HashSet<string>();
+
+			public Properties Clone()
+			{
+				Properties p = new Properties();
+				p.colors = new Dictionary<string, Color>(colors);
+				p.floats = new Dictionary<string, float>(floats);
+				p.vectors = new Dictionary<string, Vector4>(vectors);
+				p.textures = new Dictionary<string, Texture>(textures);
+				p.offsets = new Dictionary<string, Vector2>(offsets);
+				p.scales = new Dictionary<string, Vector2>(scales);
+				p.keywords = new HashSet<string>(keywords);
+				return p;
+			}
+		}
+
+		Properties m_Props = new Properties();
+		Material m_PropsOwner;
 		int m_RenderQueue = -1;
+
+		Properties P
+		{
+			get
+			{
+				if (!ReferenceEquals(m_PropsOwner, this))
+				{
+					m_Props = m_Props.Clone();
+					m_PropsOwner = this;
+				}
+				return m_Props;
+			}
+		}
 
 		public Shader shader;
 
 		public Material(Shader shader)
 		{
+			m_PropsOwner = this;
 			this.shader = shader;
 		}
 
@@ -26,19 +61,15 @@ namespace UnityEngine
 		{
 			shader = source.shader;
 			name = source.name;
-			foreach (var p in source.m_Colors) m_Colors[p.Key] = p.Value;
-			foreach (var p in source.m_Floats) m_Floats[p.Key] = p.Value;
-			foreach (var p in source.m_Vectors) m_Vectors[p.Key] = p.Value;
-			foreach (var p in source.m_Textures) m_Textures[p.Key] = p.Value;
-			foreach (var p in source.m_Offsets) m_Offsets[p.Key] = p.Value;
-			foreach (var p in source.m_Scales) m_Scales[p.Key] = p.Value;
-			m_Keywords.UnionWith(source.m_Keywords);
+			m_Props = source.P.Clone();
+			m_PropsOwner = this;
 			m_RenderQueue = source.m_RenderQueue;
 		}
 
 		// Unity compiles the shader source; the stand-in keeps a shader named as the source names it.
 		public Material(string contents)
 		{
+			m_PropsOwner = this;
 			string shaderName = contents ?? string.Empty;
 			int start = shaderName.IndexOf('"');
 			int end = start >= 0 ? shaderName.IndexOf('"', start + 1) : -1;
@@ -79,23 +110,23 @@ namespace UnityEngine
 		public Color GetColor(string propertyName)
 		{
 			Color c;
-			return m_Colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f);
+			return P.colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f);
 		}
 
 		public void SetColor(string propertyName, Color value)
 		{
-			m_Colors[propertyName] = value;
+			P.colors[propertyName] = value;
 		}
 
 		public float GetFloat(string propertyName)
 		{
 			float f;
-			return m_Floats.TryGetValue(propertyName, out f) ? f : 0f;
+			return P.floats.TryGetValue(propertyName, out f) ? f : 0f;
 		}
 
 		public void SetFloat(string propertyName, float value)
 		{
-			m_Floats[propertyName] = value;
+			P.floats[propertyName] = value;
 		}
 
 		public int GetInt(string propertyName)
@@ -111,55 +142,55 @@ namespace UnityEngine
 		public Vector4 GetVector(string propertyName)
 		{
 			Vector4 v;
-			return m_Vectors.TryGetValue(propertyName, out v) ? v : new Vector4(0f, 0f, 0f, 0f);
+			return P.vectors.TryGetValue(propertyName, out v) ? v : new Vector4(0f, 0f, 0f, 0f);
 		}
 
 		public void SetVector(string propertyName, Vector4 value)
 		{
-			m_Vectors[propertyName] = value;
+			P.vectors[propertyName] = value;
 		}
 
 		public Texture GetTexture(string propertyName)
 		{
 			Texture t;
-			return m_Textures.TryGetValue(propertyName, out t) ? t : null;
+			return P.textures.TryGetValue(propertyName, out t) ? t : null;
 		}
 
 		public void SetTexture(string propertyName, Texture value)
 		{
-			m_Textures[propertyName] = value;
+			P.textures[propertyName] = value;
 		}
 
 		public Vector2 GetTextureOffset(string propertyName)
 		{
 			Vector2 v;
-			return m_Offsets.TryGetValue(propertyName, out v) ? v : new Vector2(0f, 0f);
+			return P.offsets.TryGetValue(propertyName, out v) ? v : new Vector2(0f, 0f);
 		}
 
 		public void SetTextureOffset(string propertyName, Vector2 offset)
 		{
-			m_Offsets[propertyName] = offset;
+			P.offsets[propertyName] = offset;
 		}
 
 		public Vector2 GetTextureScale(string propertyName)
 		{
 			Vector2 v;
-			return m_Scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f);
+			return P.scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f);
 		}
 
 		public void SetTextureScale(string propertyName, Vector2 scale)
 		{
-			m_Scales[propertyName] = scale;
+			P.scales[propertyName] = scale;
 		}
 
 		public void EnableKeyword(string keyword)
 		{
-			m_Keywords.Add(keyword);
+			P.keywords.Add(keyword);
 		}
 
 		public void DisableKeyword(string keyword)
 		{
-			m_Keywords.Remove(keyword);
+			P.keywords.Remove(keyword);
 		}
 
 		// Unity readies the pass for GL drawing; nothing is drawn here.

@@ -35,7 +35,8 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		Color[] m_Pixels;
+		Color[] m_PixelData;
+		Texture2D m_PixelsOwner;
 		int m_Width;
 		int m_Height;
 
@@ -48,7 +49,22 @@ namespace UnityEngine
 			m_Width = Math.Max(0, width);
 			m_Height = Math.Max(0, height);
 			this.format = format;
-			m_Pixels = new Color[m_Width * m_Height];
+			m_PixelData = new Color[m_Width * m_Height];
+			m_PixelsOwner = this;
+		}
+
+		// A copy made by Instantiate (a plain member copy) takes its own pixels when it first touches them.
+		Color[] m_Pixels
+		{
+			get
+			{
+				if (!ReferenceEquals(m_PixelsOwner, this))
+				{
+					m_PixelData = (Color[])m_PixelData.Clone();
+					m_PixelsOwner = this;
+				}
+				return m_PixelData;
+			}
 		}
 
 		public TextureFormat format { get; private set; }
