@@ -32,7 +32,7 @@ namespace UnityEngine
 		public float length;
 		public WrapMode wrapMode = WrapMode.Default;
 
-		public AnimationEvent[] events
+		internal AnimationEvent[] events
 		{
 			get { return m_Events.ToArray(); }
 		}

@@ -53,7 +53,7 @@ namespace UnityEngine
 			set { sharedMaterial = value; }
 		}
 
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get { return GetComponentInParent<Rigidbody>(); }
 		}
@@ -184,18 +184,10 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool useGravity = true;
 
-		bool m_Sleeping;
-
 		public Vector3 position
 		{
 			get { return transform.position; }
 			set { transform.position = value; }
-		}
-
-		public Quaternion rotation
-		{
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
 		}
 
 		public void MovePosition(Vector3 position)
@@ -214,12 +206,12 @@ namespace UnityEngine
 			if (isKinematic)
 				return;
 			velocity += VelocityChange(force, mode);
-			m_Sleeping = false;
 		}
 
-		public void AddForceAtPosition(Vector3 force, Vector3 position)
+		// Off-centre pushes would also spin the body; only the velocity change is kept.
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
 		{
-			AddForce(force, ForceMode.Force);
+			AddForce(force, mode);
 		}
 
 		public void AddTorque(Vector3 torque)
@@ -232,7 +224,6 @@ namespace UnityEngine
 			if (isKinematic)
 				return;
 			angularVelocity += VelocityChange(torque, mode);
-			m_Sleeping = false;
 		}
 
 		Vector3 VelocityChange(Vector3 f, ForceMode mode)
@@ -249,55 +240,29 @@ namespace UnityEngine
 
 		public void Sleep()
 		{
-			m_Sleeping = true;
 			velocity = Vector3.zero;
 			angularVelocity = Vector3.zero;
 		}
 
+		// Sleeping is the simulation's business; nothing to wake here.
 		public void WakeUp()
 		{
-			m_Sleeping = false;
 		}
-
-		public bool IsSleeping()
-		{
-			return m_Sleeping;
-		}
-	}
-
-	public struct ContactPoint
-	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	// What OnCollisionEnter/Stay/Exit receive. Nothing here collides, so only a host or test makes one.
 	public class Collision
 	{
-		public Collision(Collider collider, ContactPoint[] contacts)
+		public Collision(Collider collider)
 		{
 			this.collider = collider;
-			this.contacts = contacts ?? new ContactPoint[0];
 		}
 
 		public Collider collider { get; private set; }
-		public ContactPoint[] contacts { get; private set; }
 
 		public GameObject gameObject
 		{
 			get { return collider != null ? collider.gameObject : null; }
-		}
-
-		public Transform transform
-		{
-			get { return collider != null ? collider.transform : null; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider != null ? collider.attachedRigidbody : null; }
 		}
 	}
 
@@ -321,8 +286,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		public static float maxAngularVelocity { get; set; } = 7f;
 

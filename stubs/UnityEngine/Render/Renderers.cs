@@ -97,13 +97,13 @@ namespace UnityEngine
 	{
 		Vector3[] m_Positions = new Vector3[2];
 
-		public Color startColor = Color.white;
-		public Color endColor = Color.white;
+		Color m_StartColor = Color.white;
+		Color m_EndColor = Color.white;
 
 		public void SetColors(Color start, Color end)
 		{
-			startColor = start;
-			endColor = end;
+			m_StartColor = start;
+			m_EndColor = end;
 		}
 
 		public void SetPosition(int index, Vector3 position)
@@ -129,11 +129,5 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
-	}
-
-	public class GUITexture : Behaviour
-	{
-		public Texture texture;
-		public Color color = Color.white;
 	}
 }

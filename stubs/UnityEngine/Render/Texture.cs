@@ -133,7 +133,7 @@ namespace UnityEngine
 		{
 		}
 
-		public void Apply(bool updateMipmaps)
+		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
 		{
 		}
 
