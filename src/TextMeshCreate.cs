@@ -1,5 +1,4 @@
 using GalnoZa.ActionHeroes;
-using UniLinq;
 using UnityEngine;
 using Exception = System.Exception;
 using IEnumerator = System.Collections.IEnumerator;
