@@ -1,5 +1,4 @@
 using UnityEngine;
-using FSM;
 using Schema;
 using Blendshape;
 
@@ -24,7 +23,7 @@ public class AppInitializer : MonoBehaviour
         Application.targetFrameRate = 60;
         Handheld.ClearShaderCache();
 
-        FSM.FSM.Instance.Init();
+        FSM.Instance.Init();
 
         if (BundleVersion.Cache.Check() == BundleVersion.CacheStatus.CacheNotUpdated)
         {
@@ -139,6 +138,6 @@ public class AppInitializer : MonoBehaviour
 			switcher.SwitchShaderNoShadow();
 		}
 #endif
-        FSM.FSM.Instance.Run();
+        FSM.Instance.Run();
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using StaticConf;
-using GameEvent;
 
 using BodyPart = CinematicEditor.FootballPlayerVO.BodyPart;
 

@@ -1,6 +1,6 @@
 using GameLogic;
 using UnityEngine;
-using StaticConf.Game;
+using static StaticConf.Game;
 
 public class ContinueMatchCommand : GameCommand
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using GestureTemplateSaved;
+using static GestureTemplateSaved;
 
 /// <summary>
 /// Drives the dribbling minigame as a state machine: setting Dribbling_phase fires the camera

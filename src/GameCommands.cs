@@ -3,7 +3,6 @@ using MatchSimulator;
 using GameLogic;
 using Commentary;
 using MatchDataConverter;
-using UIController;
 using FootballManagement;
 using GameModes;
 using GameplayCamera;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FSM;
 
 public class LevelLoaded : MonoBehaviour 
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Loader;
-using FSM;
 
 /// <summary>
 /// Loading screen driven by static settings. Callers run SetBehaviour before this object wakes, and
@@ -131,11 +130,11 @@ public class Loading : MonoBehaviour
 
         if (state == string.Empty)
         {
-            FSM.FSM.Instance.Evolve();
+            FSM.Instance.Evolve();
         }
         else
         {
-            FSM.FSM.Instance.ChangeState(state);
+            FSM.Instance.ChangeState(state);
         }
     }
 

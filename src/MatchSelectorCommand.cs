@@ -1,4 +1,4 @@
-using  StaticConf.Game;
+using static StaticConf.Game;
 
 public class MatchSelectorCommand : GameCommand
 {

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using FootballManagement;
 using Multiplayer;
+using Match = Multiplayer.Match;
+using Player = Multiplayer.Player;
 using SocialLib;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using StaticConf.Training;
+using static StaticConf.Training;
+using Training = Utils.Training;
 using Utils;
 using ObjectsPool;
 using StaticConf;

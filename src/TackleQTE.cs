@@ -58,11 +58,11 @@ public class TackleQTE : ActionShoot
 
     public override void StartingAction()
     {
-        FSM.FSM.Instance.ChangeState("action");
+        FSM.Instance.ChangeState("action");
     }
 
     public override void EndingAction()
     {
-        FSM.FSM.Instance.ChangeState("commentary");
+        FSM.Instance.ChangeState("commentary");
     }
 }

@@ -70,14 +70,14 @@ public class TrainingShoot : ActionShoot
 
     public override void StartingAction()
     {
-        FSM.FSM.Instance.ChangeState("action");
+        FSM.Instance.ChangeState("action");
         UIController.UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIController.UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
         trainingInfoContent.LockButton = true;
     }
 
     public override void EndingAction()
     {
-        FSM.FSM.Instance.ChangeState("train_running");
+        FSM.Instance.ChangeState("train_running");
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ public class TutorialShoot : ActionShoot
 
     public override void StartingAction()
     {
-        FSM.FSM.Instance.ChangeState("action");
+        FSM.Instance.ChangeState("action");
     }
 
     public override void EndingAction()

@@ -1,6 +1,6 @@
 using FootballManagement;
 using GameLogic;
-using StaticConf.Game;
+using static StaticConf.Game;
 using UIMenu;
 using UIMenu.UIConfig;
 using UnityEngine;

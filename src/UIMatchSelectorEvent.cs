@@ -1,6 +1,5 @@
 using FootballManagement;
 using FootballManagement.Conditions;
-using StaticConf.Game;
 using StaticConf.Values;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using FootballManagement;
-using StaticConf.Game;
 using System;
 using UIMenu;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Melnovel.Extensions;
-using Stadium;
 
 namespace AI
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using StaticConf;
-using StaticConf.Game;
 using StaticConf.Management.Schemas;
 using FootballManagement;
 using UIMenu;

@@ -1,4 +1,4 @@
-using StaticConf.Game;
+using static StaticConf.Game;
 
 namespace FSMStates
 {

@@ -4,7 +4,6 @@ using FootballManagement;
 using GameLogic;
 using Loader;
 using LifeEvents;
-using StaticConf.Game;
 using StaticConf.Management.Schemas;
 using UnityEngine;
 using RL;

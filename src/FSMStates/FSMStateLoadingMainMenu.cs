@@ -4,7 +4,6 @@ using GameLogic;
 using Loader;
 using Loader.BehaviourParams;
 using Newtonsoft.Json.Linq;
-using StaticConf.Game;
 using LifeEvents;
 using RL;
 using Social;

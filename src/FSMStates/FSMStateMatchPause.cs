@@ -1,5 +1,5 @@
 using UIMenu;
-using StaticConf.Game;
+using static StaticConf.Game;
 
 namespace FSMStates
 {

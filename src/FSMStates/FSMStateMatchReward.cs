@@ -1,6 +1,6 @@
 using UnityEngine;
 using UIMenu;
-using StaticConf.Game;
+using static StaticConf.Game;
 using FootballManagement;
 using Enums;
 

@@ -1,5 +1,4 @@
 using FootballManagement;
-using StaticConf.Game;
 using GameModes;
 
 namespace FSMStates

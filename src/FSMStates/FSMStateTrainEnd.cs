@@ -1,7 +1,7 @@
 using FootballManagement;
 using LifeEvents;
 using UIMenu;
-using StaticConf.Game;
+using static StaticConf.Game;
 
 namespace FSMStates
 {

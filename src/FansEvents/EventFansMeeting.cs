@@ -4,6 +4,7 @@ namespace FansEvents
     using LifeEvents;
     using UIMenu;
     using UnityEngine;
+    using TeamType = FootballManagement.TeamType;
 
     /// <summary>
     /// A two-choice fan meeting: yes changes energy and fan relation, no applies the relation loss,

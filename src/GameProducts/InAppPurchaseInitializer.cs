@@ -1,6 +1,6 @@
 using System;
 
-using InAppShop;
+using static InAppShop;
 using UIMenu;
 
 

@@ -1,7 +1,6 @@
 using System;
 
 using UIMenu;
-using InAppShop;
 using GameLogic;
 
 

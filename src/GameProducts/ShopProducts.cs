@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using InAppShop;
 using System.Linq;
 
 namespace GameProducts

@@ -1,5 +1,6 @@
 using UnityEngine;
 using FootballManagement;
+using TeamType = FootballManagement.TeamType;
 using GameDataBank;
 using UIMenu;
 using UIConstants;

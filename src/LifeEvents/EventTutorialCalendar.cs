@@ -31,7 +31,7 @@ namespace LifeEvents
 			requirements.LocalPrefNotExists = "tutorial_calendar_ui";
 		}
 
-		protected override void SetNextEvent(LifeEventChoice.Choices choice, ref string nextEventId)
+		protected override void SetNextEvent(Choices choice, ref string nextEventId)
 		{
 			// The next event is the popup whatever choice the player makes.
 			nextEventId = "EventTutorialCalendarPopup";

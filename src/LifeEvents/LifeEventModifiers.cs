@@ -1,5 +1,5 @@
 using UnityEngine;
-using StaticConf.Game;
+using static StaticConf.Game;
 using GameUI;
 using UIMenu;
 using FootballManagement;

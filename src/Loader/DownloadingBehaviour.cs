@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using FSM;
 
 namespace Loader
 {
@@ -39,7 +38,7 @@ namespace Loader
 
         public override void EndOperation()
         {
-            FSM.FSM.Instance.ChangeState("loading_main_menu");
+            FSM.Instance.ChangeState("loading_main_menu");
         }
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Multiplayer.Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer
 {

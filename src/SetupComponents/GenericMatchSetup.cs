@@ -76,9 +76,9 @@ namespace SetupComponents {
         /// state type, the cast throws or the loop hits null.
         /// </summary>
         private void InitStatesWithCamera(Camera mainCamera) {
-            FSM.FSMStateWithCamera[] stateWithCamera = {
-                (FSM.FSMStates.FSMStateAction)FSM.FSM.Instance.System.GetStateByStateID("action"),
-				(FSM.FSMStates.FSMStateCheckCompetitionWon)FSM.FSM.Instance.System.GetStateByStateID("check_competition_won")
+            FSMStateWithCamera[] stateWithCamera = {
+                (FSMStates.FSMStateAction)FSM.Instance.System.GetStateByStateID("action"),
+				(FSMStates.FSMStateCheckCompetitionWon)FSM.Instance.System.GetStateByStateID("check_competition_won")
             };
             for (int stateId = 0; stateId < stateWithCamera.Length; stateId++) {
                 stateWithCamera[stateId].SetSceneCamera(mainCamera);

@@ -1,5 +1,4 @@
 namespace SetupComponents {
-    using FSM;
     using System;
     using UnityEngine;
 

@@ -116,7 +116,7 @@ namespace SetupComponents {
             GameObject stadiumGo = MatchResourcesManager.Instance.GetObjectByID("Stadium");
             var crowdCtrlStadium = stadiumGo.GetComponent<CrowdController>();
             if (crowdCtrlStadium != null) {
-                crowdCtrlUnsubscriber = FSM.FSM.Instance.Subscribe(crowdCtrlStadium);
+                crowdCtrlUnsubscriber = FSM.Instance.Subscribe(crowdCtrlStadium);
             }
             MatchResourcesManager.Instance.ReleaseObject(stadiumGo);
         }

@@ -31,6 +31,10 @@ namespace UIAnimations
         PORTRAIT,
         BOTH
     }
+    /// <summary>
+    /// Internal, used only within the animation assembly's manager.
+    /// </summary>
+    internal enum ANIMATION_MANAGER_STATE{ANIMATION_STATE_INITIAL, ANIMATION_STATE_SIMULTANEOUS, ANIMATION_STATE_SEQUENTIAL, ANIMATION_STATE_FINISHED};
 
     /// <summary>
     /// Groups tweens and frame animations and fires the group callback when all of them have

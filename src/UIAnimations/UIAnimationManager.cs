@@ -641,7 +641,7 @@ namespace UIAnimations
 
         public void PlayAnimationReverse()
         {
-            this.ForceAnimationDirectionTo(ANIMATION_DIRECTION.REVERSE);
+            this.ForceAnimationDirectionTo(ANIMATION_DIRECTION.BACKWARDS);
             this.PlayAnimation();
         }
 

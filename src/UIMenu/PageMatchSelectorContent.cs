@@ -4,7 +4,7 @@ namespace UIMenu
     using GameLogic;
     using GameModes;
     using LifeEvents;
-    using StaticConf.Game;
+    using static StaticConf.Game;
     using UIAnimations;
     using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using FootballManagement;
-using LocalizationManager;
 
 namespace UIMenu
 {

@@ -78,12 +78,12 @@ namespace UIMenu
                 uiAchievementsDescriptorList.Add(elems.Zero.ID, zero);
                 // The hero gets no SetInfo here, unlike the zero.
                 uiAchievementsDescriptorList.Add(elems.Hero.ID, hero);
-                zero.SetInfo(LocalizationManager.LanguageLabelManager.Instance().GetText(elems.Zero.LabelKey), elems.Zero.IconName);
+                zero.SetInfo(LanguageLabelManager.Instance().GetText(elems.Zero.LabelKey), elems.Zero.IconName);
                 for (int i = 0; i < elems.AscentList.Length; i++)
                 {
                     var elem = this.filler.AddElem(elems.AscentList[i].ID.ToString()).GetComponent<UIAscentElem>();
                     uiAchievementsDescriptorList.Add(elems.AscentList[i].ID, elem);
-                    elem.SetInfo(LocalizationManager.LanguageLabelManager.Instance().GetText(elems.AscentList[i].LabelKey), elems.AscentList[i].IconName);
+                    elem.SetInfo(LanguageLabelManager.Instance().GetText(elems.AscentList[i].LabelKey), elems.AscentList[i].IconName);
                 }
             }
         }

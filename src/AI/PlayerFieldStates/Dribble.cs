@@ -39,7 +39,7 @@ namespace AI.PlayerFieldStates {
 		/// <summary>
 		/// The opponent th.
 		/// </summary>
-		private System.Collections.Generic.SortedList<float, global::Player> opponentTh; 
+		private System.Collections.Generic.SortedList<float, Player> opponentTh; 
 		
 		/// <summary>
 		/// Create this instance.
