@@ -1,5 +1,4 @@
 using UnityEngine;
-using Kit.UI;
 
 /// <summary>
 /// Start and OnDestroy are empty, so this component runs no logic of its own.

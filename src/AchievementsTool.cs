@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Kit;
 
 /// <summary>
 /// Singleton over AchievementConnector. It connects once, re-raises the connector's update events,

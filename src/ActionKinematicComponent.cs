@@ -2,10 +2,6 @@ using System;
 using UnityEngine;
 
 using GameplayCamera;
-using GameplayCamera.GameplayTransformations;
-using GameplayCamera.GameplayTransformations.TransformationAnimations;
-using GameplayCamera.GameplayTransformations.TransformationAnimations.AnimationCurves;
-using Configuration;
 
 /// <summary>
 /// Switches to kinematic cameras and sets ball kinematic targets in response to player animation

@@ -1,9 +1,6 @@
 using UnityEngine;
 
 using GameplayCamera;
-using GameplayCamera.GameplayTransformations;
-using GameplayCamera.GameplayTransformations.TransformationAnimations;
-using GameplayCamera.GameplayTransformations.TransformationAnimations.AnimationCurves;
 		
 /// <summary>
 /// Asset listing the kinematic camera entries that ActionKinematicComponent loads when it starts.

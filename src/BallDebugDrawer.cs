@@ -1,5 +1,4 @@
 using UnityEngine;
-using FastLoc;
 
 /// <summary>
 /// No members, so adding this component has no effect of its own.

@@ -1,5 +1,6 @@
 using System;
 using RL;
+using LoadRequest = RL.LoadRequest;
 using UnityEngine;
 using ABM;
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Gfx;
 
 /// <summary>
 /// Writes textures onto shared materials, so every renderer using them changes too.

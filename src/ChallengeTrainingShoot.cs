@@ -1,5 +1,4 @@
 using UnityEngine;
-using Gfx;
 using UIMenu;
 
 /**

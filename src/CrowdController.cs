@@ -1,5 +1,4 @@
 using UnityEngine;
-using Gfx;
 
 [RequireComponent(typeof(CrowdAnimatorController))]
 [RequireComponent(typeof(SparkAnimatorController))]

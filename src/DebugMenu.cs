@@ -1,7 +1,4 @@
 using UnityEngine;
-using FastLoc;
-using FastApp;
-using GoalbookUtils;
 
 /// <summary>
 /// This class is kind of janky because all prefabs created must persist through

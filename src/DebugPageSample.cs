@@ -1,7 +1,4 @@
 using UnityEngine;
-using FastLoc;
-using FastObjectPool;
-using GoalbookUtils;
 
 using StaticConf;
 

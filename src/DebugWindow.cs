@@ -1,7 +1,4 @@
 using UnityEngine;
-using FastLoc;
-using FastApp;
-using GoalbookUtils;
 
 /// <summary>
 /// Allows us to drag this menu around to different places on screen and store 

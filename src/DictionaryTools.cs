@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // DICTIONARY TOOLS: set of tools for work faster on dictionaries.
-public static class DictionaryTools
+public static class DictionaryTool
 {
 	public static T GetValueClass<T>(Dictionary<string, object> iDictionary, string iKey, T defaultValue) where T : class
 	{

@@ -2,7 +2,6 @@ using UnityEngine;
 using FootballManagement;
 using MiniJSON;
 using System.Security.Cryptography;
-using GameManager;
 
 /// <summary>
 /// Restores backups after a crash, then loads the career or creates a new one once per instance,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using FootballManagement;
-using ENUM_AND_DEFINES;
 using Utils;
 using UIMenu;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameManagement;
 using MatchDataConverter;
 using FootballManagement;
 using MatchSimulator;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using FastLoc;
-using GoalbookUtils;
 
 
 /// <summary>

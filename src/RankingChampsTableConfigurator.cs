@@ -3,7 +3,6 @@ using FootballManagement;
 using System.Linq;
 using UnityEngine;
 using System;
-using definitions;
 
 public class RankingChampsTableConfigurator : MonoBehaviour {
 

@@ -1,5 +1,3 @@
-using ActionLogic;
-using ActionSchemas;
 
 // Executes the players action - goal kick - (standing ball of flying ball).
 public class RegularShoot : ActionShoot

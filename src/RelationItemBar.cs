@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityConstant;
 using StaticConf;
 
 /// <summary>

@@ -267,13 +267,13 @@ public class SchemaBind
 
                 GameEvent gameEvnt = GameEventsConverter.GetEventByName((string)evnt["id"]);
 
-                bool  endCondition = DictionaryTools.GetValueStruct<bool>(evnt, "end_condition", false);
-                bool  timeSet      = DictionaryTools.GetValueStruct<bool>(evnt, "timeout_set", false);
-                bool  timeMul      = DictionaryTools.GetValueStruct<bool>(evnt, "timeout_mul", false);
+                bool  endCondition = DictionaryTool.GetValueStruct<bool>(evnt, "end_condition", false);
+                bool  timeSet      = DictionaryTool.GetValueStruct<bool>(evnt, "timeout_set", false);
+                bool  timeMul      = DictionaryTool.GetValueStruct<bool>(evnt, "timeout_mul", false);
                 // The defaults give a set time of 0 and a neutral multiplier of 1. Values are
                 // stored only when the matching flag is true.
-                float setVal       = float.Parse(DictionaryTools.GetValueString(evnt, "timeout_set_val", "0.0" ));
-                float mulVal       = float.Parse(DictionaryTools.GetValueString(evnt, "timeout_mul_val", "1.0" ));
+                float setVal       = float.Parse(DictionaryTool.GetValueString(evnt, "timeout_set_val", "0.0" ));
+                float mulVal       = float.Parse(DictionaryTool.GetValueString(evnt, "timeout_mul_val", "1.0" ));
                 
                 if(endCondition)
                 {

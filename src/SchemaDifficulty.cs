@@ -2,6 +2,7 @@ using System;
 using FootballManagement;
 using MatchSimulator;
 using StaticConf;
+using Player = FootballManagement.Player;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Plugins;
-using Message;
 
 /// <summary>
 /// In control-type enhanced training the action view is shown only on the first retry; later

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using GameplayCamera;
 
-using Plugins;
-using Message;
 
 /// <summary>
 /// For control-type enhanced training the camera points from the ball to the goal centre instead of

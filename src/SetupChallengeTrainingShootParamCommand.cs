@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Message;
-using Plugins;
 
 /// <summary>
 /// Wind comes from the challenge data with the vertical part always zero.

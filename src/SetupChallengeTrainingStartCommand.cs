@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Message;
-using Plugins;
 
 public class SetupChallengeTrainingStartCommand : SetupTrainingStartCommand
 {

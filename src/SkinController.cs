@@ -1,7 +1,6 @@
 using FootballManagement;
 using RL;
 using System;
-using Common;
 using UnityEngine;
 
 /// <summary>

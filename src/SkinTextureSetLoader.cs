@@ -1,9 +1,8 @@
 using UnityEngine;
 using System;
 using RL;
+using LoadRequest = RL.LoadRequest;
 using ABM;
-using FM.Unity;
-using FM.CSharp;
 
 /// <summary>
 /// Builds a skin material from three textures, the colour map named by skinType plus a shared

@@ -4,8 +4,8 @@ using Utils;
 using System.Collections;
 using System.Collections.Generic;
 using FootballManagement;
-using Kampai.AudioKit;
 using RL;
+using LoadRequest = RL.LoadRequest;
 public class SlotMachineProgram : MonoBehaviour
 {
     private const string Atlas_SlotMachine = "SlotMachineAtlas";

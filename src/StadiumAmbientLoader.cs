@@ -2,10 +2,9 @@ using System.Collections;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using FM.Unity;
 using ABM;
 using RL;
-using FM.CSharp;
+using LoadRequest = RL.LoadRequest;
 using Res = RL;
 
 /// <summary>

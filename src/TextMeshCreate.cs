@@ -1,4 +1,3 @@
-using GalnoZa.ActionHeroes;
 using UniLinq;
 using UnityEngine;
 using Exception = System.Exception;

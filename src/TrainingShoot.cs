@@ -1,4 +1,3 @@
-using SaveSystem;
 using StaticConf;
 
 public class TrainingShoot : ActionShoot
@@ -71,7 +70,7 @@ public class TrainingShoot : ActionShoot
     public override void StartingAction()
     {
         FSM.Instance.ChangeState("action");
-        UIController.UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIController.UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
+        UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
         trainingInfoContent.LockButton = true;
     }
 
@@ -103,7 +102,7 @@ public class TrainingShoot : ActionShoot
         {
             // The mini game ended without an end condition; the training info button is unlocked
             // again.
-            UIController.UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIController.UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
+            UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
             trainingInfoContent.LockButton = false;
         }
         else if (programId == batchPrograms.GetOrderedProgramsID()[3])
@@ -113,7 +112,7 @@ public class TrainingShoot : ActionShoot
             if (!ScheduledEnhancedTraining.Instance.ExtraKicksComplete() ||
                 !ScheduledEnhancedTraining.Instance.ExtraTimeComplete())
             {
-                UIController.UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIController.UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
+                UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
                 trainingInfoContent.LockButton = true;
                 WaitUtils waitUtils = GameplayComponents.Instance.GetObjectComponent<WaitUtils>(GameComponentsID.WaitUtils);
                 if (waitUtils != null)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using HedgehogTeam.EasyTouch;
 using Utils;
 
 [System.Serializable]

@@ -2,7 +2,6 @@ using FootballManagement;
 using GameLogic;
 using static StaticConf.Game;
 using UIMenu;
-using UIMenu.UIConfig;
 using UnityEngine;
 using Utils;
 
@@ -49,7 +48,7 @@ public class UIDailySelectorEventInfo : MonoBehaviour
     private void UpdateTickets(ChallengeType currentChallenge)
     {
         // NONE and MATCH challenges use no tickets, so the ticket UI is hidden for them.
-        if (currentChallenge == ChallengeType.NONE || currentChallenge == ChallengeType.MATCH)
+        if (currentChallenge == ChallengeType.UNDEFINED || currentChallenge == ChallengeType.MATCH)
         {
             NGUITools.SetActive(ticketsUI, false);
         }

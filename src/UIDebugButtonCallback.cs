@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine;
-using FastLoc;
-using FastApp;
-using GoalbookUtils;
 
 /// <summary>
 /// All button callbacks must inherit from UIDebugButtonCallback.

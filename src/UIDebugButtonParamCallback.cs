@@ -1,6 +1,4 @@
 using UnityEngine;
-using FastLoc;
-using GoalbookUtils;
 
 /// <summary>
 /// All button callbacks that take parameters must inherit from UIDebugButtonParamCallback.

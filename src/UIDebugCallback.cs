@@ -1,7 +1,4 @@
 using UnityEngine;
-using FastLoc;
-using FastApp;
-using GoalbookUtils;
 
 /// <summary>
 /// Provides the base for UIDebugButtonCallback, UIDebugButtonParamCallback and UIDebugLabelCallback. 

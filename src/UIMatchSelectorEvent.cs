@@ -1,6 +1,4 @@
 using FootballManagement;
-using FootballManagement.Conditions;
-using StaticConf.Values;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Melnovel.Extensions;
 
 namespace AI
 {

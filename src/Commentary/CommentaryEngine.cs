@@ -5,10 +5,10 @@ using System.Collections.Generic;
 using MatchSimulator;
 using MatchSimulator.StaticConf;
 using MatchSimulator.StaticConf.ID;
+using Outcome = MatchSimulator.StaticConf.ID.Outcome;
 
 using FootballManagement;
 
-using UMath;
 using System;
 using Analyzer;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using StaticConf;
-using StaticConf.Management.Schemas;
 using FootballManagement;
 using UIMenu;
 using UnityEngine;

@@ -133,9 +133,9 @@ namespace FSMStates
 			{
 				LifeEvents.LifeEvent[] events;
 				
-				LifeEvents.LifeEventsManager.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (allowedExtractors[i], out events);
+				LifeEvents.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (allowedExtractors[i], out events);
 				
-				if (error == LifeEvents.LifeEventsManager.LifeEventsError.NoError)
+				if (error == LifeEvents.LifeEventsError.Available)
 				{
 					count += events.Length;
 					
@@ -148,9 +148,9 @@ namespace FSMStates
 			// Tagged events are a fallback, tried only when the normal extractors gave nothing.
 			if (count <= 0)
 			{
-				LifeEvents.LifeEventsManager.LifeEventsError errorTag = LifeEvents.LifeEventsManager.Instance.ExtractEventWithTags(allowedExtractorTags, out eventsTag);
+				LifeEvents.LifeEventsError errorTag = LifeEvents.LifeEventsManager.Instance.ExtractEventWithTags(allowedExtractorTags, out eventsTag);
 			
-				if (errorTag == LifeEvents.LifeEventsManager.LifeEventsError.NoError)
+				if (errorTag == LifeEvents.LifeEventsError.Available)
 				{
 					count += eventsTag.Length;
 					

@@ -4,11 +4,9 @@ using FootballManagement;
 using GameLogic;
 using Loader;
 using LifeEvents;
-using StaticConf.Management.Schemas;
 using UnityEngine;
 using RL;
 using Utils;
-using Amazon;
 
 namespace FSMStates
 {

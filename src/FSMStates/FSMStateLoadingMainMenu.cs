@@ -2,16 +2,11 @@ using ABM;
 using FootballManagement;
 using GameLogic;
 using Loader;
-using Loader.BehaviourParams;
-using Newtonsoft.Json.Linq;
 using LifeEvents;
 using RL;
-using Social;
+using LoadRequest = RL.LoadRequest;
 using UnityEngine;
 using System;
-using Enums;
-using StaticConf.Management.Schemas;
-using Amazon;
 
 namespace FSMStates
 {

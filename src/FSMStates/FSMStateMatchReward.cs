@@ -2,7 +2,6 @@ using UnityEngine;
 using UIMenu;
 using static StaticConf.Game;
 using FootballManagement;
-using Enums;
 
 namespace FSMStates
 {

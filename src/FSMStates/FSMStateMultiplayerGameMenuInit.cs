@@ -1,4 +1,3 @@
-using GameCommands;
 using UIMenu;
 
 namespace FSMStates

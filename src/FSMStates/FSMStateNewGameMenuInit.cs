@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extensions;
 
 namespace FSMStates
 {
@@ -129,9 +128,9 @@ namespace FSMStates
 				LifeEvents.LifeEvent[] events;
 				
 
-				LifeEvents.LifeEventsManager.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (allowedExtractors[i], out events);
+				LifeEvents.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (allowedExtractors[i], out events);
 				
-				if (error == LifeEvents.LifeEventsManager.LifeEventsError.NoError)
+				if (error == LifeEvents.LifeEventsError.Available)
 				{
 					count += events.Length;
 					

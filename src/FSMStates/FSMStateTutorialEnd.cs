@@ -44,9 +44,9 @@ namespace FSMStates
 			LifeEvents.LifeEvent[] events = null;
 			
 			// Extracciï¿½n de eventos
-			LifeEvents.LifeEventsManager.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (StaticConf.LifeEvents.ExtractorId.Story, out events);
+			LifeEvents.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (StaticConf.LifeEvents.ExtractorId.Story, out events);
 			
-			if (error == LifeEvents.LifeEventsManager.LifeEventsError.NoError)
+			if (error == LifeEvents.LifeEventsError.Available)
 			{
 				// Only counted when extraction succeeds; on any error the events array is not
 				// read.
@@ -60,7 +60,7 @@ namespace FSMStates
 			
 			error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (StaticConf.LifeEvents.ExtractorId.PluginTutorial, out events);
 			
-			if (error == LifeEvents.LifeEventsManager.LifeEventsError.NoError)
+			if (error == LifeEvents.LifeEventsError.Available)
 			{
 				pendingEventsCount += events.Length;
 				

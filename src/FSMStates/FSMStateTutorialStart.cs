@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCommands;
 using GameModes;
 
 namespace FSMStates
@@ -56,9 +55,9 @@ namespace FSMStates
 			LifeEvents.LifeEvent [] events = null;
 			
 			// Extracciï¿½n de eventos
-			LifeEvents.LifeEventsManager.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (StaticConf.LifeEvents.ExtractorId.Story, out events);
+			LifeEvents.LifeEventsError error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (StaticConf.LifeEvents.ExtractorId.Story, out events);
 			
-			if (error == LifeEvents.LifeEventsManager.LifeEventsError.NoError)
+			if (error == LifeEvents.LifeEventsError.Available)
 			{
 				// A failed extraction adds nothing, so zero events means the match starts
 				// immediately.
@@ -72,7 +71,7 @@ namespace FSMStates
 			
 			error = LifeEvents.LifeEventsManager.Instance.ExtractEventFrom (StaticConf.LifeEvents.ExtractorId.PluginTutorial, out events);
 			
-			if (error == LifeEvents.LifeEventsManager.LifeEventsError.NoError)
+			if (error == LifeEvents.LifeEventsError.Available)
 			{
 				pendingEventsCount += events.Length;
 				

@@ -1,4 +1,3 @@
-using HighWay.Data;
 using UnityEngine;
 using System;
 using System.Collections;

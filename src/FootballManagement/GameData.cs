@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FootballManagement;
 using UnityEngine;
-using HighWay.Data;
 
 
 namespace FootballManagement

@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using SevenZip.Compression.LZMA;
 using MiniJSON;
 using System.Security.Cryptography;
-using TranslationTool;
 using FootballManagement;
 using System.Reflection.Emit;
-using GameManager;
 
 namespace FootballManagement
 {

@@ -1,9 +1,6 @@
 using FootballManagement;
 using UnityEngine;
 using MiniJSON;
-using locKnowledge;
-using GameManager;
-using Office;
 
 namespace FootballManagement
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Teldazo.UnityUtils;
-using FootballClassLibrary.Archiving;
 using StaticConf.Management;
 using UnityEngine;
 

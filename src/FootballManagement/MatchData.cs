@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using HighWay.Data; // WeekOfYear
 using UnityEngine;
-using MatchUtils;
 
 namespace FootballManagement
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ProtocolBuffers;
 using UnityEngine;
 
 namespace FootballManagement

@@ -792,7 +792,7 @@ public class Player
         get
         {
             return (data.CurrentChallenge == Utils.ChallengeType.MATCH && MayPlayChallengeMatch()) || 
-                (data.CurrentChallenge != Utils.ChallengeType.NONE && data.CurrentChallenge != Utils.ChallengeType.MATCH);
+                (data.CurrentChallenge != Utils.ChallengeType.UNDEFINED && data.CurrentChallenge != Utils.ChallengeType.MATCH);
         }
     }
 
@@ -2513,7 +2513,7 @@ public class Player
     /// </summary>
     public void GenerateNewChallenge()
     {
-        if (data.CurrentChallenge == Utils.ChallengeType.NONE)
+        if (data.CurrentChallenge == Utils.ChallengeType.UNDEFINED)
         {
             Utils.ChallengeType[] availableMinigames = new Utils.ChallengeType[]{
                 Utils.ChallengeType.TENPINCHALLENGE,
@@ -2585,7 +2585,7 @@ public class Player
 
     public bool StartChallengeTraining()
     {
-        if (data.CurrentChallenge != Utils.ChallengeType.NONE && data.CurrentChallenge != Utils.ChallengeType.MATCH)
+        if (data.CurrentChallenge != Utils.ChallengeType.UNDEFINED && data.CurrentChallenge != Utils.ChallengeType.MATCH)
         {
             Utils.ChallengeTraining.StartNew(Data.CurrentChallenge, Data.CurrentChallengeLevel, Utils.ChallengeTraining.GivePrize);
             return true;

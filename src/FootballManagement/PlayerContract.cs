@@ -1,5 +1,4 @@
 using UnityEngine;
-using StaticConf.Management;
 
 using PlayerContractDataInfo = FootballManagement.PlayerContractData.PlayerContractDataInfo;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Utils;
-using Data;
 using FootballManagement;
 
 namespace FootballManagement
@@ -497,7 +496,7 @@ namespace FootballManagement
 			if (info.type == PlayerType.Main &&
 			    itemData.Type != ItemType.Feature)
 			{
-				Metrics.MetricsEvents.PostPurchaseItem(itemData.ID,
+				MetricsEvents.PostPurchaseItem(itemData.ID,
 				                                       itemData.Type.ToString(),
 				                                       itemData.Level);
 			}
@@ -632,7 +631,7 @@ namespace FootballManagement
 
 			if (info.type == PlayerType.Main)
 			{
-				Metrics.MetricsEvents.PostPurchaseItem (consumable.ID,
+				MetricsEvents.PostPurchaseItem (consumable.ID,
 				                                        consumable.Type.ToString(),
 				                                        consumable.Level);
 			}

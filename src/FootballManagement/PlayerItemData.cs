@@ -1,4 +1,3 @@
-using HighWay.Data;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 using FootballManagement;
-using MatchEvents;
+using TeamType = FootballManagement.TeamType;
 using MatchDataConverter;
-using GameEvents;
-using SimpleFSM;
 using LifeEvents;
 using UIMenu;
 

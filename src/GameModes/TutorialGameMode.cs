@@ -1,8 +1,6 @@
 using UnityEngine;
 using FootballManagement;
-using MatchEvents;
 using MatchDataConverter;
-using GameEvents;
 using LifeEvents;
 using UIMenu;
 

@@ -1,6 +1,5 @@
 using FootballManagement;
 using MatchDataConverter;
-using SimpleFSM;
 
 namespace GameModes {
   public class ZenmeLorGameModeConf {}

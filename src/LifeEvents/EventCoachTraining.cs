@@ -1,6 +1,5 @@
 using UnityEngine;
 using LifeEvents;
-using StaticConf.LifeEvents;
 using FootballManagement;
 
 namespace LifeEvents

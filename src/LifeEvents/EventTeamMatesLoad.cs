@@ -1,9 +1,7 @@
 using UnityEngine;
 using FootballManagement;
 using TeamType = FootballManagement.TeamType;
-using GameDataBank;
 using UIMenu;
-using UIConstants;
 
 namespace LifeEvents
 {

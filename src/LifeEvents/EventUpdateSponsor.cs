@@ -1,7 +1,5 @@
 using UnityEngine;
 using FootballManagement;
-using GameDataBank;
-using UIConstants;
 using UIMenu;
 using Utils;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using static StaticConf.Game;
-using GameUI;
 using UIMenu;
 using FootballManagement;
 using GameModes;

@@ -4,7 +4,6 @@ using UnityEngine;
 
 
 using FootballManagement;
-using GlobalConstants;
 
 namespace LifeEvents
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FootballManagement;
-using GameManager;
-using Fenrolor;
-using UIParticleEmitter;
 using UnityEngine;
 
 

@@ -1,7 +1,4 @@
 using FootballManagement;
-using GameManager;
-using Fenrolor;
-using UIParticleEmitter;
 using UnityEngine;
 
 
@@ -163,7 +160,7 @@ namespace LifeEvents
         private int BeginEventsWithTags(int tagMask)
         {
             LifeEvent[] inEffectEvents = null;
-            if (LifeEventsManager.Instance.ExtractEventWithTags(tagMask, out inEffectEvents) == GigaResult.Success)
+            if (LifeEventsManager.Instance.ExtractEventWithTags(tagMask, out inEffectEvents) == LifeEventsError.Available)
             {
                 LifeEventsManager.Instance.BeginEvents(inEffectEvents);
                 return inEffectEvents.Length;
@@ -178,7 +175,7 @@ namespace LifeEvents
         private int BeginEventsFrom(int extractorId)
         {
             LifeEvent[] inEffectEvents = null;
-            if (LifeEventsManager.Instance.ExtractEventFrom(extractorId, out inEffectEvents) == GigaResult.Success)
+            if (LifeEventsManager.Instance.ExtractEventFrom(extractorId, out inEffectEvents) == LifeEventsError.Available)
             {
                 LifeEventsManager.Instance.BeginEvents(inEffectEvents);
                 return inEffectEvents.Length;

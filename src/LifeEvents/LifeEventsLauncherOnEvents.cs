@@ -1,6 +1,4 @@
 using FootballManagement;
-using GameManager;
-using UIParticleEmitter;
 using UnityEngine;
 
 namespace LifeEvents

@@ -2,6 +2,7 @@ using UnityEngine;
 using GameLogic;
 using UIMenu;
 using FootballManagement;
+using TeamType = FootballManagement.TeamType;
 
 namespace LifeEvents
 {

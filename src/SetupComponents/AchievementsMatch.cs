@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Kit2;
-using Identifiers;
 
 namespace SetupComponents {
     public class AchievementsMatch : GameSetupComponent {

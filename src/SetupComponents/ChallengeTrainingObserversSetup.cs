@@ -1,4 +1,3 @@
-using ActionSchemas;
 
 
 // ObserversSetup - Subscribes some observers sequence in a static and strict mode

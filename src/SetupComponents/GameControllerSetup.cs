@@ -1,6 +1,5 @@
 using GameModes;
 using GameLogic;
-using Timing;
 
 namespace SetupComponents
 {

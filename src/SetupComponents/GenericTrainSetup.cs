@@ -1,9 +1,7 @@
 using UnityEngine;
 using FootballManagement;
-using Timing;
 using Commentary;
 using GameModes;
-using MatchSimulator.CoachSpeeches;
 
 namespace SetupComponents
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using FootballManagement;
-using MatchPlayerInput;
-using Timing;
 using GameLogic;
-using CollectiblesDefinition;
 using Commentary;
 using MatchSimulator;
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using FootballManagement;
 using GameModes;
 using GameLogic;
-using Timing;
-using MatchSimulator.CoachSpeeches;
 
 namespace SetupComponents
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using GameModes;
 using GameLogic;
-using Timing;
-using MatchSimulator.CoachSpeeches;
 
 namespace SetupComponents
 {

@@ -1,5 +1,4 @@
 using MatchSimulator;
-using SchemaBinding;
 using GraphicsEffects;
 
 namespace SetupComponents

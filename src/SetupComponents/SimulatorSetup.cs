@@ -1,5 +1,4 @@
 using MatchSimulator;
-using SchemaBinding;
 using GraphicsEffects;
 
 namespace SetupComponents
@@ -34,14 +33,14 @@ namespace SetupComponents
                 // Regular matches wait 120 frames before each action; the other match types wait
                 // only 1.
                 SimulatorConfiguration.Instance.SetPhasesCustomProp(PhaseCustomProp.FrameBeforeAction, 120);
-                SchemaBinding.SchemaBindManager.SpecularEnabled = true;
+                SchemaBindManager.SpecularEnabled = true;
             }
             else if (setupData.matchData.matchType == MatchDataConverter.FootballMatchType.Training ||
                     setupData.matchData.matchType == MatchDataConverter.FootballMatchType.Challenge)
             {
                  setupData.simulator = SimulatorTools.CreateSimulator(setupData.matchData, setupData.matchData.SpecialRules);
                 SimulatorConfiguration.Instance.SetPhasesCustomProp(PhaseCustomProp.FrameBeforeAction, 1);                
-                SchemaBinding.SchemaBindManager.SpecularEnabled = false;
+                SchemaBindManager.SpecularEnabled = false;
 
                 ((SoccerDirectorData)setupData.simulator.DirectorData).RegularPauseTimeThreshold = 10000;
                 ((SoccerDirectorData)setupData.simulator.DirectorData).RegularEndTimeThreshold = 10001;
@@ -52,7 +51,7 @@ namespace SetupComponents
             {
                 setupData.simulator = SimulatorTools.CreateSimulator(setupData.matchData, setupData.matchData.SpecialRules);
                 SimulatorConfiguration.Instance.SetPhasesCustomProp(PhaseCustomProp.FrameBeforeAction, 1);               
-                SchemaBinding.SchemaBindManager.SpecularEnabled = false;
+                SchemaBindManager.SpecularEnabled = false;
 
                 ((SoccerDirectorData)setupData.simulator.DirectorData).RegularPauseTimeThreshold = 10000;
                 ((SoccerDirectorData)setupData.simulator.DirectorData).RegularEndTimeThreshold = 10001;

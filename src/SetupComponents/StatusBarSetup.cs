@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 
 using StaticConf;
-using SaveSystem;
-using DataManagement;
-using GameModes.Campaign;
 
 namespace SetupComponents
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameModes;
 using GameLogic;
-using Timing;
 
 namespace SetupComponents
 {

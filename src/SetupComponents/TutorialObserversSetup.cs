@@ -1,6 +1,5 @@
 using System;
 
-using SaveSystem;
 
 namespace SetupComponents
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using FastObjectPool;
-using FastLoc;
 using StaticConf;
 
 namespace StaticConf {

@@ -1,9 +1,5 @@
 using UnityEngine;
 using StaticConf;
-using FastObjectPool;
-using FastLoc;
-using FastResLoader;
-using EA;
 
 namespace StaticConf {
     public static class CommentaryJSON

@@ -1,4 +1,3 @@
-using FastLoc;
 
 namespace StaticConf
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GoalbookUtils;
 using System.Linq;
 
 namespace StaticConf {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using LifeEvents;
 using UIMenu;
-using UIConstants;
 using FootballManagement;
 
 namespace StoryIntroEvents

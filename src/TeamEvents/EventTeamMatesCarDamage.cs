@@ -1,7 +1,6 @@
 using UnityEngine;
 using LifeEvents;
 using FootballManagement;
-using GameDataBank;
 using UIMenu;
 
 namespace TeamEvents

@@ -1,7 +1,4 @@
 using FootballManagement;
-using FootballManagement.Trophies;
-using Helpers;
-using StaticConf.Management;
 using System;
 using UnityEngine;
 

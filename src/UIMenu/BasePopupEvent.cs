@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SimpleJSON;
 using LifeEvents;
 
 // Este se dispara con botón siguiente. Página 1, 2... X veces y pasa a opción única o dupla.

@@ -1,4 +1,3 @@
-using Commons;
 using UnityEngine;
 
 namespace UIMenu

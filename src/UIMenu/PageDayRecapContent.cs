@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using FootballManagement;
-using Multiplayer.Server;
 
 
 namespace UIMenu

@@ -1,4 +1,3 @@
-using Multiplayer.Models;
 using System;
 using UnityEngine;
 

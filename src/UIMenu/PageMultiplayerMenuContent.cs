@@ -1,6 +1,5 @@
 using GameModes;
 using Multiplayer;
-using Multiplayer.Models;
 using SocialLib;
 using System;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 using LifeEvents;
 
 namespace UIMenu

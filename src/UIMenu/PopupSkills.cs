@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameServices;
 using FootballManagement;
 using StaticConf;
 

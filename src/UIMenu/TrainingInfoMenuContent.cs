@@ -1,6 +1,5 @@
 using UIAnimations;
 using UnityEngine;
-using Game.Training;
 
 namespace UIMenu
 {
@@ -121,7 +120,7 @@ namespace UIMenu
             if (info != null)
             {
                 numBounce = info.numBounce;
-                Game.Training.HitAreaWatcher hitAreaWatcher = GameplayComponents.Instance.GetObjectComponent<Game.Training.TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.hitAreaWatcher;
+                HitAreaWatcher hitAreaWatcher = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.hitAreaWatcher;
                 hitAreaWatcher.Hit = numBounce;
                 hitAreaWatcher.OnHitArea += OnBounceEventUpdate;
             }
@@ -134,7 +133,7 @@ namespace UIMenu
 
             if (factory != null && factory.extraShoot == EnhancedTrainingInfo.ExtraShootType.EXTRATIME)
             {
-                GameplayComponents.Instance.GetObjectComponent<Game.Training.TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).UpdateTrainTime += OnGameTimeUpdate;
+                GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).UpdateTrainTime += OnGameTimeUpdate;
                 tempGameTime = factory.ExtraTime;
             }
             else
@@ -156,8 +155,8 @@ namespace UIMenu
             PointsInfo pnt = ScheduledEnhancedTraining.Instance.GetPointsTrainingInfo();
             if (pnt != null)
             {
-                GameplayComponents.Instance.GetObjectComponent<Game.Training.TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.trainingPointsWatcher.UpdateTrainPoints += OnPointsUpdate;
-                neededPoints = GameplayComponents.Instance.GetObjectComponent<Game.Training.TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.trainingPointsWatcher.PointsNeeded.ToString();
+                GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.trainingPointsWatcher.UpdateTrainPoints += OnPointsUpdate;
+                neededPoints = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.trainingPointsWatcher.PointsNeeded.ToString();
                 enablePointsUI = true;
             }
 
@@ -182,7 +181,7 @@ namespace UIMenu
         {
             gameObject.SetActive(false);
             numBounce = 0;
-            Game.Training.HitAreaWatcher hitAreaWatcher = GameplayComponents.Instance.GetObjectComponent<Game.Training.TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.hitAreaWatcher; ;
+            HitAreaWatcher hitAreaWatcher = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.hitAreaWatcher; ;
             hitAreaWatcher.OnHitArea -= OnBounceEventUpdate;
             GameLogic.GameTimedComponent timerComponent = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(1);
             timerComponent.UnregisterUpdateSecond(UpdateUILabel);

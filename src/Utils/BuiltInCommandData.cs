@@ -296,7 +296,7 @@ namespace Utils {
 			bool ready = (dailyComponent.CurrentTime <= 0);
 			
 			FootballManagement.Player player = FootballManagement.ManagementDataManager.GetInstance().MainPlayer;
-			bool hasChallenge = player.Data.CurrentChallenge != global::ChallengeType.UNDEFINED;
+			bool hasChallenge = player.Data.CurrentChallenge != ChallengeType.UNDEFINED;
 			return ready && hasChallenge;
 		}
 

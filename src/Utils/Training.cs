@@ -7,7 +7,6 @@ using FootballManagement;
 using RL;
 using StaticConf;
 using System.IO;
-using TrainSkillsData;
 
 namespace Utils
 {

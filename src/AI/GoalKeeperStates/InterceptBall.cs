@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extensions;
 
 namespace AI.GoalKeeperStates
 {	

@@ -4,7 +4,6 @@ namespace AI.PlayerFieldStates {
 	using System.Collections;
 	
 	using System.Collections.Generic;
-	using Facebook.MiniJSON;
 	
 	/// <summary>
 	/// Dribble.

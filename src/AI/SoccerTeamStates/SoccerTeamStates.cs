@@ -1,5 +1,4 @@
 using System;
-using GalnoZa.ActionHeroes;
 using UnityEngine;
 using Random = System.Random;
 

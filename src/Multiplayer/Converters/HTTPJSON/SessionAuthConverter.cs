@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LitJson;
 using Utils;
 
 namespace Multiplayer.Converters.HTTPJSON
