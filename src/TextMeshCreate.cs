@@ -1,3 +1,4 @@
+using GalnoZa.ActionHeroes;
 using UniLinq;
 using UnityEngine;
 using Exception = System.Exception;
