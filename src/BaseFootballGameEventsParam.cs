@@ -2,7 +2,6 @@ using UnityEngine;
 
 using StaticConf;
 
-using BodyPart = CinematicEditor.FootballPlayerVO.BodyPart;
 
 public class BaseFootballGameEventsParam
 {

@@ -196,7 +196,7 @@ public class KinematicCameraInfo : ScriptableObject
         cameraTargets.goal = stadiumMonoBehaviour.StadiumSouth.goalCenter;
 
         // Targets the south goal unless the stadium side is North.
-        if (stadiumMonoBehaviour.side == Stadium.StadiumSide.North)
+        if (stadiumMonoBehaviour.side == Stadium.PlayerSide.North)
         {
             cameraTargets.goal = stadiumMonoBehaviour.StadiumNorth.goalCenter;
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TeamSide = StadiumSide.Enum;
+using TeamSide = Stadium.PlayerSide;
 
 namespace CameraBehavior {
 	/// Class for free camera OnTop objects behavior.
@@ -641,7 +641,7 @@ namespace CameraBehavior {
 			GameObject stadiumGO = MatchResourcesManager.Instance.GetObjectByID("Stadium");
 			Stadium stadium = stadiumGO.GetComponent<Stadium>();
 			MatchResourcesManager.Instance.ReleaseObject(stadiumGO);
-			if(stadium.side == TeamSide.NORTH){
+			if(stadium.side == TeamSide.North){
 				goalDir = stadium.StadiumNorth.goalCenter.position;
 			}else{
 				goalDir = stadium.StadiumSouth.goalCenter.position;
@@ -903,7 +903,7 @@ namespace CameraBehavior {
 			GameObject stadiumGO = MatchResourcesManager.Instance.GetObjectByID("Stadium");
 			Stadium stadium = stadiumGO.GetComponent<Stadium>();
 			MatchResourcesManager.Instance.ReleaseObject(stadiumGO);
-			if(stadium.side == TeamSide.NORTH){
+			if(stadium.side == TeamSide.North){
 				this.goalDir = stadium.StadiumNorth.goalCenter.right;
 				this.cameraShootFrwOffsetTMP = cameraShootFrwOffset;
 			}else{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HighWay.Data; // WeekOfYear
 using UnityEngine;
 
 namespace FootballManagement
