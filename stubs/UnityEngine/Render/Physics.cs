@@ -250,15 +250,29 @@ namespace UnityEngine
 		}
 	}
 
+	public struct ContactPoint
+	{
+		public ContactPoint(Vector3 point, Vector3 normal)
+		{
+			this.point = point;
+			this.normal = normal;
+		}
+
+		public Vector3 point { get; private set; }
+		public Vector3 normal { get; private set; }
+	}
+
 	// What OnCollisionEnter/Stay/Exit receive. Nothing here collides, so only a host or test makes one.
 	public class Collision
 	{
-		public Collision(Collider collider)
+		public Collision(Collider collider, ContactPoint[] contacts)
 		{
 			this.collider = collider;
+			this.contacts = contacts ?? new ContactPoint[0];
 		}
 
 		public Collider collider { get; private set; }
+		public ContactPoint[] contacts { get; private set; }
 
 		public GameObject gameObject
 		{
