@@ -130,4 +130,17 @@ namespace UnityEngine
 	{
 		public string text = string.Empty;
 	}
+
+	// Lets a camera show GUIText; nothing is shown here.
+	public sealed class GUILayer : Behaviour
+	{
+	}
+
+	public static class StaticBatchingUtility
+	{
+		// Unity merges the static meshes under root for drawing; the objects stay as they are.
+		public static void Combine(GameObject staticBatchRoot)
+		{
+		}
+	}
 }
