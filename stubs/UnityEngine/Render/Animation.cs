@@ -249,6 +249,16 @@ namespace UnityEngine
 			}
 		}
 
+		public void Stop(string name)
+		{
+			AnimationState s = this[name];
+			if (s != null)
+			{
+				s.enabled = false;
+				s.time = 0f;
+			}
+		}
+
 		public void Rewind()
 		{
 			foreach (AnimationState s in m_States)
