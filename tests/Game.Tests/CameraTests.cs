@@ -1,0 +1,25 @@
+using UnityEngine;
+using Xunit;
+
+public class CameraTests
+{
+	[Fact]
+	public void RectScreenToWorldPointsPutsEachCornerOnItsScreenPointJustBeforeTheCamera()
+	{
+		var camera = new GameObject("camera").AddComponent<Camera>();
+		camera.transform.position = new Vector3(0f, 1f, -10f);
+		var rect = new Rect(100f, 50f, 400f, 300f);
+
+		Vector3[] points = RectUtility.RectScreenToWorldPoints(rect, camera);
+
+		Assert.Equal(5, points.Length);
+		Assert.Equal(points[0], points[4]);
+		Vector3 topLeft = camera.WorldToScreenPoint(points[0]);
+		Vector3 bottomRight = camera.WorldToScreenPoint(points[2]);
+		Assert.Equal(100f, topLeft.x, 2);
+		Assert.Equal(350f, topLeft.y, 2);
+		Assert.Equal(500f, bottomRight.x, 2);
+		Assert.Equal(50f, bottomRight.y, 2);
+		Assert.InRange(topLeft.z, camera.nearClipPlane, camera.nearClipPlane + 0.1f);
+	}
+}
