@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children.
+// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children (a shallow
+// copy of each component's serialized fields; references into the copied tree point at the copies).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -85,7 +86,9 @@ namespace UnityEngine.StandIn
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (f.IsInitOnly && f.FieldType.IsValueType == false && f.GetValue(to) != null && !(f.GetValue(from) is Object))
+					// As Unity: the serialized fields (public or [SerializeField], not [NonSerialized]) are copied;
+					// the others keep what the new component's constructor gave them.
+					if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources, reading the Resources folder (StandIn.Host.ResourcesPath).
-// "A/b" is A/b.json, A/b.txt or A/b.bytes, loaded as a TextAsset; the host may supply other assets (prefabs, ...)
-// through StandIn.Host.AssetProvider.
+// "A/b" is A/b.json, A/b.txt or A/b.bytes, loaded as a TextAsset, or as a ScriptableObject when the JSON describes
+// one (see AssetJson.cs); the host may supply other assets (prefabs, ...) through StandIn.Host.AssetProvider.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,12 +32,11 @@ namespace UnityEngine
 			Object asset = null;
 			if (StandIn.Host.AssetProvider != null)
 				asset = StandIn.Host.AssetProvider(path, systemTypeInstance);
-			if ((object)asset == null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-			{
-				string file = FindFile(path);
-				if (file != null)
-					asset = TextAsset.FromFile(file);
-			}
+			string file = (object)asset == null ? FindFile(path) : null;
+			if (file != null)
+				asset = StandIn.AssetJson.TryLoad(file, systemTypeInstance);
+			if (file != null && (object)asset == null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+				asset = TextAsset.FromFile(file);
 			if ((object)asset != null && !systemTypeInstance.IsInstanceOfType(asset))
 				asset = null;
 			if ((object)asset != null)
