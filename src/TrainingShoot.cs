@@ -1,4 +1,3 @@
-using SaveSystem;
 using StaticConf;
 
 public class TrainingShoot : ActionShoot
@@ -70,14 +69,14 @@ public class TrainingShoot : ActionShoot
 
     public override void StartingAction()
     {
-        FSM.FSM.Instance.ChangeState("action");
-        UIController.UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIController.UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
+        FSM.Instance.ChangeState("action");
+        UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
         trainingInfoContent.LockButton = true;
     }
 
     public override void EndingAction()
     {
-        FSM.FSM.Instance.ChangeState("train_running");
+        FSM.Instance.ChangeState("train_running");
     }
 
     /// <summary>
@@ -103,7 +102,7 @@ public class TrainingShoot : ActionShoot
         {
             // The mini game ended without an end condition; the training info button is unlocked
             // again.
-            UIController.UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIController.UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
+            UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
             trainingInfoContent.LockButton = false;
         }
         else if (programId == batchPrograms.GetOrderedProgramsID()[3])
@@ -113,7 +112,7 @@ public class TrainingShoot : ActionShoot
             if (!ScheduledEnhancedTraining.Instance.ExtraKicksComplete() ||
                 !ScheduledEnhancedTraining.Instance.ExtraTimeComplete())
             {
-                UIController.UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIController.UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
+                UIMenu.TrainingInfoMenuContent trainingInfoContent = UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>( "TrainingInfoMenuContent".GetHashCode() );
                 trainingInfoContent.LockButton = true;
                 WaitUtils waitUtils = GameplayComponents.Instance.GetObjectComponent<WaitUtils>(GameComponentsID.WaitUtils);
                 if (waitUtils != null)

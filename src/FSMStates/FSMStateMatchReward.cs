@@ -1,8 +1,7 @@
 using UnityEngine;
 using UIMenu;
-using StaticConf.Game;
+using static StaticConf.Game;
 using FootballManagement;
-using Enums;
 
 namespace FSMStates
 {

@@ -4,7 +4,6 @@ namespace AI.PlayerFieldStates {
 	using System.Collections;
 	
 	using System.Collections.Generic;
-	using Facebook.MiniJSON;
 	
 	/// <summary>
 	/// Dribble.
@@ -39,7 +38,7 @@ namespace AI.PlayerFieldStates {
 		/// <summary>
 		/// The opponent th.
 		/// </summary>
-		private System.Collections.Generic.SortedList<float, global::Player> opponentTh; 
+		private System.Collections.Generic.SortedList<float, Player> opponentTh; 
 		
 		/// <summary>
 		/// Create this instance.
