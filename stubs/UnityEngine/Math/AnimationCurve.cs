@@ -48,9 +48,6 @@ namespace UnityEngine
 			this.keys = keys;
 		}
 
-		public WrapMode preWrapMode { get; set; }
-		public WrapMode postWrapMode { get; set; }
-
 		public Keyframe[] keys
 		{
 			get { return m_Keys.ToArray(); }
@@ -61,8 +58,6 @@ namespace UnityEngine
 				m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
 			}
 		}
-
-		public int length { get { return m_Keys.Count; } }
 
 		public Keyframe this[int index] { get { return m_Keys[index]; } }
 
@@ -76,21 +71,28 @@ namespace UnityEngine
 			return i;
 		}
 
+		// Adds a key whose tangent follows the slopes to the keys beside it at the time it is added.
 		public int AddKey(float time, float value)
 		{
-			return AddKey(new Keyframe(time, value));
-		}
-
-		public int MoveKey(int index, Keyframe key)
-		{
-			m_Keys.RemoveAt(index);
-			int i = AddKey(key);
-			return i;
-		}
-
-		public void RemoveKey(int index)
-		{
-			m_Keys.RemoveAt(index);
+			int index = AddKey(new Keyframe(time, value));
+			if (index == -1) return -1;
+			float slope = 0f;
+			int count = 0;
+			if (index > 0)
+			{
+				Keyframe prev = m_Keys[index - 1];
+				slope += (value - prev.value) / (time - prev.time);
+				count++;
+			}
+			if (index < m_Keys.Count - 1)
+			{
+				Keyframe next = m_Keys[index + 1];
+				slope += (next.value - value) / (next.time - time);
+				count++;
+			}
+			if (count > 0) slope /= count;
+			m_Keys[index] = new Keyframe(time, value, slope, slope);
+			return index;
 		}
 
 		public float Evaluate(float time)

@@ -19,10 +19,10 @@ namespace UnityEngine
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
 		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+		Vector3 min { get { return m_Center - m_Extents; } }
+		Vector3 max { get { return m_Center + m_Extents; } }
 
-		public void SetMinMax(Vector3 min, Vector3 max)
+		void SetMinMax(Vector3 min, Vector3 max)
 		{
 			m_Extents = (max - min) * 0.5f;
 			m_Center = min + m_Extents;
@@ -39,39 +39,11 @@ namespace UnityEngine
 			Encapsulate(bounds.center + bounds.extents);
 		}
 
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount)
-		{
-			m_Extents += amount * 0.5f;
-		}
-
 		public bool Contains(Vector3 point)
 		{
 			Vector3 lo = min;
 			Vector3 hi = max;
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			return min.x <= bounds.max.x && max.x >= bounds.min.x
-				&& min.y <= bounds.max.y && max.y >= bounds.min.y
-				&& min.z <= bounds.max.z && max.z >= bounds.min.z;
-		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			return Vector3.Max(min, Vector3.Min(max, point));
-		}
-
-		public float SqrDistance(Vector3 point)
-		{
-			return (ClosestPoint(point) - point).sqrMagnitude;
 		}
 
 		// Slab test; distance is where the ray enters (0 when it starts inside).
@@ -83,19 +55,21 @@ namespace UnityEngine
 			Vector3 hi = max;
 			for (int i = 0; i < 3; i++)
 			{
-				float o = ray.origin[i];
-				float d = ray.direction[i];
+				float o = i == 0 ? ray.origin.x : i == 1 ? ray.origin.y : ray.origin.z;
+				float d = i == 0 ? ray.direction.x : i == 1 ? ray.direction.y : ray.direction.z;
+				float l = i == 0 ? lo.x : i == 1 ? lo.y : lo.z;
+				float h = i == 0 ? hi.x : i == 1 ? hi.y : hi.z;
 				if (Math.Abs(d) < 1E-08f)
 				{
-					if (o < lo[i] || o > hi[i])
+					if (o < l || o > h)
 					{
 						distance = 0f;
 						return false;
 					}
 					continue;
 				}
-				float t1 = (lo[i] - o) / d;
-				float t2 = (hi[i] - o) / d;
+				float t1 = (l - o) / d;
+				float t2 = (h - o) / d;
 				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
 				tMin = Math.Max(tMin, t1);
 				tMax = Math.Min(tMax, t2);
@@ -113,15 +87,6 @@ namespace UnityEngine
 			distance = Math.Max(0f, tMin);
 			return true;
 		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
-		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
 
 		public bool Equals(Bounds other) { return m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents); }
 		public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }

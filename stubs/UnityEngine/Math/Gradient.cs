@@ -38,19 +38,13 @@ namespace UnityEngine
 		public GradientColorKey[] colorKeys
 		{
 			get { return (GradientColorKey[])m_ColorKeys.Clone(); }
-			set { m_ColorKeys = Sorted(value); }
 		}
 
-		public GradientAlphaKey[] alphaKeys
-		{
-			get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-			set { m_AlphaKeys = Sorted(value); }
-		}
 
 		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
 		{
-			this.colorKeys = colorKeys;
-			this.alphaKeys = alphaKeys;
+			m_ColorKeys = Sorted(colorKeys);
+			m_AlphaKeys = Sorted(alphaKeys);
 		}
 
 		static GradientColorKey[] Sorted(GradientColorKey[] keys)
@@ -82,7 +76,8 @@ namespace UnityEngine
 					GradientColorKey k0 = m_ColorKeys[i - 1];
 					GradientColorKey k1 = m_ColorKeys[i];
 					float span = k1.time - k0.time;
-					c = span <= 0f ? k1.color : Color.Lerp(k0.color, k1.color, (time - k0.time) / span);
+					float t = span <= 0f ? 1f : (time - k0.time) / span;
+					c = k0.color + (k1.color - k0.color) * t;
 				}
 			}
 			float alpha = 1f;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Matrix4x4 (column vectors: M * v; mRC is row R, column C).
+// Stand-in for the Unity engine: Matrix4x4 (column vectors: M * v; mRC is row R, column C; index i is column-major).
 using System;
 using System.Globalization;
 
@@ -12,21 +12,6 @@ namespace UnityEngine
 		public float m02, m12, m22, m32;
 		public float m03, m13, m23, m33;
 
-		public Matrix4x4(Vector4 column0, Vector4 column1, Vector4 column2, Vector4 column3)
-		{
-			m00 = column0.x; m10 = column0.y; m20 = column0.z; m30 = column0.w;
-			m01 = column1.x; m11 = column1.y; m21 = column1.z; m31 = column1.w;
-			m02 = column2.x; m12 = column2.y; m22 = column2.z; m32 = column2.w;
-			m03 = column3.x; m13 = column3.y; m23 = column3.z; m33 = column3.w;
-		}
-
-		public float this[int row, int column]
-		{
-			get { return this[row + column * 4]; }
-			set { this[row + column * 4] = value; }
-		}
-
-		// Column-major index.
 		public float this[int index]
 		{
 			get
@@ -53,119 +38,66 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
+		static Matrix4x4 Identity()
+		{
+			Matrix4x4 m = new Matrix4x4();
+			m.m00 = 1f; m.m11 = 1f; m.m22 = 1f; m.m33 = 1f;
+			return m;
+		}
 
-		public static Matrix4x4 identity
+		// Gauss-Jordan elimination with partial pivoting; a singular matrix gives all zeros.
+		public Matrix4x4 inverse
 		{
 			get
 			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = 1f; m.m11 = 1f; m.m22 = 1f; m.m33 = 1f;
-				return m;
-			}
-		}
-
-		public Vector4 GetColumn(int index)
-		{
-			return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
-		}
-
-		public Vector4 GetRow(int index)
-		{
-			return new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]);
-		}
-
-		public void SetColumn(int index, Vector4 column)
-		{
-			this[0, index] = column.x; this[1, index] = column.y; this[2, index] = column.z; this[3, index] = column.w;
-		}
-
-		public void SetRow(int index, Vector4 row)
-		{
-			this[index, 0] = row.x; this[index, 1] = row.y; this[index, 2] = row.z; this[index, 3] = row.w;
-		}
-
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 t = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-					for (int c = 0; c < 4; c++)
-						t[r, c] = this[c, r];
-				return t;
-			}
-		}
-
-		public Matrix4x4 inverse { get { return Inverse(this); } }
-
-		public static Matrix4x4 Inverse(Matrix4x4 m)
-		{
-			// Gauss-Jordan elimination with partial pivoting.
-			double[,] a = new double[4, 8];
-			for (int r = 0; r < 4; r++)
-			{
-				for (int c = 0; c < 4; c++) a[r, c] = m[r, c];
-				a[r, r + 4] = 1.0;
-			}
-			for (int c = 0; c < 4; c++)
-			{
-				int pivot = c;
-				for (int r = c + 1; r < 4; r++)
-					if (Math.Abs(a[r, c]) > Math.Abs(a[pivot, c])) pivot = r;
-				if (Math.Abs(a[pivot, c]) < 1e-12) return zero;
-				if (pivot != c)
-					for (int k = 0; k < 8; k++) { double tmp = a[c, k]; a[c, k] = a[pivot, k]; a[pivot, k] = tmp; }
-				double d = a[c, c];
-				for (int k = 0; k < 8; k++) a[c, k] /= d;
+				double[,] a = new double[4, 8];
 				for (int r = 0; r < 4; r++)
 				{
-					if (r == c) continue;
-					double f = a[r, c];
-					if (f == 0.0) continue;
-					for (int k = 0; k < 8; k++) a[r, k] -= f * a[c, k];
+					for (int c = 0; c < 4; c++) a[r, c] = this[r + c * 4];
+					a[r, r + 4] = 1.0;
 				}
-			}
-			Matrix4x4 result = new Matrix4x4();
-			for (int r = 0; r < 4; r++)
 				for (int c = 0; c < 4; c++)
-					result[r, c] = (float)a[r, c + 4];
-			return result;
+				{
+					int pivot = c;
+					for (int r = c + 1; r < 4; r++)
+						if (Math.Abs(a[r, c]) > Math.Abs(a[pivot, c])) pivot = r;
+					if (Math.Abs(a[pivot, c]) < 1e-12) return new Matrix4x4();
+					if (pivot != c)
+						for (int k = 0; k < 8; k++) { double tmp = a[c, k]; a[c, k] = a[pivot, k]; a[pivot, k] = tmp; }
+					double d = a[c, c];
+					for (int k = 0; k < 8; k++) a[c, k] /= d;
+					for (int r = 0; r < 4; r++)
+					{
+						if (r == c) continue;
+						double f = a[r, c];
+						if (f == 0.0) continue;
+						for (int k = 0; k < 8; k++) a[r, k] -= f * a[c, k];
+					}
+				}
+				Matrix4x4 result = new Matrix4x4();
+				for (int r = 0; r < 4; r++)
+					for (int c = 0; c < 4; c++)
+						result[r + c * 4] = (float)a[r, c + 4];
+				return result;
+			}
 		}
 
-		public static Matrix4x4 Translate(Vector3 v)
-		{
-			Matrix4x4 m = identity;
-			m.m03 = v.x; m.m13 = v.y; m.m23 = v.z;
-			return m;
-		}
-
-		public static Matrix4x4 Scale(Vector3 v)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = v.x; m.m11 = v.y; m.m22 = v.z;
-			return m;
-		}
-
-		public static Matrix4x4 Rotate(Quaternion q)
-		{
-			Vector3 r = q * Vector3.right;
-			Vector3 u = q * Vector3.up;
-			Vector3 f = q * Vector3.forward;
-			return new Matrix4x4(new Vector4(r.x, r.y, r.z, 0f), new Vector4(u.x, u.y, u.z, 0f), new Vector4(f.x, f.y, f.z, 0f), new Vector4(0f, 0f, 0f, 1f));
-		}
-
-		// Translation * rotation * scale.
+		// Translation * rotation * scale: scales, then rotates, then moves a point.
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
-			return Translate(pos) * Rotate(q) * Scale(s);
+			Vector3 r = q * Vector3.right * s.x;
+			Vector3 u = q * Vector3.up * s.y;
+			Vector3 f = q * Vector3.forward * s.z;
+			Matrix4x4 m = new Matrix4x4();
+			m.m00 = r.x; m.m10 = r.y; m.m20 = r.z;
+			m.m01 = u.x; m.m11 = u.y; m.m21 = u.z;
+			m.m02 = f.x; m.m12 = f.y; m.m22 = f.z;
+			m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
+			m.m33 = 1f;
+			return m;
 		}
 
-		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s)
-		{
-			this = TRS(pos, q, s);
-		}
-
+		// OpenGL-style projection (camera looks down -z, depth maps to -1..1).
 		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
 		{
 			float cot = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
@@ -180,7 +112,7 @@ namespace UnityEngine
 
 		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
 		{
-			Matrix4x4 m = identity;
+			Matrix4x4 m = Identity();
 			m.m00 = 2f / (right - left);
 			m.m11 = 2f / (top - bottom);
 			m.m22 = -2f / (zFar - zNear);
@@ -188,16 +120,6 @@ namespace UnityEngine
 			m.m13 = -(top + bottom) / (top - bottom);
 			m.m23 = -(zFar + zNear) / (zFar - zNear);
 			return m;
-		}
-
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
-			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
-			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			w = 1f / w;
-			return new Vector3(x * w, y * w, z * w);
 		}
 
 		public Vector3 MultiplyPoint3x4(Vector3 p)
@@ -208,34 +130,18 @@ namespace UnityEngine
 				m20 * p.x + m21 * p.y + m22 * p.z + m23);
 		}
 
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
 			Matrix4x4 m = new Matrix4x4();
 			for (int r = 0; r < 4; r++)
 				for (int c = 0; c < 4; c++)
-					m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
+				{
+					float sum = 0f;
+					for (int k = 0; k < 4; k++) sum += a[r + k * 4] * b[k + c * 4];
+					m[r + c * 4] = sum;
+				}
 			return m;
 		}
-
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-		{
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
-		}
-
-		public static bool operator ==(Matrix4x4 a, Matrix4x4 b) { return a.Equals(b); }
-		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !a.Equals(b); }
 
 		public bool Equals(Matrix4x4 other)
 		{
@@ -244,7 +150,12 @@ namespace UnityEngine
 			return true;
 		}
 		public override bool Equals(object other) { return other is Matrix4x4 && Equals((Matrix4x4)other); }
-		public override int GetHashCode() { return GetColumn(0).GetHashCode() ^ (GetColumn(1).GetHashCode() << 2) ^ (GetColumn(2).GetHashCode() >> 2) ^ (GetColumn(3).GetHashCode() >> 1); }
+		public override int GetHashCode()
+		{
+			int h = 0;
+			for (int i = 0; i < 16; i++) h = h * 31 + this[i].GetHashCode();
+			return h;
+		}
 
 		public override string ToString()
 		{

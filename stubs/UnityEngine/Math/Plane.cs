@@ -22,12 +22,9 @@ namespace UnityEngine
 
 		public Plane(Vector3 a, Vector3 b, Vector3 c)
 		{
-			m_Normal = Vector3.Normalize(Vector3.Cross(b - a, c - a));
+			m_Normal = Vector3.Cross(b - a, c - a).normalized;
 			m_Distance = -Vector3.Dot(m_Normal, a);
 		}
-
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
 		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
 		{
@@ -43,18 +40,6 @@ namespace UnityEngine
 		public bool GetSide(Vector3 point)
 		{
 			return Vector3.Dot(m_Normal, point) + m_Distance > 0f;
-		}
-
-		public bool SameSide(Vector3 inPt0, Vector3 inPt1)
-		{
-			float d0 = GetDistanceToPoint(inPt0);
-			float d1 = GetDistanceToPoint(inPt1);
-			return d0 > 0f && d1 > 0f || d0 <= 0f && d1 <= 0f;
-		}
-
-		public Vector3 ClosestPointOnPlane(Vector3 point)
-		{
-			return point - m_Normal * GetDistanceToPoint(point);
 		}
 
 		// True when the ray meets the plane ahead of its origin; enter is the distance along the ray

@@ -7,11 +7,6 @@ namespace UnityEngine
 	{
 		static System.Random generator = new System.Random();
 
-		public static void InitState(int seed)
-		{
-			generator = new System.Random(seed);
-		}
-
 		// Float in [0, 1], both ends included.
 		public static float value
 		{
@@ -43,16 +38,6 @@ namespace UnityEngine
 		public static Vector3 insideUnitSphere
 		{
 			get { return onUnitSphere * (float)Math.Cbrt(value); }
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float angle = Range(0f, 2f * Mathf.PI);
-				float r = Mathf.Sqrt(value);
-				return new Vector2(r * Mathf.Cos(angle), r * Mathf.Sin(angle));
-			}
 		}
 	}
 }
