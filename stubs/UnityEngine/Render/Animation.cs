@@ -56,13 +56,6 @@ namespace UnityEngine
 			wrapMode = clip.wrapMode;
 		}
 
-		internal AnimationState Copy()
-		{
-			AnimationState s = (AnimationState)MemberwiseClone();
-			s.Advance();
-			return s;
-		}
-
 		public AnimationClip clip { get; private set; }
 		public string name { get; set; }
 		public float weight { get; set; }
@@ -122,15 +115,16 @@ namespace UnityEngine
 
 	public sealed class Animation : Behaviour, IEnumerable
 	{
-		// The states with the Animation they belong to: a copy made by Instantiate (fields copied
-		// one by one) shares the table until it first reads it, then takes its own states.
+		// The states with the Animation they belong to. Like Unity's clip list it is serialized, so a
+		// copy made by Instantiate shares the table until it first reads it, then makes its own
+		// states (stopped, at their start) for the same clips.
 		sealed class StateTable
 		{
 			public Animation owner;
 			public List<AnimationState> states = new List<AnimationState>();
 		}
 
-		StateTable m_Table;
+		[SerializeField] StateTable m_Table;
 
 		List<AnimationState> m_States
 		{
@@ -142,7 +136,7 @@ namespace UnityEngine
 				{
 					StateTable own = new StateTable { owner = this };
 					foreach (AnimationState s in m_Table.states)
-						own.states.Add(s.Copy());
+						own.states.Add(new AnimationState(s.clip, s.name));
 					m_Table = own;
 				}
 				return m_Table.states;

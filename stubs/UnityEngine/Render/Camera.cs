@@ -72,41 +72,51 @@ namespace UnityEngine
 			set { m_Projection = value; m_CustomProjection = true; }
 		}
 
-		// World to camera space; like Unity's, camera space looks down -z.
-		Matrix4x4 worldToCameraMatrix
-		{
-			get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
-		}
-
 		public void Render()
 		{
 		}
 
+		// Camera space: x right, y up, z the distance ahead (Unity's view space with z turned round).
+		Vector3 ToLocal(Vector3 world)
+		{
+			return Quaternion.Inverse(transform.rotation) * (world - transform.position);
+		}
+
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
-			Vector3 v = worldToCameraMatrix.MultiplyPoint(position);
-			Vector4 clip = projectionMatrix * new Vector4(v.x, v.y, v.z, 1f);
-			if (clip.w == 0f)
-				return new Vector3(0.5f, 0.5f, -v.z);
-			return new Vector3((clip.x / clip.w + 1f) * 0.5f, (clip.y / clip.w + 1f) * 0.5f, -v.z);
+			Vector3 v = ToLocal(position);
+			Matrix4x4 p = projectionMatrix;
+			float x = p.m00 * v.x + p.m01 * v.y - p.m02 * v.z + p.m03;
+			float y = p.m10 * v.x + p.m11 * v.y - p.m12 * v.z + p.m13;
+			float w = p.m30 * v.x + p.m31 * v.y - p.m32 * v.z + p.m33;
+			if (w == 0f)
+				return new Vector3(0.5f, 0.5f, v.z);
+			return new Vector3((x / w + 1f) * 0.5f, (y / w + 1f) * 0.5f, v.z);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
-			return ViewportToScreenPoint(WorldToViewportPoint(position));
+			Vector3 v = WorldToViewportPoint(position);
+			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
 		}
 
-		// The point of the viewport position's line of sight that lies position.z in front of the camera.
+		// The point of the viewport position's line of sight that lies position.z ahead of the camera:
+		// the projection solved for x and y at that depth.
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
-			Matrix4x4 unproject = projectionMatrix.inverse;
+			Matrix4x4 p = projectionMatrix;
 			float nx = position.x * 2f - 1f;
 			float ny = position.y * 2f - 1f;
-			Vector3 a = unproject.MultiplyPoint(new Vector3(nx, ny, -1f));
-			Vector3 b = unproject.MultiplyPoint(new Vector3(nx, ny, 1f));
-			float t = b.z != a.z ? (-position.z - a.z) / (b.z - a.z) : 0f;
-			Vector3 local = a + (b - a) * t;
-			return worldToCameraMatrix.inverse.MultiplyPoint(local);
+			float d = position.z;
+			float cx = -p.m02 * d + p.m03;
+			float cy = -p.m12 * d + p.m13;
+			float cw = -p.m32 * d + p.m33;
+			float a00 = p.m00 - nx * p.m30, a01 = p.m01 - nx * p.m31, b0 = nx * cw - cx;
+			float a10 = p.m10 - ny * p.m30, a11 = p.m11 - ny * p.m31, b1 = ny * cw - cy;
+			float det = a00 * a11 - a01 * a10;
+			float x = det != 0f ? (b0 * a11 - a01 * b1) / det : 0f;
+			float y = det != 0f ? (a00 * b1 - b0 * a10) / det : 0f;
+			return transform.position + transform.rotation * new Vector3(x, y, d);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -117,11 +127,6 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 position)
 		{
 			return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-		}
-
-		Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
 		}
 
 		// From the near plane through the screen point.

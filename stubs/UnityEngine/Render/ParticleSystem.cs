@@ -1,11 +1,9 @@
 // Stand-in for the Unity engine: ParticleSystem. No particles are simulated or drawn; the
-// system keeps its settings and whether it plays (Play/Stop, recursing into children as Unity does).
+// system keeps the settings the game gives it.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
-		bool m_Playing;
-
 		public bool enableEmission = true;
 		public bool loop = true;
 		public Color startColor = Color.white;
@@ -13,21 +11,13 @@ namespace UnityEngine
 		public float startSpeed = 5f;
 		public float startLifetime = 5f;
 
-		public bool isPlaying
-		{
-			get { return m_Playing; }
-		}
-
+		// Unity starts (or stops) emitting here and in the child systems; nothing is emitted here.
 		public void Play()
 		{
-			foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>(true))
-				ps.m_Playing = true;
 		}
 
 		public void Stop()
 		{
-			foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>(true))
-				ps.m_Playing = false;
 		}
 	}
 }

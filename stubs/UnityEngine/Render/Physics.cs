@@ -34,23 +34,39 @@ namespace UnityEngine
 
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial sharedMaterial;
+		[SerializeField] PhysicMaterial m_SharedMaterial;
+		bool m_Instanced;
 
 		public Collider()
 		{
 			s_All.Add(this);
 		}
 
-		// Like Unity: reading material gives this collider its own copy of the shared one.
+		public PhysicMaterial sharedMaterial
+		{
+			get { return m_SharedMaterial; }
+			set { m_SharedMaterial = value; m_Instanced = false; }
+		}
+
+		// Like Unity: the first read gives this collider its own copy of the shared material, named "... (Instance)".
 		public PhysicMaterial material
 		{
 			get
 			{
-				if (sharedMaterial == null)
-					sharedMaterial = new PhysicMaterial();
-				return sharedMaterial;
+				if (!m_Instanced)
+				{
+					PhysicMaterial shared = m_SharedMaterial;
+					m_SharedMaterial = shared == null ? new PhysicMaterial() : new PhysicMaterial
+					{
+						name = shared.name + " (Instance)",
+						bounciness = shared.bounciness,
+						bounceCombine = shared.bounceCombine
+					};
+					m_Instanced = true;
+				}
+				return m_SharedMaterial;
 			}
-			set { sharedMaterial = value; }
+			set { m_SharedMaterial = value; m_Instanced = true; }
 		}
 
 		internal Rigidbody attachedRigidbody

@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		Material m_SharedMaterial;
+		[SerializeField] Material m_SharedMaterial;
 		bool m_Instanced;
 
 		public bool enabled = true;
@@ -22,14 +22,16 @@ namespace UnityEngine
 			set { m_SharedMaterial = value; m_Instanced = false; }
 		}
 
-		// Like Unity: the first read gives this renderer its own copy of the shared material.
+		// Like Unity: the first read gives this renderer its own copy of the shared material, named "... (Instance)".
 		public Material material
 		{
 			get
 			{
 				if (!m_Instanced && m_SharedMaterial != null)
 				{
-					m_SharedMaterial = new Material(m_SharedMaterial);
+					Material shared = m_SharedMaterial;
+					m_SharedMaterial = new Material(shared);
+					m_SharedMaterial.name = shared.name + " (Instance)";
 					m_Instanced = true;
 				}
 				return m_SharedMaterial;
@@ -95,10 +97,10 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		Vector3[] m_Positions = new Vector3[2];
+		[SerializeField] Vector3[] m_Positions = new Vector3[2];
 
-		Color m_StartColor = Color.white;
-		Color m_EndColor = Color.white;
+		[SerializeField] Color m_StartColor = Color.white;
+		[SerializeField] Color m_EndColor = Color.white;
 
 		public void SetColors(Color start, Color end)
 		{
@@ -108,9 +110,11 @@ namespace UnityEngine
 
 		public void SetPosition(int index, Vector3 position)
 		{
-			if (index >= m_Positions.Length)
-				System.Array.Resize(ref m_Positions, index + 1);
-			m_Positions[index] = position;
+			// A new array each time: a copy made by Instantiate may share the old one.
+			Vector3[] positions = new Vector3[System.Math.Max(m_Positions.Length, index + 1)];
+			m_Positions.CopyTo(positions, 0);
+			positions[index] = position;
+			m_Positions = positions;
 		}
 	}
 
