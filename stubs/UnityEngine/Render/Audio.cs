@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: AudioClip, AudioSource, AudioListener. No sound is played.
 // A source keeps its clip and settings; once played it counts as playing for the clip's length
-// (scaled by pitch, on the unscaled game clock), or until stopped when it loops.
+// (scaled by pitch, on the game clock), or until stopped when it loops.
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -36,7 +36,7 @@ namespace UnityEngine
 		// Brings the play position up to the clock; a clip that does not loop ends at its length.
 		void Advance()
 		{
-			float now = Time.unscaledTime;
+			float now = Time.time;
 			if (m_Playing && !m_Paused && !AudioListener.pause)
 				m_Time += (now - m_Stamp) * Mathf.Abs(pitch);
 			m_Stamp = now;

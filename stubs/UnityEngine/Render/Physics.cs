@@ -71,7 +71,16 @@ namespace UnityEngine
 
 		internal Rigidbody attachedRigidbody
 		{
-			get { return GetComponentInParent<Rigidbody>(); }
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody body = t.GetComponent<Rigidbody>();
+					if (body != null)
+						return body;
+				}
+				return null;
+			}
 		}
 
 		// World-space axis-aligned box around the collider.
@@ -83,26 +92,48 @@ namespace UnityEngine
 		// Distance along the ray to the collider's surface, or false when it misses (or starts inside, as in Unity).
 		internal virtual bool Cast(Ray ray, out float distance)
 		{
+			// Slab test against the box; a ray starting inside misses.
 			Bounds b = bounds;
-			if (b.Contains(ray.origin))
+			Vector3 min = b.center - b.extents, max = b.center + b.extents;
+			Vector3 o = ray.origin, d = ray.direction;
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			distance = 0f;
+			for (int axis = 0; axis < 3; axis++)
 			{
-				distance = 0f;
-				return false;
+				float oa = axis == 0 ? o.x : axis == 1 ? o.y : o.z;
+				float da = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
+				float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
+				float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
+				if (da == 0f)
+				{
+					if (oa < lo || oa > hi)
+						return false;
+					continue;
+				}
+				float t1 = (lo - oa) / da, t2 = (hi - oa) / da;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
 			}
-			return b.IntersectRay(ray, out distance);
+			if (near > far || near < 0f)
+				return false;
+			distance = near;
+			return true;
 		}
 
 		// The eight corners of a local box, taken to world space and wrapped.
 		internal Bounds WorldBox(Vector3 center, Vector3 size)
 		{
 			Vector3 e = size * 0.5f;
-			Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+			Vector3 min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+			Vector3 max = -min;
 			for (int i = 0; i < 8; i++)
 			{
 				Vector3 corner = new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
-				b.Encapsulate(transform.TransformPoint(center + corner));
+				Vector3 p = transform.TransformPoint(center + corner);
+				min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
 			}
-			return b;
+			return new Bounds((min + max) * 0.5f, max - min);
 		}
 	}
 

@@ -27,8 +27,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 		public FilterMode filterMode = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
 	}
@@ -48,6 +48,8 @@ namespace UnityEngine
 		{
 			m_Width = Math.Max(0, width);
 			m_Height = Math.Max(0, height);
+			this.width = m_Width;
+			this.height = m_Height;
 			this.format = format;
 			m_PixelData = new Color[m_Width * m_Height];
 			m_PixelsOwner = this;
@@ -68,18 +70,6 @@ namespace UnityEngine
 		}
 
 		public TextureFormat format { get; private set; }
-
-		public override int width
-		{
-			get { return m_Width; }
-			set { throw new UnityException("Texture2D width cannot be set"); }
-		}
-
-		public override int height
-		{
-			get { return m_Height; }
-			set { throw new UnityException("Texture2D height cannot be set"); }
-		}
 
 		public Color GetPixel(int x, int y)
 		{
