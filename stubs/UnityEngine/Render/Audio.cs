@@ -5,13 +5,13 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
+		// A clip made here (no sound data is loaded) is one second of silence.
 		public AudioClip()
 		{
 		}
 
-		public int samples { get; set; }
-		public int frequency { get; set; } = 44100;
-		public int channels { get; set; } = 1;
+		public int samples { get; } = 44100;
+		public int frequency { get; } = 44100;
 
 		public float length
 		{

@@ -206,7 +206,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Vector4> s_GlobalVectors = new Dictionary<string, Vector4>();
 		static readonly HashSet<string> s_Keywords = new HashSet<string>();
 
-		public Shader(string name)
+		internal Shader(string name)
 		{
 			this.name = name;
 		}
