@@ -119,22 +119,6 @@ namespace UnityEngine
 			distance = near;
 			return true;
 		}
-
-		// The eight corners of a local box, taken to world space and wrapped.
-		internal Bounds WorldBox(Vector3 center, Vector3 size)
-		{
-			Vector3 e = size * 0.5f;
-			Vector3 min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
-			Vector3 max = -min;
-			for (int i = 0; i < 8; i++)
-			{
-				Vector3 corner = new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
-				Vector3 p = transform.TransformPoint(center + corner);
-				min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
-				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
-			}
-			return new Bounds((min + max) * 0.5f, max - min);
-		}
 	}
 
 	public class BoxCollider : Collider
@@ -144,7 +128,7 @@ namespace UnityEngine
 
 		public override Bounds bounds
 		{
-			get { return WorldBox(center, size); }
+			get { return WorldBounds.Of(transform, center, size); }
 		}
 	}
 
@@ -203,7 +187,7 @@ namespace UnityEngine
 				if (direction == 0) size.x = h;
 				else if (direction == 1) size.y = h;
 				else size.z = h;
-				return WorldBox(center, size);
+				return WorldBounds.Of(transform, center, size);
 			}
 		}
 	}
@@ -218,7 +202,7 @@ namespace UnityEngine
 			{
 				if (sharedMesh == null)
 					return base.bounds;
-				return WorldBox(sharedMesh.bounds.center, sharedMesh.bounds.size);
+				return WorldBounds.Of(transform, sharedMesh.bounds.center, sharedMesh.bounds.size);
 			}
 		}
 	}

@@ -55,7 +55,7 @@ namespace UnityEngine
 				if (filter == null || filter.sharedMesh == null)
 					return base.bounds;
 				Bounds b = filter.sharedMesh.bounds;
-				return new Bounds(transform.TransformPoint(b.center), b.size);
+				return WorldBounds.Of(transform, b.center, b.size);
 			}
 		}
 	}
@@ -71,8 +71,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				Transform t = rootBone != null ? rootBone : transform;
-				return new Bounds(t.TransformPoint(localBounds.center), localBounds.size);
+				return WorldBounds.Of(rootBone != null ? rootBone : transform, localBounds.center, localBounds.size);
 			}
 		}
 
@@ -133,6 +132,25 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
+	}
+
+	static class WorldBounds
+	{
+		// The world box around a box given in t's local space: its eight corners, wrapped.
+		internal static Bounds Of(Transform t, Vector3 center, Vector3 size)
+		{
+			Vector3 e = size * 0.5f;
+			Vector3 min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+			Vector3 max = -min;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
+				Vector3 p = t.TransformPoint(center + corner);
+				min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
+			}
+			return new Bounds((min + max) * 0.5f, max - min);
+		}
 	}
 
 	// Lets a camera show GUIText; nothing is shown here.
