@@ -48,9 +48,11 @@ namespace UnityEngine
 		float m_Time;
 		float m_Stamp;
 		bool m_Enabled;
+		readonly Animation m_Owner;
 
-		internal AnimationState(AnimationClip clip, string name)
+		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
+			m_Owner = owner;
 			this.clip = clip;
 			this.name = name;
 			wrapMode = clip.wrapMode;
@@ -68,9 +70,14 @@ namespace UnityEngine
 			get { return clip.length; }
 		}
 
+		// A state left at Default wraps as its Animation says.
 		bool Loops
 		{
-			get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever; }
+			get
+			{
+				WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : m_Owner.wrapMode;
+				return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever;
+			}
 		}
 
 		// While enabled the time runs on with the game clock; a clip played once ends (and disables) at its end.
@@ -136,7 +143,7 @@ namespace UnityEngine
 				{
 					StateTable own = new StateTable { owner = this };
 					foreach (AnimationState s in m_Table.states)
-						own.states.Add(new AnimationState(s.clip, s.name));
+						own.states.Add(new AnimationState(this, s.clip, s.name));
 					m_Table = own;
 				}
 				return m_Table.states;
@@ -184,7 +191,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			RemoveClip(newName);
-			m_States.Add(new AnimationState(clip, newName));
+			m_States.Add(new AnimationState(this, clip, newName));
 		}
 
 		public void RemoveClip(string clipName)

@@ -58,9 +58,10 @@ namespace UnityEngine
 			get { Advance(); return m_Playing && !m_Paused; }
 		}
 
+		// Before a delayed start the position reads as the clip's start.
 		public float time
 		{
-			get { Advance(); return m_Time; }
+			get { Advance(); return Mathf.Max(0f, m_Time); }
 			set { Advance(); m_Time = Mathf.Max(0f, value); }
 		}
 

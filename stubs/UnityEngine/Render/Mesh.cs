@@ -138,10 +138,10 @@ namespace UnityEngine
 
 		static Vector3 MultiplyPoint(Matrix4x4 m, Vector3 v)
 		{
-			float x = m[0] * v.x + m[4] * v.y + m[8] * v.z + m[12];
-			float y = m[1] * v.x + m[5] * v.y + m[9] * v.z + m[13];
-			float z = m[2] * v.x + m[6] * v.y + m[10] * v.z + m[14];
-			float w = m[3] * v.x + m[7] * v.y + m[11] * v.z + m[15];
+			float x = m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03;
+			float y = m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13;
+			float z = m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23;
+			float w = m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33;
 			if (w != 0f && w != 1f)
 			{
 				x /= w;

@@ -27,8 +27,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
+		public int width { get; internal set; }
+		public int height { get; internal set; }
 		public FilterMode filterMode = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
 	}
@@ -37,8 +37,7 @@ namespace UnityEngine
 	{
 		Color[] m_PixelData;
 		Texture2D m_PixelsOwner;
-		int m_Width;
-		int m_Height;
+		readonly TextureFormat m_Format;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true)
 		{
@@ -46,12 +45,10 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
-			m_Width = Math.Max(0, width);
-			m_Height = Math.Max(0, height);
-			this.width = m_Width;
-			this.height = m_Height;
-			this.format = format;
-			m_PixelData = new Color[m_Width * m_Height];
+			this.width = Math.Max(0, width);
+			this.height = Math.Max(0, height);
+			m_Format = format;
+			m_PixelData = new Color[this.width * this.height];
 			m_PixelsOwner = this;
 		}
 
@@ -69,22 +66,20 @@ namespace UnityEngine
 			}
 		}
 
-		public TextureFormat format { get; private set; }
-
 		public Color GetPixel(int x, int y)
 		{
-			if (m_Width == 0 || m_Height == 0)
+			if (width == 0 || height == 0)
 				return new Color(0f, 0f, 0f, 0f);
-			x = wrapMode == TextureWrapMode.Clamp ? Mathf.Clamp(x, 0, m_Width - 1) : ((x % m_Width) + m_Width) % m_Width;
-			y = wrapMode == TextureWrapMode.Clamp ? Mathf.Clamp(y, 0, m_Height - 1) : ((y % m_Height) + m_Height) % m_Height;
-			return m_Pixels[y * m_Width + x];
+			x = wrapMode == TextureWrapMode.Clamp ? Mathf.Clamp(x, 0, width - 1) : ((x % width) + width) % width;
+			y = wrapMode == TextureWrapMode.Clamp ? Mathf.Clamp(y, 0, height - 1) : ((y % height) + height) % height;
+			return m_Pixels[y * width + x];
 		}
 
 		public void SetPixel(int x, int y, Color color)
 		{
-			if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
+			if (x < 0 || y < 0 || x >= width || y >= height)
 				return;
-			m_Pixels[y * m_Width + x] = Store(color);
+			m_Pixels[y * width + x] = Store(color);
 		}
 
 		public Color[] GetPixels()
@@ -94,18 +89,18 @@ namespace UnityEngine
 
 		public void SetPixels(Color[] colors)
 		{
-			SetPixels(0, 0, m_Width, m_Height, colors);
+			SetPixels(0, 0, width, height, colors);
 		}
 
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
 			if (colors == null || colors.Length < blockWidth * blockHeight)
 				throw new ArgumentException("Array size must be at least width*height");
-			if (x < 0 || y < 0 || x + blockWidth > m_Width || y + blockHeight > m_Height)
+			if (x < 0 || y < 0 || x + blockWidth > width || y + blockHeight > height)
 				throw new ArgumentException("Texture rectangle is out of bounds");
 			for (int j = 0; j < blockHeight; j++)
 				for (int i = 0; i < blockWidth; i++)
-					m_Pixels[(y + j) * m_Width + x + i] = Store(colors[j * blockWidth + i]);
+					m_Pixels[(y + j) * width + x + i] = Store(colors[j * blockWidth + i]);
 		}
 
 		// Copies from the active render target; nothing is rendered, so the copied block is blank.
@@ -133,19 +128,19 @@ namespace UnityEngine
 
 		Color Store(Color c)
 		{
-			return format == TextureFormat.RGB24 ? new Color(c.r, c.g, c.b, 1f) : c;
+			return m_Format == TextureFormat.RGB24 ? new Color(c.r, c.g, c.b, 1f) : c;
 		}
 
 		// An 8-bit RGBA PNG of the pixels, top row first as PNG wants (Unity's rows go bottom up).
 		public byte[] EncodeToPNG()
 		{
 			var raw = new MemoryStream();
-			for (int y = m_Height - 1; y >= 0; y--)
+			for (int y = height - 1; y >= 0; y--)
 			{
 				raw.WriteByte(0);
-				for (int x = 0; x < m_Width; x++)
+				for (int x = 0; x < width; x++)
 				{
-					Color c = m_Pixels[y * m_Width + x];
+					Color c = m_Pixels[y * width + x];
 					raw.WriteByte(ToByte(c.r));
 					raw.WriteByte(ToByte(c.g));
 					raw.WriteByte(ToByte(c.b));
@@ -159,8 +154,8 @@ namespace UnityEngine
 			var png = new MemoryStream();
 			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
 			var header = new List<byte>();
-			header.AddRange(BigEndian(m_Width));
-			header.AddRange(BigEndian(m_Height));
+			header.AddRange(BigEndian(width));
+			header.AddRange(BigEndian(height));
 			header.AddRange(new byte[] { 8, 6, 0, 0, 0 });
 			WriteChunk(png, "IHDR", header.ToArray());
 			WriteChunk(png, "IDAT", packed.ToArray());
@@ -201,20 +196,16 @@ namespace UnityEngine
 
 	public sealed class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+		RenderTexture(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
-			this.depth = depth;
-			this.format = format;
 		}
 
-		public int depth { get; set; }
-		public RenderTextureFormat format { get; set; }
-
+		// A target of that size; nothing is drawn into it, so depth and format change nothing.
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
 		{
-			return new RenderTexture(width, height, depthBuffer, format);
+			return new RenderTexture(width, height);
 		}
 
 		public static void ReleaseTemporary(RenderTexture temp)
