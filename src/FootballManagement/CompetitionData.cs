@@ -4,42 +4,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using FootballManagement;
 
-// global
-public enum CompetitionType {
-Friendly, StreetLeague, FeederLeague, League, NationalClubsCup, ContinentalClubsCup, GlobalClubsCup,
-ContinentalNationsCup, ContinentalNationsUnderCup, GlobalNationsCup, GlobalNationsUnderCup,
-LeaguePlayoff, LeaguePlayout,
-};
-
-public enum CompetitionSubType {
-None, Qualification, QualificationPlayoff,
-};
-
-public enum CompetitionMacroType {
-Friendly, League, LeaguePlayoffOrPlayout, ClubsCup, NationsCup,
-};
-
 public enum CompetitionLocality {
 Local, National, Continental, Global, Across
 };
 
-public enum FootballConfederation {
-Local, National, UEFA, CONMEBOL, CONCACAF, AFC, CAF, OFC, //Continental
-};
-
-// other enums
-public enum SameCompetitionOutcome {
-None, Promotion, Qualification, PossiblePromotion, PossibleQualification, DirectPromotion, PlayoffPromotion,
-Relegation, PossibleRelegation, DirectRelegation, PlayoutRelegation
-}
-
-public enum CompetitionPhaseOutcome {
-     DestroyAfter, Final, Playoff, Playout
-}
-
-public enum CompetitionPhaseType {
-    DoubleElimination, RoundRobin
-}
 namespace FootballManagement {
     public class CompetitionData : IItemHash {
 
