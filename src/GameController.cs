@@ -72,7 +72,7 @@ public class GameController : System.IDisposable, System.IObserver<IGameControll
 			SimulatorError error = simulator.ContinueSimulation();
 			// On error no notice may come, so the waits are cleared and the next Update tries
 			// again.
-			if(error != SimulatorError.NoError && error != SimulatorError.NoErrorResponse)
+			if(error != SimulatorError.NoErrorExecute && error != SimulatorError.NoErrorResponse)
 			{
 				waitSimulator = false;
 				waitPlugin = false;

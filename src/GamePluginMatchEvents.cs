@@ -88,7 +88,7 @@ public class GamePluginMatchEvents : IObserver<MatchSimulator.Simulator>, IObser
             LifeEventsCache.SetKey("tutorial_match_program_index", (simulator.DirectorData as SoccerDirectorData).SpecialRules.phaseProgram.currentEntryIndex);
             LifeEventsCache.SetKey("tutorial_match_program_required_outcome", (simulator.DirectorData as SoccerDirectorData).SpecialRules.phaseProgram.currentEntry.outcomeIds);
         }
-        else if ((simulator.LastContinueResult == ErrorTypes.Result.OK && simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.Idle)) {            
+        else if ((simulator.LastContinueResult == ErrorTypes.Result.OK && simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.NoWaitingActor)) {            
             SoccerResponseData responseData = (SoccerResponseData)simulator.SimulationData.ResponseData;
             LifeEventsCache.SetKey("tutorial_match_last_action_outcome", responseData.OutcomeId);
             

@@ -70,7 +70,7 @@ public class GamePluginMatchTiming : MonoBehaviour, IObserver<MatchSimulator.Sim
 		status = GameControllerPluginStatus.PluginBusy;
 		
         // A non-Idle notification leaves it busy with no delay running.
-        if(simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.Idle) {
+        if(simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.NoWaitingActor) {
             
 			timingCounter = 0f;
             enabled = true;

@@ -332,7 +332,7 @@ public class MainPlayerSubstitutioner : IObserver<Simulator>, IObservable<IGameC
 	/// </summary>
 	void setBusy(bool isBusy=true)
 	{
-		mPluginStatus = isBusy?GameControllerPluginStatus.Busy:GameControllerPluginStatus.PluginFinished;
+		mPluginStatus = isBusy?GameControllerPluginStatus.PluginBusy:GameControllerPluginStatus.PluginFinished;
 		
 		PluginNotify();
 	}

@@ -28,7 +28,7 @@ public partial class SetTackleQTECameraCommand : BaseCommand
     /// </summary>
     protected override void Execute_pv()
     {
-        if (tackleParam.status == TackleQTEStatus.Won || tackleParam.status == TackleQTEStatus.Foul)
+        if (tackleParam.status == TackleQTEStatus.Intercepted || tackleParam.status == TackleQTEStatus.Foul)
         {
             SetStaticCamera();
         }

@@ -69,7 +69,7 @@ public class StadiumBorders {
 
 				// Only the goal of the given side is used by GoalsContains; the other rect is
 				// computed but not checked.
-				toCheckAreaGoalsRect = (iSide == Stadium.PlayerSide.NORTH) ? goalsAreaRectNorth : goalsAreaRectSouth;
+				toCheckAreaGoalsRect = (iSide == Stadium.PlayerSide.North) ? goalsAreaRectNorth : goalsAreaRectSouth;
 				floorY = stadium.ground.position.y;
 				// The goal height is always taken from the north goal, for both sides.
 				topGoalpostY = stadium.StadiumNorth.goalPostTL.transform.position.y;

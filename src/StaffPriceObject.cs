@@ -109,7 +109,7 @@ public class StaffPrice
     /// </summary>
     private void CheckTeamRank(Team team, ref bool street, ref bool pro)
     {
-        if (team.Data.Type == TeamType.Streetball && team.InitialLeague.Level == 1)
+        if (team.Data.Type == TeamType.Street && team.InitialLeague.Level == 1)
         {
             street = true;
         }

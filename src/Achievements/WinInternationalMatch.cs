@@ -53,7 +53,7 @@ namespace Achievements
             {
                 // The result comes from the last ended match's consequences, not the match
                 // argument.
-                if (man.MainPlayer.LastEndedMatchConsequences.result == MatchResult.Win)
+                if (man.MainPlayer.LastEndedMatchConsequences.result == TeamMatchResult.Won)
                 {
                     // The competition is resolved through the instance id stored in those
                     // consequences.

@@ -429,7 +429,7 @@ namespace Commentary{
 			}
 
 			private void setBusy(bool isBusy=true){
-				this.pluginStatus = isBusy ? GameControllerPluginStatus.Busy : GameControllerPluginStatus.Ready;
+				this.pluginStatus = isBusy ? GameControllerPluginStatus.PluginBusy : GameControllerPluginStatus.PluginFinished;
 				this.myClock.setActive(isBusy);
 				
 				this.Notify();

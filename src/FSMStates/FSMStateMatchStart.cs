@@ -39,7 +39,7 @@ namespace FSMStates
         private void ShowEvents()
         {
             LifeEvent[] availableEvents = null;
-            if(LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.Story, out availableEvents) == LifeEventsManager.LifeEventErrorCode.LifeEventsFound)
+            if(LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.Story, out availableEvents) == LifeEventsError.Available)
             {
                 // The match starts on the first completed event, even when more than one event
                 // begins. The handler then removes itself, so it fires only once.

@@ -38,7 +38,7 @@ namespace FSMStates
             
 			
 			LifeEvent[] availableEvents = null;
-			if(LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.Story, out availableEvents) == LifeEventsManager.LifeEventErrorCode.LifeEventsFound)
+			if(LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.Story, out availableEvents) == LifeEventsError.Available)
 			{
 				pendingEventsCount += availableEvents.Length;
 				LifeEventsManager.Instance.BeginEvents(availableEvents);      
@@ -46,7 +46,7 @@ namespace FSMStates
 			
 			
 			LifeEvent[] availableTutorialEvents = null;
-			if( LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.PluginTutorial, out availableTutorialEvents) == LifeEventsManager.LifeEventErrorCode.LifeEventsFound)
+			if( LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.PluginTutorial, out availableTutorialEvents) == LifeEventsError.Available)
 			{
 				pendingEventsCount += availableTutorialEvents.Length;
 				LifeEventsManager.Instance.BeginEvents(availableTutorialEvents);  

@@ -2464,7 +2464,7 @@ public class Player
     {
         if( data.Type != PlayerType.CPU &&
             match.competition.Competition.HashCode == StaticConf.Management.CompetitionsIds.ChallengeKnockout &&
-            lastEndedMatchConsequences.result == TeamMatchResult.Win )
+            lastEndedMatchConsequences.result == TeamMatchResult.Won )
         {
             data.CompletedChallengeLevel();
             

@@ -15,7 +15,7 @@ namespace GameProducts {
       if (!InAppPurchase.Instance.Initialized) {
         InAppPurchase.Instance.OnInitFinished += OnInitComplete;
         var errorId = InAppPurchase.Instance.Init(OnInitCompleteEmpty);
-        if(errorId != IAPError.NONE) {
+        if(errorId != IAPError.NoError) {
           var param = new UIMenu.PopupMessageOkParam();
           param.message = LanguageLabelManager.Instance().GetText("InAppPurchaseFailedInit");
           UIController.Menu.ShowPopup("PopupContentOk".GetHashCode(), param);

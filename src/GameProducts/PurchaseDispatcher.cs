@@ -86,13 +86,13 @@ namespace GameProducts {
 
     public void BuyProduct(string id, Action<IAPFeedback, InAppProduct, string> onProductPurchase) {
       IAPError errorId = InAppPurchase.Instance.Purchase(id, onProductPurchase);
-      if (errorId != IAPError.NONE) {
+      if (errorId != IAPError.NoError) {
         ErrorPopup();
       }
     }
 
     private void OnProductPurchase(IAPFeedback feedback, InAppProduct product, string errorInfo) {
-      if (feedback.purchaseFeedback == InAppShopController.PurchaseFeedback.SuccessfulPurchase && feedback.consumeFeedback == IAPError.NONE) {
+      if (feedback.purchaseFeedback == InAppShopController.PurchaseFeedback.SuccessfulPurchase && feedback.consumeFeedback == IAPError.NoError) {
         OnSuccessfullPurchase(product.productIdentifier);
       } else {
         OnFailedPurchase(feedback.completeError);

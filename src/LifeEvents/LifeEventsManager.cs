@@ -646,7 +646,7 @@ namespace LifeEvents
                     string popupName = string.Empty;
                     switch (currentEvent.Style)
                     {
-                        case LifeEventStyle.Simple:
+                        case LifeEventStyle.Default:
                             popupName = "PopupEventSimple";
                             break;
                         case LifeEventStyle.Newspaper:

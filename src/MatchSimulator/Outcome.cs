@@ -219,7 +219,7 @@ namespace MatchSimulator
 			// ErrorNotYetStarted without touching the director.
 			if (running) {
 				lastContinueResult = director.ContinueSimulation (UID, actors);
-				if (lastContinueResult == SimulatorError.NoErrorMessage) {
+				if (lastContinueResult == SimulatorError.NoErrorExecute) {
 					phaseCount++;
 					// The signature fields are written before the actor runs, so the phase
 					// behaviours and Response see this phase's numbers.

@@ -250,7 +250,7 @@ namespace UIMenu
 				// Reuses an existing grid element with the same team name, so a team appears only
 				// once even with repeated calls.
 				elems[contractIter]						 	 = teamsGrid.Grid.Contains(contractName) ? teamsGrid.Grid[contractName] : teamsGrid.Grid.AddElem(contractName);
-				SetTeamElem(elems[contractIter], contractName, team, contracts[contractIter].Data.phase == ContractPhase.Failed ? UITeamElem.State.Deactivated : UITeamElem.State.Normal );
+				SetTeamElem(elems[contractIter], contractName, team, contracts[contractIter].Data.phase == ContractPhase.Failed ? UITeamElem.State.Deactivated : UITeamElem.State.Activate );
 
 				List<Team> teamsLeague = countryData.GetClubsInCountryDivisionNumberCurrentYear(competitionData.LeagueDivisionNumber);
 				for(int teamLeagueIter=0; teamLeagueIter<teamsLeague.Count; teamLeagueIter++) {

@@ -145,7 +145,7 @@ namespace UIMenu
 					Team t = vManagementDataManager.GetTeamById(stat.teamId, TeamNotFoundReaction.LoadTeamsAsset);
 					// Tutorial teams are skipped, so item names may skip numbers because they use
 					// the list index.
-					if(t.Data.Type != TeamType.Tutorial) {
+					if(t.Data.Type != FootballManagement.TeamType.Tutorial) {
 						GameObject go = CreateItemGO(statsByTeamItemPrefab, statsByTeamGrid.transform);
 						TeamStatsItem item = go.GetComponent<TeamStatsItem>();
 						item.SetYear(stat.year);
