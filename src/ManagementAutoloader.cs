@@ -63,11 +63,11 @@ public class ManagementAutoloader : MonoBehaviour
 
 			// Credits pending money and gold after loading, so they are added to the game that was
 			// just loaded or created.
-			if (LoadingSavingCheck.GetInstance ().MONEY_STATUS == LoadingSavingCheck.OperationResult.eCOMPLETED_WITH_NO_ERROR) 
+			if (LoadingSavingCheck.GetInstance ().MONEY_STATUS == LoadingSavingCheck.OperationResult.eSUCCESS) 
 			{
 				GameLogic.GameInfo.AddMoney (LoadingSavingCheck.GetInstance ().MONEY_QUANTITY);
 			}
-			if (LoadingSavingCheck.GetInstance ().GOLD_STATUS == LoadingSavingCheck.OperationResult.eCOMPLETED_WITH_NO_ERROR) 
+			if (LoadingSavingCheck.GetInstance ().GOLD_STATUS == LoadingSavingCheck.OperationResult.eSUCCESS) 
 			{
 				GameLogic.GameInfo.AddGolds (LoadingSavingCheck.GetInstance ().GOLD_QUANTITY);
 			}

@@ -92,7 +92,7 @@ namespace GameProducts {
     }
 
     private void OnProductPurchase(IAPFeedback feedback, InAppProduct product, string errorInfo) {
-      if (feedback.purchaseFeedback == InAppShopController.PurchaseFeedback.SuccessfulPurchase && feedback.consumeFeedback == IAPError.NoError) {
+      if (feedback.purchaseFeedback == InAppShopController.PurchaseFeedback.SuccessfulPurchase && feedback.consumeFeedback == InAppShopController.ConsumeFeedback.SuccessfulConsume) {
         OnSuccessfullPurchase(product.productIdentifier);
       } else {
         OnFailedPurchase(feedback.completeError);
