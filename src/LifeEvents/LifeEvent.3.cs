@@ -183,7 +183,7 @@ namespace LifeEvents
 
         public static void SetTeamRequirements(SpecificTeamType teamType, ref LifeEventDefaultRequirements requirements)
         {
-            if (teamType == SpecificTeamType.Favelas)
+            if (teamType == SpecificTeamType.Suburbs)
             {
                 SetFavelasBaseRequirements(ref requirements);
             }
@@ -202,12 +202,12 @@ namespace LifeEvents
         }
 
         /// <summary>
-        /// Only All and National are handled, and only these set InvolvedTeamIsValid. All uses the
+        /// Only Club and National are handled, and only these set InvolvedTeamIsValid. Club uses the
         /// club team and contract. Any other value leaves the requirements unchanged.
         /// </summary>
         public static void SetTeamRequirements(SpecificTeamMacroType macroType, ref LifeEventDefaultRequirements requirements)
         {
-            if (macroType == SpecificTeamMacroType.All)
+            if (macroType == SpecificTeamMacroType.Club)
             {
                 requirements.InvolvedTeam = GetPlayerClubTeam();
                 requirements.InvolvedContract = GetPlayerClubContract();
