@@ -1,6 +1,6 @@
 using GameLogic;
 using UnityEngine;
-using StaticConf.Management;
+using static StaticConf.Management;
 using UIAnimations;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using FootballManagement;
-using StaticConf.Management;
+using static StaticConf.Management;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using FootballManagement;
-using StaticConf.Management;
+using static StaticConf.Management;
 
 /// <summary>
 /// Rolls once per call whether a match is rainy: a 40% chance with the rain item, never without it.

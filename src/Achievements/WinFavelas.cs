@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FootballManagement;
-using StaticConf.Management;
+using static StaticConf.Management;
 
 namespace Achievements
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using StaticConf.Management;
+using static StaticConf.Management;
 
 namespace FootballManagement
 {

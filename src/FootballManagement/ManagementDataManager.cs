@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using StaticConf.Management;
+using static StaticConf.Management;
 using UnityEngine;
 
 namespace FootballManagement

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using StaticConf.Management;
+using static StaticConf.Management;
 using MathUtility;
 using UnityEngine;
 

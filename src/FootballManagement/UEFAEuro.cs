@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using StaticConf.Management;
+using static StaticConf.Management;
 
 namespace FootballManagement
 {

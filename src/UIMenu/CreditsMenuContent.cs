@@ -3,7 +3,7 @@ using SocialLib;
 using GameProducts;
 using GameLogic;
 using FootballManagement;
-using StaticConf.Management;
+using static StaticConf.Management;
 
 namespace UIMenu
 {
