@@ -33,7 +33,7 @@ public class SetFollowPlayerCameraCommand : BaseCommand
         // Throws if no opponent is active.
         followPlayerInputsTargets.player = opponents[0].transform;
 
-        gameplayCameraManager.CameraBehaviorManager.behaviorManager.SetActiveBehavior<Camera, object>(followPlayerCameraQTEId, sceneCamera, null, followPlayerInputsTargets);
+        gameplayCameraManager.CameraBehaviorManager.behaviorManager.SetActiveBehavior(followPlayerCameraQTEId, sceneCamera, null, followPlayerInputsTargets);
 
         commandEndCallback();
     }
