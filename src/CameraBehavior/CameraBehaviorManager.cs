@@ -121,7 +121,7 @@ namespace CameraBehavior
             SetActiveBehavior(iBhCam.GetHashCode(), cameraUsed, iOnBehaviorEnd, target);
         }
         
-        public void SetActiveBehavior(int iBhCam, Camera cameraUsed, Action iOnBehaviorEnd, object target)
+        public void SetActiveBehavior(int iBhCam, Camera cameraUsed, Action iOnBehaviorEnd = null, object target = null)
         {
             // Order matters: the new behaviour gets its camera, targets and callback before the
             // old one is deactivated and the new one activated.
