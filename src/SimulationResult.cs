@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GalnoZa.ActionHeroes;
 using UnityEngine;
 
 using Comparer = System.Collections.Generic.IComparer<SimulationResult>;

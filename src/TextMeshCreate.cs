@@ -1,4 +1,3 @@
-using GalnoZa.ActionHeroes;
 using UnityEngine;
 using Exception = System.Exception;
 using IEnumerator = System.Collections.IEnumerator;
