@@ -71,11 +71,6 @@ namespace UnityEngine
 			get { return true; }
 		}
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
 		// No integrity check is available off the device; Unity then reports the build as genuine.
 		public static bool genuineCheckAvailable
 		{
@@ -97,11 +92,6 @@ namespace UnityEngine
 		public static string loadedLevelName
 		{
 			get { return StandIn.Host.LoadedSceneName; }
-		}
-
-		public static int loadedLevel
-		{
-			get { return StandIn.Host.LoadedSceneIndex; }
 		}
 
 		public static void LoadLevel(string name)

@@ -15,10 +15,6 @@ namespace UnityEngine
 			get { return m_Done ? 1f : 0f; }
 		}
 
-		public bool allowSceneActivation { get; set; } = true;
-
-		public int priority { get; set; }
-
 		bool IStandInAwaitable.IsDone
 		{
 			get { return m_Done; }

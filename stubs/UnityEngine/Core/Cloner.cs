@@ -88,7 +88,7 @@ namespace UnityEngine.StandIn
 				{
 					// As Unity: the serialized fields (public or [SerializeField], not [NonSerialized]) are copied;
 					// the others keep what the new component's constructor gave them.
-					if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

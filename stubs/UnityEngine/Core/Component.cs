@@ -73,11 +73,6 @@ namespace UnityEngine
 			return m_GameObject.GetComponents<T>();
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			return m_GameObject.GetComponentInChildren(type);
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return m_GameObject.GetComponentInChildren<T>();
@@ -86,16 +81,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			return m_GameObject.GetComponentInChildren<T>(includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return m_GameObject.GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return m_GameObject.GetComponentsInChildren(type, includeInactive);
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -108,24 +93,9 @@ namespace UnityEngine
 			return m_GameObject.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			return m_GameObject.GetComponentInParent(type);
-		}
-
 		public T GetComponentInParent<T>()
 		{
 			return m_GameObject.GetComponentInParent<T>();
-		}
-
-		public T[] GetComponentsInParent<T>()
-		{
-			return m_GameObject.GetComponentsInParent<T>(false);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			return m_GameObject.GetComponentsInParent<T>(includeInactive);
 		}
 
 		public void SendMessage(string methodName)
@@ -146,31 +116,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			m_GameObject.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			m_GameObject.SendMessageUpwards(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			m_GameObject.BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			m_GameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			m_GameObject.BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			m_GameObject.BroadcastMessage(methodName, parameter, options);
 		}
 
 		internal override void DestroyNow()
@@ -212,7 +157,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled
+		internal bool isActiveAndEnabled
 		{
 			get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; }
 		}
@@ -233,8 +178,6 @@ namespace UnityEngine
 		internal bool m_Awoken;
 		internal bool m_Started;
 		internal bool m_Live;   // OnEnable has run and OnDisable not since
-
-		public bool useGUILayout { get; set; }
 
 		public static void print(object message)
 		{
@@ -264,16 +207,6 @@ namespace UnityEngine
 			return StandIn.Host.StartCoroutine(this, routine, methodName);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			StandIn.Host.StopCoroutines(this, c => c.Root == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			StandIn.Host.StopCoroutines(this, c => c == routine);
-		}
-
 		public void StopCoroutine(string methodName)
 		{
 			StandIn.Host.StopCoroutines(this, c => c.MethodName == methodName);
@@ -288,32 +221,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			StandIn.Host.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			StandIn.Host.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			StandIn.Host.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			StandIn.Host.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return StandIn.Host.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return StandIn.Host.IsInvoking(this, methodName);
+			StandIn.Host.AddInvoke(this, methodName, time);
 		}
 
 		// ---- lifecycle, driven by GameObject and the host ----

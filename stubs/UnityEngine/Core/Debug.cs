@@ -5,11 +5,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		static void Write(string kind, object message)
 		{
 			string text = message == null ? "Null" : message.ToString();
@@ -27,11 +22,6 @@ namespace UnityEngine
 			Write(string.Empty, message);
 		}
 
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(string.Empty, string.Format(format, args));
-		}
-
 		public static void LogWarning(object message)
 		{
 			Write("Warning: ", message);
@@ -40,11 +30,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context)
 		{
 			Write("Warning: ", message);
-		}
-
-		public static void LogWarningFormat(string format, params object[] args)
-		{
-			Write("Warning: ", string.Format(format, args));
 		}
 
 		public static void LogError(object message)
@@ -57,20 +42,10 @@ namespace UnityEngine
 			Write("Error: ", message);
 		}
 
-		public static void LogErrorFormat(string format, params object[] args)
-		{
-			Write("Error: ", string.Format(format, args));
-		}
-
-		public static void LogException(Exception exception)
+		internal static void LogException(Exception exception)
 		{
 			StandIn.Host.LastException = exception;
 			Write("Exception: ", exception);
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
 		}
 
 		// Lines are drawn in the editor's scene view only: nothing to draw here.
@@ -98,8 +73,5 @@ namespace UnityEngine
 		{
 		}
 
-		public static void Break()
-		{
-		}
 	}
 }

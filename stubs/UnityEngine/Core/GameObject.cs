@@ -27,12 +27,6 @@ namespace UnityEngine
 			StandIn.Host.Register(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		public Transform transform
 		{
 			get { return m_Transform; }
@@ -44,8 +38,6 @@ namespace UnityEngine
 		}
 
 		public int layer { get; set; }
-
-		public bool isStatic { get; set; }
 
 		public string tag
 		{
@@ -76,12 +68,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value || m_Destroyed)
@@ -95,13 +81,6 @@ namespace UnityEngine
 				ActivateTree();
 			else
 				DeactivateTree();
-		}
-
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform child in m_Transform.ChildrenCopy())
-				child.gameObject.SetActiveRecursively(state);
-			SetActive(state);
 		}
 
 		// Runs Awake and OnEnable on every behaviour that has just become active, this object first.
@@ -179,7 +158,6 @@ namespace UnityEngine
 		{
 			c.m_GameObject = this;
 			m_Components.Add(c);
-			StandIn.Host.RegisterComponent(c);
 		}
 
 		IEnumerable<Component> Live()
@@ -228,23 +206,6 @@ namespace UnityEngine
 					yield return go;
 		}
 
-		IEnumerable<GameObject> Ancestry(bool includeInactive)
-		{
-			for (Transform t = m_Transform; (object)t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy)
-					yield return t.gameObject;
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
-		}
-
-		public Component GetComponentInChildren(Type type, bool includeInactive)
-		{
-			return Tree(includeInactive).SelectMany(go => go.Live()).FirstOrDefault(c => type.IsInstanceOfType(c));
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return GetComponentInChildren<T>(false);
@@ -253,16 +214,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			return Tree(includeInactive).SelectMany(go => go.Live()).OfType<T>().FirstOrDefault();
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return Tree(includeInactive).SelectMany(go => go.Live()).Where(c => type.IsInstanceOfType(c)).ToArray();
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -275,19 +226,17 @@ namespace UnityEngine
 			return Tree(includeInactive).SelectMany(go => go.Live()).OfType<T>().ToArray();
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			return Ancestry(false).SelectMany(go => go.Live()).FirstOrDefault(c => type.IsInstanceOfType(c));
-		}
-
 		public T GetComponentInParent<T>()
 		{
-			return Ancestry(false).SelectMany(go => go.Live()).OfType<T>().FirstOrDefault();
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			return Ancestry(includeInactive).SelectMany(go => go.Live()).OfType<T>().ToArray();
+			for (Transform t = m_Transform; (object)t != null; t = t.parent)
+			{
+				if (!t.gameObject.activeInHierarchy)
+					continue;
+				T found = t.gameObject.GetComponent<T>();
+				if (found != null)
+					return found;
+			}
+			return default(T);
 		}
 
 		// ---- messages ----
@@ -300,21 +249,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			Deliver(new[] { this }, methodName, null, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Deliver(Ancestry(true).ToArray(), methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Deliver(Tree(false).ToArray(), methodName, parameter, options);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			Deliver(Tree(false).ToArray(), methodName, null, options);
 		}
 
 		static void Deliver(GameObject[] targets, string methodName, object value, SendMessageOptions options)
@@ -336,11 +270,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return FindGameObjectsWithTag(tag).FirstOrDefault();
 		}

@@ -24,7 +24,6 @@ namespace UnityEngine.StandIn
 			internal MonoBehaviour Target;
 			internal string Method;
 			internal float At;
-			internal float Repeat;
 		}
 
 		/// <summary>Seconds of game time that Frame() advances (default 1/30).</summary>
@@ -99,10 +98,6 @@ namespace UnityEngine.StandIn
 			s_GameObjects.Remove(go);
 		}
 
-		internal static void RegisterComponent(Component c)
-		{
-		}
-
 		internal static void RegisterLive(MonoBehaviour mb)
 		{
 			if (!s_Behaviours.Contains(mb))
@@ -117,20 +112,6 @@ namespace UnityEngine.StandIn
 		internal static int RootIndex(Transform t)
 		{
 			return s_GameObjects.Where(go => (object)go.transform.parent == null).ToList().IndexOf(t.gameObject);
-		}
-
-		internal static IEnumerable<Object> FindObjectsOfType(Type type)
-		{
-			foreach (GameObject go in AllGameObjects())
-			{
-				if (!go.activeInHierarchy)
-					continue;
-				if (type.IsInstanceOfType(go))
-					yield return go;
-				foreach (Component c in go.m_Components.ToArray())
-					if (!c.m_Destroyed && type.IsInstanceOfType(c))
-						yield return c;
-			}
 		}
 
 		internal static GameObject FindGameObject(string name)
@@ -313,19 +294,14 @@ namespace UnityEngine.StandIn
 
 		// ---- invoke ----
 
-		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour target, string method, float time)
 		{
-			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time, Repeat = repeat });
+			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
 			s_Invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return s_Invokes.Any(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
 		}
 
 		static void StepInvokes()
@@ -339,10 +315,7 @@ namespace UnityEngine.StandIn
 					s_Invokes.Remove(e);
 					continue;
 				}
-				if (e.Repeat > 0f)
-					e.At += e.Repeat;
-				else
-					s_Invokes.Remove(e);
+				s_Invokes.Remove(e);
 				if (Callbacks.Find(e.Target.GetType(), e.Method, 0) == null)
 					Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
 				else
@@ -398,7 +371,6 @@ namespace UnityEngine.StandIn
 		public static void Frame(float deltaTime)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = deltaTime;
 			Time.unscaledTime += deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -458,7 +430,6 @@ namespace UnityEngine.StandIn
 		/// <summary>Builds a scene's root objects when it loads (the player sets it): gets the scene name.</summary>
 		public static Action<string> SceneBuilder;
 
-		internal static float LevelLoadTime;
 		static string s_PendingScene;
 		static bool s_PendingAdditive;
 		static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
@@ -499,7 +470,6 @@ namespace UnityEngine.StandIn
 						go.DestroyNow();
 				LoadedSceneName = name;
 				LoadedSceneIndex = SceneIndex(name);
-				LevelLoadTime = Time.time;
 			}
 			if (SceneBuilder != null)
 				SceneBuilder(name);
@@ -508,7 +478,7 @@ namespace UnityEngine.StandIn
 			s_PendingOps.Clear();
 			foreach (MonoBehaviour mb in Running())
 				if (!mb.m_Destroyed)
-					Callbacks.Message(mb, "OnLevelWasLoaded", SceneIndex(name));
+					Callbacks.TrySend(mb, "OnLevelWasLoaded", SceneIndex(name));
 		}
 
 		static string LocateResources()

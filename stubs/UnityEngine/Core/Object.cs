@@ -98,24 +98,9 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj)
 		{
-			DestroyImmediate(obj, false);
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
 			if (!IsAlive(obj))
 				return;
 			obj.DestroyNow();
-		}
-
-		public static void DestroyObject(Object obj)
-		{
-			Destroy(obj, 0f);
-		}
-
-		public static void DestroyObject(Object obj, float t)
-		{
-			Destroy(obj, t);
 		}
 
 		// A field-by-field copy with an id of its own (Instantiate of an object that is not a GameObject or Component).
@@ -148,57 +133,11 @@ namespace UnityEngine
 			return StandIn.Cloner.Clone(original, null);
 		}
 
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return StandIn.Cloner.Clone(original, parent);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return StandIn.Cloner.Clone(original, null, position, rotation);
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return StandIn.Cloner.Clone(original, parent, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)StandIn.Cloner.Clone(original, null, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)StandIn.Cloner.Clone(original, null);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)StandIn.Cloner.Clone(original, parent);
-		}
-
-		// ---- finding ----
-
-		public static Object FindObjectOfType(Type type)
-		{
-			return StandIn.Host.FindObjectsOfType(type).FirstOrDefault();
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return StandIn.Host.FindObjectsOfType(type).ToArray();
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return StandIn.Host.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-		}
 	}
 
 	[Flags]
@@ -206,29 +145,12 @@ namespace UnityEngine
 	{
 		None = 0,
 		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
 		HideAndDontSave = 61
 	}
 
 	public class UnityException : Exception
 	{
-		public UnityException()
-		{
-		}
-
 		public UnityException(string message) : base(message)
-		{
-		}
-	}
-
-	public class MissingReferenceException : Exception
-	{
-		public MissingReferenceException(string message) : base(message)
 		{
 		}
 	}

@@ -14,30 +14,14 @@ namespace UnityEngine
 
 		public static float unscaledTime { get; internal set; }
 
-		public static float unscaledDeltaTime { get; internal set; }
-
 		public static float smoothDeltaTime
 		{
 			get { return deltaTime; }
 		}
 
-		public static float timeSinceLevelLoad
-		{
-			get { return time - StandIn.Host.LevelLoadTime; }
-		}
-
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 
-		public static float fixedTime
-		{
-			get { return time; }
-		}
-
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-
 		public static int frameCount { get; internal set; }
-
-		public static int captureFramerate { get; set; }
 
 		public static float realtimeSinceStartup
 		{

@@ -93,14 +93,6 @@ namespace UnityEngine
 				child.SetParent(null, true);
 		}
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; (object)t != null; t = t.m_Parent)
-				if (ReferenceEquals(t, parent))
-					return true;
-			return false;
-		}
-
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -129,27 +121,5 @@ namespace UnityEngine
 			return Find(name);
 		}
 
-		public int GetSiblingIndex()
-		{
-			return (object)m_Parent == null ? StandIn.Host.RootIndex(this) : m_Parent.m_Children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if ((object)m_Parent == null)
-				return;
-			m_Parent.m_Children.Remove(this);
-			m_Parent.m_Children.Insert(Math.Max(0, Math.Min(index, m_Parent.m_Children.Count)), this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
 	}
 }
