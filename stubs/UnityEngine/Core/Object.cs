@@ -148,9 +148,9 @@ namespace UnityEngine
 		HideAndDontSave = 61
 	}
 
-	public class UnityException : Exception
+	internal class UnityException : Exception
 	{
-		public UnityException(string message) : base(message)
+		internal UnityException(string message) : base(message)
 		{
 		}
 	}

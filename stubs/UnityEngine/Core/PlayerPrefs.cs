@@ -11,6 +11,7 @@ namespace UnityEngine
 		// key -> [kind ("i", "f" or "s"), value]
 		static Dictionary<string, string[]> s_Values;
 		static string s_LoadedFrom;
+		static readonly object s_Lock = new object();
 
 		static string FilePath
 		{
@@ -35,14 +36,20 @@ namespace UnityEngine
 
 		static void Set(string key, string kind, string value)
 		{
-			Values[key] = new[] { kind, value };
-			Save();
+			lock (s_Lock)
+			{
+				Values[key] = new[] { kind, value };
+				Save();
+			}
 		}
 
 		static string Get(string key, string kind)
 		{
-			string[] v;
-			return Values.TryGetValue(key, out v) && v.Length == 2 && v[0] == kind ? v[1] : null;
+			lock (s_Lock)
+			{
+				string[] v;
+				return Values.TryGetValue(key, out v) && v.Length == 2 && v[0] == kind ? v[1] : null;
+			}
 		}
 
 		public static void SetInt(string key, int value)
@@ -84,34 +91,28 @@ namespace UnityEngine
 
 		public static string GetString(string key)
 		{
-			return GetString(key, string.Empty);
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			return Get(key, "s") ?? defaultValue;
+			return Get(key, "s") ?? string.Empty;
 		}
 
 		public static bool HasKey(string key)
 		{
-			return Values.ContainsKey(key);
+			lock (s_Lock)
+				return Values.ContainsKey(key);
 		}
 
 		public static void DeleteKey(string key)
 		{
-			if (Values.Remove(key))
-				Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
+			lock (s_Lock)
+			{
+				if (Values.Remove(key))
+					Save();
+			}
 		}
 
 		public static void Save()
 		{
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+			lock (s_Lock)
+				File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 		}
 	}
 }

@@ -53,12 +53,7 @@ namespace UnityEngine
 			return ChildrenCopy().GetEnumerator();
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
-		public void SetParent(Transform p, bool worldPositionStays)
+		internal void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, m_Parent))
 				return;
