@@ -51,9 +51,10 @@ namespace UnityEngine
 			get { return StandIn.Host.DataPath; }
 		}
 
+		// The folder that holds the Resources folder, as the editor's Assets folder does.
 		public static string dataPath
 		{
-			get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); }
+			get { return Path.GetDirectoryName(StandIn.Host.ResourcesPath.TrimEnd(Path.DirectorySeparatorChar)); }
 		}
 
 		public static SystemLanguage systemLanguage

@@ -86,6 +86,24 @@ namespace UnityEngine.StandIn
 		public static readonly HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
 		public static readonly HashSet<int> MouseButtonsHeld = new HashSet<int>();
 
+		static GameObject s_Assets;
+
+		/// <summary>A new game object that stands for a prefab asset (for AssetProvider): it lives under an inactive
+		/// root kept across scene loads, so it gets no Awake or Update and Find does not see it; Instantiate makes
+		/// live copies of it.</summary>
+		public static GameObject NewPrefab(string name)
+		{
+			if (!Object.IsAlive(s_Assets))
+			{
+				s_Assets = new GameObject("(assets)");
+				s_Assets.SetActive(false);
+				s_Assets.m_DontDestroyOnLoad = true;
+			}
+			GameObject prefab = new GameObject(name);
+			prefab.transform.SetParent(s_Assets.transform, false);
+			return prefab;
+		}
+
 		// ---- registry ----
 
 		internal static void Register(GameObject go)
