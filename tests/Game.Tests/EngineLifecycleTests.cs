@@ -4,8 +4,10 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
+// The engine, like Unity's, is one per process (objects, frame loop, time): tests that drive it must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The game's own MonoBehaviours run through the engine stand-in's frame loop (Host.Frame).
-[Collection("Unity engine")]
 public class EngineLifecycleTests
 {
 	class RoutineTask : SchedulerTask
