@@ -38,10 +38,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	// Something a coroutine waits on until it is done (WWW, AsyncOperation).
 	internal interface IStandInAwaitable
 	{

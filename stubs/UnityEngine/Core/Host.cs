@@ -17,6 +17,7 @@ namespace UnityEngine.StandIn
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
 		static string s_ResourcesPath;
+		static float s_FixedTime;
 		static string s_DataPath;
 
 		sealed class InvokeEntry
@@ -269,7 +270,6 @@ namespace UnityEngine.StandIn
 
 		enum Phase
 		{
-			Fixed,
 			Update,
 			EndOfFrame
 		}
@@ -279,8 +279,6 @@ namespace UnityEngine.StandIn
 			object y = co.Waiting;
 			if (y is WaitForEndOfFrame)
 				return phase == Phase.EndOfFrame;
-			if (y is WaitForFixedUpdate)
-				return phase == Phase.Fixed && Time.frameCount > co.YieldFrame;
 			if (phase != Phase.Update)
 				return false;
 			if (y is Coroutine)
@@ -385,7 +383,7 @@ namespace UnityEngine.StandIn
 		}
 
 		/// <summary>Runs one frame: time advances by deltaTime (scaled by Time.timeScale), a requested scene loads,
-		/// then Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines and destroys.</summary>
+		/// then Start, FixedUpdate (per fixed step), Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines and destroys.</summary>
 		public static void Frame(float deltaTime)
 		{
 			Time.frameCount++;
@@ -402,8 +400,19 @@ namespace UnityEngine.StandIn
 				mb.m_Started = true;
 				Callbacks.Message(mb, "Start");
 			}
-			Each("FixedUpdate", true);
-			StepCoroutines(Phase.Fixed);
+			// As Unity: FixedUpdate runs once per fixedDeltaTime of game time that has passed (none while time is
+			// stopped), and inside it Time.time and Time.deltaTime are the fixed step's.
+			float frameTime = Time.time;
+			float frameDelta = Time.deltaTime;
+			while (Time.fixedDeltaTime > 0f && s_FixedTime + Time.fixedDeltaTime <= frameTime)
+			{
+				s_FixedTime += Time.fixedDeltaTime;
+				Time.time = s_FixedTime;
+				Time.deltaTime = Time.fixedDeltaTime;
+				Each("FixedUpdate", true);
+			}
+			Time.time = frameTime;
+			Time.deltaTime = frameDelta;
 			Each("Update", true);
 			StepInvokes();
 			StepCoroutines(Phase.Update);
