@@ -97,6 +97,13 @@ namespace UnityEngine
 			return m;
 		}
 
+		public static Matrix4x4 Scale(Vector3 v)
+		{
+			Matrix4x4 m = Identity();
+			m.m00 = v.x; m.m11 = v.y; m.m22 = v.z;
+			return m;
+		}
+
 		// OpenGL-style projection (camera looks down -z, depth maps to -1..1).
 		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
 		{
@@ -122,6 +129,16 @@ namespace UnityEngine
 			return m;
 		}
 
+		// Full transform with the perspective divide.
+		public Vector3 MultiplyPoint(Vector3 p)
+		{
+			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
+			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
+			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
+			float w = 1f / (m30 * p.x + m31 * p.y + m32 * p.z + m33);
+			return new Vector3(x * w, y * w, z * w);
+		}
+
 		public Vector3 MultiplyPoint3x4(Vector3 p)
 		{
 			return new Vector3(
@@ -141,6 +158,15 @@ namespace UnityEngine
 					m[r + c * 4] = sum;
 				}
 			return m;
+		}
+
+		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
+		{
+			return new Vector4(
+				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
+				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
+				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
+				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
 		}
 
 		public bool Equals(Matrix4x4 other)
