@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Melnovel.Extensions;
-using Stadium;
 
 namespace AI
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Teldazo.UnityUtils;
-using FootballClassLibrary.Archiving;
-using StaticConf.Management;
+using static StaticConf.Management;
 using UnityEngine;
 
 namespace FootballManagement
