@@ -423,6 +423,15 @@ namespace UnityEngine.StandIn
 			KeysUp.Clear();
 		}
 
+		/// <summary>Sends an engine message (e.g. OnApplicationPause with true, OnApplicationQuit) to every active and
+		/// enabled behaviour that has a method of that name with no parameter or one.</summary>
+		public static void SendToAll(string message, object value)
+		{
+			foreach (MonoBehaviour mb in Running())
+				if (!mb.m_Destroyed)
+					Callbacks.TrySend(mb, message, value);
+		}
+
 		/// <summary>Runs frames until the condition holds or maxFrames have run; true if it holds.</summary>
 		public static bool RunUntil(Func<bool> condition, int maxFrames)
 		{
