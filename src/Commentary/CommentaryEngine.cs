@@ -5,10 +5,10 @@ using System.Collections.Generic;
 using MatchSimulator;
 using MatchSimulator.StaticConf;
 using MatchSimulator.StaticConf.ID;
+using Outcome = MatchSimulator.StaticConf.ID.Outcome;
 
 using FootballManagement;
 
-using UMath;
 using System;
 using Analyzer;
 
@@ -429,7 +429,7 @@ namespace Commentary{
 			}
 
 			private void setBusy(bool isBusy=true){
-				this.pluginStatus = isBusy ? GameControllerPluginStatus.Busy : GameControllerPluginStatus.Ready;
+				this.pluginStatus = isBusy ? GameControllerPluginStatus.PluginBusy : GameControllerPluginStatus.PluginFinished;
 				this.myClock.setActive(isBusy);
 				
 				this.Notify();

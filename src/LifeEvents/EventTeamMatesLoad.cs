@@ -1,8 +1,7 @@
 using UnityEngine;
 using FootballManagement;
-using GameDataBank;
+using TeamType = FootballManagement.TeamType;
 using UIMenu;
-using UIConstants;
 
 namespace LifeEvents
 {

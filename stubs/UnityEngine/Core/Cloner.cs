@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children.
+// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children (a shallow
+// copy of each component's serialized fields; references into the copied tree point at the copies).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +12,12 @@ namespace UnityEngine.StandIn
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		internal static Object Clone(Object original, Transform parent)
+		{
+			return Clone(original, parent, null, null);
+		}
+
+		// A copy; placed at position/rotation (world) when given, else where the original is (or at its local place under parent).
+		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
 		{
 			if (!Object.IsAlive(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -29,9 +36,17 @@ namespace UnityEngine.StandIn
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields(pair.Key, pair.Value, map);
-			clone.transform.CopyPlacement(source.transform);
 			if ((object)parent != null)
 				clone.transform.SetParent(parent, false);
+			else
+			{
+				clone.transform.position = source.transform.position;
+				clone.transform.rotation = source.transform.rotation;
+			}
+			if (position.HasValue)
+				clone.transform.position = position.Value;
+			if (rotation.HasValue)
+				clone.transform.rotation = rotation.Value;
 			if (clone.activeInHierarchy)
 				clone.ActivateTree();
 			return (object)go != null ? clone : (Object)map[comp];
@@ -71,7 +86,9 @@ namespace UnityEngine.StandIn
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (f.IsInitOnly && f.FieldType.IsValueType == false && f.GetValue(to) != null && !(f.GetValue(from) is Object))
+					// As Unity: the serialized fields (public or [SerializeField], not [NonSerialized]) are copied;
+					// the others keep what the new component's constructor gave them.
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

@@ -24,7 +24,6 @@ namespace UnityEngine.StandIn
 			internal MonoBehaviour Target;
 			internal string Method;
 			internal float At;
-			internal float Repeat;
 		}
 
 		/// <summary>Seconds of game time that Frame() advances (default 1/30).</summary>
@@ -61,6 +60,32 @@ namespace UnityEngine.StandIn
 			set { s_DataPath = value; }
 		}
 
+		/// <summary>Supplies assets that are not text files (prefabs, ScriptableObjects, ...) to Resources.Load:
+		/// gets the path and the asked type, returns the asset or null (then the Resources folder is read).</summary>
+		public static Func<string, Type, Object> AssetProvider;
+
+		/// <summary>Application.systemLanguage (default English).</summary>
+		public static SystemLanguage SystemLanguage = SystemLanguage.English;
+
+		/// <summary>Application.internetReachability (default ReachableViaLocalAreaNetwork).</summary>
+		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+		/// <summary>Screen.width and Screen.height (default 1280 x 720).</summary>
+		public static int ScreenWidth = 1280;
+		public static int ScreenHeight = 720;
+
+		/// <summary>Set by Application.Quit.</summary>
+		public static bool QuitRequested;
+
+		/// <summary>Input: the current touches, mouse position, keys held, keys pressed or released this frame
+		/// (KeysDown and KeysUp are cleared at the end of each frame), mouse buttons held.</summary>
+		public static readonly List<Touch> Touches = new List<Touch>();
+		public static Vector3 MousePosition;
+		public static readonly HashSet<KeyCode> KeysHeld = new HashSet<KeyCode>();
+		public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
+		public static readonly HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
+		public static readonly HashSet<int> MouseButtonsHeld = new HashSet<int>();
+
 		// ---- registry ----
 
 		internal static void Register(GameObject go)
@@ -71,10 +96,6 @@ namespace UnityEngine.StandIn
 		internal static void Unregister(GameObject go)
 		{
 			s_GameObjects.Remove(go);
-		}
-
-		internal static void RegisterComponent(Component c)
-		{
 		}
 
 		internal static void RegisterLive(MonoBehaviour mb)
@@ -91,20 +112,6 @@ namespace UnityEngine.StandIn
 		internal static int RootIndex(Transform t)
 		{
 			return s_GameObjects.Where(go => (object)go.transform.parent == null).ToList().IndexOf(t.gameObject);
-		}
-
-		internal static IEnumerable<Object> FindObjectsOfType(Type type)
-		{
-			foreach (GameObject go in AllGameObjects())
-			{
-				if (!go.activeInHierarchy)
-					continue;
-				if (type.IsInstanceOfType(go))
-					yield return go;
-				foreach (Component c in go.m_Components.ToArray())
-					if (!c.m_Destroyed && type.IsInstanceOfType(c))
-						yield return c;
-			}
 		}
 
 		internal static GameObject FindGameObject(string name)
@@ -287,19 +294,14 @@ namespace UnityEngine.StandIn
 
 		// ---- invoke ----
 
-		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour target, string method, float time)
 		{
-			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time, Repeat = repeat });
+			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
 			s_Invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return s_Invokes.Any(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
 		}
 
 		static void StepInvokes()
@@ -313,10 +315,7 @@ namespace UnityEngine.StandIn
 					s_Invokes.Remove(e);
 					continue;
 				}
-				if (e.Repeat > 0f)
-					e.At += e.Repeat;
-				else
-					s_Invokes.Remove(e);
+				s_Invokes.Remove(e);
 				if (Callbacks.Find(e.Target.GetType(), e.Method, 0) == null)
 					Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
 				else
@@ -372,7 +371,6 @@ namespace UnityEngine.StandIn
 		public static void Frame(float deltaTime)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = deltaTime;
 			Time.unscaledTime += deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -394,6 +392,8 @@ namespace UnityEngine.StandIn
 			Each("LateUpdate", true);
 			StepCoroutines(Phase.EndOfFrame);
 			StepDestroys();
+			KeysDown.Clear();
+			KeysUp.Clear();
 		}
 
 		/// <summary>Runs frames until the condition holds or maxFrames have run; true if it holds.</summary>
@@ -430,7 +430,6 @@ namespace UnityEngine.StandIn
 		/// <summary>Builds a scene's root objects when it loads (the player sets it): gets the scene name.</summary>
 		public static Action<string> SceneBuilder;
 
-		internal static float LevelLoadTime;
 		static string s_PendingScene;
 		static bool s_PendingAdditive;
 		static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
@@ -471,7 +470,6 @@ namespace UnityEngine.StandIn
 						go.DestroyNow();
 				LoadedSceneName = name;
 				LoadedSceneIndex = SceneIndex(name);
-				LevelLoadTime = Time.time;
 			}
 			if (SceneBuilder != null)
 				SceneBuilder(name);
@@ -480,7 +478,7 @@ namespace UnityEngine.StandIn
 			s_PendingOps.Clear();
 			foreach (MonoBehaviour mb in Running())
 				if (!mb.m_Destroyed)
-					Callbacks.Message(mb, "OnLevelWasLoaded", SceneIndex(name));
+					Callbacks.TrySend(mb, "OnLevelWasLoaded", SceneIndex(name));
 		}
 
 		static string LocateResources()
