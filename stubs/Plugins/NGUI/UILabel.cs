@@ -19,7 +19,7 @@ public class UILabel : UIWidget
 		ResizeHeight,
 	}
 
-	[SerializeField] protected string mText = "";
+	[SerializeField] string mText = "";
 
 	public UIFont bitmapFont;
 	public Font trueTypeFont;

@@ -15,7 +15,7 @@ public class UIProgressBar : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public OnDragFinished onDragFinished;
 
-	[SerializeField] protected float mValue = 1f;
+	[SerializeField] float mValue = 1f;
 
 	public float value
 	{

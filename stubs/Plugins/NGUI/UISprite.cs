@@ -25,16 +25,4 @@ public class UISprite : UIWidget
 		get { return mFillAmount; }
 		set { mFillAmount = Mathf.Clamp01(value); }
 	}
-
-	public override Material material
-	{
-		get { return mAtlas == null ? null : mAtlas.spriteMaterial; }
-		set { }
-	}
-
-	public override Texture mainTexture
-	{
-		get { Material m = material; return m == null ? null : m.mainTexture; }
-		set { }
-	}
 }

@@ -7,13 +7,13 @@ public class UITexture : UIWidget
 	[SerializeField] Material mMat;
 	[SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
 
-	public override Texture mainTexture
+	public Texture mainTexture
 	{
 		get { return mTexture != null ? mTexture : (mMat != null ? mMat.mainTexture : null); }
 		set { mTexture = value; }
 	}
 
-	public override Material material
+	public Material material
 	{
 		get { return mMat; }
 		set { mMat = value; }

@@ -16,11 +16,11 @@ public class UIWidget : UIRect
 		BottomRight,
 	}
 
-	[SerializeField] protected Color mColor = Color.white;
-	[SerializeField] protected Pivot mPivot = Pivot.Center;
-	[SerializeField] protected int mWidth = 100;
-	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth = 0;
+	[SerializeField] Color mColor = Color.white;
+	[SerializeField] Pivot mPivot = Pivot.Center;
+	[SerializeField] int mWidth = 100;
+	[SerializeField] int mHeight = 100;
+	[SerializeField] int mDepth = 0;
 
 	public bool autoResizeBoxCollider = false;
 	public float aspectRatio = 1f;
@@ -64,13 +64,13 @@ public class UIWidget : UIRect
 	public int width
 	{
 		get { return mWidth; }
-		set { mWidth = Mathf.Max(value, 2); }
+		set { mWidth = value; }
 	}
 
 	public int height
 	{
 		get { return mHeight; }
-		set { mHeight = Mathf.Max(value, 2); }
+		set { mHeight = value; }
 	}
 
 	public Vector2 localSize
@@ -103,18 +103,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public virtual Texture mainTexture
-	{
-		get { return null; }
-		set { }
-	}
-
-	public virtual Material material
-	{
-		get { return null; }
-		set { }
-	}
-
 	public UIPanel panel
 	{
 		get
@@ -123,7 +111,6 @@ public class UIWidget : UIRect
 				mPanel = NGUITools.FindInParents<UIPanel>(gameObject);
 			return mPanel;
 		}
-		set { mPanel = value; }
 	}
 
 	public void RemoveFromPanel()
