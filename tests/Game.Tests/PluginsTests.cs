@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -72,5 +73,22 @@ public class PluginsTests : IClassFixture<PluginsTests.Shop>
 		Assert.Equal(new[] { AchievementConnector.ConnectorStatus.LicenseCheckFailed }, statuses);
 		Assert.False(AchievementConnector.Instance.IsConnected);
 		Assert.Empty(AchievementConnector.Instance.GetAllAchievements());
+	}
+
+	[Fact]
+	public void AdsAreRequestedButNoneIsShown()
+	{
+		InMobi ads = new GameObject("InMobi").AddComponent<InMobi>();
+		var feedback = new List<InMobi.AdvertisementFeedback>();
+		bool? ready = null;
+
+		ads.Init("app", (f, error) => feedback.Add(f));
+		ads.CreateBanner(InMobiAdPosition.Top, InMobiAdSize.Banner_320x50);
+		ads.LoadInterstitial(r => ready = r);
+		Host.RunUntil(() => feedback.Count >= 2, 10);
+
+		Assert.False(ready);
+		Assert.Equal(new[] { InMobi.AdvertisementFeedback.BannerRequestFailedEvent, InMobi.AdvertisementFeedback.InterstitialFailedEvent }, feedback);
+		Assert.NotEqual(InMobi.InterstitialState.Ready, ads.GetInterstitialState());
 	}
 }
