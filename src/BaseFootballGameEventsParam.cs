@@ -1,9 +1,7 @@
 using UnityEngine;
 
 using StaticConf;
-using GameEvent;
 
-using BodyPart = CinematicEditor.FootballPlayerVO.BodyPart;
 
 public class BaseFootballGameEventsParam
 {

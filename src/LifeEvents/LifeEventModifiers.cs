@@ -1,6 +1,5 @@
 using UnityEngine;
-using StaticConf.Game;
-using GameUI;
+using static StaticConf.Game;
 using UIMenu;
 using FootballManagement;
 using GameModes;
