@@ -1,3 +1,4 @@
+global using DictionaryTool = DictionaryTools;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -23,6 +24,19 @@ public static class DictionaryTools
 			// An unboxing cast, which throws if the stored type is not exactly T. A null value
 			// throws as well.
 			return (T)val;
+		}
+		return defaultValue;
+	}
+	
+	/// <summary>
+	/// The stored value as it is, or defaultValue when the key is missing.
+	/// </summary>
+	public static object GetValue(Dictionary<string, object> iDictionary, string iKey, object defaultValue)
+	{
+		object val = null;
+		if (iDictionary.TryGetValue(iKey, out val))
+		{
+			return val;
 		}
 		return defaultValue;
 	}

@@ -4,7 +4,7 @@ using HTTPLib;
 using Multiplayer.Converters.HTTP;
 using J = Multiplayer.Converters.HTTPJSON.MatchEncoding;
 using Multiplayer.Converters.HTTPJSON;
-using Utils;
+using static Multiplayer.Utils;
 
 
 

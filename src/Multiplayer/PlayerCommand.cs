@@ -4,7 +4,7 @@ using System.Text;
 using Multiplayer.Converters.HTTP;
 using J = Multiplayer.Converters.HTTPJSON.SessionAuthConverter;
 using Multiplayer.Converters.HTTPJSON;
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer
 {
@@ -191,7 +191,7 @@ namespace Multiplayer
         /// </summary>
         private void Encode_PlayerData()
         {
-            object objectData = Utils.Utils.EncodePlayerObject(_serverPlayer);
+            object objectData = Utils.EncodePlayerObject(_serverPlayer);
             // Dictionary Add throws if "player" is already present. Each key is written only once
             // per encoding pass, because the body is cleared first.
             transport.protocolData.requestJson.deserialized.Add("player", objectData);
@@ -199,7 +199,7 @@ namespace Multiplayer
 
 				private void Encode_AuthData()
 				{
-            object objectData = Utils.Utils.EncodeAuthObject(_player, _auth);
+            object objectData = Utils.EncodeAuthObject(_player, _auth);
             transport.protocolData.requestJson.deserialized.Add("auth_data", objectData);
 				}
 
@@ -209,8 +209,8 @@ namespace Multiplayer
         
         private void Encode_PlayerObject()
         {
-            object objectData = Utils.Utils.EncodePlayerObject(_serverPlayer);
-            Utils.Utils.CopyDict(objectData as Dictionary<string,object>, transport.protocolData.requestJson.deserialized);
+            object objectData = Utils.EncodePlayerObject(_serverPlayer);
+            Utils.CopyDict(objectData as Dictionary<string,object>, transport.protocolData.requestJson.deserialized);
         }
 
         private void Encode_EmptyData()

@@ -4,7 +4,7 @@ using System.Text;
 using Multiplayer.Converters.HTTP;
 using J = Multiplayer.Converters.HTTPJSON.ProfileEncoding;
 using Multiplayer.Converters.HTTPJSON;
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer
 {
@@ -217,10 +217,10 @@ namespace Multiplayer
         }
         private void Encode_ProfileObject()
         {
-            object objectData = Utils.Utils.EncodeProfileObject(_serverProfile);
+            object objectData = Utils.EncodeProfileObject(_serverProfile);
             // Merges the profile's fields into the top level of the JSON body instead of nesting
             // them under a key.
-            Utils.Utils.CopyDict(objectData as Dictionary<string,object>, transport.protocolData.requestJson.deserialized);
+            Utils.CopyDict(objectData as Dictionary<string,object>, transport.protocolData.requestJson.deserialized);
         }
         private void Encode_EmptyData()
         {

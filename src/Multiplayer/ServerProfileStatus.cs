@@ -11,6 +11,7 @@ namespace Multiplayer
         ACTIVE = 1,
 		SPECTATOR = 2,
 		RESIGNED = 3,
-		EXPIRED = 4
+		EXPIRED = 4,
+		PopulationPhase = -1
     }
 }

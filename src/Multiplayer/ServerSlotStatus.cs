@@ -11,6 +11,7 @@ namespace Multiplayer
 		ACTIVE = 2,
         CLOSED = 3,
 		RESIGNED = 4,
-        EXPIRED = 5
+        EXPIRED = 5,
+		Null = -1
     }
 }

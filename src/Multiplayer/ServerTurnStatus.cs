@@ -12,6 +12,7 @@ namespace Multiplayer
         CLOSED = 3,
         RUNNING = 4,
 		RESIGNED = 5,
-		EXPIRED = 6
+		EXPIRED = 6,
+		Null = -1
     }
 }

@@ -19,7 +19,7 @@ namespace Multiplayer.Converters.HTTPJSON
                 for (int i = 0; i < baseJson.rows.Count; i++)
                 {
                     Dictionary<string, object> rowObject = baseJson.rows[i] as Dictionary<string, object>;
-                    ServerMatch serverMatch = Utils.Utils.DecodeMatchObject(rowObject);
+                    ServerMatch serverMatch = Utils.DecodeMatchObject(rowObject);
                     if (serverMatch != null)
                     {
                         serverMatches.Add(serverMatch);

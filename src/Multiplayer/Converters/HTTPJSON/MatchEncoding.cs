@@ -1,4 +1,4 @@
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer.Converters.HTTPJSON
 {

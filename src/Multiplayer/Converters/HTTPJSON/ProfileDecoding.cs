@@ -17,7 +17,7 @@ namespace Multiplayer.Converters.HTTPJSON
                 for (int i = 0; i < baseJson.rows.Count; i++)
                 {
                     Dictionary<string, object> rowObject = baseJson.rows[i] as Dictionary<string, object>;
-                    ServerProfile serverProfile = Multiplayer.Utils.Utils.DecodeProfileObject(rowObject);
+                    ServerProfile serverProfile = Multiplayer.Utils.DecodeProfileObject(rowObject);
                     if (serverProfile != null)
                     {
                         serverProfiles.Add(serverProfile);

@@ -1,4 +1,4 @@
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer.Converters.HTTPJSON
 {
@@ -72,7 +72,7 @@ namespace Multiplayer.Converters.HTTPJSON
                 protocolData.url = UrlEncoding.SyncProfile(auth.playerId);
             }
             
-            protocolData.requestJson.deserialized = Utils.Utils.EncodeProfileObject(serverProfile);
+            protocolData.requestJson.deserialized = Utils.EncodeProfileObject(serverProfile);
 
             return ConverterError.NoError;
         }

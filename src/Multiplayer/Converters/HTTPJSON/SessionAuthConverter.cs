@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using LitJson;
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer.Converters.HTTPJSON
 {
@@ -11,7 +10,7 @@ namespace Multiplayer.Converters.HTTPJSON
 			protocolData.Clear();
 			protocolData.url = UrlEncoding.Auth();
 
-			protocolData.requestJson.deserialized = Utils.Utils.EncodeAuthObject(player, auth);
+			protocolData.requestJson.deserialized = Utils.EncodeAuthObject(player, auth);
 			return ConverterError.NoError;
 		}
 
@@ -23,7 +22,7 @@ namespace Multiplayer.Converters.HTTPJSON
         {
             if ((baseJson.rows != null) && (baseJson.rows.Count > 0))
             {
-                ServerPlayer spObject = Multiplayer.Utils.Utils.DecodePlayerObject(baseJson.rows[0] as Dictionary<string, object>);
+                ServerPlayer spObject = Multiplayer.Utils.DecodePlayerObject(baseJson.rows[0] as Dictionary<string, object>);
                 if (spObject != null)
                 {
                     player = new Player(spObject);
@@ -47,7 +46,7 @@ namespace Multiplayer.Converters.HTTPJSON
 				for (int i = 0; i < baseJson.rows.Count; i++)
 				{
 					Dictionary<string, object> rowObject = baseJson.rows[i] as Dictionary<string, object>;
-					ServerPlayer serverPlayer = Multiplayer.Utils.Utils.DecodePlayerObject(rowObject);
+					ServerPlayer serverPlayer = Multiplayer.Utils.DecodePlayerObject(rowObject);
 					if (serverPlayer != null)
 					{
 						serverPlayers.Add(serverPlayer);

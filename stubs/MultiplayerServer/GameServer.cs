@@ -1,0 +1,156 @@
+// Stand-in for the game's multiplayer server: a plain HTTP/1.1 server on 127.0.0.1.
+// It answers both origin-form requests ("GET /api/...") and the absolute-form requests that an
+// HTTP client sends to a proxy ("GET http://host/api/..."), so the game reaches it through
+// HTTP_PROXY whatever host its code names. One request per connection.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace MultiplayerServer
+{
+	public class GameServer : IDisposable
+	{
+		private TcpListener listener;
+		private Thread acceptThread;
+		private volatile bool running;
+
+		public GameServer()
+		{
+			State = new GameState();
+		}
+
+		/// <summary>Players, profiles and matches the server keeps.</summary>
+		public GameState State { get; private set; }
+
+		public int Port { get; private set; }
+
+		/// <summary>The value for HTTP_PROXY (or a WebProxy) that sends requests here.</summary>
+		public string ProxyUrl { get { return "http://127.0.0.1:" + Port; } }
+
+		/// <summary>Starts listening on 127.0.0.1; port 0 picks a free port.</summary>
+		public void Start(int port = 0)
+		{
+			listener = new TcpListener(IPAddress.Loopback, port);
+			listener.Start();
+			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			running = true;
+			acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "MultiplayerServer" };
+			acceptThread.Start();
+		}
+
+		public void Stop()
+		{
+			running = false;
+			if (listener != null)
+			{
+				listener.Stop();
+				listener = null;
+			}
+		}
+
+		public void Dispose()
+		{
+			Stop();
+		}
+
+		private void AcceptLoop()
+		{
+			while (running)
+			{
+				TcpClient client;
+				try
+				{
+					client = listener.AcceptTcpClient();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				ThreadPool.QueueUserWorkItem(_ => Serve(client));
+			}
+		}
+
+		private void Serve(TcpClient client)
+		{
+			using (client)
+			{
+				try
+				{
+					NetworkStream stream = client.GetStream();
+					string requestLine = ReadLine(stream);
+					if (string.IsNullOrEmpty(requestLine))
+						return;
+
+					Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+					string line;
+					while (!string.IsNullOrEmpty(line = ReadLine(stream)))
+					{
+						int colon = line.IndexOf(':');
+						if (colon > 0)
+							headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+					}
+
+					byte[] body = new byte[0];
+					string lengthText;
+					if (headers.TryGetValue("Content-Length", out lengthText) && int.Parse(lengthText) > 0)
+					{
+						body = new byte[int.Parse(lengthText)];
+						int read = 0;
+						while (read < body.Length)
+						{
+							int n = stream.Read(body, read, body.Length - read);
+							if (n <= 0)
+								break;
+							read += n;
+						}
+					}
+
+					string[] parts = requestLine.Split(' ');
+					string target = parts.Length > 1 ? parts[1] : "/";
+					Uri uri = target.StartsWith("/") ? new Uri("http://127.0.0.1" + target) : new Uri(target);
+
+					string json = State.Handle(parts[0], uri.AbsolutePath, ParseQuery(uri.Query), Encoding.UTF8.GetString(body));
+					byte[] content = Encoding.UTF8.GetBytes(json);
+					string head = "HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n";
+					byte[] headBytes = Encoding.ASCII.GetBytes(head);
+					stream.Write(headBytes, 0, headBytes.Length);
+					stream.Write(content, 0, content.Length);
+					stream.Flush();
+				}
+				catch (IOException)
+				{
+				}
+			}
+		}
+
+		private static string ReadLine(Stream stream)
+		{
+			StringBuilder builder = new StringBuilder();
+			int b;
+			while ((b = stream.ReadByte()) >= 0)
+			{
+				if (b == '\n')
+					break;
+				if (b != '\r')
+					builder.Append((char)b);
+			}
+			return builder.ToString();
+		}
+
+		private static Dictionary<string, string> ParseQuery(string query)
+		{
+			Dictionary<string, string> result = new Dictionary<string, string>();
+			foreach (string pair in query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries))
+			{
+				int eq = pair.IndexOf('=');
+				string key = Uri.UnescapeDataString(eq >= 0 ? pair.Substring(0, eq) : pair);
+				result[key] = eq >= 0 ? Uri.UnescapeDataString(pair.Substring(eq + 1)) : string.Empty;
+			}
+			return result;
+		}
+	}
+}

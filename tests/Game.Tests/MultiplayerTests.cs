@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using Multiplayer;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Multiplayer through the game's own session, caches, policies and commands, against the
+	/// server stand-in (stubs/MultiplayerServer). The game's code names its own server addresses;
+	/// the requests reach the stand-in because HttpClient's default proxy (the setting that
+	/// HTTP_PROXY fills) points at it.
+	/// </summary>
+	public class MultiplayerTests
+	{
+		static readonly MultiplayerServer.GameServer server;
+
+		static MultiplayerTests()
+		{
+			server = new MultiplayerServer.GameServer();
+			server.Start();
+			HttpClient.DefaultProxy = new WebProxy(server.ProxyUrl);
+		}
+
+		/// <summary>Runs frames (coroutines carry the requests) until a callback has answered.</summary>
+		static T Wait<T>(Action<Action<T>, Action<MultiplayerCommandError, string>> call) where T : class
+		{
+			T result = null;
+			string error = null;
+			call(r => result = r, (type, message) => error = type + ": " + message);
+			for (int i = 0; i < 1000 && result == null && error == null; i++)
+			{
+				Host.Frame(0.01f);
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.Null(error);
+			Assert.NotNull(result);
+			return result;
+		}
+
+		static Session Connect(string facebookId, string name)
+		{
+			Session session = new Session(new SessionAuth(facebookId, "token-" + facebookId), new Player(facebookId, name, string.Empty));
+			Wait<Player>((done, failed) => { session.OnConnectError += failed; session.Connect(done); });
+			return session;
+		}
+
+		static Profile CreateProfile(Session session, string name)
+		{
+			Profile profile = new Profile();
+			profile.name = name;
+			return Wait<List<Profile>>((done, failed) => session.profiles.SyncProfile(profile, done, failed))[0];
+		}
+
+		[Fact]
+		public void SessionProfilesMatchAndTurnGoThroughTheServer()
+		{
+			Host.Reset();
+			Session home = Connect("fb-home", "Home");
+			Session away = Connect("fb-away", "Away");
+			Assert.False(string.IsNullOrEmpty(home.playerId));
+			Assert.NotEqual(home.playerId, away.playerId);
+
+			Profile homeProfile = CreateProfile(home, "Home Player");
+			Profile awayProfile = CreateProfile(away, "Away Player");
+			Assert.True(homeProfile.serverCompliant);
+			Assert.Equal("Home Player", homeProfile.name);
+
+			Match match = Wait<List<Match>>((done, failed) => home.matches.CreateMatch(new Match(homeProfile, awayProfile), homeProfile, done, failed))[0];
+			Assert.True(match.serverCompliant);
+			Assert.Equal(2, match.profilesCount);
+			Assert.True(match.IsPlayable());
+			Assert.False(match.IsPlayedBy(homeProfile));
+
+			// Home plays its slot of the first turn.
+			Slot slot = match.currentTurn.GetSlotByProfileId(homeProfile.serverId);
+			slot.PlayerGoal = 3;
+			slot.OpponentGoal = 1;
+			Wait<List<Match>>((done, failed) => home.matches.UpdateSlot(match, homeProfile, false, false, done, failed));
+
+			// Away reads the match back: home has played, away has not, the goals are there.
+			List<Match> awayMatches = Wait<List<Match>>((done, failed) => away.matches.RetrieveMatches(awayProfile, null, null, done, failed));
+			Match readBack = Assert.Single(awayMatches);
+			Assert.Equal(match.serverId, readBack.serverId);
+			Assert.True(readBack.IsPlayedBy(homeProfile));
+			Assert.False(readBack.IsPlayedBy(awayProfile));
+			Assert.Equal(3, readBack.currentTurn.GetSlotByProfileId(homeProfile.serverId).PlayerGoal);
+			Assert.Equal(1, readBack.currentTurn.GetSlotByProfileId(homeProfile.serverId).OpponentGoal);
+			Assert.Equal("Home Player", readBack.GetProfileByServerId(homeProfile.serverId).name);
+		}
+	}
+}
