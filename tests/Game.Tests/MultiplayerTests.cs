@@ -14,6 +14,7 @@ namespace Game.Tests
 	/// the requests reach the stand-in because HttpClient's default proxy (the setting that
 	/// HTTP_PROXY fills) points at it.
 	/// </summary>
+	[Collection("Unity engine")]
 	public class MultiplayerTests
 	{
 		static readonly MultiplayerServer.GameServer server;
@@ -90,6 +91,28 @@ namespace Game.Tests
 			Assert.Equal(3, readBack.currentTurn.GetSlotByProfileId(homeProfile.serverId).PlayerGoal);
 			Assert.Equal(1, readBack.currentTurn.GetSlotByProfileId(homeProfile.serverId).OpponentGoal);
 			Assert.Equal("Home Player", readBack.GetProfileByServerId(homeProfile.serverId).name);
+		}
+
+		[Fact]
+		public void ServerErrorReachesTheCallerAsProtocolError()
+		{
+			Host.Reset();
+			Session home = Connect("fb-error", "Error");
+			Profile profile = CreateProfile(home, "Error Player");
+
+			// A match the server never issued: the server answers with an error envelope (no rows).
+			Match unknown = new Match(new ServerMatch(ServerObject<ServerMatch>.INVALID_ID, 0, ServerMatchStatus.ACTIVE, new List<ServerProfile>(), new List<ServerPlayer>(), new List<ServerTurn>(), null, profile.serverId, null, null));
+			MultiplayerCommandError errorType = MultiplayerCommandError.NoError;
+			string errorMessage = null;
+			home.matches.JoinMatch(unknown, profile, null, (type, message) => { errorType = type; errorMessage = message; });
+			for (int i = 0; i < 1000 && errorMessage == null; i++)
+			{
+				Host.Frame(0.01f);
+				System.Threading.Thread.Sleep(5);
+			}
+
+			Assert.Equal(MultiplayerCommandError.ProtocolError, errorType);
+			Assert.Equal("match not found", errorMessage);
 		}
 	}
 }
