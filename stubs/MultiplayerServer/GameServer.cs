@@ -70,7 +70,9 @@ namespace MultiplayerServer
 				{
 					return;
 				}
-				ThreadPool.QueueUserWorkItem(_ => Serve(client));
+				// A thread of its own per connection, so a busy thread pool (the client's) never delays
+				// the answer.
+				new Thread(() => Serve(client)) { IsBackground = true }.Start();
 			}
 		}
 

@@ -14,7 +14,16 @@ namespace Game.Tests
 	/// the requests reach the stand-in because HttpClient's default proxy (the setting that
 	/// HTTP_PROXY fills) points at it.
 	/// </summary>
-	[Collection("Unity engine")]
+	/// <summary>
+	/// The requests run in the engine's frame loop, which is not shared between threads: these tests
+	/// run alone, after the tests that run side by side.
+	/// </summary>
+	[CollectionDefinition("Multiplayer server", DisableParallelization = true)]
+	public class MultiplayerServerCollection
+	{
+	}
+
+	[Collection("Multiplayer server")]
 	public class MultiplayerTests
 	{
 		static readonly MultiplayerServer.GameServer server;
@@ -26,17 +35,30 @@ namespace Game.Tests
 			HttpClient.DefaultProxy = new WebProxy(server.ProxyUrl);
 		}
 
-		/// <summary>Runs frames (coroutines carry the requests) until a callback has answered.</summary>
+		/// <summary>
+		/// Runs frames (coroutines carry the requests) until done or 10 seconds have passed; game
+		/// time follows the clock, as in the game, so the requests' own timeouts keep their length.
+		/// </summary>
+		static void RunFrames(Func<bool> done)
+		{
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			double last = 0;
+			while (!done() && clock.Elapsed.TotalSeconds < 10)
+			{
+				System.Threading.Thread.Sleep(5);
+				double now = clock.Elapsed.TotalSeconds;
+				Host.Frame((float)(now - last));
+				last = now;
+			}
+		}
+
+		/// <summary>Runs frames until a callback has answered.</summary>
 		static T Wait<T>(Action<Action<T>, Action<MultiplayerCommandError, string>> call) where T : class
 		{
 			T result = null;
 			string error = null;
 			call(r => result = r, (type, message) => error = type + ": " + message);
-			for (int i = 0; i < 1000 && result == null && error == null; i++)
-			{
-				Host.Frame(0.01f);
-				System.Threading.Thread.Sleep(5);
-			}
+			RunFrames(() => result != null || error != null);
 			Assert.Null(error);
 			Assert.NotNull(result);
 			return result;
@@ -59,7 +81,6 @@ namespace Game.Tests
 		[Fact]
 		public void SessionProfilesMatchAndTurnGoThroughTheServer()
 		{
-			Host.Reset();
 			Session home = Connect("fb-home", "Home");
 			Session away = Connect("fb-away", "Away");
 			Assert.False(string.IsNullOrEmpty(home.playerId));
@@ -96,7 +117,6 @@ namespace Game.Tests
 		[Fact]
 		public void ServerErrorReachesTheCallerAsProtocolError()
 		{
-			Host.Reset();
 			Session home = Connect("fb-error", "Error");
 			Profile profile = CreateProfile(home, "Error Player");
 
@@ -105,11 +125,7 @@ namespace Game.Tests
 			MultiplayerCommandError errorType = MultiplayerCommandError.NoError;
 			string errorMessage = null;
 			home.matches.JoinMatch(unknown, profile, null, (type, message) => { errorType = type; errorMessage = message; });
-			for (int i = 0; i < 1000 && errorMessage == null; i++)
-			{
-				Host.Frame(0.01f);
-				System.Threading.Thread.Sleep(5);
-			}
+			RunFrames(() => errorMessage != null);
 
 			Assert.Equal(MultiplayerCommandError.ProtocolError, errorType);
 			Assert.Equal("match not found", errorMessage);
