@@ -9,12 +9,6 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Multiplayer through the game's own session, caches, policies and commands, against the
-	/// server stand-in (stubs/MultiplayerServer). The game's code names its own server addresses;
-	/// the requests reach the stand-in because HttpClient's default proxy (the setting that
-	/// HTTP_PROXY fills) points at it.
-	/// </summary>
-	/// <summary>
 	/// The requests run in the engine's frame loop, which is not shared between threads: these tests
 	/// run alone, after the tests that run side by side.
 	/// </summary>
@@ -23,6 +17,12 @@ namespace Game.Tests
 	{
 	}
 
+	/// <summary>
+	/// Multiplayer through the game's own session, caches, policies and commands, against the
+	/// server stand-in (stubs/MultiplayerServer). The game's code names its own server addresses;
+	/// the requests reach the stand-in because HttpClient's default proxy (the setting that
+	/// HTTP_PROXY fills) points at it.
+	/// </summary>
 	[Collection("Multiplayer server")]
 	public class MultiplayerTests
 	{
