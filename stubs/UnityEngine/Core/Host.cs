@@ -17,6 +17,7 @@ namespace UnityEngine.StandIn
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
 		static string s_ResourcesPath;
+		static float s_FixedTime;
 		static string s_DataPath;
 
 		sealed class InvokeEntry
@@ -24,7 +25,6 @@ namespace UnityEngine.StandIn
 			internal MonoBehaviour Target;
 			internal string Method;
 			internal float At;
-			internal float Repeat;
 		}
 
 		/// <summary>Seconds of game time that Frame() advances (default 1/30).</summary>
@@ -87,6 +87,24 @@ namespace UnityEngine.StandIn
 		public static readonly HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
 		public static readonly HashSet<int> MouseButtonsHeld = new HashSet<int>();
 
+		static GameObject s_Assets;
+
+		/// <summary>A new game object that stands for a prefab asset (for AssetProvider): it lives under an inactive
+		/// root kept across scene loads, so it gets no Awake or Update and Find does not see it; Instantiate makes
+		/// live copies of it.</summary>
+		public static GameObject NewPrefab(string name)
+		{
+			if (!Object.IsAlive(s_Assets))
+			{
+				s_Assets = new GameObject("(assets)");
+				s_Assets.SetActive(false);
+				s_Assets.m_DontDestroyOnLoad = true;
+			}
+			GameObject prefab = new GameObject(name);
+			prefab.transform.SetParent(s_Assets.transform, false);
+			return prefab;
+		}
+
 		// ---- registry ----
 
 		internal static void Register(GameObject go)
@@ -97,10 +115,6 @@ namespace UnityEngine.StandIn
 		internal static void Unregister(GameObject go)
 		{
 			s_GameObjects.Remove(go);
-		}
-
-		internal static void RegisterComponent(Component c)
-		{
 		}
 
 		internal static void RegisterLive(MonoBehaviour mb)
@@ -117,20 +131,6 @@ namespace UnityEngine.StandIn
 		internal static int RootIndex(Transform t)
 		{
 			return s_GameObjects.Where(go => (object)go.transform.parent == null).ToList().IndexOf(t.gameObject);
-		}
-
-		internal static IEnumerable<Object> FindObjectsOfType(Type type)
-		{
-			foreach (GameObject go in AllGameObjects())
-			{
-				if (!go.activeInHierarchy)
-					continue;
-				if (type.IsInstanceOfType(go))
-					yield return go;
-				foreach (Component c in go.m_Components.ToArray())
-					if (!c.m_Destroyed && type.IsInstanceOfType(c))
-						yield return c;
-			}
 		}
 
 		internal static GameObject FindGameObject(string name)
@@ -270,7 +270,6 @@ namespace UnityEngine.StandIn
 
 		enum Phase
 		{
-			Fixed,
 			Update,
 			EndOfFrame
 		}
@@ -280,8 +279,6 @@ namespace UnityEngine.StandIn
 			object y = co.Waiting;
 			if (y is WaitForEndOfFrame)
 				return phase == Phase.EndOfFrame;
-			if (y is WaitForFixedUpdate)
-				return phase == Phase.Fixed && Time.frameCount > co.YieldFrame;
 			if (phase != Phase.Update)
 				return false;
 			if (y is Coroutine)
@@ -313,19 +310,14 @@ namespace UnityEngine.StandIn
 
 		// ---- invoke ----
 
-		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour target, string method, float time)
 		{
-			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time, Repeat = repeat });
+			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
 			s_Invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return s_Invokes.Any(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
 		}
 
 		static void StepInvokes()
@@ -339,10 +331,7 @@ namespace UnityEngine.StandIn
 					s_Invokes.Remove(e);
 					continue;
 				}
-				if (e.Repeat > 0f)
-					e.At += e.Repeat;
-				else
-					s_Invokes.Remove(e);
+				s_Invokes.Remove(e);
 				if (Callbacks.Find(e.Target.GetType(), e.Method, 0) == null)
 					Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
 				else
@@ -394,11 +383,10 @@ namespace UnityEngine.StandIn
 		}
 
 		/// <summary>Runs one frame: time advances by deltaTime (scaled by Time.timeScale), a requested scene loads,
-		/// then Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines and destroys.</summary>
+		/// then Start, FixedUpdate (per fixed step), Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines and destroys.</summary>
 		public static void Frame(float deltaTime)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = deltaTime;
 			Time.unscaledTime += deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -412,8 +400,19 @@ namespace UnityEngine.StandIn
 				mb.m_Started = true;
 				Callbacks.Message(mb, "Start");
 			}
-			Each("FixedUpdate", true);
-			StepCoroutines(Phase.Fixed);
+			// As Unity: FixedUpdate runs once per fixedDeltaTime of game time that has passed (none while time is
+			// stopped), and inside it Time.time and Time.deltaTime are the fixed step's.
+			float frameTime = Time.time;
+			float frameDelta = Time.deltaTime;
+			while (Time.fixedDeltaTime > 0f && s_FixedTime + Time.fixedDeltaTime <= frameTime)
+			{
+				s_FixedTime += Time.fixedDeltaTime;
+				Time.time = s_FixedTime;
+				Time.deltaTime = Time.fixedDeltaTime;
+				Each("FixedUpdate", true);
+			}
+			Time.time = frameTime;
+			Time.deltaTime = frameDelta;
 			Each("Update", true);
 			StepInvokes();
 			StepCoroutines(Phase.Update);
@@ -458,7 +457,6 @@ namespace UnityEngine.StandIn
 		/// <summary>Builds a scene's root objects when it loads (the player sets it): gets the scene name.</summary>
 		public static Action<string> SceneBuilder;
 
-		internal static float LevelLoadTime;
 		static string s_PendingScene;
 		static bool s_PendingAdditive;
 		static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
@@ -499,7 +497,6 @@ namespace UnityEngine.StandIn
 						go.DestroyNow();
 				LoadedSceneName = name;
 				LoadedSceneIndex = SceneIndex(name);
-				LevelLoadTime = Time.time;
 			}
 			if (SceneBuilder != null)
 				SceneBuilder(name);
@@ -508,7 +505,7 @@ namespace UnityEngine.StandIn
 			s_PendingOps.Clear();
 			foreach (MonoBehaviour mb in Running())
 				if (!mb.m_Destroyed)
-					Callbacks.Message(mb, "OnLevelWasLoaded", SceneIndex(name));
+					Callbacks.TrySend(mb, "OnLevelWasLoaded", SceneIndex(name));
 		}
 
 		static string LocateResources()
