@@ -4,7 +4,7 @@ using System.Text;
 using Multiplayer.Converters.HTTP;
 using J = Multiplayer.Converters.HTTPJSON.ProfileEncoding;
 using Multiplayer.Converters.HTTPJSON;
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer
 {
