@@ -50,6 +50,21 @@ public class MathTests
 	}
 
 	[Fact]
+	public void GoalMouthSplitsIntoAreasAroundTheKeeper()
+	{
+		// Goal 7.32 wide and 2.44 high on the z/y plane, keeper covering 3 by 1.8 in its middle.
+		Rect goal = RectUtility.GetRect(new Vector3(0f, 2.44f, -3.66f), new Vector3(0f, 0f, 3.66f));
+		Rect keeper = new Rect(-1.5f, 1.8f, 3f, -1.8f);
+		Rect[] areas = RectUtility.SubRect(goal, keeper);
+		Assert.Equal(-2.44f, goal.height, 4);
+		Assert.Equal(2.16f, areas[1].width, 4);
+		Assert.Equal(1.5f, areas[6].xMin, 4);
+		Assert.Equal(3.66f, areas[6].xMax, 4);
+		Assert.Equal(-0.64f, areas[3].height, 4);
+		Assert.Equal(0f, areas[3].yMax - keeper.yMin, 4);
+	}
+
+	[Fact]
 	public void CircleLineTestOnTheFieldIgnoresHeight()
 	{
 		Vector3 centre = new Vector3(10f, 0f, 5f);
