@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Input (touches, keys, mouse, gyro), fed by the host (StandIn.Host.Touches, Keys...).
-using System.Linq;
 
 namespace UnityEngine
 {

@@ -1,8 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Object, the base of every engine object, kept in memory.
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Transform, the parent/child tree of game objects (positions are in TransformSpace.cs).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
