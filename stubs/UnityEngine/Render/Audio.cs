@@ -5,13 +5,13 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
+		// A clip made here (no sound data is loaded) is one second of silence.
 		public AudioClip()
 		{
 		}
 
-		public int samples { get; set; }
-		public int frequency { get; set; } = 44100;
-		public int channels { get; set; } = 1;
+		public int samples { get; } = 44100;
+		public int frequency { get; } = 44100;
 
 		public float length
 		{
@@ -58,9 +58,10 @@ namespace UnityEngine
 			get { Advance(); return m_Playing && !m_Paused; }
 		}
 
+		// Before a delayed start the position reads as the clip's start.
 		public float time
 		{
-			get { Advance(); return m_Time; }
+			get { Advance(); return Mathf.Max(0f, m_Time); }
 			set { Advance(); m_Time = Mathf.Max(0f, value); }
 		}
 
