@@ -774,7 +774,7 @@ namespace FootballManagement
 					phasesData[match.phaseNum - 1] = phase;
 					match.competition.ApplyData(phase, match.phaseNum);
 				}
-				else if (phaseData.legs==PhaseLegsType.OneLeg) {
+				else if (phaseData.legs==CompetitionPhaseLegs.One) {
 					List<TeamId> matchAdvancedTeamsIds = new List<TeamId>();
 					List<TeamId> matchNonAdvancedTeamsIds = new List<TeamId>();
 					CompetitionInstancePhaseData phase = phasesData[match.phaseNum -1];
