@@ -157,7 +157,7 @@ namespace FootballManagement
 				return player.NationalTeam != null;
 			}
 			
-			if(player.Club != null && player.Club.Data.Type == TeamType.Normal)
+			if(player.Club != null && player.Club.Data.Type == TeamType.Club)
 			{
 				return false;
 			}

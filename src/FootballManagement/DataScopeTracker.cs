@@ -640,7 +640,7 @@ namespace FootballManagement {
 		public void LoadTeamsForTeam(Team team) {
 			if (team.Data.MacroType == TeamMacroType.National) {
 				LoadNationalTeamsInConfederation(team.Country.Data.Confederation);
-			} else if (team.Data.Type == TeamData.TeamType.Street) {
+			} else if (team.Data.Type == TeamType.Street) {
 				LoadStreetTeams();
 			} else if (team.Data.MacroType == TeamMacroType.Club) {
 				LoadTeamsInCountryId(team.Data.CountryId);

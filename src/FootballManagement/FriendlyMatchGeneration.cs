@@ -164,7 +164,7 @@ namespace FootballManagement
 				return player.NationalTeam != null;
 			}
 			
-			if(player.Club != null && player.Club.Data.Type == TeamType.Normal)
+			if(player.Club != null && player.Club.Data.Type == TeamType.Club)
 			{
 				return match.AwayTeam.CurrentLeague.ID == player.Club.CurrentLeague.ID && match.HomeTeam == player.Club;
 			}
@@ -259,7 +259,7 @@ namespace FootballManagement
 		{
 			Team adversaryTeam;
 			
-			if (team.Data.Type == TeamType.Normal)
+			if (team.Data.Type == TeamType.Club)
 			{
 				adversaryTeam = PickFriendlyMatchAdversaryExcluding(team.CurrentLeague, team);
 			}

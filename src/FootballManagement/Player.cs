@@ -792,7 +792,7 @@ public class Player
         get
         {
             return (data.CurrentChallenge == Utils.ChallengeType.MATCH && MayPlayChallengeMatch()) || 
-                (data.CurrentChallenge != Utils.ChallengeType.NONE && data.CurrentChallenge != Utils.ChallengeType.MATCH);
+                (data.CurrentChallenge != Utils.ChallengeType.UNDEFINED && data.CurrentChallenge != Utils.ChallengeType.MATCH);
         }
     }
 
@@ -2464,7 +2464,7 @@ public class Player
     {
         if( data.Type != PlayerType.CPU &&
             match.competition.Competition.HashCode == StaticConf.Management.CompetitionsIds.ChallengeKnockout &&
-            lastEndedMatchConsequences.result == TeamMatchResult.Win )
+            lastEndedMatchConsequences.result == TeamMatchResult.Won )
         {
             data.CompletedChallengeLevel();
             
@@ -2513,7 +2513,7 @@ public class Player
     /// </summary>
     public void GenerateNewChallenge()
     {
-        if (data.CurrentChallenge == Utils.ChallengeType.NONE)
+        if (data.CurrentChallenge == Utils.ChallengeType.UNDEFINED)
         {
             Utils.ChallengeType[] availableMinigames = new Utils.ChallengeType[]{
                 Utils.ChallengeType.TENPINCHALLENGE,
@@ -2585,7 +2585,7 @@ public class Player
 
     public bool StartChallengeTraining()
     {
-        if (data.CurrentChallenge != Utils.ChallengeType.NONE && data.CurrentChallenge != Utils.ChallengeType.MATCH)
+        if (data.CurrentChallenge != Utils.ChallengeType.UNDEFINED && data.CurrentChallenge != Utils.ChallengeType.MATCH)
         {
             Utils.ChallengeTraining.StartNew(Data.CurrentChallenge, Data.CurrentChallengeLevel, Utils.ChallengeTraining.GivePrize);
             return true;
@@ -2635,7 +2635,7 @@ public class Player
         if(Club.CurrentLeagueInstance.Status == CompetitionStatus.Running){
             if( Club.CurrentLeagueInstance.GetPhase(1).status == CompetitionStatus.Running ){
                 List<PhaseAndGroupNum> phasesNums = Club.CurrentLeagueInstance.GetPhasesNumsAndGroupTeamPlaysIn(ManagementDataManager.GetInstance().MainPlayer.Club);
-                FootballManagement.PhaseAndGroupNum phaseAndGroup = phasesNums[0];
+                PhaseAndGroupNum phaseAndGroup = phasesNums[0];
                 return Club.CurrentLeagueInstance.GetPhase(1).groups[ phaseAndGroup.groupNum-1 ].GetLastMatchWeekOfYear();
             }
         }
@@ -2654,7 +2654,7 @@ public class Player
         if(Club.CurrentLeagueInstance.Status == CompetitionStatus.Running){
                 if( Club.CurrentLeagueInstance.GetPhase(1).status == CompetitionStatus.Running ){
                     List<PhaseAndGroupNum> phasesNums = Club.CurrentLeagueInstance.GetPhasesNumsAndGroupTeamPlaysIn(ManagementDataManager.GetInstance().MainPlayer.Club);
-                    FootballManagement.PhaseAndGroupNum phaseAndGroup = phasesNums[0];
+                    PhaseAndGroupNum phaseAndGroup = phasesNums[0];
                     return Club.CurrentLeagueInstance.GetPhase(1).groups[ phaseAndGroup.groupNum-1 ].GetWeekWithNumMatchesLeft( Club.Data.CompleteId, numMatches );
                 }
             }

@@ -41,7 +41,7 @@ namespace FootballManagement
 		/// </summary>
 		public PlayerContractDataInfo Data { get { return player.Data.GetContractById(id).Value; } }
 		public Player Player { get { return player; } }
-		public Contractor Contractor { get { return contractor; } }
+		public Team Contractor { get { return (Team)contractor; } }
 		public Contractor AdditionalContractor { get { return additionalContractor; } }
 
 		public void InitReferences(Player myPlayer)

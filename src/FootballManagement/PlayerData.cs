@@ -119,6 +119,7 @@ namespace FootballManagement
 			AuxiliaryRelation2Changed,
 			BecameCaptain,
 			NoMoreCaptain,
+			None,
 		}
 
 		public enum SetContractPhaseEventMode
@@ -2468,9 +2469,9 @@ namespace FootballManagement
 			else {
 				result = StopAgentNegotiationResult.Stoppped;
 				TeamId originalTeamId = info.agentNegotiationTeamId;
-				info.agentNegotiationTeamId = new TeamId(0);
+				info.agentNegotiationTeamId = new TeamId(0, 0);
 				info.agentNegotiationStartLeagueId = 0;
-				info.agentNegotiationEndWeek = new WeekOfYear (0);
+				info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 				SetDirty ();
 				if (OnStoppedAgentNegotiation != null) {
 					OnStoppedAgentNegotiation(originalTeamId);
@@ -2487,9 +2488,9 @@ namespace FootballManagement
 		{
 			if (completedMode == CompletedNegotiationMode.AlreadyGeneratedOffer) {
 				if (info.agentNegotiationTeamId.teamId != 0) {
-					info.agentNegotiationTeamId = new TeamId(0);
+					info.agentNegotiationTeamId = new TeamId(0, 0);
 					info.agentNegotiationStartLeagueId = 0;
-					info.agentNegotiationEndWeek = new WeekOfYear (0);
+					info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 					SetDirty ();
 				}
 				if (OnCompletedAgentNegotiation != null) {
@@ -2499,9 +2500,9 @@ namespace FootballManagement
 			else {
 				info.agentNegotiatedOffers.Add (teamId);
 				if (info.agentNegotiationTeamId.teamId != 0) {
-					info.agentNegotiationTeamId = new TeamId(0);
+					info.agentNegotiationTeamId = new TeamId(0, 0);
 					info.agentNegotiationStartLeagueId = 0;
-					info.agentNegotiationEndWeek = new WeekOfYear (0);
+					info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 					SetDirty ();
 				}
 
@@ -2515,9 +2516,9 @@ namespace FootballManagement
 		{
 			if (completedMode == CompletedNegotiationMode.AlreadyGeneratedOffer) {
 				TeamId originalTeamId = info.agentNegotiationTeamId;
-				info.agentNegotiationTeamId = new TeamId(0);
+				info.agentNegotiationTeamId = new TeamId(0, 0);
 				info.agentNegotiationStartLeagueId = 0;
-				info.agentNegotiationEndWeek = new WeekOfYear (0);
+				info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 				SetDirty ();
 				if (OnCompletedAgentNegotiation != null) {
 					OnCompletedAgentNegotiation(originalTeamId);
@@ -2528,9 +2529,9 @@ namespace FootballManagement
 				// The team is queued before its id is reset, so the offer is produced in the next
 				// offer window.
 				info.agentNegotiatedOffers.Add (info.agentNegotiationTeamId);
-				info.agentNegotiationTeamId = new TeamId(0);
+				info.agentNegotiationTeamId = new TeamId(0, 0);
 				info.agentNegotiationStartLeagueId = 0;
-				info.agentNegotiationEndWeek = new WeekOfYear (0);
+				info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 				SetDirty ();
 			
 				if (OnCompletedAgentNegotiation != null) {

@@ -13,7 +13,7 @@ namespace FootballManagement
 		private PlayerMacroRole role;
 
 		//for Ratings
-		private PlayerMatchPerformance performance = null;
+		private PlayerMatchPerformance performance = new PlayerMatchPerformance();
 		
 		private Match match;
 		private PlayerStatusInMatch status;

@@ -113,7 +113,7 @@ namespace FootballManagement
 
             // Only club-like teams replace the current club contract and cancel other team
             // negotiations; other team types keep them.
-            if ((team.Data.Type == TeamType.Club) || (team.Data.Type == TeamType.FeederClub) || (team.Data.Type == TeamType.FamilyClub))
+            if ((team.Data.Type == TeamType.Club) || (team.Data.Type == TeamType.FeederClub) || (team.Data.Type == TeamType.FeederClub))
             {
                 contract.Player.RemoveContract(contract.Player.SignedClubContract);
                 FailAllNegotiatingContracts(contract.Player, ContractorType.Team);
@@ -142,9 +142,9 @@ namespace FootballManagement
         public static void GenerateInterestedLeagueMidYear(Player player)
         {
             // Family clubs at league level 1 or 2 get no mid-season offers.
-            if (player.Club != null && player.Club.Data.Type == TeamType.FamilyClub && player.Club.CurrentLeague.Level == 2)
+            if (player.Club != null && player.Club.Data.Type == TeamType.FeederClub && player.Club.CurrentLeague.Level == 2)
                 return;
-            if (player.Club != null && player.Club.Data.Type == TeamType.FamilyClub && player.Club.CurrentLeague.Level == 1)
+            if (player.Club != null && player.Club.Data.Type == TeamType.FeederClub && player.Club.CurrentLeague.Level == 1)
                 return;
 
             // Assumes a club; a player without one fails here.
@@ -176,7 +176,7 @@ namespace FootballManagement
                 bool mustForce = false;
                 // A family club at level 2 only moves on to the street league after finishing in
                 // the top two the previous season.
-                if ((player.Club != null && player.Club.Data.Type == TeamType.FamilyClub && player.Club.CurrentLeague.Level == 2))
+                if ((player.Club != null && player.Club.Data.Type == TeamType.FeederClub && player.Club.CurrentLeague.Level == 2))
                 {
                 var yearMinus1PersonalCategoryStats = player.Club.PreviousLeagueInstance;
                 if (yearMinus1PersonalCategoryStats != null)
@@ -189,7 +189,7 @@ namespace FootballManagement
                     }
                 }
             }
-            else if (player.Club != null && player.Club.Data.Type == TeamType.FamilyClub && player.Club.CurrentLeague.Level == 1)
+            else if (player.Club != null && player.Club.Data.Type == TeamType.FeederClub && player.Club.CurrentLeague.Level == 1)
             {
                 // Both remaining branches use the prestige-based search below.
                 mustForce = true;

@@ -71,7 +71,7 @@ namespace FootballManagement
 			SubscribeTeamDataEvents();
 		}
 
-		public override TeamData Data { get { return data; } }
+		public TeamData Data { get { return data; } }
 		public bool DataHaveBeenLoaded { get { return dataHaveBeenLoaded; } }
 		public Country Country { get { return country; } }
 		/// <summary>

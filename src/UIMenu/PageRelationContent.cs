@@ -3,7 +3,7 @@ using UnityEngine;
 using LifeEvents;
 using FootballManagement;
 using Utils;
-using TeamType = Utils.TeamType;
+using TeamType = UIMenu.TeamType;
 
 namespace UIMenu
 {
@@ -47,13 +47,13 @@ namespace UIMenu
                 && (sponsorRelationGrid.Count == 0))
             {
                 sponsorRelationGrid.AddRelationType(
-                    Utils.TeamType.Sponsor,
+                    UIMenu.TeamType.Sponsor,
                     TeamRelationType.Sponsor,
                     OnButtonPressed,
                     false
                 );
                 sponsorRelationGrid.SwitchToType(
-                    Utils.TeamType.Sponsor
+                    UIMenu.TeamType.Sponsor
                 );
             }
             sponsorParent.SetActive(FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.HasOneSponsor());
@@ -64,21 +64,21 @@ namespace UIMenu
         {
             // attach delegates to BUTTON if exists
             teamRelationGrid.AddRelationType(
-                Utils.TeamType.Club,
+                UIMenu.TeamType.Club,
                 TeamRelationType.Coach,
                 OnButtonPressed,
                 true
             );
 
             teamRelationGrid.AddRelationType(
-                Utils.TeamType.Club,
+                UIMenu.TeamType.Club,
                 TeamRelationType.Team,
                 OnButtonPressed,
                 false
             );
 
             teamRelationGrid.AddRelationType(
-                Utils.TeamType.Club,
+                UIMenu.TeamType.Club,
                 TeamRelationType.Fans,
                 OnButtonPressed,
                 true
@@ -90,21 +90,21 @@ namespace UIMenu
             if (nationalButton.gameObject.activeSelf)
             {
                 teamRelationGrid.AddRelationType(
-                    Utils.TeamType.National,
+                    UIMenu.TeamType.National,
                     TeamRelationType.Coach,
                     OnButtonPressed,
                     true
                 );
 
                 teamRelationGrid.AddRelationType(
-                    Utils.TeamType.National,
+                    UIMenu.TeamType.National,
                     TeamRelationType.Team,
                     OnButtonPressed,
                     false
                 );
 
                 teamRelationGrid.AddRelationType(
-                    Utils.TeamType.National,
+                    UIMenu.TeamType.National,
                     TeamRelationType.Fans,
                     OnButtonPressed,
                     true
@@ -114,9 +114,9 @@ namespace UIMenu
             AddSponsor();
 
             // The club view is the default view after initialization.
-            teamRelationGrid.SwitchToType(Utils.TeamType.Club);
-            UpdateTeamGridButtons(Utils.TeamType.Club);
-            UpdateTutorialEventIndicators(Utils.TeamType.Club);
+            teamRelationGrid.SwitchToType(UIMenu.TeamType.Club);
+            UpdateTeamGridButtons(UIMenu.TeamType.Club);
+            UpdateTutorialEventIndicators(UIMenu.TeamType.Club);
         }
 
         private void ShareButton()
@@ -159,7 +159,7 @@ namespace UIMenu
             return result;
         }
         
-        private void OnButtonPressed(Utils.TeamType iTeamType, TeamRelationType iRelationType)
+        private void OnButtonPressed(UIMenu.TeamType iTeamType, TeamRelationType iRelationType)
         {
             GameFXManager.Instance.Play("playClick");
             switch (iRelationType)
@@ -256,7 +256,7 @@ namespace UIMenu
             MiniGameCallback(10f, iTeamTypeForFanCallback, TeamRelationType.Fans);
         }
 
-        private void MiniGameCallback(float result, Utils.TeamType teamType, TeamRelationType relationType)
+        private void MiniGameCallback(float result, UIMenu.TeamType teamType, TeamRelationType relationType)
         {
             UIRelationFiller.SetRelationValueByType(teamType, relationType, result);
             teamRelationGrid.UpdateValue();
@@ -266,16 +266,16 @@ namespace UIMenu
         private void OnNationPress(GameObject sender)
         {
             PlayClick();
-            ShowUI(Utils.TeamType.National);
+            ShowUI(UIMenu.TeamType.National);
         }
 
         private void OnClubPress(GameObject sender)
         {
             PlayClick();
-            ShowUI(Utils.TeamType.Club);
+            ShowUI(UIMenu.TeamType.Club);
         }
 
-        private void ShowUI(Utils.TeamType teamType)
+        private void ShowUI(UIMenu.TeamType teamType)
         {
             teamRelationGrid.SwitchToType(teamType);
             UpdateTeamGridButtons(teamType);
@@ -286,16 +286,16 @@ namespace UIMenu
         /// Updates the state of team buttons (pressed or not) according to
         /// iType parameter.
         /// </summary>
-        private void UpdateTeamGridButtons(Utils.TeamType iType)
+        private void UpdateTeamGridButtons(UIMenu.TeamType iType)
         {
             switch (iType)
             {
-                case Utils.TeamType.Club:
+                case UIMenu.TeamType.Club:
                     // inform widget color on press.
                     nationalButton.Alpha = 0.5f;
                     clubButton.Alpha = 1f;
                     break;
-                case Utils.TeamType.National:
+                case UIMenu.TeamType.National:
                     // inform widget color on press.
                     nationalButton.Alpha = 1f;
                     clubButton.Alpha = 0.5f;
@@ -352,21 +352,21 @@ namespace UIMenu
             if (!nationalButton.gameObject.activeSelf && FootballManagement.ManagementDataManager.GetInstance().MainPlayer.NationalContract != null)
             {
                 teamRelationGrid.AddRelationType(
-                    Utils.TeamType.National,
+                    UIMenu.TeamType.National,
                     TeamRelationType.Coach,
                     OnButtonPressed,
                     true
                 );
 
                 teamRelationGrid.AddRelationType(
-                    Utils.TeamType.National,
+                    UIMenu.TeamType.National,
                     TeamRelationType.Team,
                     OnButtonPressed,
                     false
                 );
 
                 teamRelationGrid.AddRelationType(
-                    Utils.TeamType.National,
+                    UIMenu.TeamType.National,
                     TeamRelationType.Fans,
                     OnButtonPressed,
                     true
@@ -392,11 +392,11 @@ namespace UIMenu
             FootballManagement.TeamType currentTeamType = MatchPlayer.GetInstance().ActiveMatchInPlay.match.HomeTeam.Data.Type;
             if (currentTeamType != FootballManagement.TeamType.National)
             {
-                ShowUI(Utils.TeamType.Club);
+                ShowUI(UIMenu.TeamType.Club);
             }
             else
             {
-                ShowUI(Utils.TeamType.National);
+                ShowUI(UIMenu.TeamType.National);
             }
             
             gameObject.SetActive(true);
