@@ -162,7 +162,7 @@ namespace FootballManagement
             clubsQualifiedR1 = CompetitionSchedulingUtils.GetWinnerOrLooserClubIdsInNationalCupsOrRankedInTopLeague(westAsiaCountries
                 ,competitionInstance.Year - 1
                 ,8, leaguePosition1Lvl
-                ,AFCCLQualifiedClubs
+                ,AFCCLQualifiedClubs, 0
             );
 
             return;
@@ -243,14 +243,14 @@ namespace FootballManagement
                         qualifiedFromInitialGroupStageWA = CompetitionSchedulingUtils.GetWinnerOrLooserClubIdInNationalCupsOrRankedInTopLeague(westAsiaCountries
                             ,competitionInstance.Year - 1
                             ,nationalCup_fromWA, nationalCup_toWA
-                            ,AFCCLQualifiedClubs
+                            ,AFCCLQualifiedClubs, 0
                         );
 
                         // Get qualified clubs top 1 from 8 countries
                         qualifiedFromInitialGroupStageEA = CompetitionSchedulingUtils.GetWinnerOrLooserClubIdInNationalCupsOrRankedInTopLeague(eastAsiaCountries
                             ,competitionInstance.Year - 1
                             ,nationalCup_fromEA, nationalCup_toEA
-                            ,AFCCLQualifiedClubs
+                            ,AFCCLQualifiedClubs, 0
                         );
 
                         // Clubs already placed in this cup or in the champions league. The
@@ -455,14 +455,14 @@ namespace FootballManagement
             qualifiedFromInitialGroupStageWA = CompetitionSchedulingUtils.GetWinnerOrLooserClubIdInNationalCupsOrRankedInTopLeague(westAsiaCountries
                 ,competitionInstance.Year - 1
                 ,nationalCup_fromWA, nationalCup_toWA
-                ,AFCCLQualifiedClubs
+                ,AFCCLQualifiedClubs, 0
             );
 
             // Get qualified clubs top 1 from 8 countries
             qualifiedFromInitialGroupStageEA = CompetitionSchedulingUtils.GetWinnerOrLooserClubIdInNationalCupsOrRankedInTopLeague(eastAsiaCountries
                 ,competitionInstance.Year - 1
                 ,nationalCup_fromEA, nationalCup_toEA
-                ,AFCCLQualifiedClubs
+                ,AFCCLQualifiedClubs, 0
             );
 
             // Same exclusion set as in GenerateClubsGroupStage; the two selections must stay in

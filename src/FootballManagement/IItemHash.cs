@@ -7,6 +7,11 @@ namespace FootballManagement
 	public abstract class IItemHash
 	{
 		protected bool dirty;
+		/// <summary>
+		/// Marks a change to the part of the record kept in the global configuration, which is
+		/// shared by every save slot.
+		/// </summary>
+		protected bool globalDirty;
 
 		/// <summary>
 		/// Written as the "id" key of the record's saved entry.

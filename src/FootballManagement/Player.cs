@@ -856,7 +856,7 @@ public class Player
     {
         get
         {
-            return Data.SkillsTrainLevel[(int)PlayerData.PlayerIntegerSkill.PowerShot];
+            return Data.SkillsTrainLevel[(int)Utils.SkillType.POWER_FEAT];
         }
     }
 
@@ -864,7 +864,7 @@ public class Player
     {
         get
         {
-            return Data.SkillsTrainLevel[(int)PlayerData.PlayerIntegerSkill.CurvedShot];
+            return Data.SkillsTrainLevel[(int)Utils.SkillType.TECHNIQUE_FEAT];
         }
     }
 
@@ -872,7 +872,7 @@ public class Player
     {
         get
         {
-            return Data.SkillsTrainLevel[(int)PlayerData.PlayerIntegerSkill.Focus];
+            return Data.SkillsTrainLevel[(int)Utils.SkillType.CONTROL_FEAT];
         }
     }
 

@@ -498,7 +498,7 @@ namespace FootballManagement
 			if (info.type == PlayerType.Main &&
 			    itemData.Type != ItemType.Feature)
 			{
-				Metrics.MetricsEvents.PostPurchaseItem(itemData.ID,
+				MetricsEvents.PostPurchaseItem(itemData.ID,
 				                                       itemData.Type.ToString(),
 				                                       itemData.Level);
 			}
@@ -633,7 +633,7 @@ namespace FootballManagement
 
 			if (info.type == PlayerType.Main)
 			{
-				Metrics.MetricsEvents.PostPurchaseItem (consumable.ID,
+				MetricsEvents.PostPurchaseItem (consumable.ID,
 				                                        consumable.Type.ToString(),
 				                                        consumable.Level);
 			}
