@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Utils;
-using Data;
 using FootballManagement;
 
 namespace FootballManagement
