@@ -51,9 +51,10 @@ namespace UnityEngine
 			get { return StandIn.Host.DataPath; }
 		}
 
+		// The folder that holds the Resources folder, as the editor's Assets folder does.
 		public static string dataPath
 		{
-			get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); }
+			get { return Path.GetDirectoryName(StandIn.Host.ResourcesPath.TrimEnd(Path.DirectorySeparatorChar)); }
 		}
 
 		public static SystemLanguage systemLanguage
@@ -69,11 +70,6 @@ namespace UnityEngine
 		public static bool isPlaying
 		{
 			get { return true; }
-		}
-
-		public static bool isEditor
-		{
-			get { return false; }
 		}
 
 		// No integrity check is available off the device; Unity then reports the build as genuine.
@@ -97,11 +93,6 @@ namespace UnityEngine
 		public static string loadedLevelName
 		{
 			get { return StandIn.Host.LoadedSceneName; }
-		}
-
-		public static int loadedLevel
-		{
-			get { return StandIn.Host.LoadedSceneIndex; }
 		}
 
 		public static void LoadLevel(string name)

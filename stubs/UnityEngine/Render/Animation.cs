@@ -48,19 +48,14 @@ namespace UnityEngine
 		float m_Time;
 		float m_Stamp;
 		bool m_Enabled;
+		readonly Animation m_Owner;
 
-		internal AnimationState(AnimationClip clip, string name)
+		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
+			m_Owner = owner;
 			this.clip = clip;
 			this.name = name;
 			wrapMode = clip.wrapMode;
-		}
-
-		internal AnimationState Copy()
-		{
-			AnimationState s = (AnimationState)MemberwiseClone();
-			s.Advance();
-			return s;
 		}
 
 		public AnimationClip clip { get; private set; }
@@ -75,9 +70,14 @@ namespace UnityEngine
 			get { return clip.length; }
 		}
 
+		// A state left at Default wraps as its Animation says.
 		bool Loops
 		{
-			get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever; }
+			get
+			{
+				WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : m_Owner.wrapMode;
+				return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever;
+			}
 		}
 
 		// While enabled the time runs on with the game clock; a clip played once ends (and disables) at its end.
@@ -122,15 +122,16 @@ namespace UnityEngine
 
 	public sealed class Animation : Behaviour, IEnumerable
 	{
-		// The states with the Animation they belong to: a copy made by Instantiate (fields copied
-		// one by one) shares the table until it first reads it, then takes its own states.
+		// The states with the Animation they belong to. Like Unity's clip list it is serialized, so a
+		// copy made by Instantiate shares the table until it first reads it, then makes its own
+		// states (stopped, at their start) for the same clips.
 		sealed class StateTable
 		{
 			public Animation owner;
 			public List<AnimationState> states = new List<AnimationState>();
 		}
 
-		StateTable m_Table;
+		[SerializeField] StateTable m_Table;
 
 		List<AnimationState> m_States
 		{
@@ -142,7 +143,7 @@ namespace UnityEngine
 				{
 					StateTable own = new StateTable { owner = this };
 					foreach (AnimationState s in m_Table.states)
-						own.states.Add(s.Copy());
+						own.states.Add(new AnimationState(this, s.clip, s.name));
 					m_Table = own;
 				}
 				return m_Table.states;
@@ -190,7 +191,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			RemoveClip(newName);
-			m_States.Add(new AnimationState(clip, newName));
+			m_States.Add(new AnimationState(this, clip, newName));
 		}
 
 		public void RemoveClip(string clipName)
@@ -243,6 +244,16 @@ namespace UnityEngine
 		public void Stop()
 		{
 			foreach (AnimationState s in m_States)
+			{
+				s.enabled = false;
+				s.time = 0f;
+			}
+		}
+
+		public void Stop(string name)
+		{
+			AnimationState s = this[name];
+			if (s != null)
 			{
 				s.enabled = false;
 				s.time = 0f;

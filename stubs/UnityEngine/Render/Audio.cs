@@ -1,17 +1,17 @@
 // Stand-in for the Unity engine: AudioClip, AudioSource, AudioListener. No sound is played.
 // A source keeps its clip and settings; once played it counts as playing for the clip's length
-// (scaled by pitch, on the unscaled game clock), or until stopped when it loops.
+// (scaled by pitch, on the game clock), or until stopped when it loops.
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
+		// A clip made here (no sound data is loaded) is one second of silence.
 		public AudioClip()
 		{
 		}
 
-		public int samples { get; set; }
-		public int frequency { get; set; } = 44100;
-		public int channels { get; set; } = 1;
+		public int samples { get; } = 44100;
+		public int frequency { get; } = 44100;
 
 		public float length
 		{
@@ -36,7 +36,7 @@ namespace UnityEngine
 		// Brings the play position up to the clock; a clip that does not loop ends at its length.
 		void Advance()
 		{
-			float now = Time.unscaledTime;
+			float now = Time.time;
 			if (m_Playing && !m_Paused && !AudioListener.pause)
 				m_Time += (now - m_Stamp) * Mathf.Abs(pitch);
 			m_Stamp = now;
@@ -58,9 +58,10 @@ namespace UnityEngine
 			get { Advance(); return m_Playing && !m_Paused; }
 		}
 
+		// Before a delayed start the position reads as the clip's start.
 		public float time
 		{
-			get { Advance(); return m_Time; }
+			get { Advance(); return Mathf.Max(0f, m_Time); }
 			set { Advance(); m_Time = Mathf.Max(0f, value); }
 		}
 

@@ -34,28 +34,53 @@ namespace UnityEngine
 
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial sharedMaterial;
+		[SerializeField] PhysicMaterial m_SharedMaterial;
+		bool m_Instanced;
 
 		public Collider()
 		{
 			s_All.Add(this);
 		}
 
-		// Like Unity: reading material gives this collider its own copy of the shared one.
+		public PhysicMaterial sharedMaterial
+		{
+			get { return m_SharedMaterial; }
+			set { m_SharedMaterial = value; m_Instanced = false; }
+		}
+
+		// Like Unity: the first read gives this collider its own copy of the shared material, named "... (Instance)".
 		public PhysicMaterial material
 		{
 			get
 			{
-				if (sharedMaterial == null)
-					sharedMaterial = new PhysicMaterial();
-				return sharedMaterial;
+				if (!m_Instanced)
+				{
+					PhysicMaterial shared = m_SharedMaterial;
+					m_SharedMaterial = shared == null ? new PhysicMaterial() : new PhysicMaterial
+					{
+						name = shared.name + " (Instance)",
+						bounciness = shared.bounciness,
+						bounceCombine = shared.bounceCombine
+					};
+					m_Instanced = true;
+				}
+				return m_SharedMaterial;
 			}
-			set { sharedMaterial = value; }
+			set { m_SharedMaterial = value; m_Instanced = true; }
 		}
 
 		internal Rigidbody attachedRigidbody
 		{
-			get { return GetComponentInParent<Rigidbody>(); }
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody body = t.GetComponent<Rigidbody>();
+					if (body != null)
+						return body;
+				}
+				return null;
+			}
 		}
 
 		// World-space axis-aligned box around the collider.
@@ -67,26 +92,32 @@ namespace UnityEngine
 		// Distance along the ray to the collider's surface, or false when it misses (or starts inside, as in Unity).
 		internal virtual bool Cast(Ray ray, out float distance)
 		{
+			// Slab test against the box; a ray starting inside misses.
 			Bounds b = bounds;
-			if (b.Contains(ray.origin))
+			Vector3 min = b.center - b.extents, max = b.center + b.extents;
+			Vector3 o = ray.origin, d = ray.direction;
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			distance = 0f;
+			for (int axis = 0; axis < 3; axis++)
 			{
-				distance = 0f;
+				float oa = axis == 0 ? o.x : axis == 1 ? o.y : o.z;
+				float da = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
+				float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
+				float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
+				if (da == 0f)
+				{
+					if (oa < lo || oa > hi)
+						return false;
+					continue;
+				}
+				float t1 = (lo - oa) / da, t2 = (hi - oa) / da;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
+			}
+			if (near > far || near < 0f)
 				return false;
-			}
-			return b.IntersectRay(ray, out distance);
-		}
-
-		// The eight corners of a local box, taken to world space and wrapped.
-		internal Bounds WorldBox(Vector3 center, Vector3 size)
-		{
-			Vector3 e = size * 0.5f;
-			Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
-			for (int i = 0; i < 8; i++)
-			{
-				Vector3 corner = new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
-				b.Encapsulate(transform.TransformPoint(center + corner));
-			}
-			return b;
+			distance = near;
+			return true;
 		}
 	}
 
@@ -97,7 +128,7 @@ namespace UnityEngine
 
 		public override Bounds bounds
 		{
-			get { return WorldBox(center, size); }
+			get { return WorldBounds.Of(transform, center, size); }
 		}
 	}
 
@@ -156,7 +187,7 @@ namespace UnityEngine
 				if (direction == 0) size.x = h;
 				else if (direction == 1) size.y = h;
 				else size.z = h;
-				return WorldBox(center, size);
+				return WorldBounds.Of(transform, center, size);
 			}
 		}
 	}
@@ -171,7 +202,7 @@ namespace UnityEngine
 			{
 				if (sharedMesh == null)
 					return base.bounds;
-				return WorldBox(sharedMesh.bounds.center, sharedMesh.bounds.size);
+				return WorldBounds.Of(transform, sharedMesh.bounds.center, sharedMesh.bounds.size);
 			}
 		}
 	}
@@ -250,15 +281,29 @@ namespace UnityEngine
 		}
 	}
 
+	public struct ContactPoint
+	{
+		public ContactPoint(Vector3 point, Vector3 normal)
+		{
+			this.point = point;
+			this.normal = normal;
+		}
+
+		public Vector3 point { get; private set; }
+		public Vector3 normal { get; private set; }
+	}
+
 	// What OnCollisionEnter/Stay/Exit receive. Nothing here collides, so only a host or test makes one.
 	public class Collision
 	{
-		public Collision(Collider collider)
+		public Collision(Collider collider, ContactPoint[] contacts)
 		{
 			this.collider = collider;
+			this.contacts = contacts ?? new ContactPoint[0];
 		}
 
 		public Collider collider { get; private set; }
+		public ContactPoint[] contacts { get; private set; }
 
 		public GameObject gameObject
 		{
