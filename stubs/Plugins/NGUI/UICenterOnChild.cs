@@ -14,7 +14,10 @@ public class UICenterOnChild : MonoBehaviour
 	{
 		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
 		if (sv != null)
-			sv.onDragFinished = OnDragFinished;
+		{
+			sv.onDragFinished -= OnDragFinished;
+			sv.onDragFinished += OnDragFinished;
+		}
 		Recenter();
 	}
 
