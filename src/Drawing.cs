@@ -219,7 +219,7 @@ public static class Drawing {
 		PolyLineDebug (color, duration, p);
 	}
 
-	public static void WireRectZYDebug(Color color, Rect rect, float xValue, float duration) {
+	public static void WireRectZYDebug(Color color, Rect rect, float xValue, float duration = 0f) {
 		var p = RectUtility.RectWorldZYPoints (rect, xValue);
 		PolyLineDebug (color, duration, p);
 	}

@@ -55,11 +55,11 @@ public static class HermiteCurveCalculator
 
 	static float h01 (float t)
 	{	
-		return Mathf.Pow (t, 3) - Mathf.Pow (t, 2);	
+		return -2 * Mathf.Pow (t, 3) + 3 * Mathf.Pow (t, 2);	
 	}	
 	
 	static float h11 (float t)
 	{
-		return -2 * Mathf.Pow (t, 3) + 3 * Mathf.Pow (t, 2);
+		return Mathf.Pow (t, 3) - Mathf.Pow (t, 2);
 	}
 }

@@ -103,7 +103,7 @@ public static class RectUtility
 			r[3].GetPoint(0.1f),r[0].GetPoint(0.1f)};
 	}
 	
-	public static Rect[] SubRect( Rect iRect )
+	public static Rect[] SubRect( this Rect iRect )
 	{
 
 		Rect[] returnValue = new Rect[4];

@@ -89,4 +89,14 @@ public class MathTests
 		Assert.Equal(new Vector3(1.5f, -2f, 3f), parsed);
 		Assert.False(Vector3.zero.TryParse("(1, 2)", out parsed));
 	}
+
+	[Fact]
+	public void HermiteSegmentsStartAndEndOnTheirPoints()
+	{
+		var points = new[] { Vector3.zero, new Vector3(4f, 2f, 0f), new Vector3(8f, 0f, 1f) };
+		Vector3[] atEnd = HermiteCurveCalculator.HermiteInterpolation(1f, points, Vector3.right, Vector3.forward);
+		Assert.Equal(points[1], atEnd[0]);
+		Assert.Equal(points[2], atEnd[1]);
+		Assert.Equal(points[0], HermiteCurveCalculator.HermiteInterpolation(0f, points, Vector3.right, Vector3.forward)[0]);
+	}
 }
