@@ -856,7 +856,7 @@ public class Player
     {
         get
         {
-            return Data.SkillsTrainLevel[(int)PlayerData.PlayerIntegerSkill.PowerShot];
+            return Data.SkillsTrainLevel[(int)Utils.SkillType.POWER_FEAT];
         }
     }
 
@@ -864,7 +864,7 @@ public class Player
     {
         get
         {
-            return Data.SkillsTrainLevel[(int)PlayerData.PlayerIntegerSkill.CurvedShot];
+            return Data.SkillsTrainLevel[(int)Utils.SkillType.TECHNIQUE_FEAT];
         }
     }
 
@@ -872,7 +872,7 @@ public class Player
     {
         get
         {
-            return Data.SkillsTrainLevel[(int)PlayerData.PlayerIntegerSkill.Focus];
+            return Data.SkillsTrainLevel[(int)Utils.SkillType.CONTROL_FEAT];
         }
     }
 
@@ -2635,7 +2635,7 @@ public class Player
         if(Club.CurrentLeagueInstance.Status == CompetitionStatus.Running){
             if( Club.CurrentLeagueInstance.GetPhase(1).status == CompetitionStatus.Running ){
                 List<PhaseAndGroupNum> phasesNums = Club.CurrentLeagueInstance.GetPhasesNumsAndGroupTeamPlaysIn(ManagementDataManager.GetInstance().MainPlayer.Club);
-                FootballManagement.PhaseAndGroupNum phaseAndGroup = phasesNums[0];
+                PhaseAndGroupNum phaseAndGroup = phasesNums[0];
                 return Club.CurrentLeagueInstance.GetPhase(1).groups[ phaseAndGroup.groupNum-1 ].GetLastMatchWeekOfYear();
             }
         }
@@ -2654,7 +2654,7 @@ public class Player
         if(Club.CurrentLeagueInstance.Status == CompetitionStatus.Running){
                 if( Club.CurrentLeagueInstance.GetPhase(1).status == CompetitionStatus.Running ){
                     List<PhaseAndGroupNum> phasesNums = Club.CurrentLeagueInstance.GetPhasesNumsAndGroupTeamPlaysIn(ManagementDataManager.GetInstance().MainPlayer.Club);
-                    FootballManagement.PhaseAndGroupNum phaseAndGroup = phasesNums[0];
+                    PhaseAndGroupNum phaseAndGroup = phasesNums[0];
                     return Club.CurrentLeagueInstance.GetPhase(1).groups[ phaseAndGroup.groupNum-1 ].GetWeekWithNumMatchesLeft( Club.Data.CompleteId, numMatches );
                 }
             }
