@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		Material m_SharedMaterial;
+		[SerializeField] Material m_SharedMaterial;
 		bool m_Instanced;
 
 		public bool enabled = true;
@@ -22,14 +22,16 @@ namespace UnityEngine
 			set { m_SharedMaterial = value; m_Instanced = false; }
 		}
 
-		// Like Unity: the first read gives this renderer its own copy of the shared material.
+		// Like Unity: the first read gives this renderer its own copy of the shared material, named "... (Instance)".
 		public Material material
 		{
 			get
 			{
 				if (!m_Instanced && m_SharedMaterial != null)
 				{
-					m_SharedMaterial = new Material(m_SharedMaterial);
+					Material shared = m_SharedMaterial;
+					m_SharedMaterial = new Material(shared);
+					m_SharedMaterial.name = shared.name + " (Instance)";
 					m_Instanced = true;
 				}
 				return m_SharedMaterial;
@@ -53,7 +55,7 @@ namespace UnityEngine
 				if (filter == null || filter.sharedMesh == null)
 					return base.bounds;
 				Bounds b = filter.sharedMesh.bounds;
-				return new Bounds(transform.TransformPoint(b.center), b.size);
+				return WorldBounds.Of(transform, b.center, b.size);
 			}
 		}
 	}
@@ -69,8 +71,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				Transform t = rootBone != null ? rootBone : transform;
-				return new Bounds(t.TransformPoint(localBounds.center), localBounds.size);
+				return WorldBounds.Of(rootBone != null ? rootBone : transform, localBounds.center, localBounds.size);
 			}
 		}
 
@@ -95,10 +96,10 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		Vector3[] m_Positions = new Vector3[2];
+		[SerializeField] Vector3[] m_Positions = new Vector3[2];
 
-		Color m_StartColor = Color.white;
-		Color m_EndColor = Color.white;
+		[SerializeField] Color m_StartColor = Color.white;
+		[SerializeField] Color m_EndColor = Color.white;
 
 		public void SetColors(Color start, Color end)
 		{
@@ -108,9 +109,11 @@ namespace UnityEngine
 
 		public void SetPosition(int index, Vector3 position)
 		{
-			if (index >= m_Positions.Length)
-				System.Array.Resize(ref m_Positions, index + 1);
-			m_Positions[index] = position;
+			// A new array each time: a copy made by Instantiate may share the old one.
+			Vector3[] positions = new Vector3[System.Math.Max(m_Positions.Length, index + 1)];
+			m_Positions.CopyTo(positions, 0);
+			positions[index] = position;
+			m_Positions = positions;
 		}
 	}
 
@@ -129,5 +132,37 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
+	}
+
+	static class WorldBounds
+	{
+		// The world box around a box given in t's local space: its eight corners, wrapped.
+		internal static Bounds Of(Transform t, Vector3 center, Vector3 size)
+		{
+			Vector3 e = size * 0.5f;
+			Vector3 min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+			Vector3 max = -min;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
+				Vector3 p = t.TransformPoint(center + corner);
+				min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
+			}
+			return new Bounds((min + max) * 0.5f, max - min);
+		}
+	}
+
+	// Lets a camera show GUIText; nothing is shown here.
+	public sealed class GUILayer : Behaviour
+	{
+	}
+
+	public static class StaticBatchingUtility
+	{
+		// Unity merges the static meshes under root for drawing; the objects stay as they are.
+		public static void Combine(GameObject staticBatchRoot)
+		{
+		}
 	}
 }
