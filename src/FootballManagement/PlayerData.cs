@@ -118,6 +118,7 @@ namespace FootballManagement
 			AuxiliaryRelation2Changed,
 			BecameCaptain,
 			NoMoreCaptain,
+			None,
 		}
 
 		public enum SetContractPhaseEventMode
@@ -2467,9 +2468,9 @@ namespace FootballManagement
 			else {
 				result = StopAgentNegotiationResult.Stoppped;
 				TeamId originalTeamId = info.agentNegotiationTeamId;
-				info.agentNegotiationTeamId = new TeamId(0);
+				info.agentNegotiationTeamId = new TeamId(0, 0);
 				info.agentNegotiationStartLeagueId = 0;
-				info.agentNegotiationEndWeek = new WeekOfYear (0);
+				info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 				SetDirty ();
 				if (OnStoppedAgentNegotiation != null) {
 					OnStoppedAgentNegotiation(originalTeamId);
@@ -2486,9 +2487,9 @@ namespace FootballManagement
 		{
 			if (completedMode == CompletedNegotiationMode.AlreadyGeneratedOffer) {
 				if (info.agentNegotiationTeamId.teamId != 0) {
-					info.agentNegotiationTeamId = new TeamId(0);
+					info.agentNegotiationTeamId = new TeamId(0, 0);
 					info.agentNegotiationStartLeagueId = 0;
-					info.agentNegotiationEndWeek = new WeekOfYear (0);
+					info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 					SetDirty ();
 				}
 				if (OnCompletedAgentNegotiation != null) {
@@ -2498,9 +2499,9 @@ namespace FootballManagement
 			else {
 				info.agentNegotiatedOffers.Add (teamId);
 				if (info.agentNegotiationTeamId.teamId != 0) {
-					info.agentNegotiationTeamId = new TeamId(0);
+					info.agentNegotiationTeamId = new TeamId(0, 0);
 					info.agentNegotiationStartLeagueId = 0;
-					info.agentNegotiationEndWeek = new WeekOfYear (0);
+					info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 					SetDirty ();
 				}
 
@@ -2514,9 +2515,9 @@ namespace FootballManagement
 		{
 			if (completedMode == CompletedNegotiationMode.AlreadyGeneratedOffer) {
 				TeamId originalTeamId = info.agentNegotiationTeamId;
-				info.agentNegotiationTeamId = new TeamId(0);
+				info.agentNegotiationTeamId = new TeamId(0, 0);
 				info.agentNegotiationStartLeagueId = 0;
-				info.agentNegotiationEndWeek = new WeekOfYear (0);
+				info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 				SetDirty ();
 				if (OnCompletedAgentNegotiation != null) {
 					OnCompletedAgentNegotiation(originalTeamId);
@@ -2527,9 +2528,9 @@ namespace FootballManagement
 				// The team is queued before its id is reset, so the offer is produced in the next
 				// offer window.
 				info.agentNegotiatedOffers.Add (info.agentNegotiationTeamId);
-				info.agentNegotiationTeamId = new TeamId(0);
+				info.agentNegotiationTeamId = new TeamId(0, 0);
 				info.agentNegotiationStartLeagueId = 0;
-				info.agentNegotiationEndWeek = new WeekOfYear (0);
+				info.agentNegotiationEndWeek = new WeekOfYear (0, 0);
 				SetDirty ();
 			
 				if (OnCompletedAgentNegotiation != null) {

@@ -1,0 +1,9 @@
+namespace FootballManagement
+{
+	/// <summary>
+	/// The other side of a player's contract: a team or a sponsor.
+	/// </summary>
+	public class Contractor
+	{
+	}
+}
