@@ -93,7 +93,7 @@ namespace LifeEvents
         {
             // Only a page change to a page in ENABLED_MENU_CONTENTS triggers extraction. Other
             // menu notifications are ignored.
-            if (contentInfo.menuContentInfo == MenuContentInfoType.ChangeContent 
+            if (contentInfo.menuContentInfo == UIMenu.MenuContentInfoType.ChangeContent 
                 && IsContentEnabled(contentInfo.menuContent)) 
             {
                 BeginEventsFrom(StaticConf.LifeEvents.ExtractorId.Story);

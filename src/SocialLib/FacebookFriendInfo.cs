@@ -1,0 +1,9 @@
+namespace SocialLib
+{
+	public class FacebookFriendInfo
+	{
+		public string FacebookId;
+		public string FacebookName;
+		public string FacebookPictureUrl;
+	}
+}
