@@ -4,7 +4,7 @@ using System.Text;
 using Multiplayer.Converters.HTTP;
 using J = Multiplayer.Converters.HTTPJSON.SessionAuthConverter;
 using Multiplayer.Converters.HTTPJSON;
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer
 {
