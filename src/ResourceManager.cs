@@ -27,6 +27,9 @@ public class ResourceManager
         None,
         LastInStorage,
         LastWithParam,
+        FirstInStorage,
+        FLUSH,
+        DONT_UNLOAD_RESOURCES,
     }
 
     public const string _RM_CREATE_TASK = "ResourceManager_create_";

@@ -106,6 +106,14 @@ public class TaskSchedulerManager
 		}
 	}
 
+	/// <summary>
+	/// Creates the scheduler when it does not exist yet, as the loaders enqueue on it at once.
+	/// </summary>
+	public TaskScheduler GetSchedulerById(int schedulerId)
+	{
+		return GetSchedulerById(schedulerId, true);
+	}
+
 	public TaskScheduler GetSchedulerById(int schedulerId, bool autocreate)
 	{
 		return GetSchedulerById(schedulerId, _DEFAULT_CONTROLLER_ID, autocreate, true);

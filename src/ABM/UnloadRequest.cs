@@ -11,7 +11,7 @@ namespace ABM {
 		/// </summary>
 		public bool CompressedDataOnly {
 			get {
-				return unloadOption == AssetBundlesManager.UnloadOptions.CompressedDataOnly ? true : false;
+				return unloadOption == AssetBundlesManager.UnloadOptions.AutoUnloadCompressed ? true : false;
 			}
 		}
 	}

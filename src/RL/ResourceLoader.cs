@@ -60,6 +60,18 @@ namespace RL
     }
     #endregion
 
+    #region Load options
+    /// <summary>
+    /// Values the loaders pass where a priority or a bundle id goes. None is 0, the default priority
+    /// and the bundle id of local resources; LoadSilently queues behind every default load.
+    /// </summary>
+    public static class LoadOptions
+    {
+      public const int None = 0;
+      public const int LoadSilently = -1;
+    }
+    #endregion
+
     #region States vars
     private Dictionary<string, UnityEngine.Object> resources;
     private Dictionary<string, ResourceRequest> runningRequests;
