@@ -1,4 +1,5 @@
 using UnityEngine;
+using UIMenu;
 
 public class ThreeGaugePingPongMiniGame : ThreeGaugeMiniGame {
 	public override void CheckPoint ()

@@ -1,0 +1,81 @@
+using UnityEngine;
+
+namespace AI
+{
+	/// <summary>
+	/// Computer-controlled outfield player: the strategy of its team's state decides how it meets
+	/// each predicted ball point, and the simulated contact sends it into the matching
+	/// PlayerFieldStates state (kick, header, repel or receive).
+	/// </summary>
+	public class FieldPlayer : Player
+	{
+		protected override void UpdateImplementation()
+		{
+		}
+
+		/// <summary>
+		/// Offers this player's action at one predicted ball point as a candidate for the team's
+		/// best result.
+		/// </summary>
+		public override void InterceptTrajectoryPoint(ref float iTime, ref Vector3 iTrajectoryPoint, ref Vector3 iBallVelocity, ref SimulationResult oBest)
+		{
+			Vector3 impulse;
+			Vector2 spin;
+
+			ActionType actionType = CurrentStrategy.TrajectoryTactics(this, iTime, ref iTrajectoryPoint, iBallVelocity, out impulse, out spin);
+			SetActionresult(ref iTime, ref iTrajectoryPoint, ref iBallVelocity, ref impulse, ref spin, ref oBest, ref actionType);
+		}
+
+		/// <summary>
+		/// Maps the simulated contact to a field state; a miss or a dodge only clears the animation
+		/// action.
+		/// </summary>
+		public override void OnCollisionBallSimulation(ActionType action)
+		{
+			switch( action )
+			{
+			case ActionType.Kick:
+				ChangeState(PlayerFieldStates.KickBall.ID);
+				break;
+			case ActionType.Header:
+			case ActionType.HeaderPass:
+				ChangeState(PlayerFieldStates.Header.ID);
+				break;
+			case ActionType.RepelKick:
+			case ActionType.RepelHeader:
+				ChangeState(PlayerFieldStates.RepelFieldPlayer.ID);
+				break;
+			case ActionType.StopBall:
+				ChangeState(PlayerFieldStates.ReceiveBall.ID);
+				break;
+			default:
+				AnimationRef.PlayerAnimationRef.config.action = SoccerPlayerAnimation.Action.NONE;
+				break;
+			}
+		}
+
+		protected override AnimationEventInfo AnimationQueueEventInternal(AnimationEventInfo animationEventInfo)
+		{
+			// Mask bit 2 marks a field player, as 4 marks the keeper and 1 the human player.
+			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_RUN | MyTeam.SenderType |
+				2u | actionActor | followActor);
+			animationEventInfo.Actor = this;
+			return animationEventInfo;
+		}
+
+		protected override AnimationEventInfo AnimationQueuePrepareEventInternal(AnimationEventInfo animationEventInfo)
+		{
+			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_IDLE | MyTeam.SenderType |
+				2u | actionActor | followActor);
+			animationEventInfo.Actor = this;
+			return animationEventInfo;
+		}
+
+		protected override AnimationEventInfo OnActionFromSimulationInternal()
+		{
+			uint animMask = (uint)(GolEventCtrl.ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 | MyTeam.SenderType |
+				2u | actionActor | followActor);
+			return AnimationRef.AfterPathInfo(animMask, this);
+		}
+	}
+}
