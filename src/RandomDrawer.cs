@@ -50,7 +50,7 @@ public class RandomDrawer<T> where T : struct, IEquatable<int>
 	/// <param name="item">Elemento</param>
 	/// <param name="chance">Probabilità</param>
 	/// <param name="factor">Fattore di rettifica</param>
-	public void Add( T item, float chance, float factor)
+	public void Add( T item, float chance, float factor = 0f)
 	{
 		items.Add( item);
 		itemsExtractionCount.Add( item,0);

@@ -47,7 +47,7 @@ namespace MatchSimulator
       SimulatorPlayerData playerInfo = new SimulatorPlayerData();
       playerInfo.ID = playerData.ID;
       playerInfo.Name = playerData.Name + " " + playerData.Surname;
-      playerInfo.Flags = (int)PlayerFlags.IsHuman;
+      playerInfo.Flags = (int)PlayerFlags.Human;
       playerInfo.TeamRelation = playerData.TeamRelation;
       playerInfo.InjuryBonus = playerData.InjuryBonus;
 
@@ -109,7 +109,7 @@ namespace MatchSimulator
               SimulatorPlayerData playerInfo = new SimulatorPlayerData();
               playerInfo.ID = playerData.ID;
               playerInfo.Name = playerData.Name + " " + playerData.Surname;
-              playerInfo.Flags = (int)PlayerFlags.IsHuman;
+              playerInfo.Flags = (int)PlayerFlags.Human;
               playerInfo.TeamRelation = playerData.TeamRelation;
               playerInfo.InjuryBonus = playerData.InjuryBonus;
               Actor humanPlayer = actorBuilder.Build(playerInfo.ID, StaticConf.ID.Actor.human_player, playerInfo);
@@ -126,7 +126,7 @@ namespace MatchSimulator
           // The CPU player id is derived from the team id, so each team gets a distinct id; the
           // addition can wrap on overflow, and string hash codes can differ between runtimes.
           playerInfo.ID = teamData.ID + ("_cpu").GetHashCode();
-          playerInfo.Flags = (int)PlayerFlags.IsCPU;
+          playerInfo.Flags = (int)PlayerFlags.Cpu;
 
           Actor cpuPlayer = actorBuilder.Build(playerInfo.ID, StaticConf.ID.Actor.cpu_player, playerInfo);
           teamActors[i].AddActor(cpuPlayer);
@@ -252,7 +252,7 @@ namespace MatchSimulator
     {
       //A team is defending if its not attacking and there is not a combat in progress
       if (!TeamIsAttacking(teamId, team1Id, team2Id, ballPossesionTeam, pitchPosition) &&
-          pitchPosition != FieldZone.CombatZone)
+          pitchPosition != FieldZone.Midfield)
       {
         return true;
       }
