@@ -27,6 +27,19 @@ public static class DictionaryTool
 		return defaultValue;
 	}
 	
+	/// <summary>
+	/// The stored value as it is, or defaultValue when the key is missing.
+	/// </summary>
+	public static object GetValue(Dictionary<string, object> iDictionary, string iKey, object defaultValue)
+	{
+		object val = null;
+		if (iDictionary.TryGetValue(iKey, out val))
+		{
+			return val;
+		}
+		return defaultValue;
+	}
+	
 	public static string GetValueString(Dictionary<string, object> iDictionary, string iKey, string defaultValue)
 	{
 		object val = null;

@@ -50,6 +50,21 @@ public class MathTests
 	}
 
 	[Fact]
+	public void GoalMouthSplitsIntoAreasAroundTheKeeper()
+	{
+		// Goal 7.32 wide and 2.44 high on the z/y plane, keeper covering 3 by 1.8 in its middle.
+		Rect goal = RectUtility.GetRect(new Vector3(0f, 2.44f, -3.66f), new Vector3(0f, 0f, 3.66f));
+		Rect keeper = new Rect(-1.5f, 1.8f, 3f, -1.8f);
+		Rect[] areas = RectUtility.SubRect(goal, keeper);
+		Assert.Equal(-2.44f, goal.height, 4);
+		Assert.Equal(2.16f, areas[1].width, 4);
+		Assert.Equal(1.5f, areas[6].xMin, 4);
+		Assert.Equal(3.66f, areas[6].xMax, 4);
+		Assert.Equal(-0.64f, areas[3].height, 4);
+		Assert.Equal(0f, areas[3].yMax - keeper.yMin, 4);
+	}
+
+	[Fact]
 	public void CircleLineTestOnTheFieldIgnoresHeight()
 	{
 		Vector3 centre = new Vector3(10f, 0f, 5f);
@@ -73,5 +88,15 @@ public class MathTests
 		Assert.True(Vector3.zero.TryParse(new Vector3(1.5f, -2f, 3f).ToString(), out parsed));
 		Assert.Equal(new Vector3(1.5f, -2f, 3f), parsed);
 		Assert.False(Vector3.zero.TryParse("(1, 2)", out parsed));
+	}
+
+	[Fact]
+	public void HermiteSegmentsStartAndEndOnTheirPoints()
+	{
+		var points = new[] { Vector3.zero, new Vector3(4f, 2f, 0f), new Vector3(8f, 0f, 1f) };
+		Vector3[] atEnd = HermiteCurveCalculator.HermiteInterpolation(1f, points, Vector3.right, Vector3.forward);
+		Assert.Equal(points[1], atEnd[0]);
+		Assert.Equal(points[2], atEnd[1]);
+		Assert.Equal(points[0], HermiteCurveCalculator.HermiteInterpolation(0f, points, Vector3.right, Vector3.forward)[0]);
 	}
 }

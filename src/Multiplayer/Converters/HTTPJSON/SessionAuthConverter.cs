@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Utils;
+using static Multiplayer.Utils;
 
 namespace Multiplayer.Converters.HTTPJSON
 {
