@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+/// <summary>
+/// The host's part of the start, as Unity does it: builds the first scene (the object with AppInitializer and
+/// the objects its serialized fields point to), then the root objects of each scene that the game loads (from
+/// a short table, since scenes are not written), and runs the frame loop. Scripts are named as a scene file
+/// names them, so a script that is not in the build yet is reported rather than run.
+/// </summary>
+public sealed class Boot : IObserver<int>
+{
+	// The root objects of each scene: the object's name and the scripts on it.
+	static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
+	{
+		{ "Loading", new[] { new[] { "Loading", "Loading" } } },
+		{ "Menu", new[] { new[] { "MenuCollider", "MenuCollider" }, new[] { "LevelLoaded", "LevelLoaded" } } },
+	};
+
+	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };
+
+	readonly Action<string> output;
+	readonly List<string> states = new List<string>();
+	object fsm;
+
+	public Boot(Action<string> output)
+	{
+		this.output = output;
+	}
+
+	/// <summary>The FSM states entered so far, in order.</summary>
+	public IList<string> States
+	{
+		get { return states; }
+	}
+
+	/// <summary>Why the boot stopped before it could run (a script that is not in the build), else null.</summary>
+	public string Missing { get; private set; }
+
+	/// <summary>Builds the first scene: Awake of every object, then the FSM is watched.</summary>
+	public void Start()
+	{
+		Host.Reset();
+		Host.SceneNames.Clear();
+		Host.SceneNames.AddRange(SceneOrder);
+		Host.SceneBuilder = BuildScene;
+
+		Type appInitializer = Script("AppInitializer");
+		if (appInitializer == null)
+			return;
+
+		// Unity deserializes the whole scene before any Awake: the object starts inactive until its fields are set.
+		GameObject root = new GameObject("AppInitializer");
+		root.SetActive(false);
+		Component initializer = root.AddComponent(appInitializer);
+		foreach (FieldInfo field in appInitializer.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+		{
+			if (field.GetCustomAttribute<SerializeField>() != null)
+				field.SetValue(initializer, SceneObject(field.FieldType, field.Name));
+		}
+		new GameObject("Countly");
+
+		Type fsmType = Script("FSM");
+		if (fsmType == null)
+			return;
+		fsm = fsmType.GetProperty("Instance").GetValue(null);
+		root.SetActive(true);
+
+		// Awake initializes the FSM; it may already have entered its first state.
+		object system = fsm.GetType().GetProperty("System").GetValue(fsm);
+		if (system != null && (bool)system.GetType().GetMethod("IsInitialized").Invoke(system, null))
+			OnNext((int)fsm.GetType().GetProperty("CurrentStateHash").GetValue(fsm));
+		if (system != null)
+			fsm.GetType().GetMethod("Subscribe").Invoke(fsm, new object[] { this });
+	}
+
+	/// <summary>Runs frames; stops early when the game quits.</summary>
+	public void Run(int frames)
+	{
+		for (int i = 0; i < frames && Missing == null && !Host.QuitRequested; i++)
+			Host.Frame();
+	}
+
+	Type Script(string name)
+	{
+		Type type = Type.GetType(name + ", Assembly-CSharp");
+		if (type == null && Missing == null)
+		{
+			Missing = name;
+			output("player: script " + name + " is not in the build (left out), the boot stops here");
+		}
+		return type;
+	}
+
+	static object SceneObject(Type type, string name)
+	{
+		if (typeof(MonoBehaviour).IsAssignableFrom(type))
+			return new GameObject(type.Name).AddComponent(type);
+		if (typeof(ScriptableObject).IsAssignableFrom(type))
+			return ScriptableObject.CreateInstance(type);
+		if (type == typeof(Mesh))
+			return new Mesh { name = name };
+		return null;
+	}
+
+	void BuildScene(string scene)
+	{
+		output("scene: " + scene);
+		string[][] roots;
+		if (!Scenes.TryGetValue(scene, out roots))
+			return;
+		foreach (string[] root in roots)
+		{
+			GameObject go = new GameObject(root[0]);
+			for (int i = 1; i < root.Length; i++)
+			{
+				Type type = Script(root[i]);
+				if (type != null)
+					go.AddComponent(type);
+			}
+		}
+	}
+
+	public void OnNext(int hash)
+	{
+		object system = fsm.GetType().GetProperty("System").GetValue(fsm);
+		object state = system.GetType().GetMethod("GetStateByStateHash").Invoke(system, new object[] { hash });
+		string id = state == null ? hash.ToString() : (string)state.GetType().GetField("stateID").GetValue(state);
+		states.Add(id);
+		output("state: " + id);
+	}
+
+	public void OnError(Exception error)
+	{
+		output("state error: " + error.Message);
+	}
+
+	public void OnCompleted()
+	{
+	}
+}
