@@ -1,6 +1,6 @@
 using UnityEngine;
 using LifeEvents;
-using StaticConf.LifeEvents;
+using static StaticConf.LifeEvents;
 using FootballManagement;
 
 namespace LifeEvents

@@ -39,5 +39,66 @@ namespace StaticConf
 			"PageCareerContent".GetHashCode(),
 			"PageDayRecapContent".GetHashCode()
 		};
+
+		/// <summary>
+		/// Extraction results under the names some callers use; both mean LifeEventsError.Available.
+		/// </summary>
+		public static class ExtractorReturnValue
+		{
+			public const global::LifeEvents.LifeEventsError Ok = global::LifeEvents.LifeEventsError.Available;
+		}
+
+		public static class LifeEventsManager
+		{
+			public static class Status
+			{
+				public const global::LifeEvents.LifeEventsError Success = global::LifeEvents.LifeEventsError.Available;
+			}
+		}
+
+		/// <summary>
+		/// Life-events cache keys set by the bet and match-fix events.
+		/// </summary>
+		public static class CacheKeys
+		{
+			public static class Gambling
+			{
+				public static readonly string[] AllKeys = new string[] { "generic_gamble", "EventMatchBet", "EventMatchCheat" };
+			}
+		}
+
+		/// <summary>
+		/// The local flags that events create in PlayerPrefs once shown.
+		/// </summary>
+		public static class PlayerPref
+		{
+			public static readonly string[] AllKeys = new string[] {
+				"tutorial_arrow", "tutorial_ball", "tutorial_calendar_ui", "tutorial_commentary_ui", "tutorial_dribbling",
+				"tutorial_dribbling_shoot", "tutorial_energy", "tutorial_first_match", "tutorial_first_match_result",
+				"tutorial_injuried", "tutorial_last_chance", "tutorial_long_pass", "tutorial_negotiation", "tutorial_pass",
+				"tutorial_pre_match_ui", "tutorial_relations_page", "tutorial_tackle", "tutorial_trainings_page_ui",
+				"tutorial_welcome", "tutorial_wind"
+			};
+
+			public static void Clear()
+			{
+				for (int i = 0; i < AllKeys.Length; ++i)
+					UnityEngine.PlayerPrefs.DeleteKey(AllKeys[i]);
+			}
+		}
+
+		/// <summary>
+		/// Storyline progress is kept in PlayerPrefs under the storyline's name.
+		/// </summary>
+		public static class Storylines
+		{
+			public static readonly string[] AllKeys = new string[] { "storyline_tutorial_intro", "storyline_tutorial_street" };
+
+			public static void Clear()
+			{
+				for (int i = 0; i < AllKeys.Length; ++i)
+					UnityEngine.PlayerPrefs.DeleteKey(AllKeys[i]);
+			}
+		}
 	}
 }
