@@ -76,7 +76,7 @@ namespace FansEvents
 
         protected override void SetRequirements(ref LifeEventDefaultRequirements requirements)
         {
-            requirements.ContentId = UIMenu.UIMenuPageId.PageContinueMenuStadiumContent.GetHashCode();
+            requirements.ContentId = StaticConf.Game.MenuContentsId.PageContinueMenuStadiumContent.GetHashCode();
 
             LifeEventsUtils.SetTeamRequirements(selectedType, ref requirements);
 
@@ -114,9 +114,9 @@ namespace FansEvents
         {
 
 
-            PageStatusMenuContent menuContent = UIController.Menu.GetMenuContent<PageStatusMenuContent>(UIMenuPageId.PageStatusMenuContent.GetHashCode());
-            menuContent.SetContentGridToShow(UIMenuPageId.PageRelationContent.ToString());
-            choiceInfo.OpenMenuPage = UIMenuPageId.PageStatusMenuContent;
+            PageStatusMenuContent menuContent = UIController.Menu.GetMenuContent<PageStatusMenuContent>(StaticConf.Game.MenuContentsId.PageStatusMenuContent.GetHashCode());
+            menuContent.SetContentGridToShow(StaticConf.Game.MenuContentsId.PageRelationContent.ToString());
+            choiceInfo.OpenMenuPage = StaticConf.Game.MenuContentsId.PageStatusMenuContent;
 
             // This reads requirements.InvolvedTeam, so it depends on the requirements having set
             // that team.
@@ -133,9 +133,9 @@ namespace FansEvents
         /// </summary>
         protected override void SetNo(ref EventCustomization customization, ref LifeEventChoiceInfo choiceInfo)
         {
-            PageStatusMenuContent menuContent = UIController.Menu.GetMenuContent<PageStatusMenuContent>(UIMenuPageId.PageStatusMenuContent.GetHashCode());
-            menuContent.SetContentGridToShow(UIMenuPageId.PageRelationContent.ToString());
-            choiceInfo.OpenMenuPage = UIMenuPageId.PageStatusMenuContent;
+            PageStatusMenuContent menuContent = UIController.Menu.GetMenuContent<PageStatusMenuContent>(StaticConf.Game.MenuContentsId.PageStatusMenuContent.GetHashCode());
+            menuContent.SetContentGridToShow(StaticConf.Game.MenuContentsId.PageRelationContent.ToString());
+            choiceInfo.OpenMenuPage = StaticConf.Game.MenuContentsId.PageStatusMenuContent;
 
             choiceInfo.AffectedTeamId = requirements.InvolvedTeam.Data.CompleteId;
             choiceInfo.FanRel = relLoss;

@@ -25,7 +25,7 @@ namespace LifeEvents
         {
             // The content id is the hash of the page id enum value, and the same key form is used
             // for the notification bar in DisablePendingNotification.
-            requirements.ContentId = UIMenu.UIMenuPageId.PageContinueMenuStadiumContent.GetHashCode();
+            requirements.ContentId = StaticConf.Game.MenuContentsId.PageContinueMenuStadiumContent.GetHashCode();
             requirements.NewContractsAvailable = true;
             // The timestamp is checked here and cleared by both choices, so the event cannot
             // repeat until the timestamp is valid again.
@@ -34,11 +34,11 @@ namespace LifeEvents
 
         protected override void SetYes(ref EventCustomization customization, ref LifeEventChoiceInfo choiceInfo)
         {
-            var menuContent = UIController.Menu.GetMenuContent<UIMenu.PageStatusMenuContent>(UIMenu.UIMenuPageId.PageContractMenuContent.GetHashCode());
+            var menuContent = UIController.Menu.GetMenuContent<UIMenu.PageStatusMenuContent>(StaticConf.Game.MenuContentsId.PageContractMenuContent.GetHashCode());
 
             // The grid to show is set before the page to open is recorded on the choice.
-            menuContent.SetContentGridToShow(UIMenu.UIMenuPageId.PageContinueMenuContractContent.ToString());
-            choiceInfo.OpenMenuPage = UIMenu.UIMenuPageId.PageContractMenuContent;
+            menuContent.SetContentGridToShow(StaticConf.Game.MenuContentsId.PageContinueMenuContractContent.ToString());
+            choiceInfo.OpenMenuPage = StaticConf.Game.MenuContentsId.PageContractMenuContent;
 
             // remove current notification bar notification
             DisablePendingNotification();
@@ -63,7 +63,7 @@ namespace LifeEvents
         /// </summary>
         private void DisablePendingNotification()
         {
-            int key = UIMenu.UIMenuPageId.PageContinueMenuContractContent.GetHashCode();
+            int key = StaticConf.Game.MenuContentsId.PageContinueMenuContractContent.GetHashCode();
             GameLogic.NotificationBarEventsListener.notificationBarHome[key] = false;
         }
     }

@@ -38,7 +38,7 @@ namespace LifeEvents
 
         void HandleOnContractUpdate(PlayerData.ContractChangeType changeType, PlayerContract contract)
         {
-            if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.DirectSigned)
+            if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.NewAutoSigned)
             {
                 // The contractor is cast to Team and its Data is read right away, so the
                 // contractor must be a Team.
@@ -46,7 +46,7 @@ namespace LifeEvents
 
                 if (team.Data.MacroType == TeamMacroType.National)
                 {
-                    // Both Signed and DirectSigned enable the event, but only for teams of the
+                    // Both Signed and NewAutoSigned enable the event, but only for teams of the
                     // national macro type.
                     enabled = true;
                 }

@@ -1,7 +1,5 @@
 namespace LifeEvents
 {
-    using UIMenu;
-
     /// <summary>
     /// A single OK notice shown when a national match is scheduled and the player has no call-up
     /// for it.
@@ -26,7 +24,7 @@ namespace LifeEvents
         protected override void SetRequirements(ref LifeEventDefaultRequirements requirements)
         {
             // Special Ok layout
-            requirements.ContentId = UIMenuPageId.PageContinueMenuStadiumContent.GetHashCode();
+            requirements.ContentId = StaticConf.Game.MenuContentsId.PageContinueMenuStadiumContent.GetHashCode();
 
             LifeEventsUtils.SetTeamRequirements(FootballManagement.TeamType.National, ref requirements);
             // Both flags must hold: a national match is scheduled and no match convocation is

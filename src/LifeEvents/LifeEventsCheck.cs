@@ -128,9 +128,9 @@ namespace LifeEvents
 			// True picks clubs that are neither national senior nor feeder; false picks exactly
 			// those two types. A null team fails both ways.
 			if(professionalClub)
-				return team != null && team.Data.Type != TeamType.NationalSenior && team.Data.Type != TeamType.FeederClub;
+				return team != null && team.Data.Type != TeamType.National && team.Data.Type != TeamType.FeederClub;
 			else
-				return team != null && (team.Data.Type == TeamType.NationalSenior || team.Data.Type == TeamType.FeederClub);
+				return team != null && (team.Data.Type == TeamType.National || team.Data.Type == TeamType.FeederClub);
 		}
 
 		public static bool InitialLeagueLevel(Team team, int initialLeagueLevel)

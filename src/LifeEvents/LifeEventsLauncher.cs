@@ -68,7 +68,7 @@ namespace LifeEvents
 
         private void HandleOnConsumableUpdate(PlayerData.ConsumableUpdateType updateType, int consumableId)
         {
-            if (updateType == PlayerData.ConsumableUpdateType.ConsumableUpdate)
+            if (updateType == PlayerData.ConsumableUpdateType.Added)
             {
                 BeginEventsFrom(StaticConf.LifeEvents.ExtractorId.Story);
             }
@@ -143,7 +143,7 @@ namespace LifeEvents
         {
             // Only signing with or leaving a club clears the gambling cache keys. The cast throws
             // if Contractor is not a Team.
-            if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.Left)
+            if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.ExpiredDueToOtherSigned)
             {
                 var team = (Team)contract.Contractor;
                 if (team.Data.Type == TeamType.Club)

@@ -67,9 +67,7 @@ namespace LifeEvents
 		
 		private void HandleOnSponsorUpdate(PlayerData.SponsorsUpdateType iUpdateType, int iSponsorID)
         {
-			// Every sponsor update except a change in the available count starts the sponsor
-			// event.
-			if (iUpdateType != PlayerData.SponsorsUpdateType.NumAvailableUpdated)
+			// Every sponsor update (added or removed) starts the sponsor event.
                LifeEventsManager.Instance.BeginEvent(mSponsorEvent);        
         }
 

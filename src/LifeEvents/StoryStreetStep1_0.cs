@@ -35,7 +35,7 @@ namespace LifeEvents
 		
 		private void HandleOnContractUpdate(PlayerData.ContractChangeType changeType, PlayerContract contract)
 		{
-			if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.Completed)
+			if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.NewAutoSigned)
 			{
 				// The cast assumes the contractor is a Team; another contractor type throws here.
 				Team team = (Team)contract.Contractor;
