@@ -1,27 +1,29 @@
 using UnityEngine;
 
 /// <summary>
-/// Spins one slot machine reel: while enabled it scrolls the reel texture vertically, wrapping at
-/// one full turn; SetOffset places the reel on a given symbol.
+/// Spins a slot machine reel: while enabled, the reel's texture scrolls along v at speed (texture
+/// heights per second). SetOffset puts the reel on a chosen symbol.
 /// </summary>
 public class SlotSpeedFlow : MonoBehaviour
 {
-	/// <summary>
-	/// Turns per second.
-	/// </summary>
-	public float speed = 2.0f;
+	public float speed = 2f;
 
-	private Vector2 offset = Vector2.zero;
+	private Material reelMaterial;
 
-	private void Update()
+	void Awake()
 	{
-		offset.y = Mathf.Repeat(offset.y + Time.deltaTime * speed, 1.0f);
-		renderer.sharedMaterial.SetTextureOffset("_MainTex", offset);
+		reelMaterial = GetComponent<Renderer>().material;
 	}
 
-	public void SetOffset(Vector2 newOffset)
+	void Update()
 	{
-		offset = newOffset;
-		renderer.sharedMaterial.SetTextureOffset("_MainTex", offset);
+		Vector2 offset = reelMaterial.mainTextureOffset;
+		offset.y = Mathf.Repeat(offset.y + speed * Time.deltaTime, 1f);
+		reelMaterial.mainTextureOffset = offset;
+	}
+
+	public void SetOffset(Vector2 offset)
+	{
+		reelMaterial.mainTextureOffset = offset;
 	}
 }

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Recognises a swipe of the pointer that starts on a collider of the chosen layer. swipeDirection
-/// reports the direction in the frame the swipe passes minLength pixels, and None otherwise.
+/// Detects a one-finger (or mouse) swipe that starts on an object of the layer set by
+/// SetLayerMask. swipeDirection holds the swipe's direction for the frame in which the finger is
+/// lifted, and None on every other frame.
 /// </summary>
 public class Swipe : MonoBehaviour
 {
@@ -15,57 +16,42 @@ public class Swipe : MonoBehaviour
 		Right
 	}
 
-	public float minLength = 50f;
-
-	[HideInInspector]
+	public float minSwipeDistance = 30f;
 	public Direction swipeDirection = Direction.None;
 
 	private int layerMask = ~0;
 	private bool pressed;
-	private bool finished;
+	private bool onTarget;
 	private Vector3 startPosition;
 
-	/// <summary>
-	/// Takes a layer number, as LayerMask.NameToLayer gives it.
-	/// </summary>
 	public void SetLayerMask(int layer)
 	{
 		layerMask = 1 << layer;
 	}
 
-	private void Update()
+	void Update()
 	{
 		swipeDirection = Direction.None;
-
-		if (!Input.GetMouseButton(0))
-		{
-			pressed = false;
-			return;
-		}
-
+		bool down = Input.GetMouseButton(0);
 		Vector3 position = Input.mousePosition;
-		if (!pressed)
-		{
-			// A press counts only when it starts on the layer's colliders.
-			pressed = true;
-			RaycastHit hit;
-			finished = Camera.main == null || !Physics.Raycast(Camera.main.ScreenPointToRay(position), out hit, Mathf.Infinity, layerMask);
+
+		if(down && !pressed) {
 			startPosition = position;
-			return;
+			RaycastHit hit;
+			onTarget = Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(position), out hit, float.MaxValue, layerMask);
 		}
-
-		if (finished)
-			return;
-
-		Vector3 delta = position - startPosition;
-		if (delta.magnitude < minLength)
-			return;
-
-		// One swipe per press.
-		finished = true;
-		if (Mathf.Abs(delta.y) >= Mathf.Abs(delta.x))
-			swipeDirection = delta.y < 0f ? Direction.Down : Direction.Up;
-		else
-			swipeDirection = delta.x < 0f ? Direction.Left : Direction.Right;
+		else if(!down && pressed && onTarget) {
+			Vector3 delta = position - startPosition;
+			if(delta.magnitude >= minSwipeDistance) {
+				if(Mathf.Abs(delta.y) >= Mathf.Abs(delta.x)) {
+					swipeDirection = delta.y < 0 ? Direction.Down : Direction.Up;
+				}
+				else {
+					swipeDirection = delta.x < 0 ? Direction.Left : Direction.Right;
+				}
+			}
+			onTarget = false;
+		}
+		pressed = down;
 	}
 }
