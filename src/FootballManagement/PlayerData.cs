@@ -119,6 +119,7 @@ namespace FootballManagement
 			BecameCaptain,
 			NoMoreCaptain,
 			None,
+			RosterPositionUpdated,
 		}
 
 		public enum SetContractPhaseEventMode

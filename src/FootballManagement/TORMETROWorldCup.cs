@@ -128,7 +128,6 @@ namespace FootballManagement
 			{
 				1, 1, 2
 			};
-			var roundRobinsStart = 3;
 			
 			var phaseSolutionSteps = RankingTieSolution.GetDefaultGlobalFirstDirectLastSolutionSteps2Legs();
 
@@ -150,7 +149,6 @@ namespace FootballManagement
 				prevRoundRobinsTimes,
 				directTimes,
 				roundRobinsTimes,
-				roundRobinsStart,
 				phaseSolutionSteps);
 		}
 		
