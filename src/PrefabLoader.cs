@@ -66,7 +66,7 @@ public class PrefabLoader : IResourceLoader {
 			// receives null and throws.
 			yield return null;
 
-			UnityEngine.Object prefabResource = RL.ResourceLoader.Instance.GetResourceByUid(parms.PrefabPath);
+			UnityEngine.Object prefabResource = RL.ResourceLoader.Instance.GetResourceByUid(RL.ResourceLoaderUtils.GetResourceUid(parms.PrefabPath));
 			GameObject prefabInstance = (GameObject)UnityEngine.Object.Instantiate(prefabResource);
 			UnityEngine.Object.DontDestroyOnLoad(prefabInstance);
 			// Instances start inactive, and the caller decides when to activate them.

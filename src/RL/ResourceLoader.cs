@@ -63,12 +63,13 @@ namespace RL
     #region Load options
     /// <summary>
     /// Values the loaders pass where a priority or a bundle id goes. None is 0, the default priority
-    /// and the bundle id of local resources; LoadSilently queues behind every default load.
+    /// and the bundle id of local resources. LoadSilently is a load with no callback whose resource a
+    /// task of priority 1 on the same scheduler reads afterwards, so the load is queued ahead of it.
     /// </summary>
     public static class LoadOptions
     {
       public const int None = 0;
-      public const int LoadSilently = -1;
+      public const int LoadSilently = 2;
     }
     #endregion
 
