@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: WWW and WWWForm, making real HTTP requests with HttpClient (which honours the
-// HTTP_PROXY/HTTPS_PROXY/NO_PROXY variables). Asset bundles download into a cache in the host's data folder.
+// HTTP_PROXY/HTTPS_PROXY/NO_PROXY variables), or reading file:// and jar:file:// urls from disk. Asset bundles
+// download into a cache in the host's data folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,6 +68,17 @@ namespace UnityEngine
 
 		void Start(HttpMethod method, byte[] body, Dictionary<string, string> headers, string cacheFile)
 		{
+			// jar:file://APP!/PATH reads PATH inside the installed application (here the folder that
+			// Application.dataPath names); file:// reads a local file.
+			if (m_Url.StartsWith("jar:file://") || m_Url.StartsWith("file://"))
+			{
+				string local = m_Url.Substring(m_Url.IndexOf("file://") + 7).Replace("!/", "/");
+				if (File.Exists(local))
+					Finish(File.ReadAllBytes(local), null);
+				else
+					Finish(new byte[0], "Couldn't open file " + local);
+				return;
+			}
 			HttpRequestMessage request;
 			try
 			{
