@@ -71,7 +71,7 @@ public class AppInitializer : MonoBehaviour
 
     private void Init_Application()
     {
-		SocialLib.SocialManager.Instance.Init(SocialLib.SocialNetwork.facebook);
+		SocialLib.SocialManager.Instance.Init(SocialLib.SocialNetwork.Facebook);
         InMobiWrapper.Instance.CreateInMobi();
 
         InAppPurchaseObserverAndroid.GetInstance().Init();

@@ -78,7 +78,7 @@ namespace FSMStates
 			Scheduler.Instance.ScheduleCompetitionsAndMatches();
             // A challenge timer at zero or below means the current challenges have expired, so a
             // new set is generated.
-            if(GameTimerHUB.Instance.GetGameTimedComponent((int)GameTimerIds.ChallengeGeneration).CurrentTime <= 0)
+            if(GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE).CurrentTime <= 0)
             {
                 Challenge.ClearGenerateNew();
             }

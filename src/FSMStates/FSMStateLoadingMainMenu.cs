@@ -250,7 +250,7 @@ namespace FSMStates
 			// restarted.
 			if(GameTimerHUB.Instance.GetGameTimedComponent(2).CurrentTime > 0)
             {
-                GameTimerHUB.Instance.StartTimer((int)GameLogic.GameTimerIds.ChallengeGeneration);
+                GameTimerHUB.Instance.StartTimer(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
             }
 			Loading.Unlock();   
         }

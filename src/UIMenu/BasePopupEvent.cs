@@ -251,7 +251,7 @@ namespace UIMenu
 			string interfaceIcon 	= string.Empty;
 
 			// The interface icon from the page is used as the atlas name for the character sprite.
-			eventInfo.Customization.GetPageIcon( pageIndex, out characterIcon, out interfaceIcon);
+			eventInfo.Customization.GetPageIcon( pageIndex, ref characterIcon, ref interfaceIcon);
 
             mainIcon.SetIcon( characterIcon, interfaceIcon );
 			mainIcon.SetIconLabel(LanguageLabelManager.Instance().GetText(characterIcon));
@@ -291,17 +291,17 @@ namespace UIMenu
 			{
 				if(eventInfo.Choices[i].Type == LifeEvents.Choices.Yes)
 				{
-					eventInfo.Customization.TryGetChoice( LifeEvents.Choices.Yes, out valueKey, out valueIcon, LanguageLabelManager.Instance().GetText(DEFAULT_KEY_CHOICE_YES), string.Empty );
+					eventInfo.Customization.TryGetChoice( LifeEvents.Choices.Yes, ref valueKey, ref valueIcon, LanguageLabelManager.Instance().GetText(DEFAULT_KEY_CHOICE_YES), string.Empty );
 					SetChoiceButton( buttonYesLabel, null, valueKey, valueIcon );
 				}
 				else if(eventInfo.Choices[i].Type == LifeEvents.Choices.No)
 				{
-					eventInfo.Customization.TryGetChoice( LifeEvents.Choices.No, out valueKey, out valueIcon, LanguageLabelManager.Instance().GetText(DEFAULT_KEY_CHOICE_NO), string.Empty );
+					eventInfo.Customization.TryGetChoice( LifeEvents.Choices.No, ref valueKey, ref valueIcon, LanguageLabelManager.Instance().GetText(DEFAULT_KEY_CHOICE_NO), string.Empty );
 					SetChoiceButton( buttonNoLabel, null, valueKey, valueIcon );
 				}
 				else if(eventInfo.Choices[i].Type == LifeEvents.Choices.Ok)
 				{
-					eventInfo.Customization.TryGetChoice( LifeEvents.Choices.Ok, out valueKey, out valueIcon, LanguageLabelManager.Instance().GetText(DEFAULT_KEY_CHOICE_OK), string.Empty );
+					eventInfo.Customization.TryGetChoice( LifeEvents.Choices.Ok, ref valueKey, ref valueIcon, LanguageLabelManager.Instance().GetText(DEFAULT_KEY_CHOICE_OK), string.Empty );
 					SetChoiceButton( buttonOkLabel, null, valueKey, valueIcon );
 				}
 			}
@@ -339,7 +339,7 @@ namespace UIMenu
 
 			// GetPage is called with pageIdx before it is incremented, so pageIdx always points
 			// one past the page on screen once this returns.
-			eventInfo.Customization.GetPage( pageIdx, out pageTitle, out message, out characterIcon, out interfaceIcon, out pageTitlePopup );
+			eventInfo.Customization.GetPage( pageIdx, ref pageTitle, ref message, ref characterIcon, ref interfaceIcon, ref pageTitlePopup );
 
 			titleLabel.text 		= pageTitle;
 			descriptionLabel.text 	= message;

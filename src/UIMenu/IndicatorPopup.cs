@@ -78,7 +78,7 @@ namespace UIMenu
             string pageTitle = string.Empty;
 
             // The two-out overload is used here, and the page text is not written to any label.
-            eventInfo.Customization.GetPage(pageIdx, out message, out pageTitle);
+            eventInfo.Customization.GetPage(pageIdx, ref message, ref pageTitle);
 
             // Actualizar los botones
             ActivateChoicesButton(false);

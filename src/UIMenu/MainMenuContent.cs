@@ -130,7 +130,7 @@ namespace UIMenu
             FSM.Instance.ChangeState("game_menu_init");
 
             //Ottengo il componente tempo e verifico se devo generare una nuova sfida
-            GameTimedComponent gtc = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.FREE_DAILY);
+            GameTimedComponent gtc = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.FREEDAILY);
 
             // When the free daily timer has run out, the challenge is cleared so that a new one is
             // generated on entry.

@@ -164,7 +164,7 @@ namespace UIMenu
 
             this.StartCoroutine(this.BallAnimation());
 
-            GameTimedComponent gameTiedComponent = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.LIST.CHALLENGE);
+            GameTimedComponent gameTiedComponent = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
             // Subscribes to the per-second challenge tick; InternalDeactivate unsubscribes the
             // same handler, so the two must stay paired.
             gameTiedComponent.RegisterUpdateSecond(this.UpdateUILabel);
@@ -178,7 +178,7 @@ namespace UIMenu
         /// </summary>
         protected override void InternalDeactivate()
         {
-            GameTimedComponent gameTiedComponent = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.LIST.CHALLENGE);
+            GameTimedComponent gameTiedComponent = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
             gameTiedComponent.UnregisterUpdateSecond(this.UpdateUILabel);
 
             this.gameObject.SetActive(false);
@@ -221,7 +221,7 @@ namespace UIMenu
         {
             // The countdown is hidden by alpha rather than deactivated, so it keeps its place and
             // comes back as soon as the timer runs.
-            if (GameTimerHUB.Instance.IsTimerRunning(GameTimerComponentsInfo.LIST.CHALLENGE))
+            if (GameTimerHUB.Instance.IsTimerRunning(GameTimerComponentsInfo.ComponentsID.CHALLENGE))
             {
                 this.timeRemain.alpha = 1.0f;
             }

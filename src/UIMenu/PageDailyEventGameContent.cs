@@ -474,10 +474,10 @@ namespace UIMenu
             ScheduledChallengeTraining.Instance.ComputeReward();
             ManagementDataManager.GetInstance().MainPlayer.Data.SuccessChallenge();
 
-            GameTimedComponent gameTiedComponent = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.LIST.CHALLENGE);
+            GameTimedComponent gameTiedComponent = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
             gameTiedComponent.CurrentTime = 0.0f;
 
-            GameTimerHUB.Instance.StopTimer(GameTimerComponentsInfo.LIST.CHALLENGE);
+            GameTimerHUB.Instance.StopTimer(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
 
             this.PlayClick();
             this.Exit();

@@ -95,7 +95,7 @@ namespace UIMenu
 		{
 			GameObject objectByID = MatchResourcesManager.Instance.GetObjectByID("Player");
 			PlayerConfiguration component = objectByID.GetComponent<PlayerConfiguration>();
-			component.SetRender(m: false);
+			component.SetRender(false);
 			MatchResourcesManager.Instance.ReleaseObject(objectByID);
 		}
 

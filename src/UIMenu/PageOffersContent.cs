@@ -529,8 +529,8 @@ namespace UIMenu
 			// Negotiation is allowed only in the Negotiation phase, and never for a club whose
 			// current league is level 2; national teams can always negotiate.
 			offers.SetNegotiateButtonActive (SelectedContract.Data.phase == ContractPhase.Negotiation && (
-					(team.Data.Type == TeamType.National) || 
-					(!(team.CurrentLeague.Level == 2 && team.Data.Type == TeamType.Club))));
+					(team.Data.Type == FootballManagement.TeamType.National) || 
+					(!(team.CurrentLeague.Level == 2 && team.Data.Type == FootballManagement.TeamType.Club))));
 			offers.SetAcceptButtonActive (SelectedContract.Data.phase == ContractPhase.Negotiation || SelectedContract.Data.phase == ContractPhase.Negotiated);
 			offers.PlayAnimation();
 		}

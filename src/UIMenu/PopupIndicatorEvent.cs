@@ -116,7 +116,7 @@ namespace UIMenu
 			string message = string.Empty;
 			string pageTitle = string.Empty;
 			
-			eventInfo.Customization.GetPage(pageIdx, out message, out pageTitle);
+			eventInfo.Customization.GetPage(pageIdx, ref message, ref pageTitle);
 			
 			// Actualizar el indicador
 			ActivateIndicator(false);
