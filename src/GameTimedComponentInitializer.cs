@@ -16,9 +16,9 @@ public class GameTimedComponentInitializer : MonoBehaviour
         GameTimedFreeDaily gtfd = new GameTimedFreeDaily();
         // Credits refill every 900 seconds, the challenge timer runs 30 seconds and the daily
         // reward 86400 seconds (one day).
-        GameTimedComponent.Create(new GameTimerConfig(GameTimedIndex.Credits, "savedCurrentTime", 900f, gtcc.ExecuteTimeFinished, gtcc.ExecuteUpdateSecond, gtcc.ExecuteLoadFinished, GameTimerComponentsInfo.SAVE_TYPE.PLAYER_PREF));
-        GameTimedComponent.Create(new GameTimerConfig(GameTimedIndex.NextChallenge, "savedCurrentChallengeTime", 30f, gtch.ExecuteTimeFinished, gtch.ExecuteUpdateSecond, gtch.ExecuteLoadFinished, GameTimerComponentsInfo.SAVE_TYPE.PLAYER_PREF));
-        GameTimedComponent.Create(new GameTimerConfig(GameTimedIndex.FreeDaily, "savedCurrentFreeDailyTime", 86400f, gtfd.ExecuteTimeFinished, gtfd.ExecuteUpdateSecond, gtfd.ExecuteLoadFinished, GameTimerComponentsInfo.SAVE_TYPE.PLAYER_PREF)); 
+        GameTimedComponent.Create(new GameTimerConfig(GameTimerComponentsInfo.ComponentsID.CREDITS, "savedCurrentTime", 900f, gtcc.ExecuteTimeFinished, gtcc.ExecuteUpdateSecond, gtcc.ExecuteLoadFinished, GameTimerComponentsInfo.SAVE_TYPE.PLAYER_PREF));
+        GameTimedComponent.Create(new GameTimerConfig(GameTimerComponentsInfo.ComponentsID.CHALLENGE, "savedCurrentChallengeTime", 30f, gtch.ExecuteTimeFinished, gtch.ExecuteUpdateSecond, gtch.ExecuteLoadFinished, GameTimerComponentsInfo.SAVE_TYPE.PLAYER_PREF));
+        GameTimedComponent.Create(new GameTimerConfig(GameTimerComponentsInfo.ComponentsID.FREEDAILY, "savedCurrentFreeDailyTime", 86400f, gtfd.ExecuteTimeFinished, gtfd.ExecuteUpdateSecond, gtfd.ExecuteLoadFinished, GameTimerComponentsInfo.SAVE_TYPE.PLAYER_PREF)); 
     }
 
 

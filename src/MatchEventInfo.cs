@@ -229,7 +229,7 @@ public class MatchEventInfoCommand
 
                 // When the daily challenge timer is no longer running, the current challenge level
                 // is marked as failed before going on.
-                if (!GameTimerHUB.Instance.IsTimerRunning(GameTimerComponentsInfo.DAILY_CHALLENGE))
+                if (!GameTimerHUB.Instance.IsTimerRunning(GameTimerComponentsInfo.ComponentsID.CHALLENGE))
                 {
                     FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.FailedChallengeLevel();
                 }

@@ -53,12 +53,12 @@ public class MatchSelectorTimePrice : MatchSelectorAdditionalInfo
             animNotification.Stop();
         }
 
-        GameTimedComponent timerDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.DAILY_CHALLENGE);
+        GameTimedComponent timerDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
         // Both second callbacks must be unregistered in OnDeactivate, or they keep writing to the
         // label.
         timerDaily.RegisterUpdateSecond(UpdateChallengeUILabel);
 
-        GameTimedComponent timerFreeDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.FREE_DAILY);
+        GameTimedComponent timerFreeDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.FREEDAILY);
         timerFreeDaily.RegisterUpdateSecond(UpdateFreeDailyUILabel);
 
         labelInfo.text = LanguageLabelManager.Instance().GetText("loading").ToUpper();
@@ -68,10 +68,10 @@ public class MatchSelectorTimePrice : MatchSelectorAdditionalInfo
     {
         this.enabled = false;
 
-        GameTimedComponent timerDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.DAILY_CHALLENGE);
+        GameTimedComponent timerDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
         timerDaily.UnregisterUpdateSecond(UpdateChallengeUILabel);
 
-        GameTimedComponent timerFreeDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.FREE_DAILY);
+        GameTimedComponent timerFreeDaily = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.FREEDAILY);
         timerFreeDaily.UnregisterUpdateSecond(UpdateFreeDailyUILabel);
     }
 
@@ -82,7 +82,7 @@ public class MatchSelectorTimePrice : MatchSelectorAdditionalInfo
 
         // Priority order: a running challenge timer hides the ticket, then a ready free daily,
         // then an active challenge shows the price, and otherwise the free daily countdown shows.
-        if (GameTimerHUB.Instance.IsTimerRunning(GameTimerComponentsInfo.DAILY_CHALLENGE))
+        if (GameTimerHUB.Instance.IsTimerRunning(GameTimerComponentsInfo.ComponentsID.CHALLENGE))
         {
             spriteTicket.alpha = 0;
             showDailyTimer = false;

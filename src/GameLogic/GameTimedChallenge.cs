@@ -25,12 +25,12 @@ namespace GameLogic
         public override void ExecuteLoadFinished(GameTimerConfig.Info info)
         {
             float challengeTime = 0;
-            GameTimedComponent challengeHUB = GameTimerHUB.Instance.GetGameTimedComponent(GameTimedIndex.NextChallenge);
+            GameTimedComponent challengeHUB = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
             challengeTime = GetCurrentChallengeTime(info.ValLoaded);
 
             if (challengeTime > 0)
             {
-                 challengeHUB = GameTimerHUB.Instance.GetGameTimedComponent(GameTimedIndex.NextChallenge);
+                 challengeHUB = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
                 challengeHUB.CurrentTime = challengeTime;
 
                 if (challengeTime > 0)

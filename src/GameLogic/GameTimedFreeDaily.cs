@@ -26,7 +26,7 @@ namespace GameLogic
 
         public override void ExecuteLoadFinished(GameTimerConfig.Info info)
         {
-            GameTimedComponent challengeHUB = GameTimerHUB.Instance.GetGameTimedComponent(GameTimedIndex.FreeDaily);
+            GameTimedComponent challengeHUB = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.FREEDAILY);
 
             float nextTime = GetCurrentFreeDailyTime(info.ValLoaded);
 

@@ -121,7 +121,7 @@ namespace GameLogic
                 // credits timer logic.
                 if (!CanAddCredit())
                 {
-                    GameTimerHUB.Instance.StopTimer(GameTimedIndex.Credits);
+                    GameTimerHUB.Instance.StopTimer(GameTimerComponentsInfo.ComponentsID.CREDITS);
                 }
             }
         }
