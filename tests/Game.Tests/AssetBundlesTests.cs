@@ -1,12 +1,9 @@
-using System.IO;
-using System.IO.Compression;
-using System.Text;
 using ABM;
 using UnityEngine;
 using Xunit;
 
-// Asset bundles: ABM downloads the languages bundle from the game's own address (inside the installed
-// application, read by the WWW stand-in) and loads a dictionary from it; the bundle version cache check.
+// Asset bundles: ABM downloads the shipped languages bundle from the game's own address (inside the installed
+// application, assets/Android/, read by the WWW stand-in) and loads the English labels from it; the bundle version check.
 public class AssetBundlesTests
 {
 	[Fact]
@@ -14,13 +11,6 @@ public class AssetBundlesTests
 	{
 		int id = AssetBundlesIds.Languages;
 		string url = AssetBundlesInfo.GetAssetBundleFilePath(id);
-		string file = url.Substring(url.IndexOf("file://") + 7).Replace("!/", "/");
-		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		using (ZipArchive zip = ZipFile.Open(file + ".tmp", ZipArchiveMode.Create))
-		using (StreamWriter w = new StreamWriter(zip.CreateEntry("English.txt").Open(), Encoding.UTF8))
-			w.Write("{\"hello\":{\"message\":\"Hello\"}}");
-		File.Move(file + ".tmp", file, true);
-
 		TextAsset loaded = null;
 		string error = null;
 		LoadRequest request = AssetBundlesUtils.BuildLoadRequest(id, "English", typeof(TextAsset), url, AssetBundlesInfo.GetVersion(id),
@@ -29,7 +19,7 @@ public class AssetBundlesTests
 		UnityEngine.StandIn.Host.RunUntil(() => loaded != null || error != null, 300);
 
 		Assert.Null(error);
-		Assert.Contains("Hello", loaded.text);
+		Assert.Contains("OkMessage", loaded.text);
 		Assert.True(AssetBundlesManager.Instance.IsAssetBundleCached(id));
 	}
 

@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine: WWW and WWWForm, making real HTTP requests with HttpClient (which honours the
-// HTTP_PROXY/HTTPS_PROXY/NO_PROXY variables), or reading file:// and jar:file:// urls from disk. Asset bundles
+// HTTP_PROXY/HTTPS_PROXY/NO_PROXY variables), or reading file:// and jar:file:// urls from disk (a file,
+// or a folder of text assets that stands for a bundle). Asset bundles
 // download into a cache in the host's data folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -75,6 +77,13 @@ namespace UnityEngine
 				string local = m_Url.Substring(m_Url.IndexOf("file://") + 7).Replace("!/", "/");
 				if (File.Exists(local))
 					Finish(File.ReadAllBytes(local), null);
+				else if (Directory.Exists(local))
+				{
+					// A bundle shipped as a folder of its text assets: zipped here, as a built bundle is.
+					MemoryStream zip = new MemoryStream();
+					ZipFile.CreateFromDirectory(local, zip);
+					Finish(zip.ToArray(), null);
+				}
 				else
 					Finish(new byte[0], "Couldn't open file " + local);
 				return;
