@@ -1,0 +1,34 @@
+using ABM;
+using UnityEngine;
+using Xunit;
+
+// Asset bundles: ABM downloads the shipped languages bundle from the game's own address (inside the installed
+// application, assets/Android/, read by the WWW stand-in) and loads the English labels from it; the bundle version check.
+public class AssetBundlesTests
+{
+	[Fact]
+	public void LanguagesBundleIsDownloadedAndADictionaryLoadedFromIt()
+	{
+		int id = AssetBundlesIds.Languages;
+		string url = AssetBundlesInfo.GetAssetBundleFilePath(id);
+		TextAsset loaded = null;
+		string error = null;
+		LoadRequest request = AssetBundlesUtils.BuildLoadRequest(id, "English", typeof(TextAsset), url, AssetBundlesInfo.GetVersion(id),
+			(b, name, asset) => loaded = asset as TextAsset, (b, name, e) => error = e);
+		Assert.Equal(AssetBundlesManager.ABMError.NoError, AssetBundlesManager.Instance.Load(request));
+		UnityEngine.StandIn.Host.RunUntil(() => loaded != null || error != null, 300);
+
+		Assert.Null(error);
+		Assert.Contains("OkMessage", loaded.text);
+		Assert.True(AssetBundlesManager.Instance.IsAssetBundleCached(id));
+	}
+
+	[Fact]
+	public void BundleVersionCacheIsUpdatedOnlyOnceTheVersionIsStored()
+	{
+		PlayerPrefs.DeleteKey("PPREF_BUNDLE_VERSION");
+		Assert.Equal(BundleVersion.CacheStatus.CacheNotUpdated, BundleVersion.Cache.Check());
+		Assert.Equal(BundleVersion.CacheStatus.CacheUpdated, BundleVersion.Cache.Update());
+		Assert.Equal(BundleVersion.CacheStatus.CacheUpdated, BundleVersion.Cache.Check());
+	}
+}
