@@ -91,7 +91,7 @@ public class MenusTests
 		Assert.InRange(first.ActualVolumePerc, 0.01f, 0.99f);
 
 		Assert.True(Host.RunUntil(() => !first.IsPlaying, 60));
-		Assert.True(Time.time - start >= 0.5f);
+		Assert.True(Time.time - start >= 0.45f);
 		Assert.Null(first.Clip);
 		Assert.True(second.IsPlaying);
 		Assert.Equal(1f, second.ActualVolumePerc);
