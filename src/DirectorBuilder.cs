@@ -29,8 +29,8 @@ public class DirectorBuilder
 	public Director Build(int directorId, BaseDirectorData directorData)
 	{
 		// Any other director id returns null.
-		if (directorId == StaticConf.ID.Director.soccer_director)			return BuildFromConf(directorData);
-		if (directorId == StaticConf.ID.Director.training_director)			return BuildTrainingDirector(directorData);
+		if (directorId == MatchSimulator.StaticConf.ID.Director.soccer_director)			return BuildFromConf(directorData);
+		if (directorId == MatchSimulator.StaticConf.ID.Director.training_director)			return BuildTrainingDirector(directorData);
 
 		return null;
 	}
@@ -68,11 +68,11 @@ public class DirectorBuilder
 	private Director BuildTrainingDirector(BaseDirectorData directorData)
 	{
 		IDirectorBehaviour trainingDirectorBehaviour	= new TrainingDirector();
-		Director trainingDirector						= new Director(StaticConf.ID.Director.training_director, trainingDirectorBehaviour, directorData);
+		Director trainingDirector						= new Director(MatchSimulator.StaticConf.ID.Director.training_director, trainingDirectorBehaviour, directorData);
 
 		int groupID			= 0;
-		int phaseID			= StaticConf.ID.Phase.common_training;
-		int phaseUID		= StaticConf.ID.Phase.common_training;
+		int phaseID			= MatchSimulator.StaticConf.ID.Phase.common_training;
+		int phaseUID		= MatchSimulator.StaticConf.ID.Phase.common_training;
 		float weightedChance = 100f;
 
 		Phase phase				= phaseDispatcher.Get(phaseID);

@@ -425,7 +425,7 @@ namespace Commentary{
 			private int CheckOutcomeID(int i_outcomeID)
 			{
 				// A pending assist replaces any outcome with the assist outcome.
-				return assist ? StaticConf.ID.Outcome.assist : i_outcomeID;
+				return assist ? MatchSimulator.StaticConf.ID.Outcome.assist : i_outcomeID;
 			}
 
 			private void setBusy(bool isBusy=true){
@@ -577,7 +577,7 @@ namespace Commentary{
 		
 		private CommentaryUtils.MatchEvent.Enumer outcomeToEventEnum(int outcomeID, bool isHumanPlayer){
 			if(CommentaryUtils.GetInstance().OutcomeToEnum.ContainsKey(outcomeID))	{
-				if(outcomeID == StaticConf.ID.Outcome.injury && isHumanPlayer)	{
+				if(outcomeID == MatchSimulator.StaticConf.ID.Outcome.injury && isHumanPlayer)	{
 					return CommentaryUtils.MatchEvent.Enumer.HumanInjured;
 				}
 				return CommentaryUtils.GetInstance().OutcomeToEnum[outcomeID];
