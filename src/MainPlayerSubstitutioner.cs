@@ -120,7 +120,7 @@ public class MainPlayerSubstitutioner : IObserver<Simulator>, IObservable<IGameC
 				
 				UpdateMainPlayerRelation();
 				
-				if(responseData.ActivePlayer != null && (responseData.ActivePlayer.Flags & (int)SimulationPlayerFlags.Main)>0 )
+				if(responseData.ActivePlayer != null && (responseData.ActivePlayer.Flags & (int)PlayerFlags.Human)>0 )
 				{
 					if(responseData.OutcomeId == MatchSimulator.StaticConf.ID.Outcome.injury)
 					{
