@@ -85,7 +85,7 @@ public class PlayLastChanceCommand : GameCommand
         this.bypassInactivity = bypassInactivity;
 
         // Finds the human actor with the given id; if none matches, the command never acts.
-        Actor[] humans = simulator.GetActorsByFlags(StaticConf.ActorFlags.MPlayer).ToArray();
+        Actor[] humans = simulator.GetActorsByFlags((int)PlayerFlags.Human).ToArray();
         for (int i = 0; i < humans.Length; i++)
         {
             if (humans[i].ID == playerId)
@@ -130,7 +130,7 @@ public class PlayLastChanceCommand : GameCommand
 
             // Rules are set only while no director is loaded, so a phase in progress is not
             // changed; otherwise the command is dropped.
-            if (simulator.DirectorStatus == DirectorStatus.NoneLoaded)
+            if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor)
                 ((SoccerDirectorData)simulator.DirectorData).SetSpecialRules(rules);
         }
     }
@@ -305,7 +305,7 @@ public class SetDeltaPacingCommand : GameCommand
 
     public SetDeltaPacingCommand(Simulator simulator, int playerId)
     {
-        Actor[] humans = simulator.GetActorsByFlags(StaticConf.ActorFlags.MPlayer).ToArray();
+        Actor[] humans = simulator.GetActorsByFlags((int)PlayerFlags.Human).ToArray();
         for (int i = 0; i < humans.Length; i++)
         {
             if (humans[i].ID == playerId)
@@ -357,7 +357,7 @@ public class SetPacingCommand : GameCommand
     public SetPacingCommand(Simulator simulator, InGameEnergy inGameEnergy)
     {
         this.inGameEnergy = inGameEnergy;
-        humans = simulator.GetActorsByFlags(StaticConf.ActorFlags.MPlayer).ToArray();
+        humans = simulator.GetActorsByFlags((int)PlayerFlags.Human).ToArray();
     }
 
     /// <summary>
@@ -578,7 +578,7 @@ public class TrainInitCommand : GameCommand
         int level = ScheduledEnhancedTraining.Instance.CurrentData.loadFirstSchema ? 0 : ScheduledEnhancedTraining.Instance.CurrentData.level;
         DbToSimConverter.ConvertTrainingDataToSpecialRules(ScheduledEnhancedTraining.Instance.CurrentData, level, ref rules, ScheduledEnhancedTraining.Instance.CurrentData.category);
    
-        if (simulator.DirectorStatus == DirectorStatus.NoneLoaded)
+        if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor)
             ((SoccerDirectorData)simulator.DirectorData).SetSpecialRules(rules);
 
         // The schema range from the training data is applied even when the rules could not be set

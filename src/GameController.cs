@@ -181,7 +181,7 @@ public class GameController : System.IDisposable, System.IObserver<IGameControll
 	{
 		// Acts only when no director is loaded; at match end the end callback runs and
 		// waitSimulator stays set, which halts stepping.
-		if (simulator.DirectorStatus == DirectorStatus.NoneLoaded)
+		if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor)
 		{
 			if (simulator.MatchData.Status == MatchStatus.End)
 			{

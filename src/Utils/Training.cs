@@ -59,7 +59,7 @@ namespace Utils
         public static ChallengePrize GetPrize()
         {
          
-            TrainingPrizesManager manager = ResourceLoader.Instance.GetResourceByUid(ResourceLoaderUtils.GetResourceUid("TrainingPrizes/TrainingPrizesManager", LoadingTag.SCENE_WORLD_MAP)) as TrainingPrizesManager;
+            TrainingPrizesManager manager = ResourceLoader.Instance.GetResourceByUid(ResourceLoaderUtils.GetResourceUid("TrainingPrizes/TrainingPrizesManager")) as TrainingPrizesManager;
             return manager.GetPrize();
         }
 
@@ -71,7 +71,7 @@ namespace Utils
         {
             ChallengePrize prize = GetPrize();
             prize.Execute();
-            TrainingPrizesManager manager = ResourceLoader.Instance.GetResourceByUid(ResourceLoaderUtils.GetResourceUid("TrainingPrizes/TrainingPrizesManager", LoadingTag.SCENE_WORLD_MAP)) as TrainingPrizesManager;
+            TrainingPrizesManager manager = ResourceLoader.Instance.GetResourceByUid(ResourceLoaderUtils.GetResourceUid("TrainingPrizes/TrainingPrizesManager")) as TrainingPrizesManager;
             manager.ConsumePrize(prize);            
         }
 
