@@ -120,6 +120,7 @@ namespace FootballManagement
 			NoMoreCaptain,
 			None,
 			RosterPositionUpdated,
+			NotSigned,
 		}
 
 		public enum SetContractPhaseEventMode

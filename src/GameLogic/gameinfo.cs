@@ -367,7 +367,7 @@ namespace GameLogic
 
         public static bool HasConsumable(int itemId)
         {
-            return mainPlayer.Data.HashConsumable(itemId);
+            return mainPlayer.Data.GetConsumable(itemId) != null;
         }
 
         public static void AddItem(int itemId)
