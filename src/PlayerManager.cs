@@ -99,7 +99,7 @@ public class PlayerManager
     private void AddShoesToTeamAtlas()
     {
         ShirtAtlasTextureLoader.ShirtAtlasTextureSet shirtAtlasSet = Instance.Shirt.GetLastBakedTeamShirt();
-        ShirtTextureLoader.ShirtTextureSet shoesShirtGoalkeeperSet = FootballResourceManager.Instance.GetLatest(ClothingType.GoalkeeperShoes) as ShirtTextureLoader.ShirtTextureSet;
+        ShirtTextureLoader.ShirtTextureSet shoesShirtGoalkeeperSet = FootballResourceManager.Instance.GetLatest(FootballResourceManager._TYPE_PLAYER_SHOES_TEXTURE) as ShirtTextureLoader.ShirtTextureSet;
 
         // The goalkeeper shoe texture is copied into the baked team atlas, so the atlas colour
         // texture must be readable and its write-enabled; skipping when either texture is missing

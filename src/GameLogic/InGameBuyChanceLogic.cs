@@ -50,11 +50,11 @@ namespace GameLogic
 				SoccerResponseData responseData = val.SimulationData.ResponseData as SoccerResponseData;
 				if (responseData.ActivePlayer != null)
 				{
-					// An injury or red card that flags the active player as injured hides the
+					// An injury or red card whose active player is the main player hides the
 					// offer and skips the time check for this update.
 					if (responseData.OutcomeId == MatchSimulator.StaticConf.ID.Outcome.injury || responseData.OutcomeId == MatchSimulator.StaticConf.ID.Outcome.red_card)
 					{
-						if ((responseData.ActivePlayer.Flags & Player.FLAG_ID.FLAG_INJURED) > 0)
+						if ((responseData.ActivePlayer.Flags & MatchPlayerFlags.Main) > 0)
 						{
 							HideLastChance();
 							return;
