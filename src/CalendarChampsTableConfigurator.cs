@@ -62,7 +62,7 @@ public class CalendarChampsTableConfigurator : MonoBehaviour {
 	private void HandleOnContractUpdate(PlayerData.ContractChangeType type, PlayerContract contract){
 		// Only these four change types rebuild the list from scratch. Any other contract change
 		// leaves it as it is.
-		if(type == PlayerData.ContractChangeType.Rescinded 			||
+		if(type == PlayerData.ContractChangeType.CancelledByContractor 			||
 			type == PlayerData.ContractChangeType.Signed 			||
 			type == PlayerData.ContractChangeType.Renewed 			||
 			type == PlayerData.ContractChangeType.ExpiredDueToOtherSigned

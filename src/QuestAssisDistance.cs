@@ -13,12 +13,12 @@ public class QuestAssisDistance : TicketQuestBase, ITicketQuest
     private int numAssistDistance;
     private int numTicketReward;
 
-    public QuestAssisDistance(float nAsssistDistance, int numAssist, int nTicketReward, string ititleKey)
+    public QuestAssisDistance(float length, int minAssist, int reward, string questIcon)
     {
-        assistDistance = nAsssistDistance;
-        numAssistDistance = numAssist;
-        numTicketReward = nTicketReward;
-        titleKey = ititleKey;
+        assistDistance = length;
+        numAssistDistance = minAssist;
+        numTicketReward = reward;
+        titleKey = questIcon;
     }
 
     public QuestAssisDistance(float nAsssistDistance, int numAssist, int nTicketReward) : this(nAsssistDistance, numAssist, nTicketReward, string.Empty)

@@ -12,11 +12,11 @@ public class QuestAssist : TicketQuestBase, ITicketQuest
     private int numAssist;
     private int numTicketReward;
 
-    public QuestAssist(int nAssist, int nTicketReward, string ititleKey)
+    public QuestAssist(int minAssist, int reward, string questIcon)
     {
-        numAssist = nAssist;
-        numTicketReward = nTicketReward;
-        titleKey = ititleKey;
+        numAssist = minAssist;
+        numTicketReward = reward;
+        titleKey = questIcon;
     }
 
     public QuestAssist(int nAssist, int nTicketReward) : this(nAssist, nTicketReward, string.Empty)

@@ -12,11 +12,11 @@ public class QuestGoal : TicketQuestBase, ITicketQuest
     private int numGoal;
     private int numTicketReward;
 
-    public QuestGoal(int nGoal, int nTicketReward, string ititleKey)
+    public QuestGoal(int minGoals, int reward, string questIcon)
     {
-        numGoal = nGoal;
-        numTicketReward = nTicketReward;
-        titleKey = ititleKey;
+        numGoal = minGoals;
+        numTicketReward = reward;
+        titleKey = questIcon;
     }
 
     public QuestGoal(int nGoal, int nTicketReward) : this(nGoal, nTicketReward, string.Empty)

@@ -12,11 +12,11 @@ public class QuestPass : TicketQuestBase, ITicketQuest
     private int numPass;
     private int numTicketReward;
 
-    public QuestPass(int nPass, int nTicketReward, string ititleKey)
+    public QuestPass(int minPasses, int reward, string questIcon)
     {
-        numPass = nPass;
-        numTicketReward = nTicketReward;
-        titleKey = ititleKey;
+        numPass = minPasses;
+        numTicketReward = reward;
+        titleKey = questIcon;
     }
 
     public QuestPass(int nPass, int nTicketReward) : this(nPass, nTicketReward, string.Empty)

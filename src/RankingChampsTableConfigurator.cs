@@ -288,7 +288,7 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
     {
         // Only contract events that can change the player's club or team trigger a full rebuild.
         // Other change types leave the table as it is.
-        if (iType == PlayerData.ContractChangeType.Received ||
+        if (iType == PlayerData.ContractChangeType.NewAutoSigned ||
             iType == PlayerData.ContractChangeType.Signed ||
             iType == PlayerData.ContractChangeType.Renewed ||
             iType == PlayerData.ContractChangeType.ExpiredDueToOtherSigned)

@@ -51,9 +51,9 @@ namespace Achievements
 
 		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType arg1, FootballManagement.PlayerContract arg2)
 		{
-			// Both a first signing and a change of signed contract count. Relation-only changes
+			// Both a contract added already signed and a signing count. Relation-only changes
 			// are ignored.
-			if(arg1 == FootballManagement.PlayerData.ContractChangeType.SignedChanged || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
+			if(arg1 == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
 			{
 				// The contractor is expected to be a Team, since the cast result is used directly.
 				FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;

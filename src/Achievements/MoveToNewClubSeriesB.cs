@@ -52,8 +52,8 @@ namespace Achievements
 
 		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType arg1, FootballManagement.PlayerContract arg2)
 		{
-			// Both a first signing and a change of signed contract are checked.
-			if(arg1 == FootballManagement.PlayerData.ContractChangeType.SignedChanged || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
+			// Both a contract added already signed and a signing are checked.
+			if(arg1 == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
 			{
 				FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;
 				// The league level of the new club is read at signing time. Level 1 is excluded,

@@ -7,9 +7,9 @@ namespace Achievements {
 	public class PerformsAssistInMatch1 : AchievementController, IObserver<Simulator> {
 
 		void IObserver<Simulator>.OnNext(Simulator simulator) {
-			if (simulator.DirectorStatus == Director.Status.Ok) {
+			if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor) {
 				SoccerResponseData response = simulator.SimulationData.ResponseData as SoccerResponseData;
-				if (response.ActivePlayer != null && (response.ActivePlayer.Flags & (int)SoccerAction.Complete) > 0) { 
+				if (response.ActivePlayer != null && (response.ActivePlayer.Flags & (int)PlayerFlags.Human) > 0) { 
 					ActionFinished ();
 				}
 			}
@@ -38,7 +38,7 @@ namespace Achievements {
 
 		public static PerformsAssistInMatch1 Create()
 		{
-			var c = AchievementConnector.Instance.NewController<PerformsAssistInMatch1> (0f);
+			var c = (PerformsAssistInMatch1)AchievementConnector.Instance.NewController<PerformsAssistInMatch1> (0f);
 			c.SetAchievement(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_1_ASSIST_IN_MATCH"));
 			c.MakeManager();
 			return c;
@@ -66,7 +66,7 @@ namespace Achievements {
 
 		void HandleOnMonitorEvent (ActionMonitor.EventStats eventStats)
 		{
-			if(eventStats.PlayerType == (int)ActionMonitor.Player.Player1)
+			if(eventStats.PlayerType == BaseFootballGameEventsParam.TYPE_HUMAN)
 				currentGameEvent = eventStats.TriggerEvent;
 		}
 

@@ -17,7 +17,7 @@ namespace Achievements {
 
 		public static ScoreNumInternationalGoals Create(string id, float count)
 		{
-			var c = AchievementConnector.Instance.NewController<ScoreNumInternationalGoals> (count);
+			var c = (ScoreNumInternationalGoals)AchievementConnector.Instance.NewController<ScoreNumInternationalGoals> (count);
 
 			c.SetAchievement(AchievementConnector.Instance.GetAchievement(id));
 			c.MakeManager();

@@ -41,7 +41,7 @@ namespace Achievements {
 				var consequences = ManagementDataManager.GetInstance ().MainPlayer.LastEndedMatchConsequences;
 				// The competition is looked up from the consequences of the match that just ended.
 				var competition = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (consequences.competitionInstanceId).Competition;
-				if (consequences.result == TeamGameResult.Win)
+				if (consequences.result == TeamMatchResult.Won)
 				{
 					if (competition.MacroType == CompetitionMacroType.ClubsCup ||
 					    competition.MacroType == CompetitionMacroType.NationsCup )

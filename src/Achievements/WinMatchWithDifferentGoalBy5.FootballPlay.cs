@@ -41,7 +41,7 @@ namespace Achievements
 			if (simulationType == MatchSimulationType.Complete) 
 			{
 				var consequences = ManagementDataManager.GetInstance ().MainPlayer.LastEndedMatchConsequences;
-				if (consequences.result == TeamGameResult.Win)
+				if (consequences.result == TeamMatchResult.Won)
 				{
 					int difference = 0;
 					// The margin is taken from the main team's side: home minus away goals at
