@@ -29,7 +29,7 @@ public class ChallengeTrainingInitCommand : GameCommand
 
 		// Special rules are pushed to the director only while the simulator is stopped; otherwise
 		// the schema range below still applies.
-		if(simulator.DirectorStatus == MatchSimulator.StaticConf.SimulatorState.STOPPED)
+		if(simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.NoWaitingActor)
 		{
 			((SoccerDirectorData)simulator.DirectorData).SetSpecialRules(sr);
 		}

@@ -10,7 +10,7 @@ public class EndMatchWatcher : MonoBehaviour, IObserver<Simulator>{
 	public event Action<FootballMatchData> OnMatchDataUpdated;
 	
 	void IObserver<Simulator>.OnNext(Simulator simulator) {
-		if (simulator.MatchData.Status == MatchDataDefinitions.MatchStatus.MatchOver) {
+		if (simulator.MatchData.Status == StaticConf.MatchStatus.final_time) {
 			
 			SimulatorMatchData data = (SimulatorMatchData)simulator.MatchData;
 			// Team1 goes to the home index and Team2 to the away index, so the simulator's team

@@ -183,7 +183,7 @@ public class GameController : System.IDisposable, System.IObserver<IGameControll
 		// waitSimulator stays set, which halts stepping.
 		if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor)
 		{
-			if (simulator.MatchData.Status == MatchStatus.End)
+			if (simulator.MatchData.Status == StaticConf.MatchStatus.final_time)
 			{
 				OnEndDelegate();
 			}

@@ -63,7 +63,7 @@ public class GamePluginMatchEvents : IObserver<MatchSimulator.Simulator>, IObser
     private bool ExtractEvent() 
     {
         LifeEvent[] events = null;
-        if(LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.PluginTutorial, out events) == ErrorTypes.Result.OK) {
+        if(LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.PluginTutorial, out events) == LifeEventsError.Available) {
             // The count is set before BeginEvents, so completions raised while the events begin
             // are already counted.
             pendingEventsCount = events.Length;
@@ -81,14 +81,14 @@ public class GamePluginMatchEvents : IObserver<MatchSimulator.Simulator>, IObser
         // notification leaves it busy until a later Idle.
         status = GameControllerPluginStatus.PluginBusy;
         
-        if (simulator.LastContinueResult == ErrorTypes.Result.OK && simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.WaitingActor) {
+        if (simulator.LastContinueResult == MatchSimulator.SimulatorError.NoErrorExecute && simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.WaitingActor) {
             // While waiting for an actor, the current phase-program entry is exposed to tutorial
             // conditions through the cache.
             LifeEventsCache.SetKey("tutorial_match_program_tag", (simulator.DirectorData as SoccerDirectorData).SpecialRules.phaseProgram.currentEntry.mainTag);
             LifeEventsCache.SetKey("tutorial_match_program_index", (simulator.DirectorData as SoccerDirectorData).SpecialRules.phaseProgram.currentEntryIndex);
             LifeEventsCache.SetKey("tutorial_match_program_required_outcome", (simulator.DirectorData as SoccerDirectorData).SpecialRules.phaseProgram.currentEntry.outcomeIds);
         }
-        else if ((simulator.LastContinueResult == ErrorTypes.Result.OK && simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.NoWaitingActor)) {            
+        else if ((simulator.LastContinueResult == MatchSimulator.SimulatorError.NoErrorExecute && simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.NoWaitingActor)) {            
             SoccerResponseData responseData = (SoccerResponseData)simulator.SimulationData.ResponseData;
             LifeEventsCache.SetKey("tutorial_match_last_action_outcome", responseData.OutcomeId);
             

@@ -105,7 +105,7 @@ public class MainPlayerSubstitutioner : IObserver<Simulator>, IObservable<IGameC
 		
 		// Runs only while active, while the director is running and outside penalty time;
 		// otherwise it only notifies the plugin observers.
-		if( mActive && nSim.DirectorStatus == DirectorInternalStatus.WaitingActor && nSim.MatchData.Status!=MatchStatus.PenaltyTime){
+		if( mActive && nSim.DirectorStatus == DirectorInternalStatus.WaitingActor && nSim.MatchData.Status!=StaticConf.MatchStatus.penalties){
 			
 			currentMinute = ((SimulatorMatchData)nSim.MatchData).MatchTime;
 			// Based on the 90 regular minutes, so in extra time this value goes negative.

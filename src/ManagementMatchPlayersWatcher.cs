@@ -34,7 +34,7 @@ public class ManagementMatchPlayersWatcher : MonoBehaviour, IObserver<Simulator>
         }
         // Only steps that continued successfully are counted, so aborted steps never change
         // performance.
-        if (simulator.LastContinueResult != ContinueOutcome.Success) {
+        if (simulator.LastContinueResult != SimulatorError.NoErrorExecute) {
             return;
         }
 
@@ -43,7 +43,7 @@ public class ManagementMatchPlayersWatcher : MonoBehaviour, IObserver<Simulator>
 
         SimulatorMatchData matchData = (SimulatorMatchData)simulator.MatchData;
 
-        if (simulator.DirectorStatus == ContinueStatus.Success) {
+        if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor) {
             // The request actor is the acting team; its id is compared against the teams' data
             // HashCode, not a player id.
             int teamActorId = requestData.ActorId;

@@ -30,7 +30,7 @@ public class MatchPlayersWatcher : MonoBehaviour, IObserver<Simulator> {
             int playerFlags = responseData.ActivePlayer.Flags;
             int teamId = requestData.ActorId;
             
-            if (simulator.DirectorStatus == ContinueStatus.Success) {
+            if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor) {
                 AnalizeAction(simulator.ID, playerId, playerFlags, teamId);
             }
         }

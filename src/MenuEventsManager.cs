@@ -65,7 +65,7 @@ public class MenuEventsManager : MonoBehaviour, IObserver<UIMenu.MenuContentInfo
     {
         // Only CONTENT notifications for ids listed in ENABLED_MENU_CONTENTS start events, and
         // commentary starts before the menu tutorial.
-        if (contentInfo.menuContentInfo == UIMenu.MenuState.CONTENT) {
+        if (contentInfo.menuContentInfo == UIMenu.MenuContentStateInfo.APPEAR) {
             if (IsContentEnabled(contentInfo.menuContent)) {
                 BeginEventsFrom(StaticConf.LifeEvents.ExtractorId.CommentaryTutorial);
                 BeginEventsFrom(StaticConf.LifeEvents.ExtractorId.MenuTutorial);
@@ -87,7 +87,7 @@ public class MenuEventsManager : MonoBehaviour, IObserver<UIMenu.MenuContentInfo
     private int BeginEventsFrom(int extractorId) 
     {
         LifeEvent[] events_0 = null;
-        if(LifeEventsManager.Instance.ExtractEventFrom(extractorId, out events_0) == ErrorTypes.Result.OK) {
+        if(LifeEventsManager.Instance.ExtractEventFrom(extractorId, out events_0) == LifeEventsError.Available) {
             LifeEventsManager.Instance.BeginEvents(events_0);
             return events_0.Length;
         }

@@ -51,7 +51,7 @@ public class MomentumEvaluator : IObserver<MatchSimulator.Simulator>
 
 	void IObserver<MatchSimulator.Simulator>.OnNext(MatchSimulator.Simulator simulator)
 	{
-		if (simulator.DirectorStatus == MatchSimulator.MatchDirectorStatus.Continue)
+		if (simulator.DirectorStatus == MatchSimulator.DirectorInternalStatus.NoWaitingActor)
 		{
 			SoccerRequestData request = (SoccerRequestData)simulator.SimulationData.RequestData;
 			SoccerResponseData response = (SoccerResponseData)simulator.SimulationData.ResponseData;

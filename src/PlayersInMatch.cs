@@ -113,7 +113,7 @@ public class PlayersInMatch : IObserver<Simulator>, IObserver<ActorBehaviourNoti
   /// </summary>
   void IObserver<Simulator>.OnNext(Simulator nSim) {
     mPrevReq = (SoccerRequestData)nSim.SimulationData.RequestData;
-    if(nSim.DirectorStatus == Simulator.Status.Waiting)
+    if(nSim.DirectorStatus == DirectorInternalStatus.WaitingActor)
     {
       mPlayerActive = null;
       mPlayerActiveTeamID = 0;

@@ -124,12 +124,12 @@ public class SimpleTeamBehaviour : IActorBehaviour, ISoccerTeamBehaviour
 		
 			//Notifico l'handler
 			TeamBehaviourNotify notify = null;
-			// The notify type follows the chosen player: a goalkeeper gives AttackRequest, anyone
-			// else DefenceRequest. The callback must be bound before Execute.
-			if ((player.ActorData.Flags & (int)MatchSimulator.StaticConf.ActorDataFlags.IsGoalKeeper) > 0)
-				notify = new TeamBehaviourNotify (TeamBehaviourNotify.BehaviourType.AttackRequest, player);
+			// The notify type follows the chosen player: the human's player gives HumanPlayerChosen,
+			// anyone else CPUPlayerChosen. The callback must be bound before Execute.
+			if ((player.ActorData.Flags & (int)PlayerFlags.Human) > 0)
+				notify = new TeamBehaviourNotify (MatchSimulator.Const.TeamBehaviourNotify.HumanPlayerChosen, player);
 			else
-				notify = new TeamBehaviourNotify (TeamBehaviourNotify.BehaviourType.DefenceRequest, player);
+				notify = new TeamBehaviourNotify (MatchSimulator.Const.TeamBehaviourNotify.CPUPlayerChosen, player);
 			behaviourNotify.Invoke (notify);
 
 			player.Execute (self.Response, simulationData);

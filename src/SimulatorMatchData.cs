@@ -56,7 +56,7 @@ public class SimulatorMatchData : BaseMatchData
     /// </summary>
     public SimulatorMatchData(int team1Id, SimulatorTeamData team1Data, int team2Id, SimulatorTeamData team2Data)
     {
-        Status = StaticConf.MatchStatus.warm_up;
+        Status = StaticConf.MatchStatus.regular_time;
         Team1 = team1Id;
         Team2 = team2Id;
 

@@ -453,7 +453,7 @@ public class SoccerDirector : MatchSimulator.IDirectorBehaviour
 			{
 				this.foul = true;
 				// Inside the foul-consequence category, cards keep possession unchanged.
-				if (lastPhaseCategory != StaticConf.SoccerCategory.inArea_FoulConsequences)
+				if (lastPhaseCategory != (int)SoccerPhaseCategory.InAreaFoulConsequences)
 				{
 					SwitchBallPossessionFrom(soccerMatchData, soccerRequestData.ActorId);
 				}
@@ -461,7 +461,7 @@ public class SoccerDirector : MatchSimulator.IDirectorBehaviour
 			else if (soccerResponseData.RedCard)
 			{
 				this.foul = true;
-				if (lastPhaseCategory != StaticConf.SoccerCategory.inArea_FoulConsequences)
+				if (lastPhaseCategory != (int)SoccerPhaseCategory.InAreaFoulConsequences)
 				{
 					SwitchBallPossessionFrom(soccerMatchData, soccerRequestData.ActorId);
 				}

@@ -99,7 +99,7 @@ public class TrainingPluginScoreChecker : MonoBehaviour, IObserver<Simulator>, I
     public void OnNext(Simulator simulator)
     {
         status = GameControllerPluginStatus.PluginBusy;
-        if (simulator.DirectorStatus == Simulator.SimulatorDirectorStatus.MatchEnd)
+        if (simulator.DirectorStatus == DirectorInternalStatus.NoWaitingActor)
         {
             if (ScheduledEnhancedTraining.Instance.CurrentData.status == ScheduledTraining.Status.Successfull ||
 				ScheduledChallengeTraining.Instance.CurrentData.status == ScheduledTraining.Status.Successfull)

@@ -140,9 +140,9 @@ namespace Commentary{
 			
 			switch(simulator.MatchData.Status){
 					//	Game in motion
-				case MatchStatus.Start_Half1	:
-				case MatchStatus.Start_Half2	:
-				case MatchStatus.CornerShot		:{
+				case StaticConf.MatchStatus.regular_time	:
+				case StaticConf.MatchStatus.extra_time	:
+				case StaticConf.MatchStatus.penalties		:{
 					if(simulator.DirectorStatus == DirectorInternalStatus.WaitingActor )	{
 						prevReq = (SoccerRequestData)simulator.SimulationData.RequestData;
 						prevData = (SimulatorMatchData)simulator.MatchData;
@@ -181,11 +181,11 @@ namespace Commentary{
 					}
 				break;
 				}
-				case MatchStatus.Pause			:
-				case MatchStatus.Start_Extra1	:
-				case MatchStatus.Start_Extra2	:
-				case MatchStatus.GoalKeeperShot	:
-				case MatchStatus.End			:	{
+				case StaticConf.MatchStatus.regular_pause			:
+				case StaticConf.MatchStatus.warm_up_regular_extra_time	:
+				case StaticConf.MatchStatus.extended_pause	:
+				case StaticConf.MatchStatus.warm_up_extended_extra_time	:
+				case StaticConf.MatchStatus.final_time			:	{
 					int matchStatusID = simulator.MatchData.Status;
 					if(CommentaryUtils.GetInstance().MatchStatus.ContainsKey(matchStatusID))	{
 						// The hashed status string is used as a phase id into the sentence
@@ -373,19 +373,19 @@ namespace Commentary{
 			int phaseHash;
 			CommentaryUtils.MatchEvent.Enumer eventEnum;
 			if(playerStatus == PlayerStatusInMatch.Playing)	{
-				phaseHash 	= CommentaryJSON.SubstitutionIn_Tag;
+				phaseHash 	= StaticConf.CommentaryJSON.SubstitutionIn_Tag;
 				eventEnum 	= CommentaryUtils.MatchEvent.Enumer.SubIn;
 			} else { 
-				phaseHash 	= CommentaryJSON.SubstitutionOut_Tag;
+				phaseHash 	= StaticConf.CommentaryJSON.SubstitutionOut_Tag;
 				if(playerStatus == PlayerStatusInMatch.BenchedForSubstitution)	{
 					FootballManagement.MatchInPlayTeamData myTeam = FootballManagement.MatchPlayer.GetInstance().ActiveMatchInPlay.TeamWithConvocatedPlayerOfType(PlayerType.Main);
 					FootballManagement.PlayerInMatch aux = myTeam.GetPlayerInMatchData(FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.HashCode);
 					switch (aux.SubstitutionReason){
 						case SubstitutionReason.Injury:
-							phaseHash = CommentaryJSON.SubstitutionOutInjured_Tag;
+							phaseHash = StaticConf.CommentaryJSON.SubstitutionOutInjured_Tag;
 							break;
 						case SubstitutionReason.LowEnergy:
-							phaseHash = CommentaryJSON.SubstitutionOutLowEnergy_Tag;
+							phaseHash = StaticConf.CommentaryJSON.SubstitutionOutLowEnergy_Tag;
 							break;
 						default:
 							break;

@@ -25,7 +25,7 @@ namespace SetupComponents
             SimulatorConfiguration.Instance.SetPhasesCustomProp(PhaseCustomProp.SchemaExtractMinIndexRange, setupData.matchData.SpecialRules.minSchemaExtractIndex);
             SimulatorConfiguration.Instance.SetPhasesCustomProp(PhaseCustomProp.SchemaExtractMaxIndexRange, setupData.matchData.SpecialRules.maxSchemaExtractIndex);
             // init simulation
-            if (setupData.matchData.matchType == MatchDataConverter.FootballMatchType.Regular)
+            if (setupData.matchData.matchType == MatchDataConverter.FootballMatchType.RegularMatch)
             {
                 // Regular matches build the simulator without the special rules, unlike the other
                 // match types.
