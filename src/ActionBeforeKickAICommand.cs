@@ -42,7 +42,7 @@ public class ActionBeforeKickAICommand : BaseCommand
 			
 			// Only the SPEED power-up unpauses the field animation here; otherwise the pause state
 			// is left as it is.
-			if(param.powerUpSelected == PowerUpMeter.PowerUp.SPEED)
+			if(param.powerUpSelected == ShootPowerUp.PowerShoot)
 			{
 				playingField.PauseAnimation(false);
 			}

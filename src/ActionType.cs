@@ -15,8 +15,10 @@ public enum ActionType
     Run                 = 0x00020,
     StopBall            = 0x00040,
     Ignore              = 0x00080,
+    DeflectionAir       = 0x00100,
     RepelKick           = 0x00200,
     RepelHeader         = 0x00400,
     Dodge               = 0x00800,
     HeaderPass          = 0x01000,
+    OneTouch            = 0x02000,
 }

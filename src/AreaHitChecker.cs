@@ -49,7 +49,7 @@ public class AreaHitChecker : TrainingManagedObject
     {
         if (other.gameObject.tag == "Ball")
         {
-            if (ScheduledEnhancedTraining.Instance.CurrentData.status == EnhancedTrainingData.Status.Starting)
+            if (ScheduledEnhancedTraining.Instance.CurrentData.status == ScheduledTraining.Status.Waiting)
             {
                 // Throws if no one subscribed during a Starting status; passes the inherited
                 // priority.

@@ -73,6 +73,32 @@ public partial class CheckTargetsTrajectory
         prevTargetPos = target.position;
     }
 
+    /// <summary>
+    /// The pair's posts and the target as seen from above (x, z).
+    /// </summary>
+    void UpdatePoints(int currentPairOfTargets, out Vector2 v1, out Vector2 v2, out Vector2 p)
+    {
+        v1 = new Vector2(pairOfTargets[currentPairOfTargets].first.x, pairOfTargets[currentPairOfTargets].first.z);
+        v2 = new Vector2(pairOfTargets[currentPairOfTargets].second.x, pairOfTargets[currentPairOfTargets].second.z);
+        p = new Vector2(target.position.x, target.position.z);
+    }
+
+    /// <summary>
+    /// As UpdatePoints, but the target only counts while its height lies between the heights of
+    /// the pair's two points; outside that span p is the previous position, so no crossing is
+    /// seen.
+    /// </summary>
+    void UpdatePointsVertical(int currentPairOfTargets, out Vector2 v1, out Vector2 v2, out Vector2 p)
+    {
+        UpdatePoints(currentPairOfTargets, out v1, out v2, out p);
+        float bottom = Mathf.Min(pairOfTargets[currentPairOfTargets].first.y, pairOfTargets[currentPairOfTargets].second.y);
+        float top = Mathf.Max(pairOfTargets[currentPairOfTargets].first.y, pairOfTargets[currentPairOfTargets].second.y);
+        if (target.position.y < bottom - targetRadius || target.position.y > top + targetRadius)
+        {
+            p = new Vector2(prevTargetPos.x, prevTargetPos.z);
+        }
+    }
+
     void CheckPointOnLine(int currentPairOfTarget, Vector2 v1, Vector2 v2, Vector2 p)
     {
         displace = adjustDisplace + targetRadius;

@@ -70,7 +70,7 @@ public class DribblingPhaseShoot : IDribblingPhase
 		MatchResourcesManager.Instance.ReleaseObject(stad);
 		Vector3 goalRightForward;
 		Vector3 goalLeftForward;
-		if(myStadium.side==Stadium.Sides.North)
+		if(myStadium.side==Stadium.PlayerSide.North)
 		{
 			goalLeft = myStadium.StadiumNorth.goalPostTL.position;
 			goalRight = myStadium.StadiumNorth.goalPostTR.position;

@@ -85,7 +85,7 @@ public class PreShootClean : BaseCommand {
         MatchResourcesManager.Instance.ReleaseObject(stadium);
 
         Transform defendGoalCenter;
-        if (teamStadium.side == SoccerTeam.TeamLocation.North)
+        if (teamStadium.side == Stadium.PlayerSide.North)
         {
             defendGoalCenter = teamStadium.StadiumNorth.goalCenter;
         }

@@ -53,11 +53,11 @@ public class SetCameraKickViewCommand : SetCameraModeCommand
     /// </summary>
     bool HaveCam(int schemaType)
     {
-        return (schemaType == StaticConf.SchemaBinder.Match.Shoot ||
-            schemaType == StaticConf.SchemaBinder.Match.FreeKick ||
-            schemaType == StaticConf.SchemaBinder.Match.Pass ||
-            schemaType == StaticConf.SchemaBinder.Match.Corner ||
-            schemaType == StaticConf.SchemaBinder.Match.Penalty
+        return (schemaType == StaticConf.Game.ActionType.Shoot ||
+            schemaType == StaticConf.Game.ActionType.FreeKick ||
+            schemaType == StaticConf.Game.ActionType.Pass ||
+            schemaType == StaticConf.Game.ActionType.Corner ||
+            schemaType == StaticConf.Game.ActionType.Penalty
            );
     }
 

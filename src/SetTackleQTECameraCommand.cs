@@ -78,6 +78,28 @@ public partial class SetTackleQTECameraCommand : BaseCommand
         }
     }
 
+    /// <summary>
+    /// The camera stands on a circle of the given radius around a point frwDistance ahead of the
+    /// target, degreeAngle degrees round from the target's forward, height above the target, and
+    /// looks at that point. The rotation is given as Euler angles.
+    /// </summary>
+    void CalculateStaticCamera(Transform target, float frwDistance, float radius, float degreeAngle, float height, out Vector3 position, out Vector3 rotation)
+    {
+        CreateDummyCamera();
+
+        Vector3 forward = target.forward;
+        forward.y = 0.0f;
+        forward.Normalize();
+        Vector3 lookAtPoint = target.position + forward * frwDistance;
+
+        position = lookAtPoint + Quaternion.AngleAxis(degreeAngle, Vector3.up) * forward * radius;
+        position.y = target.position.y + height;
+
+        dummyCamera.transform.position = position;
+        dummyCamera.transform.LookAt(lookAtPoint);
+        rotation = dummyCamera.transform.eulerAngles;
+    }
+
     void CreateDummyCamera()
     {
         if (dummyCamera == null)

@@ -299,7 +299,7 @@ public class SetupSchemaCommand : BaseCommand
     {
         for (int i = 0; i < area.BehaviourListIns.Count; i++)
         {
-            if(area.BehaviourListIns[i].BehaviourType == FootballBehaviour.Type.Barrier)
+            if(area.BehaviourListIns[i].BehaviourType == SchemaBehaviourType.FreeKick)
                 return false;
         }
         return true;
@@ -356,7 +356,7 @@ public class SetupSchemaCommand : BaseCommand
         bool barriera = false;
         for (int i = 0; i < area.BehaviourListIns.Count; i++)
         {
-            if (area.BehaviourListIns[i].BehaviourType == FootballBehaviour.Type.Barrier)
+            if (area.BehaviourListIns[i].BehaviourType == SchemaBehaviourType.FreeKick)
             {
                 barriera = true;
             }

@@ -31,7 +31,7 @@ public class ShootBallCommand: BaseCommand
 
         // With a power-up the paused action resumes and the shot starts immediately. Otherwise the
         // shot waits for the TouchBall animation event.
-        if (s_params.powerUpSelected != GenericCachablePowerUp.Type.NONE)
+        if (s_params.powerUpSelected != ShootPowerUp.None)
         {
             soccerPlayingField.PauseAnimation(false);//Parte la ripresa dall'azione
             StartShoot();

@@ -4,6 +4,7 @@ using System.Linq;
 using AI;
 using FootballManagement;
 using UnityEngine;
+using Side = Stadium.PlayerSide;
 
 public class SoccerPlayingField : MonoBehaviour
 {

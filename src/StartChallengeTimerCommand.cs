@@ -16,9 +16,9 @@ public class StartChallengeTimerCommand : BaseCommand
 	{
         // A running timer is left alone, so time keeps adding up across repeated shots in one
         // challenge.
-        if (!GameLogic.GameTimerHUB.Instance.IsTimerRunning(GameLogic.GameTimerHUB.TimerIdentifier.CHALLENGE_TIMER))
+        if (!GameLogic.GameTimerHUB.Instance.IsTimerRunning(GameTimerComponentsInfo.ComponentsID.CHALLENGE))
         {
-            GameLogic.GameTimerHUB.Instance.ResetTimer(GameLogic.GameTimerHUB.TimerIdentifier.CHALLENGE_TIMER);
+            GameLogic.GameTimerHUB.Instance.ResetTimer(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
         }
 
 		UIController.Menu.GetMenuContent<UIMenu.TrainingInfoMenuContent>("TrainingInfoMenuContent".GetHashCode()).ChallengeTimerUI = true;

@@ -30,7 +30,7 @@ public class StartReplayPlaybackCommand : BaseCommand
 	protected override void Execute_pv()
 	{
 		
-		if (replayParam.replayMode != ReplayParam.ReplayMode.Off)
+		if (replayParam.replayMode != ReplayParam.ReplayMode.Disabled)
 		{
 			GameplayCamera.GameplayCameraManager gameplayCameraManager = GameplayComponents.Instance.GetObjectComponent<GameplayCamera.GameplayCameraManager>(StaticConf.GameComponentsID.CameraManager);
 			gameplayCameraManager.CameraBehaviorManager.enabled = false;

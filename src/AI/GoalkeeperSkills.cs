@@ -16,5 +16,14 @@ namespace AI
 		{
 			teamInfluence = UnityEngine.Mathf.Clamp01(overall);
 		}
+
+		/// <summary>
+		/// How far off its repel point a keeper may reach the ball, as a share of that point's
+		/// depth: 0 for the strongest team, 1 for the weakest.
+		/// </summary>
+		public float CatchPointDisplace
+		{
+			get{ return 1f - teamInfluence; }
+		}
 	}
 }

@@ -467,7 +467,7 @@ namespace AI
             float GKSKillLevel = Utils.Game.GetGoalkeeperSkillLevel (Overall);
             Utils.Game.KeeperSkillByBallDistance keeperSkillByBallDistance;
             // Small fields use a separate ball-distance skill table.
-            if (stadiumInfo.areaType == Stadium.Area.TYPE.SMALL)
+            if (stadiumInfo.areaType == Stadium.Info.AreaType.Small)
             {
                 keeperSkillByBallDistance = new Utils.Game.KeeperSkillByBallDistanceOnSmallField ();
             }

@@ -438,7 +438,7 @@ namespace CameraBehavior
 			GameObject go = MatchResourcesManager.Instance.GetObjectByID("Stadium");
 			Stadium stad = go.GetComponent<Stadium>();
 			MatchResourcesManager.Instance.ReleaseObject(go);
-			if(stad.side == StaticConf.RIGHT)
+			if(stad.side == Stadium.PlayerSide.North)
 				goalPos = stad.StadiumNorth.goalCenter.position;
 			else
 				goalPos = stad.StadiumSouth.goalCenter.position;

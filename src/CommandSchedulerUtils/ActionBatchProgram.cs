@@ -42,7 +42,7 @@ namespace CommandSchedulerUtils
 			}
 		}
 		
-		public void AddBatch(int programId, StaticConf.BatchID batchId, Action<BaseCommandsBatch> batchSetup)
+		public void AddBatch(int programId, StaticConf.BatchID batchId, Action<BaseCommandsBatch> batchSetup = null)
 		{
 			// Batches for an unknown program are dropped silently. Adding the same batch id twice
 			// to one program makes Dictionary.Add throw.

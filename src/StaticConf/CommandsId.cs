@@ -48,5 +48,6 @@ namespace StaticConf {
         SetDribblingQTECamera,
         StartDribblingQTEAnimation,
         ResetActionMonitor,
+        NONE = -1,
     }
 }

@@ -26,6 +26,8 @@ namespace UnityEngine
 			m_Distance = -Vector3.Dot(m_Normal, a);
 		}
 
+		public Vector3 normal { get { return m_Normal; } }
+
 		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
 		{
 			m_Normal = inNormal.normalized;
