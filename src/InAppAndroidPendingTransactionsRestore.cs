@@ -90,7 +90,7 @@ public class InAppAndroidPendingTransactionsRestore
         {
             GameProducts.Product product = iapConf[storeTransactions[i].productId];
 
-            if (product.PurchasingType == GameProducts.PurchaseTypeEnum.Server)
+            if (product.PurchasingType == GameProducts.PurchasingType.Consumable)
             {
                 transactionsToRestore.Enqueue(new TransactionToRestore(product, storeTransactions[i].productId));
             }
@@ -126,7 +126,7 @@ public class InAppAndroidPendingTransactionsRestore
 
             if (toRestore != null)
             {
-                if (toRestore.product.Type == GameProducts.ProductType.Coins)
+                if (toRestore.product.Type == GameProducts.ProductType.Money)
                 {
                     GameLogic.GameInfo.AddMoney(toRestore.product.Bonus, toRestore.product.ID, toRestore.transactionId);
                     return true;

@@ -12,6 +12,12 @@ public class LocalNotificationAndroid
 
 	private AndroidJavaObject notificationManagerAndroid = null;
 
+	// Kind of icon the alarm shows; passed as the alarm's first argument.
+	public static class NotificationIcon
+	{
+		public const int Small = 0;
+	}
+
 	private LocalNotificationAndroid()
     { 
     }

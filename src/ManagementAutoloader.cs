@@ -63,11 +63,11 @@ public class ManagementAutoloader : MonoBehaviour
 
 			// Credits pending money and gold after loading, so they are added to the game that was
 			// just loaded or created.
-			if (LoadingSavingCheck.GetInstance ().MONEY_STATUS == LoadingSavingCheck.OperationResult.eSUCCESS) 
+			if (LoadingSavingCheck.GetInstance ().MONEY_STATUS == LoadingSavingCheck.PurchaseStatus.eWAITING_SAVE) 
 			{
 				GameLogic.GameInfo.AddMoney (LoadingSavingCheck.GetInstance ().MONEY_QUANTITY);
 			}
-			if (LoadingSavingCheck.GetInstance ().GOLD_STATUS == LoadingSavingCheck.OperationResult.eSUCCESS) 
+			if (LoadingSavingCheck.GetInstance ().GOLD_STATUS == LoadingSavingCheck.PurchaseStatus.eWAITING_SAVE) 
 			{
 				GameLogic.GameInfo.AddGolds (LoadingSavingCheck.GetInstance ().GOLD_QUANTITY);
 			}

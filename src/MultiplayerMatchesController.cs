@@ -173,7 +173,7 @@ public class MultiplayerMatchesController : MonoBehaviour
 			
 			// Invited matches never read turn slots, so opponentProfile may be null only on this
 			// branch.
-			if (auxMatch.status == ServerMatchStatus.INVITED)
+			if (auxMatch.status == ServerMatchStatus.WAITING)
 			{
 				MultiplayerMatchTeamInfo playerOneMatchPlayerInfo = new MultiplayerMatchTeamInfo(playerOnePlayerInfo, 0, playerOneStatistics);
 				MultiplayerMatchTeamInfo playerTwoMatchPlayerInfo = new MultiplayerMatchTeamInfo(playerTwoPlayerInfo, 0, playerTwoStatistics);

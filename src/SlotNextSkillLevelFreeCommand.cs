@@ -95,19 +95,19 @@ public class SlotNextSkillLevelFreeCommand : PrizeCommand
 		int val = 0;
 		switch(tmpParam.KindOfStaff)
 		{
-		case FootballManagement.Utils.Staff.StaffType.PersonalCoach:
+		case Utils.Staff.StaffType.PersonalCoach:
 			
 			// Clamp value
 			val = Mathf.Clamp(staffData.personalCoachLevel + tmpParam.Amount, 0, 41);
 			staffData.personalCoachLevel = val;
 			break;
-		case FootballManagement.Utils.Staff.StaffType.PersonalTrainer:
+		case Utils.Staff.StaffType.PersonalTrainer:
 			
 			// Clamp value
 			val = Mathf.Clamp(staffData.personalTrainerLevel + tmpParam.Amount, 0, 41);
 			staffData.personalTrainerLevel = val;
 			break;
-		case FootballManagement.Utils.Staff.StaffType.Mentor:
+		case Utils.Staff.StaffType.Mentor:
 			
 			// Clamp value
 			val = Mathf.Clamp(staffData.mentorLevel + tmpParam.Amount, 0, 6);

@@ -229,7 +229,7 @@ public class WonCupSettingCommand : BaseCommand
             WonCupSettingParam param = (WonCupSettingParam)parameters;
 			GameObject objPlayer = MatchResourcesManager.Instance.GetObjectByID("Player");
             param.wonCupSceneSettings.cupData.instance = GameObject.Instantiate(param.wonCupSceneSettings.cupData.prefab) as GameObject;
-            param.wonCupSceneSettings.cupData.instance.transform.parent = (param.wonCupSceneSettings.cupData.playerHand == WonCupSceneSettings.Location.LEFT ) ? objPlayer.GetComponent<AnimationQueue>().leftHand : objPlayer.GetComponent<AnimationQueue>().rightHand;
+            param.wonCupSceneSettings.cupData.instance.transform.parent = (param.wonCupSceneSettings.cupData.playerHand == WonCupSettingParam.Hand.Left ) ? objPlayer.GetComponent<AnimationQueue>().leftHand : objPlayer.GetComponent<AnimationQueue>().rightHand;
             // The cup is zeroed on the hand bone so that it sits exactly in the player's grip.
             param.wonCupSceneSettings.cupData.instance.transform.localPosition = Vector3.zero;
             param.wonCupSceneSettings.cupData.instance.transform.localRotation = Quaternion.identity;

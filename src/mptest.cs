@@ -186,13 +186,13 @@ public class mptest : MonoBehaviour
 			{
 				Profile profile0 = session.profiles.GetProfileByIndex(0);
 					
-				// Only matches where our own slot is still INVITED are joined, so pressing again
+				// Only matches where our own slot is still WAITING are joined, so pressing again
 				// does not rejoin.
 				for (int i = 0; i < session.matches.matchesCount; i++)
 				{
 					Match match = session.matches.GetMatchByIndex(i);
 						
-					if (match.currentTurn.GetSlotByProfileId(profile0.serverId).status == ServerSlotStatus.INVITED)
+					if (match.currentTurn.GetSlotByProfileId(profile0.serverId).status == ServerSlotStatus.WAITING)
 					{
 						session.matches.JoinMatch(match,profile0);
 					}
