@@ -1,10 +1,111 @@
+using System;
 using Commentary;
+using MatchDataConverter;
+using MatchSimulator;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 using OutcomeID = MatchSimulator.StaticConf.ID.Outcome;
 
 public class MatchTests
 {
+	// Watches the simulator as the commentary engine does: after each played action it reads the
+	// line the shipped commentary holds for the action's phase and outcome.
+	class Watcher : IObserver<Simulator>
+	{
+		public int Lines, Goals, HalfTimes;
+		public void OnNext(Simulator simulator)
+		{
+			if (simulator.MatchData.Status == StaticConf.MatchStatus.regular_pause)
+				HalfTimes++;
+			SoccerResponseData response = (SoccerResponseData)simulator.SimulationData.ResponseData;
+			if (simulator.DirectorStatus != DirectorInternalStatus.NoWaitingActor || simulator.MatchData.Status != StaticConf.MatchStatus.regular_time || response.OutcomeId == 0)
+				return;
+			SoccerRequestData request = (SoccerRequestData)simulator.SimulationData.RequestData;
+			if (CommentaryUtils.GetInstance().sentences[request.PhaseUid].GetTextByRandom(response.OutcomeId, false, false) != string.Empty)
+				Lines++;
+			if (response.Goal || response.Assist)
+				Goals++;
+		}
+		public void OnError(Exception error) { }
+		public void OnCompleted() { }
+	}
+
+	static FootballTeamData Team(int id, string name)
+	{
+		FootballTeamData team = new FootballTeamData();
+		team.ID = id;
+		team.Name = name;
+		team.FirstLegGoals = -1;
+		team.Skill.Attack = team.Skill.Defense = team.Skill.Midfield = 12;
+		FootballPlayerData player = new FootballPlayerData();
+		player.ID = id * 10;
+		player.Type = FootballPlayerType.CPU;
+		team.Players.Add(player);
+		return team;
+	}
+
+	// A regular match as the match start sets it up (SimulatorSetup, the CPU action handler, the
+	// match timing plugin, the GameController stepping frame by frame) plays two halves to the final whistle; every
+	// action has a commentary line and the score counts the goals scored.
+	[Fact]
+	public void SimulatedMatchPlaysBothHalvesToTheFinalWhistle()
+	{
+		SimulatorConfiguration.Instance.Load();
+		GameSetupData setup = new GameSetupData();
+		setup.matchData = new FootballMatchData();
+		setup.matchData.Teams = new[] { Team(1, "Home"), Team(2, "Away") };
+		setup.matchData.matchType = FootballMatchType.RegularMatch;
+		GameSetupComponents scene = new GameSetupComponents();
+		scene.actionController = new GameObject("actions").AddComponent<ActionController>();
+		scene.gamePluginMatchTiming = new GameObject("timing").AddComponent<GamePluginMatchTiming>();
+		Host.Frame();
+		scene.actionController.AddAction(StaticConf.ActionHandlers.ActionCPU, ActionCPU.Create());
+		SetupComponents.SimulatorSetup.Create().Init(setup, scene);
+
+		Watcher watcher = new Watcher();
+		setup.simulator.Subscribe(watcher);
+		setup.simulator.Subscribe(scene.gamePluginMatchTiming);
+		GameController controller = new GameController();
+		controller.RegisterPlugin(scene.gamePluginMatchTiming);
+		bool ended = false;
+		controller.Start(setup.simulator, () => ended = true);
+		for (int frame = 0; frame < 5000 && !ended; frame++)
+		{
+			controller.Update();
+			Host.Frame();
+		}
+
+		SimulatorMatchData match = (SimulatorMatchData)setup.simulator.MatchData;
+		Assert.True(ended);
+		Assert.Equal(StaticConf.MatchStatus.final_time, match.Status);
+		Assert.Equal(90f, match.MatchTime);
+		Assert.Equal(1, watcher.HalfTimes);
+		Assert.Equal(90, watcher.Lines);
+		Assert.Equal(watcher.Goals, match.TeamGoals[1] + match.TeamGoals[2]);
+	}
+
+	// The time director: half time at the pause threshold and back, the final whistle at the end
+	// threshold, extra time instead when a cup match is drawn.
+	[Fact]
+	public void TimeDirectorCallsHalfTimeFullTimeAndExtraTimeOnADraw()
+	{
+		SoccerTimeDirector director = new SoccerTimeDirector(45f, 90f, 105f, 120f);
+		SimulatorMatchData match = new SimulatorMatchData(1, new SimulatorTeamData(), 2, new SimulatorTeamData());
+		int Next(bool overtime) { return director.GetNextMatchStatus(match, overtime, false, -1, -1, 0, 0); }
+
+		match.MatchTime = 45f;
+		Assert.Equal(StaticConf.MatchStatus.regular_pause, Next(false));
+		match.Status = StaticConf.MatchStatus.regular_pause;
+		Assert.Equal(StaticConf.MatchStatus.regular_time, Next(false));
+		match.Status = StaticConf.MatchStatus.regular_time;
+		match.MatchTime = 90f;
+		Assert.Equal(StaticConf.MatchStatus.warm_up_regular_extra_time, Next(true));
+		match.TeamGoals[2]++;
+		Assert.Equal(StaticConf.MatchStatus.final_time, Next(true));
+		Assert.True(director.IsChangeFieldRequired(StaticConf.MatchStatus.regular_time, StaticConf.MatchStatus.regular_pause));
+	}
+
 	// The field AI's run to the ball: nothing before the move delay, then the player speeds up
 	// along the acceleration curve (here 0 to full speed in 1 s) and runs on at full speed.
 	[Fact]
