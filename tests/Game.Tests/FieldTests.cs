@@ -1,33 +1,50 @@
+using CameraBehavior;
 using UnityEngine;
 using Xunit;
 
-// Match field: the camera frustum framed on the ground (TargetAreaInFrustumBehavior's sums).
+// Match field cameras.
 public class FieldTests
 {
-	[Fact]
-	public void FrustumOnTheGroundGivesHowFarATargetLiesOutsideEachEdge()
+	static bool InView(Camera camera, Vector3 point)
 	{
-		var camera = new GameObject("frustum camera").AddComponent<Camera>();
-		camera.aspect = 1f;
-		camera.transform.position = new Vector3(0f, 10f, 0f);
-		camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-		Plane ground = new Plane(Vector3.up, Vector3.zero);
-		Vector3[] corners = new Vector3[4];
-		Vector3 center = Vector3.one;
-		Plane[] edges = new Plane[4];
+		Vector3 v = camera.WorldToViewportPoint(point);
+		return v.z > 0f && v.x > -0.01f && v.x < 1.01f && v.y > -0.01f && v.y < 1.01f;
+	}
 
-		CameraUtility.GetFrustumEdgePointsOnPlane(camera, ref ground, ref corners, ref center);
-		CameraUtility.GetProjectedFrustumWorldPointsOnPlane(camera, ref ground, ref corners, ref center);
-		CameraUtility.GetProjectedFrustumOnPlaneRectPlanes(corners, ref ground, ref edges);
-		float half = 10f * Mathf.Tan(30f * Mathf.Deg2Rad);
-		float[] outside;
-		CameraUtility.GetPlanesPointsDistance(edges, new Vector3[] { new Vector3(0f, 0f, -half - 2f), Vector3.zero }, out outside);
+	// The free-kick camera (TargetAreaInFrustumBehavior) swings from where it was, looking away,
+	// to a pose that frames the area around the ball and the goal post, then says it is done.
+	[Fact]
+	public void TargetAreaCameraBlendsIntoAPoseFramingBallAreaAndGoalPost()
+	{
+		Camera camera = new GameObject("camera").AddComponent<Camera>();
+		camera.transform.position = new Vector3(0f, 5f, -20f);
+		camera.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+		Transform ball = new GameObject("ball").transform;
+		Transform post = new GameObject("post").transform;
+		post.position = new Vector3(3f, 2.4f, 25f);
+		GameplayCameraManagerParam targets = new GameplayCameraManagerParam();
+		targets.ball = ball;
+		targets.south = new Stadium.Info();
+		targets.south.goalPostTL = post;
 
-		Assert.Equal(0f, center.magnitude, 3);
-		Assert.Equal(half, Mathf.Abs(corners[0].x), 3);
-		Assert.Equal(-half, outside[0], 3);
-		Assert.Equal(-half, outside[1], 3);
-		Assert.Equal(2f, outside[2], 3);
-		Assert.Equal(-half, outside[3], 3);
+		TargetAreaInFrustumBehavior behavior = TargetAreaInFrustumBehavior.Create();
+		behavior.cameraUsed = camera;
+		behavior.fieldOfView = 45f;
+		behavior.nearClipPlane = 1f;
+		behavior.farClipPlane = 550f;
+		behavior.minHeight = 1f;
+		behavior.maxHeight = 50f;
+		behavior.SetTargets(targets);
+		behavior.OnActivated();
+		bool framed = false;
+		behavior.OnBehaviorFinish = () => framed = true;
+		Assert.False(InView(camera, post.position));
+		for (int frame = 0; frame < 200 && !framed; frame++)
+			behavior.Update();
+
+		Assert.True(framed);
+		Assert.True(InView(camera, post.position));
+		foreach (Vector3 edge in new[] { Vector3.forward, Vector3.back, -Vector3.right, Vector3.right })
+			Assert.True(InView(camera, ball.position + edge * behavior.firstTargetArea));
 	}
 }
