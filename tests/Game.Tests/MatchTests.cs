@@ -10,19 +10,22 @@ using OutcomeID = MatchSimulator.StaticConf.ID.Outcome;
 public class MatchTests
 {
 	// Watches the simulator as the commentary engine does: after each played action it reads the
-	// line the shipped commentary holds for the action's phase and outcome.
+	// line the shipped commentary holds for the action's phase and outcome, at half and full time
+	// the line of the match status.
 	class Watcher : IObserver<Simulator>
 	{
-		public int Lines, Goals, HalfTimes;
+		public int Lines, Goals, Whistles;
 		public void OnNext(Simulator simulator)
 		{
-			if (simulator.MatchData.Status == StaticConf.MatchStatus.regular_pause)
-				HalfTimes++;
+			CommentaryUtils commentary = CommentaryUtils.GetInstance();
+			int status = simulator.MatchData.Status;
+			if (status == StaticConf.MatchStatus.regular_pause || status == StaticConf.MatchStatus.final_time)
+				Whistles += commentary.sentences[commentary.MatchStatus[status].GetHashCode()].GetTextByRandom() != string.Empty ? 1 : 0;
 			SoccerResponseData response = (SoccerResponseData)simulator.SimulationData.ResponseData;
 			if (simulator.DirectorStatus != DirectorInternalStatus.NoWaitingActor || simulator.MatchData.Status != StaticConf.MatchStatus.regular_time || response.OutcomeId == 0)
 				return;
 			SoccerRequestData request = (SoccerRequestData)simulator.SimulationData.RequestData;
-			if (CommentaryUtils.GetInstance().sentences[request.PhaseUid].GetTextByRandom(response.OutcomeId, false, false) != string.Empty)
+			if (commentary.sentences[request.PhaseUid].GetTextByRandom(response.OutcomeId, false, false) != string.Empty)
 				Lines++;
 			if (response.Goal || response.Assist)
 				Goals++;
@@ -46,8 +49,9 @@ public class MatchTests
 	}
 
 	// A regular match as the match start sets it up (SimulatorSetup, the CPU action handler, the
-	// match timing plugin, the GameController stepping frame by frame) plays two halves to the final whistle; every
-	// action has a commentary line and the score counts the goals scored.
+	// match timing plugin, the GameController stepping frame by frame) plays two halves to the
+	// final whistle; every action and both whistles have a commentary line and the score counts
+	// the goals scored.
 	[Fact]
 	public void SimulatedMatchPlaysBothHalvesToTheFinalWhistle()
 	{
@@ -80,7 +84,7 @@ public class MatchTests
 		Assert.True(ended);
 		Assert.Equal(StaticConf.MatchStatus.final_time, match.Status);
 		Assert.Equal(90f, match.MatchTime);
-		Assert.Equal(1, watcher.HalfTimes);
+		Assert.Equal(2, watcher.Whistles);
 		Assert.Equal(90, watcher.Lines);
 		Assert.Equal(watcher.Goals, match.TeamGoals[1] + match.TeamGoals[2]);
 	}
