@@ -4,10 +4,10 @@
 /// </summary>
 public static class GolEventCtrl
 {
-	/// <summary>An animation of the queue starts (the player sets off).</summary>
-	public const uint ANIM_BIT_KEEPER_TO_RUN = AI.AnimationEventFilter.StartAnimation;
-	/// <summary>An animation of the queue is being prepared (its path is set).</summary>
-	public const uint ANIM_BIT_KEEPER_TO_IDLE = AI.AnimationEventFilter.PathSetted;
+	/// <summary>An animation of the queue reaches its target time (the contact with the ball).</summary>
+	public const uint ANIM_BIT_KEEPER_TO_RUN = AI.AnimationEventFilter.OnTarget;
+	/// <summary>An animation of the queue starts (a new path segment).</summary>
+	public const uint ANIM_BIT_KEEPER_TO_IDLE = AI.AnimationEventFilter.StartAnimation;
 	/// <summary>The player reaches the ball point of its simulated action.</summary>
 	public const uint ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 = AI.AnimationEventFilter.OnTarget;
 	/// <summary>The player leads the current action.</summary>

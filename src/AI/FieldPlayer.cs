@@ -35,6 +35,7 @@ namespace AI
 			switch( action )
 			{
 			case ActionType.Kick:
+			case ActionType.OneTouch:
 				ChangeState(PlayerFieldStates.KickBall.ID);
 				break;
 			case ActionType.Header:

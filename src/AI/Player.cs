@@ -180,6 +180,7 @@ namespace AI
             switch ( value.action )
             {                
                 case ActionType.Kick:
+                case ActionType.OneTouch:
                 case ActionType.RepelKick:
                     {
                         // The first out value is written into the field zero, not a local. That

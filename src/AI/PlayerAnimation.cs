@@ -27,6 +27,8 @@ namespace AI
             {ActionType.Run,SoccerPlayerAnimation.Action.RUN},
             {ActionType.Dodge,SoccerPlayerAnimation.Action.DODGE},
             {ActionType.StopBall,SoccerPlayerAnimation.Action.STOPBALL},            
+            {ActionType.OneTouch,SoccerPlayerAnimation.Action.KICK},
+            {ActionType.DeflectionAir,SoccerPlayerAnimation.Action.KICK},
         };
 
         private SoccerPlayerAnimation playerAnimation;
