@@ -22,7 +22,7 @@ public class MatchTests
 			if (status == StaticConf.MatchStatus.regular_pause || status == StaticConf.MatchStatus.final_time)
 				Whistles += commentary.sentences[commentary.MatchStatus[status].GetHashCode()].GetTextByRandom() != string.Empty ? 1 : 0;
 			SoccerResponseData response = (SoccerResponseData)simulator.SimulationData.ResponseData;
-			if (simulator.DirectorStatus != DirectorInternalStatus.NoWaitingActor || simulator.MatchData.Status != StaticConf.MatchStatus.regular_time || response.OutcomeId == 0)
+			if (simulator.DirectorStatus != DirectorInternalStatus.NoWaitingActor || status != StaticConf.MatchStatus.regular_time)
 				return;
 			SoccerRequestData request = (SoccerRequestData)simulator.SimulationData.RequestData;
 			if (commentary.sentences[request.PhaseUid].GetTextByRandom(response.OutcomeId, false, false) != string.Empty)
