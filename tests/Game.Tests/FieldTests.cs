@@ -151,6 +151,8 @@ public class FieldTests : System.IDisposable
 		BallPrediction.PredictionValues[] pass = predictor.GetPredictionPlayerShoot(out length, out end);
 		ball.GetComponent<BallForcesSystem>().StartSystemKinematic(ref pass, length, Vector3.zero, false);
 		field.PlaySimulation();
+		// Each prediction gives the ball back to MatchResourcesManager, whose release puts it
+		// away (inactive); it is lent again to stay in play.
 		MatchResourcesManager.Instance.GetObjectByID("Ball");
 
 		FieldPlayer chaser = mate.GetComponent<FieldPlayer>();
