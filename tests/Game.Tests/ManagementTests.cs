@@ -78,4 +78,15 @@ public class ManagementTests
 
 		Object.DestroyImmediate(go);
 	}
+
+	// A new game selects a fresh career at week 1 of year 1 with a main player in a club.
+	[Fact]
+	public void NewGameCreatesCareerWithMainPlayer()
+	{
+		ManagementGameInitializer.NewGame(0);
+
+		ManagementDataManager data = ManagementDataManager.GetInstance();
+		Assert.Equal(1, data.selectedGame.CurrentCalendarTime.week);
+		Assert.NotNull(data.MainPlayer);
+	}
 }
