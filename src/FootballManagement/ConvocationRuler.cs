@@ -5,7 +5,7 @@ namespace FootballManagement
 	/// <summary>
 	/// Decides whether a player can be called up by a team for a match. A suspension in the
 	/// match's confederation or an injury rules him out; so does very low energy or, when the coach
-	/// relation is checked, a very poor relation with the coach. Low energy or a poor relation
+	/// relation is checked, a very poor relation with the coach (human players only). Low energy or a poor relation
 	/// above those limits leaves him on the bench.
 	/// </summary>
 	public static class ConvocationRuler
@@ -28,6 +28,13 @@ namespace FootballManagement
 		{
 			unconvocabilityReasons = new List<PlayerUnconvocabilityReason>();
 			reserveReasons = new List<PlayerReserveReason>();
+
+			// Sanctions, injuries, energy and coach relations are kept for human players only
+			// (Scheduling heals and counts down the main player's alone); CPU players always play.
+			if (player.Data.Type == PlayerType.CPU)
+			{
+				return PlayerConvocability.ConvocableRegular;
+			}
 
 			PlayerStats stats = player.Data.Stats;
 

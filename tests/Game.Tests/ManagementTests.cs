@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using FootballManagement;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -79,14 +80,79 @@ public class ManagementTests
 		Object.DestroyImmediate(go);
 	}
 
-	// A new game selects a fresh career at week 1 of year 1 with a main player in a club.
-	[Fact]
-	public void NewGameCreatesCareerWithMainPlayer()
+	static bool trackerStarted;
+
+	// A new career as the boot and the new game page make it: NewGame, the data tracker started (as
+	// AppInitializer does), the main player's personal data completed.
+	static ManagementDataManager StartCareer()
 	{
 		ManagementGameInitializer.NewGame(0);
-
+		if (!trackerStarted)
+		{
+			DataScopeTracker.Instance.Init();
+			trackerStarted = true;
+		}
 		ManagementDataManager data = ManagementDataManager.GetInstance();
-		Assert.Equal(1, data.selectedGame.CurrentCalendarTime.week);
-		Assert.NotNull(data.MainPlayer);
+		MainPlayerCreationData creation = new MainPlayerCreationData { name = "Mario", surname = "Rossi", shirtNum = 9, countryId = "ITA".GetHashCode() };
+		data.MainPlayer.Data.CompleteMainPlayerCreation(creation);
+		data.MainPlayer.InitReferences();
+		return data;
+	}
+
+	static Team ItalianClub(ManagementDataManager data, string id)
+	{
+		return data.GetTeamById(new TeamId(id.GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset);
+	}
+
+	// A new game starts at week 1 of year 1; the main player signs first with the tutorial team.
+	[Fact]
+	public void NewGameCreatesCareerWithMainPlayerInTutorialTeam()
+	{
+		ManagementDataManager data = StartCareer();
+		MainPlayerGeneration.MainPlayerFirstContract(data.GetTeamById(StaticConf.Management.Team.TutorialPlayerTeamId, TeamNotFoundReaction.LoadTeamsAsset));
+
+		Assert.Equal(new WeekOfYear() { year = 1, week = 1 }, data.selectedGame.CurrentCalendarTime);
+		Assert.Equal("Rossi", data.MainPlayer.Data.Surname);
+		Assert.Equal(TeamType.Tutorial, data.MainPlayer.Club.Data.Type);
+	}
+
+	// Home-away results of the four clubs' double round robin (ITA_1 .. ITA_4 as 1 .. 4).
+	const string SeasonResults = "1-2 1:0,2-1 0:1,1-3 1:0,3-1 0:1,1-4 1:0,4-1 0:1,2-4 5:0,4-2 0:5,3-4 1:0,4-3 1:0,3-2 1:0,2-3 0:0";
+
+	static void Complete(Match match)
+	{
+		string pair = match.HomeTeam.Data.ID.Substring(4) + "-" + match.AwayTeam.Data.ID.Substring(4) + " ";
+		string result = SeasonResults.Split(',').First(r => r.StartsWith(pair)).Substring(4);
+		match.matchData.goalsHomeTeam = result[0] - '0';
+		match.matchData.goalsAwayTeam = result[2] - '0';
+		MatchPlayer.GetInstance().CompleteMatch(match);
+	}
+
+	// The league is created and scheduled for the main player's club, every match gets its result,
+	// and the ranking follows the Avulsa rules: 2 and 3 both have 7 points, 3 wins the direct
+	// matches (4 points to 1) and goes ahead, though 2 has the better goal difference.
+	[Fact]
+	public void LeagueSeasonRanksByPointsThenDirectMatches()
+	{
+		ManagementDataManager data = StartCareer();
+		MainPlayerGeneration.MainPlayerFirstContract(ItalianClub(data, "ITA_1"));
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+
+		CompetitionInstanceData league = data.GetCompetitionsInstances()["ITAA_inst_year_1".GetHashCode()];
+		List<Match> matches = league.GetMatches(1, 1);
+		Assert.Equal(12, matches.Count);
+		foreach (Match match in matches.Where(m => !m.MainPlayerInMatch()))
+			Complete(match);
+		// The main player's six matches are played in turn, each prepared as before a match.
+		for (int i = 0; i < 6; i++)
+		{
+			ManagementScheduler.HandleDataOnPrePlayMatch();
+			Complete(MatchPlayer.GetInstance().ActiveMatchInPlay.match);
+			Scheduler.Instance.ScheduleMatches();
+		}
+
+		Assert.Equal(CompetitionStatus.Completed, league.Status);
+		Assert.Equal(new List<string> { "ITA_1", "ITA_3", "ITA_2", "ITA_4" },
+			league.Ranking.ConvertAll(t => data.GetTeamById(t, TeamNotFoundReaction.LoadTeamsAsset).Data.ID));
 	}
 }
