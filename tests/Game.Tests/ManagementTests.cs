@@ -93,7 +93,8 @@ public class ManagementTests
 			trackerStarted = true;
 		}
 		ManagementDataManager data = ManagementDataManager.GetInstance();
-		MainPlayerCreationData creation = new MainPlayerCreationData { name = "Mario", surname = "Rossi", shirtNum = 9, countryId = "ITA".GetHashCode() };
+		MainPlayerCreationData creation = new MainPlayerCreationData { name = "Mario", surname = "Rossi", shirtNum = 9, countryId = "ITA".GetHashCode(),
+			skinColor = "Skin_01", eyesType = "Eye_01", jawType = "Jaw_01", noseType = "Nose_01", hairStyle = "Hair_01", height = 180, muscles = "Zero_ID" };
 		data.MainPlayer.Data.CompleteMainPlayerCreation(creation);
 		data.MainPlayer.InitReferences();
 		return data;
@@ -154,5 +155,38 @@ public class ManagementTests
 		Assert.Equal(CompetitionStatus.Completed, league.Status);
 		Assert.Equal(new List<string> { "ITA_1", "ITA_3", "ITA_2", "ITA_4" },
 			league.Ranking.ConvertAll(t => data.GetTeamById(t, TeamNotFoundReaction.LoadTeamsAsset).Data.ID));
+	}
+
+	static string Snapshot(ManagementDataManager data)
+	{
+		Player player = data.MainPlayer;
+		CompetitionInstanceData league = data.GetCompetitionsInstances()["ITAA_inst_year_1".GetHashCode()];
+		return data.selectedGame.CurrentCalendarTime + " " + player.Data.Surname + " " + player.Club.Data.ID + " " + player.Data.Stats.money
+			+ " " + player.Data.Stats.energy + " " + league.Status + " " + string.Join(",", league.GetPhase(1).groups[0].matches.Select(
+				m => m.calendarTime + ":" + m.goalsHomeTeam + "-" + m.goalsAwayTeam + (m.open ? "open" : "")));
+	}
+
+	// After a match of the season the career is saved through SaveManager, the loaded objects are
+	// dropped (as the autoloader does before loading again) and LoadGame reads it all back equal.
+	[Fact]
+	public void CareerSavesAndLoadsBackEqual()
+	{
+		ManagementDataManager data = StartCareer();
+		MainPlayerGeneration.MainPlayerFirstContract(ItalianClub(data, "ITA_1"));
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+		Complete(MatchPlayer.GetInstance().ActiveMatchInPlay.match);
+		Scheduler.Instance.ScheduleMatches();
+		string saved = Snapshot(data);
+		Player savedPlayer = data.MainPlayer;
+
+		SaveManager.SaveAllImmediate();
+		DataScopeTracker.Instance.Reset();
+		MatchPlayer.GetInstance().Reset();
+		ManagementGameInitializer.ClearAllSaversItems();
+
+		Assert.True(ManagementGameInitializer.LoadGame());
+		Assert.NotSame(savedPlayer, data.MainPlayer);
+		Assert.Equal(saved, Snapshot(data));
 	}
 }
