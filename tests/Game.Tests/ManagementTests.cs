@@ -185,7 +185,10 @@ public class ManagementTests
 		MatchPlayer.GetInstance().Reset();
 		ManagementGameInitializer.ClearAllSaversItems();
 
-		Assert.True(ManagementGameInitializer.LoadGame());
+		bool loaded = ManagementGameInitializer.LoadGame();
+		// No career is left in the shared data folder: saved hash ids do not carry over to another process.
+		ManagementGameInitializer.DeleteAllSaves(0);
+		Assert.True(loaded);
 		Assert.NotSame(savedPlayer, data.MainPlayer);
 		Assert.Equal(saved, Snapshot(data));
 	}
