@@ -131,7 +131,7 @@ public class ManagementTests
 
 	// The league is created and scheduled for the main player's club, every match gets its result,
 	// and the ranking follows the Avulsa rules: 2 and 3 both have 7 points, 3 wins the direct
-	// matches (4 points to 1) and goes ahead, though 2 has the better goal difference.
+	// matches (4 points to 1) and goes ahead, though 2 has the better goal difference; 4 is relegated.
 	[Fact]
 	public void LeagueSeasonRanksByPointsThenDirectMatches()
 	{
@@ -155,6 +155,9 @@ public class ManagementTests
 		Assert.Equal(CompetitionStatus.Completed, league.Status);
 		Assert.Equal(new List<string> { "ITA_1", "ITA_3", "ITA_2", "ITA_4" },
 			league.Ranking.ConvertAll(t => data.GetTeamById(t, TeamNotFoundReaction.LoadTeamsAsset).Data.ID));
+		// The last one goes down to the second division for year 2; the first stays.
+		Assert.Equal("ITAB".GetHashCode(), ItalianClub(data, "ITA_4").Data.GetLeagueIdInYear(2).leagueId);
+		Assert.Equal("ITAA".GetHashCode(), ItalianClub(data, "ITA_1").Data.GetLeagueIdInYear(2).leagueId);
 	}
 
 	static string Snapshot(ManagementDataManager data)
