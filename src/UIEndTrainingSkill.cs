@@ -1,6 +1,6 @@
 /// <summary>
-/// End of a skill training: on success the info box names the trained skill and the slider runs to
-/// the level reached out of the skill's maximum.
+/// End of a skill training: on success the skill gain goes to the main player, the info box names the
+/// trained skill and the slider runs to the level reached out of the skill's maximum.
 /// </summary>
 public class UIEndTrainingSkill : UIEndTraining
 {
@@ -12,11 +12,13 @@ public class UIEndTrainingSkill : UIEndTraining
     public override void ShowSuccess()
     {
         ScheduledTraining.ScheduledTrainingData data = ScheduledEnhancedTraining.Instance.CurrentData;
+        Utils.Training.UpdateMainPlayerData();
+        int level = Utils.Training.GetEarnedLevels(data.type);
         uiTrainingInfoBox.gameObject.SetActive(true);
         messageLabel.text = string.Empty;
         infoLabel.text = LanguageLabelManager.Instance().GetText(data.type.ToString());
-        infoValue.text = data.level.ToString();
-        uiSliderAnimation.Value = data.level / (float)Utils.Training.GetMaxLevelForSkill(data.type);
+        infoValue.text = level.ToString();
+        uiSliderAnimation.Value = level / (float)Utils.Training.GetMaxLevelForSkill(data.type);
     }
 
     public override void ShowFailure()

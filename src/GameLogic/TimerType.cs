@@ -1,12 +1,12 @@
 namespace GameLogic
 {
     /// <summary>
-    /// GameTimerHUB ids of the challenge training timers, string hash codes like
-    /// StaticConf.GameComponentsID (not stable values to store).
+    /// GameTimerHUB ids of the challenge training timers. Both are the challenge timer that
+    /// GameTimedComponentInitializer registers, the only one of the game's timers that a challenge runs.
     /// </summary>
     public static class TimerType
     {
-        public static readonly int GlobalCountdown = "GlobalCountdown".GetHashCode();
-        public static readonly int TrainingCountUp = "TrainingCountUp".GetHashCode();
+        public const int GlobalCountdown = GameTimerComponentsInfo.ComponentsID.CHALLENGE;
+        public const int TrainingCountUp = GameTimerComponentsInfo.ComponentsID.CHALLENGE;
     }
 }

@@ -22,7 +22,7 @@ namespace StaticConf
 		public static class Training
 		{
 			/// <summary>Appended to a skill name to name its training schema.</summary>
-			public const string TrainingSchemaExtension = "Training";
+			public const string TrainingSchemaExtension = "_training";
 			public const string BonusStageSchema = "bonusStage";
 		}
 
