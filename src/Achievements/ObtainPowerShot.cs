@@ -21,7 +21,7 @@ namespace Achievements {
             FootballManagement.ManagementDataManager.GetInstance().OnMainPlayerChange += MainPlayerChanged;
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnTrainedSkill += TrainedSkill;
 
-			if (FootballManagement.ManagementDataManager.GetInstance ().MainPlayer.Data.SkillsTrainLevel [(int)FootballManagement.PlayerData.PlayerFootballSkill.PowerFeat] > 0)
+			if (FootballManagement.ManagementDataManager.GetInstance ().MainPlayer.Data.SkillsTrainLevel [(int)Utils.SkillType.POWER_FEAT] > 0)
 				CheckSkill ();
 		}
 

@@ -33,20 +33,24 @@ public class TrainingTests
 		Player player = MainPlayer();
 		int power = player.Data.FootballSkills.power;
 		int level = player.Data.SkillsTrainLevel[(int)SkillType.POWER];
-		ScheduledEnhancedTraining.Instance.Schedule(SkillType.POWER, ScheduledTraining.RewardType.Skill);
-		ScheduledEnhancedTraining.Instance.CurrentStatus = ScheduledTraining.Status.Successfull;	// as TrainingPluginScoreChecker on Success
-
-		GameObject go = new GameObject("EndTrainRecap");
-		UISliderAnimation slider = go.AddComponent<UISliderAnimation>();
-		typeof(UISliderAnimation).GetField("slider", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(slider, go.AddComponent<UISlider>());
-		UIEndTraining view = new UIEndTrainingSkill(go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UITrainingInfoBox>(), slider);
-		view.ShowSuccess();
+		WinSkillTraining(SkillType.POWER);
 
 		int gain = ScheduledEnhancedTraining.Instance.CurrentEnhancedData.gainAmount;
 		Assert.True(gain > 0);
 		Assert.Equal(power + gain, player.Data.FootballSkills.power);
 		Assert.Equal(level + 1, player.Data.SkillsTrainLevel[(int)SkillType.POWER]);
 		Assert.Equal(ScheduledTraining.Status.Completed, ScheduledEnhancedTraining.Instance.CurrentData.status);
+	}
+
+	// A skill training won in play, ended on the recap page's success view.
+	internal static void WinSkillTraining(SkillType skill)
+	{
+		ScheduledEnhancedTraining.Instance.Schedule(skill, ScheduledTraining.RewardType.Skill);
+		ScheduledEnhancedTraining.Instance.CurrentStatus = ScheduledTraining.Status.Successfull;	// as TrainingPluginScoreChecker on Success
+		GameObject go = new GameObject("EndTrainRecap");
+		UISliderAnimation slider = go.AddComponent<UISliderAnimation>();
+		typeof(UISliderAnimation).GetField("slider", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(slider, go.AddComponent<UISlider>());
+		new UIEndTrainingSkill(go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UITrainingInfoBox>(), slider).ShowSuccess();
 		Object.DestroyImmediate(go);
 	}
 

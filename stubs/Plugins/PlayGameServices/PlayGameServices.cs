@@ -38,10 +38,13 @@ public static class PlayGameServices
 	{
 	}
 
-	/// <summary>No metadata reaches a device that is not signed in.</summary>
+	/// <summary>Test use only: the achievements the service lists for this game; none unless a test puts some.</summary>
+	public static readonly List<GPGAchievementMetadata> AchievementsForTest = new List<GPGAchievementMetadata>();
+
+	/// <summary>No metadata reaches a device that is not signed in; a test's own list otherwise.</summary>
 	public static List<GPGAchievementMetadata> getAllAchievementMetadata()
 	{
-		return new List<GPGAchievementMetadata>();
+		return new List<GPGAchievementMetadata>(AchievementsForTest);
 	}
 
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification)

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using FootballManagement;
+using UnityEngine.StandIn;
+using Utils;
+using Xunit;
+
+// Achievements as the boot connects them (AchievementsTool.Connect); the test plays the Play Games service of a
+// signed-in device, which the stand-in never is.
+public class AchievementsTests
+{
+	static readonly List<string> sent = new List<string>();	// unlocks that reached the service
+	static void Sent(string id, string error) { sent.Add(id); }
+
+	static void SignInAndLoad(params GPGAchievementMetadata[] service)
+	{
+		PlayGameServices.AchievementsForTest.Clear();
+		PlayGameServices.AchievementsForTest.AddRange(service);
+		AchievementsTool.Instance.Disconnect();
+		Host.Frame();
+		AchievementsTool.Instance.Connect();
+		Host.Frame();																// the licence check refuses
+		GPGManager.authenticationSucceededEvent("player");
+		GPGManager.reloadDataForKeySucceededEvent("GPGModelAllAchievementMetadataKey");
+		sent.Clear();
+		GPGManager.unlockAchievementFailedEvent -= Sent;
+		GPGManager.unlockAchievementFailedEvent += Sent;
+	}
+
+	static void SignOut()
+	{
+		GPGManager.unlockAchievementFailedEvent -= Sent;
+		GPGManager.userSignedOutEvent();
+		PlayGameServices.AchievementsForTest.Clear();
+	}
+
+	// Power trained to level 10 in play unlocks the power training achievement and sends the unlock to the service.
+	[Fact]
+	public void PowerTrainedToLevelTenUnlocksItsAchievement()
+	{
+		Player player = TrainingTests.MainPlayer();
+		SignInAndLoad(new GPGAchievementMetadata { achievementId = "ACHIEVEMENT_ID_TRAINING_POWER", state = 1, numberOfSteps = 1 });
+		IAchievementDescriptor achievement = AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_TRAINING_POWER");
+		Assert.False(achievement.Completed);
+
+		int[] levels = (int[])player.Data.SkillsTrainLevel.Clone();
+		levels[(int)SkillType.POWER] = 9;
+		player.Data.ApplySkillsTrainLevels(levels);
+		TrainingTests.WinSkillTraining(SkillType.POWER);
+		Host.Frame();
+
+		Assert.True(achievement.Completed);
+		Assert.Equal(new[] { "ACHIEVEMENT_ID_TRAINING_POWER" }, sent);
+		SignOut();
+	}
+
+	// On linking, each feat achievement reads its own feat's train level: a control feat (focus) is no power shot.
+	[Fact]
+	public void LinkingUnlocksOnlyTheFeatAlreadyTrained()
+	{
+		Player player = TrainingTests.MainPlayer();
+		int[] levels = (int[])player.Data.SkillsTrainLevel.Clone();
+		levels[(int)SkillType.POWER_FEAT] = 0;
+		levels[(int)SkillType.CONTROL_FEAT] = 1;
+		player.Data.ApplySkillsTrainLevels(levels);
+		SignInAndLoad(new GPGAchievementMetadata { achievementId = "ACHIEVEMENT_ID_OBTAIN_FOCUS", state = 1, numberOfSteps = 1 },
+			new GPGAchievementMetadata { achievementId = "ACHIEVEMENT_ID_OBTAIN_POWER_SHOT", state = 1, numberOfSteps = 1 });
+
+		Assert.True(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_OBTAIN_FOCUS").Completed);
+		Assert.False(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_OBTAIN_POWER_SHOT").Completed);
+		SignOut();
+	}
+}
