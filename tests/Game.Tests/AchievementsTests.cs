@@ -69,4 +69,24 @@ public class AchievementsTests
 		Assert.False(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_OBTAIN_POWER_SHOT").Completed);
 		SignOut();
 	}
+
+	// Tiered achievements count in the controller's units: 20 units over 10 steps make a step of two units,
+	// sent to the service once whole; the last step completes the achievement.
+	[Fact]
+	public void IncrementsAdvanceInWholeStepsUntilComplete()
+	{
+		TrainingTests.MainPlayer();
+		SignInAndLoad(new GPGAchievementMetadata { achievementId = "TIERED", type = 1, state = 1, numberOfSteps = 10 });
+		IAchievementDescriptor tiered = AchievementConnector.Instance.GetAchievement("TIERED");
+		IAchievementController controller = AchievementConnector.Instance.NewController<AchievementController>(20f);
+		new AchievementManager(tiered, controller).Start();
+
+		controller.Increment(1f);
+		Assert.Equal(0f, tiered.Progress);
+		controller.Increment(1f);
+		Assert.Equal(10f, tiered.Progress);
+		controller.Increment(18f);
+		Assert.True(tiered.Completed);
+		SignOut();
+	}
 }
