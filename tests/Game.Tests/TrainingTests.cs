@@ -46,12 +46,31 @@ public class TrainingTests
 	internal static void WinSkillTraining(SkillType skill)
 	{
 		ScheduledEnhancedTraining.Instance.Schedule(skill, ScheduledTraining.RewardType.Skill);
+		Win((a, b, c, d, e) => new UIEndTrainingSkill(a, b, c, d, e));
+	}
+
+	static void Win(System.Func<UILabel, UILabel, UILabel, UITrainingInfoBox, UISliderAnimation, UIEndTraining> view)
+	{
 		ScheduledEnhancedTraining.Instance.CurrentStatus = ScheduledTraining.Status.Successfull;	// as TrainingPluginScoreChecker on Success
 		GameObject go = new GameObject("EndTrainRecap");
 		UISliderAnimation slider = go.AddComponent<UISliderAnimation>();
 		typeof(UISliderAnimation).GetField("slider", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(slider, go.AddComponent<UISlider>());
-		new UIEndTrainingSkill(go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UITrainingInfoBox>(), slider).ShowSuccess();
+		view(go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UITrainingInfoBox>(), slider).ShowSuccess();
 		Object.DestroyImmediate(go);
+	}
+
+	// A won bonus stage gives a rank to the staff member it was played for (ranks open ten more training levels each).
+	[Fact]
+	public void WonTrainerBonusStageRaisesTheTrainerRank()
+	{
+		Player player = MainPlayer();
+		int trainer = player.Data.Staff.personalTrainerRank, coach = player.Data.Staff.personalCoachRank;
+		ScheduledEnhancedTraining.Instance.ScheduleBonusStage(trainer + coach, ScheduledTraining.RewardType.BonusTrainer);
+		Win((a, b, c, d, e) => new UIEndTrainingBonusStage(a, b, c, d, e));
+
+		Assert.Equal(trainer + 1, player.Data.Staff.personalTrainerRank);
+		Assert.Equal(coach, player.Data.Staff.personalCoachRank);
+		Assert.Equal(ScheduledTraining.Status.Completed, ScheduledEnhancedTraining.Instance.CurrentData.status);
 	}
 
 	// Endurance and control trainings count points: their schema carries a PointsInfo; power's does not.
