@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using GameProducts;
+using UIMenu;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -115,5 +119,222 @@ public class MenusTests
 		GameFXAudioSource.MuteState = false;
 		Assert.False(source.mute);
 		Assert.False(GameFXAudioSource.MuteState);
+	}
+
+	// ---- the Menu scene as the game holds it: the blocking collider, the UI root that subsistems attach to, and
+	// MenuContentInitializer (with the scene's always loaded atlas); MenuLoader instantiates the subsistem prefabs
+	// (one page each here) from their Resources paths.
+	static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
+
+	static void Set(object target, string field, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null)
+			{
+				f.SetValue(target, value);
+				return;
+			}
+		}
+		throw new MissingFieldException(target.GetType().Name, field);
+	}
+
+	// The child named as the owner's serialized field, made (and set in the field) when missing.
+	static GameObject Child(Component owner, string field)
+	{
+		Transform t = owner.transform.Find(field);
+		if (t != null)
+			return t.gameObject;
+		GameObject go = new GameObject(field);
+		go.transform.parent = owner.transform;
+		Set(owner, field, go);
+		return go;
+	}
+
+	static W Widget<W>(Component owner, string field) where W : Component
+	{
+		Transform t = owner.transform.Find(field);
+		if (t != null)
+			return t.GetComponent<W>();
+		GameObject go = new GameObject(field);
+		go.transform.parent = owner.transform;
+		W w = go.AddComponent<W>();
+		Set(owner, field, w);
+		return w;
+	}
+
+	static T Page<T>(string subsistemPath) where T : IMenuContent
+	{
+		GameObject root = Host.NewPrefab(subsistemPath);
+		IMenuSubsistem subsistem = root.AddComponent<IMenuSubsistem>();
+		GameObject page = new GameObject(typeof(T).Name);
+		page.transform.parent = root.transform;
+		T content = page.AddComponent<T>();
+		content.contentIdName = string.Empty;
+		AtlasConfigurator atlas = new AtlasConfigurator();
+		Set(atlas, "atlasPackages", new UIAtlasPackage[0]);
+		Set(content, "atlasConf", atlas);
+		Set(subsistem, "parentName", "UI Root");
+		Set(subsistem, "menuContent", content);
+		Set(subsistem, "menuAnchorSettings", new IMenuAncorSetting[0]);
+		Prefabs[subsistemPath] = root;
+		return content;
+	}
+
+	static void LoadMenuScene()
+	{
+		FSM.Instance.Init();
+		if (!FSM.Instance.System.IsInitialized())
+			FSM.Instance.System.Init("options_menu", new FSMConsistencyCheck());
+		Host.AssetProvider = (path, type) => Prefabs.ContainsKey(path) ? Prefabs[path] : null;
+		Host.SceneBuilder = scene =>
+		{
+			if (GameObject.Find("MenuCollider") == null)
+			{
+				GameObject blocker = new GameObject("MenuCollider");
+				blocker.SetActive(false);
+				Set(blocker.AddComponent<MenuCollider>(), "col", blocker.AddComponent<BoxCollider>());
+				blocker.SetActive(true);
+			}
+			new GameObject("UI Root");
+			GameObject go = new GameObject("MenuContentInitializer");
+			go.SetActive(false);
+			MenuContentInitializer initializer = go.AddComponent<MenuContentInitializer>();
+			UIAtlasPackage icons = new UIAtlasPackage();
+			Set(icons, "id", "StatNavAtlas_350");
+			Set(icons, "atlasReference", go.AddComponent<UIAtlas>());
+			Set(initializer, "sceneAtlas", new[] { icons });
+			Set(initializer, "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			Set(initializer, "menuContents", new IMenuContent[0]);
+			go.SetActive(true);
+		};
+		Application.LoadLevel("Menu");
+		Host.Frame();
+	}
+
+	// The options page, opened as the main menu's Options button does, shows the saved settings; a toggle
+	// changed on it is saved when it closes, and the page shows it after the menu scene is loaded again.
+	[Fact]
+	public void OptionsPageSavesAToggledSettingThatItShowsNextTime()
+	{
+		string saved = Environment.GetEnvironmentVariable("UNITY_STANDIN_DATA");
+		Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", Path.Combine(Path.GetTempPath(), "menus-options-" + Guid.NewGuid().ToString("N")));
+		Host.DataPath = null;
+		try
+		{
+			Host.Reset();
+			PlayerPrefs.SetFloat("MainVolume", 0.8f);
+			OptionsMenuContent prefab = Page<OptionsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemMainMenu);
+			foreach (string toggle in new[] { "VibrationCheckbox", "MainCheckbox", "MusicCheckbox", "GameFXCheckbox", "StadiumCheckbox" })
+				Widget<UIToggle>(prefab, toggle);
+			foreach (string slider in new[] { "MainVolume", "MusicVolume", "GameFXVolume", "StadiumVolume" })
+				Widget<UISlider>(prefab, slider);
+			int id = "OptionsMenuContent".GetHashCode();
+
+			LoadMenuScene();
+			UIController.Menu.ShowContentsPushUndoAndHideAll(id);
+			OptionsMenuContent page = UIController.Menu.GetMenuContent<OptionsMenuContent>(id);
+			Assert.True(page.IsActive && page.gameObject.activeInHierarchy);
+			Assert.Equal(0.8f, Widget<UISlider>(page, "MainVolume").value, 3);
+			UIToggle vibration = Widget<UIToggle>(page, "VibrationCheckbox");
+			Assert.True(vibration.value);
+
+			vibration.onChange.Add(new EventDelegate(page, "OnVibrationEnableStateChanged"));
+			vibration.SendMessage("OnClick");
+			Assert.False(Vibration.enabled);
+			UIController.Menu.HideContents(id);
+			Assert.False(page.gameObject.activeSelf);
+
+			LoadMenuScene();
+			UIController.Menu.ShowContentsPushUndoAndHideAll(id);
+			page = UIController.Menu.GetMenuContent<OptionsMenuContent>(id);
+			Assert.False(Widget<UIToggle>(page, "VibrationCheckbox").value);
+			Assert.False(UIController.Menu.InExecution());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", saved);
+			Host.DataPath = null;
+		}
+	}
+
+	// The in-app shop page lists the game's own gold and cash products (InAppPurchase/MoneyGoldShopProducts) once
+	// the billing stand-in answers, cheapest first, at the store's prices.
+	[Fact]
+	public void ShopPageListsTheGameProductsAtTheStorePrices()
+	{
+		// The shop is one per process: start it as a fresh process would (and leave it so).
+		ResetShop();
+		try
+		{
+			ShowShopPage();
+		}
+		finally
+		{
+			ResetShop();
+		}
+	}
+
+	static void ResetShop()
+	{
+		Set(InAppShop.Instance, "shopResult", InAppShop.ProductsResult.PRODUCTS_NOT_AVAILABLES);
+		Set(InAppPurchase.Instance, "instance", null);
+	}
+
+	static void ShowShopPage()
+	{
+		string[] euros = { "1,79 €", "4,49 €", "8,99 €", "17,99 €", "44,99 €", "89,99 €" };
+		for (int i = 0; i < euros.Length; i++)
+		{
+			GoogleIAB.SetPriceForTest("gold" + (6 - i), euros[i]);
+			GoogleIAB.SetPriceForTest("coin" + (i + 1), euros[i]);
+		}
+		PurchaseDispatcher.Instance.Init();
+		Host.Reset();
+		GameObject product = Host.NewPrefab("Product");
+		UIProduct item = product.AddComponent<UIProduct>();
+		foreach (string label in new[] { "priceLabel", "saleLabel", "titleLabel", "bonusLabel" })
+			Widget<UILabel>(item, label);
+		foreach (string sprite in new[] { "saleSprite", "iconSprite", "buttonSprite" })
+			Widget<UISprite>(item, sprite);
+		PageSelectionIAPContent prefab = Page<PageSelectionIAPContent>(StaticConf.Game.MenuSubsistem.subsistemShopInapp);
+		Child(prefab, "selectionPanel");
+		Child(prefab, "waitPanel");
+		foreach (string grid in new[] { "goldGrid", "coinGrid" })
+		{
+			UIProducts products = Widget<UIProducts>(prefab, grid);
+			Set(products, "elemPrefab", product);
+			Set(products, "grid", products.gameObject.AddComponent<UIGrid>());
+			Set(products, "elemsGameObject", new List<GameObject>());
+			Set(products, "centerOnChild", products.gameObject.AddComponent<UIViewChild>());
+		}
+		Page<NavBarContentHome>(StaticConf.Game.MenuSubsistem.subsistemNavigationBar).InitOnAwake = false;
+		StatBarShopButtonMenuContent bar = Page<StatBarShopButtonMenuContent>(StaticConf.Game.MenuSubsistem.subsistemTopStatusBar);
+		GlowScript glow = Widget<GlowScript>(bar, "glowEffect");
+		Set(glow, "meshRendererGlow", glow.gameObject.AddComponent<MeshRenderer>());
+		Widget<BoxCollider>(bar, "col");
+		Widget<UIPanel>(bar, "panelButtonShop");
+		Widget<UIAnimations.FlareEffectTimed>(bar, "flareAnim");
+		int id = "PageSelectionIAPContent".GetHashCode();
+
+		LoadMenuScene();
+		UIController.Menu.ShowContentsPushUndoAndHideAll(id);
+		PageSelectionIAPContent page = UIController.Menu.GetMenuContent<PageSelectionIAPContent>(id);
+		GameObject selection = Child(page, "selectionPanel");
+		Assert.True(Child(page, "waitPanel").activeSelf);
+		Assert.True(Host.RunUntil(() => selection.activeSelf, 10));
+
+		Transform gold = page.transform.Find("goldGrid");
+		Assert.Equal(6, gold.childCount);
+		UIProduct cheapest = gold.GetChild(0).GetComponent<UIProduct>();
+		Assert.Equal("gold6", Widget<UILabel>(cheapest, "titleLabel").text);
+		Assert.Equal("€: 1.79", Widget<UILabel>(cheapest, "priceLabel").text);
+		Assert.Equal("1K Gold", Widget<UILabel>(cheapest, "bonusLabel").text);
+		Assert.Equal("gold1", Widget<UILabel>(gold.GetChild(5).GetComponent<UIProduct>(), "titleLabel").text);
+		Assert.Equal("coin1", Widget<UILabel>(page.transform.Find("coinGrid").GetChild(0).GetComponent<UIProduct>(), "titleLabel").text);
+		Assert.False(Child(page, "waitPanel").activeSelf);
+		Collider shopButton = Widget<BoxCollider>(UIController.Menu.GetMenuContent<StatBarShopButtonMenuContent>("StatBarShopButtonMenuContent".GetHashCode()), "col");
+		Assert.False(shopButton.enabled);
 	}
 }

@@ -39,6 +39,13 @@ public class GoogleSkuInfo
 public static class GoogleIAB
 {
 	static readonly Dictionary<string, GooglePurchase> bought = new Dictionary<string, GooglePurchase>();
+	static readonly Dictionary<string, string> prices = new Dictionary<string, string>();
+
+	/// <summary>Test use only: the price that the store answers for productId (else "0.00").</summary>
+	public static void SetPriceForTest(string productId, string price)
+	{
+		prices[productId] = price;
+	}
 
 	/// <summary>Test use only: marks productId bought, so the store reports it in the inventory and as a
 	/// purchase made by the next purchaseProduct of it.</summary>
@@ -62,7 +69,7 @@ public static class GoogleIAB
 	{
 	}
 
-	/// <summary>Answers with the products asked for (no price) and the ones bought.</summary>
+	/// <summary>Answers with the products asked for (at the price a test set, else 0.00) and the ones bought.</summary>
 	public static void queryInventory(string[] skus)
 	{
 		List<GooglePurchase> purchases = new List<GooglePurchase>();
@@ -73,7 +80,7 @@ public static class GoogleIAB
 			info.productId = sku;
 			info.title = sku;
 			info.description = string.Empty;
-			info.price = string.Empty;
+			info.price = prices.ContainsKey(sku) ? prices[sku] : "0.00";
 			infos.Add(info);
 			GooglePurchase purchase;
 			if (bought.TryGetValue(sku, out purchase))
