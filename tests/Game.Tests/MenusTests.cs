@@ -152,14 +152,19 @@ public class MenusTests
 		return go;
 	}
 
+	static W Add<W>(Component owner, string name) where W : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = owner.transform;
+		return go.AddComponent<W>();
+	}
+
 	static W Widget<W>(Component owner, string field) where W : Component
 	{
 		Transform t = owner.transform.Find(field);
 		if (t != null)
 			return t.GetComponent<W>();
-		GameObject go = new GameObject(field);
-		go.transform.parent = owner.transform;
-		W w = go.AddComponent<W>();
+		W w = Add<W>(owner, field);
 		Set(owner, field, w);
 		return w;
 	}
@@ -336,5 +341,42 @@ public class MenusTests
 		Assert.False(Child(page, "waitPanel").activeSelf);
 		Collider shopButton = Widget<BoxCollider>(UIController.Menu.GetMenuContent<StatBarShopButtonMenuContent>("StatBarShopButtonMenuContent".GetHashCode()), "col");
 		Assert.False(shopButton.enabled);
+	}
+
+	// The statistics page of a new career shows the main player's five skills (with equipment), as text and on
+	// the sliders; picking a row moves the highlighter to it.
+	[Fact]
+	public void StatisticsPageShowsTheSkillsOfTheCareersPlayer()
+	{
+		FootballManagement.ManagementGameInitializer.NewGame(0);
+		Host.Reset();
+		PageStatisticsMenuContent prefab = Page<PageStatisticsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemStatusMenu);
+		Widget<UISprite>(prefab, "highLighter");
+		Widget<UITrainingInfoBox>(prefab, "uiTrainingInfoBox");
+		prefab.uiTrainingSelector = new UITrainingSelector[5];
+		for (int i = 0; i < 5; i++)
+		{
+			UITrainingSelector row = prefab.uiTrainingSelector[i] = Add<UITrainingSelector>(prefab, "row" + i);
+			row.skillType = (Utils.SkillType)i;
+			row.uiSlider = Add<UISlider>(row, "slider");
+			row.uiValue = Add<UILabel>(row, "value");
+			row.transform.localPosition = new Vector3(0f, -60f * i, 0f);
+		}
+		int id = "PageStatisticsMenuContent".GetHashCode();
+
+		LoadMenuScene();
+		UIController.Menu.ShowContentsPushUndoAndHideAll(id);
+		PageStatisticsMenuContent page = UIController.Menu.GetMenuContent<PageStatisticsMenuContent>(id);
+		FootballManagement.FootballSkillsData skills = FootballManagement.ManagementDataManager.GetInstance().MainPlayer.FootballSkillsWithEquip;
+		int[] shown = { skills.power, skills.control, skills.technique, skills.endurance, skills.vision };
+		Assert.True(skills.power > 0);
+		for (int i = 0; i < 5; i++)
+		{
+			Assert.Equal(shown[i].ToString(), page.uiTrainingSelector[i].uiValue.text);
+			Assert.Equal(shown[i] / 100f, page.uiTrainingSelector[i].uiSlider.value, 3);
+		}
+
+		page.uiTrainingSelector[3].SendMessage("OnClick");
+		Assert.Equal(-180f, Widget<UISprite>(page, "highLighter").transform.localPosition.y, 3);
 	}
 }
