@@ -187,6 +187,12 @@ public class MenusTests
 		return content;
 	}
 
+	static void Reset()
+	{
+		Host.Reset();
+		Prefabs.Clear();
+	}
+
 	static void LoadMenuScene()
 	{
 		FSM.Instance.Init();
@@ -208,7 +214,9 @@ public class MenusTests
 			MenuContentInitializer initializer = go.AddComponent<MenuContentInitializer>();
 			UIAtlasPackage icons = new UIAtlasPackage();
 			Set(icons, "id", "StatNavAtlas_350");
-			Set(icons, "atlasReference", go.AddComponent<UIAtlas>());
+			UIAtlas reference = go.AddComponent<UIAtlas>();
+			reference.replacement = Add<UIAtlas>(initializer, "StatNavAtlas_350_HD");
+			Set(icons, "atlasReference", reference);
 			Set(initializer, "sceneAtlas", new[] { icons });
 			Set(initializer, "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 			Set(initializer, "menuContents", new IMenuContent[0]);
@@ -228,7 +236,7 @@ public class MenusTests
 		Host.DataPath = null;
 		try
 		{
-			Host.Reset();
+			Reset();
 			PlayerPrefs.SetFloat("MainVolume", 0.8f);
 			OptionsMenuContent prefab = Page<OptionsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemMainMenu);
 			foreach (string toggle in new[] { "VibrationCheckbox", "MainCheckbox", "MusicCheckbox", "GameFXCheckbox", "StadiumCheckbox" })
@@ -269,11 +277,55 @@ public class MenusTests
 	[Fact]
 	public void ShopPageListsTheGameProductsAtTheStorePrices()
 	{
-		// The shop is one per process: start it as a fresh process would (and leave it so).
 		ResetShop();
 		try
 		{
-			ShowShopPage();
+			PageSelectionIAPContent page = OpenShop();
+
+			Transform gold = page.transform.Find("goldGrid");
+			Assert.Equal(6, gold.childCount);
+			UIProduct cheapest = gold.GetChild(0).GetComponent<UIProduct>();
+			Assert.Equal("gold6", Widget<UILabel>(cheapest, "titleLabel").text);
+			Assert.Equal("€: 1.79", Widget<UILabel>(cheapest, "priceLabel").text);
+			Assert.Equal("1K Gold", Widget<UILabel>(cheapest, "bonusLabel").text);
+			Assert.Equal("gold1", Widget<UILabel>(gold.GetChild(5).GetComponent<UIProduct>(), "titleLabel").text);
+			Assert.Equal("coin1", Widget<UILabel>(page.transform.Find("coinGrid").GetChild(0).GetComponent<UIProduct>(), "titleLabel").text);
+			Assert.False(Child(page, "waitPanel").activeSelf);
+			Collider shopButton = Widget<BoxCollider>(UIController.Menu.GetMenuContent<StatBarShopButtonMenuContent>("StatBarShopButtonMenuContent".GetHashCode()), "col");
+			Assert.False(shopButton.enabled);
+		}
+		finally
+		{
+			ResetShop();
+		}
+	}
+
+	// Buying a product on the shop page asks the store, which answers unpaid: the connecting popup gives way
+	// to the failed purchase message, and the career's gold stays as it was.
+	[Fact]
+	public void ShopPagePurchaseIsUnpaidAndGrantsNothing()
+	{
+		FootballManagement.ManagementGameInitializer.NewGame(0);
+		int gold = FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.Stats.gold;
+		ResetShop();
+		try
+		{
+			PageSelectionIAPContent page = OpenShop();
+			Widget<UILabel>(Page<PopupMessage>(StaticConf.Game.MenuContentResources.PopupContent), "messageLabel");
+			PopupMessageOk ok = Page<PopupMessageOk>("MENU_CONTENT_PREFAB/PopUpOkMenuPrefab");
+			Widget<UILabel>(ok, "messageLabel");
+			Child(ok, "buttonOk");
+
+			Host.Frame();
+			page.transform.Find("goldGrid").GetChild(5).GetComponent<UIProduct>().OnClickButton();
+			PopupMessage connecting = UIController.Menu.GetPopupContent<PopupMessage>("PopupContent".GetHashCode());
+			Assert.True(connecting.IsActive);
+			PopupMessageOk failed = UIController.Menu.GetPopupContent<PopupMessageOk>("PopupContentOk".GetHashCode());
+			Assert.True(Host.RunUntil(() => failed.IsActive, 10));
+
+			Assert.False(connecting.IsActive);
+			Assert.Equal(LanguageLabelManager.Instance().GetText("InAppPurchaseFailedPurchase"), Widget<UILabel>(failed, "messageLabel").text);
+			Assert.Equal(gold, FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.Stats.gold);
 		}
 		finally
 		{
@@ -287,7 +339,9 @@ public class MenusTests
 		Set(InAppPurchase.Instance, "instance", null);
 	}
 
-	static void ShowShopPage()
+	// The shop page with its product grids and the two bars that it locks, opened in the menu scene once the
+	// store has answered (at the prices set here).
+	static PageSelectionIAPContent OpenShop()
 	{
 		string[] euros = { "1,79 €", "4,49 €", "8,99 €", "17,99 €", "44,99 €", "89,99 €" };
 		for (int i = 0; i < euros.Length; i++)
@@ -296,7 +350,7 @@ public class MenusTests
 			GoogleIAB.SetPriceForTest("coin" + (i + 1), euros[i]);
 		}
 		PurchaseDispatcher.Instance.Init();
-		Host.Reset();
+		Reset();
 		GameObject product = Host.NewPrefab("Product");
 		UIProduct item = product.AddComponent<UIProduct>();
 		foreach (string label in new[] { "priceLabel", "saleLabel", "titleLabel", "bonusLabel" })
@@ -329,18 +383,7 @@ public class MenusTests
 		GameObject selection = Child(page, "selectionPanel");
 		Assert.True(Child(page, "waitPanel").activeSelf);
 		Assert.True(Host.RunUntil(() => selection.activeSelf, 10));
-
-		Transform gold = page.transform.Find("goldGrid");
-		Assert.Equal(6, gold.childCount);
-		UIProduct cheapest = gold.GetChild(0).GetComponent<UIProduct>();
-		Assert.Equal("gold6", Widget<UILabel>(cheapest, "titleLabel").text);
-		Assert.Equal("€: 1.79", Widget<UILabel>(cheapest, "priceLabel").text);
-		Assert.Equal("1K Gold", Widget<UILabel>(cheapest, "bonusLabel").text);
-		Assert.Equal("gold1", Widget<UILabel>(gold.GetChild(5).GetComponent<UIProduct>(), "titleLabel").text);
-		Assert.Equal("coin1", Widget<UILabel>(page.transform.Find("coinGrid").GetChild(0).GetComponent<UIProduct>(), "titleLabel").text);
-		Assert.False(Child(page, "waitPanel").activeSelf);
-		Collider shopButton = Widget<BoxCollider>(UIController.Menu.GetMenuContent<StatBarShopButtonMenuContent>("StatBarShopButtonMenuContent".GetHashCode()), "col");
-		Assert.False(shopButton.enabled);
+		return page;
 	}
 
 	// The statistics page of a new career shows the main player's five skills (with equipment), as text and on
@@ -349,7 +392,7 @@ public class MenusTests
 	public void StatisticsPageShowsTheSkillsOfTheCareersPlayer()
 	{
 		FootballManagement.ManagementGameInitializer.NewGame(0);
-		Host.Reset();
+		Reset();
 		PageStatisticsMenuContent prefab = Page<PageStatisticsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemStatusMenu);
 		Widget<UISprite>(prefab, "highLighter");
 		Widget<UITrainingInfoBox>(prefab, "uiTrainingInfoBox");
