@@ -333,6 +333,7 @@ public class MenusTests
 		}
 	}
 
+	// The store and its purchase manager are one per process: each shop test starts (and leaves) them as new.
 	static void ResetShop()
 	{
 		Set(InAppShop.Instance, "shopResult", InAppShop.ProductsResult.PRODUCTS_NOT_AVAILABLES);
