@@ -232,7 +232,8 @@ public class MenusTests
 	public void OptionsPageSavesAToggledSettingThatItShowsNextTime()
 	{
 		string saved = Environment.GetEnvironmentVariable("UNITY_STANDIN_DATA");
-		Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", Path.Combine(Path.GetTempPath(), "menus-options-" + Guid.NewGuid().ToString("N")));
+		string folder = Path.Combine(Path.GetTempPath(), "menus-options-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", folder);
 		Host.DataPath = null;
 		try
 		{
@@ -269,6 +270,7 @@ public class MenusTests
 		{
 			Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", saved);
 			Host.DataPath = null;
+			Directory.Delete(folder, true);
 		}
 	}
 
