@@ -6,6 +6,7 @@ namespace SocialLib
 	/// <summary>
 	/// Facebook connector. There is no Facebook here: login answers NotLogged, and every request
 	/// that needs a signed-in user answers Error, so the callers take their not-logged paths.
+	/// Answers come on the next frame, as the network's dialogs and requests do.
 	/// </summary>
 	public class FacebookSocial
 	{
@@ -87,7 +88,15 @@ namespace SocialLib
 		private void Answer(SocialManagerCallback callback, CallbackResult result, object info)
 		{
 			if (callback != null)
-				callback(SocialNetwork.Facebook, result, info);
+				Answers.Raise(() => callback(SocialNetwork.Facebook, result, info));
+		}
+
+		private class Answers : PluginEventManager<Answers>
+		{
+			internal static void Raise(System.Action answer)
+			{
+				Post(answer);
+			}
 		}
 	}
 }
