@@ -7,8 +7,8 @@ using Outcome = MatchSimulator.StaticConf.ID.Outcome;
 
 // The tutorial and intro story as the tutorial mode joins them: PluginMatchEventsSetup adds the scheduled
 // tutorial's events (LifeEventsMatchEventsConfigurator) as the PluginTutorial extractor, GamePluginMatchEvents
-// writes each program step's tag and outcome to the life-events cache, FSMStateTutorialStart extracts there,
-// and a page's OK goes to LifeEventsManager.OnEventAccepted as the event popup's yes does.
+// writes each program step's tag and outcome to the life-events cache, FSMStateTutorialStart and the plugin
+// extract there, and a page's OK applies its choice (as LifeEventsManager.CompleteEvent does for the popup).
 public class StoryTests
 {
 	static readonly int PluginTutorial = StaticConf.LifeEvents.ExtractorId.PluginTutorial;
@@ -26,7 +26,7 @@ public class StoryTests
 			MainPlayerGeneration.GenerateMainPlayer();
 		}
 		FSM.Instance.Init();
-		if (!FSM.Instance.System.IsInitialized())
+		if (!FSM.Instance.System.IsInitialized() || FSM.Instance.CurrentState.stateID != "tutorial_start")
 			FSM.Instance.System.Init("tutorial_start", new FSMConsistencyCheck());
 		LifeEventsCache.Clear();
 		PlayerPrefs.SetInt("storyline_tutorial_intro", 1);
@@ -46,7 +46,7 @@ public class StoryTests
 		if (LifeEventsManager.Instance.ExtractEventFrom(PluginTutorial, out events) != LifeEventsError.Available)
 			return null;
 		LifeEventInfo info = events[0].GetInfo();
-		LifeEventsManager.Instance.OnEventAccepted(events[0].EventID, info, info.Choices[0]);
+		events[0].ApplyChoice(info.Choices[0]);
 		return events[0].EventID;
 	}
 
