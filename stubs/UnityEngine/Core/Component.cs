@@ -131,7 +131,7 @@ namespace UnityEngine
 			OnRemoving();
 			base.DestroyNow();
 			if ((object)m_GameObject != null)
-				m_GameObject.m_Components.Remove(this);
+				m_GameObject.m_Components.RemoveAll(c => (object)c == this);
 		}
 
 		// Called before the component leaves (destroyed alone or with its game object).

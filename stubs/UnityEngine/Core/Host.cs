@@ -119,7 +119,8 @@ namespace UnityEngine.StandIn
 
 		internal static void RegisterLive(MonoBehaviour mb)
 		{
-			if (!s_Behaviours.Contains(mb))
+			// by reference: a script's own Equals must not run here
+			if (!s_Behaviours.Exists(b => (object)b == mb))
 				s_Behaviours.Add(mb);
 		}
 
