@@ -12,11 +12,13 @@ using UnityEngine.StandIn;
 /// </summary>
 public sealed class Boot : IObserver<int>
 {
-	// The root objects of each scene: the object's name and the scripts on it.
+	// The root objects of each scene: the object's name and the scripts on it. The first scene's also holds the
+	// AppInitializer object, which Start builds.
 	static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
 	{
+		{ "Intro", new[] { new[] { "Countly" }, new[] { "GameClock", "GameClock", "GameTimedComponentInitializer" }, new[] { "MenuCollider", "UIMenu.MenuCollider" } } },
 		{ "Loading", new[] { new[] { "Loading", "Loading" } } },
-		{ "Menu", new[] { new[] { "MenuCollider", "MenuCollider" }, new[] { "LevelLoaded", "LevelLoaded" } } },
+		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };
@@ -46,27 +48,27 @@ public sealed class Boot : IObserver<int>
 		Host.SceneNames.Clear();
 		Host.SceneNames.AddRange(SceneOrder);
 		Host.SceneBuilder = BuildScene;
+		Host.AssetProvider = Prefabs.Provide;
 
 		Type appInitializer = Script("AppInitializer");
 		if (appInitializer == null)
 			return;
 
-		// Unity deserializes the whole scene before any Awake: the object starts inactive until its fields are set.
+		// Unity deserializes the whole scene before any Awake: the objects start inactive until their fields are set.
 		GameObject root = new GameObject("AppInitializer");
 		root.SetActive(false);
-		Component initializer = root.AddComponent(appInitializer);
-		foreach (FieldInfo field in appInitializer.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-		{
-			if (field.GetCustomAttribute<SerializeField>() != null)
-				field.SetValue(initializer, SceneObject(field.FieldType, field.Name));
-		}
-		new GameObject("Countly");
+		AddScript(root, appInitializer);
+		// The scene's TagBag holds the tags that its own file lists (as the editor saves it).
+		GameObject.Find("TagBag").GetComponent<Schema.TagBag>().Load();
+		List<GameObject> roots = BuildRoots(SceneOrder[0]);
 
 		Type fsmType = Script("FSM");
 		if (fsmType == null)
 			return;
 		fsm = fsmType.GetProperty("Instance").GetValue(null);
 		root.SetActive(true);
+		foreach (GameObject go in roots)
+			go.SetActive(true);
 
 		// Awake initializes the FSM; it may already have entered its first state.
 		object system = fsm.GetType().GetProperty("System").GetValue(fsm);
@@ -94,12 +96,26 @@ public sealed class Boot : IObserver<int>
 		return type;
 	}
 
-	static object SceneObject(Type type, string name)
+	// Adds a script and the objects its serialized fields point to (a component of another kind sits beside it).
+	static void AddScript(GameObject go, Type type)
+	{
+		Component script = go.AddComponent(type);
+		foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+		{
+			if (field.GetCustomAttribute<SerializeField>() != null)
+				field.SetValue(script, SceneObject(go, field.FieldType, field.Name));
+		}
+	}
+
+	static object SceneObject(GameObject owner, Type type, string name)
 	{
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
 			return new GameObject(type.Name).AddComponent(type);
+		if (typeof(Component).IsAssignableFrom(type))
+			return owner.AddComponent(type);
+		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists.
 		if (typeof(ScriptableObject).IsAssignableFrom(type))
-			return ScriptableObject.CreateInstance(type);
+			return Resources.Load("Scenes/" + name, type) ?? ScriptableObject.CreateInstance(type);
 		if (type == typeof(Mesh))
 			return new Mesh { name = name };
 		return null;
@@ -108,19 +124,30 @@ public sealed class Boot : IObserver<int>
 	void BuildScene(string scene)
 	{
 		output("scene: " + scene);
+		foreach (GameObject go in BuildRoots(scene))
+			go.SetActive(true);
+	}
+
+	// The scene's root objects, inactive, with their scripts and serialized fields in place.
+	List<GameObject> BuildRoots(string scene)
+	{
+		List<GameObject> built = new List<GameObject>();
 		string[][] roots;
 		if (!Scenes.TryGetValue(scene, out roots))
-			return;
+			return built;
 		foreach (string[] root in roots)
 		{
 			GameObject go = new GameObject(root[0]);
+			go.SetActive(false);
+			built.Add(go);
 			for (int i = 1; i < root.Length; i++)
 			{
 				Type type = Script(root[i]);
 				if (type != null)
-					go.AddComponent(type);
+					AddScript(go, type);
 			}
 		}
+		return built;
 	}
 
 	public void OnNext(int hash)
