@@ -16,7 +16,8 @@ public sealed class Boot : IObserver<int>
 	// AppInitializer object, which Start builds.
 	static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
 	{
-		{ "Intro", new[] { new[] { "Countly" }, new[] { "GameClock", "GameClock", "GameTimedComponentInitializer" }, new[] { "MenuCollider", "UIMenu.MenuCollider" } } },
+		{ "Intro", new[] { new[] { "Countly" }, new[] { "GameClock", "GameClock", "GameTimedComponentInitializer" }, new[] { "MenuCollider", "UIMenu.MenuCollider" },
+			new[] { "SoccerBaker", "TextureBaker", "SoccerNameBaker", "SoccerBaker" } } },
 		{ "Loading", new[] { new[] { "Loading", "Loading" } } },
 		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" } } },
 	};
@@ -146,6 +147,7 @@ public sealed class Boot : IObserver<int>
 				if (type != null)
 					AddScript(go, type);
 			}
+			Prefabs.SetUp(go);
 		}
 		return built;
 	}

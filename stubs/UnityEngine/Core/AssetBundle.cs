@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: AssetBundle. A bundle here is a zip archive; each entry is an asset named by its
-// path without extension (also found by its bare file name), loaded as a TextAsset.
+// path without extension (also found by its bare file name), loaded as a TextAsset,
+// or as a blank texture when asked for as one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,12 +60,14 @@ namespace UnityEngine
 		public Object Load(string name, Type type)
 		{
 			string key = Key(name);
-			if (key == null || !type.IsAssignableFrom(typeof(TextAsset)))
+			bool texture = typeof(Texture).IsAssignableFrom(type);
+			if (key == null || !(texture || type.IsAssignableFrom(typeof(TextAsset))))
 				return null;
 			Object asset;
 			if (!m_Loaded.TryGetValue(key, out asset))
 			{
-				asset = new TextAsset(Path.GetFileName(key), m_Entries[key]);
+				// Art is not decoded: an entry asked for as a texture is a blank placeholder of its name.
+				asset = texture ? new Texture2D(1, 1) { name = Path.GetFileName(key) } : new TextAsset(Path.GetFileName(key), m_Entries[key]);
 				m_Loaded[key] = asset;
 			}
 			return asset;

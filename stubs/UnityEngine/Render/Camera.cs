@@ -72,8 +72,16 @@ namespace UnityEngine
 			set { m_Projection = value; m_CustomProjection = true; }
 		}
 
+		// Draws nothing; the enabled scripts on the camera's object get OnPreRender and OnPostRender, as around a render.
 		public void Render()
 		{
+			foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>())
+			{
+				if (!mb.isActiveAndEnabled)
+					continue;
+				StandIn.Callbacks.Message(mb, "OnPreRender");
+				StandIn.Callbacks.Message(mb, "OnPostRender");
+			}
 		}
 
 		// Camera space: x right, y up, z the distance ahead (Unity's view space with z turned round).
