@@ -19,7 +19,9 @@ public sealed class Boot : IObserver<int>
 		{ "Intro", new[] { new[] { "Countly" }, new[] { "GameClock", "GameClock", "GameTimedComponentInitializer" }, new[] { "MenuCollider", "UIMenu.MenuCollider" },
 			new[] { "SoccerBaker", "TextureBaker", "SoccerNameBaker", "SoccerBaker" } } },
 		{ "Loading", new[] { new[] { "Loading", "Loading" } } },
-		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" } } },
+		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
+			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" },
+			new[] { "MenuContentInitializer", "MenuContentInitializer" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };
@@ -119,7 +121,7 @@ public sealed class Boot : IObserver<int>
 			return Resources.Load("Scenes/" + name, type) ?? ScriptableObject.CreateInstance(type);
 		if (type == typeof(Mesh))
 			return new Mesh { name = name };
-		return null;
+		return Prefabs.Blank(null, type, name, 1);
 	}
 
 	void BuildScene(string scene)
@@ -147,7 +149,7 @@ public sealed class Boot : IObserver<int>
 				if (type != null)
 					AddScript(go, type);
 			}
-			Prefabs.SetUp(go);
+			Prefabs.SetUp(go, built);
 		}
 		return built;
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.Json;
 using Blendshape;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -30,17 +31,111 @@ public static class Prefabs
 			return new Mesh { name = name };
 		if (type == typeof(Texture2D) || type == typeof(Texture))
 			return new Texture2D(1, 1) { name = name };
-		if (!footballers.Contains(path) || !type.IsAssignableFrom(typeof(GameObject)))
+		KeyValuePair<Type, string> page;
+		bool isPage = pages.TryGetValue(path, out page);
+		if (!(isPage || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isPage ? Page(path, page.Key, page.Value) : Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
-	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
-	public static void SetUp(GameObject go)
+	// The menu pages that the main menu shows, each a prefab of its own: the page's class and content id.
+	static readonly Dictionary<string, KeyValuePair<Type, string>> pages = new Dictionary<string, KeyValuePair<Type, string>>
 	{
+		{ StaticConf.Game.MenuSubsistem.subsistemMainMenu, new KeyValuePair<Type, string>(typeof(UIMenu.MainMenuContent), "MainMenuContent") },
+		{ StaticConf.Game.MenuContentResources.MainBackgroundContentPrefab, new KeyValuePair<Type, string>(typeof(UIMenu.MainBackgroundContent), "MainBackgroundMenuContent") },
+	};
+
+	// A page prefab: the subsystem that puts it under "UI Root", and the page with blank widgets; its atlas
+	// configurator lists the atlases that Conf/Atlas/AtlasConf names for the content, each a blank UIAtlas.
+	static GameObject Page(string path, Type type, string contentId)
+	{
+		GameObject root = Host.NewPrefab(path);
+		UIMenu.IMenuSubsistem subsistem = root.AddComponent<UIMenu.IMenuSubsistem>();
+		Component page = Child(root, type.Name).AddComponent(type);
+		Fill(page, 2);
+		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
+		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
+		{
+			JsonElement ids;
+			if (conf.RootElement.TryGetProperty(contentId, out ids))
+			{
+				foreach (JsonElement id in ids.EnumerateArray())
+				{
+					UIAtlasPackage package = new UIAtlasPackage();
+					UIAtlas atlas = Child(page.gameObject, id.GetString()).AddComponent<UIAtlas>();
+					atlas.spriteMaterial = new Material((Shader)null) { name = id.GetString() };
+					Set(package, "id", id.GetString());
+					Set(package, "atlasReference", atlas);
+					atlases.Add(package);
+				}
+			}
+		}
+		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
+		Set(subsistem, "parentName", "UI Root");
+		Set(subsistem, "menuContent", page);
+		Fill(subsistem, 0);
+		return root;
+	}
+
+	/// <summary>As Unity deserializes an asset: each serialized field that it leaves empty is a blank part.</summary>
+	public static void Fill(object target, int depth)
+	{
+		for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
+					continue;
+				object value = Blank(f.IsDefined(typeof(SerializeField), false) ? target as Component : null, f.FieldType, f.Name, depth);
+				if (value != null)
+					f.SetValue(target, value);
+			}
+		}
+	}
+
+	// A string is empty, an array or list has no items, a [Serializable] class is new (and filled); on a
+	// prefab, a game object or a component that a [SerializeField] wires is a child of the field's name (filled
+	// to the depth left); a public reference (an optional part, such as an animation) stays empty.
+	public static object Blank(Component owner, Type type, string name, int depth)
+	{
+		if (type == typeof(string))
+			return string.Empty;
+		if (type.IsArray)
+			return Array.CreateInstance(type.GetElementType(), 0);
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			return Activator.CreateInstance(type);
+		if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+			&& type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
+		{
+			object value = Activator.CreateInstance(type);
+			if (depth > 0)
+				Fill(value, depth - 1);
+			return value;
+		}
+		if (owner == null || depth <= 0)
+			return null;
+		if (type == typeof(GameObject))
+			return Child(owner.gameObject, name);
+		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
+		{
+			Component part = Child(owner.gameObject, name).AddComponent(type);
+			Fill(part, depth - 1);
+			return part;
+		}
+		return null;
+	}
+
+	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
+	public static void SetUp(GameObject go, List<GameObject> scene)
+	{
+		// The menu scene's components that the game finds by id: the objects of the scene of that name.
+		if (go.name == "GameComponentsConfigurator")
+			go.GetComponent<GameComponentsConfigurator>().AddGameComponent("PlayerMenuManager", scene.Find(o => o.name == "PlayerMenuManager"));
+		if (go.name == "MenuContentInitializer")
+			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 		if (go.name != "SoccerBaker")
 			return;
 		// The bakers render through the camera on their object; the settings are the four bakes the game names,
@@ -125,6 +220,17 @@ public static class Prefabs
 		GameObject go = new GameObject(name);
 		go.transform.parent = root.transform;
 		return go;
+	}
+
+	static object GetField(object target, string field)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (f != null)
+				return f.GetValue(target);
+		}
+		return null;
 	}
 
 	static void Set(object target, string field, object value)

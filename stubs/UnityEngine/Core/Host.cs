@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 
 namespace UnityEngine.StandIn
 {
@@ -157,13 +158,15 @@ namespace UnityEngine.StandIn
 
 		internal static Type FindType(string name)
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			// The assemblies of the engine's own load context first: a host may load the game afresh in a context of its own.
+			Assembly[] assemblies = AssemblyLoadContext.GetLoadContext(typeof(Host).Assembly).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()).ToArray();
+			foreach (Assembly a in assemblies)
 			{
 				Type t = a.GetType(name, false);
 				if (t != null)
 					return t;
 			}
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly a in assemblies)
 			{
 				Type[] types;
 				try
