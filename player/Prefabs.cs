@@ -8,9 +8,10 @@ using UnityEngine;
 using UnityEngine.StandIn;
 
 /// <summary>
-/// The prefab assets that the first scene's TagBag names (prefabs are not written, so the host builds them):
-/// a footballer is a rig of blank parts that holds the renderers, blend-shapers and LODs the scripts reach.
-/// Given to Resources.Load through Host.AssetProvider.
+/// What the editor holds and the host does not get written (prefabs, scene objects' settings), built of blank parts:
+/// the footballer rigs that the first scene's TagBag names (the renderers, blend-shapers and LODs the scripts reach),
+/// the main menu's page prefabs, and the settings of first-scene objects. Given to Resources.Load through
+/// Host.AssetProvider.
 /// </summary>
 public static class Prefabs
 {
@@ -23,9 +24,9 @@ public static class Prefabs
 
 	public static UnityEngine.Object Provide(string path, Type type)
 	{
-		// Art that is not in the Resources folder is a blank placeholder.
+		// Art (materials, meshes, textures) is not written: each one asked for is a blank placeholder of its name.
 		string name = path.Substring(path.LastIndexOf('/') + 1);
-		if (type == typeof(Material) && !File.Exists(Path.Combine(Host.ResourcesPath, path + ".json")))
+		if (type == typeof(Material))
 			return new Material((Shader)null) { name = name };
 		if (type == typeof(Mesh))
 			return new Mesh { name = name };
