@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using FootballManagement;
+using SetupComponents;
 using Commentary;
 using MatchDataConverter;
 using MatchSimulator;
@@ -9,84 +12,100 @@ using OutcomeID = MatchSimulator.StaticConf.ID.Outcome;
 
 public class MatchTests
 {
-	// Watches the simulator as the commentary engine does: after each played action it reads the
-	// line the shipped commentary holds for the action's phase and outcome, at half and full time
-	// the line of the match status.
-	class Watcher : IObserver<Simulator>
+	// Reads the commentary engine's lines as the commentary stream on the screen does.
+	class Stream : IObserver<CommentaryEngineToStream>
 	{
-		public int Lines, Goals, Whistles;
-		public void OnNext(Simulator simulator)
-		{
-			CommentaryUtils commentary = CommentaryUtils.GetInstance();
-			int status = simulator.MatchData.Status;
-			if (status == StaticConf.MatchStatus.regular_pause || status == StaticConf.MatchStatus.final_time)
-				Whistles += commentary.sentences[commentary.MatchStatus[status].GetHashCode()].GetTextByRandom() != string.Empty ? 1 : 0;
-			SoccerResponseData response = (SoccerResponseData)simulator.SimulationData.ResponseData;
-			if (simulator.DirectorStatus != DirectorInternalStatus.NoWaitingActor || status != StaticConf.MatchStatus.regular_time)
-				return;
-			SoccerRequestData request = (SoccerRequestData)simulator.SimulationData.RequestData;
-			if (commentary.sentences[request.PhaseUid].GetTextByRandom(response.OutcomeId, false, false) != string.Empty)
-				Lines++;
-			if (response.Goal || response.Assist)
-				Goals++;
-		}
+		public List<string> Lines = new List<string>();
+		public void OnNext(CommentaryEngineToStream line) { Lines.Add(line.LabelText); }
 		public void OnError(Exception error) { }
 		public void OnCompleted() { }
 	}
 
-	static FootballTeamData Team(int id, string name)
-	{
-		FootballTeamData team = new FootballTeamData();
-		team.ID = id;
-		team.Name = name;
-		team.FirstLegGoals = -1;
-		team.Skill.Attack = team.Skill.Defense = team.Skill.Midfield = 12;
-		FootballPlayerData player = new FootballPlayerData();
-		player.ID = id * 10;
-		player.Type = FootballPlayerType.CPU;
-		team.Players.Add(player);
-		return team;
-	}
-
-	// A regular match as the match start sets it up (SimulatorSetup, the CPU action handler, the
-	// match timing plugin, the GameController stepping frame by frame) plays two halves to the
-	// final whistle; every action and both whistles have a commentary line and the score counts
-	// the goals scored.
+	// A career's match as the game plays it: new game, the first league match made ready, the match
+	// scene's setup steps (match data of the single player mode, simulator, players in match,
+	// commentary engine, CPU actions, end watchers) and the game controller stepping frame by frame.
+	// The commentary engine says every action and both whistles, and at the final whistle the score
+	// goes through EndOfMatch into the league's results.
 	[Fact]
-	public void SimulatedMatchPlaysBothHalvesToTheFinalWhistle()
+	public void CareerMatchIsCommentedToTheEndAndItsScoreReachesTheLeague()
 	{
-		SimulatorConfiguration.Instance.Load();
-		GameSetupData setup = new GameSetupData();
-		setup.matchData = new FootballMatchData();
-		setup.matchData.Teams = new[] { Team(1, "Home"), Team(2, "Away") };
-		setup.matchData.matchType = FootballMatchType.RegularMatch;
+		ManagementGameInitializer.NewGame(0);
+		ManagementDataManager data = ManagementDataManager.GetInstance();
+		data.MainPlayer.Data.CompleteMainPlayerCreation(new MainPlayerCreationData { name = "Mario", surname = "Rossi", shirtNum = 9, countryId = "ITA".GetHashCode(),
+			skinColor = "Skin_01", eyesType = "Eye_01", jawType = "Jaw_01", noseType = "Nose_01", hairStyle = "Hair_01", height = 180, muscles = "Zero_ID" });
+		data.MainPlayer.InitReferences();
+		MainPlayerGeneration.MainPlayerFirstContract(data.GetTeamById(new TeamId("ITA_1".GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset));
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		// The data tracker watches the next match and gives its clubs the squads they lack.
+		DataScopeTracker.Instance.ReplaceObservedMatch(null);
+		DataScopeTracker.Instance.ReplaceObservedMatch(MatchPlayer.GetInstance().GetPlayerNextMatch(data.MainPlayer).match);
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+		Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+
+		// The footballers and the action monitor of the scene, as the boot loads and the scene holds them.
+		Host.AssetProvider = Prefabs.Provide;
+		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
+		tags.Load();
+		// (FieldTests' own footballers out of the pools.)
+		MatchResourcesManager.Instance.FlushGroup("field");
+		MatchResourcesManager.Instance.SetTagBag(tags);
+		MatchResourcesManager.Instance.LoadAll();
+		GameplayComponents.Instance.AddComponent(StaticConf.GameComponentsID.ActionMonitor, new GameObject("monitor").AddComponent<ActionMonitor>().gameObject);
 		GameSetupComponents scene = new GameSetupComponents();
 		scene.actionController = new GameObject("actions").AddComponent<ActionController>();
 		scene.gamePluginMatchTiming = new GameObject("timing").AddComponent<GamePluginMatchTiming>();
-		Host.Frame();
+		scene.endMatchWatcher = new GameObject("end").AddComponent<EndMatchWatcher>();
+		// The match data as MatchDataSetup has the single player match mode make it.
+		GameSetupData setup = new GameSetupData();
+		setup.matchData = DbToSimConverter.ConvertManagementData(MatchPlayer.GetInstance().ActiveMatchInPlay);
+		GameplayComponents.Instance.AddComponent(StaticConf.GameComponentsID.MatchData, setup.matchData);
+		GameSetup steps = new GameSetup(setup, scene);
+		foreach (int step in new[] { SimulatorSetup.ID, PlayersInMatchSetup.ID })
+			steps.RegisterSetupComponent(Factories.SetupSequence.GetFactory().New(step));
+		SimulatorConfiguration.Instance.Load();
+		steps.InitAll();
 		scene.actionController.AddAction(StaticConf.ActionHandlers.ActionCPU, ActionCPU.Create());
-		SetupComponents.SimulatorSetup.Create().Init(setup, scene);
+		// The coach's command sends the main player to the bench: the CPU plays the whole match.
+		new DeactivatePlayerCommand(setup.simulator, new GameLogic.InGameEnergy(), setup.matchData.GetLocalHumanPlayer().ID).Execute();
+		// The commentary engine as CommentaryEngineSetup makes it, the stream read here.
+		setup.commEngine = new CommentaryEngine();
+		setup.commEngine.Init();
+		Stream stream = new Stream();
+		setup.commEngine.Subscribe(stream);
+		new ManagementEndMatchWatcher(scene.endMatchWatcher);
+		Host.Frame();
 
-		Watcher watcher = new Watcher();
-		setup.simulator.Subscribe(watcher);
 		setup.simulator.Subscribe(scene.gamePluginMatchTiming);
+		setup.simulator.Subscribe(setup.commEngine);
+		setup.simulator.Subscribe(scene.endMatchWatcher);
+		setup.simulator.Subscribe(setup.playersInMatch);
 		GameController controller = new GameController();
 		controller.RegisterPlugin(scene.gamePluginMatchTiming);
+		controller.RegisterPlugin(setup.commEngine);
 		bool ended = false;
 		controller.Start(setup.simulator, () => ended = true);
-		for (int frame = 0; frame < 5000 && !ended; frame++)
+		for (int frame = 0; frame < 20000 && !ended; frame++)
 		{
 			controller.Update();
 			Host.Frame();
 		}
+		// Nothing of the match is left to other tests: the footballers, the career's saves.
+		MatchResourcesManager.Instance.FlushGroup("");
+		Host.AssetProvider = null;
+		ManagementGameInitializer.DeleteAllSaves(0);
 
-		SimulatorMatchData match = (SimulatorMatchData)setup.simulator.MatchData;
+		SimulatorMatchData played = (SimulatorMatchData)setup.simulator.MatchData;
 		Assert.True(ended);
-		Assert.Equal(StaticConf.MatchStatus.final_time, match.Status);
-		Assert.Equal(90f, match.MatchTime);
-		Assert.Equal(2, watcher.Whistles);
-		Assert.Equal(90, watcher.Lines);
-		Assert.Equal(watcher.Goals, match.TeamGoals[1] + match.TeamGoals[2]);
+		Assert.Equal(StaticConf.MatchStatus.final_time, played.Status);
+		// A line a minute (an injury of a CPU player goes unsaid), the names filled in, both whistles.
+		Assert.InRange(stream.Lines.Count, 85, 92);
+		Assert.DoesNotContain(stream.Lines, line => line.Contains("<") || line == string.Empty);
+		Assert.Single(stream.Lines, line => line.StartsWith("Half time"));
+		Assert.Equal("Full time!", stream.Lines[stream.Lines.Count - 1]);
+		MatchData result = match.competition.GetPhase(1).groups[0].matches.Find(m => m.homeTeamId == match.matchData.homeTeamId && m.awayTeamId == match.matchData.awayTeamId);
+		Assert.False(result.open);
+		Assert.Equal(played.TeamGoals[played.Team1], result.goalsHomeTeam);
+		Assert.Equal(played.TeamGoals[played.Team2], result.goalsAwayTeam);
 	}
 
 	// The time director: half time at the pause threshold and back, the final whistle at the end
