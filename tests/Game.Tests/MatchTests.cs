@@ -46,7 +46,7 @@ public class MatchTests
 		Host.AssetProvider = Prefabs.Provide;
 		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
 		tags.Load();
-		// (FieldTests' own footballers out of the pools.)
+		// Pools that the field test filled under the same tags are emptied first.
 		MatchResourcesManager.Instance.FlushGroup("field");
 		MatchResourcesManager.Instance.SetTagBag(tags);
 		MatchResourcesManager.Instance.LoadAll();
