@@ -1,7 +1,6 @@
 using System.Reflection;
 using AI;
 using CameraBehavior;
-using FootballManagement;
 using MatchDataConverter;
 using Schema;
 using UnityEngine;
@@ -102,20 +101,14 @@ public class FieldTests : System.IDisposable
 		TagBag tags = new GameObject("TagBag").AddComponent<TagBag>();
 		tags.tags.Add(new TagDefinitions("Teammate") { Amount = 2, Obj = Body(), Group = "field" });
 		tags.tags.Add(new TagDefinitions("Opponent") { Amount = 2, Obj = Body(), Group = "field" });
+		MatchResourcesManager.Instance.FlushGroup("field");	// copies of an earlier field, destroyed by Host.Reset, go too
 		MatchResourcesManager.Instance.SetTagBag(tags);
 		MatchResourcesManager.Instance.LoadGroup("field");
 		MatchResourcesManager.Instance.Set("Goalkeeper", Body());
 		MatchResourcesManager.Instance.Set("GoalkeeperTeammate", Body());
 		MatchResourcesManager.Instance.Set("Player", Body());
 
-		if (ManagementDataManager.GetInstance().MainPlayer == null)
-		{
-			PlayerData.PlayerDataInfo info = new PlayerData.PlayerDataInfo();
-			info.id = "MainPlayer";
-			info.type = PlayerType.CPU;
-			info.footballSkills = new FootballSkillsData();
-			ManagementDataManager.GetInstance().AddPlayer(new FootballManagement.Player(new PlayerData(info)));
-		}
+		TrainingTests.MainPlayer();	// the career's main player as a new game makes it (other tests use it after)
 
 		GameObject fieldObject = new GameObject("field");
 		fieldObject.SetActive(false);

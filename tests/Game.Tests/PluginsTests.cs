@@ -78,6 +78,7 @@ public class PluginsTests : IClassFixture<PluginsTests.Shop>
 	[Fact]
 	public void AdsAreRequestedButNoneIsShown()
 	{
+		Host.Reset();	// no InMobi of another test is left: this one must be the first
 		InMobi ads = new GameObject("InMobi").AddComponent<InMobi>();
 		var feedback = new List<InMobi.AdvertisementFeedback>();
 		bool? ready = null;

@@ -9,11 +9,13 @@ public abstract class PluginEventManager<T> : MonoBehaviour where T : PluginEven
 	static T instance;
 	static readonly Queue<Action> pending = new Queue<Action>();
 
-	/// <summary>Raises answer on the next frame (the manager object is made when missing).</summary>
+	/// <summary>Raises answer on the next frame (the manager object is made when missing). Answers still pending
+	/// for a manager object that was destroyed are dropped with it, as the device's messages to it would be.</summary>
 	protected static void Post(Action answer)
 	{
 		if (instance == null)
 		{
+			pending.Clear();
 			GameObject host = new GameObject(typeof(T).Name);
 			DontDestroyOnLoad(host);
 			instance = host.AddComponent<T>();
