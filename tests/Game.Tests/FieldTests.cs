@@ -84,7 +84,9 @@ public class FieldTests : System.IDisposable
 		ball = new GameObject("Ball");
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<SphereCollider>();
-		ball.AddComponent<BallForcesSystem>().Init(stadium.ground.gameObject);
+		BallForcesSystem forces = ball.AddComponent<BallForcesSystem>();
+		forces.onCollisionSpinAdjFactor = 1f;	// as the ball prefab sets it: a bounce divides by it
+		forces.Init(stadium.ground.gameObject);
 		BallPrediction prediction = ball.AddComponent<BallPrediction>();
 		prediction.maxFramePredict = 400;
 		MatchResourcesManager.Instance.Set("Ball", ball);
