@@ -85,7 +85,7 @@ public class FieldTests : System.IDisposable
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<SphereCollider>();
 		BallForcesSystem forces = ball.AddComponent<BallForcesSystem>();
-		forces.onCollisionSpinAdjFactor = 1f;	// as the ball prefab sets it: a bounce divides by it
+		forces.onCollisionSpinAdjFactor = 1f;	// a prefab setting: a bounce divides by it (0 made the ball NaN)
 		forces.Init(stadium.ground.gameObject);
 		BallPrediction prediction = ball.AddComponent<BallPrediction>();
 		prediction.maxFramePredict = 400;
