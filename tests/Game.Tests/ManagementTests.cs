@@ -117,6 +117,26 @@ public class ManagementTests
 		Assert.Equal(TeamType.Tutorial, data.MainPlayer.Club.Data.Type);
 	}
 
+	// The main player's first league match is prepared: the other club fields a goalkeeper and ten
+	// field players of the squad loaded from the players data (ids "<club>_<n>"), none of them a
+	// fill-in that the data tracker makes for a club that lacks a squad.
+	[Fact]
+	public void LeagueClubFieldsItsLoadedSquadWhenAMatchIsPrepared()
+	{
+		ManagementDataManager data = StartCareer();
+		MainPlayerGeneration.MainPlayerFirstContract(ItalianClub(data, "ITA_1"));
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+
+		MatchInPlayManagementData match = MatchPlayer.GetInstance().ActiveMatchInPlay;
+		MatchInPlayTeamData other = match.HomeTeamData.Team.MainPlayerPlaysHere() ? match.AwayTeamData : match.HomeTeamData;
+		List<PlayerInMatch> onField = other.PlayersOnField;
+		Assert.Equal(11, onField.Count);
+		Assert.Single(onField, p => p.Role == PlayerMacroRole.Goalkeeper);
+		Assert.All(other.Players, p => Assert.StartsWith(other.Team.Data.ID + "_", p.Player.Data.ID));
+		Assert.Equal(15, other.Team.Players.Count);
+	}
+
 	// Home-away results of the four clubs' double round robin (ITA_1 .. ITA_4 as 1 .. 4).
 	const string SeasonResults = "1-2 1:0,2-1 0:1,1-3 1:0,3-1 0:1,1-4 1:0,4-1 0:1,2-4 5:0,4-2 0:5,3-4 1:0,4-3 1:0,3-2 1:0,2-3 0:0";
 
