@@ -686,8 +686,11 @@ namespace FootballManagement
 		// Load
 		public List<PlayerData> Load(string databaseId)
 		{
-			// all items
-			return LoadAndJsonDeserializePlayersDb(databaseId, ref items);
+			// all items: the saved ones, then the initial ones that the save does not hold (DoSave
+			// writes only the main players)
+			List<PlayerData> players = LoadAndJsonDeserializePlayersDb(databaseId, ref items);
+			players.AddRange(LoadInitialConfig(databaseId));
+			return players;
 		}
 		
 		public List<PlayerData> LoadInitialConfig(string databaseId)

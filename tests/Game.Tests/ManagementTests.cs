@@ -184,13 +184,14 @@ public class ManagementTests
 	{
 		Player player = data.MainPlayer;
 		CompetitionInstanceData league = data.GetCompetitionsInstances()["ITAA_inst_year_1".GetHashCode()];
-		return data.selectedGame.CurrentCalendarTime + " " + player.Data.Surname + " " + player.Club.Data.ID + " " + player.Data.Stats.money
+		return data.selectedGame.CurrentCalendarTime + " " + player.Data.Surname + " " + player.Club.Data.ID + " " + ItalianClub(data, "ITA_2").Players.Count + " " + player.Data.Stats.money
 			+ " " + player.Data.Stats.energy + " " + league.Status + " " + string.Join(",", league.GetPhase(1).groups[0].matches.Select(
 				m => m.calendarTime + ":" + m.goalsHomeTeam + "-" + m.goalsAwayTeam + (m.open ? "open" : "")));
 	}
 
 	// After a match of the season the career is saved through SaveManager, the loaded objects are
-	// dropped (as the autoloader does before loading again) and LoadGame reads it all back equal.
+	// dropped (as the autoloader does before loading again) and LoadGame reads it all back equal,
+	// the other clubs' squads (which the save does not hold) again from the players data.
 	[Fact]
 	public void CareerSavesAndLoadsBackEqual()
 	{
