@@ -48,6 +48,7 @@ public class ActionsTests : System.IDisposable
 		SimulatorConfiguration.Instance.SetPhasesCustomProp(PhaseCustomProp.SchemaExtractSubSchema, string.Empty);
 		actions.AddAction(StaticConf.ActionHandlers.TutorialShoot, TutorialShoot.Create());
 		actions.AddAction(StaticConf.ActionHandlers.RegularShoot, RegularShoot.Create());
+		actions.AddAction(StaticConf.ActionHandlers.TackleQTE, TackleQTE.Create());
 		actions.OnActionBegin += (id, param) => began = id;
 		setup.simulator.BeginSimulation();
 	}
@@ -95,5 +96,20 @@ public class ActionsTests : System.IDisposable
 		events.NotifyEvent(GameEvent.Save);
 		Assert.Equal(played.Team2, played.BallPossession);
 		Assert.Equal(0, played.TeamGoals[played.Team1]);
+	}
+
+	// A tackle the main player is sent to make is played by his team without the ball: its bind
+	// starts the tackle QTE, and his tackle wins the ball.
+	[Fact]
+	public void MainPlayersTackleRunsTheTackleQteAndWinsTheBall()
+	{
+		SimulatorMatchData played = (SimulatorMatchData)setup.simulator.MatchData;
+		new PlayLastChanceCommand(setup.simulator, setup.matchData.GetLocalHumanPlayer().ID, (int)SoccerPhaseCategory.Defense, MatchSimulator.StaticConf.ID.Phase.tackle, true).Execute();
+		Play();
+		Assert.Equal(StaticConf.ActionHandlers.TackleQTE, began);
+		Assert.Equal(played.Team2, played.BallPossession);
+
+		events.NotifyEvent(GameEvent.Tackle);
+		Assert.Equal(played.Team1, played.BallPossession);
 	}
 }
