@@ -126,7 +126,7 @@ public class MenusTests
 	// (one page each here) from their Resources paths.
 	static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
 
-	static void Set(object target, string field, object value)
+	internal static void Set(object target, string field, object value)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
 		{
@@ -141,7 +141,7 @@ public class MenusTests
 	}
 
 	// The child named as the owner's serialized field, made (and set in the field) when missing.
-	static GameObject Child(Component owner, string field)
+	internal static GameObject Child(Component owner, string field)
 	{
 		Transform t = owner.transform.Find(field);
 		if (t != null)
@@ -152,14 +152,14 @@ public class MenusTests
 		return go;
 	}
 
-	static W Add<W>(Component owner, string name) where W : Component
+	internal static W Add<W>(Component owner, string name) where W : Component
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = owner.transform;
 		return go.AddComponent<W>();
 	}
 
-	static W Widget<W>(Component owner, string field) where W : Component
+	internal static W Widget<W>(Component owner, string field) where W : Component
 	{
 		Transform t = owner.transform.Find(field);
 		if (t != null)
@@ -169,7 +169,7 @@ public class MenusTests
 		return w;
 	}
 
-	static T Page<T>(string subsistemPath) where T : IMenuContent
+	internal static T Page<T>(string subsistemPath) where T : IMenuContent
 	{
 		GameObject root = Host.NewPrefab(subsistemPath);
 		IMenuSubsistem subsistem = root.AddComponent<IMenuSubsistem>();
@@ -187,13 +187,13 @@ public class MenusTests
 		return content;
 	}
 
-	static void Reset()
+	internal static void Reset()
 	{
 		Host.Reset();
 		Prefabs.Clear();
 	}
 
-	static void LoadMenuScene()
+	internal static void LoadMenuScene()
 	{
 		FSM.Instance.Init();
 		if (!FSM.Instance.System.IsInitialized())
