@@ -1,3 +1,4 @@
+using System.Reflection;
 using FootballManagement;
 using UIMenu;
 using UnityEngine;
@@ -12,7 +13,30 @@ public class CareerTests
 	[Fact]
 	public void NewGamePageCreatesTheCareersMainPlayer()
 	{
+		ManagementGameInitializer.NewGame(0);
 		MenusTests.Reset();
+		// The footballers that the page dresses, in the pool as the first scene's TagBag fills it, with their looks
+		// loaded as the loading_main_menu state loads them (by loaders made anew: other tests' scenes are gone).
+		Host.AssetProvider = Prefabs.Provide;
+		foreach (System.Type single in new[] { typeof(MatchResourcesManager), typeof(RL.ResourceLoader), typeof(ABM.AssetBundlesManager), typeof(FootballResourceManager), typeof(PlayerManager) })
+			single.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		TaskSchedulerManager.Instance.DestroyController(0);
+		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
+		foreach (string tag in new[] { "Player", "Teammate", "Opponent", "GoalkeeperTeammate", "Goalkeeper" })
+			tags.tags.Add(new Schema.TagDefinitions(tag) { Amount = 1, Obj = (GameObject)Prefabs.Provide("Players/" + tag, typeof(GameObject)), Group = "players" });
+		MatchResourcesManager.Instance.SetTagBag(tags);
+		MatchResourcesManager.Instance.LoadGroup("players");
+		GameObject baker = new GameObject("SoccerBaker");
+		baker.SetActive(false);
+		baker.AddComponent<TextureBaker>();
+		baker.AddComponent<SoccerNameBaker>();
+		baker.AddComponent<SoccerBaker>();
+		Prefabs.SetUp(baker, null);
+		baker.SetActive(true);
+		PlayerManager.Instance.Skin.PreloadSkins(null);
+		PlayerManager.Instance.Hair.PreloadHair(null);
+		Assert.True(Host.RunUntil(() => FootballResourceManager.Instance.Contains(new HairSetLoaderParam()), 60));
+
 		PageNewGameContent prefab = MenusTests.Page<PageNewGameContent>(StaticConf.Game.MenuSubsistem.subsistemNewGame);
 		GameObject[] steps = new GameObject[4];
 		for (int i = 0; i < steps.Length; i++)
@@ -20,24 +44,16 @@ public class CareerTests
 		MenusTests.Set(prefab, "stepToSetPlayer", steps);
 		UIPopupGrid nations = MenusTests.Widget<UIPopupGrid>(prefab, "nationSelectedField");
 		MenusTests.Set(nations, "selected", new GameObject("ITA"));
+		Prefabs.Fill(nations, 1);
 		UIOptionSelector skins = MenusTests.Widget<UIOptionSelector>(prefab, "skinSelector");
-		MenusTests.Set(skins, "dragPanel", MenusTests.Add<UIScrollView>(skins, "dragPanel"));
-		UIGrid grid = MenusTests.Add<UIGrid>(skins, "grid");
-		MenusTests.Set(skins, "grid", grid);
-		MenusTests.Add<UISprite>(grid, "Skin_01");
+		Prefabs.Fill(skins, 1);
+		MenusTests.Add<UISprite>(MenusTests.Widget<UIGrid>(skins, "grid"), "Skin_01");
 		foreach (string slider in new[] { "hairsSlider", "eyesSlider", "nosesSlider", "mouthsSlider", "heightSlider", "weightSlider" })
 			MenusTests.Widget<UISlider>(prefab, slider).numberOfSteps = 5;
-		// The footballers that the page dresses, in the pool as the first scene's TagBag fills it.
-		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
-		foreach (string tag in new[] { "Player", "Teammate", "Opponent", "GoalkeeperTeammate", "Goalkeeper" })
-			tags.tags.Add(new Schema.TagDefinitions(tag) { Amount = 1, Obj = (GameObject)Prefabs.Provide("Players/" + tag, typeof(GameObject)), Group = "players" });
-		MatchResourcesManager.Instance.SetTagBag(tags);
-		MatchResourcesManager.Instance.LoadGroup("players");
 
-		MenusTests.LoadMenuScene();
-		UIController.Menu.ShowContentsAndHideAll("PageNewGameContent".GetHashCode());
+		PageNewGameContent page = Open(prefab, "PageNewGameContent");
 		Host.Frame();
-		PageNewGameContent page = UIController.Menu.GetMenuContent<PageNewGameContent>("PageNewGameContent".GetHashCode());
+		Assert.Null(Host.LastException);
 		UIInput.current = new GameObject("input").AddComponent<UIInput>();
 		UIInput.current.value = "Mario";
 		page.setName();
@@ -50,5 +66,46 @@ public class CareerTests
 		Assert.Equal("Mario", player.Name);
 		Assert.Equal("Rossi", player.Surname);
 		Assert.Equal(FootballManagement.TeamType.Tutorial, ManagementDataManager.GetInstance().MainPlayer.Club.Data.Type);
+	}
+
+	// A page of the career menus (its prefab filled with blank widgets as the editor holds it), opened in the menu
+	// scene by its content id.
+	static T Open<T>(T prefab, string id) where T : IMenuContent
+	{
+		Prefabs.Fill(prefab, 3);
+		MenusTests.LoadMenuScene();
+		UIController.Menu.ShowContentsPushUndoAndHideAll(id.GetHashCode());
+		return UIController.Menu.GetMenuContent<T>(id.GetHashCode());
+	}
+
+	static Team Club(string id)
+	{
+		return ManagementDataManager.GetInstance().GetTeamById(new TeamId(id.GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset);
+	}
+
+	// The contract page shows the club contract that the main player signed: the club, its league and the match
+	// salary of the contract.
+	[Fact]
+	public void ContractPageShowsTheSignedClubContract()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Team club = Club("ITA_1");
+		MainPlayerGeneration.MainPlayerFirstContract(club);
+		MenusTests.Reset();
+		PageYourContractContent prefab = MenusTests.Page<PageYourContractContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
+		UIContract contract = MenusTests.Widget<UIContract>(prefab, "offers");
+		GameObject field = Host.NewPrefab("Field");
+		Prefabs.Fill(field.AddComponent<UIContractFieldWithLabelColor>(), 1);
+		UIGridFiller fields = MenusTests.Widget<UIGridFiller>(contract, "contractFieldGrid");
+		MenusTests.Set(fields, "elemPrefab", field);
+		Prefabs.Fill(fields, 1);
+
+		Prefabs.Fill(contract, 2);
+		PageYourContractContent page = Open(prefab, "PageYourContractContent");
+
+		PlayerContract signed = ManagementDataManager.GetInstance().MainPlayer.SignedClubContract;
+		Assert.Same(club, signed.Contractor);
+		Assert.Equal(club.Data.Name, MenusTests.Widget<UILabel>(MenusTests.Widget<UIContract>(page, "offers"), "teamLabel").text);
+		Assert.Equal("Italy - " + club.CurrentLeague.FullName, MenusTests.Widget<UILabel>(page, "labelDivision").text);
 	}
 }
