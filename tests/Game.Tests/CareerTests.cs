@@ -108,4 +108,38 @@ public class CareerTests
 		Assert.Equal(club.Data.Name, MenusTests.Widget<UILabel>(MenusTests.Widget<UIContract>(page, "offers"), "teamLabel").text);
 		Assert.Equal("Italy - " + club.CurrentLeague.FullName, MenusTests.Widget<UILabel>(page, "labelDivision").text);
 	}
+
+	// The day recap lists the week of the main player's next match: its league (of Italy) and week, and the two
+	// matches of the four clubs' round, unplayed, the main player's club among them.
+	[Fact]
+	public void DayRecapListsTheWeekOfTheMainPlayersMatch()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Team club = Club("ITA_1");
+		MainPlayerGeneration.MainPlayerFirstContract(club);
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+		MenusTests.Reset();
+		PageDayRecapContent prefab = MenusTests.Page<PageDayRecapContent>(StaticConf.Game.MenuSubsistem.subsistemCalendarMenu);
+		prefab.gameObject.AddComponent<UIWidget>();
+		prefab.leagueLabel = MenusTests.Add<UILabelLocalized>(prefab, "league");
+		prefab.weekLabel = MenusTests.Add<UILabel>(prefab, "week");
+		prefab.posUI = new[] { MenusTests.Add<UILabel>(prefab, "pos0"), MenusTests.Add<UILabel>(prefab, "pos1") };
+		GameObject row = Host.NewPrefab("Match");
+		Prefabs.Fill(row.AddComponent<UIMatchElem>(), 1);
+		UIMatchGrid grid = MenusTests.Widget<UIMatchGrid>(prefab, "matches");
+		MenusTests.Set(grid, "elemPrefab", row);
+		Prefabs.Fill(grid, 1);
+
+		PageDayRecapContent page = Open(prefab, "PageDayRecapContent");
+
+		Assert.StartsWith("Italy - ", page.leagueLabel.text, System.StringComparison.OrdinalIgnoreCase);
+		Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+		Assert.Equal("WEEK " + match.matchData.calendarTime.week, page.weekLabel.text);
+		UIMatchElem[] rows = page.GetComponentsInChildren<UIMatchElem>();
+		Assert.Equal(2, rows.Length);
+		string shown = string.Join(",", System.Array.ConvertAll(rows, r => MenusTests.Widget<UILabel>(r, "homeTeam").text + "-" + MenusTests.Widget<UILabel>(r, "awayTeam").text));
+		Assert.Contains(club.Data.Name.ToUpper(), shown);
+		Assert.All(rows, r => Assert.Equal(string.Empty, MenusTests.Widget<UILabel>(r, "goalsHomeTeam").text));
+	}
 }
