@@ -6,8 +6,28 @@ using UnityEngine.StandIn;
 using Xunit;
 
 // New game and the career menus, opened in the menu scene as the game opens them.
-public class CareerTests
+public class CareerTests : System.IDisposable
 {
+	// After each test its scene goes, and the pools and loaders of the footballers are made anew (as at the start):
+	// their objects and the scheduler that runs the loaders were in that scene; the footballers' manager stops
+	// listening to the career.
+	public void Dispose()
+	{
+		Host.Reset();
+		object players = typeof(PlayerManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		ManagementDataManager data = ManagementDataManager.GetInstance();
+		foreach (object source in new object[] { MatchPlayer.GetInstance(), data, data.MainPlayer })
+			for (System.Type t = source == null ? null : source.GetType(); players != null && t != null; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (f.GetValue(source) is System.Delegate handlers)
+						foreach (System.Delegate handler in handlers.GetInvocationList())
+							if (handler.Target == players)
+								f.SetValue(source, System.Delegate.Remove((System.Delegate)f.GetValue(source), handler));
+		foreach (System.Type single in new[] { typeof(MatchResourcesManager), typeof(RL.ResourceLoader), typeof(ABM.AssetBundlesManager), typeof(FootballResourceManager), typeof(PlayerManager) })
+			single.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		TaskSchedulerManager.Instance.DestroyController(0);
+	}
+
 	// The new game page, opened as the new_game_menu state opens it, starts a career; the name and surname typed
 	// in it, after the last step's Next, are the career's main player's, who signs with the tutorial team.
 	[Fact]
@@ -16,11 +36,9 @@ public class CareerTests
 		ManagementGameInitializer.NewGame(0);
 		MenusTests.Reset();
 		// The footballers that the page dresses, in the pool as the first scene's TagBag fills it, with their looks
-		// loaded as the loading_main_menu state loads them (by loaders made anew: other tests' scenes are gone).
+		// loaded as the loading_main_menu state loads them.
 		Host.AssetProvider = Prefabs.Provide;
-		foreach (System.Type single in new[] { typeof(MatchResourcesManager), typeof(RL.ResourceLoader), typeof(ABM.AssetBundlesManager), typeof(FootballResourceManager), typeof(PlayerManager) })
-			single.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		TaskSchedulerManager.Instance.DestroyController(0);
+		Dispose();
 		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
 		foreach (string tag in new[] { "Player", "Teammate", "Opponent", "GoalkeeperTeammate", "Goalkeeper" })
 			tags.tags.Add(new Schema.TagDefinitions(tag) { Amount = 1, Obj = (GameObject)Prefabs.Provide("Players/" + tag, typeof(GameObject)), Group = "players" });
