@@ -160,4 +160,27 @@ public class CareerTests : System.IDisposable
 		Assert.Contains(club.Data.Name.ToUpper(), shown);
 		Assert.All(rows, r => Assert.Equal(string.Empty, MenusTests.Widget<UILabel>(r, "goalsHomeTeam").text));
 	}
+
+	// The sponsors page lists the sponsors by level with their money, the one the main player gained (the first
+	// level asks nothing of a new player) at full alpha, the next one dimmed.
+	[Fact]
+	public void SponsorsPageShowsTheSponsorTheMainPlayerGained()
+	{
+		ManagementGameInitializer.NewGame(0);
+		ManagementDataManager.GetInstance().MainPlayer.UpdateSponsors();
+		MenusTests.Reset();
+		PageSponsorContent prefab = MenusTests.Page<PageSponsorContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
+		GameObject row = Host.NewPrefab("Sponsor");
+		Prefabs.Fill(row.AddComponent<UISponsorElem>(), 1);
+		UISponsorFiller grid = MenusTests.Widget<UISponsorFiller>(prefab, "sponsorGrid");
+		MenusTests.Set(grid, "elemPrefab", row);
+		MenusTests.Set(grid, "sponsorMatch", new[] { new SponsorElem { id = "SponsorLocal", name = "Local" }, new SponsorElem { id = "SponsorShoes", name = "Shoes" } });
+		Prefabs.Fill(grid, 1);
+
+		PageSponsorContent page = Open(prefab, "PageSponsorContent");
+
+		UISponsorElem[] rows = page.GetComponentsInChildren<UISponsorElem>();
+		Assert.Equal(new[] { "Local 500", "Shoes 2000" }, System.Array.ConvertAll(rows, r => MenusTests.Widget<UILabel>(r, "mName").text + " " + MenusTests.Widget<UILabel>(r, "bonus").text));
+		Assert.Equal(new[] { 1f, 0.5f }, System.Array.ConvertAll(rows, r => MenusTests.Widget<UIWidgetAlpha>(r, "alpha").Alpha));
+	}
 }
