@@ -34,11 +34,11 @@ public class CareerTests : System.IDisposable
 	public void NewGamePageCreatesTheCareersMainPlayer()
 	{
 		ManagementGameInitializer.NewGame(0);
+		Dispose();
 		MenusTests.Reset();
 		// The footballers that the page dresses, in the pool as the first scene's TagBag fills it, with their looks
 		// loaded as the loading_main_menu state loads them.
 		Host.AssetProvider = Prefabs.Provide;
-		Dispose();
 		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
 		foreach (string tag in new[] { "Player", "Teammate", "Opponent", "GoalkeeperTeammate", "Goalkeeper" })
 			tags.tags.Add(new Schema.TagDefinitions(tag) { Amount = 1, Obj = (GameObject)Prefabs.Provide("Players/" + tag, typeof(GameObject)), Group = "players" });
