@@ -1,0 +1,186 @@
+using System.Reflection;
+using FootballManagement;
+using UIMenu;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// New game and the career menus, opened in the menu scene as the game opens them.
+public class CareerTests : System.IDisposable
+{
+	// After each test its scene goes, and the pools and loaders of the footballers are made anew (as at the start):
+	// their objects and the scheduler that runs the loaders were in that scene; the footballers' manager stops
+	// listening to the career.
+	public void Dispose()
+	{
+		Host.Reset();
+		object players = typeof(PlayerManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		ManagementDataManager data = ManagementDataManager.GetInstance();
+		foreach (object source in new object[] { MatchPlayer.GetInstance(), data, data.MainPlayer })
+			for (System.Type t = source == null ? null : source.GetType(); players != null && t != null; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (f.GetValue(source) is System.Delegate handlers)
+						foreach (System.Delegate handler in handlers.GetInvocationList())
+							if (handler.Target == players)
+								f.SetValue(source, System.Delegate.Remove((System.Delegate)f.GetValue(source), handler));
+		foreach (System.Type single in new[] { typeof(MatchResourcesManager), typeof(RL.ResourceLoader), typeof(ABM.AssetBundlesManager), typeof(FootballResourceManager), typeof(PlayerManager) })
+			single.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		TaskSchedulerManager.Instance.DestroyController(0);
+	}
+
+	// The new game page, opened as the new_game_menu state opens it, starts a career; the name and surname typed
+	// in it, after the last step's Next, are the career's main player's, who signs with the tutorial team.
+	[Fact]
+	public void NewGamePageCreatesTheCareersMainPlayer()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Dispose();
+		MenusTests.Reset();
+		// The footballers that the page dresses, in the pool as the first scene's TagBag fills it, with their looks
+		// loaded as the loading_main_menu state loads them.
+		Host.AssetProvider = Prefabs.Provide;
+		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
+		foreach (string tag in new[] { "Player", "Teammate", "Opponent", "GoalkeeperTeammate", "Goalkeeper" })
+			tags.tags.Add(new Schema.TagDefinitions(tag) { Amount = 1, Obj = (GameObject)Prefabs.Provide("Players/" + tag, typeof(GameObject)), Group = "players" });
+		MatchResourcesManager.Instance.SetTagBag(tags);
+		MatchResourcesManager.Instance.LoadGroup("players");
+		GameObject baker = new GameObject("SoccerBaker");
+		baker.SetActive(false);
+		baker.AddComponent<TextureBaker>();
+		baker.AddComponent<SoccerNameBaker>();
+		baker.AddComponent<SoccerBaker>();
+		Prefabs.SetUp(baker, null);
+		baker.SetActive(true);
+		PlayerManager.Instance.Skin.PreloadSkins(null);
+		PlayerManager.Instance.Hair.PreloadHair(null);
+		Assert.True(Host.RunUntil(() => FootballResourceManager.Instance.Contains(new HairSetLoaderParam()), 60));
+
+		PageNewGameContent prefab = MenusTests.Page<PageNewGameContent>(StaticConf.Game.MenuSubsistem.subsistemNewGame);
+		GameObject[] steps = new GameObject[4];
+		for (int i = 0; i < steps.Length; i++)
+			(steps[i] = new GameObject("step" + i)).transform.parent = prefab.transform;
+		MenusTests.Set(prefab, "stepToSetPlayer", steps);
+		UIPopupGrid nations = MenusTests.Widget<UIPopupGrid>(prefab, "nationSelectedField");
+		MenusTests.Set(nations, "selected", new GameObject("ITA"));
+		Prefabs.Fill(nations, 1);
+		UIOptionSelector skins = MenusTests.Widget<UIOptionSelector>(prefab, "skinSelector");
+		Prefabs.Fill(skins, 1);
+		MenusTests.Add<UISprite>(MenusTests.Widget<UIGrid>(skins, "grid"), "Skin_01");
+		foreach (string slider in new[] { "hairsSlider", "eyesSlider", "nosesSlider", "mouthsSlider", "heightSlider", "weightSlider" })
+			MenusTests.Widget<UISlider>(prefab, slider).numberOfSteps = 5;
+
+		PageNewGameContent page = Open(prefab, "PageNewGameContent");
+		Host.Frame();
+		Assert.Null(Host.LastException);
+		UIInput.current = new GameObject("input").AddComponent<UIInput>();
+		UIInput.current.value = "Mario";
+		page.setName();
+		UIInput.current.value = "Rossi";
+		page.setLastName();
+		for (int i = 0; i < steps.Length; i++)
+			page.OnNextButtonPressed();
+
+		PlayerData player = ManagementDataManager.GetInstance().MainPlayer.Data;
+		Assert.Equal("Mario", player.Name);
+		Assert.Equal("Rossi", player.Surname);
+		Assert.Equal(FootballManagement.TeamType.Tutorial, ManagementDataManager.GetInstance().MainPlayer.Club.Data.Type);
+	}
+
+	// A page of the career menus (its prefab filled with blank widgets as the editor holds it), opened in the menu
+	// scene by its content id.
+	static T Open<T>(T prefab, string id) where T : IMenuContent
+	{
+		Prefabs.Fill(prefab, 3);
+		MenusTests.LoadMenuScene();
+		UIController.Menu.ShowContentsPushUndoAndHideAll(id.GetHashCode());
+		return UIController.Menu.GetMenuContent<T>(id.GetHashCode());
+	}
+
+	static Team Club(string id)
+	{
+		return ManagementDataManager.GetInstance().GetTeamById(new TeamId(id.GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset);
+	}
+
+	// The contract page shows the club contract that the main player signed: the club, its league and the match
+	// salary of the contract.
+	[Fact]
+	public void ContractPageShowsTheSignedClubContract()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Team club = Club("ITA_1");
+		MainPlayerGeneration.MainPlayerFirstContract(club);
+		MenusTests.Reset();
+		PageYourContractContent prefab = MenusTests.Page<PageYourContractContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
+		UIContract contract = MenusTests.Widget<UIContract>(prefab, "offers");
+		GameObject field = Host.NewPrefab("Field");
+		Prefabs.Fill(field.AddComponent<UIContractFieldWithLabelColor>(), 1);
+		UIGridFiller fields = MenusTests.Widget<UIGridFiller>(contract, "contractFieldGrid");
+		MenusTests.Set(fields, "elemPrefab", field);
+		Prefabs.Fill(fields, 1);
+
+		Prefabs.Fill(contract, 2);
+		PageYourContractContent page = Open(prefab, "PageYourContractContent");
+
+		PlayerContract signed = ManagementDataManager.GetInstance().MainPlayer.SignedClubContract;
+		Assert.Same(club, signed.Contractor);
+		Assert.Equal(club.Data.Name, MenusTests.Widget<UILabel>(MenusTests.Widget<UIContract>(page, "offers"), "teamLabel").text);
+		Assert.Equal("Italy - " + club.CurrentLeague.FullName, MenusTests.Widget<UILabel>(page, "labelDivision").text);
+	}
+
+	// The day recap lists the week of the main player's next match: its league (of Italy) and week, and the two
+	// matches of the four clubs' round, unplayed, the main player's club among them.
+	[Fact]
+	public void DayRecapListsTheWeekOfTheMainPlayersMatch()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Team club = Club("ITA_1");
+		MainPlayerGeneration.MainPlayerFirstContract(club);
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+		MenusTests.Reset();
+		PageDayRecapContent prefab = MenusTests.Page<PageDayRecapContent>(StaticConf.Game.MenuSubsistem.subsistemCalendarMenu);
+		prefab.gameObject.AddComponent<UIWidget>();
+		prefab.leagueLabel = MenusTests.Add<UILabelLocalized>(prefab, "league");
+		prefab.weekLabel = MenusTests.Add<UILabel>(prefab, "week");
+		prefab.posUI = new[] { MenusTests.Add<UILabel>(prefab, "pos0"), MenusTests.Add<UILabel>(prefab, "pos1") };
+		GameObject row = Host.NewPrefab("Match");
+		Prefabs.Fill(row.AddComponent<UIMatchElem>(), 1);
+		UIMatchGrid grid = MenusTests.Widget<UIMatchGrid>(prefab, "matches");
+		MenusTests.Set(grid, "elemPrefab", row);
+		Prefabs.Fill(grid, 1);
+
+		PageDayRecapContent page = Open(prefab, "PageDayRecapContent");
+
+		Assert.StartsWith("Italy - ", page.leagueLabel.text, System.StringComparison.OrdinalIgnoreCase);
+		Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+		Assert.Equal("WEEK " + match.matchData.calendarTime.week, page.weekLabel.text);
+		UIMatchElem[] rows = page.GetComponentsInChildren<UIMatchElem>();
+		Assert.Equal(2, rows.Length);
+		string shown = string.Join(",", System.Array.ConvertAll(rows, r => MenusTests.Widget<UILabel>(r, "homeTeam").text + "-" + MenusTests.Widget<UILabel>(r, "awayTeam").text));
+		Assert.Contains(club.Data.Name.ToUpper(), shown);
+		Assert.All(rows, r => Assert.Equal(string.Empty, MenusTests.Widget<UILabel>(r, "goalsHomeTeam").text));
+	}
+
+	// The sponsors page lists the sponsors by level with their money, the one the main player gained (the first
+	// level asks nothing of a new player) at full alpha, the next one dimmed.
+	[Fact]
+	public void SponsorsPageShowsTheSponsorTheMainPlayerGained()
+	{
+		ManagementGameInitializer.NewGame(0);
+		ManagementDataManager.GetInstance().MainPlayer.UpdateSponsors();
+		MenusTests.Reset();
+		PageSponsorContent prefab = MenusTests.Page<PageSponsorContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
+		GameObject row = Host.NewPrefab("Sponsor");
+		Prefabs.Fill(row.AddComponent<UISponsorElem>(), 1);
+		UISponsorFiller grid = MenusTests.Widget<UISponsorFiller>(prefab, "sponsorGrid");
+		MenusTests.Set(grid, "elemPrefab", row);
+		MenusTests.Set(grid, "sponsorMatch", new[] { new SponsorElem { id = "SponsorLocal", name = "Local" }, new SponsorElem { id = "SponsorShoes", name = "Shoes" } });
+		Prefabs.Fill(grid, 1);
+
+		PageSponsorContent page = Open(prefab, "PageSponsorContent");
+
+		UISponsorElem[] rows = page.GetComponentsInChildren<UISponsorElem>();
+		Assert.Equal(new[] { "Local 500", "Shoes 2000" }, System.Array.ConvertAll(rows, r => MenusTests.Widget<UILabel>(r, "mName").text + " " + MenusTests.Widget<UILabel>(r, "bonus").text));
+		Assert.Equal(new[] { 1f, 0.5f }, System.Array.ConvertAll(rows, r => MenusTests.Widget<UIWidgetAlpha>(r, "alpha").Alpha));
+	}
+}
