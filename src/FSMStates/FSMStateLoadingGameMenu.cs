@@ -76,9 +76,9 @@ namespace FSMStates
 			UIController.Menu.UnLoadTextureAtlas("Game");
 
 			Scheduler.Instance.ScheduleCompetitionsAndMatches();
-            // A challenge timer at zero or below means the current challenges have expired, so a
-            // new set is generated.
-            if(GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE).CurrentTime <= 0)
+            // A free daily timer at zero or below means the day's challenge has expired, so a
+            // new one is generated.
+            if(GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.FREEDAILY).CurrentTime <= 0)
             {
                 Challenge.ClearGenerateNew();
             }

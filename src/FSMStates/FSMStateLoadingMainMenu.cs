@@ -246,11 +246,11 @@ namespace FSMStates
         private void OnLoadChallengePrizeManagerCompleted(UnityEngine.Object resource)
         {
 			((ChallengePrizesManager)resource).Init();
-			// If the timer with id 2 still has time left, the challenge generation timer is
-			// restarted.
+			// If the free daily timer (id 2) still has time left, its countdown, which generates
+			// the next challenge, is restarted.
 			if(GameTimerHUB.Instance.GetGameTimedComponent(2).CurrentTime > 0)
             {
-                GameTimerHUB.Instance.StartTimer(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
+                GameTimerHUB.Instance.StartTimer(GameTimerComponentsInfo.ComponentsID.FREEDAILY);
             }
 			Loading.Unlock();   
         }

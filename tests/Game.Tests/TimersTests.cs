@@ -1,0 +1,142 @@
+using System;
+using System.Reflection;
+using FootballManagement;
+using GameLogic;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Utils;
+using Xunit;
+using ID = GameTimerComponentsInfo.ComponentsID;
+
+// The game's timers as the boot's first scene holds them (a GameClock with GameTimedComponentInitializer): the
+// energy (credits) refill, the free daily and their saved state, read against the system clock as the game does.
+public class TimersTests
+{
+	// The first scene's GameClock object, on an engine with nothing else in it; the timers stand still at their
+	// full time and no saved state of theirs is left.
+	static Player Start()
+	{
+		Host.Reset();
+		foreach (string key in new[] { "savedCurrentTime", "savedCurrentChallengeTime", "savedCurrentFreeDailyTime" })
+			PlayerPrefs.DeleteKey(key);
+		Player player = TrainingTests.MainPlayer();
+		GameObject clock = new GameObject("GameClock");
+		clock.AddComponent<GameClock>();
+		clock.AddComponent<GameTimedComponentInitializer>();
+		foreach (int id in new[] { ID.CREDITS, ID.CHALLENGE, ID.FREEDAILY })
+		{
+			GameTimerHUB.Instance.StopTimer(id);
+			GameTimerHUB.Instance.GetGameTimedComponent(id).ResetInitTime();
+		}
+		return player;
+	}
+
+	// The saved timers, left the given seconds ago, read back as AppInitializer does.
+	static void Load(string key, float remaining, double secondsAgo)
+	{
+		PlayerPrefs.SetFloat(key, remaining);
+		PlayerPrefs.SetString("savedDate", DateTime.Now.AddSeconds(-secondsAgo).ToBinary().ToString());
+		GameTimerHUB.Instance.Load();
+		PlayerPrefs.DeleteKey(key);
+	}
+
+	// Runs one-second frames (the clock ticks every other one) until the condition holds or max ticks have gone.
+	static bool Ticks(Func<bool> until, int max)
+	{
+		for (int i = 0; i < 2 * max + 2 && !until(); i++)
+			Host.Frame(1f);
+		return until();
+	}
+
+	static void SetCredits(Player player, int credits)
+	{
+		PlayerStats stats = player.Data.Stats;
+		stats.credits = credits;
+		player.Data.ApplyData(stats);
+	}
+
+	// A match costs a credit of energy; once the stat bar's credit animation ends the refill timer runs, and the
+	// credit comes back when its 900 seconds are out. At the full bar the timer stops.
+	[Fact]
+	public void SpentEnergyComesBackWhenItsTimerRunsOut()
+	{
+		Player player = Start();
+		SetCredits(player, 10);
+		GameInfo.RemoveStatOnPlaySinglePlayer();
+		Assert.Equal(9, player.Data.Stats.credits);
+
+		GameTimedComponent refill = GameTimerHUB.Instance.GetGameTimedComponent(ID.CREDITS);
+		refill.ResetInitTime();
+		int ticks = 0;
+		refill.RegisterUpdateSecond(t => ticks++);
+		CreditManager bar = new GameObject("Credits").AddComponent<CreditManager>();
+		bar.credits = new Credit[0];
+		bar.onAnimationEnd = () => { };
+		bar.CreditsNoAnimation();
+		Assert.True(GameTimerHUB.Instance.IsTimerRunning(ID.CREDITS));
+
+		Assert.True(Ticks(() => player.Data.Stats.credits == 10, 1000));
+		Assert.Equal(901, ticks);
+		Assert.False(GameTimerHUB.Instance.IsTimerRunning(ID.CREDITS));
+		Assert.Null(Host.LastException);
+	}
+
+	// Energy saved with 300 of its 900 seconds left comes back for the time away (2000 s: two credits, 100 s to
+	// the next) and its timer goes on; after a day away the bar is full and the timer waits at a full cycle.
+	[Fact]
+	public void EnergyRefillsForTheTimeAwayFromTheSavedRemainder()
+	{
+		Player player = Start();
+		SetCredits(player, 5);
+		Load("savedCurrentTime", 300, 2000);
+		GameTimedComponent refill = GameTimerHUB.Instance.GetGameTimedComponent(ID.CREDITS);
+		Assert.Equal(7, player.Data.Stats.credits);
+		Assert.InRange(refill.CurrentTime, 98f, 100f);
+		Assert.True(GameTimerHUB.Instance.IsTimerRunning(ID.CREDITS));
+
+		Load("savedCurrentTime", 300, 86400);
+		Assert.Equal(10, player.Data.Stats.credits);
+		Assert.Equal(900f, refill.CurrentTime);
+		Assert.False(GameTimerHUB.Instance.IsTimerRunning(ID.CREDITS));
+	}
+
+	// The day's challenge costs 500 while the free daily timer counts; the loading_main_menu state goes on with
+	// that count once the challenge prizes load, and when it runs out the daily challenge starts free.
+	[Fact]
+	public void FreeDailyComesWhenTheDaysTimerRunsOut()
+	{
+		Player player = Start();
+		FSM.Instance.Init();
+		if (!FSM.Instance.System.IsInitialized())
+			FSM.Instance.System.Init("options_menu", new FSMConsistencyCheck());
+		player.Data.StartNewChallenge(ChallengeType.TENPINCHALLENGE, 1, 0);
+		player.Data.ApplyMoneyModifier(1000);
+		int money = player.Data.Stats.money;
+		Load("savedCurrentFreeDailyTime", 3, 0);
+		Assert.False(Daily.FreeDailyReady());
+		Daily.ConsumeDailyAccess(Daily.PaymentType.Money);
+		Assert.Equal(money - 500, player.Data.Stats.money);
+
+		FSMState loading = FSMStates.FSMStateLoadingMainMenu.Create();
+		loading.GetType().GetMethod("LoadChallengePrizeManager", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(loading, null);
+		Assert.True(Host.RunUntil(() => GameTimerHUB.Instance.IsTimerRunning(ID.FREEDAILY), 10));
+		Assert.True(Ticks(() => !GameTimerHUB.Instance.IsTimerRunning(ID.FREEDAILY), 5));
+		Assert.True(Daily.FreeDailyReady());
+		Daily.ConsumeDailyAccess(Daily.PaymentType.Money);
+		Assert.Equal(money - 500, player.Data.Stats.money);
+		Assert.Null(Host.LastException);
+	}
+
+	// A free daily saved a day ago with time left is ready at once: the time away counts against it.
+	[Fact]
+	public void FreeDailySavedADayAgoIsReady()
+	{
+		Player player = Start();
+		player.Data.StartNewChallenge(ChallengeType.BASKETCHALLENGE, 1, 0);
+		Load("savedCurrentFreeDailyTime", 3600, 3000);
+		Assert.False(Daily.FreeDailyReady());
+		Load("savedCurrentFreeDailyTime", 3600, 86400);
+		Assert.True(Daily.FreeDailyReady());
+		Assert.False(Daily.NeedPayment());
+	}
+}
