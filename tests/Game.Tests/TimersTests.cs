@@ -20,6 +20,9 @@ public class TimersTests
 		foreach (string key in new[] { "savedCurrentTime", "savedCurrentChallengeTime", "savedCurrentFreeDailyTime" })
 			PlayerPrefs.DeleteKey(key);
 		Player player = TrainingTests.MainPlayer();
+		FSM.Instance.Init();
+		if (!FSM.Instance.System.IsInitialized())
+			FSM.Instance.System.Init("options_menu", new FSMConsistencyCheck());
 		GameObject clock = new GameObject("GameClock");
 		clock.AddComponent<GameClock>();
 		clock.AddComponent<GameTimedComponentInitializer>();
@@ -106,9 +109,6 @@ public class TimersTests
 	public void FreeDailyComesWhenTheDaysTimerRunsOut()
 	{
 		Player player = Start();
-		FSM.Instance.Init();
-		if (!FSM.Instance.System.IsInitialized())
-			FSM.Instance.System.Init("options_menu", new FSMConsistencyCheck());
 		player.Data.StartNewChallenge(ChallengeType.TENPINCHALLENGE, 1, 0);
 		player.Data.ApplyMoneyModifier(1000);
 		int money = player.Data.Stats.money;
@@ -138,5 +138,55 @@ public class TimersTests
 		Load("savedCurrentFreeDailyTime", 3600, 86400);
 		Assert.True(Daily.FreeDailyReady());
 		Assert.False(Daily.NeedPayment());
+	}
+
+	// The daily challenge's tile on the match selector counts down to the free daily while there is no challenge,
+	// asks 500 with the ticket while a paid challenge waits, and says FREE (and rests) once the day is out.
+	[Fact]
+	public void DailyTileShowsTheCountdownThePriceOrFree()
+	{
+		Player player = Start();
+		player.Data.ClearChallenge();
+		GameObject go = new GameObject("MatchSelectorTimePrice");
+		go.SetActive(false);
+		MatchSelectorTimePrice tile = go.AddComponent<MatchSelectorTimePrice>();
+		tile.labelInfo = go.AddComponent<UILabel>();
+		tile.spriteTicket = new GameObject("ticket").AddComponent<UISprite>();
+		typeof(MatchSelectorTimePrice).GetField("animNotification", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tile, new GameObject("anim").AddComponent<Animation>());
+		go.SetActive(true);
+		Host.Frame();
+		tile.OnActivate();
+
+		GameTimerHUB.Instance.StartTimer(ID.FREEDAILY);
+		Assert.True(Ticks(() => tile.labelInfo.text == "23:59:59", 1));
+		player.Data.StartNewChallenge(ChallengeType.TENPINCHALLENGE, 1, 0);
+		Host.Frame();
+		Assert.Equal("500 ", tile.labelInfo.text);
+		Assert.Equal(1f, tile.spriteTicket.alpha);
+
+		GameTimerHUB.Instance.StopTimer(ID.FREEDAILY);
+		Load("savedCurrentFreeDailyTime", 60, 86400);
+		Host.Frame();
+		Assert.Equal(LanguageLabelManager.Instance().GetText("free").ToUpper(), tile.labelInfo.text);
+		Assert.Equal(0f, tile.spriteTicket.alpha);
+		Assert.False(tile.enabled);
+		tile.OnDeactivate();
+		Assert.Null(Host.LastException);
+	}
+
+	// A shop item of a new career bought with a shipping time gets its timer back when the game loads (AppInitializer runs
+	// GameTimedComponentInitializer.Load); the timer leaves the hub once the shipping time is out.
+	[Fact]
+	public void ShippingItemTimerComesBackAtLoadAndEndsWithItsTime()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Player player = Start();
+		int flat = "Flat".GetHashCode();
+		Assert.True(player.Data.AddItem(flat, 1, 3));
+		GameTimedComponentInitializer.Load();
+		Assert.True(GameTimerHUB.Instance.IsTimerRunning(flat));
+		Assert.InRange(GameTimerHUB.Instance.GetGameTimedComponent(flat).CurrentTime, 2f, 3f);
+		Assert.True(Ticks(() => GameTimerHUB.Instance.GetGameTimedComponent(flat) == null, 5));
+		Assert.Null(Host.LastException);
 	}
 }
