@@ -84,6 +84,21 @@ public class TimersTests
 		Assert.Null(Host.LastException);
 	}
 
+	// A career that owns the infinite credits item (the credits page's product) plays without spending energy.
+	[Fact]
+	public void InfiniteCreditsItemKeepsTheEnergy()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Player player = Start();
+		SetCredits(player, 3);
+		Assert.True(player.Data.AddItem(StaticConf.Management.PlayerItemsIds.InfiniteCredits));
+		GameInfo.RemoveStatOnPlaySinglePlayer();
+		Assert.Equal(3, player.Data.Stats.credits);
+		player.Data.RemoveItem(StaticConf.Management.PlayerItemsIds.InfiniteCredits);
+		GameInfo.RemoveStatOnPlaySinglePlayer();
+		Assert.Equal(2, player.Data.Stats.credits);
+	}
+
 	// Energy saved with 300 of its 900 seconds left comes back for the time away (2000 s: two credits, 100 s to
 	// the next) and its timer goes on; after a day away the bar is full and the timer waits at a full cycle.
 	[Fact]
