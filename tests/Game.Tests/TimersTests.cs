@@ -12,11 +12,13 @@ using ID = GameTimerComponentsInfo.ComponentsID;
 // energy (credits) refill, the free daily and their saved state, read against the system clock as the game does.
 public class TimersTests
 {
-	// The first scene's GameClock object, on an engine with nothing else in it; the timers stand still at their
-	// full time and no saved state of theirs is left.
+	// The first scene's GameClock object, on an engine with nothing else in it (the loaders, whose schedulers
+	// Host.Reset ends, are dropped); the timers stand still at their full time and no saved state of theirs is left.
 	static Player Start()
 	{
 		Host.Reset();
+		foreach (Type loader in new[] { typeof(RL.ResourceLoader), typeof(ABM.AssetBundlesManager) })
+			loader.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		foreach (string key in new[] { "savedCurrentTime", "savedCurrentChallengeTime", "savedCurrentFreeDailyTime" })
 			PlayerPrefs.DeleteKey(key);
 		Player player = TrainingTests.MainPlayer();
