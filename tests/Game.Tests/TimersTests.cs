@@ -120,6 +120,23 @@ public class TimersTests
 		Assert.False(GameTimerHUB.Instance.IsTimerRunning(ID.CREDITS));
 	}
 
+	// The clock saves the timers when the game goes to the background and, back in front, counts the time away:
+	// half an hour gives two credits of energy.
+	[Fact]
+	public void ClockCountsTheEnergyForTheTimeInTheBackground()
+	{
+		Player player = Start();
+		SetCredits(player, 5);
+		GameTimerHUB.Instance.StartTimer(ID.CREDITS);
+		Host.SendToAll("OnApplicationPause", true);
+		Assert.Equal(900f, PlayerPrefs.GetFloat("savedCurrentTime"));
+
+		PlayerPrefs.SetString("savedDate", DateTime.Now.AddSeconds(-1800).ToBinary().ToString());
+		Host.SendToAll("OnApplicationPause", false);
+		Assert.Equal(7, player.Data.Stats.credits);
+		Assert.True(GameTimerHUB.Instance.IsTimerRunning(ID.CREDITS));
+	}
+
 	// The day's challenge costs 500 while the free daily timer counts; the loading_main_menu state goes on with
 	// that count once the challenge prizes load, and when it runs out the daily challenge starts free.
 	[Fact]
