@@ -24,7 +24,9 @@ public class ActionsTests : System.IDisposable
 		ManagementGameInitializer.NewGame(0);
 		ScheduledTutorial.Instance.ScheduleTutorial(0);
 		FSM.Instance.Init();
-		FSM.Instance.Run();
+		// The state machine from its first state, whichever one another test left: from intro the shot's
+		// change to the action state, whose menus this scene has not, is refused.
+		FSM.Instance.System.Init("intro", new FSMConsistencyCheck());
 		Host.Frame();
 		setup.matchData = DbToSimConverter.ConvertTutorialData(ScheduledTutorial.Instance.Tutorial);
 		GameObject services = new GameObject("services");
@@ -34,6 +36,8 @@ public class ActionsTests : System.IDisposable
 		services.AddComponent<WaitUtils>();
 		services.AddComponent<FakePostActionWait>();
 		services.AddComponent<ActionTimeout>();
+		// The registry as a new scene finds it: the last scene's configurator emptied it when it went.
+		GameplayComponents.Instance.RemoveAll();
 		foreach (int id in Services)
 			GameplayComponents.Instance.AddComponent(id, id == StaticConf.GameComponentsID.MatchData ? setup.matchData : services);
 		Host.Frame();

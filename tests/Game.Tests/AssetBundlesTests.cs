@@ -9,6 +9,9 @@ public class AssetBundlesTests
 	[Fact]
 	public void LanguagesBundleIsDownloadedAndADictionaryLoadedFromIt()
 	{
+		// A new start of the manager: another test's Host.Reset ends the scheduler that a manager made before it runs on.
+		UnityEngine.StandIn.Host.Reset();
+		typeof(AssetBundlesManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		int id = AssetBundlesIds.Languages;
 		string url = AssetBundlesInfo.GetAssetBundleFilePath(id);
 		TextAsset loaded = null;

@@ -36,9 +36,6 @@ public class MatchTests
 		data.MainPlayer.InitReferences();
 		MainPlayerGeneration.MainPlayerFirstContract(data.GetTeamById(new TeamId("ITA_1".GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset));
 		Scheduler.Instance.ScheduleCompetitionsAndMatches();
-		// The data tracker watches the next match and gives its clubs the squads they lack.
-		DataScopeTracker.Instance.ReplaceObservedMatch(null);
-		DataScopeTracker.Instance.ReplaceObservedMatch(MatchPlayer.GetInstance().GetPlayerNextMatch(data.MainPlayer).match);
 		ManagementScheduler.HandleDataOnPrePlayMatch();
 		Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
 
@@ -50,6 +47,8 @@ public class MatchTests
 		MatchResourcesManager.Instance.FlushGroup("field");
 		MatchResourcesManager.Instance.SetTagBag(tags);
 		MatchResourcesManager.Instance.LoadAll();
+		// The registry as a new scene finds it: the last scene's configurator emptied it when it went.
+		GameplayComponents.Instance.RemoveAll();
 		GameplayComponents.Instance.AddComponent(StaticConf.GameComponentsID.ActionMonitor, new GameObject("monitor").AddComponent<ActionMonitor>().gameObject);
 		GameSetupComponents scene = new GameSetupComponents();
 		scene.actionController = new GameObject("actions").AddComponent<ActionController>();
