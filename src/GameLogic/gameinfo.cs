@@ -301,6 +301,7 @@ namespace GameLogic
                 }
                 else if (consumable.Type == ConsumableType.Ticket)
                 {
+                    dataManager.MainPlayer.Data.ConsumeConsumable(ConsumableType.Ticket, id.GetHashCode(), 1);
                 }
             }
 

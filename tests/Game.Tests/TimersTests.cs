@@ -208,6 +208,27 @@ public class TimersTests
 		Assert.Null(Host.LastException);
 	}
 
+	// A won daily challenge pays its levels in event tickets (its ticket prize, loaded by loading_main_menu); while
+	// the free daily counts, a ticket lets the player into the next daily, which spends it.
+	[Fact]
+	public void WonDailyPaysTicketsThatBuyTheNextDaily()
+	{
+		Player player = Start();
+		FSMState loading = FSMStates.FSMStateLoadingMainMenu.Create();
+		loading.GetType().GetMethod("LoadChallengePrizeManager", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(loading, null);
+		Assert.True(Host.RunUntil(() => GameTimerHUB.Instance.IsTimerRunning(ID.FREEDAILY), 10));
+		player.Data.StartNewChallenge(ChallengeType.TENPINCHALLENGE, 2, "ChallengeTicketPrize".GetHashCode());
+		ConsumableData ticket = GameInfo.GetConsumable(StaticConf.ShopItemsNames.ticket.GetHashCode());
+		int owned = GameInfo.GetNumConsumable(ticket);
+		ChallengeTraining.CalculatePrizeAmount();
+		ChallengeTraining.GivePrize(true);
+		Assert.Equal(owned + 2, GameInfo.GetNumConsumable(ticket));
+		Assert.True(Daily.NeedPayment() && Daily.CanAccessDaily(Daily.PaymentType.Ticket));
+		Daily.ConsumeDailyAccess(Daily.PaymentType.Ticket);
+		Assert.Equal(owned + 1, GameInfo.GetNumConsumable(ticket));
+		Assert.Null(Host.LastException);
+	}
+
 	// A shop item of a new career bought with a shipping time gets its timer back when the game loads (AppInitializer runs
 	// GameTimedComponentInitializer.Load); the timer leaves the hub once the shipping time is out.
 	[Fact]
