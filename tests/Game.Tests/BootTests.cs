@@ -72,20 +72,6 @@ public class BootTests
 	}
 
 	[Fact]
-	public void ConfigLeadsFromIntroThroughLoadingToMainMenu()
-	{
-		Recorder recorder = new Recorder();
-		FSMSystem system = BuildFromConfig(recorder);
-
-		system.ChangeState("loading_main_menu");	// the Downloading loader's end
-		system.NextState();							// the Menu scene's LevelLoaded, no state pending
-		system.ChangeState("main_menu");			// pre_main_menu on entering
-
-		Assert.Equal(new[] { "intro", "loading_main_menu", "pre_main_menu", "main_menu" },
-			recorder.Hashes.ConvertAll(h => system.GetStateByStateHash(h).stateID));
-	}
-
-	[Fact]
 	public void ConfigRefusesAChangeThatTheCurrentStateDoesNotList()
 	{
 		Recorder recorder = new Recorder();

@@ -28,7 +28,7 @@ public class CareerTests : System.IDisposable
 		TaskSchedulerManager.Instance.DestroyController(0);
 	}
 
-	// The new game page, opened as the new_game_menu state opens it, starts a career; the name and surname typed
+	// The new game page, opened as the new_game_menu state opens it, starts a career at week 1 of year 1; the name and surname typed
 	// in it, after the last step's Next, are the career's main player's, who signs with the tutorial team.
 	[Fact]
 	public void NewGamePageCreatesTheCareersMainPlayer()
@@ -84,6 +84,7 @@ public class CareerTests : System.IDisposable
 		Assert.Equal("Mario", player.Name);
 		Assert.Equal("Rossi", player.Surname);
 		Assert.Equal(FootballManagement.TeamType.Tutorial, ManagementDataManager.GetInstance().MainPlayer.Club.Data.Type);
+		Assert.Equal(new WeekOfYear() { year = 1, week = 1 }, ManagementDataManager.GetInstance().selectedGame.CurrentCalendarTime);
 	}
 
 	// A page of the career menus (its prefab filled with blank widgets as the editor holds it), opened in the menu

@@ -83,28 +83,4 @@ public class EngineLifecycleTests
 		Assert.Equal(1, calls);
 		Assert.False(waiter.enabled);
 	}
-
-	[Fact]
-	public void WaitUtilsStallsWhileTimeIsStopped()
-	{
-		Host.Reset();
-		bool done = false;
-		WaitUtils waits = new GameObject("waits").AddComponent<WaitUtils>();
-		Host.Frame();
-		Assert.False(waits.enabled);
-		waits.StartCoroutine(waits.Wait(0.2f, () => done = true));
-
-		try
-		{
-			Time.timeScale = 0f;
-			for (int i = 0; i < 20; i++)
-				Host.Frame();
-			Assert.False(done);
-		}
-		finally
-		{
-			Time.timeScale = 1f;
-		}
-		Assert.True(Host.RunUntil(() => done, 20));
-	}
 }

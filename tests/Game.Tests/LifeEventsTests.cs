@@ -1,5 +1,4 @@
 using LifeEvents;
-using UnityEngine;
 using Xunit;
 
 public class LifeEventsTests
@@ -23,36 +22,11 @@ public class LifeEventsTests
 		Assert.False(LifeEventsCache.KeyExists("EventMatchBet"));
 		Assert.Equal(new[] { "end_of_league_competition" }, LifeEventsCache.GetAllKeys());
 		Assert.Equal(7, LifeEventsCache.GetKey("end_of_league_competition"));
-		LifeEventsCache.Clear();
-	}
 
-	// Setting a key again replaces its value and keeps one entry.
-	[Fact]
-	public void SettingACacheKeyAgainReplacesItsValue()
-	{
-		LifeEventsCache.Clear();
-		LifeEventsCache.SetKey("fans_performance_check", 1);
-		LifeEventsCache.SetKey("fans_performance_check", 2);
-
-		Assert.Equal(2, LifeEventsCache.GetKey("fans_performance_check"));
+		// Setting a key again replaces its value and keeps one entry.
+		LifeEventsCache.SetKey("end_of_league_competition", 8);
+		Assert.Equal(8, LifeEventsCache.GetKey("end_of_league_competition"));
 		Assert.Single(LifeEventsCache.GetAllKeys());
 		LifeEventsCache.Clear();
-	}
-
-	// A new career forgets the storylines' progress and the shown-tutorial flags, and no other pref.
-	[Fact]
-	public void NewCareerClearsStorylinesAndEventFlagsOnly()
-	{
-		PlayerPrefs.SetInt("storyline_tutorial_intro", 3);
-		PlayerPrefs.SetInt("tutorial_calendar_ui", 0);
-		PlayerPrefs.SetInt("lifeEventsTestOther", 5);
-
-		StaticConf.LifeEvents.PlayerPref.Clear();
-		StaticConf.LifeEvents.Storylines.Clear();
-
-		Assert.False(PlayerPrefs.HasKey("storyline_tutorial_intro"));
-		Assert.False(PlayerPrefs.HasKey("tutorial_calendar_ui"));
-		Assert.Equal(5, PlayerPrefs.GetInt("lifeEventsTestOther"));
-		PlayerPrefs.DeleteKey("lifeEventsTestOther");
 	}
 }

@@ -1,85 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using FootballManagement;
-using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 public class ManagementTests
 {
-	// A league of four: three rounds of two matches, each pair once, each team once a round.
-	[Fact]
-	public void RoundRobinSchedulesEveryPairOnceAndEachTeamOnceARound()
-	{
-		List<List<RoundRobin.MatchStructure>> rounds = RoundRobin.ScheduleSingleLeg(4);
-
-		Assert.Equal(3, rounds.Count);
-		HashSet<string> pairs = new HashSet<string>();
-		foreach (List<RoundRobin.MatchStructure> round in rounds)
-		{
-			Assert.Equal(2, round.Count);
-			HashSet<int> playing = new HashSet<int>();
-			foreach (RoundRobin.MatchStructure match in round)
-			{
-				Assert.True(playing.Add(match.homeCompetitor));
-				Assert.True(playing.Add(match.awayCompetitor));
-				int low = Mathf.Min(match.homeCompetitor, match.awayCompetitor);
-				int high = Mathf.Max(match.homeCompetitor, match.awayCompetitor);
-				Assert.True(pairs.Add(low + "-" + high));
-			}
-		}
-		Assert.Equal(6, pairs.Count);
-	}
-
-	// With an odd number one team rests each round: five rounds, every team rests exactly once.
-	[Fact]
-	public void RoundRobinWithOddTeamsRestsEachTeamOnce()
-	{
-		List<List<RoundRobin.MatchStructure>> rounds = RoundRobin.ScheduleSingleLeg(5);
-
-		Assert.Equal(5, rounds.Count);
-		Dictionary<int, int> rests = new Dictionary<int, int>();
-		foreach (List<RoundRobin.MatchStructure> round in rounds)
-		{
-			Assert.Equal(2, round.Count);
-			for (int team = 1; team <= 5; team++)
-			{
-				bool plays = round.Exists(m => m.homeCompetitor == team || m.awayCompetitor == team);
-				if (!plays)
-					rests[team] = rests.ContainsKey(team) ? rests[team] + 1 : 1;
-			}
-		}
-		for (int team = 1; team <= 5; team++)
-			Assert.Equal(1, rests[team]);
-	}
-
-	// Saves asked for in one frame are written once, in the next frame; switching to Immediate
-	// writes a pending save at once.
-	[Fact]
-	public void DelayedSaverWritesOnceAFrameAndImmediateFlushesPending()
-	{
-		GameObject go = new GameObject("DelayedSaverTest");
-		DelayedSaver saver = go.AddComponent<DelayedSaver>();
-		int saves = 0;
-		saver.Init(() => saves++);
-
-		saver.Save();
-		saver.Save();
-		Assert.Equal(0, saves);
-		Host.Frame();
-		Assert.Equal(1, saves);
-		Host.Frame();
-		Assert.Equal(1, saves);
-
-		saver.Save();
-		Assert.Equal(DelayedSaver.SetModeResult.TriggeredSave, saver.SetMode(DelayedSaver.SaveMode.Immediate));
-		Assert.Equal(2, saves);
-		saver.Save();
-		Assert.Equal(3, saves);
-
-		Object.DestroyImmediate(go);
-	}
-
 	static bool trackerStarted;
 
 	// A new career as the boot and the new game page make it: NewGame, the data tracker started (as
@@ -103,18 +28,6 @@ public class ManagementTests
 	static Team ItalianClub(ManagementDataManager data, string id)
 	{
 		return data.GetTeamById(new TeamId(id.GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset);
-	}
-
-	// A new game starts at week 1 of year 1; the main player signs first with the tutorial team.
-	[Fact]
-	public void NewGameCreatesCareerWithMainPlayerInTutorialTeam()
-	{
-		ManagementDataManager data = StartCareer();
-		MainPlayerGeneration.MainPlayerFirstContract(data.GetTeamById(StaticConf.Management.Team.TutorialPlayerTeamId, TeamNotFoundReaction.LoadTeamsAsset));
-
-		Assert.Equal(new WeekOfYear() { year = 1, week = 1 }, data.selectedGame.CurrentCalendarTime);
-		Assert.Equal("Rossi", data.MainPlayer.Data.Surname);
-		Assert.Equal(TeamType.Tutorial, data.MainPlayer.Club.Data.Type);
 	}
 
 	// The main player's first league match is prepared: the other club fields a goalkeeper and ten

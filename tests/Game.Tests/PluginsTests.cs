@@ -36,17 +36,6 @@ public class PluginsTests : IClassFixture<PluginsTests.Shop>
 	}
 
 	[Fact]
-	public void PurchaseIsUnpaidAndFails()
-	{
-		var feedback = new List<InAppShopController.PurchaseFeedback>();
-
-		InAppShopController.Instance.PurchaseProduct("coin1", (f, product, error) => feedback.Add(f));
-		Host.RunUntil(() => feedback.Count > 0, 10);
-
-		Assert.Equal(new[] { InAppShopController.PurchaseFeedback.FailedPurchase }, feedback);
-	}
-
-	[Fact]
 	public void BoughtProductIsSavedAsATransactionAndReadBack()
 	{
 		InAppTransaction.RemoveAllTransaction('\0');

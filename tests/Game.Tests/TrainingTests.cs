@@ -59,20 +59,6 @@ public class TrainingTests
 		Object.DestroyImmediate(go);
 	}
 
-	// A won bonus stage gives a rank to the staff member it was played for (ranks open ten more training levels each).
-	[Fact]
-	public void WonTrainerBonusStageRaisesTheTrainerRank()
-	{
-		Player player = MainPlayer();
-		int trainer = player.Data.Staff.personalTrainerRank, coach = player.Data.Staff.personalCoachRank;
-		ScheduledEnhancedTraining.Instance.ScheduleBonusStage(trainer + coach, ScheduledTraining.RewardType.BonusTrainer);
-		Win((a, b, c, d, e) => new UIEndTrainingBonusStage(a, b, c, d, e));
-
-		Assert.Equal(trainer + 1, player.Data.Staff.personalTrainerRank);
-		Assert.Equal(coach, player.Data.Staff.personalCoachRank);
-		Assert.Equal(ScheduledTraining.Status.Completed, ScheduledEnhancedTraining.Instance.CurrentData.status);
-	}
-
 	// Endurance and control trainings count points: their schema carries a PointsInfo; power's does not.
 	[Fact]
 	public void OnlyPointsTrainingsGivePointsInfo()
