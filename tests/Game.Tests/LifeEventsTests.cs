@@ -1,4 +1,9 @@
+using System.Linq;
+using FootballManagement;
 using LifeEvents;
+using UIMenu;
+using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 public class LifeEventsTests
@@ -28,5 +33,58 @@ public class LifeEventsTests
 		Assert.Equal(8, LifeEventsCache.GetKey("end_of_league_competition"));
 		Assert.Single(LifeEventsCache.GetAllKeys());
 		LifeEventsCache.Clear();
+	}
+
+	// With the match selector shown (its page filed active in the menus, the next league match prepared) after a
+	// played match, the mandatory extractor gives the coach's low energy warning only while the main player's energy
+	// is under 51; its OK marks the match's events as seen (match_timestamp), so it comes again only after the next match.
+	[Fact]
+	public void LowEnergyWarningIsGivenOnceAfterAMatchOnlyWhenEnergyIsLow()
+	{
+		ManagementGameInitializer.NewGame(0);
+		ManagementDataManager data = ManagementDataManager.GetInstance();
+		MainPlayerGeneration.MainPlayerFirstContract(data.GetTeamById(new TeamId("ITA_1".GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset));
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+		MenusTests.Reset();
+		MenusTests.LoadMenuScene();
+		PageMatchSelectorContent page = new GameObject("PageMatchSelectorContent").AddComponent<PageMatchSelectorContent>();
+		MenusTests.Set(MenusTests.Widget<UIMatchSelectorEventManager>(page, "matchEventManager"), "matchEventInfo", new MatchEventInfo[0]);
+		MenusTests.Widget<UIMatchSelectorEventInfo>(page, "eventInfo");
+		page.contentIdName = string.Empty;
+		page.Initialize();
+		page.IS_ACTIVE = true;
+		LifeEventsManager.Instance.Init();
+		try
+		{
+			LifeEventsManager.Instance.EnableExtractor(StaticConf.LifeEvents.ExtractorId.Mandatory);
+			LifeEventModifiers.AlignTimestamps("match_timestamp");
+			Assert.Null(LowEnergyWarning(60f));
+
+			LifeEvent warning = LowEnergyWarning(30f);
+			Assert.NotNull(warning);
+			warning.ApplyChoice(warning.GetInfo().Choices[0]);
+			Assert.Null(LowEnergyWarning(30f));
+
+			LifeEventModifiers.AlignTimestamps("match_timestamp");
+			Assert.Same(warning, LowEnergyWarning(30f));
+		}
+		finally
+		{
+			LifeEventsManager.Instance.Reset();
+			UIController.Menu.UnSubscribeMenuContent(page);
+			Host.Reset();
+		}
+	}
+
+	static LifeEvent LowEnergyWarning(float energy)
+	{
+		PlayerData player = ManagementDataManager.GetInstance().MainPlayer.Data;
+		PlayerStats stats = player.Stats;
+		stats.energy = energy;
+		player.ApplyData(stats);
+		LifeEvent[] events;
+		LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.Mandatory, out events);
+		return events == null ? null : events.FirstOrDefault(e => e.EventID == EventLowEnergy.eventId);
 	}
 }
