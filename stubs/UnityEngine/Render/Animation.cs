@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Animation, AnimationClip, AnimationState, AnimationEvent.
-// Nothing is posed. An Animation keeps its clips and their states by name; a played state's time
+// A clip keeps Transform curves (SetCurve) and poses a game object's transforms at a time, without
+// blending; an Animation samples its enabled states in turn. An Animation keeps its clips and their states by name; a played state's time
 // runs with Time.time (times its speed), and a clip that does not loop stops at its length.
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +28,16 @@ namespace UnityEngine
 
 	public sealed class AnimationClip : Object
 	{
+		sealed class Curve
+		{
+			public string path;
+			public System.Type type;
+			public string property;
+			public AnimationCurve curve;
+		}
+
 		readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+		readonly List<Curve> m_Curves = new List<Curve>();
 
 		public float length;
 		public WrapMode wrapMode = WrapMode.Default;
@@ -40,6 +50,66 @@ namespace UnityEngine
 		public void AddEvent(AnimationEvent evt)
 		{
 			m_Events.Add(evt);
+		}
+
+		// Keeps a copy of the curve (a null curve removes it); the serialized "m_LocalPosition.x" is read
+		// as "localPosition.x". The length becomes the latest key time of all curves.
+		public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve)
+		{
+			if (propertyName.StartsWith("m_"))
+				propertyName = char.ToLowerInvariant(propertyName[2]) + propertyName.Substring(3);
+			m_Curves.RemoveAll(c => c.path == relativePath && c.type == type && c.property == propertyName);
+			if (curve != null)
+				m_Curves.Add(new Curve { path = relativePath, type = type, property = propertyName, curve = new AnimationCurve(curve.keys) });
+			length = 0f;
+			foreach (Curve c in m_Curves)
+			{
+				Keyframe[] keys = c.curve.keys;
+				if (keys.Length > 0)
+					length = Mathf.Max(length, keys[keys.Length - 1].time);
+			}
+		}
+
+		// Writes each Transform curve's value at the time (clamped into the clip) into the transform at its
+		// path under the object; a missing path or unknown property is skipped, turned rotations are normalised.
+		internal void Pose(GameObject go, float time)
+		{
+			time = Mathf.Clamp(time, 0f, length);
+			List<Transform> turned = new List<Transform>();
+			foreach (Curve c in m_Curves)
+			{
+				Transform t = c.type == typeof(Transform) ? go.transform.Find(c.path) : null;
+				if ((object)t == null)
+					continue;
+				float v = c.curve.Evaluate(time);
+				Vector3 p = t.localPosition;
+				Quaternion r = t.localRotation;
+				Vector3 s = t.localScale;
+				switch (c.property)
+				{
+					case "localPosition.x": p.x = v; break;
+					case "localPosition.y": p.y = v; break;
+					case "localPosition.z": p.z = v; break;
+					case "localRotation.x": r.x = v; break;
+					case "localRotation.y": r.y = v; break;
+					case "localRotation.z": r.z = v; break;
+					case "localRotation.w": r.w = v; break;
+					case "localScale.x": s.x = v; break;
+					case "localScale.y": s.y = v; break;
+					case "localScale.z": s.z = v; break;
+				}
+				t.localPosition = p;
+				t.localRotation = r;
+				t.localScale = s;
+				if (c.property.StartsWith("localRotation."))
+					turned.Add(t);
+			}
+			foreach (Transform t in turned)
+			{
+				Quaternion q = t.localRotation;
+				float m = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+				t.localRotation = m > 0f ? new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m) : Quaternion.identity;
+			}
 		}
 	}
 
@@ -273,9 +343,12 @@ namespace UnityEngine
 				s.time = 0f;
 		}
 
-		// Poses the object at the states' current times in Unity; nothing is posed here.
+		// Poses the object with each enabled state of some weight at its current time; no blending, the last wins.
 		public void Sample()
 		{
+			foreach (AnimationState s in m_States)
+				if (s.enabled && s.weight > 0f)
+					s.clip.Pose(gameObject, s.time);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the rendering and animation members of GameObject
-// (primitives and pose sampling). Nothing is drawn or posed.
+// (primitives and pose sampling). Nothing is drawn; a clip's Transform curves pose the transforms.
 namespace UnityEngine
 {
 	public enum PrimitiveType
@@ -31,9 +31,10 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Unity poses the object as the clip is at that time; there is no pose here.
+		// Poses the object and its children as the clip is at that time.
 		public void SampleAnimation(AnimationClip clip, float time)
 		{
+			clip.Pose(this, time);
 		}
 	}
 }
