@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Animation, AnimationClip, AnimationState, AnimationEvent.
-// A clip keeps Transform curves (SetCurve) and poses a game object's transforms at a time, without
-// blending; an Animation samples its enabled states in turn. An Animation keeps its clips and their states by name; a played state's time
-// runs with Time.time (times its speed), and a clip that does not loop stops at its length.
+// A clip keeps Transform curves (SetCurve) and poses a game object's transforms at a time; an Animation
+// samples its enabled states in turn, without blending. An Animation keeps its clips and their states by
+// name; a played state's time runs with Time.time (times its speed), and a clip that does not loop stops
+// at its length.
 using System.Collections;
 using System.Collections.Generic;
 
