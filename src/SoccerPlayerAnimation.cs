@@ -3,8 +3,10 @@ using UnityEngine;
 /// <summary>
 /// Drives one player's animation: config says what the next action is (kind, behaviour, point
 /// and direction of interest), PathFinder plans the path to it and AnimationQueue plays the clips
-/// on a timeline that PlayUpdate advances. The target action is the moment of contact with the
-/// ball; the callbacks tell the keeper's catch and repel.
+/// on a timeline that PlayUpdate advances. The player runs towards the point of interest; the
+/// target action (the moment PlayerFieldStates ask for it) plays the clip that ends in the
+/// action's contact, placed so that the contact lands on the point, and the queue's target event
+/// tells the contact. The callbacks tell the keeper's catch and repel.
 /// </summary>
 public class SoccerPlayerAnimation : MonoBehaviour
 {
@@ -27,19 +29,21 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Kind of contact an animation ends in; AnimationData.targetType holds these values.
+	/// Kind of contact an animation ends in; AnimationData.targetType holds these values. The clips
+	/// mark a foot contact with 1 and a hand contact with 2 or 7; AnimationQueue marks the
+	/// celebrations 10 and the damns 11.
 	/// </summary>
 	public enum TargetActionType
 	{
-		NONE,
-		KICK,
-		HEADER,
-		STOP,
-		CATCH,
-		REPEL,
-		DODGE,
-		CELEBRATE,
-		DAMN
+		NONE = 0,
+		KICK = 1,
+		CATCH = 2,
+		HEADER = 3,
+		STOP = 4,
+		DODGE = 5,
+		REPEL = 7,
+		CELEBRATE = 10,
+		DAMN = 11
 	}
 
 	/// <summary>
@@ -63,7 +67,6 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	private Action nextAction = Action.NONE;
 	private bool timelineRunning;
 	private float timeline;
-	private float timelineLength = 1f;
 
 	private Vector2 hitDirection;
 	private float hitForce;
@@ -78,6 +81,10 @@ public class SoccerPlayerAnimation : MonoBehaviour
 		if (pathFinder != null)
 		{
 			pathFinder.Init(animationQueue);
+		}
+		if (animationQueue != null)
+		{
+			animationQueue.StartRig();
 		}
 	}
 
@@ -123,18 +130,27 @@ public class SoccerPlayerAnimation : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Length of the planned path (0 with no path).
+	/// </summary>
+	private float PathLength()
+	{
+		return animationQueue != null ? animationQueue.GetPathTime() : 0f;
+	}
+
 	public float GetTimelineNormalized()
 	{
-		return timelineLength > 0f ? Mathf.Clamp01(timeline / timelineLength) : 0f;
+		return PathLength() > 0f ? Mathf.Clamp01(timeline / PathLength()) : 0f;
 	}
 
 	public void SetTimelineNormalized(float normalized)
 	{
-		SetTimeline(normalized * timelineLength);
+		SetTimeline(normalized * PathLength());
 	}
 
 	/// <summary>
-	/// Advances the timeline; the action queued by NextAction starts when the current one is over.
+	/// Advances the timeline, holding the end of the path (past it AnimationQueue would go back
+	/// to its first clip); the action queued by NextAction starts when the path is over.
 	/// </summary>
 	public void PlayUpdate(float deltaTime)
 	{
@@ -142,17 +158,20 @@ public class SoccerPlayerAnimation : MonoBehaviour
 		{
 			return;
 		}
-		SetTimeline(timeline + deltaTime);
-		if (timeline >= timelineLength && nextAction != Action.NONE)
+		SetTimeline(Mathf.Min(timeline + deltaTime, PathLength()));
+		if (timeline >= PathLength() && nextAction != Action.NONE)
 		{
 			DoNowAction(nextAction);
 			nextAction = Action.NONE;
 		}
 	}
 
+	/// <summary>
+	/// Poses the player on the path; a player with no path stays as he is.
+	/// </summary>
 	public void UpdateSkinning()
 	{
-		if (animationQueue != null)
+		if (animationQueue != null && animationQueue.queueData.Count > 0)
 		{
 			animationQueue.UpdateRig();
 		}
@@ -167,28 +186,74 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies the config of a DYNAMIC action: the path runs from where the player stands to the
-	/// point of interest, facing the direction of interest.
+	/// Applies the config: the path runs from where the player stands to the point of interest,
+	/// in the steps of the PathFinder's movement, and the clip that ends in the action's contact
+	/// is kept for the target action, to meet the point in the direction of interest within
+	/// config.inTime. With no such clip the player gets no path.
 	/// </summary>
 	public void DynamicConfiguration()
 	{
-		if (pathFinder != null)
-		{
-			pathFinder.SetFrom(transform.position, transform.forward);
-			pathFinder.SetTo(config.interestPoint, config.interestDirection);
-		}
 		nextAction = Action.NONE;
 		currentAction = config.action == Action.NONE ? Action.RUN : currentAction;
+		string target = TargetAnimation(config.action);
+		if (pathFinder == null || target == null)
+		{
+			return;
+		}
+		Vector3 toPoint = config.interestPoint - transform.position;
+		toPoint.y = 0f;
+		Vector3 runDirection = toPoint.sqrMagnitude > 0f ? toPoint.normalized : transform.forward;
+		pathFinder.SetFrom(transform.position, runDirection);
+		pathFinder.SetTo(config.interestPoint, config.interestDirection);
+		pathFinder.SetTargetAnimation(target);
+		animationQueue.ResetPath();
+		animationQueue.setCurrentTransformPathStart(transform.position, Quaternion.LookRotation(runDirection, Vector3.up));
+		pathFinder.CalcPathSimple(0f, false, config.inTime);
+		SetTimeline(0f);
 	}
 
 	/// <summary>
-	/// Starts the action at once, cutting the current one.
+	/// Identifier (name less its foot suffix) of the first clip whose contact is the action's;
+	/// null when the rig holds none.
+	/// </summary>
+	private string TargetAnimation(Action action)
+	{
+		TargetActionType contact;
+		switch (action)
+		{
+		case Action.KICK: contact = TargetActionType.KICK; break;
+		case Action.HEADSHOT: contact = TargetActionType.HEADER; break;
+		case Action.STOPBALL: contact = TargetActionType.STOP; break;
+		case Action.TRY:
+		case Action.CATCH: contact = TargetActionType.CATCH; break;
+		case Action.REPEL: contact = TargetActionType.REPEL; break;
+		case Action.DODGE:
+		case Action.DODGEHIT: contact = TargetActionType.DODGE; break;
+		case Action.CELEBRATE: contact = TargetActionType.CELEBRATE; break;
+		case Action.DAMN: contact = TargetActionType.DAMN; break;
+		default: return null;
+		}
+		for (int i = 0; animationQueue != null && i < animationQueue.getAnimationDataCount(); i++)
+		{
+			if (animationQueue.getAnimationTargetType(i) == (int)contact)
+			{
+				return animationQueue.getAnimationIdentifier(i);
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Starts the action at once, cutting the current path where the player stands.
 	/// </summary>
 	public void DoNowAction(Action action)
 	{
 		currentAction = action;
 		config.action = action;
-		timeline = 0f;
+		if (animationQueue != null)
+		{
+			animationQueue.CutNow(true, transform);
+		}
 	}
 
 	public void NextAction(Action action)
@@ -203,6 +268,15 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	public void DoTargetAction()
 	{
 		currentAction = config.action;
+		if (pathFinder != null && pathFinder.hasSavedPath())
+		{
+			// The contact clip starts from where the run has brought the player, easing onto
+			// the place from which its contact lands on the point.
+			animationQueue.ResetPath();
+			pathFinder.SetSavedPath();
+			animationQueue.CorrectPathStartPointError(transform.position);
+			timeline = animationQueue.GetTimeline();
+		}
 		if (currentAction == Action.CATCH && OnBallInHands != null)
 		{
 			OnBallInHands();

@@ -46,13 +46,52 @@ public class FieldTests : System.IDisposable
 		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 	}
 
-	// A player prefab: animation parts, renderers and the pelvis collider.
+	// A clip of the player's rig (the model's art): the mover carries its root movement; a clip
+	// that ends in a contact holds the contact point in the target, and in the target's scale the
+	// contact frame (at 120 frames a second), the contact type and the action after it.
+	static AnimationClip Clip(string name, float length, Vector3 move, float contactTime = 0f, Vector3 contact = default(Vector3))
+	{
+		AnimationClip clip = new AnimationClip { name = name };
+		clip.SetCurve("rig/mover", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, length, move.x));
+		clip.SetCurve("rig/mover", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0f, 0f, length, move.z));
+		if (contactTime > 0f)
+		{
+			foreach (var value in new[] { ("localPosition.x", contact.x), ("localPosition.y", contact.y), ("localPosition.z", contact.z), ("localScale.x", contactTime * 120f), ("localScale.y", 1f) })
+				clip.SetCurve("rig/target", typeof(Transform), value.Item1, AnimationCurve.Linear(0f, value.Item2, length, value.Item2));
+		}
+		return clip;
+	}
+
+	// A player prefab: the rig with its clips (a run, the sidesteps PathFinder names and a kick
+	// whose contact is 0.7 m ahead at 0.4 s), the path finder's run, renderers and the pelvis
+	// collider.
 	static GameObject Body()
 	{
 		GameObject body = new GameObject("body");
 		body.AddComponent<SoccerPlayerAnimation>();
-		body.AddComponent<AnimationQueue>();
-		body.AddComponent<PathFinder>();
+		Animation clips = body.AddComponent<Animation>();
+		foreach (AnimationClip clip in new[] {
+			Clip("LodA_Run_RL", 0.3f, new Vector3(0f, 0f, 2.1f)), Clip("LodA_Run_LR", 0.3f, new Vector3(0f, 0f, 2.1f)),
+			Clip("LodA_SideMovement_RL", 0.3f, new Vector3(-0.5f, 0f, 0f)), Clip("LodA_SideMovement_LR", 0.3f, new Vector3(0.5f, 0f, 0f)),
+			Clip("LodA_KickT1C01_LL", 0.8f, new Vector3(0f, 0f, 0.6f), 0.4f, new Vector3(0.15f, 0.11f, 0.7f)),
+			Clip("LodA_KickT1C01_RR", 0.8f, new Vector3(0f, 0f, 0.6f), 0.4f, new Vector3(-0.15f, 0.11f, 0.7f)) })
+			clips.AddClip(clip, clip.name);
+		AnimationQueue queue = body.AddComponent<AnimationQueue>();
+		queue.rigRoot = new GameObject("rig").transform;
+		queue.rigRoot.parent = body.transform;
+		Transform Bone(string name)
+		{
+			Transform bone = new GameObject(name).transform;
+			bone.parent = queue.rigRoot;
+			return bone;
+		}
+		queue.mover = Bone("mover");
+		queue.target = Bone("target");
+		queue.rightShoulder = Bone("rightShoulder");
+		queue.leftShoulder = Bone("leftShoulder");
+		queue.rightAnkle = Bone("rightAnkle");
+		queue.leftAnkle = Bone("leftAnkle");
+		body.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
 		Serialized(body.AddComponent<PlayerRenderersCtrl>(), "renderersGroups", new PlayerRenderersCtrl.PlayerRenderers[0]);
 		GameObject pelvis = new GameObject("pelvis");
 		pelvis.transform.parent = body.transform;
@@ -125,27 +164,32 @@ public class FieldTests : System.IDisposable
 		return field;
 	}
 
-	// The human plays the ball along the ground towards a teammate: the field AI sends the
-	// teammate to the point where he meets the ball, he plays his kick as the ball gets there, and
-	// at the contact (the animation's target event) the AI kicks the ball on towards the goal.
+	// The human plays the ball along the ground past a teammate: the field AI sends the teammate
+	// to the point where he meets the ball, he runs there on his rig's clips, plays his kick as the
+	// ball gets there, and at the contact (the kick clip's target event) the AI kicks the ball on
+	// towards the goal.
 	[Fact]
-	public void FieldAiSendsTheTeammateToMeetThePassAndKicksItOn()
+	public void FieldAiRunsTheTeammateToMeetThePassAndKicksItOn()
 	{
 		GameObject ball;
 		PredictBallTrajectory predictor;
 		SoccerPlayingField field = BuildField(out ball, out predictor);
 		GameObject mate = MatchResourcesManager.Instance.GetObjectByID("Teammate");
-		mate.transform.position = new Vector3(-12f, 0f, 1f);
+		mate.transform.position = new Vector3(-9f, 0f, 5f);
+		mate.transform.rotation = Quaternion.LookRotation(Vector3.back);
+		Vector3 start = mate.transform.position;
 		ball.transform.position = new Vector3(0f, 0.11f, 0f);
 		predictor.PredictPlayerShoot(new Vector3(-12f, 0f, 0f), Vector2.zero, Vector3.zero, Vector3.zero, ball.transform.position, Vector3.zero);
 
-		// As the shot's commands do: the AI simulation, then the ball on its path and the play.
+		// As the shot's commands do: the AI simulation, then the ball on its path, the play and
+		// the players' animation timelines.
 		field.StartAISimulation(0);
 		int length;
 		BallPrediction.PredictionResultType end;
 		BallPrediction.PredictionValues[] pass = predictor.GetPredictionPlayerShoot(out length, out end);
 		ball.GetComponent<BallForcesSystem>().StartSystemKinematic(ref pass, length, Vector3.zero, false);
 		field.PlaySimulation();
+		field.StartAIAnimationsTimeline();
 		// Each prediction gives the ball back to MatchResourcesManager, whose release puts it
 		// away (inactive); it is lent again to stay in play.
 		MatchResourcesManager.Instance.GetObjectByID("Ball");
@@ -153,17 +197,20 @@ public class FieldTests : System.IDisposable
 		FieldPlayer chaser = mate.GetComponent<FieldPlayer>();
 		Vector3 meet = chaser.AnimationRef.PlayerAnimationRef.pathFinder.positionB;
 		Assert.Equal(AI.PlayerFieldStates.ChaseInterceptPoint.ID, chaser.CurrentStateID);
-		Assert.InRange(meet.x, -11f, -1f);
+		Assert.InRange(meet.x, -12f, -1f);
 		Assert.InRange(meet.z, -0.5f, 0.5f);
 
 		for (int frame = 0; frame < 300 && chaser.AnimationRef.PlayerAnimationRef.currentAction != SoccerPlayerAnimation.Action.KICK; frame++)
 			Host.Frame();
-		Assert.InRange(ball.transform.position.x - meet.x, -1f, 1f);
+		Assert.True(Vector3.Distance(mate.transform.position, meet) < Vector3.Distance(start, meet) - 1f);
 
-		chaser.AnimationQueueEvent(new AnimationEventInfo());
-		for (int frame = 0; frame < 60; frame++)
+		for (int frame = 0; frame < 120 && chaser.CurrentStateID != AI.PlayerFieldStates.KickBall.ID; frame++)
 			Host.Frame();
 		Assert.Equal(AI.PlayerFieldStates.KickBall.ID, chaser.CurrentStateID);
+		Assert.InRange(ball.transform.position.x - meet.x, -1f, 1f);
+		Assert.InRange(Vector3.Distance(mate.transform.position, meet), 0f, 1.5f);
+		for (int frame = 0; frame < 60; frame++)
+			Host.Frame();
 		Assert.True(ball.transform.position.x < meet.x - 10f);
 	}
 
