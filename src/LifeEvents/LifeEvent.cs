@@ -656,10 +656,7 @@ namespace LifeEvents
         /// </summary>
         public static void SetFavelasBaseRequirements(ref LifeEventDefaultRequirements requirements)
         {
-            requirements.InvolvedTeam = GetPlayerClubTeam();
-            requirements.InvolvedContract = GetPlayerClubContract();
-            requirements.ProfessionalTeam = false;
-            requirements.TeamType = FootballManagement.TeamType.Street;
+            SetStreetBaseRequirements(ref requirements);
             requirements.InitialLeagueLevel = 2;
         }
 
