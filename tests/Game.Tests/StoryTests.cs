@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using FootballManagement;
 using LifeEvents;
 using UnityEngine;
@@ -16,15 +15,7 @@ public class StoryTests
 	// A career (its main player, as a new game makes it) in the tutorial_start state, intro storyline at 1.
 	static void CareerInTutorialStart()
 	{
-		ManagementDataManager m = ManagementDataManager.GetInstance();
-		if (m.MainPlayer == null)
-		{
-			GameData.GameDataInfo game = new GameData.GameDataInfo();
-			game.currentCalendarTime = new WeekOfYear() { year = 1, week = 1 };
-			game.competitionsVersionsInYears = new List<int>() { 1 };
-			m.selectedGame = new GameData(game);
-			MainPlayerGeneration.GenerateMainPlayer();
-		}
+		TrainingTests.MainPlayer();
 		FSM.Instance.Init();
 		if (!FSM.Instance.System.IsInitialized() || FSM.Instance.CurrentState.stateID != "tutorial_start")
 			FSM.Instance.System.Init("tutorial_start", new FSMConsistencyCheck());
