@@ -1,25 +1,240 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UIMenu;
 using UnityEngine;
 using UnityEngine.StandIn;
 
-// Does Unity's part for the game: starts the first scene, then runs a bounded number of frames
-// (the first argument, default 600) and prints the scenes loaded and the FSM states entered.
+// Does Unity's part for the game: starts the first scene, runs a bounded number of frames (the first argument,
+// default 600), then takes the user's taps and typing as commands on standard input, one a line, until the input
+// ends; then it quits as Unity does and prints the scenes loaded and the FSM states entered.
 public static class Program
 {
+	// Frames that run after a tap or a typing, for the game to answer.
+	const int AnswerFrames = 60;
+
+	static Boot boot;
+	static bool failed;
+
 	public static int Main(string[] args)
 	{
 		int frames = 600;
 		if (args.Length > 0 && !int.TryParse(args[0], out frames))
 		{
-			Console.Error.WriteLine("usage: player [frames]");
+			Console.Error.WriteLine("usage: player [frames] < commands");
 			return 2;
 		}
-		Boot boot = new Boot(Console.WriteLine);
+		boot = new Boot(Console.WriteLine);
 		boot.Start();
 		boot.Run(frames);
 		if (boot.Missing != null)
 			return 1;
+		for (string line = Console.In.ReadLine(); line != null && !Host.QuitRequested; line = Console.In.ReadLine())
+			Command(line.Trim());
+		// The user leaves: the game is paused, then quits, as on the device.
+		Host.SendToAll("OnApplicationPause", true);
+		Host.SendToAll("OnApplicationQuit", null);
 		Console.WriteLine("player: ran " + Time.frameCount + " frames, states: " + string.Join(" -> ", boot.States));
-		return Host.LastException == null ? 0 : 1;
+		return Host.LastException == null && !failed ? 0 : 1;
+	}
+
+	// press PATH HANDLER [ARG] | set PATH VALUE | frames N | show | # comment
+	static void Command(string line)
+	{
+		if (line.Length == 0 || line.StartsWith("#"))
+			return;
+		string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		int count;
+		if (words[0] == "press" && words.Length >= 3)
+		{
+			string[] rest = words[2].Split(new[] { ' ' }, 2);
+			Press(words[1], rest[0], rest.Length > 1 ? rest[1] : null);
+		}
+		else if (words[0] == "set" && words.Length == 3)
+			Set(words[1], words[2]);
+		else if (words[0] == "frames" && words.Length == 2 && int.TryParse(words[1], out count))
+			boot.Run(count);
+		else if (words[0] == "show" && words.Length == 1)
+			Show();
+		else
+			Fail("unknown command: " + line);
+	}
+
+	static void Fail(string message)
+	{
+		Console.WriteLine("player: " + message);
+		failed = true;
+	}
+
+	// A tap on a button: the handler that the prefab wires to it runs on the object, as SendMessage delivers it.
+	static void Press(string path, string handler, string arg)
+	{
+		GameObject go = Find(path);
+		if (go == null)
+			return;
+		MethodInfo method = go.GetComponents<MonoBehaviour>().Select(mb => Handler(mb.GetType(), handler)).FirstOrDefault(m => m != null);
+		if (method == null)
+		{
+			Fail("no handler " + handler + " on " + path);
+			return;
+		}
+		object value;
+		if (!Argument(method, arg, out value))
+			return;
+		Console.WriteLine("> press " + path + " " + handler + (arg == null ? "" : " " + arg));
+		go.SendMessage(handler, value);
+		boot.Run(AnswerFrames);
+	}
+
+	// The argument as the handler takes it: an int when it parses, a bool, an object's path, else the text.
+	static bool Argument(MethodInfo method, string arg, out object value)
+	{
+		value = null;
+		ParameterInfo[] parameters = method.GetParameters();
+		if (arg == null || parameters.Length == 0)
+			return true;
+		Type type = parameters[0].ParameterType;
+		int number;
+		bool flag;
+		if (type == typeof(GameObject))
+			value = Find(arg);
+		else if (type == typeof(bool) && bool.TryParse(arg, out flag))
+			value = flag;
+		else if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+			value = number;
+		else
+			value = arg;
+		if (value != null && !type.IsInstanceOfType(value))
+		{
+			Fail(method.Name + " takes " + type.Name + ", not " + arg);
+			return false;
+		}
+		return value != null;
+	}
+
+	static MethodInfo Handler(Type type, string name)
+	{
+		for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+		{
+			MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
+			if (method != null)
+				return method;
+		}
+		return null;
+	}
+
+	// Typing into a field, a tap on a toggle, a drag of a slider, a choice in a list: the value changes and the
+	// widget's change event runs. A page whose prefab wires a text field to a handler of its own (PATH is the
+	// page and that handler) gets the typing through a field wired to it.
+	static void Set(string path, string text)
+	{
+		int slash = path.LastIndexOf('/');
+		GameObject go = Find(path, slash < 0);
+		if (go == null && slash > 0)
+		{
+			GameObject page = Find(path.Substring(0, slash));
+			string handler = path.Substring(slash + 1);
+			if (page == null)
+				return;
+			MonoBehaviour owner = page.GetComponents<MonoBehaviour>().FirstOrDefault(mb => Handler(mb.GetType(), handler) != null);
+			if (owner == null)
+			{
+				Fail("no " + handler + " under " + path.Substring(0, slash));
+				return;
+			}
+			go = new GameObject(handler);
+			go.transform.parent = page.transform;
+			go.AddComponent<UIInput>().onSubmit.Add(new EventDelegate(owner, handler));
+		}
+		if (go == null)
+			return;
+		Console.WriteLine("> set " + path + " " + text);
+		UIInput input = go.GetComponent<UIInput>();
+		UIToggle toggle = go.GetComponent<UIToggle>();
+		UISlider slider = go.GetComponent<UISlider>();
+		UIPopupList list = go.GetComponent<UIPopupList>();
+		bool on;
+		float amount;
+		if (input != null)
+		{
+			input.value = text;
+			input.Submit();
+		}
+		else if (toggle != null && bool.TryParse(text, out on))
+			toggle.value = on;
+		else if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out amount))
+			slider.value = amount;
+		else if (list != null)
+			list.value = text;
+		else
+		{
+			Fail("nothing at " + path + " takes " + text);
+			return;
+		}
+		boot.Run(AnswerFrames);
+	}
+
+	// The active object at PATH: a page (an active object of that name under UI Root, else a scene's root
+	// object), then its children as Transform.Find takes them.
+	static GameObject Find(string path, bool report = true)
+	{
+		int slash = path.IndexOf('/');
+		string first = slash < 0 ? path : path.Substring(0, slash);
+		GameObject uiRoot = GameObject.Find("UI Root");
+		GameObject go = uiRoot == null ? null
+			: uiRoot.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(o => o.name == first && o != uiRoot);
+		if (go == null)
+			go = GameObject.Find(first);
+		if (go != null && slash >= 0)
+		{
+			Transform child = go.transform.Find(path.Substring(slash + 1));
+			go = child == null ? null : child.gameObject;
+		}
+		if (go != null && go.activeInHierarchy)
+			return go;
+		if (report)
+			Fail("no active object at " + path);
+		return null;
+	}
+
+	// What the user sees: the state, each page shown with its labels' texts, and the page's tap handlers.
+	static void Show()
+	{
+		Console.WriteLine("> show");
+		Console.WriteLine("state: " + boot.States.LastOrDefault());
+		GameObject uiRoot = GameObject.Find("UI Root");
+		if (uiRoot == null)
+			return;
+		foreach (IMenuContent page in uiRoot.GetComponentsInChildren<IMenuContent>())
+		{
+			Console.WriteLine("page: " + page.name + " (" + page.GetType().Name + ")");
+			foreach (UILabel label in page.GetComponentsInChildren<UILabel>())
+				if (!string.IsNullOrEmpty(label.text))
+					Console.WriteLine("  label " + PathOf(label.transform, page.transform) + ": " + label.text);
+			List<string> handlers = new List<string>();
+			for (Type type = page.GetType(); type != typeof(IMenuContent); type = type.BaseType)
+				foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					if (m.Name.StartsWith("On") && IsTapHandler(m) && !handlers.Any(h => h.Split(' ')[0] == m.Name))
+						handlers.Add(m.Name + string.Concat(m.GetParameters().Select(p => " " + p.ParameterType.Name)));
+			foreach (string h in handlers)
+				Console.WriteLine("  handler " + h);
+		}
+	}
+
+	static bool IsTapHandler(MethodInfo m)
+	{
+		ParameterInfo[] p = m.GetParameters();
+		return p.Length == 0 || (p.Length == 1 && new[] { typeof(int), typeof(string), typeof(bool), typeof(GameObject) }.Contains(p[0].ParameterType));
+	}
+
+	static string PathOf(Transform t, Transform page)
+	{
+		string path = t.name;
+		for (Transform p = t.parent; p != null && p != page.parent; p = p.parent)
+			path = p.name + "/" + path;
+		return path;
 	}
 }
