@@ -20,8 +20,10 @@ public sealed class Boot : IObserver<int>
 			new[] { "SoccerBaker", "TextureBaker", "SoccerNameBaker", "SoccerBaker" } } },
 		{ "Loading", new[] { new[] { "Loading", "Loading" } } },
 		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
-			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" },
-			new[] { "MenuContentInitializer", "MenuContentInitializer" } } },
+			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "CameraManager", "PlayerCameraManager" },
+			new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" },
+			new[] { "MenuContentInitializer", "MenuContentInitializer" }, new[] { "Music", "MusicAudioSourceInit" },
+			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };

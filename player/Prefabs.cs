@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 using System.Text.Json;
 using Blendshape;
 using UnityEngine;
@@ -10,7 +12,7 @@ using UnityEngine.StandIn;
 /// <summary>
 /// What the editor holds and the host does not get written (prefabs, scene objects' settings), built of blank parts:
 /// the footballer rigs that the first scene's TagBag names (the renderers, blend-shapers and LODs the scripts reach),
-/// the main menu's page prefabs, and the settings of first-scene objects. Given to Resources.Load through
+/// every menu prefab that the game's subsistem and content tables name, and the settings of scene objects. Given to Resources.Load through
 /// Host.AssetProvider.
 /// </summary>
 public static class Prefabs
@@ -32,30 +34,71 @@ public static class Prefabs
 			return new Mesh { name = name };
 		if (type == typeof(Texture2D) || type == typeof(Texture))
 			return new Texture2D(1, 1) { name = name };
-		KeyValuePair<Type, string> page;
-		bool isPage = pages.TryGetValue(path, out page);
-		if (!(isPage || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
+		List<string> contents;
+		bool isMenu = menus.TryGetValue(path, out contents);
+		if (!(isMenu || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = isPage ? Page(path, page.Key, page.Value) : Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isMenu ? Menu(path, contents) : Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
-	// The menu pages that the main menu shows, each a prefab of its own: the page's class and content id.
-	static readonly Dictionary<string, KeyValuePair<Type, string>> pages = new Dictionary<string, KeyValuePair<Type, string>>
-	{
-		{ StaticConf.Game.MenuSubsistem.subsistemMainMenu, new KeyValuePair<Type, string>(typeof(UIMenu.MainMenuContent), "MainMenuContent") },
-		{ StaticConf.Game.MenuContentResources.MainBackgroundContentPrefab, new KeyValuePair<Type, string>(typeof(UIMenu.MainBackgroundContent), "MainBackgroundMenuContent") },
-	};
+	// Each prefab path that the subsistem and content tables name (StaticConf.Game.MenuSubsistem and
+	// MenuContentResources, the Menu and the Game scene's), with the content ids that a table maps to it; the
+	// tables key on the hashes of the MenuContentsId and PopupContentsId constants.
+	static readonly Dictionary<string, List<string>> menus = Menus();
 
-	// A page prefab: the subsystem that puts it under "UI Root", and the page with blank widgets; its atlas
-	// configurator lists the atlases that Conf/Atlas/AtlasConf names for the content, each a blank UIAtlas.
-	static GameObject Page(string path, Type type, string contentId)
+	static Dictionary<string, List<string>> Menus()
+	{
+		Dictionary<int, string> ids = new Dictionary<int, string>();
+		foreach (Type names in new[] { typeof(StaticConf.Game.MenuContentsId), typeof(StaticConf.Game.PopupContentsId) })
+		{
+			foreach (FieldInfo f in names.GetFields(BindingFlags.Public | BindingFlags.Static))
+				ids[((string)f.GetValue(null)).GetHashCode()] = (string)f.GetValue(null);
+		}
+		Dictionary<string, List<string>> menus = new Dictionary<string, List<string>>();
+		foreach (Type tables in new[] { typeof(StaticConf.Game.MenuSubsistem), typeof(StaticConf.Game.MenuContentResources) })
+		{
+			foreach (FieldInfo f in tables.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+			{
+				foreach (KeyValuePair<int, string> entry in f.GetValue(null) as Dictionary<int, string> ?? new Dictionary<int, string>())
+				{
+					List<string> contents;
+					if (!menus.TryGetValue(entry.Value, out contents))
+						menus[entry.Value] = contents = new List<string>();
+					if (!contents.Contains(ids[entry.Key]))
+						contents.Add(ids[entry.Key]);
+				}
+			}
+		}
+		return menus;
+	}
+
+	// A subsistem prefab: the subsistem that puts it under "UI Root" and one page for each of its content ids.
+	static GameObject Menu(string path, List<string> contents)
 	{
 		GameObject root = Host.NewPrefab(path);
-		UIMenu.IMenuSubsistem subsistem = root.AddComponent<UIMenu.IMenuSubsistem>();
-		Component page = Child(root, type.Name).AddComponent(type);
+		UIMenu.MenuSubsistem subsistem = root.AddComponent<UIMenu.MenuSubsistem>();
+		List<UIMenu.IMenuContent> pages = new List<UIMenu.IMenuContent>();
+		foreach (string contentId in contents)
+		{
+			Type type = PageClass(contentId);
+			if (type != null)
+				pages.Add(Page(root, type, contentId));
+		}
+		Set(subsistem, "parentName", "UI Root");
+		Set(subsistem, "menuContents", pages.ToArray());
+		Fill(subsistem, 0);
+		return root;
+	}
+
+	// A page of the content id, with blank widgets; its atlas configurator lists the atlases that
+	// Conf/Atlas/AtlasConf names for the content, each a blank UIAtlas.
+	static UIMenu.IMenuContent Page(GameObject root, Type type, string contentId)
+	{
+		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
+		page.contentIdName = contentId;
 		Fill(page, 2);
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
@@ -75,10 +118,99 @@ public static class Prefabs
 			}
 		}
 		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
-		Set(subsistem, "parentName", "UI Root");
-		Set(subsistem, "menuContent", page);
-		Fill(subsistem, 0);
-		return root;
+		return page;
+	}
+
+	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
+	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for.
+	static Type PageClass(string contentId)
+	{
+		Type asked;
+		Type[] types = Array.FindAll(typeof(UIMenu.IMenuContent).Assembly.GetTypes(), t => typeof(UIMenu.IMenuContent).IsAssignableFrom(t) && !t.IsAbstract);
+		return Array.Find(types, t => t.Name == contentId) ?? Array.Find(types, t => Registers(t, contentId))
+			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null);
+	}
+
+	static bool Registers(Type type, string contentId)
+	{
+		MethodInfo register = type.GetMethod("RegisterMenuContentId", BindingFlags.Instance | BindingFlags.NonPublic);
+		if (register.DeclaringType != type)
+			return false;
+		UIMenu.IMenuContent page = (UIMenu.IMenuContent)RuntimeHelpers.GetUninitializedObject(type);
+		page.contentIdName = string.Empty;
+		try
+		{
+			register.Invoke(page, null);
+		}
+		catch (TargetInvocationException)
+		{
+			return false;
+		}
+		return (int)GetField(page, "contentId") == contentId.GetHashCode();
+	}
+
+	static Dictionary<string, Type> asked;
+
+	// The page classes that the code's GetMenuContent<T> calls ask for, by the content id whose hash they take
+	// (the string that the method's IL loads last before the call).
+	static Dictionary<string, Type> AskedFor()
+	{
+		if (asked != null)
+			return asked;
+		asked = new Dictionary<string, Type>();
+		Dictionary<short, OpCode> codes = new Dictionary<short, OpCode>();
+		foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+		{
+			OpCode code = (OpCode)f.GetValue(null);
+			codes[code.Value] = code;
+		}
+		BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+		{
+			foreach (MethodBase m in Array.ConvertAll(t.GetMethods(all), m => (MethodBase)m))
+			{
+				byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+				string last = null;
+				for (int i = 0; i < il.Length;)
+				{
+					OpCode code = codes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
+					i += code.Size;
+					int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+					if (code == OpCodes.Ldstr)
+						last = m.Module.ResolveString(token);
+					if ((code == OpCodes.Call || code == OpCodes.Callvirt) && last != null)
+					{
+						MethodBase called = m.Module.ResolveMethod(token, t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null);
+						if (called.Name == "GetMenuContent" && called.IsGenericMethod && !asked.ContainsKey(last))
+							asked[last] = called.GetGenericArguments()[0];
+					}
+					i += Operand(code.OperandType, il, i);
+				}
+			}
+		}
+		return asked;
+	}
+
+	static int Operand(OperandType type, byte[] il, int at)
+	{
+		switch (type)
+		{
+			case OperandType.InlineNone:
+				return 0;
+			case OperandType.ShortInlineBrTarget:
+			case OperandType.ShortInlineI:
+			case OperandType.ShortInlineVar:
+				return 1;
+			case OperandType.InlineVar:
+				return 2;
+			case OperandType.InlineI8:
+			case OperandType.InlineR:
+				return 8;
+			case OperandType.InlineSwitch:
+				return 4 + 4 * BitConverter.ToInt32(il, at);
+			default:
+				return 4;
+		}
 	}
 
 	/// <summary>As Unity deserializes an asset: each serialized field that it leaves empty is a blank part.</summary>
@@ -132,11 +264,18 @@ public static class Prefabs
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
-		// The menu scene's components that the game finds by id: the objects of the scene of that name.
+		// The menu scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the
+		// scene of that name.
 		if (go.name == "GameComponentsConfigurator")
-			go.GetComponent<GameComponentsConfigurator>().AddGameComponent("PlayerMenuManager", scene.Find(o => o.name == "PlayerMenuManager"));
+		{
+			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
+				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
+		}
 		if (go.name == "MenuContentInitializer")
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
+		for (int i = go.name == "Stadium" ? 1 : 4; i < 4; i++)
+			go.AddComponent<AudioSource>();
 		if (go.name != "SoccerBaker")
 			return;
 		// The bakers render through the camera on their object; the settings are the four bakes the game names,
