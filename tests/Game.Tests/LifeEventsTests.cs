@@ -48,10 +48,7 @@ public class LifeEventsTests
 		ManagementScheduler.HandleDataOnPrePlayMatch();
 		MenusTests.Reset();
 		MenusTests.LoadMenuScene();
-		PageMatchSelectorContent page = new GameObject("PageMatchSelectorContent").AddComponent<PageMatchSelectorContent>();
-		MenusTests.Set(MenusTests.Widget<UIMatchSelectorEventManager>(page, "matchEventManager"), "matchEventInfo", new MatchEventInfo[0]);
-		MenusTests.Widget<UIMatchSelectorEventInfo>(page, "eventInfo");
-		page.contentIdName = string.Empty;
+		PageMatchSelectorContent page = (PageMatchSelectorContent)Object.Instantiate(((GameObject)Prefabs.Provide(StaticConf.Game.MenuSubsistem.subsistemMatchSelector, typeof(GameObject))).GetComponentsInChildren<PageMatchSelectorContent>(true)[0]);
 		page.Initialize();
 		page.IS_ACTIVE = true;
 		LifeEventsManager.Instance.Init();

@@ -31,11 +31,7 @@ public class SocialTests
 			Set(blocker.AddComponent<MenuCollider>(), "col", blocker.AddComponent<BoxCollider>());
 			blocker.SetActive(true);
 		}
-		GameObject go = new GameObject("PageMultiplayerMenuContent");
-		PageMultiplayerMenuContent page = go.AddComponent<PageMultiplayerMenuContent>();
-		Set(page, "m_loginButton", new GameObject("Login"));
-		Set(page, "m_multiplayerButtonsContainer", new GameObject("Buttons"));
-		page.contentIdName = string.Empty;
+		PageMultiplayerMenuContent page = (PageMultiplayerMenuContent)Object.Instantiate(((GameObject)Prefabs.Provide(StaticConf.Game.MenuSubsistem.subsistemMultiplayerMenu, typeof(GameObject))).GetComponentsInChildren<PageMultiplayerMenuContent>(true)[0]);
 		page.Initialize();
 
 		page.OnFacebookLoginClick();
@@ -44,7 +40,7 @@ public class SocialTests
 
 		Assert.True(UIController.Menu.IsInputEnable);
 		Assert.False(SocialManager.Instance.IsLogged(SocialNetwork.Facebook));
-		Object.DestroyImmediate(go);
+		Object.DestroyImmediate(page.gameObject);
 	}
 
 	// A menu's loading asks for an interstitial (the SDK started as the main menu does): the loading
