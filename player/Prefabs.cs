@@ -99,7 +99,7 @@ public static class Prefabs
 	{
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
 		page.contentIdName = contentId;
-		Fill(page, 2);
+		Fill(page, 4);
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
 		{
@@ -158,37 +158,53 @@ public static class Prefabs
 		if (asked != null)
 			return asked;
 		asked = new Dictionary<string, Type>();
-		Dictionary<short, OpCode> codes = new Dictionary<short, OpCode>();
-		foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
-		{
-			OpCode code = (OpCode)f.GetValue(null);
-			codes[code.Value] = code;
-		}
-		BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+			foreach (KeyValuePair<MethodBase, string> call in Calls(t))
+				if (call.Key.Name == "GetMenuContent" && call.Key.IsGenericMethod && call.Value != null && !asked.ContainsKey(call.Value))
+					asked[call.Value] = call.Key.GetGenericArguments()[0];
+		return asked;
+	}
+
+	static Dictionary<short, OpCode> codes;
+
+	// The methods that the type's own methods call, each with the string that the IL loads last before the call.
+	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	{
+		if (codes == null)
 		{
-			foreach (MethodBase m in Array.ConvertAll(t.GetMethods(all), m => (MethodBase)m))
+			codes = new Dictionary<short, OpCode>();
+			foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
 			{
-				byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
-				string last = null;
-				for (int i = 0; i < il.Length;)
-				{
-					OpCode code = codes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
-					i += code.Size;
-					int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
-					if (code == OpCodes.Ldstr)
-						last = m.Module.ResolveString(token);
-					if ((code == OpCodes.Call || code == OpCodes.Callvirt) && last != null)
-					{
-						MethodBase called = m.Module.ResolveMethod(token, t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null);
-						if (called.Name == "GetMenuContent" && called.IsGenericMethod && !asked.ContainsKey(last))
-							asked[last] = called.GetGenericArguments()[0];
-					}
-					i += Operand(code.OperandType, il, i);
-				}
+				OpCode code = (OpCode)f.GetValue(null);
+				codes[code.Value] = code;
 			}
 		}
-		return asked;
+		BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		foreach (MethodBase m in Array.ConvertAll(t.GetMethods(all), m => (MethodBase)m))
+		{
+			byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+			string last = null;
+			for (int i = 0; i < il.Length;)
+			{
+				OpCode code = codes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
+				i += code.Size;
+				int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+				if (code == OpCodes.Ldstr)
+					last = m.Module.ResolveString(token);
+				if (code == OpCodes.Call || code == OpCodes.Callvirt)
+					yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(token, t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null), last);
+				i += Operand(code.OperandType, il, i);
+			}
+		}
+	}
+
+	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
+	static Type Widget(Type part)
+	{
+		foreach (KeyValuePair<MethodBase, string> call in Calls(part))
+			if (call.Key.Name == "GetComponent" && call.Key.IsGenericMethod && typeof(UIWidget).IsAssignableFrom(call.Key.GetGenericArguments()[0]))
+				return call.Key.GetGenericArguments()[0];
+		return null;
 	}
 
 	static int Operand(OperandType type, byte[] il, int at)
@@ -254,7 +270,11 @@ public static class Prefabs
 			return Child(owner.gameObject, name);
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
 		{
-			Component part = Child(owner.gameObject, name).AddComponent(type);
+			GameObject child = Child(owner.gameObject, name);
+			Type widget = typeof(UIWidget).IsAssignableFrom(type) ? null : Widget(type);
+			if (widget != null)
+				child.AddComponent(widget);
+			Component part = child.AddComponent(type);
 			Fill(part, depth - 1);
 			return part;
 		}

@@ -208,7 +208,7 @@ public static class Program
 		GameObject uiRoot = GameObject.Find("UI Root");
 		if (uiRoot == null)
 			return;
-		foreach (IMenuContent page in uiRoot.GetComponentsInChildren<IMenuContent>())
+		foreach (IMenuContent page in uiRoot.GetComponentsInChildren<IMenuContent>().Where(p => p.IsActive))
 		{
 			Console.WriteLine("page: " + page.name + " (" + page.GetType().Name + ")");
 			foreach (UILabel label in page.GetComponentsInChildren<UILabel>())
