@@ -304,9 +304,9 @@ public class SchemaBind
         {
             Dictionary<string, object> schemaGroup = (Dictionary<string, object>)groupList[i];
 
-            // The id is hashed like the bind's schema and a group name, so both lookups find it.
-            // ToString followed by Parse accepts amount whether MiniJSON returned a number or a string.
-            int    id           = schemaGroup["id"].ToString().GetHashCode();
+            // ToString followed by Parse accepts id and amount whether MiniJSON returned a number
+            // or a string.
+            int    id           = int.Parse(schemaGroup["id"].ToString());
             string name         = (string)schemaGroup["name"];
             int    amount       = int.Parse(schemaGroup["amount"].ToString());
             string prefix       = (string)schemaGroup["prefix"]; 
