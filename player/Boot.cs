@@ -119,8 +119,9 @@ public sealed class Boot : IObserver<int>
 		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists.
 		if (typeof(ScriptableObject).IsAssignableFrom(type))
 			return Resources.Load("Scenes/" + name, type) ?? ScriptableObject.CreateInstance(type);
+		// A blank mesh of one vertex: the blend-shape plug-in displaces a mesh's vertices from its first one.
 		if (type == typeof(Mesh))
-			return new Mesh { name = name };
+			return new Mesh { name = name, vertices = new Vector3[1] };
 		return Prefabs.Blank(null, type, name, 1);
 	}
 

@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using FootballManagement;
+using UnityEngine.StandIn;
 using Xunit;
 
 public class ManagementTests
@@ -19,7 +22,7 @@ public class ManagementTests
 		}
 		ManagementDataManager data = ManagementDataManager.GetInstance();
 		MainPlayerCreationData creation = new MainPlayerCreationData { name = "Mario", surname = "Rossi", shirtNum = 9, countryId = "ITA".GetHashCode(),
-			skinColor = "Skin_01", eyesType = "Eye_01", jawType = "Jaw_01", noseType = "Nose_01", hairStyle = "Hair_01", height = 180, muscles = "Zero_ID" };
+			skinColor = "Skin_01", eyesType = "Zero_ID", jawType = "Zero_ID", noseType = "Zero_ID", hairStyle = "style_02", height = 180, muscles = "Zero_ID" };
 		data.MainPlayer.Data.CompleteMainPlayerCreation(creation);
 		data.MainPlayer.InitReferences();
 		return data;
@@ -102,9 +105,10 @@ public class ManagementTests
 				m => m.calendarTime + ":" + m.goalsHomeTeam + "-" + m.goalsAwayTeam + (m.open ? "open" : "")));
 	}
 
-	// After a match of the season the career is saved through SaveManager, the loaded objects are
-	// dropped (as the autoloader does before loading again) and LoadGame reads it all back equal,
-	// the other clubs' squads (which the save does not hold) again from the players data.
+	// After a match of the season the career is saved through SaveManager; the player, a process of
+	// its own, loads it at its start as the autoloader does (no script throws) and saves it as it
+	// quits; here the loaded objects are dropped and LoadGame reads it all back equal, the other
+	// clubs' squads (which the save does not hold) again from the players data.
 	[Fact]
 	public void CareerSavesAndLoadsBackEqual()
 	{
@@ -118,14 +122,21 @@ public class ManagementTests
 		Player savedPlayer = data.MainPlayer;
 
 		SaveManager.SaveAllImmediate();
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "player.dll 300") { WorkingDirectory = AppContext.BaseDirectory,
+			RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.Environment["UNITY_STANDIN_DATA"] = Host.DataPath;
+		using (Process player = Process.Start(start))
+		{
+			player.StandardInput.Close();
+			string log = player.StandardOutput.ReadToEnd();
+			player.WaitForExit();
+			Assert.True(player.ExitCode == 0, log);
+		}
 		DataScopeTracker.Instance.Reset();
 		MatchPlayer.GetInstance().Reset();
 		ManagementGameInitializer.ClearAllSaversItems();
 
-		bool loaded = ManagementGameInitializer.LoadGame();
-		// No career is left in the shared data folder: saved hash ids do not carry over to another process.
-		ManagementGameInitializer.DeleteAllSaves(0);
-		Assert.True(loaded);
+		Assert.True(ManagementGameInitializer.LoadGame());
 		Assert.NotSame(savedPlayer, data.MainPlayer);
 		Assert.Equal(saved, Snapshot(data));
 	}
