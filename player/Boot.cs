@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -18,10 +19,22 @@ public sealed class Boot : IObserver<int>
 	{
 		{ "Intro", new[] { new[] { "Countly" }, new[] { "GameClock", "GameClock", "GameTimedComponentInitializer" }, new[] { "MenuCollider", "UIMenu.MenuCollider" },
 			new[] { "SoccerBaker", "TextureBaker", "SoccerNameBaker", "SoccerBaker" } } },
-		{ "Loading", new[] { new[] { "Loading", "Loading" } } },
+		{ "Loading", new[] { new[] { "UI Root" }, new[] { "UILoading", "UIMenu.UILoading" }, new[] { "Loading", "Loading" } } },
 		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
 			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" } } },
+		// The objects that the setup steps, actions and pages reach by GameComponentsID carry the id's name; the
+		// GameInitializer's setup components are the objects of the scene with those scripts.
+		{ "Game", new[] { new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" }, new[] { "MenuContentInitializer", "MenuContentInitializer" },
+			new[] { "Scheduler", "CommandScheduler", "BatchRepository" }, new[] { "FootballGameEvents", "FootballGameEvents" }, new[] { "WaitUtils", "WaitUtils" },
+			new[] { "ActionTimeout", "ActionTimeout" }, new[] { "PostActionWait", "FakePostActionWait" }, new[] { "ActionMonitor", "ActionMonitor" },
+			new[] { "ActionController", "ActionController" }, new[] { "MatchTiming", "GamePluginMatchTiming" }, new[] { "SoccerPlayingField", "SoccerPlayingField" },
+			new[] { "TrainingWatchers", "TrainingWatchers" }, new[] { "SceneEffects", "SceneEffectsComponent" },
+			new[] { "CameraManager", "GameplayCamera.GameplayCameraManager", "PlayerCameraManager" }, new[] { "MainCamera" },
+			new[] { "GameSupervisor", "GameSupervisor" }, new[] { "GameLoop", "GameLoop" }, new[] { "TrainingPluginScoreChecker", "TrainingPluginScoreChecker" },
+			new[] { "CommentaryStream", "CommentaryStream" }, new[] { "MatchPlayersWatcher", "MatchPlayersWatcher" }, new[] { "EndMatchWatcher", "EndMatchWatcher" },
+			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" },
+			new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "GameInitializer", "GameInitializer" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };
@@ -119,6 +132,14 @@ public sealed class Boot : IObserver<int>
 		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists.
 		if (typeof(ScriptableObject).IsAssignableFrom(type))
 			return Resources.Load("Scenes/" + name, type) ?? ScriptableObject.CreateInstance(type);
+		// A list of them, from the files in Resources/Scenes/<field name>/.
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(ScriptableObject).IsAssignableFrom(type.GetGenericArguments()[0]))
+		{
+			IList list = (IList)Activator.CreateInstance(type);
+			foreach (UnityEngine.Object asset in Resources.LoadAll("Scenes/" + name, type.GetGenericArguments()[0]))
+				list.Add(asset);
+			return list;
+		}
 		if (type == typeof(Mesh))
 			return new Mesh { name = name };
 		return Prefabs.Blank(null, type, name, 1);

@@ -132,11 +132,33 @@ public static class Prefabs
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
-		// The menu scene's components that the game finds by id: the objects of the scene of that name.
+		// The scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the scene of that name.
 		if (go.name == "GameComponentsConfigurator")
-			go.GetComponent<GameComponentsConfigurator>().AddGameComponent("PlayerMenuManager", scene.Find(o => o.name == "PlayerMenuManager"));
+		{
+			foreach (FieldInfo id in typeof(StaticConf.GameComponentsID).GetFields())
+			{
+				GameObject component = scene.Find(o => o.name.GetHashCode() == (int)id.GetValue(null));
+				if (component != null)
+					go.GetComponent<GameComponentsConfigurator>().AddGameComponent(component.name, component);
+			}
+		}
 		if (go.name == "MenuContentInitializer")
-			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+		if (go.name == "MainCamera")
+		{
+			go.tag = "MainCamera";
+			go.AddComponent<Camera>();
+		}
+		// The game scene's setup components: the objects of the scene with the scripts of the fields' types.
+		if (go.name == "GameInitializer")
+		{
+			GameSetupComponents components = go.GetComponent<GameInitializer>().setupComponents;
+			foreach (FieldInfo field in typeof(GameSetupComponents).GetFields())
+			{
+				GameObject part = scene.Find(o => o.GetComponent(field.FieldType) != null);
+				field.SetValue(components, part == null ? null : part.GetComponent(field.FieldType));
+			}
+		}
 		if (go.name != "SoccerBaker")
 			return;
 		// The bakers render through the camera on their object; the settings are the four bakes the game names,
@@ -173,6 +195,8 @@ public static class Prefabs
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
+		// The rig's clips play on its Animation (no clip ships).
+		root.AddComponent<Animation>();
 		PlayerConfiguration conf = root.AddComponent<PlayerConfiguration>();
 		PlayerRenderersCtrl renderers = root.AddComponent<PlayerRenderersCtrl>();
 		Set(conf, "playerRenderersCtrl", renderers);
