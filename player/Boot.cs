@@ -20,21 +20,26 @@ public sealed class Boot : IObserver<int>
 		{ "Intro", new[] { new[] { "Countly" }, new[] { "GameClock", "GameClock", "GameTimedComponentInitializer" }, new[] { "MenuCollider", "UIMenu.MenuCollider" },
 			new[] { "SoccerBaker", "TextureBaker", "SoccerNameBaker", "SoccerBaker" } } },
 		{ "Loading", new[] { new[] { "UI Root" }, new[] { "UILoading", "UIMenu.UILoading" }, new[] { "Loading", "Loading" } } },
-		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
-			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" },
-			new[] { "MenuContentInitializer", "MenuContentInitializer" } } },
-		// The objects that the setup steps, actions and pages reach by GameComponentsID carry the id's name; the
-		// GameInitializer's setup components are the objects of the scene with those scripts.
-		{ "Game", new[] { new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" }, new[] { "MenuContentInitializer", "MenuContentInitializer" },
+		// A scene's GameComponentsConfigurator comes first: it registers the objects that the scripts reach by
+		// GameComponentsID (those named by the id) before their Awake.
+		{ "Menu", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
+			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "MenuContentInitializer", "MenuContentInitializer" } } },
+		// The GameInitializer's setup components are the objects of the scene with those scripts.
+		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
+			new[] { "MenuContentInitializer", "MenuContentInitializer" },
 			new[] { "Scheduler", "CommandScheduler", "BatchRepository" }, new[] { "FootballGameEvents", "FootballGameEvents" }, new[] { "WaitUtils", "WaitUtils" },
 			new[] { "ActionTimeout", "ActionTimeout" }, new[] { "PostActionWait", "FakePostActionWait" }, new[] { "ActionMonitor", "ActionMonitor" },
 			new[] { "ActionController", "ActionController" }, new[] { "MatchTiming", "GamePluginMatchTiming" }, new[] { "SoccerPlayingField", "SoccerPlayingField" },
-			new[] { "TrainingWatchers", "TrainingWatchers" }, new[] { "SceneEffects", "SceneEffectsComponent" },
+			new[] { "TrainingWatchers", "TrainingWatchers" }, new[] { "PowerUpBarLogic", "PowerUpBarLogic" },
+			new[] { "DribblingDirector", "DribblingDirector" }, new[] { "InterceptDirector", "InterceptDirector" }, new[] { "MinigameManager", "MinigameManager" },
+			new[] { "ActionKinematicComponent", "ActionKinematicComponent" }, new[] { "PositionAndVelocityController", "PositionAndVelocityController" },
+			new[] { "PredictBallTrajectory", "PredictBallTrajectory" }, new[] { "TrajectoryTrail", "TrajectoryCalculator" }, new[] { "TimelineHandler", "TimelineHandler" },
+			new[] { "InputDirection", "InputDirectionViewer" }, new[] { "TouchDetector", "TouchDetector" }, new[] { "SphereTouchDetector", "SphereTouchDetector" },
+			new[] { "GlobalEnvironmentSettings", "GlobalEnvironmentSettings" }, new[] { "SceneEffects", "SceneEffectsComponent" },
 			new[] { "CameraManager", "GameplayCamera.GameplayCameraManager", "PlayerCameraManager" }, new[] { "MainCamera" },
 			new[] { "GameSupervisor", "GameSupervisor" }, new[] { "GameLoop", "GameLoop" }, new[] { "TrainingPluginScoreChecker", "TrainingPluginScoreChecker" },
 			new[] { "CommentaryStream", "CommentaryStream" }, new[] { "MatchPlayersWatcher", "MatchPlayersWatcher" }, new[] { "EndMatchWatcher", "EndMatchWatcher" },
-			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" },
-			new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "GameInitializer", "GameInitializer" } } },
+			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "GameInitializer", "GameInitializer" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };

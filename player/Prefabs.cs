@@ -133,21 +133,23 @@ public static class Prefabs
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
 		// The scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the scene of that name.
-		if (go.name == "GameComponentsConfigurator")
-		{
-			foreach (FieldInfo id in typeof(StaticConf.GameComponentsID).GetFields())
-			{
-				GameObject component = scene.Find(o => o.name.GetHashCode() == (int)id.GetValue(null));
-				if (component != null)
-					go.GetComponent<GameComponentsConfigurator>().AddGameComponent(component.name, component);
-			}
-		}
+		GameObject configurator = scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
+		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
+			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
 		if (go.name == "MenuContentInitializer")
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 		if (go.name == "MainCamera")
 		{
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
+		}
+		if (go.name == "SoccerPlayingField")
+			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
+		if (go.name == "TrainingWatchers")
+		{
+			TrainingWatcherComponents watchers = go.GetComponent<TrainingWatchers>().trainingWatcherComponents;
+			foreach (FieldInfo field in typeof(TrainingWatcherComponents).GetFields())
+				field.SetValue(watchers, Child(go, field.Name).AddComponent(field.FieldType));
 		}
 		// The game scene's setup components: the objects of the scene with the scripts of the fields' types.
 		if (go.name == "GameInitializer")
