@@ -133,7 +133,7 @@ public static class Prefabs
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
 		// The scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the scene of that name.
-		GameObject configurator = scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
+		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
 		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
 			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
 		if (go.name == "MenuContentInitializer")
