@@ -23,7 +23,9 @@ public sealed class Boot : IObserver<int>
 		// A scene's GameComponentsConfigurator comes first: it registers the objects that the scripts reach by
 		// GameComponentsID (those named by the id) before their Awake.
 		{ "Menu", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
-			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "MenuContentInitializer", "MenuContentInitializer" } } },
+			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "CameraManager", "PlayerCameraManager" },
+			new[] { "MenuContentInitializer", "MenuContentInitializer" }, new[] { "Music", "MusicAudioSourceInit" },
+			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" } } },
 		// The GameInitializer's setup components are the objects of the scene with those scripts.
 		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" },
