@@ -284,15 +284,35 @@ public static class Prefabs
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
-		// The menu scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the
-		// scene of that name.
-		if (go.name == "GameComponentsConfigurator")
-		{
-			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
-				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
-		}
+		// The scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the scene of that name.
+		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
+		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
+			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
 		if (go.name == "MenuContentInitializer")
-			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+		if (go.name == "MainCamera")
+		{
+			go.tag = "MainCamera";
+			go.AddComponent<Camera>();
+		}
+		if (go.name == "SoccerPlayingField")
+			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
+		if (go.name == "TrainingWatchers")
+		{
+			TrainingWatcherComponents watchers = go.GetComponent<TrainingWatchers>().trainingWatcherComponents;
+			foreach (FieldInfo field in typeof(TrainingWatcherComponents).GetFields())
+				field.SetValue(watchers, Child(go, field.Name).AddComponent(field.FieldType));
+		}
+		// The game scene's setup components: the objects of the scene with the scripts of the fields' types.
+		if (go.name == "GameInitializer")
+		{
+			GameSetupComponents components = go.GetComponent<GameInitializer>().setupComponents;
+			foreach (FieldInfo field in typeof(GameSetupComponents).GetFields())
+			{
+				GameObject part = scene.Find(o => o.GetComponent(field.FieldType) != null);
+				field.SetValue(components, part == null ? null : part.GetComponent(field.FieldType));
+			}
+		}
 		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
 		for (int i = go.name == "Stadium" ? 1 : 4; i < 4; i++)
 			go.AddComponent<AudioSource>();
@@ -332,6 +352,8 @@ public static class Prefabs
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
+		// The rig's clips play on its Animation (no clip ships).
+		root.AddComponent<Animation>();
 		PlayerConfiguration conf = root.AddComponent<PlayerConfiguration>();
 		PlayerRenderersCtrl renderers = root.AddComponent<PlayerRenderersCtrl>();
 		Set(conf, "playerRenderersCtrl", renderers);
