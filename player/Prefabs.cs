@@ -97,9 +97,16 @@ public static class Prefabs
 	// Conf/Atlas/AtlasConf names for the content, each a blank UIAtlas.
 	static UIMenu.IMenuContent Page(GameObject root, Type type, string contentId)
 	{
-		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
+		GameObject panel = Child(root, contentId);
+		// Each page is an NGUI panel, the parent rect of its widgets.
+		panel.AddComponent<UIPanel>();
+		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
 		Fill(page, 4);
+		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden.
+		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
+		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Key.Name == "SetActive" && c.Key.DeclaringType == typeof(GameObject)))
+			page.gameObject.SetActive(false);
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
 		{
@@ -276,6 +283,9 @@ public static class Prefabs
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
 			Fill(part, depth - 1);
+			// A blank renderer draws with a blank material (missing art).
+			if (part is Renderer)
+				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
 			return part;
 		}
 		return null;
