@@ -87,7 +87,13 @@ public sealed class Boot : IObserver<int>
 	public void Run(int frames)
 	{
 		for (int i = 0; i < frames && Missing == null && !Host.QuitRequested; i++)
+		{
+			// While an HTTP request is out, a frame takes its real time, as on the device (the game's timeouts count
+			// game time).
+			if (Host.RequestsInFlight > 0)
+				System.Threading.Thread.Sleep((int)(Host.FrameTime * 1000));
 			Host.Frame();
+		}
 	}
 
 	Type Script(string name)

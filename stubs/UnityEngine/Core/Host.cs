@@ -76,6 +76,9 @@ namespace UnityEngine.StandIn
 		public static int ScreenWidth = 1280;
 		public static int ScreenHeight = 720;
 
+		/// <summary>The HTTP requests (WWW) that have not yet answered.</summary>
+		public static int RequestsInFlight;
+
 		/// <summary>Set by Application.Quit.</summary>
 		public static bool QuitRequested;
 

@@ -113,6 +113,7 @@ namespace UnityEngine
 			}
 			if (request.Content != null && request.Content.Headers.ContentType == null)
 				request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
+			System.Threading.Interlocked.Increment(ref StandIn.Host.RequestsInFlight);
 			Task.Run(async () =>
 			{
 				try
@@ -135,6 +136,7 @@ namespace UnityEngine
 				{
 					Finish(new byte[0], e.InnerException != null ? e.InnerException.Message : e.Message);
 				}
+				System.Threading.Interlocked.Decrement(ref StandIn.Host.RequestsInFlight);
 			});
 		}
 
