@@ -23,7 +23,7 @@ public sealed class Boot : IObserver<int>
 			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "CameraManager", "PlayerCameraManager" },
 			new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" }, new[] { "Music", "MusicAudioSourceInit" },
-			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" } } },
+			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" }, new[] { "MainCamera" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };

@@ -253,7 +253,7 @@ public static class Prefabs
 		if (type == typeof(string))
 			return string.Empty;
 		if (type.IsArray)
-			return Array.CreateInstance(type.GetElementType(), 0);
+			return Items(owner, type.GetElementType(), name, depth);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			return Activator.CreateInstance(type);
 		if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
@@ -276,9 +276,53 @@ public static class Prefabs
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
 			Fill(part, depth - 1);
+			// A selector holds its options on its grid: one blank option (a widget with a collider, as it reads each).
+			if (part is UIOptionSelector)
+			{
+				GameObject option = Child(((UIGrid)GetField(part, "grid")).gameObject, "option");
+				option.AddComponent<UIWidget>();
+				option.AddComponent<BoxCollider>();
+			}
+			// A nation popup holds a flag for each country of the game's data, named by its id (as its pages read the
+			// selection), the first selected; a flag tapped runs the owner's nations handler.
+			if (part is UIPopupGrid && name.StartsWith("nation"))
+				Flags((UIPopupGrid)part, owner);
 			return part;
 		}
 		return null;
+	}
+
+	static void Flags(UIPopupGrid popup, Component owner)
+	{
+		List<GameObject> flags = (List<GameObject>)GetField(popup.Grid, "elemsGameObject");
+		foreach (FootballManagement.Country country in FootballManagement.ManagementDataManager.GetInstance().GetCountries().Values)
+		{
+			GameObject flag = Child(popup.Grid.RealGrid.gameObject, country.Data.ID);
+			flag.AddComponent<BoxCollider>();
+			Set(flag.AddComponent<UIFlagElems>(), "id", country.Data.ID);
+			flags.Add(flag);
+			Set(popup, "selected", flags[0]);
+		}
+		MethodInfo handler = Array.Find(owner.GetType().GetMethods(), m => m.Name.StartsWith("OnNations") && m.GetParameters().Length == 0);
+		if (handler != null)
+			popup.onChange.Add(new EventDelegate((MonoBehaviour)owner, handler.Name));
+	}
+
+	// An array has no items, but on a prefab an array of game objects that the class indexes by its own constants
+	// (PAGE_IDX_...) holds a blank one for each index they name.
+	static Array Items(Component owner, Type element, string name, int depth)
+	{
+		int count = 0;
+		if (owner != null && depth > 0 && element == typeof(GameObject))
+		{
+			foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.IsLiteral && f.FieldType == typeof(int) && f.Name.Contains("_IDX_"))
+					count = Math.Max(count, (int)f.GetValue(null) + 1);
+		}
+		Array items = Array.CreateInstance(element, count);
+		for (int i = 0; i < count; i++)
+			items.SetValue(Child(owner.gameObject, name + i), i);
+		return items;
 	}
 
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
@@ -290,6 +334,14 @@ public static class Prefabs
 		{
 			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
 				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
+		}
+		// The menu player's idle clips (blank art), one for each of the MenuAnimations that index them, in their order.
+		if (go.name == "PlayerMenuManager")
+			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
+		if (go.name == "MainCamera")
+		{
+			go.tag = "MainCamera";
+			go.AddComponent<Camera>();
 		}
 		if (go.name == "MenuContentInitializer")
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
@@ -332,6 +384,8 @@ public static class Prefabs
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
+		// The rig's clips play on its Animation (no clip ships).
+		root.AddComponent<Animation>();
 		PlayerConfiguration conf = root.AddComponent<PlayerConfiguration>();
 		PlayerRenderersCtrl renderers = root.AddComponent<PlayerRenderersCtrl>();
 		Set(conf, "playerRenderersCtrl", renderers);
