@@ -284,15 +284,15 @@ public static class Prefabs
 				option.AddComponent<BoxCollider>();
 			}
 			// A nation popup holds a flag for each country of the game's data, named by its id (as its pages read the
-			// selection), the first selected; a flag tapped runs the owner's nations handler.
+			// selection), the first selected.
 			if (part is UIPopupGrid && name.StartsWith("nation"))
-				Flags((UIPopupGrid)part, owner);
+				Flags((UIPopupGrid)part);
 			return part;
 		}
 		return null;
 	}
 
-	static void Flags(UIPopupGrid popup, Component owner)
+	static void Flags(UIPopupGrid popup)
 	{
 		List<GameObject> flags = (List<GameObject>)GetField(popup.Grid, "elemsGameObject");
 		foreach (FootballManagement.Country country in FootballManagement.ManagementDataManager.GetInstance().GetCountries().Values)
@@ -303,9 +303,6 @@ public static class Prefabs
 			flags.Add(flag);
 			Set(popup, "selected", flags[0]);
 		}
-		MethodInfo handler = Array.Find(owner.GetType().GetMethods(), m => m.Name.StartsWith("OnNations") && m.GetParameters().Length == 0);
-		if (handler != null)
-			popup.onChange.Add(new EventDelegate((MonoBehaviour)owner, handler.Name));
 	}
 
 	// An array has no items, but on a prefab an array of game objects that the class indexes by its own constants
@@ -335,16 +332,16 @@ public static class Prefabs
 			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
 				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
 		}
-		// The menu player's idle clips (blank art), one for each of the MenuAnimations that index them, in their order.
+		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
+		if (go.name == "MenuContentInitializer")
+			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 		if (go.name == "MainCamera")
 		{
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
 		}
-		if (go.name == "MenuContentInitializer")
-			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
 		for (int i = go.name == "Stadium" ? 1 : 4; i < 4; i++)
 			go.AddComponent<AudioSource>();
