@@ -260,7 +260,7 @@ public static class Prefabs
 		if (type == typeof(string))
 			return string.Empty;
 		if (type.IsArray)
-			return Array.CreateInstance(type.GetElementType(), 0);
+			return Items(owner, type.GetElementType(), name, depth);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			return Activator.CreateInstance(type);
 		if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
@@ -286,9 +286,50 @@ public static class Prefabs
 			// A blank renderer draws with a blank material (missing art).
 			if (part is Renderer)
 				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
+			// A selector holds its options on its grid: one blank option (a widget with a collider, as it reads each).
+			if (part is UIOptionSelector)
+			{
+				GameObject option = Child(((UIGrid)GetField(part, "grid")).gameObject, "option");
+				option.AddComponent<UIWidget>();
+				option.AddComponent<BoxCollider>();
+			}
+			// A nation popup holds a flag for each country of the game's data, named by its id (as its pages read the
+			// selection), the first selected.
+			if (part is UIPopupGrid && name.StartsWith("nation"))
+				Flags((UIPopupGrid)part);
 			return part;
 		}
 		return null;
+	}
+
+	static void Flags(UIPopupGrid popup)
+	{
+		List<GameObject> flags = (List<GameObject>)GetField(popup.Grid, "elemsGameObject");
+		foreach (FootballManagement.Country country in FootballManagement.ManagementDataManager.GetInstance().GetCountries().Values)
+		{
+			GameObject flag = Child(popup.Grid.RealGrid.gameObject, country.Data.ID);
+			flag.AddComponent<BoxCollider>();
+			Set(flag.AddComponent<UIFlagElems>(), "id", country.Data.ID);
+			flags.Add(flag);
+			Set(popup, "selected", flags[0]);
+		}
+	}
+
+	// An array has no items, but on a prefab an array of game objects that the class indexes by its own constants
+	// (PAGE_IDX_...) holds a blank one for each index they name.
+	static Array Items(Component owner, Type element, string name, int depth)
+	{
+		int count = 0;
+		if (owner != null && depth > 0 && element == typeof(GameObject))
+		{
+			foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.IsLiteral && f.FieldType == typeof(int) && f.Name.Contains("_IDX_"))
+					count = Math.Max(count, (int)f.GetValue(null) + 1);
+		}
+		Array items = Array.CreateInstance(element, count);
+		for (int i = 0; i < count; i++)
+			items.SetValue(Child(owner.gameObject, name + i), i);
+		return items;
 	}
 
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
@@ -298,6 +339,9 @@ public static class Prefabs
 		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
 		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
 			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
+		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
+		if (go.name == "PlayerMenuManager")
+			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 		if (go.name == "MainCamera")
