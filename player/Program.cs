@@ -40,7 +40,7 @@ public static class Program
 		return Host.LastException == null && !failed ? 0 : 1;
 	}
 
-	// press PATH HANDLER [ARG] | set PATH VALUE | frames N | show | # comment
+	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | show | # comment
 	static void Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#"))
