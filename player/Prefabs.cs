@@ -276,6 +276,9 @@ public static class Prefabs
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
 			Fill(part, depth - 1);
+			// A renderer draws with its material (blank art of the part's name).
+			if (part is Renderer)
+				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
 			return part;
 		}
 		return null;
@@ -291,6 +294,9 @@ public static class Prefabs
 			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
 				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
 		}
+		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
+		if (go.name == "PlayerMenuManager")
+			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
@@ -332,6 +338,8 @@ public static class Prefabs
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
+		// The rig's clips play on its Animation (no clip ships).
+		root.AddComponent<Animation>();
 		PlayerConfiguration conf = root.AddComponent<PlayerConfiguration>();
 		PlayerRenderersCtrl renderers = root.AddComponent<PlayerRenderersCtrl>();
 		Set(conf, "playerRenderersCtrl", renderers);
