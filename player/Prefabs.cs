@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
@@ -100,16 +101,25 @@ public static class Prefabs
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
 		page.contentIdName = contentId;
 		Fill(page, 4);
+		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
+		return page;
+	}
+
+	// A blank UIAtlas for each atlas id that the JSON file lists under the key; a reference atlas points to its art.
+	static UIAtlasPackage[] Atlases(GameObject owner, string file, string key, bool reference = false)
+	{
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
-		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
+		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, file))))
 		{
 			JsonElement ids;
-			if (conf.RootElement.TryGetProperty(contentId, out ids))
+			if (conf.RootElement.TryGetProperty(key, out ids))
 			{
 				foreach (JsonElement id in ids.EnumerateArray())
 				{
 					UIAtlasPackage package = new UIAtlasPackage();
-					UIAtlas atlas = Child(page.gameObject, id.GetString()).AddComponent<UIAtlas>();
+					UIAtlas atlas = Child(owner, id.GetString()).AddComponent<UIAtlas>();
+					if (reference)
+						atlas.replacement = Child(atlas.gameObject, id.GetString()).AddComponent<UIAtlas>();
 					atlas.spriteMaterial = new Material((Shader)null) { name = id.GetString() };
 					Set(package, "id", id.GetString());
 					Set(package, "atlasReference", atlas);
@@ -117,8 +127,7 @@ public static class Prefabs
 				}
 			}
 		}
-		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
-		return page;
+		return atlases.ToArray();
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
@@ -279,9 +288,33 @@ public static class Prefabs
 			// A renderer draws with its material (blank art of the part's name).
 			if (part is Renderer)
 				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
+			// A grid filler's item holds the parts that its own code or its owner's gets from an item it adds; its
+			// grid holds the parts that an item's code gets from its parent.
+			if (part is UIGridFiller)
+			{
+				foreach (Type item in Gets(type, "AddElem").Concat(Gets(owner.GetType(), "AddElem")).Distinct())
+				{
+					Fill(((GameObject)GetField(part, "elemPrefab")).AddComponent(item), depth - 1);
+					foreach (Type parent in Gets(item, "get_parent"))
+						((Component)GetField(part, "grid")).gameObject.AddComponent(parent);
+				}
+			}
 			return part;
 		}
 		return null;
+	}
+
+	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
+	// item that it has just added with AddElem, its parent with get_parent).
+	static IEnumerable<Type> Gets(Type t, string method)
+	{
+		bool got = false;
+		foreach (KeyValuePair<MethodBase, string> call in Calls(t))
+		{
+			if (got && call.Key.Name == "GetComponent" && call.Key.IsGenericMethod)
+				yield return call.Key.GetGenericArguments()[0];
+			got = call.Key.Name == method || (got && call.Key.Name == "get_gameObject");
+		}
 	}
 
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
@@ -298,7 +331,12 @@ public static class Prefabs
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
+		{
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			// The atlases that the scene keeps loaded (Resources/Scenes/sceneAtlas.json lists them by scene), each
+			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
+			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/sceneAtlas.json", "Menu", true));
+		}
 		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
 		for (int i = go.name == "Stadium" ? 1 : 4; i < 4; i++)
 			go.AddComponent<AudioSource>();
