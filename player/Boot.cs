@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -18,12 +19,29 @@ public sealed class Boot : IObserver<int>
 	{
 		{ "Intro", new[] { new[] { "Countly" }, new[] { "GameClock", "GameClock", "GameTimedComponentInitializer" }, new[] { "MenuCollider", "UIMenu.MenuCollider" },
 			new[] { "SoccerBaker", "TextureBaker", "SoccerNameBaker", "SoccerBaker" } } },
-		{ "Loading", new[] { new[] { "Loading", "Loading" } } },
-		{ "Menu", new[] { new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
+		{ "Loading", new[] { new[] { "UI Root" }, new[] { "UILoading", "UIMenu.UILoading" }, new[] { "Loading", "Loading" } } },
+		// A scene's GameComponentsConfigurator comes first: it registers the objects that the scripts reach by
+		// GameComponentsID (those named by the id) before their Awake.
+		{ "Menu", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
 			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "CameraManager", "PlayerCameraManager" },
-			new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" }, new[] { "Music", "MusicAudioSourceInit" },
 			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" } } },
+		// The GameInitializer's setup components are the objects of the scene with those scripts.
+		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
+			new[] { "MenuContentInitializer", "MenuContentInitializer" },
+			new[] { "Scheduler", "CommandScheduler", "BatchRepository" }, new[] { "FootballGameEvents", "FootballGameEvents" }, new[] { "WaitUtils", "WaitUtils" },
+			new[] { "ActionTimeout", "ActionTimeout" }, new[] { "PostActionWait", "FakePostActionWait" }, new[] { "ActionMonitor", "ActionMonitor" },
+			new[] { "ActionController", "ActionController" }, new[] { "MatchTiming", "GamePluginMatchTiming" }, new[] { "SoccerPlayingField", "SoccerPlayingField" },
+			new[] { "TrainingWatchers", "TrainingWatchers" }, new[] { "PowerUpBarLogic", "PowerUpBarLogic" },
+			new[] { "DribblingDirector", "DribblingDirector" }, new[] { "InterceptDirector", "InterceptDirector" }, new[] { "MinigameManager", "MinigameManager" },
+			new[] { "ActionKinematicComponent", "ActionKinematicComponent" }, new[] { "PositionAndVelocityController", "PositionAndVelocityController" },
+			new[] { "PredictBallTrajectory", "PredictBallTrajectory" }, new[] { "TrajectoryTrail", "TrajectoryCalculator" }, new[] { "TimelineHandler", "TimelineHandler" },
+			new[] { "InputDirection", "InputDirectionViewer" }, new[] { "TouchDetector", "TouchDetector" }, new[] { "SphereTouchDetector", "SphereTouchDetector" },
+			new[] { "GlobalEnvironmentSettings", "GlobalEnvironmentSettings" }, new[] { "SceneEffects", "SceneEffectsComponent" },
+			new[] { "CameraManager", "GameplayCamera.GameplayCameraManager", "PlayerCameraManager" }, new[] { "MainCamera" },
+			new[] { "GameSupervisor", "GameSupervisor" }, new[] { "GameLoop", "GameLoop" }, new[] { "TrainingPluginScoreChecker", "TrainingPluginScoreChecker" },
+			new[] { "CommentaryStream", "CommentaryStream" }, new[] { "MatchPlayersWatcher", "MatchPlayersWatcher" }, new[] { "EndMatchWatcher", "EndMatchWatcher" },
+			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "GameInitializer", "GameInitializer" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };
@@ -87,7 +105,13 @@ public sealed class Boot : IObserver<int>
 	public void Run(int frames)
 	{
 		for (int i = 0; i < frames && Missing == null && !Host.QuitRequested; i++)
+		{
+			// While an HTTP request is out, a frame takes its real time, as on the device (the game's timeouts count
+			// game time).
+			if (Host.RequestsInFlight > 0)
+				System.Threading.Thread.Sleep((int)(Host.FrameTime * 1000));
 			Host.Frame();
+		}
 	}
 
 	Type Script(string name)
@@ -121,8 +145,17 @@ public sealed class Boot : IObserver<int>
 		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists.
 		if (typeof(ScriptableObject).IsAssignableFrom(type))
 			return Resources.Load("Scenes/" + name, type) ?? ScriptableObject.CreateInstance(type);
+		// A list of them, from the files in Resources/Scenes/<field name>/.
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(ScriptableObject).IsAssignableFrom(type.GetGenericArguments()[0]))
+		{
+			IList list = (IList)Activator.CreateInstance(type);
+			foreach (UnityEngine.Object asset in Resources.LoadAll("Scenes/" + name, type.GetGenericArguments()[0]))
+				list.Add(asset);
+			return list;
+		}
+		// A blank mesh of one vertex: the blend-shape plug-in displaces a mesh's vertices from its first one.
 		if (type == typeof(Mesh))
-			return new Mesh { name = name };
+			return new Mesh { name = name, vertices = new Vector3[1] };
 		return Prefabs.Blank(null, type, name, 1);
 	}
 

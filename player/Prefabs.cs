@@ -98,9 +98,16 @@ public static class Prefabs
 	// Conf/Atlas/AtlasConf names for the content, each a blank UIAtlas.
 	static UIMenu.IMenuContent Page(GameObject root, Type type, string contentId)
 	{
-		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
+		GameObject panel = Child(root, contentId);
+		// Each page is an NGUI panel, the parent rect of its widgets.
+		panel.AddComponent<UIPanel>();
+		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
 		Fill(page, 4);
+		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden.
+		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
+		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Key.Name == "SetActive" && c.Key.DeclaringType == typeof(GameObject)))
+			page.gameObject.SetActive(false);
 		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
 		return page;
 	}
@@ -285,7 +292,7 @@ public static class Prefabs
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
 			Fill(part, depth - 1);
-			// A renderer draws with its material (blank art of the part's name).
+			// A blank renderer draws with a blank material (missing art).
 			if (part is Renderer)
 				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
 			// A grid filler's item holds the parts that its own code or its owner's gets from an item it adds; its
@@ -320,22 +327,42 @@ public static class Prefabs
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
-		// The menu scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the
-		// scene of that name.
-		if (go.name == "GameComponentsConfigurator")
-		{
-			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
-				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
-		}
+		// The scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the scene of that name.
+		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
+		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
+			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
 		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
 		{
-			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 			// The atlases that the scene keeps loaded (Resources/Scenes/sceneAtlas.json lists them by scene), each
 			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
-			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/sceneAtlas.json", "Menu", true));
+			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/sceneAtlas.json", Application.loadedLevelName, true));
+		}
+		if (go.name == "MainCamera")
+		{
+			go.tag = "MainCamera";
+			go.AddComponent<Camera>();
+		}
+		if (go.name == "SoccerPlayingField")
+			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
+		if (go.name == "TrainingWatchers")
+		{
+			TrainingWatcherComponents watchers = go.GetComponent<TrainingWatchers>().trainingWatcherComponents;
+			foreach (FieldInfo field in typeof(TrainingWatcherComponents).GetFields())
+				field.SetValue(watchers, Child(go, field.Name).AddComponent(field.FieldType));
+		}
+		// The game scene's setup components: the objects of the scene with the scripts of the fields' types.
+		if (go.name == "GameInitializer")
+		{
+			GameSetupComponents components = go.GetComponent<GameInitializer>().setupComponents;
+			foreach (FieldInfo field in typeof(GameSetupComponents).GetFields())
+			{
+				GameObject part = scene.Find(o => o.GetComponent(field.FieldType) != null);
+				field.SetValue(components, part == null ? null : part.GetComponent(field.FieldType));
+			}
 		}
 		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
 		for (int i = go.name == "Stadium" ? 1 : 4; i < 4; i++)
