@@ -147,6 +147,10 @@ public sealed class Boot : IObserver<int>
 				list.Add(asset);
 			return list;
 		}
+		// Any other value (a list of [Serializable] entries, ...) from Resources/Scenes/<field name>.json when that file exists.
+		object value = AssetJson.LoadField("Scenes/" + name, type);
+		if (value != null)
+			return value;
 		// A blank mesh of one vertex: the blend-shape plug-in displaces a mesh's vertices from its first one.
 		if (type == typeof(Mesh))
 			return new Mesh { name = name, vertices = new Vector3[1] };

@@ -29,6 +29,10 @@ namespace UnityEngine
 			Object cached;
 			if (s_Loaded.TryGetValue(key, out cached) && Object.IsAlive(cached))
 				return cached;
+			// One asset whatever type it is asked as: a ScriptableObject that a field of its base type loaded is the same one.
+			foreach (KeyValuePair<string, Object> loaded in s_Loaded)
+				if (loaded.Key.EndsWith(":" + path, StringComparison.Ordinal) && systemTypeInstance.IsInstanceOfType(loaded.Value) && Object.IsAlive(loaded.Value))
+					return loaded.Value;
 			Object asset = null;
 			if (StandIn.Host.AssetProvider != null)
 				asset = StandIn.Host.AssetProvider(path, systemTypeInstance);
