@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
@@ -47,11 +48,11 @@ public static class Prefabs
 	// Each prefab path that the subsistem and content tables name (StaticConf.Game.MenuSubsistem and
 	// MenuContentResources, the Menu and the Game scene's), with the content ids that a table maps to it; the
 	// tables key on the hashes of the MenuContentsId and PopupContentsId constants.
+	static readonly Dictionary<int, string> ids = new Dictionary<int, string>();
 	static readonly Dictionary<string, List<string>> menus = Menus();
 
 	static Dictionary<string, List<string>> Menus()
 	{
-		Dictionary<int, string> ids = new Dictionary<int, string>();
 		foreach (Type names in new[] { typeof(StaticConf.Game.MenuContentsId), typeof(StaticConf.Game.PopupContentsId) })
 		{
 			foreach (FieldInfo f in names.GetFields(BindingFlags.Public | BindingFlags.Static))
@@ -100,6 +101,8 @@ public static class Prefabs
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
 		page.contentIdName = contentId;
 		Fill(page, 4);
+		if (page is UIMenu.NavBarContent)
+			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
 		{
@@ -119,6 +122,34 @@ public static class Prefabs
 		}
 		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
 		return page;
+	}
+
+	// A nav bar's pages: the configurators (StaticConf.Game.MenuConfiguratorId) that show the bar, in the table's
+	// order, each with its page (the configurator's content named "Page...") and the configurator's name (a
+	// field's name, or that name less "Id", whichever the field hashes); one that shows the bar with no page of
+	// its own is the bar's general configurator.
+	static void NavBarPages(NavigationBar bar, string contentId)
+	{
+		Type table = typeof(StaticConf.Game.MenuConfiguratorId);
+		Dictionary<int, int[]> configurators = (Dictionary<int, int[]>)table.GetField("PageConfigurator", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		foreach (FieldInfo f in table.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+		{
+			int[] contents;
+			if (f.FieldType != typeof(int) || !configurators.TryGetValue((int)f.GetValue(null), out contents) || Array.IndexOf(contents, contentId.GetHashCode()) < 0)
+				continue;
+			string name = f.Name.GetHashCode() == (int)f.GetValue(null) ? f.Name : f.Name.Substring(0, f.Name.Length - 2);
+			string page = Array.ConvertAll(contents, c => ids[c]).FirstOrDefault(c => c.StartsWith("Page"));
+			if (page == null)
+			{
+				bar.menuConfiguratorId = name;
+				continue;
+			}
+			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
+			Fill(info, 1);
+			info.contentId = page;
+			info.menuConfiguratorId = name;
+			bar.navBarElemsInfo.Add(info);
+		}
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
@@ -238,7 +269,8 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				object value = Blank(f.IsDefined(typeof(SerializeField), false) ? target as Component : null, f.FieldType, f.Name, depth);
+				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab");
+				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				if (value != null)
 					f.SetValue(target, value);
 			}
@@ -267,7 +299,19 @@ public static class Prefabs
 		if (owner == null || depth <= 0)
 			return null;
 		if (type == typeof(GameObject))
-			return Child(owner.gameObject, name);
+		{
+			// An item prefab (a field "...Prefab") carries the parts that its owner's code gets from objects (a
+			// collider as a box).
+			GameObject go = Child(owner.gameObject, name);
+			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
+			{
+				Type part = call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
+					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform);
+				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
+					Fill(go.AddComponent(part), depth - 1);
+			}
+			return go;
+		}
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
 		{
 			GameObject child = Child(owner.gameObject, name);
@@ -291,6 +335,9 @@ public static class Prefabs
 			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
 				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
 		}
+		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
+		if (go.name == "PlayerMenuManager")
+			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
 		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
@@ -332,6 +379,8 @@ public static class Prefabs
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
+		// The rig's clips play on its Animation (no clip ships).
+		root.AddComponent<Animation>();
 		PlayerConfiguration conf = root.AddComponent<PlayerConfiguration>();
 		PlayerRenderersCtrl renderers = root.AddComponent<PlayerRenderersCtrl>();
 		Set(conf, "playerRenderersCtrl", renderers);
@@ -395,6 +444,6 @@ public static class Prefabs
 
 	static void Set(object target, string field, object value)
 	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 }
