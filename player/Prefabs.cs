@@ -37,11 +37,12 @@ public static class Prefabs
 			return new Texture2D(1, 1) { name = name };
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
-		if (!(isMenu || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
+		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
+		if (!(isMenu || isStadium || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = isMenu ? Menu(path, contents) : Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
@@ -393,6 +394,45 @@ public static class Prefabs
 		{
 			id = id, bakeMesh = new Mesh { name = id }, bakeMaterial = new Material((Shader)null) { name = id }, textMeshes = texts,
 			renderTextureWidth = 1, renderTextureHeight = 1,
+		};
+	}
+
+	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground and the markers of a
+	// 104 x 68 pitch along x, the north end at x = 52 (no crowd, shield, bench or ambient looks, which are optional);
+	// the ambient prefab holds its StadiumAmbient.
+	static GameObject Stadium(string path)
+	{
+		GameObject root = Host.NewPrefab(path.Substring(path.IndexOf('/') + 1));
+		if (path == StaticConf.Stadiums.StadiumAmbientPrefab)
+		{
+			Fill(root.AddComponent<StadiumAmbient>(), 0);
+			return root;
+		}
+		global::Stadium stadium = root.AddComponent<global::Stadium>();
+		Fill(stadium, 0);
+		stadium.ground = Child(root, "ground").transform;
+		Set(stadium, "north", End(root, "north", 52f));
+		Set(stadium, "south", End(root, "south", -52f));
+		return root;
+	}
+
+	// One end of the pitch at x = end: the corner flags, the goal 7.32 wide along z and 2.44 high, 2 deep.
+	static global::Stadium.Info End(GameObject root, string name, float end)
+	{
+		Func<string, float, float, float, Transform> at = (marker, x, y, z) =>
+		{
+			Transform t = Child(root, name + marker).transform;
+			t.localPosition = new Vector3(x, y, z);
+			return t;
+		};
+		float depth = end + Mathf.Sign(end) * 2f;
+		return new global::Stadium.Info
+		{
+			cornerFlagL = at("CornerFlagL", end, 0f, 34f), cornerFlagR = at("CornerFlagR", end, 0f, -34f),
+			goalPostBL = at("GoalPostBL", end, 0f, 3.66f), goalPostBR = at("GoalPostBR", end, 0f, -3.66f),
+			goalPostTL = at("GoalPostTL", end, 2.44f, 3.66f), goalPostTR = at("GoalPostTR", end, 2.44f, -3.66f),
+			goalPostDepthBL = at("GoalPostDepthBL", depth, 0f, 3.66f), goalPostDepthBR = at("GoalPostDepthBR", depth, 0f, -3.66f),
+			goalCenter = at("GoalCenter", end, 1.22f, 0f), GoalArea = new Vector2(5.5f, 18.3f),
 		};
 	}
 

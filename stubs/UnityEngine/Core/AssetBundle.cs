@@ -1,11 +1,12 @@
 // Stand-in for the Unity engine: AssetBundle. A bundle here is a zip archive; each entry is an asset named by its
-// path without extension (also found by its bare file name), loaded as a TextAsset,
-// or as a blank texture when asked for as one.
+// path without extension (also found by its bare file name), loaded as a TextAsset, as a ScriptableObject when its
+// JSON describes one (AssetJson.cs), or as a blank texture when asked for as one.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -66,8 +67,10 @@ namespace UnityEngine
 			Object asset;
 			if (!m_Loaded.TryGetValue(key, out asset))
 			{
-				// Art is not decoded: an entry asked for as a texture is a blank placeholder of its name.
-				asset = texture ? new Texture2D(1, 1) { name = Path.GetFileName(key) } : new TextAsset(Path.GetFileName(key), m_Entries[key]);
+				// Art is not decoded: an entry asked for as a texture is a blank placeholder of its name. An entry that
+				// describes a ScriptableObject loads as one, as from the Resources folder.
+				asset = texture ? new Texture2D(1, 1) { name = Path.GetFileName(key) }
+					: StandIn.AssetJson.TryParse(Path.GetFileName(key), Encoding.UTF8.GetString(m_Entries[key]), type) ?? new TextAsset(Path.GetFileName(key), m_Entries[key]);
 				m_Loaded[key] = asset;
 			}
 			return asset;
