@@ -103,6 +103,8 @@ public static class Prefabs
 		Fill(page, 4);
 		if (page is UIMenu.NavBarContent)
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
+		if (page is UIMenu.PageMatchSelectorContent)
+			MatchEvents(page);
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
 		{
@@ -122,6 +124,26 @@ public static class Prefabs
 		}
 		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
 		return page;
+	}
+
+	// The match selector's events (MatchEventInfo assets): the league match, the training and the daily challenge,
+	// each with a blank event prefab; the event panel's icon is a part that its Awake moves.
+	static void MatchEvents(UIMenu.IMenuContent page)
+	{
+		MatchEventInfo[] events = { MatchEventInfoNormal.Create(), MatchEventInfoTraining.Create(), MatchEventInfoDaily.Create() };
+		MatchEventInfo.MatchInfoType[] types = { MatchEventInfo.MatchInfoType.Normal, MatchEventInfo.MatchInfoType.Training, MatchEventInfo.MatchInfoType.SpecialEvent };
+		MatchEventInfoCommand.MATCH_EVENT_CMD[] commands = { MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_NORMAL_MATCH, MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_TRAINING, MatchEventInfoCommand.MATCH_EVENT_CMD.PlAY_CHALLENGE };
+		for (int i = 0; i < events.Length; i++)
+		{
+			Fill(events[i], 0);
+			events[i].type = types[i];
+			events[i].command = commands[i];
+			events[i].matchSelectorEventPrefab = Host.NewPrefab(types[i] + "Event");
+			Fill(events[i].matchSelectorEventPrefab.AddComponent<UIMatchSelectorEvent>(), 4);
+		}
+		Set(GetField(page, "matchEventManager"), "matchEventInfo", events);
+		Component info = (Component)GetField(page, "eventInfo");
+		((UIMatchSelectorEventInfo)info).icon = Child(info.gameObject, "icon");
 	}
 
 	// A nav bar's pages: the configurators (StaticConf.Game.MenuConfiguratorId) that show the bar, in the table's

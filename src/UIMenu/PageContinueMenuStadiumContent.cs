@@ -126,7 +126,7 @@ namespace UIMenu
 
             // Colliders are turned off before the switch, so the page cannot take a second tap
             // while the match recap menu opens.
-            UIController.Menu.ShowContentsPushUndoAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfMatchRecap);
+            UIController.Menu.ShowContentsPushUndoAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfMatchSelector);
         }
 
         /// <summary> 
