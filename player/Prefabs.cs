@@ -37,22 +37,23 @@ public static class Prefabs
 			return new Texture2D(1, 1) { name = name };
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
-		if (!(isMenu || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
+		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
+		if (!(isMenu || isStadium || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = isMenu ? Menu(path, contents) : Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
 	// Each prefab path that the subsistem and content tables name (StaticConf.Game.MenuSubsistem and
 	// MenuContentResources, the Menu and the Game scene's), with the content ids that a table maps to it; the
 	// tables key on the hashes of the MenuContentsId and PopupContentsId constants.
+	static readonly Dictionary<int, string> ids = new Dictionary<int, string>();
 	static readonly Dictionary<string, List<string>> menus = Menus();
 
 	static Dictionary<string, List<string>> Menus()
 	{
-		Dictionary<int, string> ids = new Dictionary<int, string>();
 		foreach (Type names in new[] { typeof(StaticConf.Game.MenuContentsId), typeof(StaticConf.Game.PopupContentsId) })
 		{
 			foreach (FieldInfo f in names.GetFields(BindingFlags.Public | BindingFlags.Static))
@@ -104,6 +105,10 @@ public static class Prefabs
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
 		Fill(page, 4);
+		if (page is UIMenu.NavBarContent)
+			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
+		if (page is UIMenu.PageMatchSelectorContent)
+			MatchEvents(page);
 		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden.
 		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
 		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Key.Name == "SetActive" && c.Key.DeclaringType == typeof(GameObject)))
@@ -135,6 +140,54 @@ public static class Prefabs
 			}
 		}
 		return atlases.ToArray();
+	}
+
+	// The match selector's events (MatchEventInfo assets): the league match, the training and the daily challenge,
+	// each with a blank event prefab; the event panel's icon is a part that its Awake moves.
+	static void MatchEvents(UIMenu.IMenuContent page)
+	{
+		MatchEventInfo[] events = { MatchEventInfoNormal.Create(), MatchEventInfoTraining.Create(), MatchEventInfoDaily.Create() };
+		MatchEventInfo.MatchInfoType[] types = { MatchEventInfo.MatchInfoType.Normal, MatchEventInfo.MatchInfoType.Training, MatchEventInfo.MatchInfoType.SpecialEvent };
+		MatchEventInfoCommand.MATCH_EVENT_CMD[] commands = { MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_NORMAL_MATCH, MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_TRAINING, MatchEventInfoCommand.MATCH_EVENT_CMD.PlAY_CHALLENGE };
+		for (int i = 0; i < events.Length; i++)
+		{
+			Fill(events[i], 0);
+			events[i].type = types[i];
+			events[i].command = commands[i];
+			events[i].matchSelectorEventPrefab = Host.NewPrefab(types[i] + "Event");
+			Fill(events[i].matchSelectorEventPrefab.AddComponent<UIMatchSelectorEvent>(), 4);
+		}
+		Set(GetField(page, "matchEventManager"), "matchEventInfo", events);
+		Component info = (Component)GetField(page, "eventInfo");
+		((UIMatchSelectorEventInfo)info).icon = Child(info.gameObject, "icon");
+	}
+
+	// A nav bar's pages: the configurators (StaticConf.Game.MenuConfiguratorId) that show the bar, in the table's
+	// order, each with its page (the configurator's content named "Page...") and the configurator's name (a
+	// field's name, or that name less "Id", whichever the field hashes); one that shows the bar with no page of
+	// its own is the bar's general configurator.
+	static void NavBarPages(NavigationBar bar, string contentId)
+	{
+		Type table = typeof(StaticConf.Game.MenuConfiguratorId);
+		Dictionary<int, int[]> configurators = (Dictionary<int, int[]>)table.GetField("PageConfigurator", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		foreach (FieldInfo f in table.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+		{
+			int[] contents;
+			if (f.FieldType != typeof(int) || !configurators.TryGetValue((int)f.GetValue(null), out contents) || Array.IndexOf(contents, contentId.GetHashCode()) < 0)
+				continue;
+			string name = f.Name.GetHashCode() == (int)f.GetValue(null) ? f.Name : f.Name.Substring(0, f.Name.Length - 2);
+			string page = Array.ConvertAll(contents, c => ids[c]).FirstOrDefault(c => c.StartsWith("Page"));
+			if (page == null)
+			{
+				bar.menuConfiguratorId = name;
+				continue;
+			}
+			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
+			Fill(info, 1);
+			info.contentId = page;
+			info.menuConfiguratorId = name;
+			bar.navBarElemsInfo.Add(info);
+		}
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
@@ -254,7 +307,8 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				object value = Blank(f.IsDefined(typeof(SerializeField), false) ? target as Component : null, f.FieldType, f.Name, depth);
+				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab");
+				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				if (value != null)
 					f.SetValue(target, value);
 			}
@@ -283,7 +337,19 @@ public static class Prefabs
 		if (owner == null || depth <= 0)
 			return null;
 		if (type == typeof(GameObject))
-			return Child(owner.gameObject, name);
+		{
+			// An item prefab (a field "...Prefab") carries the parts that its owner's code gets from objects (a
+			// collider as a box).
+			GameObject go = Child(owner.gameObject, name);
+			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
+			{
+				Type part = call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
+					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform);
+				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
+					Fill(go.AddComponent(part), depth - 1);
+			}
+			return go;
+		}
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
 		{
 			GameObject child = Child(owner.gameObject, name);
@@ -441,6 +507,45 @@ public static class Prefabs
 		};
 	}
 
+	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground and the markers of a
+	// 104 x 68 pitch along x, the north end at x = 52 (no crowd, shield, bench or ambient looks, which are optional);
+	// the ambient prefab holds its StadiumAmbient.
+	static GameObject Stadium(string path)
+	{
+		GameObject root = Host.NewPrefab(path.Substring(path.IndexOf('/') + 1));
+		if (path == StaticConf.Stadiums.StadiumAmbientPrefab)
+		{
+			Fill(root.AddComponent<StadiumAmbient>(), 0);
+			return root;
+		}
+		global::Stadium stadium = root.AddComponent<global::Stadium>();
+		Fill(stadium, 0);
+		stadium.ground = Child(root, "ground").transform;
+		Set(stadium, "north", End(root, "north", 52f));
+		Set(stadium, "south", End(root, "south", -52f));
+		return root;
+	}
+
+	// One end of the pitch at x = end: the corner flags, the goal 7.32 wide along z and 2.44 high, 2 deep.
+	static global::Stadium.Info End(GameObject root, string name, float end)
+	{
+		Func<string, float, float, float, Transform> at = (marker, x, y, z) =>
+		{
+			Transform t = Child(root, name + marker).transform;
+			t.localPosition = new Vector3(x, y, z);
+			return t;
+		};
+		float depth = end + Mathf.Sign(end) * 2f;
+		return new global::Stadium.Info
+		{
+			cornerFlagL = at("CornerFlagL", end, 0f, 34f), cornerFlagR = at("CornerFlagR", end, 0f, -34f),
+			goalPostBL = at("GoalPostBL", end, 0f, 3.66f), goalPostBR = at("GoalPostBR", end, 0f, -3.66f),
+			goalPostTL = at("GoalPostTL", end, 2.44f, 3.66f), goalPostTR = at("GoalPostTR", end, 2.44f, -3.66f),
+			goalPostDepthBL = at("GoalPostDepthBL", depth, 0f, 3.66f), goalPostDepthBR = at("GoalPostDepthBR", depth, 0f, -3.66f),
+			goalCenter = at("GoalCenter", end, 1.22f, 0f), GoalArea = new Vector2(5.5f, 18.3f),
+		};
+	}
+
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
@@ -509,6 +614,6 @@ public static class Prefabs
 
 	static void Set(object target, string field, object value)
 	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 }
