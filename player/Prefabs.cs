@@ -444,9 +444,9 @@ public static class Prefabs
 		if (go.name == "MenuContentInitializer")
 		{
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
-			// The atlases that the scene keeps loaded (Resources/Scenes/sceneAtlas.json lists them by scene), each
+			// The atlases that the scene keeps loaded (Resources/Scenes/SceneAtlases.json lists them by scene), each
 			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
-			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/sceneAtlas.json", Application.loadedLevelName, true));
+			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/SceneAtlases.json", Application.loadedLevelName, true));
 		}
 		if (go.name == "MainCamera")
 		{
