@@ -191,22 +191,34 @@ public static class Prefabs
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
-	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for.
+	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for,
+	// else, for a popup id (PopupContentsId), of the popup classes that file a popup under the name set in the
+	// editor, the one whose name's words best match the id's (most shared, fewest of its own besides; the shorter
+	// name on a tie).
 	static Type PageClass(string contentId)
 	{
 		Type asked;
 		Type[] types = Array.FindAll(typeof(UIMenu.IMenuContent).Assembly.GetTypes(), t => typeof(UIMenu.IMenuContent).IsAssignableFrom(t) && !t.IsAbstract);
 		return Array.Find(types, t => t.Name == contentId) ?? Array.Find(types, t => Registers(t, contentId))
-			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null);
+			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null)
+			?? types.Where(t => typeof(StaticConf.Game.PopupContentsId).GetField(contentId) != null && typeof(UIMenu.IPopupContent).IsAssignableFrom(t)
+				&& Registers(t, "EditorName", "EditorName")).OrderByDescending(t => Match(t.Name, contentId)).ThenBy(t => t.Name.Length).FirstOrDefault();
 	}
 
-	static bool Registers(Type type, string contentId)
+	static int Match(string name, string contentId)
+	{
+		string[] words = System.Text.RegularExpressions.Regex.Matches(name, "[A-Z][a-z]*").Select(w => w.Value).ToArray();
+		int shared = words.Count(w => System.Text.RegularExpressions.Regex.IsMatch(contentId, w + "([A-Z]|$)"));
+		return 2 * shared - words.Length;
+	}
+
+	static bool Registers(Type type, string contentId, string editorName = "")
 	{
 		MethodInfo register = type.GetMethod("RegisterMenuContentId", BindingFlags.Instance | BindingFlags.NonPublic);
 		if (register.DeclaringType != type)
 			return false;
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)RuntimeHelpers.GetUninitializedObject(type);
-		page.contentIdName = string.Empty;
+		page.contentIdName = editorName;
 		try
 		{
 			register.Invoke(page, null);
