@@ -310,6 +310,24 @@ public static class Prefabs
 			return Array.CreateInstance(type.GetElementType(), 0);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			return Activator.CreateInstance(type);
+		// The inspector's list of consumable visuals: one for each consumable of the game's data, matched by id.
+		if (type == typeof(UIConsumables))
+		{
+			UIConsumables consumables = new UIConsumables();
+			List<UIConsumable> elems = new List<UIConsumable>();
+			foreach (FootballManagement.ConsumableType kind in Enum.GetValues(typeof(FootballManagement.ConsumableType)))
+			{
+				foreach (FootballManagement.ConsumableData data in FootballManagement.ManagementDataManager.GetInstance().GetConsumablesByType(kind))
+				{
+					UIConsumable elem = new UIConsumable();
+					Set(elem, "iD", data.ID);
+					Set(elem, "spriteName", string.Empty);
+					elems.Add(elem);
+				}
+			}
+			Set(consumables, "elems", elems.ToArray());
+			return consumables;
+		}
 		if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
 			&& type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
 		{
