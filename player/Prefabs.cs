@@ -87,6 +87,8 @@ public static class Prefabs
 			Type type = PageClass(contentId);
 			if (type != null)
 				pages.Add(Page(root, type, contentId));
+			if (type != null)
+				Tabs(pages[pages.Count - 1], contents);
 		}
 		Set(subsistem, "parentName", "UI Root");
 		Set(subsistem, "menuContents", pages.ToArray());
@@ -100,6 +102,9 @@ public static class Prefabs
 	{
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
 		page.contentIdName = contentId;
+		FieldInfo category = type.Name == contentId ? null : Category(type, contentId);
+		if (category != null)
+			category.SetValue(page, Enum.Parse(category.FieldType, contentId.Substring(4, contentId.Length - 11)));
 		Fill(page, 4);
 		if (page is UIMenu.NavBarContent)
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
@@ -124,31 +129,60 @@ public static class Prefabs
 		return page;
 	}
 
-	// A nav bar's pages: the configurators (StaticConf.Game.MenuConfiguratorId) that show the bar, in the table's
-	// order, each with its page (the configurator's content named "Page...") and the configurator's name (a
-	// field's name, or that name less "Id", whichever the field hashes); one that shows the bar with no page of
-	// its own is the bar's general configurator.
+	// A nav bar's pages: the configurators that show the bar, in the table's order, each with its page (the
+	// configurator's content named "Page..."); one that shows the bar with no page of its own is the bar's
+	// general configurator.
 	static void NavBarPages(NavigationBar bar, string contentId)
+	{
+		foreach (KeyValuePair<string, string[]> configurator in Configurators(contentId))
+		{
+			string page = Array.Find(configurator.Value, c => c.StartsWith("Page"));
+			if (page == null)
+			{
+				bar.menuConfiguratorId = configurator.Key;
+				continue;
+			}
+			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
+			Fill(info, 1);
+			info.contentId = page;
+			info.menuConfiguratorId = configurator.Key;
+			bar.navBarElemsInfo.Add(info);
+		}
+	}
+
+	// The configurators (StaticConf.Game.MenuConfiguratorId) that show the content: each one's name (its field's
+	// name, or that name less "Id", whichever the field hashes) and contents.
+	static IEnumerable<KeyValuePair<string, string[]>> Configurators(string contentId)
 	{
 		Type table = typeof(StaticConf.Game.MenuConfiguratorId);
 		Dictionary<int, int[]> configurators = (Dictionary<int, int[]>)table.GetField("PageConfigurator", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		foreach (FieldInfo f in table.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
 		{
 			int[] contents;
-			if (f.FieldType != typeof(int) || !configurators.TryGetValue((int)f.GetValue(null), out contents) || Array.IndexOf(contents, contentId.GetHashCode()) < 0)
-				continue;
-			string name = f.Name.GetHashCode() == (int)f.GetValue(null) ? f.Name : f.Name.Substring(0, f.Name.Length - 2);
-			string page = Array.ConvertAll(contents, c => ids[c]).FirstOrDefault(c => c.StartsWith("Page"));
-			if (page == null)
+			if (f.FieldType == typeof(int) && configurators.TryGetValue((int)f.GetValue(null), out contents) && Array.IndexOf(contents, contentId.GetHashCode()) >= 0)
+				yield return new KeyValuePair<string, string[]>(f.Name.GetHashCode() == (int)f.GetValue(null) ? f.Name : f.Name.Substring(0, f.Name.Length - 2),
+					Array.ConvertAll(contents, c => ids[c]));
+		}
+	}
+
+	// A page's tab buttons (StatusButtonInfo) open the other contents of its subsistem, one each; the grid that
+	// its tabs show in ("contentsConfig") is the configurator that shows the page.
+	static void Tabs(UIMenu.IMenuContent page, List<string> contents)
+	{
+		foreach (FieldInfo f in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+		{
+			if (f.FieldType == typeof(StatusButtonInfo[]))
 			{
-				bar.menuConfiguratorId = name;
-				continue;
+				List<string> tabs = contents.FindAll(c => c != page.contentIdName);
+				f.SetValue(page, tabs.ConvertAll(tab =>
+				{
+					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab, 2);
+					button.contentToOpen = tab;
+					return button;
+				}).ToArray());
 			}
-			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
-			Fill(info, 1);
-			info.contentId = page;
-			info.menuConfiguratorId = name;
-			bar.navBarElemsInfo.Add(info);
+			if (f.Name == "contentsConfig")
+				f.SetValue(page, Configurators(page.contentIdName).Select(c => c.Key).FirstOrDefault() ?? string.Empty);
 		}
 	}
 
@@ -159,7 +193,15 @@ public static class Prefabs
 		Type asked;
 		Type[] types = Array.FindAll(typeof(UIMenu.IMenuContent).Assembly.GetTypes(), t => typeof(UIMenu.IMenuContent).IsAssignableFrom(t) && !t.IsAbstract);
 		return Array.Find(types, t => t.Name == contentId) ?? Array.Find(types, t => Registers(t, contentId))
-			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null);
+			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null) ?? Array.Find(types, t => Category(t, contentId) != null);
+	}
+
+	// A page class that shows one of its enum's values, the one that the id names ("Page" + value + "Content"):
+	// its field of that enum, else null.
+	static FieldInfo Category(Type type, string contentId)
+	{
+		string value = contentId.StartsWith("Page") && contentId.EndsWith("Content") ? contentId.Substring(4, contentId.Length - 11) : null;
+		return Array.Find(type.GetFields(), f => f.FieldType.IsEnum && Enum.IsDefined(f.FieldType, value ?? string.Empty));
 	}
 
 	static bool Registers(Type type, string contentId)
@@ -198,8 +240,8 @@ public static class Prefabs
 
 	static Dictionary<short, OpCode> codes;
 
-	// The methods that the type's own methods call, each with the string that the IL loads last before the call.
-	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	// The instructions of the type's own methods: the method, the op code and its operand (a token or a number).
+	static IEnumerable<Tuple<MethodBase, OpCode, int>> Instructions(Type t)
 	{
 		if (codes == null)
 		{
@@ -214,19 +256,58 @@ public static class Prefabs
 		foreach (MethodBase m in Array.ConvertAll(t.GetMethods(all), m => (MethodBase)m))
 		{
 			byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
-			string last = null;
 			for (int i = 0; i < il.Length;)
 			{
 				OpCode code = codes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
 				i += code.Size;
-				int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
-				if (code == OpCodes.Ldstr)
-					last = m.Module.ResolveString(token);
-				if (code == OpCodes.Call || code == OpCodes.Callvirt)
-					yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(token, t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null), last);
+				int operand = code.OperandType == OperandType.InlineNone ? 0 : code.OperandType == OperandType.ShortInlineI ? (sbyte)il[i]
+					: BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+				yield return Tuple.Create(m, code, operand);
 				i += Operand(code.OperandType, il, i);
 			}
 		}
+	}
+
+	// The methods that the type's own methods call, each with the string that the method's IL loads last before the call.
+	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	{
+		string last = null;
+		MethodBase method = null;
+		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+		{
+			MethodBase m = ins.Item1;
+			if (m != method)
+				last = null;
+			method = m;
+			if (ins.Item2 == OpCodes.Ldstr)
+				last = m.Module.ResolveString(ins.Item3);
+			if (ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt)
+				yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(ins.Item3, t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null), last);
+		}
+	}
+
+	// The items that a part's code needs in its array of parts: an array that it sizes from the parts' length
+	// (new T[parts.Length]) and then indexes by constants needs the highest index plus one.
+	static int Needed(Type t, FieldInfo parts)
+	{
+		List<Tuple<MethodBase, OpCode, int>> code = new List<Tuple<MethodBase, OpCode, int>>();
+		for (Type b = t; b != null && b != typeof(MonoBehaviour); b = b.BaseType)
+			code.AddRange(Instructions(b));
+		Func<int, OpCode, int> field = (i, op) => i < code.Count && code[i].Item2 == op ? code[i].Item1.Module.ResolveField(code[i].Item3).MetadataToken : 0;
+		List<int> sized = new List<int>();
+		for (int i = 0; i + 4 < code.Count; i++)
+			if (field(i, OpCodes.Ldfld) == parts.MetadataToken && code[i + 1].Item2 == OpCodes.Ldlen && code[i + 3].Item2 == OpCodes.Newarr)
+				sized.Add(field(i + 4, OpCodes.Stfld));
+		int needed = 0;
+		for (int i = 0; i + 1 < code.Count; i++)
+		{
+			OpCode next = code[i + 1].Item2;
+			int index = next == OpCodes.Ldc_I4_S || next == OpCodes.Ldc_I4 ? code[i + 1].Item3
+				: next.Value >= OpCodes.Ldc_I4_0.Value && next.Value <= OpCodes.Ldc_I4_8.Value ? next.Value - OpCodes.Ldc_I4_0.Value : -1;
+			if (index >= 0 && sized.Contains(field(i, OpCodes.Ldfld)))
+				needed = Math.Max(needed, index + 1);
+		}
+		return needed;
 	}
 
 	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
@@ -269,8 +350,17 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab");
+				// An item prefab ("...Prefab") and a widget are wired parts even where public.
+				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType);
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
+				Array parts = value as Array;
+				if (parts != null && parts.Length == 0 && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && target is Component)
+				{
+					parts = Array.CreateInstance(f.FieldType.GetElementType(), Needed(target.GetType(), f));
+					for (int i = 0; i < parts.Length; i++)
+						parts.SetValue(Blank((Component)target, f.FieldType.GetElementType(), f.Name + i, depth), i);
+					value = parts;
+				}
 				if (value != null)
 					f.SetValue(target, value);
 			}
@@ -279,11 +369,26 @@ public static class Prefabs
 
 	// A string is empty, an array or list has no items, a [Serializable] class is new (and filled); on a
 	// prefab, a game object or a component that a [SerializeField] wires is a child of the field's name (filled
-	// to the depth left); a public reference (an optional part, such as an animation) stays empty.
+	// to the depth left); a public reference (an optional part, such as an animation) stays
+	// empty, but for a widget and an item prefab.
 	public static object Blank(Component owner, Type type, string name, int depth)
 	{
 		if (type == typeof(string))
 			return string.Empty;
+		// An array of entries that the code looks up by an enum (an entry's first field) holds one for each value.
+		FieldInfo key = type.IsArray ? type.GetElementType().GetFields().FirstOrDefault() : null;
+		if (key != null && key.FieldType.IsEnum && type.GetElementType().IsDefined(typeof(SerializableAttribute), false) && type.GetElementType().GetConstructor(Type.EmptyTypes) != null)
+		{
+			Array entries = Enum.GetValues(key.FieldType);
+			Array array = Array.CreateInstance(type.GetElementType(), entries.Length);
+			for (int i = 0; i < entries.Length; i++)
+			{
+				object entry = Blank(owner, type.GetElementType(), name, depth);
+				key.SetValue(entry, entries.GetValue(i));
+				array.SetValue(entry, i);
+			}
+			return array;
+		}
 		if (type.IsArray)
 			return Array.CreateInstance(type.GetElementType(), 0);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
