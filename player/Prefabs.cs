@@ -282,8 +282,67 @@ public static class Prefabs
 			if (ins.Item2 == OpCodes.Ldstr)
 				last = m.Module.ResolveString(ins.Item3);
 			if (ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt)
-				yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(ins.Item3, t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null), last);
+				yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last);
 		}
+	}
+
+	// The generic arguments that resolve a token in a generic type or method, else null.
+	static Type[] Generic(MemberInfo member)
+	{
+		Type type = member as Type;
+		MethodBase method = member as MethodBase;
+		return type != null && type.IsGenericType ? type.GetGenericArguments() : method != null && method.IsGenericMethod ? method.GetGenericArguments() : null;
+	}
+
+	static Dictionary<string, List<Type>> itemParts;
+
+	// The parts that the game's code gets from an object: from the owner's field of that name (its gameObject,
+	// or what a method of it returns), or (no field named) from what the owner makes (AddElem) when called on
+	// itself or on its owner's field, then GetComponent<T> of the result; (field "^") from the owner's parent.
+	static List<Type> ItemParts(Component owner, string field)
+	{
+		if (itemParts == null)
+		{
+			itemParts = new Dictionary<string, List<Type>>();
+			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+			{
+				string key = null;
+				bool made = false;
+				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+				{
+					MethodInfo called = ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) as MethodInfo : null;
+					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
+					if (ins.Item2 == OpCodes.Nop || (made && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
+						continue;
+					// Its own parent's part is filed under "^" and its type.
+					if (key == t.FullName && called != null && called.Name == "get_parent")
+					{
+						key = "^" + t.FullName;
+						made = true;
+						continue;
+					}
+					if (made && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
+					{
+						if (!itemParts.ContainsKey(key))
+							itemParts[key] = new List<Type>();
+						itemParts[key].Add(called.GetGenericArguments()[0]);
+					}
+					made = !made && key != null && called != null && called.ReturnType == typeof(GameObject) && typeof(Component).IsAssignableFrom(called.DeclaringType);
+					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : made ? key : null;
+				}
+			}
+		}
+		List<Type> parts = new List<Type>();
+		List<string> keys = new List<string>();
+		for (Type t = owner.GetType(); t != null; t = t.BaseType)
+			keys.Add(field == "^" ? "^" + t.FullName : t.FullName + (field == null ? string.Empty : "." + field));
+		Transform parent = owner.transform.parent;
+		foreach (Component c in field != null || parent == null ? new Component[0] : parent.GetComponents<Component>())
+			parts.AddRange(ItemParts(c, owner.name));
+		foreach (string key in keys)
+			if (itemParts.ContainsKey(key))
+				parts.AddRange(itemParts[key]);
+		return parts;
 	}
 
 	// The items that a part's code needs in its array of parts: an array that it sizes from the parts' length
@@ -293,7 +352,7 @@ public static class Prefabs
 		List<Tuple<MethodBase, OpCode, int>> code = new List<Tuple<MethodBase, OpCode, int>>();
 		for (Type b = t; b != null && b != typeof(MonoBehaviour); b = b.BaseType)
 			code.AddRange(Instructions(b));
-		Func<int, OpCode, int> field = (i, op) => i < code.Count && code[i].Item2 == op ? code[i].Item1.Module.ResolveField(code[i].Item3).MetadataToken : 0;
+		Func<int, OpCode, int> field = (i, op) => i < code.Count && code[i].Item2 == op ? code[i].Item1.Module.ResolveField(code[i].Item3, Generic(code[i].Item1.DeclaringType), Generic(code[i].Item1)).MetadataToken : 0;
 		List<int> sized = new List<int>();
 		for (int i = 0; i + 4 < code.Count; i++)
 			if (field(i, OpCodes.Ldfld) == parts.MetadataToken && code[i + 1].Item2 == OpCodes.Ldlen && code[i + 3].Item2 == OpCodes.Newarr)
@@ -389,6 +448,30 @@ public static class Prefabs
 			}
 			return array;
 		}
+		// An array of entries keyed by a data id (an "XElem" whose first field is "id") holds the entries of the
+		// game's data file of X (Conf/Management/xs), their string fields of the same names as the file has them.
+		string data = key != null && key.Name == "id" && type.GetElementType().Name.EndsWith("Elem")
+			? Path.Combine(Host.ResourcesPath, "Conf/Management", type.GetElementType().Name.Replace("Elem", "s").ToLowerInvariant() + ".json") : null;
+		if (data != null && File.Exists(data) && type.GetElementType().GetConstructor(Type.EmptyTypes) != null)
+		{
+			using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(data)))
+			{
+				JsonElement[] items = conf.RootElement.EnumerateObject().First().Value.EnumerateArray().ToArray();
+				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++)
+				{
+					object entry = Activator.CreateInstance(type.GetElementType());
+					foreach (FieldInfo f in type.GetElementType().GetFields())
+					{
+						JsonElement value;
+						if (f.FieldType == typeof(string))
+							f.SetValue(entry, items[i].TryGetProperty(f.Name, out value) && value.ValueKind == JsonValueKind.String ? value.GetString() : string.Empty);
+					}
+					array.SetValue(entry, i);
+				}
+				return array;
+			}
+		}
 		if (type.IsArray)
 			return Array.CreateInstance(type.GetElementType(), 0);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
@@ -408,13 +491,13 @@ public static class Prefabs
 			// An item prefab (a field "...Prefab") carries the parts that its owner's code gets from objects (a
 			// collider as a box).
 			GameObject go = Child(owner.gameObject, name);
+			List<Type> parts = name.EndsWith("Prefab") ? ItemParts(owner, null) : new List<Type>();
 			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
-			{
-				Type part = call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
-					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform);
+				parts.Add(call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
+					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
+			foreach (Type part in parts)
 				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
 					Fill(go.AddComponent(part), depth - 1);
-			}
 			return go;
 		}
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
@@ -425,6 +508,12 @@ public static class Prefabs
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
 			Fill(part, depth - 1);
+			foreach (Type got in ItemParts(owner, name))
+				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && child.GetComponent(got) == null)
+					Fill(child.AddComponent(got), depth - 1);
+			foreach (Type got in ItemParts(part, "^"))
+				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && owner.GetComponent(got) == null)
+					owner.gameObject.AddComponent(got);
 			return part;
 		}
 		return null;
