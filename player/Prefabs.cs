@@ -434,9 +434,9 @@ public static class Prefabs
 	{
 		if (type == typeof(string))
 			return string.Empty;
-		// An array of entries that the code looks up by an enum (an entry's first field) holds one for each value.
+		// An array of entries that the code looks up by an enum (an entry's first field, its type) holds one for each value.
 		FieldInfo key = type.IsArray ? type.GetElementType().GetFields().FirstOrDefault() : null;
-		if (key != null && key.FieldType.IsEnum && type.GetElementType().IsDefined(typeof(SerializableAttribute), false) && type.GetElementType().GetConstructor(Type.EmptyTypes) != null)
+		if (key != null && key.Name == "type" && key.FieldType.IsEnum && type.GetElementType().IsDefined(typeof(SerializableAttribute), false) && type.GetElementType().GetConstructor(Type.EmptyTypes) != null)
 		{
 			Array entries = Enum.GetValues(key.FieldType);
 			Array array = Array.CreateInstance(type.GetElementType(), entries.Length);
@@ -500,6 +500,16 @@ public static class Prefabs
 					Fill(go.AddComponent(part), depth - 1);
 			return go;
 		}
+		// An asset (ScriptableObject) is blank, filled as a part.
+		if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
+		{
+			ScriptableObject asset = ScriptableObject.CreateInstance(type);
+			Fill(asset, depth - 1);
+			return asset;
+		}
+		// A collider is a box (as a button's is).
+		if (type == typeof(Collider))
+			type = typeof(BoxCollider);
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
 		{
 			GameObject child = Child(owner.gameObject, name);
