@@ -420,6 +420,21 @@ public static class Prefabs
 						parts.SetValue(Blank((Component)target, f.FieldType.GetElementType(), f.Name + i, depth), i);
 					value = parts;
 				}
+				// A cascade of competition buttons holds one for each competition type (the most that a ranking
+				// context shows), each with the parts that its configurator reads from it.
+				if (target is ButtonsCascadeConfigurator && f.FieldType == typeof(GameObject[]))
+				{
+					GameObject[] buttons = new GameObject[Enum.GetValues(typeof(FootballManagement.CompetitionType)).Length];
+					for (int i = 0; i < buttons.Length; i++)
+					{
+						buttons[i] = Child(((Component)target).gameObject, f.Name + i);
+						for (Type c = target.GetType(); c != typeof(MonoBehaviour); c = c.BaseType)
+							foreach (KeyValuePair<MethodBase, string> call in Calls(c))
+								if (call.Key.Name == "GetComponentInChildren" && call.Key.IsGenericMethod && buttons[i].GetComponent(call.Key.GetGenericArguments()[0]) == null)
+									Fill(buttons[i].AddComponent(call.Key.GetGenericArguments()[0]), 2);
+					}
+					value = buttons;
+				}
 				if (value != null)
 					f.SetValue(target, value);
 			}
@@ -488,8 +503,8 @@ public static class Prefabs
 			return null;
 		if (type == typeof(GameObject))
 		{
-			// An item prefab (a field "...Prefab") carries the parts that its owner's code gets from objects (a
-			// collider as a box).
+			// An item prefab (a field "...Prefab", a prefab of its own) carries the parts that its owner's code gets
+			// from objects (a collider as a box), each with its widgets.
 			GameObject go = Child(owner.gameObject, name);
 			List<Type> parts = name.EndsWith("Prefab") ? ItemParts(owner, null) : new List<Type>();
 			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
@@ -497,7 +512,7 @@ public static class Prefabs
 					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
 			foreach (Type part in parts)
 				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
-					Fill(go.AddComponent(part), depth - 1);
+					Fill(go.AddComponent(part), 2);
 			return go;
 		}
 		// An asset (ScriptableObject) is blank, filled as a part.
