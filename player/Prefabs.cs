@@ -210,12 +210,13 @@ public static class Prefabs
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
-	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for.
+	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for;
+	// the class of the id's plural name (PopupSkill: PopupSkills) before those.
 	static Type PageClass(string contentId)
 	{
 		Type asked;
 		Type[] types = Array.FindAll(typeof(UIMenu.IMenuContent).Assembly.GetTypes(), t => typeof(UIMenu.IMenuContent).IsAssignableFrom(t) && !t.IsAbstract);
-		return Array.Find(types, t => t.Name == contentId) ?? Array.Find(types, t => Registers(t, contentId))
+		return Array.Find(types, t => t.Name == contentId || t.Name == contentId + "s") ?? Array.Find(types, t => Registers(t, contentId))
 			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null) ?? Array.Find(types, t => Category(t, contentId) != null);
 	}
 
