@@ -148,6 +148,52 @@ public static class Prefabs
 			info.menuConfiguratorId = configurator.Key;
 			bar.navBarElemsInfo.Add(info);
 		}
+		// As many pages as the highest page that the code sets on the bar (SetInitialPageToShow(n) after the bar's
+		// name) names, the others blank; a bar of more than three pages scrolls round between its two portals, and
+		// one of five to eight also has copies of its pages, which label their page preview's "Label".
+		int count;
+		Pages().TryGetValue(contentId, out count);
+		while (bar.navBarElemsInfo.Count < count)
+		{
+			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
+			Fill(info, 1);
+			bar.navBarElemsInfo.Add(info);
+		}
+		bar.mPortalLeft = Child(bar.gameObject, "mPortalLeft");
+		bar.mPortalRight = Child(bar.gameObject, "mPortalRight");
+		Child(bar.PagePreviewPrefab, "Label").AddComponent<UILabel>();
+	}
+
+	static Dictionary<string, int> pages;
+
+	// The pages that the code's SetInitialPageToShow(n) calls need, by the name of the bar (the string that the
+	// method's IL loads last before the call).
+	static Dictionary<string, int> Pages()
+	{
+		if (pages != null)
+			return pages;
+		pages = new Dictionary<string, int>();
+		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+		{
+			string bar = null;
+			int page = -1;
+			MethodBase method = null;
+			foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+			{
+				OpCode code = ins.Item2;
+				if (ins.Item1 != method)
+					bar = null;
+				method = ins.Item1;
+				MethodBase called = code == OpCodes.Call || code == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
+				if (code == OpCodes.Ldstr)
+					bar = ins.Item1.Module.ResolveString(ins.Item3);
+				if (called != null && called.Name == "SetInitialPageToShow" && called.GetParameters()[0].ParameterType == typeof(int) && bar != null && page >= 0)
+					pages[bar] = Math.Max(pages.ContainsKey(bar) ? pages[bar] : 0, page + 1);
+				page = code == OpCodes.Ldc_I4_S || code == OpCodes.Ldc_I4 ? ins.Item3
+					: code.Value >= OpCodes.Ldc_I4_0.Value && code.Value <= OpCodes.Ldc_I4_8.Value ? code.Value - OpCodes.Ldc_I4_0.Value : -1;
+			}
+		}
+		return pages;
 	}
 
 	// The configurators (StaticConf.Game.MenuConfiguratorId) that show the content: each one's name (its field's
