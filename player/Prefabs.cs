@@ -152,7 +152,8 @@ public static class Prefabs
 		// name) names, the others blank; a bar of more than three pages scrolls round between its two portals, and
 		// one of five to eight also has copies of its pages, which label their page preview's "Label".
 		int count;
-		Pages().TryGetValue(contentId, out count);
+		AskedFor();
+		pages.TryGetValue(contentId, out count);
 		while (bar.navBarElemsInfo.Count < count)
 		{
 			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
@@ -162,38 +163,6 @@ public static class Prefabs
 		bar.mPortalLeft = Child(bar.gameObject, "mPortalLeft");
 		bar.mPortalRight = Child(bar.gameObject, "mPortalRight");
 		Child(bar.PagePreviewPrefab, "Label").AddComponent<UILabel>();
-	}
-
-	static Dictionary<string, int> pages;
-
-	// The pages that the code's SetInitialPageToShow(n) calls need, by the name of the bar (the string that the
-	// method's IL loads last before the call).
-	static Dictionary<string, int> Pages()
-	{
-		if (pages != null)
-			return pages;
-		pages = new Dictionary<string, int>();
-		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
-		{
-			string bar = null;
-			int page = -1;
-			MethodBase method = null;
-			foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
-			{
-				OpCode code = ins.Item2;
-				if (ins.Item1 != method)
-					bar = null;
-				method = ins.Item1;
-				MethodBase called = code == OpCodes.Call || code == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
-				if (code == OpCodes.Ldstr)
-					bar = ins.Item1.Module.ResolveString(ins.Item3);
-				if (called != null && called.Name == "SetInitialPageToShow" && called.GetParameters()[0].ParameterType == typeof(int) && bar != null && page >= 0)
-					pages[bar] = Math.Max(pages.ContainsKey(bar) ? pages[bar] : 0, page + 1);
-				page = code == OpCodes.Ldc_I4_S || code == OpCodes.Ldc_I4 ? ins.Item3
-					: code.Value >= OpCodes.Ldc_I4_0.Value && code.Value <= OpCodes.Ldc_I4_8.Value ? code.Value - OpCodes.Ldc_I4_0.Value : -1;
-			}
-		}
-		return pages;
 	}
 
 	// The configurators (StaticConf.Game.MenuConfiguratorId) that show the content: each one's name (its field's
@@ -269,18 +238,25 @@ public static class Prefabs
 	}
 
 	static Dictionary<string, Type> asked;
+	static Dictionary<string, int> pages;
 
-	// The page classes that the code's GetMenuContent<T> calls ask for, by the content id whose hash they take
-	// (the string that the method's IL loads last before the call).
+	// What the code's calls ask for, by the string that the method's IL loads last before the call: the page
+	// classes of its GetMenuContent<T> calls, by the content id whose hash they take; and (filled alongside) the
+	// pages of a nav bar, by its name, that its SetInitialPageToShow(n) calls need (n + 1).
 	static Dictionary<string, Type> AskedFor()
 	{
 		if (asked != null)
 			return asked;
 		asked = new Dictionary<string, Type>();
+		pages = new Dictionary<string, int>();
 		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
-			foreach (KeyValuePair<MethodBase, string> call in Calls(t))
-				if (call.Key.Name == "GetMenuContent" && call.Key.IsGenericMethod && call.Value != null && !asked.ContainsKey(call.Value))
-					asked[call.Value] = call.Key.GetGenericArguments()[0];
+			foreach (Tuple<MethodBase, string, int> call in Calls(t))
+			{
+				if (call.Item1.Name == "GetMenuContent" && call.Item1.IsGenericMethod && call.Item2 != null && !asked.ContainsKey(call.Item2))
+					asked[call.Item2] = call.Item1.GetGenericArguments()[0];
+				if (call.Item1.Name == "SetInitialPageToShow" && call.Item1.GetParameters()[0].ParameterType == typeof(int) && call.Item2 != null && call.Item3 >= 0)
+					pages[call.Item2] = Math.Max(pages.ContainsKey(call.Item2) ? pages[call.Item2] : 0, call.Item3 + 1);
+			}
 		return asked;
 	}
 
@@ -314,21 +290,26 @@ public static class Prefabs
 		}
 	}
 
-	// The methods that the type's own methods call, each with the string that the method's IL loads last before the call.
-	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	// The methods that the type's own methods call, each with the string that the method's IL loads last before the
+	// call and the number that it loads just before it (else -1).
+	static IEnumerable<Tuple<MethodBase, string, int>> Calls(Type t)
 	{
 		string last = null;
+		int number = -1;
 		MethodBase method = null;
 		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 		{
 			MethodBase m = ins.Item1;
+			OpCode code = ins.Item2;
 			if (m != method)
 				last = null;
 			method = m;
-			if (ins.Item2 == OpCodes.Ldstr)
+			if (code == OpCodes.Ldstr)
 				last = m.Module.ResolveString(ins.Item3);
-			if (ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt)
-				yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last);
+			if (code == OpCodes.Call || code == OpCodes.Callvirt)
+				yield return Tuple.Create(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last, number);
+			number = code == OpCodes.Ldc_I4_S || code == OpCodes.Ldc_I4 ? ins.Item3
+				: code.Value >= OpCodes.Ldc_I4_0.Value && code.Value <= OpCodes.Ldc_I4_8.Value ? code.Value - OpCodes.Ldc_I4_0.Value : -1;
 		}
 	}
 
@@ -418,9 +399,9 @@ public static class Prefabs
 	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
 	static Type Widget(Type part)
 	{
-		foreach (KeyValuePair<MethodBase, string> call in Calls(part))
-			if (call.Key.Name == "GetComponent" && call.Key.IsGenericMethod && typeof(UIWidget).IsAssignableFrom(call.Key.GetGenericArguments()[0]))
-				return call.Key.GetGenericArguments()[0];
+		foreach (Tuple<MethodBase, string, int> call in Calls(part))
+			if (call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod && typeof(UIWidget).IsAssignableFrom(call.Item1.GetGenericArguments()[0]))
+				return call.Item1.GetGenericArguments()[0];
 		return null;
 	}
 
@@ -475,9 +456,9 @@ public static class Prefabs
 					{
 						buttons[i] = Child(((Component)target).gameObject, f.Name + i);
 						for (Type c = target.GetType(); c != typeof(MonoBehaviour); c = c.BaseType)
-							foreach (KeyValuePair<MethodBase, string> call in Calls(c))
-								if (call.Key.Name == "GetComponentInChildren" && call.Key.IsGenericMethod && buttons[i].GetComponent(call.Key.GetGenericArguments()[0]) == null)
-									Fill(buttons[i].AddComponent(call.Key.GetGenericArguments()[0]), 2);
+							foreach (Tuple<MethodBase, string, int> call in Calls(c))
+								if (call.Item1.Name == "GetComponentInChildren" && call.Item1.IsGenericMethod && buttons[i].GetComponent(call.Item1.GetGenericArguments()[0]) == null)
+									Fill(buttons[i].AddComponent(call.Item1.GetGenericArguments()[0]), 2);
 					}
 					value = buttons;
 				}
@@ -553,9 +534,9 @@ public static class Prefabs
 			// from objects (a collider as a box), each with its widgets.
 			GameObject go = Child(owner.gameObject, name);
 			List<Type> parts = name.EndsWith("Prefab") ? ItemParts(owner, null) : new List<Type>();
-			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
-				parts.Add(call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
-					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
+			foreach (Tuple<MethodBase, string, int> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new Tuple<MethodBase, string, int>[0])
+				parts.Add(call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod ? call.Item1.GetGenericArguments()[0]
+					: call.Item1.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
 			foreach (Type part in parts)
 				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
 					Fill(go.AddComponent(part), 2);
