@@ -180,8 +180,8 @@ public static class Prefabs
 		}
 	}
 
-	// A page's tab buttons (StatusButtonInfo) open the other contents of its subsistem, one each; the grid that
-	// its tabs show in ("contentsConfig") is the configurator that shows the page.
+	// A page's tab buttons (StatusButtonInfo, "<content>Button") open the other contents of its subsistem, one
+	// each; the grid that its tabs show in ("contentsConfig") is the configurator that shows the page.
 	static void Tabs(UIMenu.IMenuContent page, List<string> contents)
 	{
 		foreach (FieldInfo f in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
@@ -191,7 +191,7 @@ public static class Prefabs
 				List<string> tabs = contents.FindAll(c => c != page.contentIdName);
 				f.SetValue(page, tabs.ConvertAll(tab =>
 				{
-					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab, 2);
+					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab + "Button", 2);
 					button.contentToOpen = tab;
 					return button;
 				}).ToArray());
