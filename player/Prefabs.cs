@@ -37,11 +37,12 @@ public static class Prefabs
 			return new Texture2D(1, 1) { name = name };
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
-		if (!(isMenu || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
+		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
+		if (!(isMenu || isStadium || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = isMenu ? Menu(path, contents) : Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
@@ -100,7 +101,10 @@ public static class Prefabs
 	// Conf/Atlas/AtlasConf names for the content, each a blank UIAtlas.
 	static UIMenu.IMenuContent Page(GameObject root, Type type, string contentId)
 	{
-		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
+		GameObject panel = Child(root, contentId);
+		// Each page is an NGUI panel, the parent rect of its widgets.
+		panel.AddComponent<UIPanel>();
+		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
 		FieldInfo category = type.Name == contentId ? null : Category(type, contentId);
 		if (category != null)
@@ -108,16 +112,31 @@ public static class Prefabs
 		Fill(page, 4);
 		if (page is UIMenu.NavBarContent)
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
+		if (page is UIMenu.PageMatchSelectorContent)
+			MatchEvents(page);
+		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden.
+		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
+		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
+			page.gameObject.SetActive(false);
+		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
+		return page;
+	}
+
+	// A blank UIAtlas for each atlas id that the JSON file lists under the key; a reference atlas points to its art.
+	static UIAtlasPackage[] Atlases(GameObject owner, string file, string key, bool reference = false)
+	{
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
-		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
+		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, file))))
 		{
 			JsonElement ids;
-			if (conf.RootElement.TryGetProperty(contentId, out ids))
+			if (conf.RootElement.TryGetProperty(key, out ids))
 			{
 				foreach (JsonElement id in ids.EnumerateArray())
 				{
 					UIAtlasPackage package = new UIAtlasPackage();
-					UIAtlas atlas = Child(page.gameObject, id.GetString()).AddComponent<UIAtlas>();
+					UIAtlas atlas = Child(owner, id.GetString()).AddComponent<UIAtlas>();
+					if (reference)
+						atlas.replacement = Child(atlas.gameObject, id.GetString()).AddComponent<UIAtlas>();
 					atlas.spriteMaterial = new Material((Shader)null) { name = id.GetString() };
 					Set(package, "id", id.GetString());
 					Set(package, "atlasReference", atlas);
@@ -125,8 +144,27 @@ public static class Prefabs
 				}
 			}
 		}
-		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
-		return page;
+		return atlases.ToArray();
+	}
+
+	// The match selector's events (MatchEventInfo assets): the league match, the training and the daily challenge,
+	// each with a blank event prefab; the event panel's icon is a part that its Awake moves.
+	static void MatchEvents(UIMenu.IMenuContent page)
+	{
+		MatchEventInfo[] events = { MatchEventInfoNormal.Create(), MatchEventInfoTraining.Create(), MatchEventInfoDaily.Create() };
+		MatchEventInfo.MatchInfoType[] types = { MatchEventInfo.MatchInfoType.Normal, MatchEventInfo.MatchInfoType.Training, MatchEventInfo.MatchInfoType.SpecialEvent };
+		MatchEventInfoCommand.MATCH_EVENT_CMD[] commands = { MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_NORMAL_MATCH, MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_TRAINING, MatchEventInfoCommand.MATCH_EVENT_CMD.PlAY_CHALLENGE };
+		for (int i = 0; i < events.Length; i++)
+		{
+			Fill(events[i], 0);
+			events[i].type = types[i];
+			events[i].command = commands[i];
+			events[i].matchSelectorEventPrefab = Host.NewPrefab(types[i] + "Event");
+			Fill(events[i].matchSelectorEventPrefab.AddComponent<UIMatchSelectorEvent>(), 4);
+		}
+		Set(GetField(page, "matchEventManager"), "matchEventInfo", events);
+		Component info = (Component)GetField(page, "eventInfo");
+		((UIMatchSelectorEventInfo)info).icon = Child(info.gameObject, "icon");
 	}
 
 	// A nav bar's pages: the configurators that show the bar, in the table's order, each with its page (the
@@ -323,9 +361,8 @@ public static class Prefabs
 
 	static Dictionary<string, List<Type>> itemParts;
 
-	// The parts that the game's code gets from an object: from the owner's field of that name (its gameObject,
-	// or what a method of it returns), or (no field named) from what the owner makes (AddElem) when called on
-	// itself or on its owner's field, then GetComponent<T> of the result; (field "^") from the owner's parent.
+	// The parts that the game's code gets (GetComponent<T>) from the object of the owner's field of that name, or
+	// (field "^") from the owner's parent.
 	static List<Type> ItemParts(Component owner, string field)
 	{
 		if (itemParts == null)
@@ -334,41 +371,30 @@ public static class Prefabs
 			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
 			{
 				string key = null;
-				bool made = false;
+				bool got = false;
 				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 				{
 					MethodInfo called = ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) as MethodInfo : null;
 					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
-					if (ins.Item2 == OpCodes.Nop || (made && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
+					if (ins.Item2 == OpCodes.Nop || (got && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
 						continue;
-					// Its own parent's part is filed under "^" and its type.
-					if (key == t.FullName && called != null && called.Name == "get_parent")
-					{
-						key = "^" + t.FullName;
-						made = true;
-						continue;
-					}
-					if (made && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
+					if (got && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
 					{
 						if (!itemParts.ContainsKey(key))
 							itemParts[key] = new List<Type>();
 						itemParts[key].Add(called.GetGenericArguments()[0]);
 					}
-					made = !made && key != null && called != null && called.ReturnType == typeof(GameObject) && typeof(Component).IsAssignableFrom(called.DeclaringType);
-					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : made ? key : null;
+					// Its own parent's part is filed under "^" and its type.
+					got = loaded != null ? typeof(Component).IsAssignableFrom(loaded.FieldType) || loaded.FieldType == typeof(GameObject)
+						: key == t.FullName && called != null && called.Name == "get_parent";
+					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : got ? "^" + t.FullName : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : null;
 				}
 			}
 		}
 		List<Type> parts = new List<Type>();
-		List<string> keys = new List<string>();
 		for (Type t = owner.GetType(); t != null; t = t.BaseType)
-			keys.Add(field == "^" ? "^" + t.FullName : t.FullName + (field == null ? string.Empty : "." + field));
-		Transform parent = owner.transform.parent;
-		foreach (Component c in field != null || parent == null ? new Component[0] : parent.GetComponents<Component>())
-			parts.AddRange(ItemParts(c, owner.name));
-		foreach (string key in keys)
-			if (itemParts.ContainsKey(key))
-				parts.AddRange(itemParts[key]);
+			if (itemParts.ContainsKey(field == "^" ? "^" + t.FullName : t.FullName + "." + field))
+				parts.AddRange(itemParts[field == "^" ? "^" + t.FullName : t.FullName + "." + field]);
 		return parts;
 	}
 
@@ -515,7 +541,7 @@ public static class Prefabs
 			}
 		}
 		if (type.IsArray)
-			return Array.CreateInstance(type.GetElementType(), 0);
+			return Items(owner, type.GetElementType(), name, depth);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			return Activator.CreateInstance(type);
 		if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
@@ -533,7 +559,7 @@ public static class Prefabs
 			// An item prefab (a field "...Prefab", a prefab of its own) carries the parts that its owner's code gets
 			// from objects (a collider as a box), each with its widgets.
 			GameObject go = Child(owner.gameObject, name);
-			List<Type> parts = name.EndsWith("Prefab") ? ItemParts(owner, null) : new List<Type>();
+			List<Type> parts = new List<Type>();
 			foreach (Tuple<MethodBase, string, int> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new Tuple<MethodBase, string, int>[0])
 				parts.Add(call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod ? call.Item1.GetGenericArguments()[0]
 					: call.Item1.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
@@ -566,26 +592,119 @@ public static class Prefabs
 			foreach (Type got in ItemParts(part, "^"))
 				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && owner.GetComponent(got) == null)
 					owner.gameObject.AddComponent(got);
+			// A blank renderer draws with a blank material (missing art).
+			if (part is Renderer)
+				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
+			// A selector holds its options on its grid: one blank option (a widget with a collider, as it reads each).
+			if (part is UIOptionSelector)
+			{
+				GameObject option = Child(((UIGrid)GetField(part, "grid")).gameObject, "option");
+				option.AddComponent<UIWidget>();
+				option.AddComponent<BoxCollider>();
+			}
+			// A nation popup holds a flag for each country of the game's data, named by its id (as its pages read the
+			// selection), the first selected.
+			if (part is UIPopupGrid && name.StartsWith("nation"))
+				Flags((UIPopupGrid)part);
+			// A grid filler's item holds the parts that its own code or its owner's gets from an item it adds; its
+			// grid holds the parts that an item's code gets from its parent.
+			if (part is UIGridFiller)
+			{
+				foreach (Type item in Gets(type, "AddElem").Concat(Gets(owner.GetType(), "AddElem")).Distinct())
+				{
+					Fill(((GameObject)GetField(part, "elemPrefab")).AddComponent(item), depth - 1);
+					foreach (Type parent in Gets(item, "get_parent"))
+						((Component)GetField(part, "grid")).gameObject.AddComponent(parent);
+				}
+			}
 			return part;
 		}
 		return null;
 	}
 
+	static void Flags(UIPopupGrid popup)
+	{
+		List<GameObject> flags = (List<GameObject>)GetField(popup.Grid, "elemsGameObject");
+		foreach (FootballManagement.Country country in FootballManagement.ManagementDataManager.GetInstance().GetCountries().Values)
+		{
+			GameObject flag = Child(popup.Grid.RealGrid.gameObject, country.Data.ID);
+			flag.AddComponent<BoxCollider>();
+			Set(flag.AddComponent<UIFlagElems>(), "id", country.Data.ID);
+			flags.Add(flag);
+			Set(popup, "selected", flags[0]);
+		}
+	}
+
+	// An array has no items, but on a prefab an array of game objects that the class indexes by its own constants
+	// (PAGE_IDX_...) holds a blank one for each index they name.
+	static Array Items(Component owner, Type element, string name, int depth)
+	{
+		int count = 0;
+		if (owner != null && depth > 0 && element == typeof(GameObject))
+		{
+			foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.IsLiteral && f.FieldType == typeof(int) && f.Name.Contains("_IDX_"))
+					count = Math.Max(count, (int)f.GetValue(null) + 1);
+		}
+		Array items = Array.CreateInstance(element, count);
+		for (int i = 0; i < count; i++)
+			items.SetValue(Child(owner.gameObject, name + i), i);
+		return items;
+	}
+
+	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
+	// item that it has just added with AddElem, its parent with get_parent).
+	static IEnumerable<Type> Gets(Type t, string method)
+	{
+		bool got = false;
+		foreach (Tuple<MethodBase, string, int> call in Calls(t))
+		{
+			if (got && call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod)
+				yield return call.Item1.GetGenericArguments()[0];
+			got = call.Item1.Name == method || (got && call.Item1.Name == "get_gameObject");
+		}
+	}
+
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
-		// The menu scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the
-		// scene of that name.
-		if (go.name == "GameComponentsConfigurator")
-		{
-			foreach (GameObject o in scene.FindAll(o => typeof(StaticConf.GameComponentsID).GetField(o.name) != null))
-				go.GetComponent<GameComponentsConfigurator>().AddGameComponent(o.name, o);
-		}
+		// The scene's components that the game finds by id (StaticConf.GameComponentsID): the objects of the scene of that name.
+		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
+		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
+			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
 		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
-			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+		{
+			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			// The atlases that the scene keeps loaded (Resources/Scenes/SceneAtlases.json lists them by scene), each
+			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
+			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/SceneAtlases.json", Application.loadedLevelName, true));
+		}
+		if (go.name == "MainCamera")
+		{
+			go.tag = "MainCamera";
+			go.AddComponent<Camera>();
+		}
+		if (go.name == "SoccerPlayingField")
+			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
+		if (go.name == "TrainingWatchers")
+		{
+			TrainingWatcherComponents watchers = go.GetComponent<TrainingWatchers>().trainingWatcherComponents;
+			foreach (FieldInfo field in typeof(TrainingWatcherComponents).GetFields())
+				field.SetValue(watchers, Child(go, field.Name).AddComponent(field.FieldType));
+		}
+		// The game scene's setup components: the objects of the scene with the scripts of the fields' types.
+		if (go.name == "GameInitializer")
+		{
+			GameSetupComponents components = go.GetComponent<GameInitializer>().setupComponents;
+			foreach (FieldInfo field in typeof(GameSetupComponents).GetFields())
+			{
+				GameObject part = scene.Find(o => o.GetComponent(field.FieldType) != null);
+				field.SetValue(components, part == null ? null : part.GetComponent(field.FieldType));
+			}
+		}
 		// The stadium's sound takes the four sources on its object: background, delayed and two crowds.
 		for (int i = go.name == "Stadium" ? 1 : 4; i < 4; i++)
 			go.AddComponent<AudioSource>();
@@ -619,6 +738,45 @@ public static class Prefabs
 		{
 			id = id, bakeMesh = new Mesh { name = id }, bakeMaterial = new Material((Shader)null) { name = id }, textMeshes = texts,
 			renderTextureWidth = 1, renderTextureHeight = 1,
+		};
+	}
+
+	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground and the markers of a
+	// 104 x 68 pitch along x, the north end at x = 52 (no crowd, shield, bench or ambient looks, which are optional);
+	// the ambient prefab holds its StadiumAmbient.
+	static GameObject Stadium(string path)
+	{
+		GameObject root = Host.NewPrefab(path.Substring(path.IndexOf('/') + 1));
+		if (path == StaticConf.Stadiums.StadiumAmbientPrefab)
+		{
+			Fill(root.AddComponent<StadiumAmbient>(), 0);
+			return root;
+		}
+		global::Stadium stadium = root.AddComponent<global::Stadium>();
+		Fill(stadium, 0);
+		stadium.ground = Child(root, "ground").transform;
+		Set(stadium, "north", End(root, "north", 52f));
+		Set(stadium, "south", End(root, "south", -52f));
+		return root;
+	}
+
+	// One end of the pitch at x = end: the corner flags, the goal 7.32 wide along z and 2.44 high, 2 deep.
+	static global::Stadium.Info End(GameObject root, string name, float end)
+	{
+		Func<string, float, float, float, Transform> at = (marker, x, y, z) =>
+		{
+			Transform t = Child(root, name + marker).transform;
+			t.localPosition = new Vector3(x, y, z);
+			return t;
+		};
+		float depth = end + Mathf.Sign(end) * 2f;
+		return new global::Stadium.Info
+		{
+			cornerFlagL = at("CornerFlagL", end, 0f, 34f), cornerFlagR = at("CornerFlagR", end, 0f, -34f),
+			goalPostBL = at("GoalPostBL", end, 0f, 3.66f), goalPostBR = at("GoalPostBR", end, 0f, -3.66f),
+			goalPostTL = at("GoalPostTL", end, 2.44f, 3.66f), goalPostTR = at("GoalPostTR", end, 2.44f, -3.66f),
+			goalPostDepthBL = at("GoalPostDepthBL", depth, 0f, 3.66f), goalPostDepthBR = at("GoalPostDepthBR", depth, 0f, -3.66f),
+			goalCenter = at("GoalCenter", end, 1.22f, 0f), GoalArea = new Vector2(5.5f, 18.3f),
 		};
 	}
 

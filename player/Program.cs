@@ -40,7 +40,7 @@ public static class Program
 		return Host.LastException == null && !failed ? 0 : 1;
 	}
 
-	// press PATH HANDLER [ARG] | set PATH VALUE | frames N | show | # comment
+	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | show | # comment
 	static void Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#"))
@@ -52,8 +52,8 @@ public static class Program
 			string[] rest = words[2].Split(new[] { ' ' }, 2);
 			Press(words[1], rest[0], rest.Length > 1 ? rest[1] : null);
 		}
-		else if (words[0] == "set" && words.Length == 3)
-			Set(words[1], words[2]);
+		else if (words[0] == "set" && words.Length >= 2)
+			Set(words[1], words.Length == 3 ? words[2] : string.Empty);
 		else if (words[0] == "frames" && words.Length == 2 && int.TryParse(words[1], out count))
 			boot.Run(count);
 		else if (words[0] == "show" && words.Length == 1)

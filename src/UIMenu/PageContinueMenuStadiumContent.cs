@@ -125,8 +125,8 @@ namespace UIMenu
             UIController.Menu.DisableUIColliders();
 
             // Colliders are turned off before the switch, so the page cannot take a second tap
-            // while the match recap menu opens.
-            UIController.Menu.ShowContentsPushUndoAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfMatchRecap);
+            // while the match selector opens.
+            UIController.Menu.ShowContentsPushUndoAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfMatchSelector);
         }
 
         /// <summary> 
