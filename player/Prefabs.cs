@@ -116,7 +116,7 @@ public static class Prefabs
 			MatchEvents(page);
 		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden.
 		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
-		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Key.Name == "SetActive" && c.Key.DeclaringType == typeof(GameObject)))
+		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
 			page.gameObject.SetActive(false);
 		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
 		return page;
@@ -186,6 +186,21 @@ public static class Prefabs
 			info.menuConfiguratorId = configurator.Key;
 			bar.navBarElemsInfo.Add(info);
 		}
+		// As many pages as the highest page that the code sets on the bar (SetInitialPageToShow(n) after the bar's
+		// name) names, the others blank; a bar of more than three pages scrolls round between its two portals, and
+		// one of five to eight also has copies of its pages, which label their page preview's "Label".
+		int count;
+		AskedFor();
+		pages.TryGetValue(contentId, out count);
+		while (bar.navBarElemsInfo.Count < count)
+		{
+			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
+			Fill(info, 1);
+			bar.navBarElemsInfo.Add(info);
+		}
+		bar.mPortalLeft = Child(bar.gameObject, "mPortalLeft");
+		bar.mPortalRight = Child(bar.gameObject, "mPortalRight");
+		Child(bar.PagePreviewPrefab, "Label").AddComponent<UILabel>();
 	}
 
 	// The configurators (StaticConf.Game.MenuConfiguratorId) that show the content: each one's name (its field's
@@ -203,8 +218,8 @@ public static class Prefabs
 		}
 	}
 
-	// A page's tab buttons (StatusButtonInfo) open the other contents of its subsistem, one each; the grid that
-	// its tabs show in ("contentsConfig") is the configurator that shows the page.
+	// A page's tab buttons (StatusButtonInfo, "<content>Button") open the other contents of its subsistem, one
+	// each; the grid that its tabs show in ("contentsConfig") is the configurator that shows the page.
 	static void Tabs(UIMenu.IMenuContent page, List<string> contents)
 	{
 		foreach (FieldInfo f in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
@@ -214,7 +229,7 @@ public static class Prefabs
 				List<string> tabs = contents.FindAll(c => c != page.contentIdName);
 				f.SetValue(page, tabs.ConvertAll(tab =>
 				{
-					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab, 2);
+					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab + "Button", 2);
 					button.contentToOpen = tab;
 					return button;
 				}).ToArray());
@@ -274,18 +289,25 @@ public static class Prefabs
 	}
 
 	static Dictionary<string, Type> asked;
+	static Dictionary<string, int> pages;
 
-	// The page classes that the code's GetMenuContent<T> calls ask for, by the content id whose hash they take
-	// (the string that the method's IL loads last before the call).
+	// What the code's calls ask for, by the string that the method's IL loads last before the call: the page
+	// classes of its GetMenuContent<T> calls, by the content id whose hash they take; and (filled alongside) the
+	// pages of a nav bar, by its name, that its SetInitialPageToShow(n) calls need (n + 1).
 	static Dictionary<string, Type> AskedFor()
 	{
 		if (asked != null)
 			return asked;
 		asked = new Dictionary<string, Type>();
+		pages = new Dictionary<string, int>();
 		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
-			foreach (KeyValuePair<MethodBase, string> call in Calls(t))
-				if (call.Key.Name == "GetMenuContent" && call.Key.IsGenericMethod && call.Value != null && !asked.ContainsKey(call.Value))
-					asked[call.Value] = call.Key.GetGenericArguments()[0];
+			foreach (Tuple<MethodBase, string, int> call in Calls(t))
+			{
+				if (call.Item1.Name == "GetMenuContent" && call.Item1.IsGenericMethod && call.Item2 != null && !asked.ContainsKey(call.Item2))
+					asked[call.Item2] = call.Item1.GetGenericArguments()[0];
+				if (call.Item1.Name == "SetInitialPageToShow" && call.Item1.GetParameters()[0].ParameterType == typeof(int) && call.Item2 != null && call.Item3 >= 0)
+					pages[call.Item2] = Math.Max(pages.ContainsKey(call.Item2) ? pages[call.Item2] : 0, call.Item3 + 1);
+			}
 		return asked;
 	}
 
@@ -319,21 +341,26 @@ public static class Prefabs
 		}
 	}
 
-	// The methods that the type's own methods call, each with the string that the method's IL loads last before the call.
-	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	// The methods that the type's own methods call, each with the string that the method's IL loads last before the
+	// call and the number that it loads just before it (else -1).
+	static IEnumerable<Tuple<MethodBase, string, int>> Calls(Type t)
 	{
 		string last = null;
+		int number = -1;
 		MethodBase method = null;
 		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 		{
 			MethodBase m = ins.Item1;
+			OpCode code = ins.Item2;
 			if (m != method)
 				last = null;
 			method = m;
-			if (ins.Item2 == OpCodes.Ldstr)
+			if (code == OpCodes.Ldstr)
 				last = m.Module.ResolveString(ins.Item3);
-			if (ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt)
-				yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last);
+			if (code == OpCodes.Call || code == OpCodes.Callvirt)
+				yield return Tuple.Create(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last, number);
+			number = code == OpCodes.Ldc_I4_S || code == OpCodes.Ldc_I4 ? ins.Item3
+				: code.Value >= OpCodes.Ldc_I4_0.Value && code.Value <= OpCodes.Ldc_I4_8.Value ? code.Value - OpCodes.Ldc_I4_0.Value : -1;
 		}
 	}
 
@@ -347,9 +374,8 @@ public static class Prefabs
 
 	static Dictionary<string, List<Type>> itemParts;
 
-	// The parts that the game's code gets from an object: from the owner's field of that name (its gameObject,
-	// or what a method of it returns), or (no field named) from what the owner makes (AddElem) when called on
-	// itself or on its owner's field, then GetComponent<T> of the result; (field "^") from the owner's parent.
+	// The parts that the game's code gets (GetComponent<T>) from the object of the owner's field of that name, or
+	// (field "^") from the owner's parent.
 	static List<Type> ItemParts(Component owner, string field)
 	{
 		if (itemParts == null)
@@ -358,41 +384,30 @@ public static class Prefabs
 			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
 			{
 				string key = null;
-				bool made = false;
+				bool got = false;
 				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 				{
 					MethodInfo called = ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) as MethodInfo : null;
 					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
-					if (ins.Item2 == OpCodes.Nop || (made && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
+					if (ins.Item2 == OpCodes.Nop || (got && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
 						continue;
-					// Its own parent's part is filed under "^" and its type.
-					if (key == t.FullName && called != null && called.Name == "get_parent")
-					{
-						key = "^" + t.FullName;
-						made = true;
-						continue;
-					}
-					if (made && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
+					if (got && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
 					{
 						if (!itemParts.ContainsKey(key))
 							itemParts[key] = new List<Type>();
 						itemParts[key].Add(called.GetGenericArguments()[0]);
 					}
-					made = !made && key != null && called != null && called.ReturnType == typeof(GameObject) && typeof(Component).IsAssignableFrom(called.DeclaringType);
-					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : made ? key : null;
+					// Its own parent's part is filed under "^" and its type.
+					got = loaded != null ? typeof(Component).IsAssignableFrom(loaded.FieldType) || loaded.FieldType == typeof(GameObject)
+						: key == t.FullName && called != null && called.Name == "get_parent";
+					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : got ? "^" + t.FullName : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : null;
 				}
 			}
 		}
 		List<Type> parts = new List<Type>();
-		List<string> keys = new List<string>();
 		for (Type t = owner.GetType(); t != null; t = t.BaseType)
-			keys.Add(field == "^" ? "^" + t.FullName : t.FullName + (field == null ? string.Empty : "." + field));
-		Transform parent = owner.transform.parent;
-		foreach (Component c in field != null || parent == null ? new Component[0] : parent.GetComponents<Component>())
-			parts.AddRange(ItemParts(c, owner.name));
-		foreach (string key in keys)
-			if (itemParts.ContainsKey(key))
-				parts.AddRange(itemParts[key]);
+			if (itemParts.ContainsKey(field == "^" ? "^" + t.FullName : t.FullName + "." + field))
+				parts.AddRange(itemParts[field == "^" ? "^" + t.FullName : t.FullName + "." + field]);
 		return parts;
 	}
 
@@ -423,9 +438,9 @@ public static class Prefabs
 	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
 	static Type Widget(Type part)
 	{
-		foreach (KeyValuePair<MethodBase, string> call in Calls(part))
-			if (call.Key.Name == "GetComponent" && call.Key.IsGenericMethod && typeof(UIWidget).IsAssignableFrom(call.Key.GetGenericArguments()[0]))
-				return call.Key.GetGenericArguments()[0];
+		foreach (Tuple<MethodBase, string, int> call in Calls(part))
+			if (call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod && typeof(UIWidget).IsAssignableFrom(call.Item1.GetGenericArguments()[0]))
+				return call.Item1.GetGenericArguments()[0];
 		return null;
 	}
 
@@ -480,9 +495,9 @@ public static class Prefabs
 					{
 						buttons[i] = Child(((Component)target).gameObject, f.Name + i);
 						for (Type c = target.GetType(); c != typeof(MonoBehaviour); c = c.BaseType)
-							foreach (KeyValuePair<MethodBase, string> call in Calls(c))
-								if (call.Key.Name == "GetComponentInChildren" && call.Key.IsGenericMethod && buttons[i].GetComponent(call.Key.GetGenericArguments()[0]) == null)
-									Fill(buttons[i].AddComponent(call.Key.GetGenericArguments()[0]), 2);
+							foreach (Tuple<MethodBase, string, int> call in Calls(c))
+								if (call.Item1.Name == "GetComponentInChildren" && call.Item1.IsGenericMethod && buttons[i].GetComponent(call.Item1.GetGenericArguments()[0]) == null)
+									Fill(buttons[i].AddComponent(call.Item1.GetGenericArguments()[0]), 2);
 					}
 					value = buttons;
 				}
@@ -575,10 +590,10 @@ public static class Prefabs
 			// An item prefab (a field "...Prefab", a prefab of its own) carries the parts that its owner's code gets
 			// from objects (a collider as a box), each with its widgets.
 			GameObject go = Child(owner.gameObject, name);
-			List<Type> parts = name.EndsWith("Prefab") ? ItemParts(owner, null) : new List<Type>();
-			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
-				parts.Add(call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
-					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
+			List<Type> parts = new List<Type>();
+			foreach (Tuple<MethodBase, string, int> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new Tuple<MethodBase, string, int>[0])
+				parts.Add(call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod ? call.Item1.GetGenericArguments()[0]
+					: call.Item1.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
 			foreach (Type part in parts)
 				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
 					Fill(go.AddComponent(part), 2);
@@ -602,6 +617,12 @@ public static class Prefabs
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
 			Fill(part, depth - 1);
+			foreach (Type got in ItemParts(owner, name))
+				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && child.GetComponent(got) == null)
+					Fill(child.AddComponent(got), depth - 1);
+			foreach (Type got in ItemParts(part, "^"))
+				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && owner.GetComponent(got) == null)
+					owner.gameObject.AddComponent(got);
 			// A blank renderer draws with a blank material (missing art).
 			if (part is Renderer)
 				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
@@ -627,12 +648,6 @@ public static class Prefabs
 						((Component)GetField(part, "grid")).gameObject.AddComponent(parent);
 				}
 			}
-			foreach (Type got in ItemParts(owner, name))
-				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && child.GetComponent(got) == null)
-					Fill(child.AddComponent(got), depth - 1);
-			foreach (Type got in ItemParts(part, "^"))
-				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && owner.GetComponent(got) == null)
-					owner.gameObject.AddComponent(got);
 			return part;
 		}
 		return null;
@@ -673,11 +688,11 @@ public static class Prefabs
 	static IEnumerable<Type> Gets(Type t, string method)
 	{
 		bool got = false;
-		foreach (KeyValuePair<MethodBase, string> call in Calls(t))
+		foreach (Tuple<MethodBase, string, int> call in Calls(t))
 		{
-			if (got && call.Key.Name == "GetComponent" && call.Key.IsGenericMethod)
-				yield return call.Key.GetGenericArguments()[0];
-			got = call.Key.Name == method || (got && call.Key.Name == "get_gameObject");
+			if (got && call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod)
+				yield return call.Item1.GetGenericArguments()[0];
+			got = call.Item1.Name == method || (got && call.Item1.Name == "get_gameObject");
 		}
 	}
 
