@@ -103,9 +103,10 @@ public static class Prefabs
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
 		Fill(page, 4);
-		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden.
+		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden;
+		// not one with an option selector, which takes its selection at its Awake, before the page subscribes to it.
 		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
-		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Key.Name == "SetActive" && c.Key.DeclaringType == typeof(GameObject)))
+		if (hide.Length <= 2 && page.gameObject.GetComponentInChildren<UIOptionSelector>(true) == null && System.Linq.Enumerable.Any(Calls(type), c => c.Key.Name == "SetActive" && c.Key.DeclaringType == typeof(GameObject)))
 			page.gameObject.SetActive(false);
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
