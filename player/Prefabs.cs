@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
@@ -36,22 +37,23 @@ public static class Prefabs
 			return new Texture2D(1, 1) { name = name };
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
-		if (!(isMenu || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
+		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
+		if (!(isMenu || isStadium || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = isMenu ? Menu(path, contents) : Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
 	// Each prefab path that the subsistem and content tables name (StaticConf.Game.MenuSubsistem and
 	// MenuContentResources, the Menu and the Game scene's), with the content ids that a table maps to it; the
 	// tables key on the hashes of the MenuContentsId and PopupContentsId constants.
+	static readonly Dictionary<int, string> ids = new Dictionary<int, string>();
 	static readonly Dictionary<string, List<string>> menus = Menus();
 
 	static Dictionary<string, List<string>> Menus()
 	{
-		Dictionary<int, string> ids = new Dictionary<int, string>();
 		foreach (Type names in new[] { typeof(StaticConf.Game.MenuContentsId), typeof(StaticConf.Game.PopupContentsId) })
 		{
 			foreach (FieldInfo f in names.GetFields(BindingFlags.Public | BindingFlags.Static))
@@ -103,21 +105,34 @@ public static class Prefabs
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
 		Fill(page, 4);
+		if (page is UIMenu.NavBarContent)
+			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
+		if (page is UIMenu.PageMatchSelectorContent)
+			MatchEvents(page);
 		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden;
 		// not one with an option selector, which takes its selection at its Awake, before the page subscribes to it.
 		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
 		if (hide.Length <= 2 && page.gameObject.GetComponentInChildren<UIOptionSelector>(true) == null && System.Linq.Enumerable.Any(Calls(type), c => c.Key.Name == "SetActive" && c.Key.DeclaringType == typeof(GameObject)))
 			page.gameObject.SetActive(false);
+		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
+		return page;
+	}
+
+	// A blank UIAtlas for each atlas id that the JSON file lists under the key; a reference atlas points to its art.
+	static UIAtlasPackage[] Atlases(GameObject owner, string file, string key, bool reference = false)
+	{
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
-		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
+		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, file))))
 		{
 			JsonElement ids;
-			if (conf.RootElement.TryGetProperty(contentId, out ids))
+			if (conf.RootElement.TryGetProperty(key, out ids))
 			{
 				foreach (JsonElement id in ids.EnumerateArray())
 				{
 					UIAtlasPackage package = new UIAtlasPackage();
-					UIAtlas atlas = Child(page.gameObject, id.GetString()).AddComponent<UIAtlas>();
+					UIAtlas atlas = Child(owner, id.GetString()).AddComponent<UIAtlas>();
+					if (reference)
+						atlas.replacement = Child(atlas.gameObject, id.GetString()).AddComponent<UIAtlas>();
 					atlas.spriteMaterial = new Material((Shader)null) { name = id.GetString() };
 					Set(package, "id", id.GetString());
 					Set(package, "atlasReference", atlas);
@@ -125,27 +140,86 @@ public static class Prefabs
 				}
 			}
 		}
-		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
-		return page;
+		return atlases.ToArray();
+	}
+
+	// The match selector's events (MatchEventInfo assets): the league match, the training and the daily challenge,
+	// each with a blank event prefab; the event panel's icon is a part that its Awake moves.
+	static void MatchEvents(UIMenu.IMenuContent page)
+	{
+		MatchEventInfo[] events = { MatchEventInfoNormal.Create(), MatchEventInfoTraining.Create(), MatchEventInfoDaily.Create() };
+		MatchEventInfo.MatchInfoType[] types = { MatchEventInfo.MatchInfoType.Normal, MatchEventInfo.MatchInfoType.Training, MatchEventInfo.MatchInfoType.SpecialEvent };
+		MatchEventInfoCommand.MATCH_EVENT_CMD[] commands = { MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_NORMAL_MATCH, MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_TRAINING, MatchEventInfoCommand.MATCH_EVENT_CMD.PlAY_CHALLENGE };
+		for (int i = 0; i < events.Length; i++)
+		{
+			Fill(events[i], 0);
+			events[i].type = types[i];
+			events[i].command = commands[i];
+			events[i].matchSelectorEventPrefab = Host.NewPrefab(types[i] + "Event");
+			Fill(events[i].matchSelectorEventPrefab.AddComponent<UIMatchSelectorEvent>(), 4);
+		}
+		Set(GetField(page, "matchEventManager"), "matchEventInfo", events);
+		Component info = (Component)GetField(page, "eventInfo");
+		((UIMatchSelectorEventInfo)info).icon = Child(info.gameObject, "icon");
+	}
+
+	// A nav bar's pages: the configurators (StaticConf.Game.MenuConfiguratorId) that show the bar, in the table's
+	// order, each with its page (the configurator's content named "Page...") and the configurator's name (a
+	// field's name, or that name less "Id", whichever the field hashes); one that shows the bar with no page of
+	// its own is the bar's general configurator.
+	static void NavBarPages(NavigationBar bar, string contentId)
+	{
+		Type table = typeof(StaticConf.Game.MenuConfiguratorId);
+		Dictionary<int, int[]> configurators = (Dictionary<int, int[]>)table.GetField("PageConfigurator", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		foreach (FieldInfo f in table.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+		{
+			int[] contents;
+			if (f.FieldType != typeof(int) || !configurators.TryGetValue((int)f.GetValue(null), out contents) || Array.IndexOf(contents, contentId.GetHashCode()) < 0)
+				continue;
+			string name = f.Name.GetHashCode() == (int)f.GetValue(null) ? f.Name : f.Name.Substring(0, f.Name.Length - 2);
+			string page = Array.ConvertAll(contents, c => ids[c]).FirstOrDefault(c => c.StartsWith("Page"));
+			if (page == null)
+			{
+				bar.menuConfiguratorId = name;
+				continue;
+			}
+			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
+			Fill(info, 1);
+			info.contentId = page;
+			info.menuConfiguratorId = name;
+			bar.navBarElemsInfo.Add(info);
+		}
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
-	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for.
+	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for,
+	// else, for a popup id (PopupContentsId), of the popup classes that file a popup under the name set in the
+	// editor, the one whose name's words best match the id's (most shared, fewest of its own besides; the shorter
+	// name on a tie).
 	static Type PageClass(string contentId)
 	{
 		Type asked;
 		Type[] types = Array.FindAll(typeof(UIMenu.IMenuContent).Assembly.GetTypes(), t => typeof(UIMenu.IMenuContent).IsAssignableFrom(t) && !t.IsAbstract);
 		return Array.Find(types, t => t.Name == contentId) ?? Array.Find(types, t => Registers(t, contentId))
-			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null);
+			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null)
+			?? types.Where(t => typeof(StaticConf.Game.PopupContentsId).GetField(contentId) != null && typeof(UIMenu.IPopupContent).IsAssignableFrom(t)
+				&& Registers(t, "EditorName", "EditorName")).OrderByDescending(t => Match(t.Name, contentId)).ThenBy(t => t.Name.Length).FirstOrDefault();
 	}
 
-	static bool Registers(Type type, string contentId)
+	static int Match(string name, string contentId)
+	{
+		string[] words = System.Text.RegularExpressions.Regex.Matches(name, "[A-Z][a-z]*").Select(w => w.Value).ToArray();
+		int shared = words.Count(w => System.Text.RegularExpressions.Regex.IsMatch(contentId, w + "([A-Z]|$)"));
+		return 2 * shared - words.Length;
+	}
+
+	static bool Registers(Type type, string contentId, string editorName = "")
 	{
 		MethodInfo register = type.GetMethod("RegisterMenuContentId", BindingFlags.Instance | BindingFlags.NonPublic);
 		if (register.DeclaringType != type)
 			return false;
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)RuntimeHelpers.GetUninitializedObject(type);
-		page.contentIdName = string.Empty;
+		page.contentIdName = editorName;
 		try
 		{
 			register.Invoke(page, null);
@@ -246,7 +320,8 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				object value = Blank(f.IsDefined(typeof(SerializeField), false) ? target as Component : null, f.FieldType, f.Name, depth);
+				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab");
+				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				if (value != null)
 					f.SetValue(target, value);
 			}
@@ -275,7 +350,19 @@ public static class Prefabs
 		if (owner == null || depth <= 0)
 			return null;
 		if (type == typeof(GameObject))
-			return Child(owner.gameObject, name);
+		{
+			// An item prefab (a field "...Prefab") carries the parts that its owner's code gets from objects (a
+			// collider as a box).
+			GameObject go = Child(owner.gameObject, name);
+			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
+			{
+				Type part = call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
+					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform);
+				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
+					Fill(go.AddComponent(part), depth - 1);
+			}
+			return go;
+		}
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
 		{
 			GameObject child = Child(owner.gameObject, name);
@@ -298,6 +385,17 @@ public static class Prefabs
 			// selection), the first selected.
 			if (part is UIPopupGrid && name.StartsWith("nation"))
 				Flags((UIPopupGrid)part);
+			// A grid filler's item holds the parts that its own code or its owner's gets from an item it adds; its
+			// grid holds the parts that an item's code gets from its parent.
+			if (part is UIGridFiller)
+			{
+				foreach (Type item in Gets(type, "AddElem").Concat(Gets(owner.GetType(), "AddElem")).Distinct())
+				{
+					Fill(((GameObject)GetField(part, "elemPrefab")).AddComponent(item), depth - 1);
+					foreach (Type parent in Gets(item, "get_parent"))
+						((Component)GetField(part, "grid")).gameObject.AddComponent(parent);
+				}
+			}
 			return part;
 		}
 		return null;
@@ -333,6 +431,19 @@ public static class Prefabs
 		return items;
 	}
 
+	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
+	// item that it has just added with AddElem, its parent with get_parent).
+	static IEnumerable<Type> Gets(Type t, string method)
+	{
+		bool got = false;
+		foreach (KeyValuePair<MethodBase, string> call in Calls(t))
+		{
+			if (got && call.Key.Name == "GetComponent" && call.Key.IsGenericMethod)
+				yield return call.Key.GetGenericArguments()[0];
+			got = call.Key.Name == method || (got && call.Key.Name == "get_gameObject");
+		}
+	}
+
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
 	public static void SetUp(GameObject go, List<GameObject> scene)
 	{
@@ -344,7 +455,12 @@ public static class Prefabs
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
+		{
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			// The atlases that the scene keeps loaded (Resources/Scenes/SceneAtlases.json lists them by scene), each
+			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
+			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/SceneAtlases.json", Application.loadedLevelName, true));
+		}
 		if (go.name == "MainCamera")
 		{
 			go.tag = "MainCamera";
@@ -401,6 +517,45 @@ public static class Prefabs
 		{
 			id = id, bakeMesh = new Mesh { name = id }, bakeMaterial = new Material((Shader)null) { name = id }, textMeshes = texts,
 			renderTextureWidth = 1, renderTextureHeight = 1,
+		};
+	}
+
+	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground and the markers of a
+	// 104 x 68 pitch along x, the north end at x = 52 (no crowd, shield, bench or ambient looks, which are optional);
+	// the ambient prefab holds its StadiumAmbient.
+	static GameObject Stadium(string path)
+	{
+		GameObject root = Host.NewPrefab(path.Substring(path.IndexOf('/') + 1));
+		if (path == StaticConf.Stadiums.StadiumAmbientPrefab)
+		{
+			Fill(root.AddComponent<StadiumAmbient>(), 0);
+			return root;
+		}
+		global::Stadium stadium = root.AddComponent<global::Stadium>();
+		Fill(stadium, 0);
+		stadium.ground = Child(root, "ground").transform;
+		Set(stadium, "north", End(root, "north", 52f));
+		Set(stadium, "south", End(root, "south", -52f));
+		return root;
+	}
+
+	// One end of the pitch at x = end: the corner flags, the goal 7.32 wide along z and 2.44 high, 2 deep.
+	static global::Stadium.Info End(GameObject root, string name, float end)
+	{
+		Func<string, float, float, float, Transform> at = (marker, x, y, z) =>
+		{
+			Transform t = Child(root, name + marker).transform;
+			t.localPosition = new Vector3(x, y, z);
+			return t;
+		};
+		float depth = end + Mathf.Sign(end) * 2f;
+		return new global::Stadium.Info
+		{
+			cornerFlagL = at("CornerFlagL", end, 0f, 34f), cornerFlagR = at("CornerFlagR", end, 0f, -34f),
+			goalPostBL = at("GoalPostBL", end, 0f, 3.66f), goalPostBR = at("GoalPostBR", end, 0f, -3.66f),
+			goalPostTL = at("GoalPostTL", end, 2.44f, 3.66f), goalPostTR = at("GoalPostTR", end, 2.44f, -3.66f),
+			goalPostDepthBL = at("GoalPostDepthBL", depth, 0f, 3.66f), goalPostDepthBR = at("GoalPostDepthBR", depth, 0f, -3.66f),
+			goalCenter = at("GoalCenter", end, 1.22f, 0f), GoalArea = new Vector2(5.5f, 18.3f),
 		};
 	}
 
@@ -472,6 +627,6 @@ public static class Prefabs
 
 	static void Set(object target, string field, object value)
 	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 }
