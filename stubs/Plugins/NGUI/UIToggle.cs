@@ -11,12 +11,19 @@ public class UIToggle : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool mIsActive;
+	bool mAwake;
 
 	public bool value
 	{
-		get { return mIsActive; }
+		get { return mAwake ? mIsActive : startsActive; }
 		set
 		{
+			// A value set before the toggle wakes (on a hidden page) is the one it starts with.
+			if (!mAwake)
+			{
+				startsActive = value;
+				return;
+			}
 			if (mIsActive == value)
 				return;
 			mIsActive = value;
@@ -37,6 +44,7 @@ public class UIToggle : MonoBehaviour
 	void Awake()
 	{
 		mIsActive = startsActive;
+		mAwake = true;
 	}
 
 	void OnClick()
