@@ -56,18 +56,6 @@ public class CareerTests : System.IDisposable
 		Assert.True(Host.RunUntil(() => FootballResourceManager.Instance.Contains(new HairSetLoaderParam()), 60));
 
 		PageNewGameContent prefab = MenusTests.Page<PageNewGameContent>(StaticConf.Game.MenuSubsistem.subsistemNewGame);
-		GameObject[] steps = new GameObject[4];
-		for (int i = 0; i < steps.Length; i++)
-			(steps[i] = new GameObject("step" + i)).transform.parent = prefab.transform;
-		MenusTests.Set(prefab, "stepToSetPlayer", steps);
-		UIPopupGrid nations = MenusTests.Widget<UIPopupGrid>(prefab, "nationSelectedField");
-		MenusTests.Set(nations, "selected", new GameObject("ITA"));
-		Prefabs.Fill(nations, 1);
-		UIOptionSelector skins = MenusTests.Widget<UIOptionSelector>(prefab, "skinSelector");
-		Prefabs.Fill(skins, 1);
-		MenusTests.Add<UISprite>(MenusTests.Widget<UIGrid>(skins, "grid"), "Skin_01");
-		foreach (string slider in new[] { "hairsSlider", "eyesSlider", "nosesSlider", "mouthsSlider", "heightSlider", "weightSlider" })
-			MenusTests.Widget<UISlider>(prefab, slider).numberOfSteps = 5;
 
 		PageNewGameContent page = Open(prefab, "PageNewGameContent");
 		Host.Frame();
@@ -77,7 +65,7 @@ public class CareerTests : System.IDisposable
 		page.setName();
 		UIInput.current.value = "Rossi";
 		page.setLastName();
-		for (int i = 0; i < steps.Length; i++)
+		for (int i = 0; i <= PageNewGameContent.PAGE_IDX_BODY_FEAT; i++)
 			page.OnNextButtonPressed();
 
 		PlayerData player = ManagementDataManager.GetInstance().MainPlayer.Data;
@@ -111,7 +99,7 @@ public class CareerTests : System.IDisposable
 		Team club = Club("ITA_1");
 		MainPlayerGeneration.MainPlayerFirstContract(club);
 		MenusTests.Reset();
-		PageYourContractContent prefab = MenusTests.Page<PageYourContractContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
+		PageYourContractContent prefab = MenusTests.Built<PageYourContractContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
 		UIContract contract = MenusTests.Widget<UIContract>(prefab, "offers");
 		GameObject field = Host.NewPrefab("Field");
 		Prefabs.Fill(field.AddComponent<UIContractFieldWithLabelColor>(), 1);
@@ -139,7 +127,7 @@ public class CareerTests : System.IDisposable
 		Scheduler.Instance.ScheduleCompetitionsAndMatches();
 		ManagementScheduler.HandleDataOnPrePlayMatch();
 		MenusTests.Reset();
-		PageDayRecapContent prefab = MenusTests.Page<PageDayRecapContent>(StaticConf.Game.MenuSubsistem.subsistemCalendarMenu);
+		PageDayRecapContent prefab = MenusTests.Built<PageDayRecapContent>(StaticConf.Game.MenuSubsistem.subsistemCalendarMenu);
 		prefab.gameObject.AddComponent<UIWidget>();
 		prefab.leagueLabel = MenusTests.Add<UILabelLocalized>(prefab, "league");
 		prefab.weekLabel = MenusTests.Add<UILabel>(prefab, "week");
@@ -170,7 +158,7 @@ public class CareerTests : System.IDisposable
 		ManagementGameInitializer.NewGame(0);
 		ManagementDataManager.GetInstance().MainPlayer.UpdateSponsors();
 		MenusTests.Reset();
-		PageSponsorContent prefab = MenusTests.Page<PageSponsorContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
+		PageSponsorContent prefab = MenusTests.Built<PageSponsorContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
 		GameObject row = Host.NewPrefab("Sponsor");
 		Prefabs.Fill(row.AddComponent<UISponsorElem>(), 1);
 		UISponsorFiller grid = MenusTests.Widget<UISponsorFiller>(prefab, "sponsorGrid");

@@ -121,7 +121,15 @@ public class MenusTests
 		return w;
 	}
 
+	// The page of the player's subsistem prefab (the one that the program shows).
 	internal static T Page<T>(string subsistemPath) where T : IMenuContent
+	{
+		return ((GameObject)global::Prefabs.Provide(subsistemPath, typeof(GameObject))).GetComponentsInChildren<T>(true)[0];
+	}
+
+	// A subsistem prefab of the test's own, with one page of its own parts, for a page whose player's prefab does
+	// not yet hold the parts that the test reads.
+	internal static T Built<T>(string subsistemPath) where T : IMenuContent
 	{
 		GameObject root = Host.NewPrefab(subsistemPath);
 		IMenuSubsistem subsistem = root.AddComponent<IMenuSubsistem>();
@@ -150,7 +158,7 @@ public class MenusTests
 		FSM.Instance.Init();
 		if (!FSM.Instance.System.IsInitialized())
 			FSM.Instance.System.Init("options_menu", new FSMConsistencyCheck());
-		Host.AssetProvider = (path, type) => Prefabs.ContainsKey(path) ? Prefabs[path] : null;
+		Host.AssetProvider = (path, type) => Prefabs.ContainsKey(path) ? Prefabs[path] : global::Prefabs.Provide(path, type);
 		Host.SceneBuilder = scene =>
 		{
 			if (GameObject.Find("MenuCollider") == null)
@@ -191,11 +199,6 @@ public class MenusTests
 		{
 			Reset();
 			PlayerPrefs.SetFloat("MainVolume", 0.8f);
-			OptionsMenuContent prefab = Page<OptionsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemMainMenu);
-			foreach (string toggle in new[] { "VibrationCheckbox", "MainCheckbox", "MusicCheckbox", "GameFXCheckbox", "StadiumCheckbox" })
-				Widget<UIToggle>(prefab, toggle);
-			foreach (string slider in new[] { "MainVolume", "MusicVolume", "GameFXVolume", "StadiumVolume" })
-				Widget<UISlider>(prefab, slider);
 			int id = "OptionsMenuContent".GetHashCode();
 
 			LoadMenuScene();
@@ -265,8 +268,8 @@ public class MenusTests
 		try
 		{
 			PageSelectionIAPContent page = OpenShop();
-			Widget<UILabel>(Page<PopupMessage>(StaticConf.Game.MenuContentResources.PopupContent), "messageLabel");
-			PopupMessageOk ok = Page<PopupMessageOk>("MENU_CONTENT_PREFAB/PopUpOkMenuPrefab");
+			Widget<UILabel>(Built<PopupMessage>(StaticConf.Game.MenuContentResources.PopupContent), "messageLabel");
+			PopupMessageOk ok = Built<PopupMessageOk>("MENU_CONTENT_PREFAB/PopUpOkMenuPrefab");
 			Widget<UILabel>(ok, "messageLabel");
 			Child(ok, "buttonOk");
 
@@ -312,7 +315,7 @@ public class MenusTests
 			Widget<UILabel>(item, label);
 		foreach (string sprite in new[] { "saleSprite", "iconSprite", "buttonSprite" })
 			Widget<UISprite>(item, sprite);
-		PageSelectionIAPContent prefab = Page<PageSelectionIAPContent>(StaticConf.Game.MenuSubsistem.subsistemShopInapp);
+		PageSelectionIAPContent prefab = Built<PageSelectionIAPContent>(StaticConf.Game.MenuSubsistem.subsistemShopInapp);
 		Child(prefab, "selectionPanel");
 		Child(prefab, "waitPanel");
 		foreach (string grid in new[] { "goldGrid", "coinGrid" })
@@ -323,8 +326,8 @@ public class MenusTests
 			Set(products, "elemsGameObject", new List<GameObject>());
 			Set(products, "centerOnChild", products.gameObject.AddComponent<UIViewChild>());
 		}
-		Page<NavBarContentHome>(StaticConf.Game.MenuSubsistem.subsistemNavigationBar).InitOnAwake = false;
-		StatBarShopButtonMenuContent bar = Page<StatBarShopButtonMenuContent>(StaticConf.Game.MenuSubsistem.subsistemTopStatusBar);
+		Built<NavBarContentHome>(StaticConf.Game.MenuSubsistem.subsistemNavigationBar).InitOnAwake = false;
+		StatBarShopButtonMenuContent bar = Built<StatBarShopButtonMenuContent>(StaticConf.Game.MenuSubsistem.subsistemTopStatusBar);
 		GlowScript glow = Widget<GlowScript>(bar, "glowEffect");
 		Set(glow, "meshRendererGlow", glow.gameObject.AddComponent<MeshRenderer>());
 		Widget<BoxCollider>(bar, "col");
@@ -348,7 +351,7 @@ public class MenusTests
 	{
 		FootballManagement.ManagementGameInitializer.NewGame(0);
 		Reset();
-		PageStatisticsMenuContent prefab = Page<PageStatisticsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemStatusMenu);
+		PageStatisticsMenuContent prefab = Built<PageStatisticsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemStatusMenu);
 		Widget<UISprite>(prefab, "highLighter");
 		Widget<UITrainingInfoBox>(prefab, "uiTrainingInfoBox");
 		prefab.uiTrainingSelector = new UITrainingSelector[5];
