@@ -88,6 +88,8 @@ public static class Prefabs
 			Type type = PageClass(contentId);
 			if (type != null)
 				pages.Add(Page(root, type, contentId));
+			if (type != null)
+				Tabs(pages[pages.Count - 1], contents);
 		}
 		Set(subsistem, "parentName", "UI Root");
 		Set(subsistem, "menuContents", pages.ToArray());
@@ -104,6 +106,9 @@ public static class Prefabs
 		panel.AddComponent<UIPanel>();
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
+		FieldInfo category = type.Name == contentId ? null : Category(type, contentId);
+		if (category != null)
+			category.SetValue(page, Enum.Parse(category.FieldType, contentId.Substring(4, contentId.Length - 11)));
 		Fill(page, 4);
 		if (page is UIMenu.NavBarContent)
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
@@ -163,47 +168,85 @@ public static class Prefabs
 		((UIMatchSelectorEventInfo)info).icon = Child(info.gameObject, "icon");
 	}
 
-	// A nav bar's pages: the configurators (StaticConf.Game.MenuConfiguratorId) that show the bar, in the table's
-	// order, each with its page (the configurator's content named "Page...") and the configurator's name (a
-	// field's name, or that name less "Id", whichever the field hashes); one that shows the bar with no page of
-	// its own is the bar's general configurator.
+	// A nav bar's pages: the configurators that show the bar, in the table's order, each with its page (the
+	// configurator's content named "Page..."); one that shows the bar with no page of its own is the bar's
+	// general configurator.
 	static void NavBarPages(NavigationBar bar, string contentId)
+	{
+		foreach (KeyValuePair<string, string[]> configurator in Configurators(contentId))
+		{
+			string page = Array.Find(configurator.Value, c => c.StartsWith("Page"));
+			if (page == null)
+			{
+				bar.menuConfiguratorId = configurator.Key;
+				continue;
+			}
+			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
+			Fill(info, 1);
+			info.contentId = page;
+			info.menuConfiguratorId = configurator.Key;
+			bar.navBarElemsInfo.Add(info);
+		}
+	}
+
+	// The configurators (StaticConf.Game.MenuConfiguratorId) that show the content: each one's name (its field's
+	// name, or that name less "Id", whichever the field hashes) and contents.
+	static IEnumerable<KeyValuePair<string, string[]>> Configurators(string contentId)
 	{
 		Type table = typeof(StaticConf.Game.MenuConfiguratorId);
 		Dictionary<int, int[]> configurators = (Dictionary<int, int[]>)table.GetField("PageConfigurator", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		foreach (FieldInfo f in table.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
 		{
 			int[] contents;
-			if (f.FieldType != typeof(int) || !configurators.TryGetValue((int)f.GetValue(null), out contents) || Array.IndexOf(contents, contentId.GetHashCode()) < 0)
-				continue;
-			string name = f.Name.GetHashCode() == (int)f.GetValue(null) ? f.Name : f.Name.Substring(0, f.Name.Length - 2);
-			string page = Array.ConvertAll(contents, c => ids[c]).FirstOrDefault(c => c.StartsWith("Page"));
-			if (page == null)
+			if (f.FieldType == typeof(int) && configurators.TryGetValue((int)f.GetValue(null), out contents) && Array.IndexOf(contents, contentId.GetHashCode()) >= 0)
+				yield return new KeyValuePair<string, string[]>(f.Name.GetHashCode() == (int)f.GetValue(null) ? f.Name : f.Name.Substring(0, f.Name.Length - 2),
+					Array.ConvertAll(contents, c => ids[c]));
+		}
+	}
+
+	// A page's tab buttons (StatusButtonInfo) open the other contents of its subsistem, one each; the grid that
+	// its tabs show in ("contentsConfig") is the configurator that shows the page.
+	static void Tabs(UIMenu.IMenuContent page, List<string> contents)
+	{
+		foreach (FieldInfo f in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+		{
+			if (f.FieldType == typeof(StatusButtonInfo[]))
 			{
-				bar.menuConfiguratorId = name;
-				continue;
+				List<string> tabs = contents.FindAll(c => c != page.contentIdName);
+				f.SetValue(page, tabs.ConvertAll(tab =>
+				{
+					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab, 2);
+					button.contentToOpen = tab;
+					return button;
+				}).ToArray());
 			}
-			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
-			Fill(info, 1);
-			info.contentId = page;
-			info.menuConfiguratorId = name;
-			bar.navBarElemsInfo.Add(info);
+			if (f.Name == "contentsConfig")
+				f.SetValue(page, Configurators(page.contentIdName).Select(c => c.Key).FirstOrDefault() ?? string.Empty);
 		}
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
 	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for,
-	// else, for a popup id (PopupContentsId), of the popup classes that file a popup under the name set in the
-	// editor, the one whose name's words best match the id's (most shared, fewest of its own besides; the shorter
-	// name on a tie).
+	// else the page class with an enum value that the id names, else, for a popup id (PopupContentsId), of the
+	// popup classes that file a popup under the name set in the editor, the one whose name's words best match the
+	// id's (most shared, fewest of its own besides; the shorter name on a tie); the class of the id's plural name
+	// (PopupSkill: PopupSkills) before those.
 	static Type PageClass(string contentId)
 	{
 		Type asked;
 		Type[] types = Array.FindAll(typeof(UIMenu.IMenuContent).Assembly.GetTypes(), t => typeof(UIMenu.IMenuContent).IsAssignableFrom(t) && !t.IsAbstract);
-		return Array.Find(types, t => t.Name == contentId) ?? Array.Find(types, t => Registers(t, contentId))
-			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null)
+		return Array.Find(types, t => t.Name == contentId || t.Name == contentId + "s") ?? Array.Find(types, t => Registers(t, contentId))
+			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null) ?? Array.Find(types, t => Category(t, contentId) != null)
 			?? types.Where(t => typeof(StaticConf.Game.PopupContentsId).GetField(contentId) != null && typeof(UIMenu.IPopupContent).IsAssignableFrom(t)
 				&& Registers(t, "EditorName", "EditorName")).OrderByDescending(t => Match(t.Name, contentId)).ThenBy(t => t.Name.Length).FirstOrDefault();
+	}
+
+	// A page class that shows one of its enum's values, the one that the id names ("Page" + value + "Content"):
+	// its field of that enum, else null.
+	static FieldInfo Category(Type type, string contentId)
+	{
+		string value = contentId.StartsWith("Page") && contentId.EndsWith("Content") ? contentId.Substring(4, contentId.Length - 11) : null;
+		return Array.Find(type.GetFields(), f => f.FieldType.IsEnum && Enum.IsDefined(f.FieldType, value ?? string.Empty));
 	}
 
 	static int Match(string name, string contentId)
@@ -249,8 +292,8 @@ public static class Prefabs
 
 	static Dictionary<short, OpCode> codes;
 
-	// The methods that the type's own methods call, each with the string that the IL loads last before the call.
-	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	// The instructions of the type's own methods: the method, the op code and its operand (a token or a number).
+	static IEnumerable<Tuple<MethodBase, OpCode, int>> Instructions(Type t)
 	{
 		if (codes == null)
 		{
@@ -265,19 +308,117 @@ public static class Prefabs
 		foreach (MethodBase m in Array.ConvertAll(t.GetMethods(all), m => (MethodBase)m))
 		{
 			byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
-			string last = null;
 			for (int i = 0; i < il.Length;)
 			{
 				OpCode code = codes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
 				i += code.Size;
-				int token = code.OperandType == OperandType.InlineNone ? 0 : BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
-				if (code == OpCodes.Ldstr)
-					last = m.Module.ResolveString(token);
-				if (code == OpCodes.Call || code == OpCodes.Callvirt)
-					yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(token, t.IsGenericType ? t.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null), last);
+				int operand = code.OperandType == OperandType.InlineNone ? 0 : code.OperandType == OperandType.ShortInlineI ? (sbyte)il[i]
+					: BitConverter.ToInt32(il, Math.Min(i, il.Length - 4));
+				yield return Tuple.Create(m, code, operand);
 				i += Operand(code.OperandType, il, i);
 			}
 		}
+	}
+
+	// The methods that the type's own methods call, each with the string that the method's IL loads last before the call.
+	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	{
+		string last = null;
+		MethodBase method = null;
+		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+		{
+			MethodBase m = ins.Item1;
+			if (m != method)
+				last = null;
+			method = m;
+			if (ins.Item2 == OpCodes.Ldstr)
+				last = m.Module.ResolveString(ins.Item3);
+			if (ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt)
+				yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last);
+		}
+	}
+
+	// The generic arguments that resolve a token in a generic type or method, else null.
+	static Type[] Generic(MemberInfo member)
+	{
+		Type type = member as Type;
+		MethodBase method = member as MethodBase;
+		return type != null && type.IsGenericType ? type.GetGenericArguments() : method != null && method.IsGenericMethod ? method.GetGenericArguments() : null;
+	}
+
+	static Dictionary<string, List<Type>> itemParts;
+
+	// The parts that the game's code gets from an object: from the owner's field of that name (its gameObject,
+	// or what a method of it returns), or (no field named) from what the owner makes (AddElem) when called on
+	// itself or on its owner's field, then GetComponent<T> of the result; (field "^") from the owner's parent.
+	static List<Type> ItemParts(Component owner, string field)
+	{
+		if (itemParts == null)
+		{
+			itemParts = new Dictionary<string, List<Type>>();
+			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+			{
+				string key = null;
+				bool made = false;
+				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+				{
+					MethodInfo called = ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) as MethodInfo : null;
+					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
+					if (ins.Item2 == OpCodes.Nop || (made && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
+						continue;
+					// Its own parent's part is filed under "^" and its type.
+					if (key == t.FullName && called != null && called.Name == "get_parent")
+					{
+						key = "^" + t.FullName;
+						made = true;
+						continue;
+					}
+					if (made && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
+					{
+						if (!itemParts.ContainsKey(key))
+							itemParts[key] = new List<Type>();
+						itemParts[key].Add(called.GetGenericArguments()[0]);
+					}
+					made = !made && key != null && called != null && called.ReturnType == typeof(GameObject) && typeof(Component).IsAssignableFrom(called.DeclaringType);
+					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : made ? key : null;
+				}
+			}
+		}
+		List<Type> parts = new List<Type>();
+		List<string> keys = new List<string>();
+		for (Type t = owner.GetType(); t != null; t = t.BaseType)
+			keys.Add(field == "^" ? "^" + t.FullName : t.FullName + (field == null ? string.Empty : "." + field));
+		Transform parent = owner.transform.parent;
+		foreach (Component c in field != null || parent == null ? new Component[0] : parent.GetComponents<Component>())
+			parts.AddRange(ItemParts(c, owner.name));
+		foreach (string key in keys)
+			if (itemParts.ContainsKey(key))
+				parts.AddRange(itemParts[key]);
+		return parts;
+	}
+
+	// The items that a part's code needs in its array of parts: an array that it sizes from the parts' length
+	// (new T[parts.Length]) and then indexes by constants needs the highest index plus one.
+	static int Needed(Type t, FieldInfo parts)
+	{
+		List<Tuple<MethodBase, OpCode, int>> code = new List<Tuple<MethodBase, OpCode, int>>();
+		for (Type b = t; b != null && b != typeof(MonoBehaviour); b = b.BaseType)
+			code.AddRange(Instructions(b));
+		Func<int, OpCode, int> field = (i, op) => i < code.Count && code[i].Item2 == op ? code[i].Item1.Module.ResolveField(code[i].Item3, Generic(code[i].Item1.DeclaringType), Generic(code[i].Item1)).MetadataToken : 0;
+		List<int> sized = new List<int>();
+		for (int i = 0; i + 4 < code.Count; i++)
+			if (field(i, OpCodes.Ldfld) == parts.MetadataToken && code[i + 1].Item2 == OpCodes.Ldlen && code[i + 3].Item2 == OpCodes.Newarr)
+				sized.Add(field(i + 4, OpCodes.Stfld));
+		int needed = 0;
+		for (int i = 0; i + 1 < code.Count; i++)
+		{
+			OpCode next = code[i + 1].Item2;
+			int index = next == OpCodes.Ldc_I4_S || next == OpCodes.Ldc_I4 ? code[i + 1].Item3
+				: next.Value >= OpCodes.Ldc_I4_0.Value && next.Value <= OpCodes.Ldc_I4_8.Value ? next.Value - OpCodes.Ldc_I4_0.Value : -1;
+			if (index >= 0 && sized.Contains(field(i, OpCodes.Ldfld)))
+				needed = Math.Max(needed, index + 1);
+		}
+		return needed;
 	}
 
 	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
@@ -320,8 +461,32 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab");
+				// An item prefab ("...Prefab") and a widget are wired parts even where public.
+				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType);
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
+				Array parts = value as Array;
+				if (parts != null && parts.Length == 0 && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && target is Component)
+				{
+					parts = Array.CreateInstance(f.FieldType.GetElementType(), Needed(target.GetType(), f));
+					for (int i = 0; i < parts.Length; i++)
+						parts.SetValue(Blank((Component)target, f.FieldType.GetElementType(), f.Name + i, depth), i);
+					value = parts;
+				}
+				// A cascade of competition buttons holds one for each competition type (the most that a ranking
+				// context shows), each with the parts that its configurator reads from it.
+				if (target is ButtonsCascadeConfigurator && f.FieldType == typeof(GameObject[]))
+				{
+					GameObject[] buttons = new GameObject[Enum.GetValues(typeof(FootballManagement.CompetitionType)).Length];
+					for (int i = 0; i < buttons.Length; i++)
+					{
+						buttons[i] = Child(((Component)target).gameObject, f.Name + i);
+						for (Type c = target.GetType(); c != typeof(MonoBehaviour); c = c.BaseType)
+							foreach (KeyValuePair<MethodBase, string> call in Calls(c))
+								if (call.Key.Name == "GetComponentInChildren" && call.Key.IsGenericMethod && buttons[i].GetComponent(call.Key.GetGenericArguments()[0]) == null)
+									Fill(buttons[i].AddComponent(call.Key.GetGenericArguments()[0]), 2);
+					}
+					value = buttons;
+				}
 				if (value != null)
 					f.SetValue(target, value);
 			}
@@ -330,15 +495,72 @@ public static class Prefabs
 
 	// A string is empty, an array or list has no items, a [Serializable] class is new (and filled); on a
 	// prefab, a game object or a component that a [SerializeField] wires is a child of the field's name (filled
-	// to the depth left); a public reference (an optional part, such as an animation) stays empty.
+	// to the depth left); a public reference (an optional part, such as an animation) stays
+	// empty, but for a widget and an item prefab.
 	public static object Blank(Component owner, Type type, string name, int depth)
 	{
 		if (type == typeof(string))
 			return string.Empty;
+		// An array of entries that the code looks up by an enum (an entry's first field, its type) holds one for each value.
+		FieldInfo key = type.IsArray ? type.GetElementType().GetFields().FirstOrDefault() : null;
+		if (key != null && key.Name == "type" && key.FieldType.IsEnum && type.GetElementType().IsDefined(typeof(SerializableAttribute), false) && type.GetElementType().GetConstructor(Type.EmptyTypes) != null)
+		{
+			Array entries = Enum.GetValues(key.FieldType);
+			Array array = Array.CreateInstance(type.GetElementType(), entries.Length);
+			for (int i = 0; i < entries.Length; i++)
+			{
+				object entry = Blank(owner, type.GetElementType(), name, depth);
+				key.SetValue(entry, entries.GetValue(i));
+				array.SetValue(entry, i);
+			}
+			return array;
+		}
+		// An array of entries keyed by a data id (an "XElem" whose first field is "id") holds the entries of the
+		// game's data file of X (Conf/Management/xs), their string fields of the same names as the file has them.
+		string data = key != null && key.Name == "id" && type.GetElementType().Name.EndsWith("Elem")
+			? Path.Combine(Host.ResourcesPath, "Conf/Management", type.GetElementType().Name.Replace("Elem", "s").ToLowerInvariant() + ".json") : null;
+		if (data != null && File.Exists(data) && type.GetElementType().GetConstructor(Type.EmptyTypes) != null)
+		{
+			using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(data)))
+			{
+				JsonElement[] items = conf.RootElement.EnumerateObject().First().Value.EnumerateArray().ToArray();
+				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++)
+				{
+					object entry = Activator.CreateInstance(type.GetElementType());
+					foreach (FieldInfo f in type.GetElementType().GetFields())
+					{
+						JsonElement value;
+						if (f.FieldType == typeof(string))
+							f.SetValue(entry, items[i].TryGetProperty(f.Name, out value) && value.ValueKind == JsonValueKind.String ? value.GetString() : string.Empty);
+					}
+					array.SetValue(entry, i);
+				}
+				return array;
+			}
+		}
 		if (type.IsArray)
 			return Items(owner, type.GetElementType(), name, depth);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			return Activator.CreateInstance(type);
+		// The inspector's list of consumable visuals: one for each consumable of the game's data, matched by id.
+		if (type == typeof(UIConsumables))
+		{
+			UIConsumables consumables = new UIConsumables();
+			List<UIConsumable> elems = new List<UIConsumable>();
+			foreach (FootballManagement.ConsumableType kind in Enum.GetValues(typeof(FootballManagement.ConsumableType)))
+			{
+				foreach (FootballManagement.ConsumableData consumable in FootballManagement.ManagementDataManager.GetInstance().GetConsumablesByType(kind))
+				{
+					UIConsumable elem = new UIConsumable();
+					Set(elem, "iD", consumable.ID);
+					Set(elem, "spriteName", string.Empty);
+					elems.Add(elem);
+				}
+			}
+			Set(consumables, "elems", elems.ToArray());
+			return consumables;
+		}
 		if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
 			&& type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
 		{
@@ -351,18 +573,28 @@ public static class Prefabs
 			return null;
 		if (type == typeof(GameObject))
 		{
-			// An item prefab (a field "...Prefab") carries the parts that its owner's code gets from objects (a
-			// collider as a box).
+			// An item prefab (a field "...Prefab", a prefab of its own) carries the parts that its owner's code gets
+			// from objects (a collider as a box), each with its widgets.
 			GameObject go = Child(owner.gameObject, name);
+			List<Type> parts = name.EndsWith("Prefab") ? ItemParts(owner, null) : new List<Type>();
 			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
-			{
-				Type part = call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
-					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform);
+				parts.Add(call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
+					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
+			foreach (Type part in parts)
 				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
-					Fill(go.AddComponent(part), depth - 1);
-			}
+					Fill(go.AddComponent(part), 2);
 			return go;
 		}
+		// An asset (ScriptableObject) is blank, filled as a part.
+		if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
+		{
+			ScriptableObject asset = ScriptableObject.CreateInstance(type);
+			Fill(asset, depth - 1);
+			return asset;
+		}
+		// A collider is a box (as a button's is).
+		if (type == typeof(Collider))
+			type = typeof(BoxCollider);
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component) && type != typeof(MonoBehaviour))
 		{
 			GameObject child = Child(owner.gameObject, name);
@@ -396,6 +628,12 @@ public static class Prefabs
 						((Component)GetField(part, "grid")).gameObject.AddComponent(parent);
 				}
 			}
+			foreach (Type got in ItemParts(owner, name))
+				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && child.GetComponent(got) == null)
+					Fill(child.AddComponent(got), depth - 1);
+			foreach (Type got in ItemParts(part, "^"))
+				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && owner.GetComponent(got) == null)
+					owner.gameObject.AddComponent(got);
 			return part;
 		}
 		return null;
