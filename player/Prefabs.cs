@@ -114,9 +114,10 @@ public static class Prefabs
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
 		if (page is UIMenu.PageMatchSelectorContent)
 			MatchEvents(page);
-		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden.
+		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden;
+		// not one with an option selector, which takes its selection at its Awake, before the page subscribes to it.
 		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
-		if (hide.Length <= 2 && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
+		if (hide.Length <= 2 && page.gameObject.GetComponentInChildren<UIOptionSelector>(true) == null && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
 			page.gameObject.SetActive(false);
 		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
 		return page;
