@@ -88,7 +88,7 @@ public static class Program
 		boot.Run(AnswerFrames);
 	}
 
-	// The argument as the handler takes it: an int when it parses, a bool, an object's path, else the text.
+	// The argument as the handler takes it: an int when it parses, a bool, an enum's value by name, an object's path, else the text.
 	static bool Argument(MethodInfo method, string arg, out object value)
 	{
 		value = null;
@@ -98,10 +98,13 @@ public static class Program
 		Type type = parameters[0].ParameterType;
 		int number;
 		bool flag;
+		object parsed;
 		if (type == typeof(GameObject))
 			value = Find(arg);
 		else if (type == typeof(bool) && bool.TryParse(arg, out flag))
 			value = flag;
+		else if (type.IsEnum && Enum.TryParse(type, arg, out parsed))
+			value = parsed;
 		else if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
 			value = number;
 		else
