@@ -505,10 +505,55 @@ public static class Prefabs
 					}
 					value = buttons;
 				}
+				if (target is CreditManager && f.Name == "credits")
+					value = Credits((CreditManager)target);
 				if (value != null)
 					f.SetValue(target, value);
 			}
 		}
+	}
+
+	// The status bar's credit icons: one for each credit that the player can hold (the ten of GameInfo), each with
+	// the animations that the credit manager switches on and off on it (a colour frame, a fade, and a move below it);
+	// both of the manager's animation managers play every icon's fade and move together, so a change of credits
+	// ends when the switched-on icons' tweens end.
+	static Credit[] Credits(CreditManager manager)
+	{
+		Credit[] credits = new Credit[10];
+		List<UIAnimations.UIAnimationManager.AnimationInfo> animations = new List<UIAnimations.UIAnimationManager.AnimationInfo>();
+		for (int i = 0; i < credits.Length; i++)
+		{
+			credits[i] = (Credit)Blank(manager, typeof(Credit), "credit" + i, 3);
+			GameObject icon = credits[i].gameObject;
+			On(icon, typeof(UIAnimations.UIColorAnimation));
+			foreach (Component animation in new[] { On(icon, typeof(UIAnimations.UIAnimationFade)),
+				icon.GetComponentInChildren<UIAnimations.UIAnimationMove>() ?? On(Child(icon, "move"), typeof(UIAnimations.UIAnimationMove)) })
+			{
+				// Played by the managers only, each on its own tween, whose end the editor wires to it.
+				UIAnimations.UIAnimation played = (UIAnimations.UIAnimation)animation;
+				UITweener tween = (UITweener)GetField(played, animation is UIAnimations.UIAnimationFade ? "tweenAlphaAnim" : "tweenPosAnim");
+				played.autoPlay = false;
+				played.tweenOnceAnimations = new[] { tween };
+				EventDelegate.Add(tween.onFinished, new EventDelegate(played, "NotifyAnimationFinished"));
+				animations.Add(new UIAnimations.UIAnimationManager.AnimationInfo { animations = played, isSimultaneous = true });
+			}
+		}
+		foreach (string field in new[] { "increaseEnAnim", "decreaseEnAnim" })
+		{
+			UIAnimations.UIAnimationManager player = (UIAnimations.UIAnimationManager)GetField(manager, field);
+			player.animationsInfo = animations.ToArray();
+			player.syncManagers = new UIAnimations.UIAnimationManager.UIManagerInfo[0];
+		}
+		return credits;
+	}
+
+	// The object's part of the type: the one it holds, else a new one, filled.
+	static Component On(GameObject go, Type type)
+	{
+		Component part = go.GetComponent(type);
+		if (part == null)
+			Fill(part = go.AddComponent(type), 2);
+		return part;
 	}
 
 	// A string is empty, an array or list has no items, a [Serializable] class is new (and filled); on a

@@ -1,15 +1,18 @@
-// Stand-in for NGUI: EventDelegate, a callback kept in a list (a delegate, or a script's method by name).
+// Stand-in for NGUI: EventDelegate, a callback kept in a list (a delegate, or a script's method by name, which a
+// prefab's copy serializes).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	MonoBehaviour mTarget;
-	string mMethodName;
-	Callback mCachedCallback;
+	// A script's method is serialized by its target and name (so a copy of a prefab calls its own copy's method).
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
+	[System.NonSerialized] Callback mCachedCallback;
 
 	public EventDelegate(Callback call)
 	{
@@ -43,6 +46,9 @@ public class EventDelegate
 	// Runs the callback; a target and method name are looked up on the target's type (any access level).
 	public bool Execute()
 	{
+		// A copy whose target is another script than the cached callback's calls its own target's method.
+		if (mCachedCallback != null && (object)mTarget != null && mCachedCallback.Target != (object)mTarget)
+			mCachedCallback = null;
 		if (mCachedCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
 		{
 			for (System.Type t = mTarget.GetType(); t != null && mCachedCallback == null; t = t.BaseType)

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children (a shallow
-// copy of each component's serialized fields; references into the copied tree point at the copies).
+// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children (a copy of
+// each component's serialized fields, [Serializable] classes by value; references into the copied tree point at the copies).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,7 +98,8 @@ namespace UnityEngine.StandIn
 				((Behaviour)to).EnabledField = b.EnabledField;
 		}
 
-		// References into the copied tree point at the copies; arrays and lists of engine objects are new lists.
+		// References into the copied tree point at the copies; arrays and lists of engine objects are new lists; as
+		// Unity, a [Serializable] class is copied by value, its serialized fields remapped (so are arrays and lists of them).
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			Object o = value as Object;
@@ -107,8 +108,17 @@ namespace UnityEngine.StandIn
 				Object mapped;
 				return map.TryGetValue(o, out mapped) ? mapped : o;
 			}
+			if (value != null && ByValue(value.GetType()))
+			{
+				object copy = s_MemberwiseClone.Invoke(value, null);
+				for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(Fields))
+						if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+							f.SetValue(copy, Remap(f.GetValue(value), map));
+				return copy;
+			}
 			Array arr = value as Array;
-			if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+			if (arr != null && (typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()) || ByValue(arr.GetType().GetElementType())))
 			{
 				Array copy = (Array)arr.Clone();
 				for (int i = 0; i < copy.Length; i++)
@@ -117,7 +127,7 @@ namespace UnityEngine.StandIn
 			}
 			IList list = value as IList;
 			if (list != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
-				&& typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+				&& (typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]) || ByValue(value.GetType().GetGenericArguments()[0])))
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list)
@@ -125,6 +135,15 @@ namespace UnityEngine.StandIn
 				return copy;
 			}
 			return value;
+		}
+
+		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		static bool ByValue(Type type)
+		{
+			// The runtime's own classes (strings, lists) are not scripts' data.
+			return type.IsClass && type.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+				&& type.IsDefined(typeof(SerializableAttribute), false);
 		}
 	}
 }
