@@ -132,13 +132,25 @@ public sealed class Boot : IObserver<int>
 
 	static object SceneObject(GameObject owner, Type type, string name)
 	{
+		// A script on an object of its own, awake once its serialized fields are in place.
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
-			return new GameObject(type.Name).AddComponent(type);
+		{
+			GameObject part = new GameObject(type.Name);
+			part.SetActive(false);
+			AddScript(part, type);
+			part.SetActive(true);
+			return part.GetComponent(type);
+		}
 		if (typeof(Component).IsAssignableFrom(type))
 			return owner.AddComponent(type);
-		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists.
+		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists, else blank.
 		if (typeof(ScriptableObject).IsAssignableFrom(type))
-			return Resources.Load("Scenes/" + name, type) ?? ScriptableObject.CreateInstance(type);
+		{
+			UnityEngine.Object asset = Resources.Load("Scenes/" + name, type);
+			if (asset == null)
+				Prefabs.Fill(asset = ScriptableObject.CreateInstance(type), 1);
+			return asset;
+		}
 		// A list of them, from the files in Resources/Scenes/<field name>/.
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(ScriptableObject).IsAssignableFrom(type.GetGenericArguments()[0]))
 		{

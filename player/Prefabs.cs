@@ -694,6 +694,18 @@ public static class Prefabs
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
 		}
+		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
+		if (go.name == "InputDirection")
+		{
+			GameObject arrow = Host.NewPrefab("DirectionViewer");
+			arrow.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+			SimpleBlendshape blend = arrow.AddComponent<SimpleBlendshape>();
+			Set(blend, "filter", arrow.AddComponent<MeshFilter>());
+			Set(blend, "meshStart", new Mesh { name = "arrowStart" });
+			Set(blend, "meshEnd", new Mesh { name = "arrowEnd" });
+			Set(blend, "material", new Material((Shader)null));
+			Set(go.GetComponent<InputDirectionViewer>(), "directionViewer", arrow);
+		}
 		if (go.name == "SoccerPlayingField")
 			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
 		if (go.name == "TrainingWatchers")
