@@ -502,10 +502,55 @@ public static class Prefabs
 					}
 					value = buttons;
 				}
+				if (target is CreditManager && f.Name == "credits")
+					value = Credits((CreditManager)target);
 				if (value != null)
 					f.SetValue(target, value);
 			}
 		}
+	}
+
+	// The status bar's credit icons: one for each credit that the player can hold (the ten of GameInfo), each with
+	// the animations that the credit manager switches on and off on it (a colour frame, a fade, and a move below it);
+	// both of the manager's animation managers play every icon's fade and move together, so a change of credits
+	// ends when the switched-on icons' tweens end.
+	static Credit[] Credits(CreditManager manager)
+	{
+		Credit[] credits = new Credit[10];
+		List<UIAnimations.UIAnimationManager.AnimationInfo> animations = new List<UIAnimations.UIAnimationManager.AnimationInfo>();
+		for (int i = 0; i < credits.Length; i++)
+		{
+			credits[i] = (Credit)Blank(manager, typeof(Credit), "credit" + i, 3);
+			GameObject icon = credits[i].gameObject;
+			On(icon, typeof(UIAnimations.UIColorAnimation));
+			foreach (Component animation in new[] { On(icon, typeof(UIAnimations.UIAnimationFade)),
+				icon.GetComponentInChildren<UIAnimations.UIAnimationMove>() ?? On(Child(icon, "move"), typeof(UIAnimations.UIAnimationMove)) })
+			{
+				// Played by the managers only, each on its own tween, whose end the editor wires to it.
+				UIAnimations.UIAnimation played = (UIAnimations.UIAnimation)animation;
+				UITweener tween = (UITweener)GetField(played, animation is UIAnimations.UIAnimationFade ? "tweenAlphaAnim" : "tweenPosAnim");
+				played.autoPlay = false;
+				played.tweenOnceAnimations = new[] { tween };
+				EventDelegate.Add(tween.onFinished, new EventDelegate(played, "NotifyAnimationFinished"));
+				animations.Add(new UIAnimations.UIAnimationManager.AnimationInfo { animations = played, isSimultaneous = true });
+			}
+		}
+		foreach (string field in new[] { "increaseEnAnim", "decreaseEnAnim" })
+		{
+			UIAnimations.UIAnimationManager player = (UIAnimations.UIAnimationManager)GetField(manager, field);
+			player.animationsInfo = animations.ToArray();
+			player.syncManagers = new UIAnimations.UIAnimationManager.UIManagerInfo[0];
+		}
+		return credits;
+	}
+
+	// The object's part of the type: the one it holds, else a new one, filled.
+	static Component On(GameObject go, Type type)
+	{
+		Component part = go.GetComponent(type);
+		if (part == null)
+			Fill(part = go.AddComponent(type), 2);
+		return part;
 	}
 
 	// A string is empty, an array or list has no items, a [Serializable] class is new (and filled); on a
@@ -719,6 +764,18 @@ public static class Prefabs
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
 		}
+		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
+		if (go.name == "InputDirection")
+		{
+			GameObject arrow = Host.NewPrefab("DirectionViewer");
+			arrow.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+			SimpleBlendshape blend = arrow.AddComponent<SimpleBlendshape>();
+			Set(blend, "filter", arrow.AddComponent<MeshFilter>());
+			Set(blend, "meshStart", new Mesh { name = "arrowStart" });
+			Set(blend, "meshEnd", new Mesh { name = "arrowEnd" });
+			Set(blend, "material", new Material((Shader)null));
+			Set(go.GetComponent<InputDirectionViewer>(), "directionViewer", arrow);
+		}
 		if (go.name == "SoccerPlayingField")
 			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
 		if (go.name == "TrainingWatchers")
@@ -773,7 +830,7 @@ public static class Prefabs
 		};
 	}
 
-	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground and the markers of a
+	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground's box and the markers of a
 	// 104 x 68 pitch along x, the north end at x = 52 (no crowd, shield, bench or ambient looks, which are optional);
 	// the ambient prefab holds its StadiumAmbient.
 	static GameObject Stadium(string path)
@@ -786,7 +843,11 @@ public static class Prefabs
 		}
 		global::Stadium stadium = root.AddComponent<global::Stadium>();
 		Fill(stadium, 0);
-		stadium.ground = Child(root, "ground").transform;
+		// The ground's box has its top face at y = 0, where the ball's physics and prediction take the floor.
+		BoxCollider ground = Child(root, "ground").AddComponent<BoxCollider>();
+		ground.center = new Vector3(0f, -0.5f, 0f);
+		ground.size = new Vector3(120f, 1f, 80f);
+		stadium.ground = ground.transform;
 		Set(stadium, "north", End(root, "north", 52f));
 		Set(stadium, "south", End(root, "south", -52f));
 		return root;
