@@ -172,6 +172,7 @@ namespace FSMStates
             LoadSlotPrizeManager();
 
             DiscountManager.GetInstance().Initialize();
+            TicketQuest.TicketQuestEventManager.GetInstance().Initialize();
 
 			UIController.Menu.Initialize();
 

@@ -152,6 +152,7 @@ namespace FootballManagement
 			SaveManager.Add(sponsorsSaver.GetHashCode(), sponsorsSaver);
 			SaveManager.Add(gamesSaver.GetHashCode(), gamesSaver);
 			SaveManager.Add(DiscountManager.GetInstance().GetHashCode(), DiscountManager.GetInstance());
+			SaveManager.Add(TicketQuest.TicketQuestEventManager.GetInstance().GetHashCode(), TicketQuest.TicketQuestEventManager.GetInstance());
 		}
 		
 		
