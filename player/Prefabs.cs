@@ -38,11 +38,13 @@ public static class Prefabs
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
-		if (!(isMenu || isStadium || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
+		bool isBall = path.StartsWith("Balls/");
+		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : isBall ? Ball(path)
+				: Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
@@ -801,6 +803,28 @@ public static class Prefabs
 			goalPostDepthBL = at("GoalPostDepthBL", depth, 0f, 3.66f), goalPostDepthBR = at("GoalPostDepthBR", depth, 0f, -3.66f),
 			goalCenter = at("GoalCenter", end, 1.22f, 0f), GoalArea = new Vector2(5.5f, 18.3f),
 		};
+	}
+
+	// The ball that the TagBag names (a football of 0.43 kg and 0.11 m with its forces and prediction, blank art)
+	// and the selector round it (a centre and two circles).
+	static GameObject Ball(string path)
+	{
+		GameObject root = Host.NewPrefab(path.Substring(path.IndexOf('/') + 1));
+		if (root.name == "BallSelector")
+		{
+			BallSelectorController selector = root.AddComponent<BallSelectorController>();
+			selector.centerComponent = Child(root, "center");
+			selector.circle_1 = Child(root, "circle_1");
+			selector.circle_2 = Child(root, "circle_2");
+			return root;
+		}
+		root.AddComponent<Rigidbody>().mass = 0.43f;
+		root.AddComponent<SphereCollider>().radius = 0.11f;
+		root.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "ball" };
+		root.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "ball" };
+		root.AddComponent<BallForcesSystem>();
+		root.AddComponent<BallPrediction>();
+		return root;
 	}
 
 	static GameObject Footballer(string name)
