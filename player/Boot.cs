@@ -119,7 +119,8 @@ public sealed class Boot : IObserver<int>
 		return type;
 	}
 
-	// Adds a script and the objects its serialized fields point to (a component of another kind sits beside it).
+	// Adds a script and the objects its serialized fields point to (a component of another kind sits beside it); a
+	// public [Serializable] class that it leaves empty is new, as Unity deserializes it.
 	static void AddScript(GameObject go, Type type)
 	{
 		Component script = go.AddComponent(type);
@@ -127,6 +128,9 @@ public sealed class Boot : IObserver<int>
 		{
 			if (field.GetCustomAttribute<SerializeField>() != null)
 				field.SetValue(script, SceneObject(go, field.FieldType, field.Name));
+			else if (field.IsPublic && field.GetValue(script) == null && field.FieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)
+				&& field.FieldType.IsDefined(typeof(SerializableAttribute), false))
+				field.SetValue(script, Prefabs.Blank(null, field.FieldType, field.Name, 1));
 		}
 	}
 
@@ -151,13 +155,20 @@ public sealed class Boot : IObserver<int>
 				Prefabs.Fill(asset = ScriptableObject.CreateInstance(type), 1);
 			return asset;
 		}
-		// A list of them, from the files in Resources/Scenes/<field name>/.
+		// A list or an array of them, from the files in Resources/Scenes/<field name>/.
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(ScriptableObject).IsAssignableFrom(type.GetGenericArguments()[0]))
 		{
 			IList list = (IList)Activator.CreateInstance(type);
 			foreach (UnityEngine.Object asset in Resources.LoadAll("Scenes/" + name, type.GetGenericArguments()[0]))
 				list.Add(asset);
 			return list;
+		}
+		if (type.IsArray && typeof(ScriptableObject).IsAssignableFrom(type.GetElementType()))
+		{
+			UnityEngine.Object[] assets = Resources.LoadAll("Scenes/" + name, type.GetElementType());
+			Array array = Array.CreateInstance(type.GetElementType(), assets.Length);
+			Array.Copy(assets, array, assets.Length);
+			return array;
 		}
 		// A blank mesh of one vertex: the blend-shape plug-in displaces a mesh's vertices from its first one.
 		if (type == typeof(Mesh))

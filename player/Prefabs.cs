@@ -762,7 +762,8 @@ public static class Prefabs
 		};
 	}
 
-	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground's box and the markers of a
+	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with its scene effects' id (its own, as the
+	// files under Resources/Scenes/sceneEffectsRef name them), the ground's box and the markers of a
 	// 104 x 68 pitch along x, the north end at x = 52 (no crowd, shield, bench or ambient looks, which are optional);
 	// the ambient prefab holds its StadiumAmbient.
 	static GameObject Stadium(string path)
@@ -775,6 +776,7 @@ public static class Prefabs
 		}
 		global::Stadium stadium = root.AddComponent<global::Stadium>();
 		Fill(stadium, 0);
+		Set(stadium, "effectsID", root.name);
 		// The ground's box has its top face at y = 0, where the ball's physics and prediction take the floor.
 		BoxCollider ground = Child(root, "ground").AddComponent<BoxCollider>();
 		ground.center = new Vector3(0f, -0.5f, 0f);
