@@ -25,7 +25,7 @@ public sealed class Boot : IObserver<int>
 		{ "Menu", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
 			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "CameraManager", "PlayerCameraManager" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" }, new[] { "Music", "MusicAudioSourceInit" },
-			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" } } },
+			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" }, new[] { "MainCamera" } } },
 		// The GameInitializer's setup components are the objects of the scene with those scripts.
 		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" },
@@ -105,7 +105,13 @@ public sealed class Boot : IObserver<int>
 	public void Run(int frames)
 	{
 		for (int i = 0; i < frames && Missing == null && !Host.QuitRequested; i++)
+		{
+			// While an HTTP request is out, a frame takes its real time, as on the device (the game's timeouts count
+			// game time).
+			if (Host.RequestsInFlight > 0)
+				System.Threading.Thread.Sleep((int)(Host.FrameTime * 1000));
 			Host.Frame();
+		}
 	}
 
 	Type Script(string name)
@@ -170,6 +176,10 @@ public sealed class Boot : IObserver<int>
 			Array.Copy(assets, array, assets.Length);
 			return array;
 		}
+		// Any other value (a list of [Serializable] entries, ...) from Resources/Scenes/<field name>.json when that file exists.
+		object value = AssetJson.LoadField("Scenes/" + name, type);
+		if (value != null)
+			return value;
 		// A blank mesh of one vertex: the blend-shape plug-in displaces a mesh's vertices from its first one.
 		if (type == typeof(Mesh))
 			return new Mesh { name = name, vertices = new Vector3[1] };

@@ -103,7 +103,10 @@ public static class Prefabs
 	// Conf/Atlas/AtlasConf names for the content, each a blank UIAtlas.
 	static UIMenu.IMenuContent Page(GameObject root, Type type, string contentId)
 	{
-		UIMenu.IMenuContent page = (UIMenu.IMenuContent)Child(root, contentId).AddComponent(type);
+		GameObject panel = Child(root, contentId);
+		// Each page is an NGUI panel, the parent rect of its widgets.
+		panel.AddComponent<UIPanel>();
+		UIMenu.IMenuContent page = (UIMenu.IMenuContent)panel.AddComponent(type);
 		page.contentIdName = contentId;
 		FieldInfo category = type.Name == contentId ? null : Category(type, contentId);
 		if (category != null)
@@ -113,16 +116,30 @@ public static class Prefabs
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
 		if (page is UIMenu.PageMatchSelectorContent)
 			MatchEvents(page);
+		// A page that shows and hides its own object but does nothing at its initial deactivation was saved hidden;
+		// not one with an option selector, which takes its selection at its Awake, before the page subscribes to it.
+		byte[] hide = type.GetMethod("InternalInitialDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).GetMethodBody().GetILAsByteArray();
+		if (hide.Length <= 2 && page.gameObject.GetComponentInChildren<UIOptionSelector>(true) == null && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
+			page.gameObject.SetActive(false);
+		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
+		return page;
+	}
+
+	// A blank UIAtlas for each atlas id that the JSON file lists under the key; a reference atlas points to its art.
+	static UIAtlasPackage[] Atlases(GameObject owner, string file, string key, bool reference = false)
+	{
 		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
-		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Conf/Atlas/AtlasConf.json"))))
+		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, file))))
 		{
 			JsonElement ids;
-			if (conf.RootElement.TryGetProperty(contentId, out ids))
+			if (conf.RootElement.TryGetProperty(key, out ids))
 			{
 				foreach (JsonElement id in ids.EnumerateArray())
 				{
 					UIAtlasPackage package = new UIAtlasPackage();
-					UIAtlas atlas = Child(page.gameObject, id.GetString()).AddComponent<UIAtlas>();
+					UIAtlas atlas = Child(owner, id.GetString()).AddComponent<UIAtlas>();
+					if (reference)
+						atlas.replacement = Child(atlas.gameObject, id.GetString()).AddComponent<UIAtlas>();
 					atlas.spriteMaterial = new Material((Shader)null) { name = id.GetString() };
 					Set(package, "id", id.GetString());
 					Set(package, "atlasReference", atlas);
@@ -130,8 +147,7 @@ public static class Prefabs
 				}
 			}
 		}
-		Set(GetField(page, "atlasConf"), "atlasPackages", atlases.ToArray());
-		return page;
+		return atlases.ToArray();
 	}
 
 	// The match selector's events (MatchEventInfo assets): the league match, the training and the daily challenge,
@@ -177,7 +193,8 @@ public static class Prefabs
 		// name) names, the others blank; a bar of more than three pages scrolls round between its two portals, and
 		// one of five to eight also has copies of its pages, which label their page preview's "Label".
 		int count;
-		Pages().TryGetValue(contentId, out count);
+		AskedFor();
+		pages.TryGetValue(contentId, out count);
 		while (bar.navBarElemsInfo.Count < count)
 		{
 			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
@@ -187,38 +204,6 @@ public static class Prefabs
 		bar.mPortalLeft = Child(bar.gameObject, "mPortalLeft");
 		bar.mPortalRight = Child(bar.gameObject, "mPortalRight");
 		Child(bar.PagePreviewPrefab, "Label").AddComponent<UILabel>();
-	}
-
-	static Dictionary<string, int> pages;
-
-	// The pages that the code's SetInitialPageToShow(n) calls need, by the name of the bar (the string that the
-	// method's IL loads last before the call).
-	static Dictionary<string, int> Pages()
-	{
-		if (pages != null)
-			return pages;
-		pages = new Dictionary<string, int>();
-		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
-		{
-			string bar = null;
-			int page = -1;
-			MethodBase method = null;
-			foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
-			{
-				OpCode code = ins.Item2;
-				if (ins.Item1 != method)
-					bar = null;
-				method = ins.Item1;
-				MethodBase called = code == OpCodes.Call || code == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
-				if (code == OpCodes.Ldstr)
-					bar = ins.Item1.Module.ResolveString(ins.Item3);
-				if (called != null && called.Name == "SetInitialPageToShow" && called.GetParameters()[0].ParameterType == typeof(int) && bar != null && page >= 0)
-					pages[bar] = Math.Max(pages.ContainsKey(bar) ? pages[bar] : 0, page + 1);
-				page = code == OpCodes.Ldc_I4_S || code == OpCodes.Ldc_I4 ? ins.Item3
-					: code.Value >= OpCodes.Ldc_I4_0.Value && code.Value <= OpCodes.Ldc_I4_8.Value ? code.Value - OpCodes.Ldc_I4_0.Value : -1;
-			}
-		}
-		return pages;
 	}
 
 	// The configurators (StaticConf.Game.MenuConfiguratorId) that show the content: each one's name (its field's
@@ -236,8 +221,8 @@ public static class Prefabs
 		}
 	}
 
-	// A page's tab buttons (StatusButtonInfo) open the other contents of its subsistem, one each; the grid that
-	// its tabs show in ("contentsConfig") is the configurator that shows the page.
+	// A page's tab buttons (StatusButtonInfo, "<content>Button") open the other contents of its subsistem, one
+	// each; the grid that its tabs show in ("contentsConfig") is the configurator that shows the page.
 	static void Tabs(UIMenu.IMenuContent page, List<string> contents)
 	{
 		foreach (FieldInfo f in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
@@ -247,7 +232,7 @@ public static class Prefabs
 				List<string> tabs = contents.FindAll(c => c != page.contentIdName);
 				f.SetValue(page, tabs.ConvertAll(tab =>
 				{
-					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab, 2);
+					StatusButtonInfo button = (StatusButtonInfo)Blank(page, typeof(StatusButtonInfo), tab + "Button", 2);
 					button.contentToOpen = tab;
 					return button;
 				}).ToArray());
@@ -258,14 +243,19 @@ public static class Prefabs
 	}
 
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
-	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for;
-	// the class of the id's plural name (PopupSkill: PopupSkills) before those.
+	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for,
+	// else the page class with an enum value that the id names, else, for a popup id (PopupContentsId), of the
+	// popup classes that file a popup under the name set in the editor, the one whose name's words best match the
+	// id's (most shared, fewest of its own besides; the shorter name on a tie); the class of the id's plural name
+	// (PopupSkill: PopupSkills) before those.
 	static Type PageClass(string contentId)
 	{
 		Type asked;
 		Type[] types = Array.FindAll(typeof(UIMenu.IMenuContent).Assembly.GetTypes(), t => typeof(UIMenu.IMenuContent).IsAssignableFrom(t) && !t.IsAbstract);
 		return Array.Find(types, t => t.Name == contentId || t.Name == contentId + "s") ?? Array.Find(types, t => Registers(t, contentId))
-			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null) ?? Array.Find(types, t => Category(t, contentId) != null);
+			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null) ?? Array.Find(types, t => Category(t, contentId) != null)
+			?? types.Where(t => typeof(StaticConf.Game.PopupContentsId).GetField(contentId) != null && typeof(UIMenu.IPopupContent).IsAssignableFrom(t)
+				&& Registers(t, "EditorName", "EditorName")).OrderByDescending(t => Match(t.Name, contentId)).ThenBy(t => t.Name.Length).FirstOrDefault();
 	}
 
 	// A page class that shows one of its enum's values, the one that the id names ("Page" + value + "Content"):
@@ -276,13 +266,20 @@ public static class Prefabs
 		return Array.Find(type.GetFields(), f => f.FieldType.IsEnum && Enum.IsDefined(f.FieldType, value ?? string.Empty));
 	}
 
-	static bool Registers(Type type, string contentId)
+	static int Match(string name, string contentId)
+	{
+		string[] words = System.Text.RegularExpressions.Regex.Matches(name, "[A-Z][a-z]*").Select(w => w.Value).ToArray();
+		int shared = words.Count(w => System.Text.RegularExpressions.Regex.IsMatch(contentId, w + "([A-Z]|$)"));
+		return 2 * shared - words.Length;
+	}
+
+	static bool Registers(Type type, string contentId, string editorName = "")
 	{
 		MethodInfo register = type.GetMethod("RegisterMenuContentId", BindingFlags.Instance | BindingFlags.NonPublic);
 		if (register.DeclaringType != type)
 			return false;
 		UIMenu.IMenuContent page = (UIMenu.IMenuContent)RuntimeHelpers.GetUninitializedObject(type);
-		page.contentIdName = string.Empty;
+		page.contentIdName = editorName;
 		try
 		{
 			register.Invoke(page, null);
@@ -295,18 +292,25 @@ public static class Prefabs
 	}
 
 	static Dictionary<string, Type> asked;
+	static Dictionary<string, int> pages;
 
-	// The page classes that the code's GetMenuContent<T> calls ask for, by the content id whose hash they take
-	// (the string that the method's IL loads last before the call).
+	// What the code's calls ask for, by the string that the method's IL loads last before the call: the page
+	// classes of its GetMenuContent<T> calls, by the content id whose hash they take; and (filled alongside) the
+	// pages of a nav bar, by its name, that its SetInitialPageToShow(n) calls need (n + 1).
 	static Dictionary<string, Type> AskedFor()
 	{
 		if (asked != null)
 			return asked;
 		asked = new Dictionary<string, Type>();
+		pages = new Dictionary<string, int>();
 		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
-			foreach (KeyValuePair<MethodBase, string> call in Calls(t))
-				if (call.Key.Name == "GetMenuContent" && call.Key.IsGenericMethod && call.Value != null && !asked.ContainsKey(call.Value))
-					asked[call.Value] = call.Key.GetGenericArguments()[0];
+			foreach (Tuple<MethodBase, string, int> call in Calls(t))
+			{
+				if (call.Item1.Name == "GetMenuContent" && call.Item1.IsGenericMethod && call.Item2 != null && !asked.ContainsKey(call.Item2))
+					asked[call.Item2] = call.Item1.GetGenericArguments()[0];
+				if (call.Item1.Name == "SetInitialPageToShow" && call.Item1.GetParameters()[0].ParameterType == typeof(int) && call.Item2 != null && call.Item3 >= 0)
+					pages[call.Item2] = Math.Max(pages.ContainsKey(call.Item2) ? pages[call.Item2] : 0, call.Item3 + 1);
+			}
 		return asked;
 	}
 
@@ -340,21 +344,26 @@ public static class Prefabs
 		}
 	}
 
-	// The methods that the type's own methods call, each with the string that the method's IL loads last before the call.
-	static IEnumerable<KeyValuePair<MethodBase, string>> Calls(Type t)
+	// The methods that the type's own methods call, each with the string that the method's IL loads last before the
+	// call and the number that it loads just before it (else -1).
+	static IEnumerable<Tuple<MethodBase, string, int>> Calls(Type t)
 	{
 		string last = null;
+		int number = -1;
 		MethodBase method = null;
 		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 		{
 			MethodBase m = ins.Item1;
+			OpCode code = ins.Item2;
 			if (m != method)
 				last = null;
 			method = m;
-			if (ins.Item2 == OpCodes.Ldstr)
+			if (code == OpCodes.Ldstr)
 				last = m.Module.ResolveString(ins.Item3);
-			if (ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt)
-				yield return new KeyValuePair<MethodBase, string>(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last);
+			if (code == OpCodes.Call || code == OpCodes.Callvirt)
+				yield return Tuple.Create(m.Module.ResolveMethod(ins.Item3, Generic(t), Generic(m)), last, number);
+			number = code == OpCodes.Ldc_I4_S || code == OpCodes.Ldc_I4 ? ins.Item3
+				: code.Value >= OpCodes.Ldc_I4_0.Value && code.Value <= OpCodes.Ldc_I4_8.Value ? code.Value - OpCodes.Ldc_I4_0.Value : -1;
 		}
 	}
 
@@ -368,9 +377,8 @@ public static class Prefabs
 
 	static Dictionary<string, List<Type>> itemParts;
 
-	// The parts that the game's code gets from an object: from the owner's field of that name (its gameObject,
-	// or what a method of it returns), or (no field named) from what the owner makes (AddElem) when called on
-	// itself or on its owner's field, then GetComponent<T> of the result; (field "^") from the owner's parent.
+	// The parts that the game's code gets (GetComponent<T>) from the object of the owner's field of that name, or
+	// (field "^") from the owner's parent.
 	static List<Type> ItemParts(Component owner, string field)
 	{
 		if (itemParts == null)
@@ -379,41 +387,30 @@ public static class Prefabs
 			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
 			{
 				string key = null;
-				bool made = false;
+				bool got = false;
 				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 				{
 					MethodInfo called = ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) as MethodInfo : null;
 					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
-					if (ins.Item2 == OpCodes.Nop || (made && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
+					if (ins.Item2 == OpCodes.Nop || (got && called != null && called.Name == "get_gameObject") || (key == t.FullName && called != null && called.Name == "get_transform"))
 						continue;
-					// Its own parent's part is filed under "^" and its type.
-					if (key == t.FullName && called != null && called.Name == "get_parent")
-					{
-						key = "^" + t.FullName;
-						made = true;
-						continue;
-					}
-					if (made && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
+					if (got && called != null && called.Name == "GetComponent" && called.IsGenericMethod)
 					{
 						if (!itemParts.ContainsKey(key))
 							itemParts[key] = new List<Type>();
 						itemParts[key].Add(called.GetGenericArguments()[0]);
 					}
-					made = !made && key != null && called != null && called.ReturnType == typeof(GameObject) && typeof(Component).IsAssignableFrom(called.DeclaringType);
-					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : made ? key : null;
+					// Its own parent's part is filed under "^" and its type.
+					got = loaded != null ? typeof(Component).IsAssignableFrom(loaded.FieldType) || loaded.FieldType == typeof(GameObject)
+						: key == t.FullName && called != null && called.Name == "get_parent";
+					key = loaded != null ? loaded.DeclaringType.FullName + "." + loaded.Name : got ? "^" + t.FullName : ins.Item2 == OpCodes.Ldarg_0 ? t.FullName : null;
 				}
 			}
 		}
 		List<Type> parts = new List<Type>();
-		List<string> keys = new List<string>();
 		for (Type t = owner.GetType(); t != null; t = t.BaseType)
-			keys.Add(field == "^" ? "^" + t.FullName : t.FullName + (field == null ? string.Empty : "." + field));
-		Transform parent = owner.transform.parent;
-		foreach (Component c in field != null || parent == null ? new Component[0] : parent.GetComponents<Component>())
-			parts.AddRange(ItemParts(c, owner.name));
-		foreach (string key in keys)
-			if (itemParts.ContainsKey(key))
-				parts.AddRange(itemParts[key]);
+			if (itemParts.ContainsKey(field == "^" ? "^" + t.FullName : t.FullName + "." + field))
+				parts.AddRange(itemParts[field == "^" ? "^" + t.FullName : t.FullName + "." + field]);
 		return parts;
 	}
 
@@ -444,9 +441,9 @@ public static class Prefabs
 	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
 	static Type Widget(Type part)
 	{
-		foreach (KeyValuePair<MethodBase, string> call in Calls(part))
-			if (call.Key.Name == "GetComponent" && call.Key.IsGenericMethod && typeof(UIWidget).IsAssignableFrom(call.Key.GetGenericArguments()[0]))
-				return call.Key.GetGenericArguments()[0];
+		foreach (Tuple<MethodBase, string, int> call in Calls(part))
+			if (call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod && typeof(UIWidget).IsAssignableFrom(call.Item1.GetGenericArguments()[0]))
+				return call.Item1.GetGenericArguments()[0];
 		return null;
 	}
 
@@ -501,9 +498,9 @@ public static class Prefabs
 					{
 						buttons[i] = Child(((Component)target).gameObject, f.Name + i);
 						for (Type c = target.GetType(); c != typeof(MonoBehaviour); c = c.BaseType)
-							foreach (KeyValuePair<MethodBase, string> call in Calls(c))
-								if (call.Key.Name == "GetComponentInChildren" && call.Key.IsGenericMethod && buttons[i].GetComponent(call.Key.GetGenericArguments()[0]) == null)
-									Fill(buttons[i].AddComponent(call.Key.GetGenericArguments()[0]), 2);
+							foreach (Tuple<MethodBase, string, int> call in Calls(c))
+								if (call.Item1.Name == "GetComponentInChildren" && call.Item1.IsGenericMethod && buttons[i].GetComponent(call.Item1.GetGenericArguments()[0]) == null)
+									Fill(buttons[i].AddComponent(call.Item1.GetGenericArguments()[0]), 2);
 					}
 					value = buttons;
 				}
@@ -605,7 +602,7 @@ public static class Prefabs
 			}
 		}
 		if (type.IsArray)
-			return Array.CreateInstance(type.GetElementType(), 0);
+			return Items(owner, type.GetElementType(), name, depth);
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			return Activator.CreateInstance(type);
 		// The inspector's list of consumable visuals: one for each consumable of the game's data, matched by id.
@@ -641,10 +638,10 @@ public static class Prefabs
 			// An item prefab (a field "...Prefab", a prefab of its own) carries the parts that its owner's code gets
 			// from objects (a collider as a box), each with its widgets.
 			GameObject go = Child(owner.gameObject, name);
-			List<Type> parts = name.EndsWith("Prefab") ? ItemParts(owner, null) : new List<Type>();
-			foreach (KeyValuePair<MethodBase, string> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new KeyValuePair<MethodBase, string>[0])
-				parts.Add(call.Key.Name == "GetComponent" && call.Key.IsGenericMethod ? call.Key.GetGenericArguments()[0]
-					: call.Key.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
+			List<Type> parts = new List<Type>();
+			foreach (Tuple<MethodBase, string, int> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new Tuple<MethodBase, string, int>[0])
+				parts.Add(call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod ? call.Item1.GetGenericArguments()[0]
+					: call.Item1.Name == "get_collider" ? typeof(BoxCollider) : typeof(Transform));
 			foreach (Type part in parts)
 				if (typeof(Component).IsAssignableFrom(part) && !part.IsAbstract && part != typeof(Transform) && go.GetComponent(part) == null)
 					Fill(go.AddComponent(part), 2);
@@ -674,9 +671,77 @@ public static class Prefabs
 			foreach (Type got in ItemParts(part, "^"))
 				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && owner.GetComponent(got) == null)
 					owner.gameObject.AddComponent(got);
+			// A blank renderer draws with a blank material (missing art).
+			if (part is Renderer)
+				((Renderer)part).sharedMaterial = new Material((Shader)null) { name = name };
+			// A selector holds its options on its grid: one blank option (a widget with a collider, as it reads each).
+			if (part is UIOptionSelector)
+			{
+				GameObject option = Child(((UIGrid)GetField(part, "grid")).gameObject, "option");
+				option.AddComponent<UIWidget>();
+				option.AddComponent<BoxCollider>();
+			}
+			// A nation popup holds a flag for each country of the game's data, named by its id (as its pages read the
+			// selection), the first selected.
+			if (part is UIPopupGrid && name.StartsWith("nation"))
+				Flags((UIPopupGrid)part);
+			// A grid filler's item holds the parts that its own code or its owner's gets from an item it adds; its
+			// grid holds the parts that an item's code gets from its parent.
+			if (part is UIGridFiller)
+			{
+				foreach (Type item in Gets(type, "AddElem").Concat(Gets(owner.GetType(), "AddElem")).Distinct())
+				{
+					Fill(((GameObject)GetField(part, "elemPrefab")).AddComponent(item), depth - 1);
+					foreach (Type parent in Gets(item, "get_parent"))
+						((Component)GetField(part, "grid")).gameObject.AddComponent(parent);
+				}
+			}
 			return part;
 		}
 		return null;
+	}
+
+	static void Flags(UIPopupGrid popup)
+	{
+		List<GameObject> flags = (List<GameObject>)GetField(popup.Grid, "elemsGameObject");
+		foreach (FootballManagement.Country country in FootballManagement.ManagementDataManager.GetInstance().GetCountries().Values)
+		{
+			GameObject flag = Child(popup.Grid.RealGrid.gameObject, country.Data.ID);
+			flag.AddComponent<BoxCollider>();
+			Set(flag.AddComponent<UIFlagElems>(), "id", country.Data.ID);
+			flags.Add(flag);
+			Set(popup, "selected", flags[0]);
+		}
+	}
+
+	// An array has no items, but on a prefab an array of game objects that the class indexes by its own constants
+	// (PAGE_IDX_...) holds a blank one for each index they name.
+	static Array Items(Component owner, Type element, string name, int depth)
+	{
+		int count = 0;
+		if (owner != null && depth > 0 && element == typeof(GameObject))
+		{
+			foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.IsLiteral && f.FieldType == typeof(int) && f.Name.Contains("_IDX_"))
+					count = Math.Max(count, (int)f.GetValue(null) + 1);
+		}
+		Array items = Array.CreateInstance(element, count);
+		for (int i = 0; i < count; i++)
+			items.SetValue(Child(owner.gameObject, name + i), i);
+		return items;
+	}
+
+	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
+	// item that it has just added with AddElem, its parent with get_parent).
+	static IEnumerable<Type> Gets(Type t, string method)
+	{
+		bool got = false;
+		foreach (Tuple<MethodBase, string, int> call in Calls(t))
+		{
+			if (got && call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod)
+				yield return call.Item1.GetGenericArguments()[0];
+			got = call.Item1.Name == method || (got && call.Item1.Name == "get_gameObject");
+		}
 	}
 
 	/// <summary>Sets up what the editor holds for a first-scene object (before its Awake).</summary>
@@ -690,7 +755,12 @@ public static class Prefabs
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
 		if (go.name == "MenuContentInitializer")
+		{
 			Set(go.GetComponent<MenuContentInitializer>(), "scene_id", Application.loadedLevelName == "Game" ? MenuContentInitializer.COMMAND_SCENE_ID.GAME : MenuContentInitializer.COMMAND_SCENE_ID.MENU);
+			// The atlases that the scene keeps loaded (Resources/Scenes/SceneAtlases.json lists them by scene), each
+			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
+			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/SceneAtlases.json", Application.loadedLevelName, true));
+		}
 		if (go.name == "MainCamera")
 		{
 			go.tag = "MainCamera";
