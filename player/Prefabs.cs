@@ -536,6 +536,30 @@ public static class Prefabs
 					f.SetValue(target, value);
 			}
 		}
+		if (target is UIAnimations.UIAnimationManager)
+			Animate((UIAnimations.UIAnimationManager)target);
+	}
+
+	// A blank animation manager holds, as the editor's always do, an animation that runs and ends: a fade whose
+	// tween plays once (a short while) and tells the fade when it has finished. The code plays it.
+	static void Animate(UIAnimations.UIAnimationManager manager)
+	{
+		if (manager.animationsInfo.Length > 0 || manager.syncManagers.Length > 0)
+			return;
+		GameObject go = Child(manager.gameObject, "fade");
+		go.SetActive(false);
+		UIAnimations.UIAnimationFade fade = go.AddComponent<UIAnimations.UIAnimationFade>();
+		TweenAlpha tween = go.AddComponent<TweenAlpha>();
+		tween.duration = 0.2f;
+		tween.enabled = false;
+		tween.onFinished.Add(new EventDelegate(fade, "NotifyAnimationFinished"));
+		Set(fade, "tweenAlphaAnim", tween);
+		fade.autoPlay = false;
+		fade.tweenOnceAnimations = new UITweener[] { tween };
+		fade.frameOnceAnimations = new UIAnimations.UIAnimationFrame[0];
+		manager.animationsInfo = new[] { new UIAnimations.UIAnimationManager.AnimationInfo { animations = fade } };
+		manager.autoPlay = false;
+		go.SetActive(true);
 	}
 
 	// A string is empty, an array or list has no items, a [Serializable] class is new (and filled); on a

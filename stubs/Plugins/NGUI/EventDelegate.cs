@@ -1,13 +1,17 @@
-// Stand-in for NGUI: EventDelegate, a callback kept in a list (a delegate, or a script's method by name).
+// Stand-in for NGUI: EventDelegate, a callback kept in a list (a delegate, or a script's method by name; the
+// target and name are serialized, so a copy of a prefab calls its own copy of the target).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	[SerializeField]
 	MonoBehaviour mTarget;
+	[SerializeField]
 	string mMethodName;
 	Callback mCachedCallback;
 

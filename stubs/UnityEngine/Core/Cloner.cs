@@ -98,9 +98,32 @@ namespace UnityEngine.StandIn
 				((Behaviour)to).EnabledField = b.EnabledField;
 		}
 
-		// References into the copied tree point at the copies; arrays and lists of engine objects are new lists.
-		static object Remap(object value, Dictionary<Object, Object> map)
+		// References into the copied tree point at the copies; arrays and lists of engine objects are new lists. As
+		// Unity, an object of a [Serializable] class (and an array or list of them) is copied by value, its serialized
+		// fields remapped in turn (to Unity's depth of 10).
+		static object Remap(object value, Dictionary<Object, Object> map, int depth = 0)
 		{
+			if (value == null || depth > 10)
+				return value;
+			Type type = value.GetType();
+			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+			if (element != null && !typeof(Object).IsAssignableFrom(element) && element.IsClass && element.IsDefined(typeof(SerializableAttribute), false))
+			{
+				IList items = type.IsArray ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(type, value);
+				for (int i = 0; i < items.Count; i++)
+					items[i] = Remap(items[i], map, depth + 1);
+				return items;
+			}
+			if (!(value is Object) && type.IsClass && type != typeof(string) && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
+			{
+				object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+					? Activator.CreateInstance(type, true) : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(Fields))
+						if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+							f.SetValue(copy, Remap(f.GetValue(value), map, depth + 1));
+				return copy;
+			}
 			Object o = value as Object;
 			if ((object)o != null)
 			{
