@@ -125,7 +125,8 @@ public sealed class Boot : IObserver<int>
 		return type;
 	}
 
-	// Adds a script and the objects its serialized fields point to (a component of another kind sits beside it).
+	// Adds a script and the objects its serialized fields point to (a component of another kind sits beside it); a
+	// public [Serializable] class that it leaves empty is new, as Unity deserializes it.
 	static void AddScript(GameObject go, Type type)
 	{
 		Component script = go.AddComponent(type);
@@ -133,25 +134,47 @@ public sealed class Boot : IObserver<int>
 		{
 			if (field.GetCustomAttribute<SerializeField>() != null)
 				field.SetValue(script, SceneObject(go, field.FieldType, field.Name));
+			else if (field.IsPublic && field.GetValue(script) == null && field.FieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)
+				&& field.FieldType.IsDefined(typeof(SerializableAttribute), false))
+				field.SetValue(script, Prefabs.Blank(null, field.FieldType, field.Name, 1));
 		}
 	}
 
 	static object SceneObject(GameObject owner, Type type, string name)
 	{
+		// A script on an object of its own, awake once its serialized fields are in place.
 		if (typeof(MonoBehaviour).IsAssignableFrom(type))
-			return new GameObject(type.Name).AddComponent(type);
+		{
+			GameObject part = new GameObject(type.Name);
+			part.SetActive(false);
+			AddScript(part, type);
+			part.SetActive(true);
+			return part.GetComponent(type);
+		}
 		if (typeof(Component).IsAssignableFrom(type))
 			return owner.AddComponent(type);
-		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists.
+		// A scene's asset (ScriptableObject) is read from Resources/Scenes/<field name> when that file exists, else blank.
 		if (typeof(ScriptableObject).IsAssignableFrom(type))
-			return Resources.Load("Scenes/" + name, type) ?? ScriptableObject.CreateInstance(type);
-		// A list of them, from the files in Resources/Scenes/<field name>/.
+		{
+			UnityEngine.Object asset = Resources.Load("Scenes/" + name, type);
+			if (asset == null)
+				Prefabs.Fill(asset = ScriptableObject.CreateInstance(type), 1);
+			return asset;
+		}
+		// A list or an array of them, from the files in Resources/Scenes/<field name>/.
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && typeof(ScriptableObject).IsAssignableFrom(type.GetGenericArguments()[0]))
 		{
 			IList list = (IList)Activator.CreateInstance(type);
 			foreach (UnityEngine.Object asset in Resources.LoadAll("Scenes/" + name, type.GetGenericArguments()[0]))
 				list.Add(asset);
 			return list;
+		}
+		if (type.IsArray && typeof(ScriptableObject).IsAssignableFrom(type.GetElementType()))
+		{
+			UnityEngine.Object[] assets = Resources.LoadAll("Scenes/" + name, type.GetElementType());
+			Array array = Array.CreateInstance(type.GetElementType(), assets.Length);
+			Array.Copy(assets, array, assets.Length);
+			return array;
 		}
 		// Any other value (a list of [Serializable] entries, ...) from Resources/Scenes/<field name>.json when that file exists.
 		object value = AssetJson.LoadField("Scenes/" + name, type);

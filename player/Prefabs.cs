@@ -38,11 +38,13 @@ public static class Prefabs
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
-		if (!(isMenu || isStadium || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
+		bool isBall = path.StartsWith("Balls/");
+		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
 		if (!built.TryGetValue(path, out prefab) || prefab == null)
-			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : Footballer(path.Substring(path.IndexOf('/') + 1));
+			built[path] = prefab = isMenu ? Menu(path, contents) : isStadium ? Stadium(path) : isBall ? Ball(path)
+				: Footballer(path.Substring(path.IndexOf('/') + 1));
 		return prefab;
 	}
 
@@ -532,6 +534,8 @@ public static class Prefabs
 					}
 					value = buttons;
 				}
+				if (target is CreditManager && f.Name == "credits")
+					value = Credits((CreditManager)target);
 				if (value != null)
 					f.SetValue(target, value);
 			}
@@ -560,6 +564,49 @@ public static class Prefabs
 		manager.animationsInfo = new[] { new UIAnimations.UIAnimationManager.AnimationInfo { animations = fade } };
 		manager.autoPlay = false;
 		go.SetActive(true);
+	}
+
+	// The status bar's credit icons: one for each credit that the player can hold (the ten of GameInfo), each with
+	// the animations that the credit manager switches on and off on it (a colour frame, a fade, and a move below it);
+	// both of the manager's animation managers play every icon's fade and move together, so a change of credits
+	// ends when the switched-on icons' tweens end.
+	static Credit[] Credits(CreditManager manager)
+	{
+		Credit[] credits = new Credit[10];
+		List<UIAnimations.UIAnimationManager.AnimationInfo> animations = new List<UIAnimations.UIAnimationManager.AnimationInfo>();
+		for (int i = 0; i < credits.Length; i++)
+		{
+			credits[i] = (Credit)Blank(manager, typeof(Credit), "credit" + i, 3);
+			GameObject icon = credits[i].gameObject;
+			On(icon, typeof(UIAnimations.UIColorAnimation));
+			foreach (Component animation in new[] { On(icon, typeof(UIAnimations.UIAnimationFade)),
+				icon.GetComponentInChildren<UIAnimations.UIAnimationMove>() ?? On(Child(icon, "move"), typeof(UIAnimations.UIAnimationMove)) })
+			{
+				// Played by the managers only, each on its own tween, whose end the editor wires to it.
+				UIAnimations.UIAnimation played = (UIAnimations.UIAnimation)animation;
+				UITweener tween = (UITweener)GetField(played, animation is UIAnimations.UIAnimationFade ? "tweenAlphaAnim" : "tweenPosAnim");
+				played.autoPlay = false;
+				played.tweenOnceAnimations = new[] { tween };
+				EventDelegate.Add(tween.onFinished, new EventDelegate(played, "NotifyAnimationFinished"));
+				animations.Add(new UIAnimations.UIAnimationManager.AnimationInfo { animations = played, isSimultaneous = true });
+			}
+		}
+		foreach (string field in new[] { "increaseEnAnim", "decreaseEnAnim" })
+		{
+			UIAnimations.UIAnimationManager player = (UIAnimations.UIAnimationManager)GetField(manager, field);
+			player.animationsInfo = animations.ToArray();
+			player.syncManagers = new UIAnimations.UIAnimationManager.UIManagerInfo[0];
+		}
+		return credits;
+	}
+
+	// The object's part of the type: the one it holds, else a new one, filled.
+	static Component On(GameObject go, Type type)
+	{
+		Component part = go.GetComponent(type);
+		if (part == null)
+			Fill(part = go.AddComponent(type), 2);
+		return part;
 	}
 
 	// A string is empty, an array or list has no items, a [Serializable] class is new (and filled); on a
@@ -773,6 +820,18 @@ public static class Prefabs
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
 		}
+		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
+		if (go.name == "InputDirection")
+		{
+			GameObject arrow = Host.NewPrefab("DirectionViewer");
+			arrow.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+			SimpleBlendshape blend = arrow.AddComponent<SimpleBlendshape>();
+			Set(blend, "filter", arrow.AddComponent<MeshFilter>());
+			Set(blend, "meshStart", new Mesh { name = "arrowStart" });
+			Set(blend, "meshEnd", new Mesh { name = "arrowEnd" });
+			Set(blend, "material", new Material((Shader)null));
+			Set(go.GetComponent<InputDirectionViewer>(), "directionViewer", arrow);
+		}
 		if (go.name == "SoccerPlayingField")
 			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
 		if (go.name == "TrainingWatchers")
@@ -827,7 +886,8 @@ public static class Prefabs
 		};
 	}
 
-	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with the ground's box and the markers of a
+	// A stadium prefab (Stadiums/<id>, named by the id): its Stadium script with its scene effects' id (its own, as the
+	// files under Resources/Scenes/sceneEffectsRef name them), the ground's box and the markers of a
 	// 104 x 68 pitch along x, the north end at x = 52 (no crowd, shield, bench or ambient looks, which are optional);
 	// the ambient prefab holds its StadiumAmbient.
 	static GameObject Stadium(string path)
@@ -840,6 +900,7 @@ public static class Prefabs
 		}
 		global::Stadium stadium = root.AddComponent<global::Stadium>();
 		Fill(stadium, 0);
+		Set(stadium, "effectsID", root.name);
 		// The ground's box has its top face at y = 0, where the ball's physics and prediction take the floor.
 		BoxCollider ground = Child(root, "ground").AddComponent<BoxCollider>();
 		ground.center = new Vector3(0f, -0.5f, 0f);
@@ -868,6 +929,28 @@ public static class Prefabs
 			goalPostDepthBL = at("GoalPostDepthBL", depth, 0f, 3.66f), goalPostDepthBR = at("GoalPostDepthBR", depth, 0f, -3.66f),
 			goalCenter = at("GoalCenter", end, 1.22f, 0f), GoalArea = new Vector2(5.5f, 18.3f),
 		};
+	}
+
+	// The ball that the TagBag names (a football of 0.43 kg and 0.11 m with its forces and prediction, blank art)
+	// and the selector round it (a centre and two circles).
+	static GameObject Ball(string path)
+	{
+		GameObject root = Host.NewPrefab(path.Substring(path.IndexOf('/') + 1));
+		if (root.name == "BallSelector")
+		{
+			BallSelectorController selector = root.AddComponent<BallSelectorController>();
+			selector.centerComponent = Child(root, "center");
+			selector.circle_1 = Child(root, "circle_1");
+			selector.circle_2 = Child(root, "circle_2");
+			return root;
+		}
+		root.AddComponent<Rigidbody>().mass = 0.43f;
+		root.AddComponent<SphereCollider>().radius = 0.11f;
+		root.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "ball" };
+		root.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "ball" };
+		root.AddComponent<BallForcesSystem>();
+		root.AddComponent<BallPrediction>();
+		return root;
 	}
 
 	static GameObject Footballer(string name)

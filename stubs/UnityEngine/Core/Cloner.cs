@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children (a shallow
-// copy of each component's serialized fields; references into the copied tree point at the copies).
+// Stand-in for the Unity engine: Instantiate's copy of a game object with its components and children (a copy of
+// each component's serialized fields, [Serializable] classes by value; references into the copied tree point at the copies).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,40 +98,27 @@ namespace UnityEngine.StandIn
 				((Behaviour)to).EnabledField = b.EnabledField;
 		}
 
-		// References into the copied tree point at the copies; arrays and lists of engine objects are new lists. As
-		// Unity, an object of a [Serializable] class (and an array or list of them) is copied by value, its serialized
-		// fields remapped in turn (to Unity's depth of 10).
-		static object Remap(object value, Dictionary<Object, Object> map, int depth = 0)
+		// References into the copied tree point at the copies; arrays and lists of engine objects are new lists; as
+		// Unity, a [Serializable] class is copied by value, its serialized fields remapped (so are arrays and lists of them).
+		static object Remap(object value, Dictionary<Object, Object> map)
 		{
-			if (value == null || depth > 10)
-				return value;
-			Type type = value.GetType();
-			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-			if (element != null && !typeof(Object).IsAssignableFrom(element) && element.IsClass && element.IsDefined(typeof(SerializableAttribute), false))
-			{
-				IList items = type.IsArray ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(type, value);
-				for (int i = 0; i < items.Count; i++)
-					items[i] = Remap(items[i], map, depth + 1);
-				return items;
-			}
-			if (!(value is Object) && type.IsClass && type != typeof(string) && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
-			{
-				object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(type, true) : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
-				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(Fields))
-						if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
-							f.SetValue(copy, Remap(f.GetValue(value), map, depth + 1));
-				return copy;
-			}
 			Object o = value as Object;
 			if ((object)o != null)
 			{
 				Object mapped;
 				return map.TryGetValue(o, out mapped) ? mapped : o;
 			}
+			if (value != null && ByValue(value.GetType()))
+			{
+				object copy = s_MemberwiseClone.Invoke(value, null);
+				for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(Fields))
+						if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+							f.SetValue(copy, Remap(f.GetValue(value), map));
+				return copy;
+			}
 			Array arr = value as Array;
-			if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+			if (arr != null && (typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()) || ByValue(arr.GetType().GetElementType())))
 			{
 				Array copy = (Array)arr.Clone();
 				for (int i = 0; i < copy.Length; i++)
@@ -140,7 +127,7 @@ namespace UnityEngine.StandIn
 			}
 			IList list = value as IList;
 			if (list != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)
-				&& typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+				&& (typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]) || ByValue(value.GetType().GetGenericArguments()[0])))
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list)
@@ -148,6 +135,15 @@ namespace UnityEngine.StandIn
 				return copy;
 			}
 			return value;
+		}
+
+		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		static bool ByValue(Type type)
+		{
+			// The runtime's own classes (strings, lists) are not scripts' data.
+			return type.IsClass && type.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+				&& type.IsDefined(typeof(SerializableAttribute), false);
 		}
 	}
 }
