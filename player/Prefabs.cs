@@ -542,6 +542,23 @@ public static class Prefabs
 		}
 		if (target is UIAnimations.UIAnimationManager)
 			Animate((UIAnimations.UIAnimationManager)target);
+		// A part whose code switches its own collider (this.collider: a consumable, the pacing bar) has a box, as a
+		// button's.
+		Component own = target as Component;
+		if (own != null && own.GetComponent<Collider>() == null && OwnCollider(own.GetType()))
+			own.gameObject.AddComponent<BoxCollider>();
+	}
+
+	static bool OwnCollider(Type t)
+	{
+		OpCode last = OpCodes.Nop;
+		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+		{
+			if (last == OpCodes.Ldarg_0 && ins.Item2 == OpCodes.Call && ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)).Name == "get_collider")
+				return true;
+			last = ins.Item2;
+		}
+		return false;
 	}
 
 	// A blank animation manager holds, as the editor's always do, an animation that runs and ends: a fade whose
@@ -980,6 +997,16 @@ public static class Prefabs
 		conf.centerTarget = Child(root, "center").transform;
 		conf.targetWaist = Child(root, "waist").transform;
 		conf.targetHead = Child(root, "headTarget").transform;
+		// Its motion, as the editor's rig: the animation player, the queue with the rig's bones, the path finder with
+		// its run, and the pelvis collider whose events the AI listens to.
+		root.AddComponent<SoccerPlayerAnimation>();
+		AnimationQueue queue = root.AddComponent<AnimationQueue>();
+		queue.rigRoot = Child(root, "rig").transform;
+		foreach (FieldInfo f in typeof(AnimationQueue).GetFields())
+			if (f.FieldType == typeof(Transform) && f.GetValue(queue) == null)
+				f.SetValue(queue, Child(queue.rigRoot.gameObject, f.Name).transform);
+		root.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
+		Child(root, "pelvis").AddComponent<ColliderEventDispatcher>();
 		return root;
 	}
 
