@@ -26,8 +26,9 @@ public sealed class Boot : IObserver<int>
 			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "CameraManager", "PlayerCameraManager" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" }, new[] { "Music", "MusicAudioSourceInit" },
 			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" }, new[] { "MainCamera" } } },
-		// The GameInitializer's setup components are the objects of the scene with those scripts.
-		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
+		// The GameInitializer's setup components are the objects of the scene with those scripts. No LevelLoaded: the
+		// mode's init command (GameInitializer.Start) enters the start state, once the start page's command is set.
+		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "UI Root" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" },
 			new[] { "Scheduler", "CommandScheduler", "BatchRepository" }, new[] { "FootballGameEvents", "FootballGameEvents" }, new[] { "WaitUtils", "WaitUtils" },
 			new[] { "ActionTimeout", "ActionTimeout" }, new[] { "PostActionWait", "FakePostActionWait" }, new[] { "ActionMonitor", "ActionMonitor" },
