@@ -39,6 +39,8 @@ public static class Prefabs
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
 		bool isBall = path.StartsWith("Balls/");
+		if (path == "Commentary/CommentaryItem" && type.IsAssignableFrom(typeof(GameObject)))
+			return built.TryGetValue(path, out GameObject item) && item != null ? item : built[path] = CommentaryItem();
 		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
@@ -967,6 +969,16 @@ public static class Prefabs
 		root.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "ball" };
 		root.AddComponent<BallForcesSystem>();
 		root.AddComponent<BallPrediction>();
+		return root;
+	}
+
+	// The commentary's line that the TagBag pools: a CommentaryItem with its widgets (team backgrounds, icon, text,
+	// minute).
+	static GameObject CommentaryItem()
+	{
+		GameObject root = Host.NewPrefab("CommentaryItem");
+		root.AddComponent<UIWidget>();
+		Fill(root.AddComponent<CommentaryItem>(), 2);
 		return root;
 	}
 
