@@ -464,7 +464,9 @@ public static class Prefabs
 			OpCode next = code[i + 1].Item2;
 			int index = next == OpCodes.Ldc_I4_S || next == OpCodes.Ldc_I4 ? code[i + 1].Item3
 				: next.Value >= OpCodes.Ldc_I4_0.Value && next.Value <= OpCodes.Ldc_I4_8.Value ? next.Value - OpCodes.Ldc_I4_0.Value : -1;
-			if (index >= 0 && sized.Contains(field(i, OpCodes.Ldfld)))
+			// An index into an array that another array sizes, or into the array itself (backgroundTeam[1]).
+			int array = field(i, OpCodes.Ldfld);
+			if (index >= 0 && (sized.Contains(array) || (array == parts.MetadataToken && i + 2 < code.Count && code[i + 2].Item2 == OpCodes.Ldelem_Ref)))
 				needed = Math.Max(needed, index + 1);
 		}
 		return needed;
@@ -824,6 +826,11 @@ public static class Prefabs
 		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
 		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
 			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
+		// A script's public reference to a script of its own object (the scheduler's batch repository) is wired to it.
+		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+			foreach (FieldInfo field in script.GetType().GetFields())
+				if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && field.GetValue(script) == null && go.GetComponent(field.FieldType) != null && go.GetComponent(field.FieldType) != script)
+					field.SetValue(script, go.GetComponent(field.FieldType));
 		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
