@@ -39,6 +39,13 @@ public static class Prefabs
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
 		bool isBall = path.StartsWith("Balls/");
+		// An action's schema (where its players and areas stand, editor data) is blank: no areas.
+		if (path.StartsWith("Schema/") && type == typeof(SchemaReference))
+		{
+			SchemaReference schema = ScriptableObject.CreateInstance<SchemaReference>();
+			Fill(schema, 1);
+			return schema;
+		}
 		if (path == "Commentary/CommentaryItem" && type.IsAssignableFrom(typeof(GameObject)))
 			return built.TryGetValue(path, out GameObject item) && item != null ? item : built[path] = CommentaryItem();
 		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
