@@ -817,6 +817,18 @@ public static class Prefabs
 			// The atlases that the scene keeps loaded (Resources/Scenes/SceneAtlases.json lists them by scene), each
 			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
 			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/SceneAtlases.json", Application.loadedLevelName, true));
+			// The pages that the scene itself holds under UI Root (no table names them; Resources/Scenes/ScenePages.json
+			// lists them by scene), which the initializer initializes.
+			using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Scenes/ScenePages.json"))))
+			{
+				JsonElement ids;
+				GameObject uiRoot = scene.Find(o => o.name == "UI Root");
+				List<UIMenu.IMenuContent> pages = new List<UIMenu.IMenuContent>();
+				if (conf.RootElement.TryGetProperty(Application.loadedLevelName, out ids))
+					foreach (JsonElement id in ids.EnumerateArray())
+						pages.Add(Page(uiRoot, PageClass(id.GetString()), id.GetString()));
+				Set(go.GetComponent<MenuContentInitializer>(), "menuContents", pages.ToArray());
+			}
 		}
 		if (go.name == "MainCamera")
 		{
