@@ -39,6 +39,15 @@ public static class Prefabs
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
 		bool isBall = path.StartsWith("Balls/");
+		// An action's schema (where its players and areas stand, editor data) is blank: no areas.
+		if (path.StartsWith("Schema/") && type == typeof(SchemaReference))
+		{
+			SchemaReference schema = ScriptableObject.CreateInstance<SchemaReference>();
+			Fill(schema, 1);
+			return schema;
+		}
+		if (path == "Commentary/CommentaryItem" && type.IsAssignableFrom(typeof(GameObject)))
+			return built.TryGetValue(path, out GameObject item) && item != null ? item : built[path] = CommentaryItem();
 		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
@@ -432,7 +441,9 @@ public static class Prefabs
 			OpCode next = code[i + 1].Item2;
 			int index = next == OpCodes.Ldc_I4_S || next == OpCodes.Ldc_I4 ? code[i + 1].Item3
 				: next.Value >= OpCodes.Ldc_I4_0.Value && next.Value <= OpCodes.Ldc_I4_8.Value ? next.Value - OpCodes.Ldc_I4_0.Value : -1;
-			if (index >= 0 && sized.Contains(field(i, OpCodes.Ldfld)))
+			// An index into an array that another array sizes, or into the array itself (backgroundTeam[1]).
+			int array = field(i, OpCodes.Ldfld);
+			if (index >= 0 && (sized.Contains(array) || (array == parts.MetadataToken && i + 2 < code.Count && code[i + 2].Item2 == OpCodes.Ldelem_Ref)))
 				needed = Math.Max(needed, index + 1);
 		}
 		return needed;
@@ -510,6 +521,47 @@ public static class Prefabs
 					f.SetValue(target, value);
 			}
 		}
+		if (target is UIAnimations.UIAnimationManager)
+			Animate((UIAnimations.UIAnimationManager)target);
+		// A part whose code switches its own collider (this.collider: a consumable, the pacing bar) has a box, as a
+		// button's.
+		Component own = target as Component;
+		if (own != null && own.GetComponent<Collider>() == null && OwnCollider(own.GetType()))
+			own.gameObject.AddComponent<BoxCollider>();
+	}
+
+	static bool OwnCollider(Type t)
+	{
+		OpCode last = OpCodes.Nop;
+		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+		{
+			if (last == OpCodes.Ldarg_0 && ins.Item2 == OpCodes.Call && ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)).Name == "get_collider")
+				return true;
+			last = ins.Item2;
+		}
+		return false;
+	}
+
+	// A blank animation manager holds, as the editor's always do, an animation that runs and ends: a fade whose
+	// tween plays once (a short while) and tells the fade when it has finished. The code plays it.
+	static void Animate(UIAnimations.UIAnimationManager manager)
+	{
+		if (manager.animationsInfo.Length > 0 || manager.syncManagers.Length > 0)
+			return;
+		GameObject go = Child(manager.gameObject, "fade");
+		go.SetActive(false);
+		UIAnimations.UIAnimationFade fade = go.AddComponent<UIAnimations.UIAnimationFade>();
+		TweenAlpha tween = go.AddComponent<TweenAlpha>();
+		tween.duration = 0.2f;
+		tween.enabled = false;
+		tween.onFinished.Add(new EventDelegate(fade, "NotifyAnimationFinished"));
+		Set(fade, "tweenAlphaAnim", tween);
+		fade.autoPlay = false;
+		fade.tweenOnceAnimations = new UITweener[] { tween };
+		fade.frameOnceAnimations = new UIAnimations.UIAnimationFrame[0];
+		manager.animationsInfo = new[] { new UIAnimations.UIAnimationManager.AnimationInfo { animations = fade } };
+		manager.autoPlay = false;
+		go.SetActive(true);
 	}
 
 	// The status bar's credit icons: one for each credit that the player can hold (the ten of GameInfo), each with
@@ -751,6 +803,11 @@ public static class Prefabs
 		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
 		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
 			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
+		// A script's public reference to a script of its own object (the scheduler's batch repository) is wired to it.
+		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+			foreach (FieldInfo field in script.GetType().GetFields())
+				if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && field.GetValue(script) == null && go.GetComponent(field.FieldType) != null && go.GetComponent(field.FieldType) != script)
+					field.SetValue(script, go.GetComponent(field.FieldType));
 		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
@@ -760,6 +817,18 @@ public static class Prefabs
 			// The atlases that the scene keeps loaded (Resources/Scenes/SceneAtlases.json lists them by scene), each
 			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
 			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/SceneAtlases.json", Application.loadedLevelName, true));
+			// The pages that the scene itself holds under UI Root (no table names them; Resources/Scenes/ScenePages.json
+			// lists them by scene), which the initializer initializes.
+			using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Scenes/ScenePages.json"))))
+			{
+				JsonElement ids;
+				GameObject uiRoot = scene.Find(o => o.name == "UI Root");
+				List<UIMenu.IMenuContent> pages = new List<UIMenu.IMenuContent>();
+				if (conf.RootElement.TryGetProperty(Application.loadedLevelName, out ids))
+					foreach (JsonElement id in ids.EnumerateArray())
+						pages.Add(Page(uiRoot, PageClass(id.GetString()), id.GetString()));
+				Set(go.GetComponent<MenuContentInitializer>(), "menuContents", pages.ToArray());
+			}
 		}
 		if (go.name == "MainCamera")
 		{
@@ -899,6 +968,16 @@ public static class Prefabs
 		return root;
 	}
 
+	// The commentary's line that the TagBag pools: a CommentaryItem with its widgets (team backgrounds, icon, text,
+	// minute).
+	static GameObject CommentaryItem()
+	{
+		GameObject root = Host.NewPrefab("CommentaryItem");
+		root.AddComponent<UIWidget>();
+		Fill(root.AddComponent<CommentaryItem>(), 2);
+		return root;
+	}
+
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
@@ -926,6 +1005,16 @@ public static class Prefabs
 		conf.centerTarget = Child(root, "center").transform;
 		conf.targetWaist = Child(root, "waist").transform;
 		conf.targetHead = Child(root, "headTarget").transform;
+		// Its motion, as the editor's rig: the animation player, the queue with the rig's bones, the path finder with
+		// its run, and the pelvis collider whose events the AI listens to.
+		root.AddComponent<SoccerPlayerAnimation>();
+		AnimationQueue queue = root.AddComponent<AnimationQueue>();
+		queue.rigRoot = Child(root, "rig").transform;
+		foreach (FieldInfo f in typeof(AnimationQueue).GetFields())
+			if (f.FieldType == typeof(Transform) && f.GetValue(queue) == null)
+				f.SetValue(queue, Child(queue.rigRoot.gameObject, f.Name).transform);
+		root.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
+		Child(root, "pelvis").AddComponent<ColliderEventDispatcher>();
 		return root;
 	}
 
