@@ -25,7 +25,8 @@ public sealed class Boot : IObserver<int>
 		{ "Menu", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
 			new[] { "PlayerMenuManager", "PlayerMenuManager", "PlayerMenuAnimation" }, new[] { "CameraManager", "PlayerCameraManager" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" }, new[] { "Music", "MusicAudioSourceInit" },
-			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" }, new[] { "MainCamera" } } },
+			new[] { "Stadium", "AudioProcessor", "StadiumAudioSourceInit" }, new[] { "MainCamera" },
+			new[] { "MenuEventsLauncher", "LifeEvents.LifeEventsLauncher", "LifeEvents.LifeEventsLauncherOnEvents" } } },
 		// The GameInitializer's setup components are the objects of the scene with those scripts.
 		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "LevelLoaded", "LevelLoaded" }, new[] { "UI Root" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" },

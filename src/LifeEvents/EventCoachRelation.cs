@@ -52,6 +52,13 @@ namespace LifeEvents
 
         public override bool IsAvailable()
         {
+            // The requirements (the match selector, a played match) come first, as in the other
+            // events: the active match and the contracts are read only once they hold.
+            return base.IsAvailable() && LowCoachRelation() && TeamOfActiveMatch();
+        }
+
+        private bool TeamOfActiveMatch()
+        {
             bool match = false;
             // The home team of the active match decides the context. A national home team matches
             // only the National variant, and any other team matches only Club.
@@ -64,7 +71,7 @@ namespace LifeEvents
             {
                 match = true;
             }
-            return base.IsAvailable() && LowCoachRelation() && match;
+            return match;
         }
 
         private bool LowCoachRelation()
