@@ -91,6 +91,19 @@ public static class Prefabs
 			if (type != null)
 				Tabs(pages[pages.Count - 1], contents);
 		}
+		// A page's part that points to a nav bar or an atlas configurator of its own (the shop's category bar and
+		// item atlases) points to the subsistem's nav bar page's bar and to its page's configurator.
+		UIMenu.IMenuContent bar = pages.Find(p => p is UIMenu.NavBarContent);
+		foreach (MonoBehaviour part in root.GetComponentsInChildren<MonoBehaviour>(true))
+		{
+			foreach (FieldInfo f in part is UIMenu.IMenuContent ? new FieldInfo[0] : part.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+			{
+				if (f.FieldType == typeof(NavigationBar) && bar != null)
+					f.SetValue(part, GetField(bar, "navBar"));
+				if (f.FieldType == typeof(AtlasConfigurator) && part.GetComponentInParent<UIMenu.IMenuContent>() != null)
+					f.SetValue(part, GetField(part.GetComponentInParent<UIMenu.IMenuContent>(), "atlasConf"));
+			}
+		}
 		Set(subsistem, "parentName", "UI Root");
 		Set(subsistem, "menuContents", pages.ToArray());
 		Fill(subsistem, 0);
@@ -475,8 +488,10 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				// An item prefab ("...Prefab") and a widget are wired parts even where public.
-				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType);
+				// An item prefab ("...Prefab") and a widget are wired parts even where public; so are a page's own game
+				// objects and its scripts that other classes read.
+				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType)
+					|| target is UIMenu.IMenuContent && (f.FieldType == typeof(GameObject) && f.DeclaringType != typeof(UIMenu.IMenuContent) || typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && ReadElsewhere().Contains(f));
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				Array parts = value as Array;
 				if (parts != null && parts.Length == 0 && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && target is Component)
@@ -616,6 +631,9 @@ public static class Prefabs
 			if (widget != null)
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
+			// A part whose code reads its own collider (a shop button) has a box.
+			if (Calls(type).Any(c => c.Item1.Name == "get_collider") && child.GetComponent<Collider>() == null)
+				child.AddComponent<BoxCollider>();
 			Fill(part, depth - 1);
 			foreach (Type got in ItemParts(owner, name))
 				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && child.GetComponent(got) == null)
@@ -685,6 +703,24 @@ public static class Prefabs
 
 	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
 	// item that it has just added with AddElem, its parent with get_parent).
+	// The fields that the code of a class other than theirs (and its subclasses) reads: the parts that the editor wires.
+	static HashSet<FieldInfo> readElsewhere;
+	static HashSet<FieldInfo> ReadElsewhere()
+	{
+		if (readElsewhere == null)
+		{
+			readElsewhere = new HashSet<FieldInfo>();
+			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+				{
+					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
+					if (loaded != null && loaded.DeclaringType != t && !t.IsSubclassOf(loaded.DeclaringType))
+						readElsewhere.Add(loaded);
+				}
+		}
+		return readElsewhere;
+	}
+
 	static IEnumerable<Type> Gets(Type t, string method)
 	{
 		bool got = false;
