@@ -38,12 +38,14 @@ public sealed class Boot : IObserver<int>
 			new[] { "DribblingDirector", "DribblingDirector" }, new[] { "InterceptDirector", "InterceptDirector" }, new[] { "MinigameManager", "MinigameManager" },
 			new[] { "ActionKinematicComponent", "ActionKinematicComponent" }, new[] { "PositionAndVelocityController", "PositionAndVelocityController" },
 			new[] { "PredictBallTrajectory", "PredictBallTrajectory" }, new[] { "TrajectoryTrail", "TrajectoryCalculator" }, new[] { "TimelineHandler", "TimelineHandler" },
-			new[] { "InputDirection", "InputDirectionViewer" }, new[] { "TouchDetector", "TouchDetector" }, new[] { "SphereTouchDetector", "SphereTouchDetector" },
+			new[] { "TouchDetector", "TouchDetector" }, new[] { "SphereTouchDetector", "SphereTouchDetector" },
 			new[] { "GlobalEnvironmentSettings", "GlobalEnvironmentSettings" }, new[] { "SceneEffects", "SceneEffectsComponent" },
 			new[] { "CameraManager", "GameplayCamera.GameplayCameraManager", "PlayerCameraManager" }, new[] { "MainCamera" },
 			new[] { "GameSupervisor", "GameSupervisor" }, new[] { "GameLoop", "GameLoop" }, new[] { "TrainingPluginScoreChecker", "TrainingPluginScoreChecker" },
 			new[] { "CommentaryStream", "CommentaryStream" }, new[] { "MatchPlayersWatcher", "MatchPlayersWatcher" }, new[] { "EndMatchWatcher", "EndMatchWatcher" },
-			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "GameInitializer", "GameInitializer" } } },
+			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "GameInitializer", "GameInitializer" },
+			// The input direction wakes after the GameInitializer, whose awake steps select the stadium that its Awake reads.
+			new[] { "InputDirection", "InputDirectionViewer" } } },
 	};
 
 	static readonly string[] SceneOrder = { "Intro", "Loading", "Menu", "Game", "EMPTY" };

@@ -199,6 +199,9 @@ public static class Prefabs
 		{
 			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
 			Fill(info, 1);
+			string page;
+			if (pageContents.TryGetValue(contentId + "/" + bar.navBarElemsInfo.Count, out page))
+				info.contentId = page;
 			bar.navBarElemsInfo.Add(info);
 		}
 		bar.mPortalLeft = Child(bar.gameObject, "mPortalLeft");
@@ -293,24 +296,37 @@ public static class Prefabs
 
 	static Dictionary<string, Type> asked;
 	static Dictionary<string, int> pages;
+	static Dictionary<string, string> pageContents;
 
 	// What the code's calls ask for, by the string that the method's IL loads last before the call: the page
 	// classes of its GetMenuContent<T> calls, by the content id whose hash they take; and (filled alongside) the
-	// pages of a nav bar, by its name, that its SetInitialPageToShow(n) calls need (n + 1).
+	// pages of a nav bar, by its name, that its SetInitialPageToShow(n) calls need (n + 1), and the page content
+	// ("Page...") that the same method then shows beside the bar, as the bar's page n ("bar/n").
 	static Dictionary<string, Type> AskedFor()
 	{
 		if (asked != null)
 			return asked;
 		asked = new Dictionary<string, Type>();
 		pages = new Dictionary<string, int>();
+		pageContents = new Dictionary<string, string>();
 		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+		{
+			string set = null;
 			foreach (Tuple<MethodBase, string, int> call in Calls(t))
 			{
 				if (call.Item1.Name == "GetMenuContent" && call.Item1.IsGenericMethod && call.Item2 != null && !asked.ContainsKey(call.Item2))
 					asked[call.Item2] = call.Item1.GetGenericArguments()[0];
 				if (call.Item1.Name == "SetInitialPageToShow" && call.Item1.GetParameters()[0].ParameterType == typeof(int) && call.Item2 != null && call.Item3 >= 0)
+				{
 					pages[call.Item2] = Math.Max(pages.ContainsKey(call.Item2) ? pages[call.Item2] : 0, call.Item3 + 1);
+					set = call.Item2 + "/" + call.Item3;
+				}
+				if (call.Item1.Name.StartsWith("ShowContents") && set != null && call.Item2 != null && call.Item2.StartsWith("Page"))
+					pageContents[set] = call.Item2;
+				if (call.Item1.Name.StartsWith("ShowContents"))
+					set = null;
 			}
+		}
 		return asked;
 	}
 
@@ -503,6 +519,23 @@ public static class Prefabs
 									Fill(buttons[i].AddComponent(call.Item1.GetGenericArguments()[0]), 2);
 					}
 					value = buttons;
+				}
+				// The training and statistics pages' selectors: one for each skill and feat, in SkillType's order (the
+				// pages index them by the skill), each feat's on the feats' tab, each with its ten level marks (the
+				// most levels that a tab's row shows).
+				if (f.FieldType == typeof(UITrainingSelector[]))
+				{
+					UITrainingSelector[] selectors = new UITrainingSelector[10];
+					for (int i = 0; i < selectors.Length; i++)
+					{
+						selectors[i] = (UITrainingSelector)Blank((Component)target, typeof(UITrainingSelector), f.Name + i, depth);
+						selectors[i].skillType = (Utils.SkillType)i;
+						selectors[i].requiredPageType = i < 5 ? UIMenu.TrainingPageType.SKILLS_1 : UIMenu.TrainingPageType.FEATS;
+						selectors[i].uiTrainingLevelElem = new UISprite[10];
+						for (int j = 0; j < 10; j++)
+							selectors[i].uiTrainingLevelElem[j] = (UISprite)Blank(selectors[i], typeof(UISprite), "level" + j, depth);
+					}
+					value = selectors;
 				}
 				if (target is CreditManager && f.Name == "credits")
 					value = Credits((CreditManager)target);
