@@ -839,6 +839,10 @@ public static class Prefabs
 		{
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
+			// The Game scene's camera holds its commentary shots (CommentaryCameraBehavior plays one of its clips),
+			// blank art.
+			if (Application.loadedLevelName == "Game")
+				go.AddComponent<Animation>().AddClip(new AnimationClip { name = "commentary" }, "commentary");
 		}
 		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
 		if (go.name == "InputDirection")
