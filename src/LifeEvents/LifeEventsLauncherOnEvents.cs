@@ -34,10 +34,9 @@ namespace LifeEvents
         {
             mMainPlayer = ManagementDataManager.GetInstance().MainPlayer;
 
-            // Looked up once at Start. If an ID is missing, null is what later gets passed to
-            // BeginEvent.
-            mContractEvent = LifeEventsManager.Instance.GetEventById("contract_timestamp");
-            mSponsorEvent = LifeEventsManager.Instance.GetEventById("sponsor_timestamp");
+            // Looked up once at Start, by the ids that the mandatory configurator registers them under.
+            mContractEvent = LifeEventsManager.Instance.GetEventById("AddedContractsEvent");
+            mSponsorEvent = LifeEventsManager.Instance.GetEventById("UpdateSponsorEvent");
 
             Subscribe();
 
