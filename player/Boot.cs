@@ -39,7 +39,7 @@ public sealed class Boot : IObserver<int>
 			new[] { "PredictBallTrajectory", "PredictBallTrajectory" }, new[] { "TrajectoryTrail", "TrajectoryCalculator" }, new[] { "TimelineHandler", "TimelineHandler" },
 			new[] { "InputDirection", "InputDirectionViewer" }, new[] { "TouchDetector", "TouchDetector" }, new[] { "SphereTouchDetector", "SphereTouchDetector" },
 			new[] { "GlobalEnvironmentSettings", "GlobalEnvironmentSettings" }, new[] { "SceneEffects", "SceneEffectsComponent" },
-			new[] { "CameraManager", "GameplayCamera.GameplayCameraManager", "PlayerCameraManager" }, new[] { "MainCamera" },
+			new[] { "CameraManager", "GameplayCamera.GameplayCameraManager", "PlayerCameraManager" }, new[] { "MainCamera", "PostEffect" },
 			new[] { "GameSupervisor", "GameSupervisor" }, new[] { "GameLoop", "GameLoop" }, new[] { "TrainingPluginScoreChecker", "TrainingPluginScoreChecker" },
 			new[] { "CommentaryStream", "CommentaryStream" }, new[] { "MatchPlayersWatcher", "MatchPlayersWatcher" }, new[] { "EndMatchWatcher", "EndMatchWatcher" },
 			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "GameInitializer", "GameInitializer" } } },
