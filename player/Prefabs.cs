@@ -827,6 +827,11 @@ public static class Prefabs
 				if (conf.RootElement.TryGetProperty(Application.loadedLevelName, out ids))
 					foreach (JsonElement id in ids.EnumerateArray())
 						pages.Add(Page(uiRoot, PageClass(id.GetString()), id.GetString()));
+				// A page's 2D camera is the UI's camera, under UI Root (as NGUI's).
+				foreach (UIMenu.IMenuContent page in pages)
+					foreach (FieldInfo field in page.GetType().GetFields())
+						if (field.FieldType == typeof(Camera) && field.GetValue(page) == null)
+							field.SetValue(page, uiRoot.GetComponentInChildren<Camera>(true) ?? Child(uiRoot, "Camera").AddComponent<Camera>());
 				Set(go.GetComponent<MenuContentInitializer>(), "menuContents", pages.ToArray());
 			}
 		}
