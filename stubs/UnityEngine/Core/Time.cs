@@ -1,11 +1,10 @@
-// Stand-in for the Unity engine: Time, advanced by the host once a frame.
-using System.Diagnostics;
+// Stand-in for the Unity engine: Time, advanced by the host once a frame. The host plays the device's frames (1/30 s
+// each) as fast as it can, so the real time since startup is the time of the frames played.
 
 namespace UnityEngine
 {
 	public static class Time
 	{
-		static readonly Stopwatch s_Clock = Stopwatch.StartNew();
 		static float s_TimeScale = 1f;
 
 		public static float time { get; internal set; }
@@ -25,7 +24,7 @@ namespace UnityEngine
 
 		public static float realtimeSinceStartup
 		{
-			get { return (float)s_Clock.Elapsed.TotalSeconds; }
+			get { return unscaledTime; }
 		}
 
 		public static float timeScale
