@@ -27,7 +27,7 @@ public static class Prefabs
 
 	public static UnityEngine.Object Provide(string path, Type type)
 	{
-		// Art (materials, meshes, textures) is not written: each one asked for is a blank placeholder of its name.
+		// Art (materials, meshes, textures, animation clips) is not written: each one asked for is a blank placeholder of its name.
 		string name = path.Substring(path.LastIndexOf('/') + 1);
 		if (type == typeof(Material))
 			return new Material((Shader)null) { name = name };
@@ -35,6 +35,8 @@ public static class Prefabs
 			return new Mesh { name = name };
 		if (type == typeof(Texture2D) || type == typeof(Texture))
 			return new Texture2D(1, 1) { name = name };
+		if (type == typeof(AnimationClip))
+			return new AnimationClip { name = name };
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
