@@ -521,9 +521,9 @@ public static class Prefabs
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
 				// An item prefab ("...Prefab") and a widget are wired parts even where public; so are a page's own game
-				// objects, its scripts that other classes read and its public scripts that no code sets.
+				// objects and its scripts that other classes read.
 				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType)
-					|| target is UIMenu.IMenuContent && (f.FieldType == typeof(GameObject) && f.DeclaringType != typeof(UIMenu.IMenuContent) || typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && (ReadElsewhere().Contains(f) || f.IsPublic && !setByCode.Contains(f)));
+					|| target is UIMenu.IMenuContent && (f.FieldType == typeof(GameObject) && f.DeclaringType != typeof(UIMenu.IMenuContent) || typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && ReadElsewhere().Contains(f));
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				Array parts = value as Array;
 				if (parts != null && parts.Length == 0 && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && target is Component)
@@ -845,22 +845,16 @@ public static class Prefabs
 		if (readElsewhere == null)
 		{
 			readElsewhere = new HashSet<FieldInfo>();
-			OpCode last = OpCodes.Nop;
 			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
 				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 				{
 					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
 					if (loaded != null && loaded.DeclaringType != t && !t.IsSubclassOf(loaded.DeclaringType))
 						readElsewhere.Add(loaded);
-					if (ins.Item2 == OpCodes.Stfld && last != OpCodes.Ldnull)
-						setByCode.Add(ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)));
-					last = ins.Item2;
 				}
 		}
 		return readElsewhere;
 	}
-	// The fields that some code sets to an object (a public one that none sets is wired in the editor).
-	static HashSet<FieldInfo> setByCode = new HashSet<FieldInfo>();
 
 	static IEnumerable<Type> Gets(Type t, string method)
 	{
