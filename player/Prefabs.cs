@@ -690,8 +690,9 @@ public static class Prefabs
 		if (type == typeof(GameObject))
 		{
 			// An item prefab (a field "...Prefab", a prefab of its own) carries the parts that its owner's code gets
-			// from objects (a collider as a box), each with its widgets.
-			GameObject go = Child(owner.gameObject, name);
+			// from objects (a collider as a box), each with its widgets. It is an asset, not a child of its owner (a
+			// grid's clean-up of its items would destroy it).
+			GameObject go = name.EndsWith("Prefab") ? Host.NewPrefab(name) : Child(owner.gameObject, name);
 			List<Type> parts = new List<Type>();
 			foreach (Tuple<MethodBase, string, int> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new Tuple<MethodBase, string, int>[0])
 				parts.Add(call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod ? call.Item1.GetGenericArguments()[0]
@@ -789,12 +790,16 @@ public static class Prefabs
 	// item that it has just added with AddElem, its parent with get_parent).
 	static IEnumerable<Type> Gets(Type t, string method)
 	{
-		bool got = false;
-		foreach (Tuple<MethodBase, string, int> call in Calls(t))
+		// The code of the type and of its bases (a page's base fills the grid: the end-of-day recap's match list).
+		for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 		{
-			if (got && call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod)
-				yield return call.Item1.GetGenericArguments()[0];
-			got = call.Item1.Name == method || (got && call.Item1.Name == "get_gameObject");
+			bool got = false;
+			foreach (Tuple<MethodBase, string, int> call in Calls(t))
+			{
+				if (got && call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod)
+					yield return call.Item1.GetGenericArguments()[0];
+				got = call.Item1.Name == method || (got && call.Item1.Name == "get_gameObject");
+			}
 		}
 	}
 
