@@ -1008,6 +1008,7 @@ public static class Prefabs
 		conf.hairRenderer.gameObject.AddComponent<LodSkinnedMesh>().lodMeshes = new Mesh[1];
 		conf.numberRenderer = Part(root, "number", false);
 		conf.combinedSkinnedRenderer = Part(root, "combined", false);
+		conf.combinedSkinnedRenderer.gameObject.AddComponent<LodSkinnedMesh>().lodMeshes = new Mesh[1];
 		conf.combinedNoSkinnedRenderer = Child(root, "combinedNoSkin").AddComponent<MeshRenderer>();
 		conf.hairNoSkinRenderer = Child(root, "hairNoSkin").AddComponent<MeshRenderer>();
 		conf.hairNoSkinRenderer.gameObject.AddComponent<MeshFilter>();
