@@ -29,7 +29,7 @@ public sealed class Boot : IObserver<int>
 			new[] { "MenuEventsLauncher", "LifeEvents.LifeEventsLauncher", "LifeEvents.LifeEventsLauncherOnEvents" } } },
 		// The GameInitializer's setup components are the objects of the scene with those scripts. No LevelLoaded: the
 		// mode's init command (GameInitializer.Start) enters the start state, once the start page's command is set.
-		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "UI Root" },
+		{ "Game", new[] { new[] { "GameComponentsConfigurator", "GameComponentsConfigurator" }, new[] { "UI Root" }, new[] { "MainLight" },
 			new[] { "MenuContentInitializer", "MenuContentInitializer" },
 			new[] { "Scheduler", "CommandScheduler", "BatchRepository" }, new[] { "FootballGameEvents", "FootballGameEvents" }, new[] { "WaitUtils", "WaitUtils" },
 			new[] { "ActionTimeout", "ActionTimeout" }, new[] { "PostActionWait", "FakePostActionWait" }, new[] { "ActionMonitor", "ActionMonitor" },

@@ -911,6 +911,10 @@ public static class Prefabs
 				Set(go.GetComponent<MenuContentInitializer>(), "menuContents", pages.ToArray());
 			}
 		}
+		// The Game scene's light, which the scene's shading hands to ShadingCenter (a script of the scene that the
+		// sources do not hold); the reward's player view moves it.
+		if (go.name == "MainLight")
+			ShadingCenter.Instance.mainLight = go.transform;
 		if (go.name == "MainCamera")
 		{
 			go.tag = "MainCamera";
