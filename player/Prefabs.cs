@@ -838,19 +838,29 @@ public static class Prefabs
 
 	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
 	// item that it has just added with AddElem, its parent with get_parent).
-	// The fields that the code of a class other than theirs (and its subclasses) reads: the parts that the editor wires.
+	// The fields that the code of a class other than theirs (and its subclasses) reads, or that their class hands to an
+	// object that it creates (the end recap page's info box to its UIEndTraining view): the parts that the editor wires.
 	static HashSet<FieldInfo> readElsewhere;
 	static HashSet<FieldInfo> ReadElsewhere()
 	{
 		if (readElsewhere == null)
 		{
 			readElsewhere = new HashSet<FieldInfo>();
+			List<FieldInfo> arguments = new List<FieldInfo>();
+			OpCode last = OpCodes.Nop;
 			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
 				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
 				{
 					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
 					if (loaded != null && loaded.DeclaringType != t && !t.IsSubclassOf(loaded.DeclaringType))
 						readElsewhere.Add(loaded);
+					if (ins.Item2 == OpCodes.Newobj && !typeof(Delegate).IsAssignableFrom(ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)).DeclaringType))
+						readElsewhere.UnionWith(arguments);
+					if (loaded != null && last == OpCodes.Ldarg_0)
+						arguments.Add(loaded);
+					else if (ins.Item2 != OpCodes.Ldarg_0)
+						arguments.Clear();
+					last = ins.Item2;
 				}
 		}
 		return readElsewhere;
