@@ -784,10 +784,9 @@ public static class Prefabs
 				option.AddComponent<UIWidget>();
 				option.AddComponent<BoxCollider>();
 			}
-			// A nation popup holds a flag for each country of the game's data, named by its id (as its pages read the
-			// selection), the first selected.
-			if (part is UIPopupGrid && name.StartsWith("nation"))
-				Flags((UIPopupGrid)part);
+			// A popup of nations, continents or leagues holds what its pages pick from, named as they read the selection.
+			if (part is UIPopupGrid)
+				Picks((UIPopupGrid)part, name);
 			// A grid filler's item holds the parts that its own code or its owner's gets from an item it adds; its
 			// grid holds the parts that an item's code gets from its parent.
 			if (part is UIGridFiller)
@@ -804,17 +803,57 @@ public static class Prefabs
 		return null;
 	}
 
-	static void Flags(UIPopupGrid popup)
+	// A flag for each country of the game's data by its id, in a pool that a page renames to the countries it lists
+	// (fill); a continent for each confederation as ContractConverter names it; a league for each division level
+	// by its level, 1 to 5 (the agent search's street leagues are 4 and 5); a team popup's item (a club that the
+	// agent search adds) is a team, and the popup shows no copy of its pick (the club's id is not serialized).
+	static void Picks(UIPopupGrid popup, string name)
 	{
-		List<GameObject> flags = (List<GameObject>)GetField(popup.Grid, "elemsGameObject");
-		foreach (FootballManagement.Country country in FootballManagement.ManagementDataManager.GetInstance().GetCountries().Values)
+		if (name.StartsWith("nation"))
 		{
-			GameObject flag = Child(popup.Grid.RealGrid.gameObject, country.Data.ID);
-			flag.AddComponent<BoxCollider>();
-			Set(flag.AddComponent<UIFlagElems>(), "id", country.Data.ID);
-			flags.Add(flag);
-			Set(popup, "selected", flags[0]);
+			Set(popup.Grid, "fill", true);
+			foreach (FootballManagement.Country country in FootballManagement.ManagementDataManager.GetInstance().GetCountries().Values)
+			{
+				UIFlagElems flag = Pick(popup, country.Data.ID).AddComponent<UIFlagElems>();
+				Fill(flag, 1);
+				Set(flag, "id", country.Data.ID);
+			}
 		}
+		else if (name.StartsWith("continent"))
+		{
+			foreach (FootballManagement.FootballConfederation confederation in Enum.GetValues(typeof(FootballManagement.FootballConfederation)))
+				Pick(popup, ContractConverter.ConfederationConverter(confederation));
+		}
+		else if (name.StartsWith("league"))
+		{
+			for (int level = 1; level <= 5; level++)
+				Set(Pick(popup, level.ToString()).AddComponent<UILeagueElem>(), "leagueLevel", level);
+		}
+		else if (name.StartsWith("team"))
+		{
+			GameObject team = (GameObject)GetField(popup.Grid, "elemPrefab");
+			team.AddComponent<BoxCollider>();
+			Fill(team.AddComponent<UITeamElem>(), 1);
+			Set(popup, "selectedPosition", null);
+		}
+		// The selection shown is a copy of the first item, as the popup shows a selection.
+		List<GameObject> items = (List<GameObject>)GetField(popup.Grid, "elemsGameObject");
+		if (items.Count > 0)
+		{
+			GameObject shown = (GameObject)UnityEngine.Object.Instantiate(items[0]);
+			shown.name = items[0].name;
+			shown.transform.parent = popup.transform;
+			Set(popup, "selected", shown);
+		}
+	}
+
+	// An item of the popup with a collider (as a button's).
+	static GameObject Pick(UIPopupGrid popup, string name)
+	{
+		GameObject item = Child(popup.Grid.RealGrid.gameObject, name);
+		item.AddComponent<BoxCollider>();
+		((List<GameObject>)GetField(popup.Grid, "elemsGameObject")).Add(item);
+		return item;
 	}
 
 	// An array has no items, but on a prefab an array of game objects that the class indexes by its own constants
