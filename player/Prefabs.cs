@@ -735,9 +735,9 @@ public static class Prefabs
 			return null;
 		if (type == typeof(GameObject))
 		{
-			// An item prefab (a field "...Prefab", a prefab of its own) carries the parts that its owner's code gets
-			// from objects (a collider as a box), each with its widgets.
-			GameObject go = Child(owner.gameObject, name);
+			// An item prefab (a field "...Prefab", a prefab of its own, not under the page whose code clears its
+			// grid's items) carries the parts that its owner's code gets from objects (a collider as a box), each with its widgets.
+			GameObject go = name.EndsWith("Prefab") ? Host.NewPrefab(name) : Child(owner.gameObject, name);
 			List<Type> parts = new List<Type>();
 			foreach (Tuple<MethodBase, string, int> call in name.EndsWith("Prefab") ? Calls(owner.GetType()) : new Tuple<MethodBase, string, int>[0])
 				parts.Add(call.Item1.Name == "GetComponent" && call.Item1.IsGenericMethod ? call.Item1.GetGenericArguments()[0]
