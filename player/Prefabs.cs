@@ -122,30 +122,40 @@ public static class Prefabs
 		if (hide.Length <= 2 && page.gameObject.GetComponentInChildren<UIOptionSelector>(true) == null && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
 			page.gameObject.SetActive(false);
 		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
+		// The shop's item manager holds the atlases that the shop's items name (Conf/ItemsShop/ItemsShopInfo).
+		if (page is UIMenu.ShopContent)
+		{
+			ItemsShopCategoryInfo shop = new ItemsShopCategoryInfo();
+			shop.Load();
+			Set(GetField(GetField(page, "manager"), "atlasConf"), "atlasPackages",
+				Atlases(page.gameObject, shop.itemsCategoryInfo.SelectMany(c => c.itemInfo).Select(i => i.itemShopAtlas).Distinct(), false));
+		}
 		return page;
 	}
 
 	// A blank UIAtlas for each atlas id that the JSON file lists under the key; a reference atlas points to its art.
 	static UIAtlasPackage[] Atlases(GameObject owner, string file, string key, bool reference = false)
 	{
-		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, file))))
 		{
 			JsonElement ids;
-			if (conf.RootElement.TryGetProperty(key, out ids))
-			{
-				foreach (JsonElement id in ids.EnumerateArray())
-				{
-					UIAtlasPackage package = new UIAtlasPackage();
-					UIAtlas atlas = Child(owner, id.GetString()).AddComponent<UIAtlas>();
-					if (reference)
-						atlas.replacement = Child(atlas.gameObject, id.GetString()).AddComponent<UIAtlas>();
-					atlas.spriteMaterial = new Material((Shader)null) { name = id.GetString() };
-					Set(package, "id", id.GetString());
-					Set(package, "atlasReference", atlas);
-					atlases.Add(package);
-				}
-			}
+			return Atlases(owner, conf.RootElement.TryGetProperty(key, out ids) ? ids.EnumerateArray().Select(id => id.GetString()).ToArray() : new string[0], reference);
+		}
+	}
+
+	static UIAtlasPackage[] Atlases(GameObject owner, IEnumerable<string> ids, bool reference)
+	{
+		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
+		foreach (string id in ids)
+		{
+			UIAtlasPackage package = new UIAtlasPackage();
+			UIAtlas atlas = Child(owner, id).AddComponent<UIAtlas>();
+			if (reference)
+				atlas.replacement = Child(atlas.gameObject, id).AddComponent<UIAtlas>();
+			atlas.spriteMaterial = new Material((Shader)null) { name = id };
+			Set(package, "id", id);
+			Set(package, "atlasReference", atlas);
+			atlases.Add(package);
 		}
 		return atlases.ToArray();
 	}
@@ -438,6 +448,29 @@ public static class Prefabs
 		return needed;
 	}
 
+	static HashSet<FieldInfo> stored;
+
+	// The fields that the game's code sets (to other than null): a public object field that no code sets is a part
+	// wired in the editor (but for an animation manager: which pages the editor animates is not known).
+	static HashSet<FieldInfo> Stored()
+	{
+		if (stored == null)
+		{
+			stored = new HashSet<FieldInfo>();
+			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+			{
+				OpCode last = OpCodes.Nop;
+				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+				{
+					if (ins.Item2 == OpCodes.Stfld && last != OpCodes.Ldnull)
+						stored.Add(ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)));
+					last = ins.Item2;
+				}
+			}
+		}
+		return stored;
+	}
+
 	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
 	static Type Widget(Type part)
 	{
@@ -479,7 +512,8 @@ public static class Prefabs
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
 				// An item prefab ("...Prefab") and a widget are wired parts even where public.
-				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType);
+				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType)
+					|| (typeof(Component).IsAssignableFrom(f.FieldType) && !typeof(UIAnimations.UIAnimationManager).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)) && !Stored().Contains(f);
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				Array parts = value as Array;
 				if (parts != null && parts.Length == 0 && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && target is Component)
@@ -688,6 +722,9 @@ public static class Prefabs
 			if (widget != null)
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
+			// A part whose own code uses its collider (a button's) has a box.
+			if (Calls(type).Any(c => c.Item1.Name == "get_collider") && child.GetComponent<Collider>() == null)
+				child.AddComponent<BoxCollider>();
 			Fill(part, depth - 1);
 			foreach (Type got in ItemParts(owner, name))
 				if (typeof(Component).IsAssignableFrom(got) && !got.IsAbstract && child.GetComponent(got) == null)
