@@ -122,6 +122,15 @@ public static class Prefabs
 		if (hide.Length <= 2 && page.gameObject.GetComponentInChildren<UIOptionSelector>(true) == null && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
 			page.gameObject.SetActive(false);
 		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
+		// The stamp's animation, on its page, plays a clip that shows the particles at its start and ends the stamp.
+		if (page is UIMenu.StampContent)
+		{
+			AnimationClip stamp = new AnimationClip { name = "stamp", length = 1f };
+			stamp.AddEvent(new AnimationEvent { functionName = "PlayParticle" });
+			stamp.AddEvent(new AnimationEvent { functionName = "AnimationFinished", time = stamp.length });
+			Set(page, "stampAnimation", page.gameObject.AddComponent<Animation>());
+			((Animation)GetField(page, "stampAnimation")).clip = stamp;
+		}
 		// The shop's item manager holds the atlases that the shop's items name (Conf/ItemsShop/ItemsShopInfo).
 		if (page is UIMenu.ShopContent)
 		{

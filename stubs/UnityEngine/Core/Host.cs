@@ -421,6 +421,7 @@ namespace UnityEngine.StandIn
 			Time.time = frameTime;
 			Time.deltaTime = frameDelta;
 			Each("Update", true);
+			Animation.Step();
 			StepInvokes();
 			StepCoroutines(Phase.Update);
 			Each("LateUpdate", true);

@@ -2,7 +2,8 @@
 // A clip keeps Transform curves (SetCurve) and poses a game object's transforms at a time; an Animation
 // samples its enabled states in turn, without blending. An Animation keeps its clips and their states by
 // name; a played state's time runs with Time.time (times its speed), and a clip that does not loop stops
-// at its length.
+// at its length. A clip's events are sent to the Animation's object as its time passes them; an Animation that plays
+// automatically plays its clip when it comes to be shown.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -152,24 +153,33 @@ namespace UnityEngine
 		}
 
 		// While enabled the time runs on with the game clock; a clip played once ends (and disables) at its end.
-		void Advance()
+		// The clip's events that the time passes (from its start on) are sent to the Animation's object.
+		internal void Advance()
 		{
 			if (!m_Enabled)
 				return;
 			float now = Time.time;
+			float from = m_Time;
 			m_Time += (now - m_Stamp) * speed;
 			m_Stamp = now;
+			float to = m_Time;
 			if (!Loops && speed >= 0f && m_Time >= length)
 			{
 				m_Time = 0f;
 				m_Enabled = false;
 			}
+			foreach (AnimationEvent e in clip.events)
+				if ((e.time > from || (from == 0f && e.time == 0f && !m_Started)) && e.time <= to)
+					m_Owner.gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+			m_Started = true;
 		}
+
+		bool m_Started;
 
 		public bool enabled
 		{
 			get { Advance(); return m_Enabled; }
-			set { Advance(); m_Enabled = value; m_Stamp = Time.time; }
+			set { Advance(); m_Enabled = value; m_Stamp = Time.time; m_Started = false; }
 		}
 
 		public float time
@@ -218,6 +228,31 @@ namespace UnityEngine
 					m_Table = own;
 				}
 				return m_Table.states;
+			}
+		}
+
+		static readonly List<Animation> s_All = new List<Animation>();
+		bool m_Shown;
+
+		public Animation()
+		{
+			s_All.Add(this);
+		}
+
+		// Each frame (the host calls it): an Animation that comes to be shown plays its clip when it plays
+		// automatically, and the clips that play run on (their events sent).
+		internal static void Step()
+		{
+			s_All.RemoveAll(a => a == null);
+			foreach (Animation a in s_All.ToArray())
+			{
+				bool shown = a.enabled && a.gameObject.activeInHierarchy;
+				if (shown && !a.m_Shown && a.playAutomatically)
+					a.Play();
+				a.m_Shown = shown;
+				if (shown)
+					foreach (AnimationState s in a.m_States.ToArray())
+						s.Advance();
 			}
 		}
 
