@@ -39,6 +39,15 @@ public static class Prefabs
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
 		bool isBall = path.StartsWith("Balls/");
+		// An action's schema (where its players and areas stand, editor data) is blank: no areas.
+		if (path.StartsWith("Schema/") && type == typeof(SchemaReference))
+		{
+			SchemaReference schema = ScriptableObject.CreateInstance<SchemaReference>();
+			Fill(schema, 1);
+			return schema;
+		}
+		if (path == "Commentary/CommentaryItem" && type.IsAssignableFrom(typeof(GameObject)))
+			return built.TryGetValue(path, out GameObject item) && item != null ? item : built[path] = CommentaryItem();
 		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
@@ -451,7 +460,9 @@ public static class Prefabs
 			OpCode next = code[i + 1].Item2;
 			int index = next == OpCodes.Ldc_I4_S || next == OpCodes.Ldc_I4 ? code[i + 1].Item3
 				: next.Value >= OpCodes.Ldc_I4_0.Value && next.Value <= OpCodes.Ldc_I4_8.Value ? next.Value - OpCodes.Ldc_I4_0.Value : -1;
-			if (index >= 0 && sized.Contains(field(i, OpCodes.Ldfld)))
+			// An index into an array that another array sizes, or into the array itself (backgroundTeam[1]).
+			int array = field(i, OpCodes.Ldfld);
+			if (index >= 0 && (sized.Contains(array) || (array == parts.MetadataToken && i + 2 < code.Count && code[i + 2].Item2 == OpCodes.Ldelem_Ref)))
 				needed = Math.Max(needed, index + 1);
 		}
 		return needed;
@@ -555,6 +566,23 @@ public static class Prefabs
 		}
 		if (target is UIAnimations.UIAnimationManager)
 			Animate((UIAnimations.UIAnimationManager)target);
+		// A part whose code switches its own collider (this.collider: a consumable, the pacing bar) has a box, as a
+		// button's.
+		Component own = target as Component;
+		if (own != null && own.GetComponent<Collider>() == null && OwnCollider(own.GetType()))
+			own.gameObject.AddComponent<BoxCollider>();
+	}
+
+	static bool OwnCollider(Type t)
+	{
+		OpCode last = OpCodes.Nop;
+		foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+		{
+			if (last == OpCodes.Ldarg_0 && ins.Item2 == OpCodes.Call && ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)).Name == "get_collider")
+				return true;
+			last = ins.Item2;
+		}
+		return false;
 	}
 
 	// A blank animation manager holds, as the editor's always do, an animation that runs and ends: a fade whose
@@ -821,6 +849,11 @@ public static class Prefabs
 		GameObject configurator = scene == null ? null : scene.Find(o => o.GetComponent<GameComponentsConfigurator>() != null);
 		if (configurator != null && Array.Exists(typeof(StaticConf.GameComponentsID).GetFields(), id => (int)id.GetValue(null) == go.name.GetHashCode()))
 			configurator.GetComponent<GameComponentsConfigurator>().AddGameComponent(go.name, go);
+		// A script's public reference to a script of its own object (the scheduler's batch repository) is wired to it.
+		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+			foreach (FieldInfo field in script.GetType().GetFields())
+				if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && field.GetValue(script) == null && go.GetComponent(field.FieldType) != null && go.GetComponent(field.FieldType) != script)
+					field.SetValue(script, go.GetComponent(field.FieldType));
 		// The menu player's idle clips, one for each of its MenuAnimations, are blank art.
 		if (go.name == "PlayerMenuManager")
 			Set(go.GetComponent<PlayerMenuAnimation>(), "idleClip", Array.ConvertAll(Enum.GetNames(typeof(PlayerMenuAnimation.MenuAnimations)), n => new AnimationClip { name = n }));
@@ -969,6 +1002,16 @@ public static class Prefabs
 		return root;
 	}
 
+	// The commentary's line that the TagBag pools: a CommentaryItem with its widgets (team backgrounds, icon, text,
+	// minute).
+	static GameObject CommentaryItem()
+	{
+		GameObject root = Host.NewPrefab("CommentaryItem");
+		root.AddComponent<UIWidget>();
+		Fill(root.AddComponent<CommentaryItem>(), 2);
+		return root;
+	}
+
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
@@ -996,6 +1039,16 @@ public static class Prefabs
 		conf.centerTarget = Child(root, "center").transform;
 		conf.targetWaist = Child(root, "waist").transform;
 		conf.targetHead = Child(root, "headTarget").transform;
+		// Its motion, as the editor's rig: the animation player, the queue with the rig's bones, the path finder with
+		// its run, and the pelvis collider whose events the AI listens to.
+		root.AddComponent<SoccerPlayerAnimation>();
+		AnimationQueue queue = root.AddComponent<AnimationQueue>();
+		queue.rigRoot = Child(root, "rig").transform;
+		foreach (FieldInfo f in typeof(AnimationQueue).GetFields())
+			if (f.FieldType == typeof(Transform) && f.GetValue(queue) == null)
+				f.SetValue(queue, Child(queue.rigRoot.gameObject, f.Name).transform);
+		root.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
+		Child(root, "pelvis").AddComponent<ColliderEventDispatcher>();
 		return root;
 	}
 
