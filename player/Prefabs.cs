@@ -868,6 +868,9 @@ public static class Prefabs
 		{
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
+			// The Game scene's camera flies the commentary's camera clips (blank art), which CommentaryCameraBehavior plays.
+			if (Application.loadedLevelName == "Game")
+				go.AddComponent<Animation>().AddClip(new AnimationClip { name = "commentary" }, "commentary");
 		}
 		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
 		if (go.name == "InputDirection")
