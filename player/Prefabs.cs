@@ -102,6 +102,19 @@ public static class Prefabs
 			if (type != null)
 				Tabs(pages[pages.Count - 1], contents);
 		}
+		// A page's part that points to a nav bar or an atlas configurator of its own (the shop's category bar and
+		// item atlases) points to the subsistem's nav bar page's bar and to its page's configurator.
+		UIMenu.IMenuContent bar = pages.Find(p => p is UIMenu.NavBarContent);
+		foreach (MonoBehaviour part in root.GetComponentsInChildren<MonoBehaviour>(true))
+		{
+			foreach (FieldInfo f in part is UIMenu.IMenuContent ? new FieldInfo[0] : part.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+			{
+				if (f.FieldType == typeof(NavigationBar) && bar != null)
+					f.SetValue(part, GetField(bar, "navBar"));
+				if (f.FieldType == typeof(AtlasConfigurator) && part.GetComponentInParent<UIMenu.IMenuContent>() != null)
+					f.SetValue(part, GetField(part.GetComponentInParent<UIMenu.IMenuContent>(), "atlasConf"));
+			}
+		}
 		Set(subsistem, "parentName", "UI Root");
 		Set(subsistem, "menuContents", pages.ToArray());
 		Fill(subsistem, 0);
@@ -140,40 +153,30 @@ public static class Prefabs
 			Set(page, "stampAnimation", page.gameObject.AddComponent<Animation>());
 			((Animation)GetField(page, "stampAnimation")).clip = stamp;
 		}
-		// The shop's item manager holds the atlases that the shop's items name (Conf/ItemsShop/ItemsShopInfo).
-		if (page is UIMenu.ShopContent)
-		{
-			ItemsShopCategoryInfo shop = new ItemsShopCategoryInfo();
-			shop.Load();
-			Set(GetField(GetField(page, "manager"), "atlasConf"), "atlasPackages",
-				Atlases(page.gameObject, shop.itemsCategoryInfo.SelectMany(c => c.itemInfo).Select(i => i.itemShopAtlas).Distinct(), false));
-		}
 		return page;
 	}
 
 	// A blank UIAtlas for each atlas id that the JSON file lists under the key; a reference atlas points to its art.
 	static UIAtlasPackage[] Atlases(GameObject owner, string file, string key, bool reference = false)
 	{
+		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
 		using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, file))))
 		{
 			JsonElement ids;
-			return Atlases(owner, conf.RootElement.TryGetProperty(key, out ids) ? ids.EnumerateArray().Select(id => id.GetString()).ToArray() : new string[0], reference);
-		}
-	}
-
-	static UIAtlasPackage[] Atlases(GameObject owner, IEnumerable<string> ids, bool reference)
-	{
-		List<UIAtlasPackage> atlases = new List<UIAtlasPackage>();
-		foreach (string id in ids)
-		{
-			UIAtlasPackage package = new UIAtlasPackage();
-			UIAtlas atlas = Child(owner, id).AddComponent<UIAtlas>();
-			if (reference)
-				atlas.replacement = Child(atlas.gameObject, id).AddComponent<UIAtlas>();
-			atlas.spriteMaterial = new Material((Shader)null) { name = id };
-			Set(package, "id", id);
-			Set(package, "atlasReference", atlas);
-			atlases.Add(package);
+			if (conf.RootElement.TryGetProperty(key, out ids))
+			{
+				foreach (JsonElement id in ids.EnumerateArray())
+				{
+					UIAtlasPackage package = new UIAtlasPackage();
+					UIAtlas atlas = Child(owner, id.GetString()).AddComponent<UIAtlas>();
+					if (reference)
+						atlas.replacement = Child(atlas.gameObject, id.GetString()).AddComponent<UIAtlas>();
+					atlas.spriteMaterial = new Material((Shader)null) { name = id.GetString() };
+					Set(package, "id", id.GetString());
+					Set(package, "atlasReference", atlas);
+					atlases.Add(package);
+				}
+			}
 		}
 		return atlases.ToArray();
 	}
@@ -227,6 +230,9 @@ public static class Prefabs
 		{
 			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
 			Fill(info, 1);
+			string page;
+			if (pageContents.TryGetValue(contentId + "/" + bar.navBarElemsInfo.Count, out page))
+				info.contentId = page;
 			bar.navBarElemsInfo.Add(info);
 		}
 		bar.mPortalLeft = Child(bar.gameObject, "mPortalLeft");
@@ -321,24 +327,37 @@ public static class Prefabs
 
 	static Dictionary<string, Type> asked;
 	static Dictionary<string, int> pages;
+	static Dictionary<string, string> pageContents;
 
 	// What the code's calls ask for, by the string that the method's IL loads last before the call: the page
 	// classes of its GetMenuContent<T> calls, by the content id whose hash they take; and (filled alongside) the
-	// pages of a nav bar, by its name, that its SetInitialPageToShow(n) calls need (n + 1).
+	// pages of a nav bar, by its name, that its SetInitialPageToShow(n) calls need (n + 1), and the page content
+	// ("Page...") that the same method then shows beside the bar, as the bar's page n ("bar/n").
 	static Dictionary<string, Type> AskedFor()
 	{
 		if (asked != null)
 			return asked;
 		asked = new Dictionary<string, Type>();
 		pages = new Dictionary<string, int>();
+		pageContents = new Dictionary<string, string>();
 		foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+		{
+			string set = null;
 			foreach (Tuple<MethodBase, string, int> call in Calls(t))
 			{
 				if (call.Item1.Name == "GetMenuContent" && call.Item1.IsGenericMethod && call.Item2 != null && !asked.ContainsKey(call.Item2))
 					asked[call.Item2] = call.Item1.GetGenericArguments()[0];
 				if (call.Item1.Name == "SetInitialPageToShow" && call.Item1.GetParameters()[0].ParameterType == typeof(int) && call.Item2 != null && call.Item3 >= 0)
+				{
 					pages[call.Item2] = Math.Max(pages.ContainsKey(call.Item2) ? pages[call.Item2] : 0, call.Item3 + 1);
+					set = call.Item2 + "/" + call.Item3;
+				}
+				if (call.Item1.Name.StartsWith("ShowContents") && set != null && call.Item2 != null && call.Item2.StartsWith("Page"))
+					pageContents[set] = call.Item2;
+				if (call.Item1.Name.StartsWith("ShowContents"))
+					set = null;
 			}
+		}
 		return asked;
 	}
 
@@ -468,29 +487,6 @@ public static class Prefabs
 		return needed;
 	}
 
-	static HashSet<FieldInfo> stored;
-
-	// The fields that the game's code sets (to other than null): a public object field that no code sets is a part
-	// wired in the editor (but for an animation manager: which pages the editor animates is not known).
-	static HashSet<FieldInfo> Stored()
-	{
-		if (stored == null)
-		{
-			stored = new HashSet<FieldInfo>();
-			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
-			{
-				OpCode last = OpCodes.Nop;
-				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
-				{
-					if (ins.Item2 == OpCodes.Stfld && last != OpCodes.Ldnull)
-						stored.Add(ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)));
-					last = ins.Item2;
-				}
-			}
-		}
-		return stored;
-	}
-
 	// The widget that a blank part's own code gets from its object (an animation of a sprite, say), else null.
 	static Type Widget(Type part)
 	{
@@ -531,9 +527,10 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				// An item prefab ("...Prefab") and a widget are wired parts even where public.
+				// An item prefab ("...Prefab") and a widget are wired parts even where public; so are a page's own game
+				// objects and its scripts that other classes read.
 				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType)
-					|| (typeof(Component).IsAssignableFrom(f.FieldType) && !typeof(UIAnimations.UIAnimationManager).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject)) && !Stored().Contains(f);
+					|| target is UIMenu.IMenuContent && (f.FieldType == typeof(GameObject) && f.DeclaringType != typeof(UIMenu.IMenuContent) || typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && ReadElsewhere().Contains(f));
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				Array parts = value as Array;
 				if (parts != null && parts.Length == 0 && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && target is Component)
@@ -557,6 +554,23 @@ public static class Prefabs
 									Fill(buttons[i].AddComponent(call.Item1.GetGenericArguments()[0]), 2);
 					}
 					value = buttons;
+				}
+				// The training and statistics pages' selectors: one for each skill and feat, in SkillType's order (the
+				// pages index them by the skill), each feat's on the feats' tab, each with its ten level marks (the
+				// most levels that a tab's row shows).
+				if (f.FieldType == typeof(UITrainingSelector[]))
+				{
+					UITrainingSelector[] selectors = new UITrainingSelector[10];
+					for (int i = 0; i < selectors.Length; i++)
+					{
+						selectors[i] = (UITrainingSelector)Blank((Component)target, typeof(UITrainingSelector), f.Name + i, depth);
+						selectors[i].skillType = (Utils.SkillType)i;
+						selectors[i].requiredPageType = i < 5 ? UIMenu.TrainingPageType.SKILLS_1 : UIMenu.TrainingPageType.FEATS;
+						selectors[i].uiTrainingLevelElem = new UISprite[10];
+						for (int j = 0; j < 10; j++)
+							selectors[i].uiTrainingLevelElem[j] = (UISprite)Blank(selectors[i], typeof(UISprite), "level" + j, depth);
+					}
+					value = selectors;
 				}
 				if (target is CreditManager && f.Name == "credits")
 					value = Credits((CreditManager)target);
@@ -759,7 +773,7 @@ public static class Prefabs
 			if (widget != null)
 				child.AddComponent(widget);
 			Component part = child.AddComponent(type);
-			// A part whose own code uses its collider (a button's) has a box.
+			// A part whose code reads its own collider (a shop button) has a box.
 			if (Calls(type).Any(c => c.Item1.Name == "get_collider") && child.GetComponent<Collider>() == null)
 				child.AddComponent<BoxCollider>();
 			Fill(part, depth - 1);
@@ -831,6 +845,24 @@ public static class Prefabs
 
 	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
 	// item that it has just added with AddElem, its parent with get_parent).
+	// The fields that the code of a class other than theirs (and its subclasses) reads: the parts that the editor wires.
+	static HashSet<FieldInfo> readElsewhere;
+	static HashSet<FieldInfo> ReadElsewhere()
+	{
+		if (readElsewhere == null)
+		{
+			readElsewhere = new HashSet<FieldInfo>();
+			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+				{
+					FieldInfo loaded = ins.Item2 == OpCodes.Ldfld ? ins.Item1.Module.ResolveField(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
+					if (loaded != null && loaded.DeclaringType != t && !t.IsSubclassOf(loaded.DeclaringType))
+						readElsewhere.Add(loaded);
+				}
+		}
+		return readElsewhere;
+	}
+
 	static IEnumerable<Type> Gets(Type t, string method)
 	{
 		bool got = false;
@@ -863,12 +895,25 @@ public static class Prefabs
 			// The atlases that the scene keeps loaded (Resources/Scenes/SceneAtlases.json lists them by scene), each
 			// a reference to the atlas of the screen's resolution (UIProduct reads its name).
 			Set(go.GetComponent<MenuContentInitializer>(), "sceneAtlas", Atlases(go, "Scenes/SceneAtlases.json", Application.loadedLevelName, true));
+			// The pages that the scene itself holds under UI Root (no table names them; Resources/Scenes/ScenePages.json
+			// lists them by scene), which the initializer initializes.
+			using (JsonDocument conf = JsonDocument.Parse(File.ReadAllText(Path.Combine(Host.ResourcesPath, "Scenes/ScenePages.json"))))
+			{
+				JsonElement ids;
+				GameObject uiRoot = scene.Find(o => o.name == "UI Root");
+				List<UIMenu.IMenuContent> pages = new List<UIMenu.IMenuContent>();
+				if (conf.RootElement.TryGetProperty(Application.loadedLevelName, out ids))
+					foreach (JsonElement id in ids.EnumerateArray())
+						pages.Add(Page(uiRoot, PageClass(id.GetString()), id.GetString()));
+				Set(go.GetComponent<MenuContentInitializer>(), "menuContents", pages.ToArray());
+			}
 		}
 		if (go.name == "MainCamera")
 		{
 			go.tag = "MainCamera";
 			go.AddComponent<Camera>();
-			// The Game scene's camera flies the commentary's camera clips (blank art), which CommentaryCameraBehavior plays.
+			// The Game scene's camera holds its commentary shots (CommentaryCameraBehavior plays one of its clips),
+			// blank art.
 			if (Application.loadedLevelName == "Game")
 				go.AddComponent<Animation>().AddClip(new AnimationClip { name = "commentary" }, "commentary");
 		}
