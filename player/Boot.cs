@@ -136,7 +136,8 @@ public sealed class Boot : IObserver<int>
 		Component script = go.AddComponent(type);
 		foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
 		{
-			if (field.GetCustomAttribute<SerializeField>() != null)
+			// A number or a flag that the scene leaves as the script sets it keeps the script's value.
+			if (field.GetCustomAttribute<SerializeField>() != null && !field.FieldType.IsPrimitive)
 				field.SetValue(script, SceneObject(go, field.FieldType, field.Name));
 			else if (field.IsPublic && field.GetValue(script) == null && field.FieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)
 				&& field.FieldType.IsDefined(typeof(SerializableAttribute), false))

@@ -907,11 +907,14 @@ public static class Prefabs
 				if (conf.RootElement.TryGetProperty(Application.loadedLevelName, out ids))
 					foreach (JsonElement id in ids.EnumerateArray())
 						pages.Add(Page(uiRoot, PageClass(id.GetString()), id.GetString()));
-				// A page's 2D camera is the UI's camera, under UI Root (as NGUI's).
+				// The UI's camera, under UI Root, takes the touches (NGUI's UICamera); a page's 2D camera is that camera.
+				Camera camera = uiRoot.GetComponentInChildren<Camera>(true) ?? Child(uiRoot, "Camera").AddComponent<Camera>();
+				if (camera.GetComponent<UICamera>() == null)
+					camera.gameObject.AddComponent<UICamera>();
 				foreach (UIMenu.IMenuContent page in pages)
 					foreach (FieldInfo field in page.GetType().GetFields())
 						if (field.FieldType == typeof(Camera) && field.GetValue(page) == null)
-							field.SetValue(page, uiRoot.GetComponentInChildren<Camera>(true) ?? Child(uiRoot, "Camera").AddComponent<Camera>());
+							field.SetValue(page, camera);
 				Set(go.GetComponent<MenuContentInitializer>(), "menuContents", pages.ToArray());
 			}
 		}
@@ -921,8 +924,14 @@ public static class Prefabs
 			go.AddComponent<Camera>();
 			// The Game scene's camera holds its commentary shots (CommentaryCameraBehavior plays one of its clips),
 			// blank art.
+			// It stands behind the pitch's centre spot, looking down at it from the southern side (the still camera
+			// behaviours, whose moves do not ship, leave it there).
 			if (Application.loadedLevelName == "Game")
+			{
 				go.AddComponent<Animation>().AddClip(new AnimationClip { name = "commentary" }, "commentary");
+				go.transform.position = new Vector3(-12f, 8f, 0f);
+				go.transform.rotation = Quaternion.LookRotation(-go.transform.position);
+			}
 		}
 		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
 		if (go.name == "InputDirection")

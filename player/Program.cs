@@ -40,7 +40,7 @@ public static class Program
 		return Host.LastException == null && !failed ? 0 : 1;
 	}
 
-	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | show | # comment
+	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | show | swipe PATH DX DY [N] | # comment
 	static void Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#"))
@@ -58,8 +58,33 @@ public static class Program
 			boot.Run(count);
 		else if (words[0] == "show" && words.Length == 1)
 			Show();
+		else if (words[0] == "swipe" && words.Length == 3)
+			Swipe(words[1], words[2].Split(' ').Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray());
 		else
 			Fail("unknown command: " + line);
+	}
+
+	// A finger on the screen: down where the main camera shows the object at PATH (a match object by its TagBag id, as
+	// the ball, else the active object at PATH), moved by DX, DY pixels over N frames (10 if not given), then lifted.
+	static void Swipe(string path, float[] move)
+	{
+		GameObject go = MatchResourcesManager.Instance.GetAllObjectsByTag(path).FirstOrDefault() ?? Find(path);
+		if (go == null)
+			return;
+		Console.WriteLine("> swipe " + path + " " + string.Join(" ", move.Select(m => m.ToString(CultureInfo.InvariantCulture))));
+		Vector2 at = Camera.main.WorldToScreenPoint(go.transform.position);
+		Vector2 step = new Vector2(move[0], move[1]) / (move.Length > 2 ? move[2] : 10f);
+		Host.Touches.Add(new Touch { position = at, phase = TouchPhase.Began });
+		boot.Run(1);
+		for (int i = 1; i <= (move.Length > 2 ? (int)move[2] : 10); i++)
+		{
+			Host.Touches[0] = new Touch { position = at + step * i, deltaPosition = step, phase = TouchPhase.Moved };
+			boot.Run(1);
+		}
+		Host.Touches[0] = new Touch { position = Host.Touches[0].position, phase = TouchPhase.Ended };
+		boot.Run(1);
+		Host.Touches.Clear();
+		boot.Run(AnswerFrames);
 	}
 
 	static void Fail(string message)
