@@ -130,7 +130,7 @@ public sealed class Boot : IObserver<int>
 	}
 
 	// Adds a script and the objects its serialized fields point to (a component of another kind sits beside it); a
-	// public [Serializable] class that it leaves empty is new, as Unity deserializes it.
+	// public [Serializable] class or array that it leaves empty is new, as Unity deserializes it.
 	static void AddScript(GameObject go, Type type)
 	{
 		Component script = go.AddComponent(type);
@@ -140,7 +140,7 @@ public sealed class Boot : IObserver<int>
 			if (field.GetCustomAttribute<SerializeField>() != null && !field.FieldType.IsPrimitive)
 				field.SetValue(script, SceneObject(go, field.FieldType, field.Name));
 			else if (field.IsPublic && field.GetValue(script) == null && field.FieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)
-				&& field.FieldType.IsDefined(typeof(SerializableAttribute), false))
+				&& (field.FieldType.IsDefined(typeof(SerializableAttribute), false) || field.FieldType.IsArray))
 				field.SetValue(script, Prefabs.Blank(null, field.FieldType, field.Name, 1));
 		}
 	}

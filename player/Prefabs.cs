@@ -529,9 +529,10 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				// An item prefab ("...Prefab") and a widget are wired parts even where public; so are a page's own game
-				// objects and its scripts that other classes read.
+				// An item prefab ("...Prefab"), a widget, a collider and a tween are wired parts even where public; so are a
+				// page's own game objects and its scripts that other classes read.
 				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType)
+					|| typeof(Collider).IsAssignableFrom(f.FieldType) || typeof(UITweener).IsAssignableFrom(f.FieldType)
 					|| target is UIMenu.IMenuContent && (f.FieldType == typeof(GameObject) && f.DeclaringType != typeof(UIMenu.IMenuContent) || typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && ReadElsewhere().Contains(f));
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				Array parts = value as Array;
@@ -1060,10 +1061,15 @@ public static class Prefabs
 			selector.centerComponent = Child(root, "center");
 			selector.circle_1 = Child(root, "circle_1");
 			selector.circle_2 = Child(root, "circle_2");
+			// Each part is drawn (blank art), as the selector shows and hides them.
+			foreach (GameObject part in new[] { selector.centerComponent, selector.circle_1, selector.circle_2 })
+				part.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = part.name };
 			return root;
 		}
 		root.AddComponent<Rigidbody>().mass = 0.43f;
 		root.AddComponent<SphereCollider>().radius = 0.11f;
+		// On the Ball layer, where the shot's touch looks for it (SphereTouchDetector).
+		root.layer = LayerMask.NameToLayer("Ball");
 		root.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "ball" };
 		root.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "ball" };
 		root.AddComponent<BallForcesSystem>();
@@ -1110,7 +1116,7 @@ public static class Prefabs
 		conf.targetWaist = Child(root, "waist").transform;
 		conf.targetHead = Child(root, "headTarget").transform;
 		// Its motion, as the editor's rig: the animation player, the queue with the rig's bones, the path finder with
-		// its run, and the pelvis collider whose events the AI listens to.
+		// its run, and the pelvis collider (a box) whose events the AI listens to.
 		root.AddComponent<SoccerPlayerAnimation>();
 		AnimationQueue queue = root.AddComponent<AnimationQueue>();
 		queue.rigRoot = Child(root, "rig").transform;
@@ -1118,7 +1124,9 @@ public static class Prefabs
 			if (f.FieldType == typeof(Transform) && f.GetValue(queue) == null)
 				f.SetValue(queue, Child(queue.rigRoot.gameObject, f.Name).transform);
 		root.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
-		Child(root, "pelvis").AddComponent<ColliderEventDispatcher>();
+		GameObject pelvis = Child(root, "pelvis");
+		pelvis.AddComponent<ColliderEventDispatcher>();
+		pelvis.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.3f);
 		return root;
 	}
 

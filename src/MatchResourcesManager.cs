@@ -144,11 +144,11 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// Deactivates the object and gives it back to its tag; a copy already given back is not queued twice.
+	/// Gives the object back to its tag, as it is (the callers go on using what they hand back: the ball's
+	/// position, the active poles); a copy already given back is not queued twice.
 	/// </summary>
 	public void ReleaseObject(GameObject obj) {
 		if (obj == null) return;
-		ManagedObject.SetActive(obj, false);
 		string id;
 		if (!owners.TryGetValue(obj, out id)) return;
 		TagPool pool = pools[id];
