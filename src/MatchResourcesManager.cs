@@ -114,7 +114,7 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// Lends an active copy of the tag, or null when the tag is not loaded or all its copies are out.
+	/// Lends an active copy of the tag (its only copy to every asker), or null when the tag is not loaded or all its copies are out.
 	/// </summary>
 	public GameObject GetObjectByID(string id) {
 		GameObject obj;
@@ -123,8 +123,13 @@ public class MatchResourcesManager {
 			return obj;
 		}
 		TagPool pool;
-		if (!pools.TryGetValue(id, out pool) || pool.free.Count == 0) {
+		if (!pools.TryGetValue(id, out pool)) {
 			return null;
+		}
+		// A tag's only copy (the ball) is shared: the components that keep it and the commands that look it up
+		// each get the same object.
+		if (pool.free.Count == 0) {
+			return pool.all.Count == 1 ? pool.all[0] : null;
 		}
 		obj = pool.free.Dequeue();
 		obj.transform.parent = null;
