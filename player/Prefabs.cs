@@ -146,6 +146,15 @@ public static class Prefabs
 		if (hide.Length <= 2 && page.gameObject.GetComponentInChildren<UIOptionSelector>(true) == null && System.Linq.Enumerable.Any(Calls(type), c => c.Item1.Name == "SetActive" && c.Item1.DeclaringType == typeof(GameObject)))
 			page.gameObject.SetActive(false);
 		Set(GetField(page, "atlasConf"), "atlasPackages", Atlases(page.gameObject, "Conf/Atlas/AtlasConf.json", contentId));
+		// The stamp's animation, on its page, plays a clip that shows the particles at its start and ends the stamp.
+		if (page is UIMenu.StampContent)
+		{
+			AnimationClip stamp = new AnimationClip { name = "stamp", length = 1f };
+			stamp.AddEvent(new AnimationEvent { functionName = "PlayParticle" });
+			stamp.AddEvent(new AnimationEvent { functionName = "AnimationFinished", time = stamp.length });
+			Set(page, "stampAnimation", page.gameObject.AddComponent<Animation>());
+			((Animation)GetField(page, "stampAnimation")).clip = stamp;
+		}
 		return page;
 	}
 
@@ -520,9 +529,10 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
-				// An item prefab ("...Prefab") and a widget are wired parts even where public; so are a page's own game
-				// objects and its scripts that other classes read.
+				// An item prefab ("...Prefab"), a widget, a collider and a tween are wired parts even where public; so are a
+				// page's own game objects and its scripts that other classes read.
 				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType)
+					|| typeof(Collider).IsAssignableFrom(f.FieldType) || typeof(UITweener).IsAssignableFrom(f.FieldType)
 					|| target is UIMenu.IMenuContent && (f.FieldType == typeof(GameObject) && f.DeclaringType != typeof(UIMenu.IMenuContent) || typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && ReadElsewhere().Contains(f));
 				object value = Blank(f.IsDefined(typeof(SerializeField), false) || item ? target as Component : null, f.FieldType, f.Name, depth);
 				Array parts = value as Array;
@@ -952,11 +962,14 @@ public static class Prefabs
 				if (conf.RootElement.TryGetProperty(Application.loadedLevelName, out ids))
 					foreach (JsonElement id in ids.EnumerateArray())
 						pages.Add(Page(uiRoot, PageClass(id.GetString()), id.GetString()));
-				// A page's 2D camera is the UI's camera, under UI Root (as NGUI's).
+				// The UI's camera, under UI Root, takes the touches (NGUI's UICamera); a page's 2D camera is that camera.
+				Camera camera = uiRoot.GetComponentInChildren<Camera>(true) ?? Child(uiRoot, "Camera").AddComponent<Camera>();
+				if (camera.GetComponent<UICamera>() == null)
+					camera.gameObject.AddComponent<UICamera>();
 				foreach (UIMenu.IMenuContent page in pages)
 					foreach (FieldInfo field in page.GetType().GetFields())
 						if (field.FieldType == typeof(Camera) && field.GetValue(page) == null)
-							field.SetValue(page, uiRoot.GetComponentInChildren<Camera>(true) ?? Child(uiRoot, "Camera").AddComponent<Camera>());
+							field.SetValue(page, camera);
 				Set(go.GetComponent<MenuContentInitializer>(), "menuContents", pages.ToArray());
 			}
 		}
@@ -970,8 +983,14 @@ public static class Prefabs
 			go.AddComponent<Camera>();
 			// The Game scene's camera holds its commentary shots (CommentaryCameraBehavior plays one of its clips),
 			// blank art.
+			// It stands behind the pitch's centre spot, looking down at it from the southern side (the still camera
+			// behaviours, whose moves do not ship, leave it there).
 			if (Application.loadedLevelName == "Game")
+			{
 				go.AddComponent<Animation>().AddClip(new AnimationClip { name = "commentary" }, "commentary");
+				go.transform.position = new Vector3(-12f, 8f, 0f);
+				go.transform.rotation = Quaternion.LookRotation(-go.transform.position);
+			}
 		}
 		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
 		if (go.name == "InputDirection")
@@ -1095,10 +1114,15 @@ public static class Prefabs
 			selector.centerComponent = Child(root, "center");
 			selector.circle_1 = Child(root, "circle_1");
 			selector.circle_2 = Child(root, "circle_2");
+			// Each part is drawn (blank art), as the selector shows and hides them.
+			foreach (GameObject part in new[] { selector.centerComponent, selector.circle_1, selector.circle_2 })
+				part.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = part.name };
 			return root;
 		}
 		root.AddComponent<Rigidbody>().mass = 0.43f;
 		root.AddComponent<SphereCollider>().radius = 0.11f;
+		// On the Ball layer, where the shot's touch looks for it (SphereTouchDetector).
+		root.layer = LayerMask.NameToLayer("Ball");
 		root.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "ball" };
 		root.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "ball" };
 		root.AddComponent<BallForcesSystem>();
@@ -1147,7 +1171,7 @@ public static class Prefabs
 		conf.targetWaist = Child(root, "waist").transform;
 		conf.targetHead = Child(root, "headTarget").transform;
 		// Its motion, as the editor's rig: the animation player, the queue with the rig's bones, the path finder with
-		// its run, and the pelvis collider whose events the AI listens to.
+		// its run, and the pelvis collider (a box) whose events the AI listens to.
 		root.AddComponent<SoccerPlayerAnimation>();
 		AnimationQueue queue = root.AddComponent<AnimationQueue>();
 		queue.rigRoot = Child(root, "rig").transform;
@@ -1155,7 +1179,9 @@ public static class Prefabs
 			if (f.FieldType == typeof(Transform) && f.GetValue(queue) == null)
 				f.SetValue(queue, Child(queue.rigRoot.gameObject, f.Name).transform);
 		root.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
-		Child(root, "pelvis").AddComponent<ColliderEventDispatcher>();
+		GameObject pelvis = Child(root, "pelvis");
+		pelvis.AddComponent<ColliderEventDispatcher>();
+		pelvis.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.3f);
 		return root;
 	}
 

@@ -114,7 +114,7 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// Lends an active copy of the tag, or null when the tag is not loaded or all its copies are out.
+	/// Lends an active copy of the tag (its only copy to every asker), or null when the tag is not loaded or all its copies are out.
 	/// </summary>
 	public GameObject GetObjectByID(string id) {
 		GameObject obj;
@@ -123,8 +123,13 @@ public class MatchResourcesManager {
 			return obj;
 		}
 		TagPool pool;
-		if (!pools.TryGetValue(id, out pool) || pool.free.Count == 0) {
+		if (!pools.TryGetValue(id, out pool)) {
 			return null;
+		}
+		// A tag's only copy (the ball) is shared: the components that keep it and the commands that look it up
+		// each get the same object.
+		if (pool.free.Count == 0) {
+			return pool.all.Count == 1 ? pool.all[0] : null;
 		}
 		obj = pool.free.Dequeue();
 		obj.transform.parent = null;
@@ -144,11 +149,11 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// Deactivates the object and gives it back to its tag; a copy already given back is not queued twice.
+	/// Gives the object back to its tag, as it is (the callers go on using what they hand back: the ball's
+	/// position, the active poles); a copy already given back is not queued twice.
 	/// </summary>
 	public void ReleaseObject(GameObject obj) {
 		if (obj == null) return;
-		ManagedObject.SetActive(obj, false);
 		string id;
 		if (!owners.TryGetValue(obj, out id)) return;
 		TagPool pool = pools[id];
