@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using FootballManagement;
 using UnityEngine.StandIn;
@@ -12,7 +11,7 @@ public class ManagementTests
 
 	// A new career as the boot and the new game page make it: NewGame, the data tracker started (as
 	// AppInitializer does), the main player's personal data completed.
-	static ManagementDataManager StartCareer()
+	internal static ManagementDataManager StartCareer()
 	{
 		ManagementGameInitializer.NewGame(0);
 		if (!trackerStarted)
@@ -28,7 +27,7 @@ public class ManagementTests
 		return data;
 	}
 
-	static Team ItalianClub(ManagementDataManager data, string id)
+	internal static Team ItalianClub(ManagementDataManager data, string id)
 	{
 		return data.GetTeamById(new TeamId(id.GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset);
 	}
@@ -122,16 +121,7 @@ public class ManagementTests
 		Player savedPlayer = data.MainPlayer;
 
 		SaveManager.SaveAllImmediate();
-		ProcessStartInfo start = new ProcessStartInfo("dotnet", "player.dll 300") { WorkingDirectory = AppContext.BaseDirectory,
-			RedirectStandardInput = true, RedirectStandardOutput = true };
-		start.Environment["UNITY_STANDIN_DATA"] = Host.DataPath;
-		using (Process player = Process.Start(start))
-		{
-			player.StandardInput.Close();
-			string log = player.StandardOutput.ReadToEnd();
-			player.WaitForExit();
-			Assert.True(player.ExitCode == 0, log);
-		}
+		PlayingTests.Play(Host.DataPath, "");
 		DataScopeTracker.Instance.Reset();
 		MatchPlayer.GetInstance().Reset();
 		ManagementGameInitializer.ClearAllSaversItems();

@@ -1,0 +1,128 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using FootballManagement;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// The jobs as a user plays them from the start: the player, a process of its own, boots to the main menu on a data
+// folder and takes the session's typed commands on its standard input (README, "Playing: typed commands").
+public class PlayingTests
+{
+	// The player's output after it has played the session on the data folder; it exits with 0 (no script threw).
+	internal static string Play(string dataFolder, string session)
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "player.dll 300") { WorkingDirectory = AppContext.BaseDirectory,
+			RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.Environment["UNITY_STANDIN_DATA"] = dataFolder;
+		using (Process player = Process.Start(start))
+		{
+			player.StandardInput.Write(session);
+			player.StandardInput.Close();
+			string log = player.StandardOutput.ReadToEnd();
+			player.WaitForExit();
+			Assert.True(player.ExitCode == 0, log);
+			return log;
+		}
+	}
+
+	// The session played on a career with a club, saved as the game saves it, whose intro tutorial is done (the
+	// pref that the tutorial's end sets).
+	static string PlayCareerAfterTheIntro(string session)
+	{
+		ManagementDataManager data = ManagementTests.StartCareer();
+		MainPlayerGeneration.MainPlayerFirstContract(ManagementTests.ItalianClub(data, "ITA_1"));
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		SaveManager.SaveAllImmediate();
+		PlayerPrefs.SetInt("storyline_tutorial_intro", 3);
+		PlayerPrefs.Save();
+		try
+		{
+			return Play(Host.DataPath, session);
+		}
+		finally
+		{
+			PlayerPrefs.DeleteKey("storyline_tutorial_intro");
+		}
+	}
+
+	// A new game on a fresh data folder: name, nation, height, the welcome story; the career menu's status bar shows him.
+	[Fact]
+	public void NewGameEndsOnTheCareerMenuWithItsPlayer()
+	{
+		string log = Play(Path.Combine(Host.DataPath, "newgame-" + Guid.NewGuid().ToString("N")), @"
+press MainMenuContent OnButtonNewGamePressed
+set PageNewGameContent/setName Marco
+set PageNewGameContent/setLastName Rossi
+press PageNewGameContent OnNextButtonPressed
+press PageNewGameContent/nationSelectedField OnElemSelected PageNewGameContent/nationSelectedField/elemPrefab/grid/SUI
+press PageNewGameContent OnNationsGridValueChange
+press PageNewGameContent OnNextButtonPressed
+press PageNewGameContent OnNextButtonPressed
+press PageNewGameContent OnNextButtonPressed
+press PopupEventStory NextPressed
+press PopupEventStory OkPressed
+show
+");
+		Assert.Contains("states: intro -> loading_main_menu -> pre_main_menu -> main_menu -> new_game_menu -> new_game_menu_init -> game_menu", log);
+		Assert.Contains("label StatBarContent/statBarManager/playerName: MARCO", log);
+		Assert.Contains("label StatBarContent/statBarManager/playerSurname: ROSSI", log);
+	}
+
+	// A personal trainer's training from the training page, left alone to its end recap (failed), whose exit
+	// returns to the career menu.
+	[Fact]
+	public void TrainingPlaysToItsRecapAndBackToTheCareerMenu()
+	{
+		string log = PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 4
+press PageTrainingContent OnBonusStageStart PersonalTrainer
+frames 900
+press PopupEventTrainTutorial OkPressed
+frames 3600
+show
+press PageEndTrainRecapContent OnExitButton PageEndTrainRecapContent
+frames 900
+show
+");
+		Assert.Contains("game_menu -> loading_game_mode -> train_start -> train_running -> action -> train_running -> train_end -> loading_game_menu -> game_menu_init -> game_menu", log);
+		Assert.Contains("label PageEndTrainRecapContent/titleLabel: ENDTRAINFAILURE", log);
+	}
+
+	// The next league match from the match selector, through both halves, the end page, the reward and the day's
+	// results, back to the career menu; the day's results hold the final score.
+	[Fact]
+	public void LeagueMatchPlaysToTheDayResultsAndBackToTheCareerMenu()
+	{
+		string log = PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press PageContinueMenuStadiumContent OnPlaySinglePlayer
+press PageMatchSelectorContent/matchEventManager/parentGO/NormalEvent(Clone) OnPressed
+press PageMatchSelectorContent OnPlayPressed
+press PopupSkill YesPressed PopupSkill
+frames 300
+press PageMatchStartContent OnPlay PageMatchStartContent
+frames 20000
+press BreakContent OnButtonContinuePressed
+frames 20000
+show
+press PageMatchEndContent OnEndPressed
+frames 300
+show
+press RewardContent OnButtonContinuePressed
+frames 600
+show
+press PageEndDayRecapGameContent OnSecondButton PageEndDayRecapGameContent
+frames 900
+");
+		Assert.Contains("game_menu -> loading_game_mode -> match_start -> commentary", log);
+		Assert.Contains("match_end -> match_reward -> loading_game_menu -> game_menu_init -> game_menu", log);
+		Assert.Contains("label RewardContent/labelMatchResult: MATCH", log);
+		GroupCollection score = Regex.Match(log, @"scoreLabelHome: (\d+)\n.*scoreLabelAway: (\d+)").Groups;
+		Assert.Contains("goalsHomeTeam: " + score[1].Value + "\n", log);
+		Assert.Contains("goalsAwayTeam: " + score[2].Value + "\n", log);
+	}
+}
