@@ -93,7 +93,8 @@ show
 	}
 
 	// The next league match from the match selector, through both halves, the end page, the reward and the day's
-	// results, back to the career menu; the day's results hold the final score.
+	// results, back to the career menu (which a life event's popup may hold in game_menu_init, as the newspaper after
+	// a lost match does); the day's results hold the final score.
 	[Fact]
 	public void LeagueMatchPlaysToTheDayResultsAndBackToTheCareerMenu()
 	{
@@ -119,7 +120,7 @@ press PageEndDayRecapGameContent OnSecondButton PageEndDayRecapGameContent
 frames 900
 ");
 		Assert.Contains("game_menu -> loading_game_mode -> match_start -> commentary", log);
-		Assert.Contains("match_end -> match_reward -> loading_game_menu -> game_menu_init -> game_menu", log);
+		Assert.Contains("match_end -> match_reward -> loading_game_menu -> game_menu_init", log);
 		Assert.Contains("label RewardContent/labelMatchResult: MATCH", log);
 		GroupCollection score = Regex.Match(log, @"scoreLabelHome: (\d+)\n.*scoreLabelAway: (\d+)").Groups;
 		Assert.Contains("goalsHomeTeam: " + score[1].Value + "\n", log);
