@@ -41,13 +41,16 @@ public static class Prefabs
 		bool isMenu = menus.TryGetValue(path, out contents);
 		bool isStadium = path.StartsWith(StaticConf.Stadiums.StadiumPrefabFolder);
 		bool isBall = path.StartsWith("Balls/");
-		// An action's schema (where its players and areas stand, editor data) is blank: no areas.
-		if (path.StartsWith("Schema/") && type == typeof(SchemaReference))
+		// An action's schema (where its players and areas stand, editor data) is blank, no areas, unless Resources/ holds it.
+		if (path.StartsWith("Schema/") && type == typeof(SchemaReference) && !File.Exists(Path.Combine(Host.ResourcesPath, path + ".json")))
 		{
 			SchemaReference schema = ScriptableObject.CreateInstance<SchemaReference>();
 			Fill(schema, 1);
 			return schema;
 		}
+		// The tackle QTE's templates (TackleQTE batch): the colliders that it sets on the opponent's legs, and the hit's particle.
+		if (path.StartsWith("TackleQTE/") && type.IsAssignableFrom(typeof(GameObject)))
+			return built.TryGetValue(path, out GameObject part) && part != null ? part : built[path] = TackleQtePart(name);
 		if (path == "Commentary/CommentaryItem" && type.IsAssignableFrom(typeof(GameObject)))
 			return built.TryGetValue(path, out GameObject item) && item != null ? item : built[path] = CommentaryItem();
 		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
@@ -1043,18 +1046,41 @@ public static class Prefabs
 		if (root.name == "BallSelector")
 		{
 			BallSelectorController selector = root.AddComponent<BallSelectorController>();
-			selector.centerComponent = Child(root, "center");
-			selector.circle_1 = Child(root, "circle_1");
-			selector.circle_2 = Child(root, "circle_2");
+			// Its centre and circles are drawn (blank renderers), shown and hidden as it opens and closes.
+			Func<string, GameObject> drawn = part => Child(root, part).AddComponent<MeshRenderer>().gameObject;
+			selector.centerComponent = drawn("center");
+			selector.circle_1 = drawn("circle_1");
+			selector.circle_2 = drawn("circle_2");
 			return root;
 		}
-		root.AddComponent<Rigidbody>().mass = 0.43f;
-		root.AddComponent<SphereCollider>().radius = 0.11f;
-		root.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "ball" };
-		root.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "ball" };
-		root.AddComponent<BallForcesSystem>();
+		// The tackle QTE's ball: its clip's holder ("Animation") moves the shaded ball ("Ball_Animated") that the user taps.
+		if (root.name == "BallTackleQTE")
+		{
+			GameObject holder = Child(root, "Animation");
+			holder.AddComponent<Animation>();
+			Football(Child(holder, "Ball_Animated")).AddComponent<MeshShading>();
+			return root;
+		}
+		Football(root).AddComponent<BallForcesSystem>();
 		root.AddComponent<BallPrediction>();
 		return root;
+	}
+
+	static GameObject Football(GameObject ball)
+	{
+		ball.AddComponent<Rigidbody>().mass = 0.43f;
+		ball.AddComponent<SphereCollider>().radius = 0.11f;
+		ball.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "ball" };
+		ball.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "ball" };
+		return ball;
+	}
+
+	static GameObject TackleQtePart(string name)
+	{
+		GameObject part = Host.NewPrefab(name);
+		if (name.EndsWith("Collider"))
+			part.AddComponent<CapsuleCollider>().isTrigger = true;
+		return part;
 	}
 
 	// The commentary's line that the TagBag pools: a CommentaryItem with its widgets (team backgrounds, icon, text,

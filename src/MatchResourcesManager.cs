@@ -144,11 +144,11 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// Deactivates the object and gives it back to its tag; a copy already given back is not queued twice.
+	/// Gives the object back to its tag, as it stands (the clean commands deactivate what a schema placed); a copy
+	/// already given back is not queued twice.
 	/// </summary>
 	public void ReleaseObject(GameObject obj) {
 		if (obj == null) return;
-		ManagedObject.SetActive(obj, false);
 		string id;
 		if (!owners.TryGetValue(obj, out id)) return;
 		TagPool pool = pools[id];
@@ -175,14 +175,14 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// The copies of the tag that are lent out and active.
+	/// The copies of the tag that are active (placed on the pitch), lent out or given back.
 	/// </summary>
 	public List<GameObject> GetActiveObjectsByTag(string id) {
 		List<GameObject> active = new List<GameObject>();
 		TagPool pool;
 		if (!pools.TryGetValue(id, out pool)) return active;
 		for (int i = 0; i < pool.all.Count; i++) {
-			if (pool.all[i].activeSelf && !pool.free.Contains(pool.all[i])) {
+			if (pool.all[i].activeSelf) {
 				active.Add(pool.all[i]);
 			}
 		}
