@@ -1132,7 +1132,7 @@ public static class Prefabs
 			if (f.FieldType == typeof(Transform) && f.GetValue(queue) == null)
 				f.SetValue(queue, Child(queue.rigRoot.gameObject, f.Name).transform);
 		root.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
-		Child(root, "pelvis").AddComponent<ColliderEventDispatcher>();
+		Child(root, "pelvis").AddComponent<ColliderEventDispatcher>().gameObject.AddComponent<CapsuleCollider>();
 		return root;
 	}
 
