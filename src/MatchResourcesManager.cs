@@ -149,8 +149,9 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// Gives the object back to its tag, as it is (the callers go on using what they hand back: the ball's
-	/// position, the active poles); a copy already given back is not queued twice.
+	/// Gives the object back to its tag, as it stands (the callers go on using what they hand back: the ball's
+	/// position, the active poles; the clean commands deactivate what a schema placed); a copy already given back is
+	/// not queued twice.
 	/// </summary>
 	public void ReleaseObject(GameObject obj) {
 		if (obj == null) return;
@@ -180,14 +181,14 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// The copies of the tag that are lent out and active.
+	/// The copies of the tag that are active (placed on the pitch), lent out or given back.
 	/// </summary>
 	public List<GameObject> GetActiveObjectsByTag(string id) {
 		List<GameObject> active = new List<GameObject>();
 		TagPool pool;
 		if (!pools.TryGetValue(id, out pool)) return active;
 		for (int i = 0; i < pool.all.Count; i++) {
-			if (pool.all[i].activeSelf && !pool.free.Contains(pool.all[i])) {
+			if (pool.all[i].activeSelf) {
 				active.Add(pool.all[i]);
 			}
 		}
