@@ -27,7 +27,8 @@ public static class Prefabs
 
 	public static UnityEngine.Object Provide(string path, Type type)
 	{
-		// Art (materials, meshes, textures, animation clips) is not written: each one asked for is a blank placeholder of its name.
+		// Art (materials, meshes, textures, animation clips) is not written: each one asked for is a blank placeholder of its name
+		// (a clip that Resources/ holds as JSON, its events, is read from there).
 		string name = path.Substring(path.LastIndexOf('/') + 1);
 		if (type == typeof(Material))
 			return new Material((Shader)null) { name = name };
@@ -35,7 +36,7 @@ public static class Prefabs
 			return new Mesh { name = name };
 		if (type == typeof(Texture2D) || type == typeof(Texture))
 			return new Texture2D(1, 1) { name = name };
-		if (type == typeof(AnimationClip))
+		if (type == typeof(AnimationClip) && !File.Exists(Path.Combine(Host.ResourcesPath, path + ".json")))
 			return new AnimationClip { name = name };
 		List<string> contents;
 		bool isMenu = menus.TryGetValue(path, out contents);
@@ -1206,6 +1207,9 @@ public static class Prefabs
 		GameObject pelvis = Child(root, "pelvis");
 		pelvis.AddComponent<ColliderEventDispatcher>();
 		pelvis.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.3f);
+		// The bones that the QTE clips move: the pelvis joint, and the target that the ball is held at.
+		Child(root, "jt_pelvis");
+		Child(root, "target");
 		return root;
 	}
 

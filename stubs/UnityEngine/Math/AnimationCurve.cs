@@ -7,10 +7,10 @@ namespace UnityEngine
 	[Serializable]
 	public struct Keyframe
 	{
-		float m_Time;
-		float m_Value;
-		float m_InTangent;
-		float m_OutTangent;
+		[SerializeField] float m_Time;
+		[SerializeField] float m_Value;
+		[SerializeField] float m_InTangent;
+		[SerializeField] float m_OutTangent;
 
 		public Keyframe(float time, float value)
 		{
@@ -37,7 +37,7 @@ namespace UnityEngine
 	[Serializable]
 	public class AnimationCurve
 	{
-		readonly List<Keyframe> m_Keys = new List<Keyframe>();
+		[SerializeField] readonly List<Keyframe> m_Keys = new List<Keyframe>();
 
 		public AnimationCurve()
 		{

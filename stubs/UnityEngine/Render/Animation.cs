@@ -38,7 +38,7 @@ namespace UnityEngine
 			public AnimationCurve curve;
 		}
 
-		readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+		[SerializeField] readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
 		readonly List<Curve> m_Curves = new List<Curve>();
 
 		public float length;
