@@ -180,14 +180,14 @@ public class MatchResourcesManager {
 	}
 
 	/// <summary>
-	/// The copies of the tag that are lent out and active.
+	/// The copies of the tag that are active (placed on the pitch), lent out or given back.
 	/// </summary>
 	public List<GameObject> GetActiveObjectsByTag(string id) {
 		List<GameObject> active = new List<GameObject>();
 		TagPool pool;
 		if (!pools.TryGetValue(id, out pool)) return active;
 		for (int i = 0; i < pool.all.Count; i++) {
-			if (pool.all[i].activeSelf && !pool.free.Contains(pool.all[i])) {
+			if (pool.all[i].activeSelf) {
 				active.Add(pool.all[i]);
 			}
 		}
