@@ -1167,8 +1167,10 @@ public static class Prefabs
 	static GameObject Footballer(string name)
 	{
 		GameObject root = Host.NewPrefab(name);
-		// The rig's clips play on its Animation (no clip ships).
-		root.AddComponent<Animation>();
+		// The rig's clips play on its Animation (blank art: the motion and contacts that the code reads).
+		Animation clips = root.AddComponent<Animation>();
+		foreach (AnimationClip clip in RigClips())
+			clips.AddClip(clip, clip.name);
 		PlayerConfiguration conf = root.AddComponent<PlayerConfiguration>();
 		PlayerRenderersCtrl renderers = root.AddComponent<PlayerRenderersCtrl>();
 		Set(conf, "playerRenderersCtrl", renderers);
@@ -1207,6 +1209,32 @@ public static class Prefabs
 		pelvis.AddComponent<ColliderEventDispatcher>();
 		pelvis.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.3f);
 		return root;
+	}
+
+	// The footballer rig's clips: a run and the sidesteps that PathFinder names, and a kick off each foot whose contact
+	// is 0.7 m ahead at 0.4 s. The mover (rig/mover) carries a clip's root movement; a clip that ends in a contact
+	// holds in the target (rig/target) the contact point and in its scale the contact frame (at 120 frames a second)
+	// and the contact type (1, a kick), from which AnimationQueue adds the clip's contact event (TouchBall).
+	public static AnimationClip[] RigClips()
+	{
+		return new[] {
+			RigClip("LodA_Run_RL", 0.3f, new Vector3(0f, 0f, 2.1f)), RigClip("LodA_Run_LR", 0.3f, new Vector3(0f, 0f, 2.1f)),
+			RigClip("LodA_SideMovement_RL", 0.3f, new Vector3(-0.5f, 0f, 0f)), RigClip("LodA_SideMovement_LR", 0.3f, new Vector3(0.5f, 0f, 0f)),
+			RigClip("LodA_KickT1C01_LL", 0.8f, new Vector3(0f, 0f, 0.6f), 0.4f, new Vector3(0.15f, 0.11f, 0.7f)),
+			RigClip("LodA_KickT1C01_RR", 0.8f, new Vector3(0f, 0f, 0.6f), 0.4f, new Vector3(-0.15f, 0.11f, 0.7f)) };
+	}
+
+	static AnimationClip RigClip(string name, float length, Vector3 move, float contactTime = 0f, Vector3 contact = default(Vector3))
+	{
+		AnimationClip clip = new AnimationClip { name = name };
+		clip.SetCurve("rig/mover", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, length, move.x));
+		clip.SetCurve("rig/mover", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0f, 0f, length, move.z));
+		if (contactTime > 0f)
+		{
+			foreach (var value in new[] { ("localPosition.x", contact.x), ("localPosition.y", contact.y), ("localPosition.z", contact.z), ("localScale.x", contactTime * 120f), ("localScale.y", 1f) })
+				clip.SetCurve("rig/target", typeof(Transform), value.Item1, AnimationCurve.Linear(0f, value.Item2, length, value.Item2));
+		}
+		return clip;
 	}
 
 	// A skinned part with a blank mesh and material; a blend-shaped part also has its Blendshaper and LOD.

@@ -65,6 +65,10 @@ public class SoccerPlayerAnimation : MonoBehaviour
 
 	private AnimationQueue animationQueue;
 	private Action nextAction = Action.NONE;
+	// The action and point that the path was last planned for: a config written since (the kicker's, the keeper's:
+	// no state of theirs chases the point) is played as the timeline plays, its target action at once.
+	private Action configuredAction = Action.NONE;
+	private Vector3 configuredPoint;
 	private bool timelineRunning;
 	private float timeline;
 
@@ -158,6 +162,14 @@ public class SoccerPlayerAnimation : MonoBehaviour
 		{
 			return;
 		}
+		if (config.action != configuredAction || config.interestPoint != configuredPoint)
+		{
+			DynamicConfiguration();
+			if (config.action != Action.NONE)
+			{
+				DoTargetAction();
+			}
+		}
 		SetTimeline(Mathf.Min(timeline + deltaTime, PathLength()));
 		if (timeline >= PathLength() && nextAction != Action.NONE)
 		{
@@ -194,6 +206,8 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	public void DynamicConfiguration()
 	{
 		nextAction = Action.NONE;
+		configuredAction = config.action;
+		configuredPoint = config.interestPoint;
 		currentAction = config.action == Action.NONE ? Action.RUN : currentAction;
 		string target = TargetAnimation(config.action);
 		if (pathFinder == null || target == null)
@@ -249,7 +263,7 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	public void DoNowAction(Action action)
 	{
 		currentAction = action;
-		config.action = action;
+		config.action = configuredAction = action;
 		if (animationQueue != null)
 		{
 			animationQueue.CutNow(true, transform);
@@ -289,7 +303,7 @@ public class SoccerPlayerAnimation : MonoBehaviour
 
 	public void ReplaceTargetAction(Action action)
 	{
-		config.action = action;
+		config.action = configuredAction = action;
 		DoTargetAction();
 	}
 

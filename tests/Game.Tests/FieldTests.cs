@@ -46,35 +46,15 @@ public class FieldTests : System.IDisposable
 		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 	}
 
-	// A clip of the player's rig (the model's art): the mover carries its root movement; a clip
-	// that ends in a contact holds the contact point in the target, and in the target's scale the
-	// contact frame (at 120 frames a second), the contact type and the action after it.
-	static AnimationClip Clip(string name, float length, Vector3 move, float contactTime = 0f, Vector3 contact = default(Vector3))
-	{
-		AnimationClip clip = new AnimationClip { name = name };
-		clip.SetCurve("rig/mover", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, length, move.x));
-		clip.SetCurve("rig/mover", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0f, 0f, length, move.z));
-		if (contactTime > 0f)
-		{
-			foreach (var value in new[] { ("localPosition.x", contact.x), ("localPosition.y", contact.y), ("localPosition.z", contact.z), ("localScale.x", contactTime * 120f), ("localScale.y", 1f) })
-				clip.SetCurve("rig/target", typeof(Transform), value.Item1, AnimationCurve.Linear(0f, value.Item2, length, value.Item2));
-		}
-		return clip;
-	}
-
-	// A player prefab: the rig with its clips (a run, the sidesteps PathFinder names and a kick
-	// whose contact is 0.7 m ahead at 0.4 s), the path finder's run, renderers and the pelvis
+	// A player prefab: the rig with the footballer's clips (Prefabs.RigClips: a run, the sidesteps
+	// PathFinder names and a kick whose contact is 0.7 m ahead at 0.4 s), the path finder's run, renderers and the pelvis
 	// collider.
 	static GameObject Body()
 	{
 		GameObject body = new GameObject("body");
 		body.AddComponent<SoccerPlayerAnimation>();
 		Animation clips = body.AddComponent<Animation>();
-		foreach (AnimationClip clip in new[] {
-			Clip("LodA_Run_RL", 0.3f, new Vector3(0f, 0f, 2.1f)), Clip("LodA_Run_LR", 0.3f, new Vector3(0f, 0f, 2.1f)),
-			Clip("LodA_SideMovement_RL", 0.3f, new Vector3(-0.5f, 0f, 0f)), Clip("LodA_SideMovement_LR", 0.3f, new Vector3(0.5f, 0f, 0f)),
-			Clip("LodA_KickT1C01_LL", 0.8f, new Vector3(0f, 0f, 0.6f), 0.4f, new Vector3(0.15f, 0.11f, 0.7f)),
-			Clip("LodA_KickT1C01_RR", 0.8f, new Vector3(0f, 0f, 0.6f), 0.4f, new Vector3(-0.15f, 0.11f, 0.7f)) })
+		foreach (AnimationClip clip in Prefabs.RigClips())
 			clips.AddClip(clip, clip.name);
 		AnimationQueue queue = body.AddComponent<AnimationQueue>();
 		queue.rigRoot = new GameObject("rig").transform;
