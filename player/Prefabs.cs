@@ -1006,6 +1006,9 @@ public static class Prefabs
 			Set(blend, "meshEnd", new Mesh { name = "arrowEnd" });
 			Set(blend, "material", new Material((Shader)null));
 			Set(go.GetComponent<InputDirectionViewer>(), "directionViewer", arrow);
+			// The scene's drag sensibility: the arrow grows as far as the finger drags on the pitch, to its 7 m (at the
+			// script's 0.1 a full shot took a 67 m drag).
+			Set(go.GetComponent<InputDirectionViewer>(), "sensibility", 1f);
 		}
 		if (go.name == "SoccerPlayingField")
 			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
@@ -1132,8 +1135,10 @@ public static class Prefabs
 		}
 		// On the Ball layer, where the shot's touch looks for it (SphereTouchDetector).
 		root.layer = LayerMask.NameToLayer("Ball");
-		Football(root).AddComponent<BallForcesSystem>();
-		root.AddComponent<BallPrediction>();
+		// Its prefab settings: a bounce scales the spin by a factor and divides it back (0 made the ball NaN), and the
+		// prediction runs the shot's flight for 400 frames (the script's 10 ended it a third of a second out).
+		Football(root).AddComponent<BallForcesSystem>().onCollisionSpinAdjFactor = 1f;
+		root.AddComponent<BallPrediction>().maxFramePredict = 400;
 		return root;
 	}
 

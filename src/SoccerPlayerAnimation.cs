@@ -66,7 +66,8 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	private AnimationQueue animationQueue;
 	private Action nextAction = Action.NONE;
 	// The action and point that the path was last planned for: a config written since (the kicker's, the keeper's:
-	// no state of theirs chases the point) is played as the timeline plays, its target action at once.
+	// no state of theirs chases the point) is played as the timeline plays: its target action's clip from its start,
+	// where the rig holds it; a stopped timeline plays the config again when it starts.
 	private Action configuredAction = Action.NONE;
 	private Vector3 configuredPoint;
 	private bool timelineRunning;
@@ -114,6 +115,7 @@ public class SoccerPlayerAnimation : MonoBehaviour
 	public void StopTimeline()
 	{
 		timelineRunning = false;
+		configuredAction = Action.NONE;
 		if (animationQueue != null)
 		{
 			animationQueue.Stop();
@@ -165,9 +167,10 @@ public class SoccerPlayerAnimation : MonoBehaviour
 		if (config.action != configuredAction || config.interestPoint != configuredPoint)
 		{
 			DynamicConfiguration();
-			if (config.action != Action.NONE)
+			if (TargetAnimation(config.action) != null)
 			{
 				DoTargetAction();
+				SetTimeline(0f);
 			}
 		}
 		SetTimeline(Mathf.Min(timeline + deltaTime, PathLength()));
