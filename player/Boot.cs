@@ -199,7 +199,7 @@ public sealed class Boot : IObserver<int>
 	}
 
 	// The scene's root objects, inactive, with their scripts and serialized fields in place.
-	List<GameObject> BuildRoots(string scene)
+	public List<GameObject> BuildRoots(string scene)
 	{
 		List<GameObject> built = new List<GameObject>();
 		string[][] roots;

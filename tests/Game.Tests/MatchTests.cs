@@ -38,7 +38,7 @@ public class MatchTests
 		ManagementScheduler.HandleDataOnPrePlayMatch();
 		Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
 
-		// The footballers and the action monitor of the scene, as the boot loads and the scene holds them.
+		// The footballers, as the boot loads them.
 		Host.AssetProvider = Prefabs.Provide;
 		Schema.TagBag tags = new GameObject("TagBag").AddComponent<Schema.TagBag>();
 		tags.Load();
@@ -46,23 +46,22 @@ public class MatchTests
 		MatchResourcesManager.Instance.FlushGroup("field");
 		MatchResourcesManager.Instance.SetTagBag(tags);
 		MatchResourcesManager.Instance.LoadAll();
-		// The registry as a new scene finds it: the last scene's configurator emptied it when it went.
+		// The player's Game scene (Boot's table) as a new scene finds the registry (the last scene's configurator emptied it
+		// when it went): its configurator and the objects that the steps use wake, the others on the mode's loading (not run).
 		GameplayComponents.Instance.RemoveAll();
-		GameplayComponents.Instance.AddComponent(StaticConf.GameComponentsID.ActionMonitor, new GameObject("monitor").AddComponent<ActionMonitor>().gameObject);
-		GameSetupComponents scene = new GameSetupComponents();
-		scene.actionController = new GameObject("actions").AddComponent<ActionController>();
-		scene.gamePluginMatchTiming = new GameObject("timing").AddComponent<GamePluginMatchTiming>();
-		scene.endMatchWatcher = new GameObject("end").AddComponent<EndMatchWatcher>();
+		List<GameObject> roots = new Boot(line => { }).BuildRoots("Game");
+		foreach (GameObject root in roots)
+			root.SetActive(Array.IndexOf(new[] { "GameComponentsConfigurator", "ActionMonitor", "ActionController", "MatchTiming", "EndMatchWatcher" }, root.name) >= 0);
+		GameSetupComponents scene = roots.Find(root => root.name == "GameInitializer").GetComponent<GameInitializer>().setupComponents;
 		// The match data as MatchDataSetup has the single player match mode make it.
 		GameSetupData setup = new GameSetupData();
 		setup.matchData = DbToSimConverter.ConvertManagementData(MatchPlayer.GetInstance().ActiveMatchInPlay);
 		GameplayComponents.Instance.AddComponent(StaticConf.GameComponentsID.MatchData, setup.matchData);
 		GameSetup steps = new GameSetup(setup, scene);
-		foreach (int step in new[] { SimulatorSetup.ID, PlayersInMatchSetup.ID })
+		foreach (int step in new[] { SimulatorSetup.ID, PlayersInMatchSetup.ID, ActionControllerSetup.ID })
 			steps.RegisterSetupComponent(Factories.SetupSequence.GetFactory().New(step));
 		SimulatorConfiguration.Instance.Load();
 		steps.InitAll();
-		scene.actionController.AddAction(StaticConf.ActionHandlers.ActionCPU, ActionCPU.Create());
 		// The coach's command sends the main player to the bench: the CPU plays the whole match.
 		new DeactivatePlayerCommand(setup.simulator, new GameLogic.InGameEnergy(), setup.matchData.GetLocalHumanPlayer().ID).Execute();
 		// The commentary engine as CommentaryEngineSetup makes it, the stream read here.
@@ -87,8 +86,9 @@ public class MatchTests
 			controller.Update();
 			Host.Frame();
 		}
-		// Nothing of the match is left to other tests: the footballers, the career's saves.
+		// Nothing of the match is left to other tests: the footballers, the scene, the career's saves.
 		MatchResourcesManager.Instance.FlushGroup("");
+		Host.Reset();
 		Host.AssetProvider = null;
 		ManagementGameInitializer.DeleteAllSaves(0);
 
