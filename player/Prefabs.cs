@@ -810,7 +810,10 @@ public static class Prefabs
 			{
 				foreach (Type item in Gets(type, "AddElem").Concat(Gets(owner.GetType(), "AddElem")).Distinct())
 				{
-					Fill(((GameObject)GetField(part, "elemPrefab")).AddComponent(item), depth - 1);
+					// One of each: the item prefab may hold it already, from its owner's own code.
+					GameObject elem = (GameObject)GetField(part, "elemPrefab");
+					if (elem.GetComponent(item) == null)
+						Fill(elem.AddComponent(item), depth - 1);
 					foreach (Type parent in Gets(item, "get_parent"))
 						((Component)GetField(part, "grid")).gameObject.AddComponent(parent);
 				}

@@ -35,7 +35,6 @@ public class CareerTests : System.IDisposable
 	{
 		ManagementGameInitializer.NewGame(0);
 		Dispose();
-		MenusTests.Reset();
 		// The footballers that the page dresses, in the pool as the first scene's TagBag fills it, with their looks
 		// loaded as the loading_main_menu state loads them.
 		Host.AssetProvider = Prefabs.Provide;
@@ -55,9 +54,7 @@ public class CareerTests : System.IDisposable
 		PlayerManager.Instance.Hair.PreloadHair(null);
 		Assert.True(Host.RunUntil(() => FootballResourceManager.Instance.Contains(new HairSetLoaderParam()), 60));
 
-		PageNewGameContent prefab = MenusTests.Page<PageNewGameContent>(StaticConf.Game.MenuSubsistem.subsistemNewGame);
-
-		PageNewGameContent page = Open(prefab, "PageNewGameContent");
+		PageNewGameContent page = Open<PageNewGameContent>("PageNewGameContent");
 		Host.Frame();
 		Assert.Null(Host.LastException);
 		UIInput.current = new GameObject("input").AddComponent<UIInput>();
@@ -75,11 +72,10 @@ public class CareerTests : System.IDisposable
 		Assert.Equal(new WeekOfYear() { year = 1, week = 1 }, ManagementDataManager.GetInstance().selectedGame.CurrentCalendarTime);
 	}
 
-	// A page of the career menus (its prefab filled with blank widgets as the editor holds it), opened in the menu
-	// scene by its content id.
-	static T Open<T>(T prefab, string id) where T : IMenuContent
+	// A page of the career menus (of the player's prefab, as the program shows it), opened in the menu scene by its
+	// content id.
+	static T Open<T>(string id) where T : IMenuContent
 	{
-		Prefabs.Fill(prefab, 3);
 		MenusTests.LoadMenuScene();
 		UIController.Menu.ShowContentsPushUndoAndHideAll(id.GetHashCode());
 		return UIController.Menu.GetMenuContent<T>(id.GetHashCode());
@@ -98,17 +94,8 @@ public class CareerTests : System.IDisposable
 		ManagementGameInitializer.NewGame(0);
 		Team club = Club("ITA_1");
 		MainPlayerGeneration.MainPlayerFirstContract(club);
-		MenusTests.Reset();
-		PageYourContractContent prefab = MenusTests.Built<PageYourContractContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
-		UIContract contract = MenusTests.Widget<UIContract>(prefab, "offers");
-		GameObject field = Host.NewPrefab("Field");
-		Prefabs.Fill(field.AddComponent<UIContractFieldWithLabelColor>(), 1);
-		UIGridFiller fields = MenusTests.Widget<UIGridFiller>(contract, "contractFieldGrid");
-		MenusTests.Set(fields, "elemPrefab", field);
-		Prefabs.Fill(fields, 1);
-
-		Prefabs.Fill(contract, 2);
-		PageYourContractContent page = Open(prefab, "PageYourContractContent");
+		Host.Reset();
+		PageYourContractContent page = Open<PageYourContractContent>("PageYourContractContent");
 
 		PlayerContract signed = ManagementDataManager.GetInstance().MainPlayer.SignedClubContract;
 		Assert.Same(club, signed.Contractor);
@@ -126,19 +113,8 @@ public class CareerTests : System.IDisposable
 		MainPlayerGeneration.MainPlayerFirstContract(club);
 		Scheduler.Instance.ScheduleCompetitionsAndMatches();
 		ManagementScheduler.HandleDataOnPrePlayMatch();
-		MenusTests.Reset();
-		PageDayRecapContent prefab = MenusTests.Built<PageDayRecapContent>(StaticConf.Game.MenuSubsistem.subsistemCalendarMenu);
-		prefab.gameObject.AddComponent<UIWidget>();
-		prefab.leagueLabel = MenusTests.Add<UILabelLocalized>(prefab, "league");
-		prefab.weekLabel = MenusTests.Add<UILabel>(prefab, "week");
-		prefab.posUI = new[] { MenusTests.Add<UILabel>(prefab, "pos0"), MenusTests.Add<UILabel>(prefab, "pos1") };
-		GameObject row = Host.NewPrefab("Match");
-		Prefabs.Fill(row.AddComponent<UIMatchElem>(), 1);
-		UIMatchGrid grid = MenusTests.Widget<UIMatchGrid>(prefab, "matches");
-		MenusTests.Set(grid, "elemPrefab", row);
-		Prefabs.Fill(grid, 1);
-
-		PageDayRecapContent page = Open(prefab, "PageDayRecapContent");
+		Host.Reset();
+		PageDayRecapContent page = Open<PageDayRecapContent>("PageDayRecapContent");
 
 		Assert.StartsWith("Italy - ", page.leagueLabel.text, System.StringComparison.OrdinalIgnoreCase);
 		Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
@@ -157,19 +133,11 @@ public class CareerTests : System.IDisposable
 	{
 		ManagementGameInitializer.NewGame(0);
 		ManagementDataManager.GetInstance().MainPlayer.UpdateSponsors();
-		MenusTests.Reset();
-		PageSponsorContent prefab = MenusTests.Built<PageSponsorContent>(StaticConf.Game.MenuSubsistem.subsistemContractsMenu);
-		GameObject row = Host.NewPrefab("Sponsor");
-		Prefabs.Fill(row.AddComponent<UISponsorElem>(), 1);
-		UISponsorFiller grid = MenusTests.Widget<UISponsorFiller>(prefab, "sponsorGrid");
-		MenusTests.Set(grid, "elemPrefab", row);
-		MenusTests.Set(grid, "sponsorMatch", new[] { new SponsorElem { id = "SponsorLocal", name = "Local" }, new SponsorElem { id = "SponsorShoes", name = "Shoes" } });
-		Prefabs.Fill(grid, 1);
-
-		PageSponsorContent page = Open(prefab, "PageSponsorContent");
+		Host.Reset();
+		PageSponsorContent page = Open<PageSponsorContent>("PageSponsorContent");
 
 		UISponsorElem[] rows = page.GetComponentsInChildren<UISponsorElem>();
-		Assert.Equal(new[] { "Local 500", "Shoes 2000" }, System.Array.ConvertAll(rows, r => MenusTests.Widget<UILabel>(r, "mName").text + " " + MenusTests.Widget<UILabel>(r, "bonus").text));
+		Assert.Equal(new[] { "Local Bakery 500", "Fast Shoes 2000" }, System.Array.ConvertAll(rows, r => MenusTests.Widget<UILabel>(r, "mName").text + " " + MenusTests.Widget<UILabel>(r, "bonus").text));
 		Assert.Equal(new[] { 1f, 0.5f }, System.Array.ConvertAll(rows, r => MenusTests.Widget<UIWidgetAlpha>(r, "alpha").Alpha));
 	}
 }

@@ -46,7 +46,7 @@ public class LifeEventsTests
 		MainPlayerGeneration.MainPlayerFirstContract(data.GetTeamById(new TeamId("ITA_1".GetHashCode(), "ITA".GetHashCode()), TeamNotFoundReaction.LoadTeamsAsset));
 		Scheduler.Instance.ScheduleCompetitionsAndMatches();
 		ManagementScheduler.HandleDataOnPrePlayMatch();
-		MenusTests.Reset();
+		Host.Reset();
 		MenusTests.LoadMenuScene();
 		PageMatchSelectorContent page = (PageMatchSelectorContent)Object.Instantiate(((GameObject)Prefabs.Provide(StaticConf.Game.MenuSubsistem.subsistemMatchSelector, typeof(GameObject))).GetComponentsInChildren<PageMatchSelectorContent>(true)[0]);
 		page.Initialize();

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using GameProducts;
@@ -74,9 +73,8 @@ public class MenusTests
 	}
 
 	// ---- the Menu scene as the game holds it: the blocking collider, the UI root that subsistems attach to, and
-	// MenuContentInitializer (with the scene's always loaded atlas); MenuLoader instantiates the subsistem prefabs
-	// (one page each here) from their Resources paths.
-	static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
+	// MenuContentInitializer (with the scene's always loaded atlas); MenuLoader instantiates the player's subsistem
+	// prefabs from their Resources paths.
 
 	internal static void Set(object target, string field, object value)
 	{
@@ -92,18 +90,6 @@ public class MenusTests
 		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
-	// The child named as the owner's serialized field, made (and set in the field) when missing.
-	internal static GameObject Child(Component owner, string field)
-	{
-		Transform t = owner.transform.Find(field);
-		if (t != null)
-			return t.gameObject;
-		GameObject go = new GameObject(field);
-		go.transform.parent = owner.transform;
-		Set(owner, field, go);
-		return go;
-	}
-
 	internal static W Add<W>(Component owner, string name) where W : Component
 	{
 		GameObject go = new GameObject(name);
@@ -111,46 +97,10 @@ public class MenusTests
 		return go.AddComponent<W>();
 	}
 
-	internal static W Widget<W>(Component owner, string field) where W : Component
+	// The widget of the page's part of that name.
+	internal static W Widget<W>(Component owner, string name) where W : Component
 	{
-		Transform t = owner.transform.Find(field);
-		if (t != null)
-			return t.GetComponent<W>();
-		W w = Add<W>(owner, field);
-		Set(owner, field, w);
-		return w;
-	}
-
-	// The page of the player's subsistem prefab (the one that the program shows).
-	internal static T Page<T>(string subsistemPath) where T : IMenuContent
-	{
-		return ((GameObject)global::Prefabs.Provide(subsistemPath, typeof(GameObject))).GetComponentsInChildren<T>(true)[0];
-	}
-
-	// A subsistem prefab of the test's own, with one page of its own parts, for a page whose player's prefab does
-	// not yet hold the parts that the test reads.
-	internal static T Built<T>(string subsistemPath) where T : IMenuContent
-	{
-		GameObject root = Host.NewPrefab(subsistemPath);
-		IMenuSubsistem subsistem = root.AddComponent<IMenuSubsistem>();
-		GameObject page = new GameObject(typeof(T).Name);
-		page.transform.parent = root.transform;
-		T content = page.AddComponent<T>();
-		content.contentIdName = string.Empty;
-		AtlasConfigurator atlas = new AtlasConfigurator();
-		Set(atlas, "atlasPackages", new UIAtlasPackage[0]);
-		Set(content, "atlasConf", atlas);
-		Set(subsistem, "parentName", "UI Root");
-		Set(subsistem, "menuContent", content);
-		Set(subsistem, "menuAnchorSettings", new IMenuAncorSetting[0]);
-		Prefabs[subsistemPath] = root;
-		return content;
-	}
-
-	internal static void Reset()
-	{
-		Host.Reset();
-		Prefabs.Clear();
+		return owner.transform.Find(name).GetComponent<W>();
 	}
 
 	internal static void LoadMenuScene()
@@ -158,7 +108,7 @@ public class MenusTests
 		FSM.Instance.Init();
 		if (!FSM.Instance.System.IsInitialized())
 			FSM.Instance.System.Init("options_menu", new FSMConsistencyCheck());
-		Host.AssetProvider = (path, type) => Prefabs.ContainsKey(path) ? Prefabs[path] : global::Prefabs.Provide(path, type);
+		Host.AssetProvider = Prefabs.Provide;
 		Host.SceneBuilder = scene =>
 		{
 			if (GameObject.Find("MenuCollider") == null)
@@ -197,7 +147,7 @@ public class MenusTests
 		Host.DataPath = null;
 		try
 		{
-			Reset();
+			Host.Reset();
 			PlayerPrefs.SetFloat("MainVolume", 0.8f);
 			int id = "OptionsMenuContent".GetHashCode();
 
@@ -239,15 +189,14 @@ public class MenusTests
 		{
 			PageSelectionIAPContent page = OpenShop();
 
-			Transform gold = page.transform.Find("goldGrid");
-			Assert.Equal(6, gold.childCount);
-			UIProduct cheapest = gold.GetChild(0).GetComponent<UIProduct>();
-			Assert.Equal("gold6", Widget<UILabel>(cheapest, "titleLabel").text);
-			Assert.Equal("€: 1.79", Widget<UILabel>(cheapest, "priceLabel").text);
-			Assert.Equal("1K Gold", Widget<UILabel>(cheapest, "bonusLabel").text);
-			Assert.Equal("gold1", Widget<UILabel>(gold.GetChild(5).GetComponent<UIProduct>(), "titleLabel").text);
-			Assert.Equal("coin1", Widget<UILabel>(page.transform.Find("coinGrid").GetChild(0).GetComponent<UIProduct>(), "titleLabel").text);
-			Assert.False(Child(page, "waitPanel").activeSelf);
+			UIProduct[] gold = page.transform.Find("goldGrid").GetComponentsInChildren<UIProduct>();
+			Assert.Equal(6, gold.Length);
+			Assert.Equal("gold6", Widget<UILabel>(gold[0], "titleLabel").text);
+			Assert.Equal("€: 1.79", Widget<UILabel>(gold[0], "priceLabel").text);
+			Assert.Equal("1K Gold", Widget<UILabel>(gold[0], "bonusLabel").text);
+			Assert.Equal("gold1", Widget<UILabel>(gold[5], "titleLabel").text);
+			Assert.Equal("coin1", Widget<UILabel>(page.transform.Find("coinGrid").GetComponentsInChildren<UIProduct>()[0], "titleLabel").text);
+			Assert.False(page.transform.Find("waitPanel").gameObject.activeSelf);
 			Collider shopButton = Widget<BoxCollider>(UIController.Menu.GetMenuContent<StatBarShopButtonMenuContent>("StatBarShopButtonMenuContent".GetHashCode()), "col");
 			Assert.False(shopButton.enabled);
 		}
@@ -268,13 +217,8 @@ public class MenusTests
 		try
 		{
 			PageSelectionIAPContent page = OpenShop();
-			Widget<UILabel>(Built<PopupMessage>(StaticConf.Game.MenuContentResources.PopupContent), "messageLabel");
-			PopupMessageOk ok = Built<PopupMessageOk>("MENU_CONTENT_PREFAB/PopUpOkMenuPrefab");
-			Widget<UILabel>(ok, "messageLabel");
-			Child(ok, "buttonOk");
-
 			Host.Frame();
-			page.transform.Find("goldGrid").GetChild(5).GetComponent<UIProduct>().OnClickButton();
+			page.transform.Find("goldGrid").GetComponentsInChildren<UIProduct>()[5].OnClickButton();
 			PopupMessage connecting = UIController.Menu.GetPopupContent<PopupMessage>("PopupContent".GetHashCode());
 			Assert.True(connecting.IsActive);
 			PopupMessageOk failed = UIController.Menu.GetPopupContent<PopupMessageOk>("PopupContentOk".GetHashCode());
@@ -308,38 +252,14 @@ public class MenusTests
 			GoogleIAB.SetPriceForTest("coin" + (i + 1), euros[i]);
 		}
 		PurchaseDispatcher.Instance.Init();
-		Reset();
-		GameObject product = Host.NewPrefab("Product");
-		UIProduct item = product.AddComponent<UIProduct>();
-		foreach (string label in new[] { "priceLabel", "saleLabel", "titleLabel", "bonusLabel" })
-			Widget<UILabel>(item, label);
-		foreach (string sprite in new[] { "saleSprite", "iconSprite", "buttonSprite" })
-			Widget<UISprite>(item, sprite);
-		PageSelectionIAPContent prefab = Built<PageSelectionIAPContent>(StaticConf.Game.MenuSubsistem.subsistemShopInapp);
-		Child(prefab, "selectionPanel");
-		Child(prefab, "waitPanel");
-		foreach (string grid in new[] { "goldGrid", "coinGrid" })
-		{
-			UIProducts products = Widget<UIProducts>(prefab, grid);
-			Set(products, "elemPrefab", product);
-			Set(products, "grid", products.gameObject.AddComponent<UIGrid>());
-			Set(products, "elemsGameObject", new List<GameObject>());
-			Set(products, "centerOnChild", products.gameObject.AddComponent<UIViewChild>());
-		}
-		Built<NavBarContentHome>(StaticConf.Game.MenuSubsistem.subsistemNavigationBar).InitOnAwake = false;
-		StatBarShopButtonMenuContent bar = Built<StatBarShopButtonMenuContent>(StaticConf.Game.MenuSubsistem.subsistemTopStatusBar);
-		GlowScript glow = Widget<GlowScript>(bar, "glowEffect");
-		Set(glow, "meshRendererGlow", glow.gameObject.AddComponent<MeshRenderer>());
-		Widget<BoxCollider>(bar, "col");
-		Widget<UIPanel>(bar, "panelButtonShop");
-		Widget<UIAnimations.FlareEffectTimed>(bar, "flareAnim");
+		Host.Reset();
 		int id = "PageSelectionIAPContent".GetHashCode();
 
 		LoadMenuScene();
 		UIController.Menu.ShowContentsPushUndoAndHideAll(id);
 		PageSelectionIAPContent page = UIController.Menu.GetMenuContent<PageSelectionIAPContent>(id);
-		GameObject selection = Child(page, "selectionPanel");
-		Assert.True(Child(page, "waitPanel").activeSelf);
+		GameObject selection = page.transform.Find("selectionPanel").gameObject;
+		Assert.True(page.transform.Find("waitPanel").gameObject.activeSelf);
 		Assert.True(Host.RunUntil(() => selection.activeSelf, 10));
 		return page;
 	}
@@ -350,19 +270,7 @@ public class MenusTests
 	public void StatisticsPageShowsTheSkillsOfTheCareersPlayer()
 	{
 		FootballManagement.ManagementGameInitializer.NewGame(0);
-		Reset();
-		PageStatisticsMenuContent prefab = Built<PageStatisticsMenuContent>(StaticConf.Game.MenuSubsistem.subsistemStatusMenu);
-		Widget<UISprite>(prefab, "highLighter");
-		Widget<UITrainingInfoBox>(prefab, "uiTrainingInfoBox");
-		prefab.uiTrainingSelector = new UITrainingSelector[5];
-		for (int i = 0; i < 5; i++)
-		{
-			UITrainingSelector row = prefab.uiTrainingSelector[i] = Add<UITrainingSelector>(prefab, "row" + i);
-			row.skillType = (Utils.SkillType)i;
-			row.uiSlider = Add<UISlider>(row, "slider");
-			row.uiValue = Add<UILabel>(row, "value");
-			row.transform.localPosition = new Vector3(0f, -60f * i, 0f);
-		}
+		Host.Reset();
 		int id = "PageStatisticsMenuContent".GetHashCode();
 
 		LoadMenuScene();
@@ -377,6 +285,7 @@ public class MenusTests
 			Assert.Equal(shown[i] / 100f, page.uiTrainingSelector[i].uiSlider.value, 3);
 		}
 
+		page.uiTrainingSelector[3].transform.localPosition = new Vector3(0f, -180f, 0f);
 		page.uiTrainingSelector[3].SendMessage("OnClick");
 		Assert.Equal(-180f, Widget<UISprite>(page, "highLighter").transform.localPosition.y, 3);
 	}
