@@ -72,10 +72,6 @@ public class MenusTests
 		Assert.Equal(1f, second.ActualVolumePerc);
 	}
 
-	// ---- the Menu scene as the game holds it: the blocking collider, the UI root that subsistems attach to, and
-	// MenuContentInitializer (with the scene's always loaded atlas); MenuLoader instantiates the player's subsistem
-	// prefabs from their Resources paths.
-
 	internal static void Set(object target, string field, object value)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -90,19 +86,15 @@ public class MenusTests
 		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
-	internal static W Add<W>(Component owner, string name) where W : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = owner.transform;
-		return go.AddComponent<W>();
-	}
-
 	// The widget of the page's part of that name.
 	internal static W Widget<W>(Component owner, string name) where W : Component
 	{
 		return owner.transform.Find(name).GetComponent<W>();
 	}
 
+	// ---- the Menu scene as the game holds it: the blocking collider, the UI root that subsistems attach to, and
+	// MenuContentInitializer (as the player sets it up, with the scene's always loaded atlases); MenuLoader
+	// instantiates the player's subsistem prefabs from their Resources paths.
 	internal static void LoadMenuScene()
 	{
 		FSM.Instance.Init();
@@ -118,18 +110,10 @@ public class MenusTests
 				Set(blocker.AddComponent<MenuCollider>(), "col", blocker.AddComponent<BoxCollider>());
 				blocker.SetActive(true);
 			}
-			new GameObject("UI Root");
 			GameObject go = new GameObject("MenuContentInitializer");
 			go.SetActive(false);
-			MenuContentInitializer initializer = go.AddComponent<MenuContentInitializer>();
-			UIAtlasPackage icons = new UIAtlasPackage();
-			Set(icons, "id", "StatNavAtlas_350");
-			UIAtlas reference = go.AddComponent<UIAtlas>();
-			reference.replacement = Add<UIAtlas>(initializer, "StatNavAtlas_350_HD");
-			Set(icons, "atlasReference", reference);
-			Set(initializer, "sceneAtlas", new[] { icons });
-			Set(initializer, "scene_id", MenuContentInitializer.COMMAND_SCENE_ID.MENU);
-			Set(initializer, "menuContents", new IMenuContent[0]);
+			go.AddComponent<MenuContentInitializer>();
+			Prefabs.SetUp(go, new System.Collections.Generic.List<GameObject> { new GameObject("UI Root") });
 			go.SetActive(true);
 		};
 		Application.LoadLevel("Menu");

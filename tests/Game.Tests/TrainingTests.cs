@@ -42,21 +42,15 @@ public class TrainingTests
 		Assert.Equal(ScheduledTraining.Status.Completed, ScheduledEnhancedTraining.Instance.CurrentData.status);
 	}
 
-	// A skill training won in play, ended on the recap page's success view.
+	// A skill training won in play, ended on the recap page's success view (the page of the player's prefab, filled as
+	// its activation fills it).
 	internal static void WinSkillTraining(SkillType skill)
 	{
 		ScheduledEnhancedTraining.Instance.Schedule(skill, ScheduledTraining.RewardType.Skill);
-		Win((a, b, c, d, e) => new UIEndTrainingSkill(a, b, c, d, e));
-	}
-
-	static void Win(System.Func<UILabel, UILabel, UILabel, UITrainingInfoBox, UISliderAnimation, UIEndTraining> view)
-	{
 		ScheduledEnhancedTraining.Instance.CurrentStatus = ScheduledTraining.Status.Successfull;	// as TrainingPluginScoreChecker on Success
-		GameObject go = new GameObject("EndTrainRecap");
-		UISliderAnimation slider = go.AddComponent<UISliderAnimation>();
-		typeof(UISliderAnimation).GetField("slider", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(slider, go.AddComponent<UISlider>());
-		view(go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UILabel>(), go.AddComponent<UITrainingInfoBox>(), slider).ShowSuccess();
-		Object.DestroyImmediate(go);
+		UIMenu.PageEndTrainRecapContent page = (UIMenu.PageEndTrainRecapContent)Object.Instantiate(((GameObject)Prefabs.Provide(StaticConf.Game.MenuSubsistem.subsistemTrainingGame, typeof(GameObject))).GetComponentsInChildren<UIMenu.PageEndTrainRecapContent>(true)[0]);
+		typeof(UIMenu.PageEndTrainRecapContent).GetMethod("FillRecapPage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+		Object.DestroyImmediate(page.gameObject);
 	}
 
 	// Endurance and control trainings count points: their schema carries a PointsInfo; power's does not.
