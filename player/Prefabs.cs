@@ -844,7 +844,7 @@ public static class Prefabs
 		return null;
 	}
 
-	// A flag for each country of the game's data by its id, in a pool that a page renames to the countries it lists
+	// A flag for each country of the game's data by its id (and its hash, as the agent search reads it), in a pool that a page renames to the countries it lists
 	// (fill); a continent for each confederation as ContractConverter names it; a league for each division level
 	// by its level, 1 to 5 (the agent search's street leagues are 4 and 5); a team popup's item (a club that the
 	// agent search adds) is a team, and the popup shows no copy of its pick (the club's id is not serialized).
@@ -858,6 +858,7 @@ public static class Prefabs
 				UIFlagElems flag = Pick(popup, country.Data.ID).AddComponent<UIFlagElems>();
 				Fill(flag, 1);
 				Set(flag, "id", country.Data.ID);
+				Set(flag, "hashCode", country.Data.HashCode);
 			}
 		}
 		else if (name.StartsWith("continent"))
