@@ -683,6 +683,7 @@ public class NavigationBar : MonoBehaviour
             currentPagePreview = mNavBarElements[mSelectedPage];
             mIsDrag = true;
             animationScrollBegin();
+            OnFinished();
         }
         else
         {
