@@ -109,14 +109,18 @@ public static class Prefabs
 				Tabs(pages[pages.Count - 1], contents);
 		}
 		// A page's part that points to a nav bar or an atlas configurator of its own (the shop's category bar and
-		// item atlases) points to the subsistem's nav bar page's bar and to its page's configurator.
+		// item atlases) points to the subsistem's nav bar page's bar and to its page's configurator; that part initializes
+		// the bar (after adding its tabs), so the nav bar page does not at its own initialization.
 		UIMenu.IMenuContent bar = pages.Find(p => p is UIMenu.NavBarContent);
 		foreach (MonoBehaviour part in root.GetComponentsInChildren<MonoBehaviour>(true))
 		{
 			foreach (FieldInfo f in part is UIMenu.IMenuContent ? new FieldInfo[0] : part.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
 			{
 				if (f.FieldType == typeof(NavigationBar) && bar != null)
+				{
 					f.SetValue(part, GetField(bar, "navBar"));
+					((UIMenu.NavBarContent)bar).InitOnAwake = false;
+				}
 				if (f.FieldType == typeof(AtlasConfigurator) && part.GetComponentInParent<UIMenu.IMenuContent>() != null)
 					f.SetValue(part, GetField(part.GetComponentInParent<UIMenu.IMenuContent>(), "atlasConf"));
 			}
@@ -232,7 +236,7 @@ public static class Prefabs
 	}
 
 	// A nav bar's pages: the configurators that show the bar, in the table's order, each with its page (the
-	// configurator's content named "Page..."); one that shows the bar with no page of its own is the bar's
+	// configurator's content named "Page..."); the first that shows the bar with no page of its own is the bar's
 	// general configurator.
 	static void NavBarPages(NavigationBar bar, string contentId)
 	{
@@ -241,7 +245,8 @@ public static class Prefabs
 			string page = Array.Find(configurator.Value, c => c.StartsWith("Page"));
 			if (page == null)
 			{
-				bar.menuConfiguratorId = configurator.Key;
+				if (string.IsNullOrEmpty(bar.menuConfiguratorId))
+					bar.menuConfiguratorId = configurator.Key;
 				continue;
 			}
 			NavigationBar.NavBarElemInfo info = new NavigationBar.NavBarElemInfo();
