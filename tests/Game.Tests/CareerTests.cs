@@ -28,6 +28,22 @@ public class CareerTests : System.IDisposable
 		TaskSchedulerManager.Instance.DestroyController(0);
 	}
 
+	// The item shop's nav bar, as its subsistem loads, holds a page for each category that ItemShopManager adds
+	// (Conf/ItemsShop/ItemsShopInfo), so a life event's shop choice (LifeEventModifiers.OpenShopPage) finds the
+	// page that it names.
+	[Fact]
+	public void ShopNavBarHoldsTheShopCategoriesPages()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Dispose();
+		MenusTests.LoadMenuScene();
+		NavBarContentShop shop = UIController.Menu.GetMenuContent<NavBarContentShop>("NavBarContentShop".GetHashCode());
+
+		PagePreview[] pages = shop.GetComponentInChildren<NavigationBar>(true).GetPages();
+		Assert.Equal("AirplaneShopMenuContent", pages[4].menuContentID);
+		Assert.Equal("NAVBARAIRPLANE", MenusTests.Widget<UILabel>(pages[4], "labelPagePreview").text);
+	}
+
 	// The new game page, opened as the new_game_menu state opens it, starts a career at week 1 of year 1; the name and surname typed
 	// in it, after the last step's Next, are the career's main player's, who signs with the tutorial team.
 	[Fact]
