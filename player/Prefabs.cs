@@ -215,13 +215,13 @@ public static class Prefabs
 		return atlases.ToArray();
 	}
 
-	// The match selector's events (MatchEventInfo assets): the league match, the training and the daily challenge,
-	// each with a blank event prefab; the event panel's icon is a part that its Awake moves.
+	// The match selector's events (MatchEventInfo assets): the league match, the training, the daily challenge and
+	// the slot machine, each with a blank event prefab; the event panel's icon is a part that its Awake moves.
 	static void MatchEvents(UIMenu.IMenuContent page)
 	{
-		MatchEventInfo[] events = { MatchEventInfoNormal.Create(), MatchEventInfoTraining.Create(), MatchEventInfoDaily.Create() };
-		MatchEventInfo.MatchInfoType[] types = { MatchEventInfo.MatchInfoType.Normal, MatchEventInfo.MatchInfoType.Training, MatchEventInfo.MatchInfoType.SpecialEvent };
-		MatchEventInfoCommand.MATCH_EVENT_CMD[] commands = { MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_NORMAL_MATCH, MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_TRAINING, MatchEventInfoCommand.MATCH_EVENT_CMD.PlAY_CHALLENGE };
+		MatchEventInfo[] events = { MatchEventInfoNormal.Create(), MatchEventInfoTraining.Create(), MatchEventInfoDaily.Create(), MatchEventInfoSlotMachine.Create() };
+		MatchEventInfo.MatchInfoType[] types = { MatchEventInfo.MatchInfoType.Normal, MatchEventInfo.MatchInfoType.Training, MatchEventInfo.MatchInfoType.SpecialEvent, MatchEventInfo.MatchInfoType.SlotMachine };
+		MatchEventInfoCommand.MATCH_EVENT_CMD[] commands = { MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_NORMAL_MATCH, MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_TRAINING, MatchEventInfoCommand.MATCH_EVENT_CMD.PlAY_CHALLENGE, MatchEventInfoCommand.MATCH_EVENT_CMD.PLAY_SLOTMACHINE };
 		for (int i = 0; i < events.Length; i++)
 		{
 			Fill(events[i], 0);
