@@ -92,9 +92,10 @@ public class MenusTests
 		return owner.transform.Find(name).GetComponent<W>();
 	}
 
-	// ---- the Menu scene as the game holds it: the blocking collider, the UI root that subsistems attach to, and
-	// MenuContentInitializer (as the player sets it up, with the scene's always loaded atlases); MenuLoader
-	// instantiates the player's subsistem prefabs from their Resources paths.
+	// ---- the Menu scene as the player's scene table holds it (Boot.BuildRoots): the first scene's blocking collider (kept
+	// across scenes), the UI root that subsistems attach to and MenuContentInitializer (as the player sets it up, with the
+	// scene's always loaded atlases) wake; the scene's others (LevelLoaded, which moves the FSM on, the menu player, its
+	// camera, music, stadium audio, life events) stay asleep. MenuLoader instantiates the player's subsistem prefabs.
 	internal static void LoadMenuScene()
 	{
 		FSM.Instance.Init();
@@ -103,21 +104,19 @@ public class MenusTests
 		Host.AssetProvider = Prefabs.Provide;
 		Host.SceneBuilder = scene =>
 		{
-			if (GameObject.Find("MenuCollider") == null)
-			{
-				GameObject blocker = new GameObject("MenuCollider");
-				blocker.SetActive(false);
-				Set(blocker.AddComponent<MenuCollider>(), "col", blocker.AddComponent<BoxCollider>());
-				blocker.SetActive(true);
-			}
-			GameObject go = new GameObject("MenuContentInitializer");
-			go.SetActive(false);
-			go.AddComponent<MenuContentInitializer>();
-			Prefabs.SetUp(go, new System.Collections.Generic.List<GameObject> { new GameObject("UI Root") });
-			go.SetActive(true);
+			Wake("Intro", "MenuCollider");
+			Wake(scene, "UI Root", "MenuContentInitializer");
 		};
 		Application.LoadLevel("Menu");
 		Host.Frame();
+	}
+
+	// The roots of a scene of the player's table, built as the player builds them; those named wake (but one already
+	// awake, kept across scenes), the others stay asleep.
+	internal static void Wake(string scene, params string[] names)
+	{
+		foreach (GameObject root in new Boot(line => { }).BuildRoots(scene))
+			root.SetActive(Array.IndexOf(names, root.name) >= 0 && GameObject.Find(root.name) == null);
 	}
 
 	// The options page, opened as the main menu's Options button does, shows the saved settings; a toggle

@@ -9,11 +9,6 @@ using Xunit;
 // and states call them.
 public class SocialTests
 {
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
-
 	static int LoadingLocks()
 	{
 		return (int)typeof(Loading).GetField("externalOperations", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
@@ -24,13 +19,7 @@ public class SocialTests
 	[Fact]
 	public void MultiplayerLoginWithoutFacebookGivesInputBack()
 	{
-		if (GameObject.Find("MenuCollider") == null)
-		{
-			GameObject blocker = new GameObject("MenuCollider");
-			blocker.SetActive(false);
-			Set(blocker.AddComponent<MenuCollider>(), "col", blocker.AddComponent<BoxCollider>());
-			blocker.SetActive(true);
-		}
+		MenusTests.Wake("Intro", "MenuCollider");
 		PageMultiplayerMenuContent page = (PageMultiplayerMenuContent)Object.Instantiate(((GameObject)Prefabs.Provide(StaticConf.Game.MenuSubsistem.subsistemMultiplayerMenu, typeof(GameObject))).GetComponentsInChildren<PageMultiplayerMenuContent>(true)[0]);
 		page.Initialize();
 

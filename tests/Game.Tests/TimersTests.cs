@@ -12,8 +12,8 @@ using ID = GameTimerComponentsInfo.ComponentsID;
 // energy (credits) refill, the free daily and their saved state, read against the system clock as the game does.
 public class TimersTests
 {
-	// The first scene's GameClock object, on an engine with nothing else in it (the loaders, whose schedulers
-	// Host.Reset ends, are dropped); the timers stand still at their full time and no saved state of theirs is left.
+	// The first scene's GameClock (the player's scene table), on an engine with nothing else in it (the loaders, whose
+	// schedulers Host.Reset ends, are dropped); the timers stand still at their full time and no saved state of theirs is left.
 	static Player Start()
 	{
 		Host.Reset();
@@ -25,9 +25,7 @@ public class TimersTests
 		FSM.Instance.Init();
 		if (!FSM.Instance.System.IsInitialized())
 			FSM.Instance.System.Init("options_menu", new FSMConsistencyCheck());
-		GameObject clock = new GameObject("GameClock");
-		clock.AddComponent<GameClock>();
-		clock.AddComponent<GameTimedComponentInitializer>();
+		MenusTests.Wake("Intro", "GameClock");
 		foreach (int id in new[] { ID.CREDITS, ID.CHALLENGE, ID.FREEDAILY })
 		{
 			GameTimerHUB.Instance.StopTimer(id);
@@ -60,7 +58,7 @@ public class TimersTests
 		player.Data.ApplyData(stats);
 	}
 
-	// A match costs a credit of energy; once the stat bar's credit animation ends the refill timer runs, and the
+	// A match costs a credit of energy; once the status bar prefab's credit animation ends the refill timer runs, and the
 	// credit comes back when its 900 seconds are out. At the full bar the timer stops.
 	[Fact]
 	public void SpentEnergyComesBackWhenItsTimerRunsOut()
@@ -74,8 +72,7 @@ public class TimersTests
 		refill.ResetInitTime();
 		int ticks = 0;
 		refill.RegisterUpdateSecond(t => ticks++);
-		CreditManager bar = new GameObject("Credits").AddComponent<CreditManager>();
-		bar.credits = new Credit[0];
+		CreditManager bar = (CreditManager)UnityEngine.Object.Instantiate(((GameObject)Prefabs.Provide(StaticConf.Game.MenuSubsistem.subsistemTopStatusBar, typeof(GameObject))).GetComponentInChildren<CreditManager>(true));
 		bar.onAnimationEnd = () => { };
 		bar.CreditsNoAnimation();
 		Assert.True(GameTimerHUB.Instance.IsTimerRunning(ID.CREDITS));
