@@ -1011,8 +1011,15 @@ public static class Prefabs
 			// script's 0.1 a full shot took a 67 m drag).
 			Set(go.GetComponent<InputDirectionViewer>(), "sensibility", 1f);
 		}
+		// The field's teams run at their speed: a player's acceleration reaches it in a second (blank, the AI's players
+		// never moved, and a pass to a teammate was never taken).
 		if (go.name == "SoccerPlayingField")
-			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
+		{
+			SoccerPlayingField field = go.GetComponent<SoccerPlayingField>();
+			field.debugFont = new Font();
+			field.entityTeam1.accelerationCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+			field.entityTeam2.accelerationCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		}
 		if (go.name == "TrainingWatchers")
 		{
 			TrainingWatcherComponents watchers = go.GetComponent<TrainingWatchers>().trainingWatcherComponents;
@@ -1111,7 +1118,7 @@ public static class Prefabs
 	}
 
 	// The ball that the TagBag names (a football of 0.43 kg and 0.11 m with its forces and prediction, blank art)
-	// and the selector round it (a centre and two circles).
+	// and the selectors: the ball's (a centre and two circles) and the mate's.
 	static GameObject Ball(string path)
 	{
 		GameObject root = Host.NewPrefab(path.Substring(path.IndexOf('/') + 1));
@@ -1124,6 +1131,14 @@ public static class Prefabs
 			// Each part is drawn (blank art), as the selector shows and hides them.
 			foreach (GameObject part in new[] { selector.centerComponent, selector.circle_1, selector.circle_2 })
 				part.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = part.name };
+			return root;
+		}
+		// The arrow over the teammate who takes a pass (SetupSchemaCommand.AddMateSelector): its drawn geometry.
+		if (root.name == "MateSelector")
+		{
+			GameObject geometry = Child(root, "geometry");
+			geometry.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "geometry" };
+			root.AddComponent<MateSelector>().geometry = geometry.transform;
 			return root;
 		}
 		// The tackle QTE's ball: its clip's holder ("Animation") moves the shaded ball ("Ball_Animated") that the user taps.

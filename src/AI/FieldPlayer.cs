@@ -28,19 +28,26 @@ namespace AI
 
 		/// <summary>
 		/// Maps the simulated contact to a field state; a miss or a dodge only clears the animation
-		/// action.
+		/// action. A teammate of the human player who meets the ball receives it (Receive, or
+		/// ReceiveStop when he stops it), as the keeper's contact tells Save or Block.
 		/// </summary>
 		public override void OnCollisionBallSimulation(ActionType action)
 		{
+			bool mate = MyTeam.SenderType == AnimationEventFilter.Teammate;
+			FootballGameEvents gameEvents = GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>(StaticConf.GameComponentsID.FootballGameEvents);
 			switch( action )
 			{
 			case ActionType.Kick:
 			case ActionType.OneTouch:
 				ChangeState(PlayerFieldStates.KickBall.ID);
+				if (mate)
+					gameEvents.NotifyEventAsCPU(GameEvent.Receive);
 				break;
 			case ActionType.Header:
 			case ActionType.HeaderPass:
 				ChangeState(PlayerFieldStates.Header.ID);
+				if (mate)
+					gameEvents.NotifyEventAsCPU(GameEvent.Receive);
 				break;
 			case ActionType.RepelKick:
 			case ActionType.RepelHeader:
@@ -48,6 +55,8 @@ namespace AI
 				break;
 			case ActionType.StopBall:
 				ChangeState(PlayerFieldStates.ReceiveBall.ID);
+				if (mate)
+					gameEvents.NotifyEventAsCPU(GameEvent.ReceiveStop);
 				break;
 			default:
 				AnimationRef.PlayerAnimationRef.config.action = SoccerPlayerAnimation.Action.NONE;
