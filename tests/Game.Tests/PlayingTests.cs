@@ -126,4 +126,45 @@ frames 900
 		Assert.Contains("goalsHomeTeam: " + score[1].Value + "\n", log);
 		Assert.Contains("goalsAwayTeam: " + score[2].Value + "\n", log);
 	}
+
+	// The tutorial that a new game starts, from the shoes shop through its three shots, three passes to a teammate and
+	// the last shot, each aimed with a swipe and its story passed with taps, to its end story.
+	[Fact]
+	public void TutorialPlaysFromTheNewGameToItsEndStory()
+	{
+		Func<string, string> shot = length => "swipe Ball 0 " + length + " 20\nframes 100\nswipe Ball 0 0 1\nframes 1500\n";
+		string story = "press PopupEventStory NextPressed\npress PopupEventStory NextPressed\npress PopupEventStory OkPressed\nframes 300\n";
+		string log = Play(Path.Combine(Host.DataPath, "tutorial-" + Guid.NewGuid().ToString("N")), @"
+press MainMenuContent OnButtonNewGamePressed
+set PageNewGameContent/setName Marco
+set PageNewGameContent/setLastName Rossi
+set PageNewGameContent/setShirtNum 9
+press PageNewGameContent OnNextButtonPressed
+press PageNewGameContent/nationSelectedField OnElemSelected PageNewGameContent/nationSelectedField/elemPrefab/grid/SUI
+press PageNewGameContent OnNationsGridValueChange
+press PageNewGameContent OnNextButtonPressed
+set PageNewGameContent/heightSlider 0.8
+press PageNewGameContent OnHeightValueChange
+press PageNewGameContent OnNextButtonPressed
+press PageNewGameContent OnNextButtonPressed
+frames 300
+press PopupEventStory NextPressed
+press PopupEventStory OkPressed
+frames 300
+press PopupEventStory NextPressed
+press PopupEventStory OkPressed
+press PopupEventStory OkPressed
+press ShopMenuContent OnButtonBuyWithMoneyPressed
+frames 300
+press PopupEventStory OkPressed
+press PopupEventStory OkPressed
+frames 600
+press PopupEventStory OkPressed
+press PopupEventStory OkPressed
+" + shot("-30") + shot("-10.2") + shot("-10.2") + story + shot("-30") + story + shot("-30") + story + shot("-30") + story
+			+ "press PopupEventStory OkPressed\nframes 300\n" + shot("-10.2") + story + "show\n");
+		Assert.Contains("ShowPopup: TutorialIntroEventStep1_1", log);
+		Assert.Contains("ShowPopup: TutorialIntroEventStep4_1", log);
+		Assert.Contains("label PopupEventStory/descriptionLabel: TutorialIntroEvent_End_page_1", log);
+	}
 }
