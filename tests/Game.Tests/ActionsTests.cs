@@ -1,119 +1,158 @@
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
 using FootballManagement;
-using MatchDataConverter;
+using GameModes;
 using MatchSimulator;
-using SetupComponents;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// The human's actions in a match: a phase of the main player runs the action its schema bind names,
-// and the game event that ends the action goes back to the simulator as the phase's outcome.
-public class ActionsTests : System.IDisposable
+// The human's actions: a phase of the main player runs the action its schema bind names, whose programs (the Game
+// scene's batches) play, and the game event that ends the action goes back to the simulator as the phase's outcome.
+// The Game scene is the player's, loaded by the game mode as the player's boot launches it from the main menu.
+public class ActionsTests
 {
-	static readonly int[] Services = { StaticConf.GameComponentsID.MatchData, StaticConf.GameComponentsID.ActionController, StaticConf.GameComponentsID.Scheduler,
-		StaticConf.GameComponentsID.FootballGameEvents, StaticConf.GameComponentsID.WaitUtils, StaticConf.GameComponentsID.PostActionWait, StaticConf.GameComponentsID.ActionTimeout };
-	GameSetupData setup = new GameSetupData();
-	ActionController actions;
-	FootballGameEvents events;
+	GameSetupData setup;
 	int began;
+	bool ended;
 
-	// The tutorial match as the tutorial game mode makes it, with the scene's services that the
-	// shot actions look up and the handlers they are bound to.
-	public ActionsTests()
+	SimulatorMatchData Played
 	{
-		ManagementGameInitializer.NewGame(0);
-		ScheduledTutorial.Instance.ScheduleTutorial(0);
-		FSM.Instance.Init();
-		// The state machine from its first state, whichever one another test left: from intro the shot's
-		// change to the action state, whose menus this scene has not, is refused.
-		FSM.Instance.System.Init("intro", new FSMConsistencyCheck());
-		Host.Frame();
-		setup.matchData = DbToSimConverter.ConvertTutorialData(ScheduledTutorial.Instance.Tutorial);
-		GameObject services = new GameObject("services");
-		actions = services.AddComponent<ActionController>();
-		services.AddComponent<CommandScheduler>().batchRepository = services.AddComponent<BatchRepository>();
-		events = services.AddComponent<FootballGameEvents>();
-		services.AddComponent<WaitUtils>();
-		services.AddComponent<FakePostActionWait>();
-		services.AddComponent<ActionTimeout>();
-		// The registry as a new scene finds it: the last scene's configurator emptied it when it went.
-		GameplayComponents.Instance.RemoveAll();
-		foreach (int id in Services)
-			GameplayComponents.Instance.AddComponent(id, id == StaticConf.GameComponentsID.MatchData ? setup.matchData : services);
-		Host.Frame();
+		get { return (SimulatorMatchData)setup.simulator.MatchData; }
+	}
 
-		GameSetupComponents scene = new GameSetupComponents();
-		scene.actionController = actions;
-		GameSetup steps = new GameSetup(setup, scene);
-		steps.RegisterSetupComponent(Factories.SetupSequence.GetFactory().New(SimulatorSetup.ID));
-		SimulatorConfiguration.Instance.Load();
-		steps.InitAll();
-		// The stadium's customization names its sub-schema folder; this stadium has none.
-		SimulatorConfiguration.Instance.SetPhasesCustomProp(PhaseCustomProp.SchemaExtractSubSchema, string.Empty);
-		actions.AddAction(StaticConf.ActionHandlers.TutorialShoot, TutorialShoot.Create());
-		actions.AddAction(StaticConf.ActionHandlers.RegularShoot, RegularShoot.Create());
-		actions.AddAction(StaticConf.ActionHandlers.TackleQTE, TackleQTE.Create());
+	// Runs the calling test again in a fresh load of the engine, the game, the player and these tests, on a fresh data
+	// folder (the test data folder's initializer): the boot meets no other test's statics, as in a process of its own.
+	static bool Fresh([CallerMemberName] string test = "")
+	{
+		if (AssemblyLoadContext.GetLoadContext(typeof(ActionsTests).Assembly) != AssemblyLoadContext.Default)
+			return false;
+		string saved = Environment.GetEnvironmentVariable("UNITY_STANDIN_DATA");
+		BootTests.BootContext context = new BootTests.BootContext();
+		try
+		{
+			Type type = context.LoadFromAssemblyName(new AssemblyName("Game.Tests")).GetType("ActionsTests");
+			type.GetMethod(test).Invoke(Activator.CreateInstance(type), null);
+		}
+		catch (TargetInvocationException e)
+		{
+			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+		}
+		finally
+		{
+			context.Unload();
+			Environment.SetEnvironmentVariable("UNITY_STANDIN_DATA", saved);
+		}
+		return true;
+	}
+
+	// The player's boot to the main menu, the career, then the mode's loading into the Game scene.
+	void Launch(GameMode mode, Action career)
+	{
+		Boot boot = new Boot(line => { });
+		boot.Start();
+		boot.Run(300);
+		career();
+		ZenmeLorGameModeLauncher.Instance.BeginMode(mode);
+		Assert.True(Host.RunUntil(() => GameObject.Find("GameInitializer") != null, 600), "" + Host.LastException);
+		setup = (GameSetupData)typeof(GameInitializer).GetField("setupData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameObject.Find("GameInitializer").GetComponent<GameInitializer>());
+		ActionController actions = GameplayComponents.Instance.GetObjectComponent<ActionController>(StaticConf.GameComponentsID.ActionController);
 		actions.OnActionBegin += (id, param) => began = id;
-		setup.simulator.BeginSimulation();
+		actions.OnActionEnd += (id, param) => ended = true;
 	}
 
-	public void Dispose()
+	// The next league match of a career with a club, from its start page's Play; the coach gives the main player a
+	// last chance in the phase category and phase given, and the action with the handler begins. His team's id.
+	int PlayLastChance(SoccerPhaseCategory category, int phase, int handler)
 	{
-		foreach (int id in Services)
-			GameplayComponents.Instance.RemoveComponent(id);
-		ScheduledTutorial.Instance.ExitTutorial();
-		ManagementGameInitializer.DeleteAllSaves(0);
-		Host.Reset();
+		Launch(GameMode.SingleplayerMatch, () =>
+		{
+			ManagementDataManager data = ManagementTests.StartCareer();
+			MainPlayerGeneration.MainPlayerFirstContract(ManagementTests.ItalianClub(data, "ITA_1"));
+			Scheduler.Instance.ScheduleCompetitionsAndMatches();
+			ManagementScheduler.HandleDataOnPrePlayMatch();
+		});
+		Assert.True(Host.RunUntil(() => FSM.Instance.CurrentStateHash == "match_start".GetHashCode(), 600), "" + Host.LastException);
+		GameObject.Find("UI Root").GetComponentsInChildren<UIMenu.PageMatchStartContent>()[0].SendMessage("OnPlay", (GameObject)null);
+		new PlayLastChanceCommand(setup.simulator, setup.matchData.GetLocalHumanPlayer().ID, (int)category, phase, true).Execute();
+		Begin(handler);
+		return setup.matchData.GetLocalHumanTeam().ID;
 	}
 
-	void Play()
+	// Frames until the action with the handler begins.
+	void Begin(int handler)
 	{
-		setup.simulator.ContinueSimulation();
-		for (int frame = 0; frame < 5 && began == 0; frame++)
-			Host.Frame();
+		Assert.True(Host.RunUntil(() => began == handler, 1200), "" + Host.LastException);
+		ended = false;
 	}
 
-	// The tutorial's program starts with a tutorial shot of the main player: its bind starts the
-	// tutorial shot action, and the goal that ends it is the main player's team's goal.
+	// Frames until the action's last program has played to its end, without a script's exception.
+	void End()
+	{
+		Assert.True(Host.RunUntil(() => ended, 600), "" + Host.LastException);
+		Assert.Null(Host.LastException);
+	}
+
+	// The tutorial's program starts with a tutorial shot of the main player: its bind starts the tutorial shot action,
+	// and the ball in the goal (the scene's position checks, which the shot's setup turns on) ends it with the main
+	// player's team's goal.
 	[Fact]
 	public void TutorialMatchStartsWithTheMainPlayersShotAndItsGoalIsScored()
 	{
-		Play();
-		Assert.Equal(StaticConf.ActionHandlers.TutorialShoot, began);
-
-		events.NotifyEvent(GameEvent.Goal);
-		SimulatorMatchData played = (SimulatorMatchData)setup.simulator.MatchData;
-		Assert.Equal(1, played.TeamGoals[played.Team1]);
+		if (Fresh())
+			return;
+		Launch(GameMode.Tutorial, () =>
+		{
+			ManagementGameInitializer.NewGame(0);
+			ScheduledTutorial.Instance.ScheduleTutorial(0);
+		});
+		Begin(StaticConf.ActionHandlers.TutorialShoot);
+		PositionAndVelocityController checks = GameplayComponents.Instance.GetObjectComponent<PositionAndVelocityController>(StaticConf.GameComponentsID.PositionAndVelocityController);
+		Assert.True(Host.RunUntil(() => checks.enabled, 300));
+		// Behind the north goal's line, 22 m past the ball that the shot's schema places.
+		MatchResourcesManager.Instance.GetAllObjectsByTag("Ball")[0].transform.position = new Vector3(53f, 1f, 0f);
+		End();
+		Assert.Equal(1, Played.TeamGoals[Played.Team1]);
 	}
 
-	// The last chance the coach gives the main player is a shot of his: its bind starts the regular
-	// shot, and the keeper's save that ends it gives the ball to the other team.
+	// The last chance the coach gives the main player is a shot of his: its bind starts the regular shot, and the
+	// keeper's save that ends it gives the ball to the other team.
 	[Fact]
 	public void MainPlayersLastChanceShotRunsTheRegularShotAndASaveLosesTheBall()
 	{
-		SimulatorMatchData played = (SimulatorMatchData)setup.simulator.MatchData;
-		new PlayLastChanceCommand(setup.simulator, setup.matchData.GetLocalHumanPlayer().ID, (int)SoccerPhaseCategory.Attack, MatchSimulator.StaticConf.ID.Phase.shoot, true).Execute();
-		Play();
-		Assert.Equal(StaticConf.ActionHandlers.RegularShoot, began);
-		Assert.Equal(played.Team1, played.BallPossession);
+		if (Fresh())
+			return;
+		int his = PlayLastChance(SoccerPhaseCategory.Attack, MatchSimulator.StaticConf.ID.Phase.shoot, StaticConf.ActionHandlers.RegularShoot);
+		Assert.Equal(his, Played.BallPossession);
 
-		events.NotifyEvent(GameEvent.Save);
-		Assert.Equal(played.Team2, played.BallPossession);
-		Assert.Equal(0, played.TeamGoals[played.Team1]);
+		Host.RunUntil(() => false, 30);
+		GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>(StaticConf.GameComponentsID.FootballGameEvents).NotifyEvent(GameEvent.Save);
+		End();
+		Assert.NotEqual(his, Played.BallPossession);
+		Assert.Equal(0, Played.TeamGoals[his]);
 	}
 
-	// A tackle the main player is sent to make is played by his team without the ball: its bind
-	// starts the tackle QTE, and his tackle wins the ball.
+	// A tackle the main player is sent to make is played by his team without the ball: its bind starts the tackle
+	// QTE, and his tackle (a tap on the QTE's ball once it is seen) wins the ball.
 	[Fact]
 	public void MainPlayersTackleRunsTheTackleQteAndWinsTheBall()
 	{
-		SimulatorMatchData played = (SimulatorMatchData)setup.simulator.MatchData;
-		new PlayLastChanceCommand(setup.simulator, setup.matchData.GetLocalHumanPlayer().ID, (int)SoccerPhaseCategory.Defense, MatchSimulator.StaticConf.ID.Phase.tackle, true).Execute();
-		Play();
-		Assert.Equal(StaticConf.ActionHandlers.TackleQTE, began);
-		Assert.Equal(played.Team2, played.BallPossession);
+		if (Fresh())
+			return;
+		int his = PlayLastChance(SoccerPhaseCategory.Defense, MatchSimulator.StaticConf.ID.Phase.tackle, StaticConf.ActionHandlers.TackleQTE);
+		Assert.NotEqual(his, Played.BallPossession);
 
-		events.NotifyEvent(GameEvent.Tackle);
-		Assert.Equal(played.Team1, played.BallPossession);
+		TackleQTETouch qte = null;
+		Assert.True(Host.RunUntil(() => (qte = GameObject.Find("tackleQTETouchDetector")?.GetComponent<TackleQTETouch>()) != null && qte.enabled && qte.targetToCheck.renderer.isVisible, 300));
+		Host.Touches.Add(new Touch { position = Camera.main.WorldToScreenPoint(qte.targetToCheck.transform.position), phase = TouchPhase.Began });
+		Host.MouseButtonsHeld.Add(0);
+		Host.Frame();
+		Host.Touches.Clear();
+		Host.MouseButtonsHeld.Clear();
+		End();
+		Assert.Equal(his, Played.BallPossession);
 	}
 }

@@ -40,9 +40,9 @@ public class BootTests
 		}
 	}
 
-	sealed class BootContext : AssemblyLoadContext
+	internal sealed class BootContext : AssemblyLoadContext
 	{
-		static readonly string[] own = { "player", "Assembly-CSharp", "UnityEngine", "Plugins" };
+		static readonly string[] own = { "player", "Assembly-CSharp", "UnityEngine", "Plugins", "Game.Tests" };
 
 		public BootContext() : base(true)
 		{
