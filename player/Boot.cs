@@ -130,7 +130,8 @@ public sealed class Boot : IObserver<int>
 	}
 
 	// Adds a script and the objects its serialized fields point to (a component of another kind sits beside it); a
-	// public [Serializable] class or array that it leaves empty is new, as Unity deserializes it.
+	// public [Serializable] class or array that it leaves empty is read from Resources/Scenes/<field name>.json when
+	// that file exists, else new, as Unity deserializes it.
 	static void AddScript(GameObject go, Type type)
 	{
 		Component script = go.AddComponent(type);
@@ -141,7 +142,7 @@ public sealed class Boot : IObserver<int>
 				field.SetValue(script, SceneObject(go, field.FieldType, field.Name));
 			else if (field.IsPublic && field.GetValue(script) == null && field.FieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)
 				&& (field.FieldType.IsDefined(typeof(SerializableAttribute), false) || field.FieldType.IsArray))
-				field.SetValue(script, Prefabs.Blank(null, field.FieldType, field.Name, 1));
+				field.SetValue(script, AssetJson.LoadField("Scenes/" + field.Name, field.FieldType) ?? Prefabs.Blank(null, field.FieldType, field.Name, 1));
 		}
 	}
 
