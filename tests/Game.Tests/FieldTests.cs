@@ -1,4 +1,4 @@
-using System.Reflection;
+using System.Collections.Generic;
 using AI;
 using CameraBehavior;
 using MatchDataConverter;
@@ -13,133 +13,43 @@ public class FieldTests : System.IDisposable
 	// The field's entities compare only with entities, so nothing of them may outlive the test.
 	public void Dispose()
 	{
+		MatchResourcesManager.Instance.FlushGroup("");
 		Host.Reset();
+		Host.AssetProvider = null;
 	}
 
-	static Transform At(float x, float y, float z)
-	{
-		Transform t = new GameObject("marker").transform;
-		t.position = new Vector3(x, y, z);
-		return t;
-	}
-
-	// One end of a 104 x 68 pitch at x = end, the goal 7.32 wide along z.
-	static Stadium.Info End(float end)
-	{
-		Stadium.Info info = new Stadium.Info();
-		info.goalCenter = At(end, 1.22f, 0f);
-		info.goalPostBL = At(end, 0f, 3.66f);
-		info.goalPostBR = At(end, 0f, -3.66f);
-		info.goalPostTL = At(end, 2.44f, 3.66f);
-		info.goalPostTR = At(end, 2.44f, -3.66f);
-		info.goalPostDepthBL = At(end + Mathf.Sign(end) * 2f, 0f, 3.66f);
-		info.goalPostDepthBR = At(end + Mathf.Sign(end) * 2f, 0f, -3.66f);
-		info.cornerFlagL = At(end, 0f, 34f);
-		info.cornerFlagR = At(end, 0f, -34f);
-		info.GoalArea = new Vector2(5.5f, 18.3f);
-		return info;
-	}
-
-	// What the scene or prefab would have deserialized into a private serialized field.
-	static void Serialized(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-	}
-
-	// A player prefab: the rig with the footballer's clips (Prefabs.RigClips: a run, the sidesteps
-	// PathFinder names and a kick whose contact is 0.7 m ahead at 0.4 s), the path finder's run, renderers and the pelvis
-	// collider.
-	static GameObject Body()
-	{
-		GameObject body = new GameObject("body");
-		body.AddComponent<SoccerPlayerAnimation>();
-		Animation clips = body.AddComponent<Animation>();
-		foreach (AnimationClip clip in Prefabs.RigClips())
-			clips.AddClip(clip, clip.name);
-		AnimationQueue queue = body.AddComponent<AnimationQueue>();
-		queue.rigRoot = new GameObject("rig").transform;
-		queue.rigRoot.parent = body.transform;
-		Transform Bone(string name)
-		{
-			Transform bone = new GameObject(name).transform;
-			bone.parent = queue.rigRoot;
-			return bone;
-		}
-		queue.mover = Bone("mover");
-		queue.target = Bone("target");
-		queue.rightShoulder = Bone("rightShoulder");
-		queue.leftShoulder = Bone("leftShoulder");
-		queue.rightAnkle = Bone("rightAnkle");
-		queue.leftAnkle = Bone("leftAnkle");
-		body.AddComponent<PathFinder>().movementBehaviors.Add(new MovementBehavior { movementAnimation = "LodA_Run" });
-		Serialized(body.AddComponent<PlayerRenderersCtrl>(), "renderersGroups", new PlayerRenderersCtrl.PlayerRenderers[0]);
-		GameObject pelvis = new GameObject("pelvis");
-		pelvis.transform.parent = body.transform;
-		pelvis.AddComponent<ColliderEventDispatcher>();
-		return body;
-	}
-
-	static void Register(int id, GameObject holder)
-	{
-		if (GameplayComponents.Instance.Contains(id))
-			GameplayComponents.Instance.RemoveComponent(id);
-		GameplayComponents.Instance.AddComponent(id, holder);
-	}
-
-	// The match field as the match scene holds it (stadium, ball, pooled players, the services the
-	// AI looks up), set up by SoccerPlayingField.Init for a human team against a CPU team.
+	// The match field as the Game scene holds it (the player's scene table: the field and the services that the AI
+	// looks up), with the stadium and the footballers (the TagBag's) of the player's prefabs, set up by
+	// SoccerPlayingField.Init for a human team against a CPU team.
 	static SoccerPlayingField BuildField(out GameObject ball, out PredictBallTrajectory predictor)
 	{
-		GameObject stadiumObject = new GameObject("Stadium");
-		stadiumObject.SetActive(false);
-		Stadium stadium = stadiumObject.AddComponent<Stadium>();
-		Serialized(stadium, "north", End(52f));
-		Serialized(stadium, "south", End(-52f));
-		stadium.ground = new GameObject("ground").transform;
-		stadium.ground.gameObject.AddComponent<BoxCollider>();
-		stadiumObject.SetActive(true);
-		MatchResourcesManager.Instance.Set("Stadium", stadiumObject);
-
+		Host.AssetProvider = Prefabs.Provide;
+		Stadium stadium = ((GameObject)Object.Instantiate(Resources.Load<GameObject>(StaticConf.Stadiums.StadiumPrefabFolder + "New_Stadium"))).GetComponent<Stadium>();
+		MatchResourcesManager.Instance.Set("Stadium", stadium.gameObject);
+		TagBag tags = new GameObject("TagBag").AddComponent<TagBag>();
+		tags.Load();
+		MatchResourcesManager.Instance.FlushGroup("");	// copies of an earlier field, destroyed by Host.Reset, go too
+		MatchResourcesManager.Instance.SetTagBag(tags);
+		MatchResourcesManager.Instance.LoadAll();
+		TrainingTests.MainPlayer();	// the career's main player as a new game makes it (other tests use it after)
+		GameplayComponents.Instance.RemoveAll();
+		List<GameObject> roots = new Boot(line => { }).BuildRoots("Game");
+		foreach (GameObject root in roots)
+			root.SetActive(System.Array.IndexOf(new[] { "GameComponentsConfigurator", "ActionController", "PredictBallTrajectory", "GlobalEnvironmentSettings", "FootballGameEvents", "SoccerPlayingField" }, root.name) >= 0);
+		// A ball of the stand-in's defaults (with the prefab's 0.43 kg football no pass tried gave a run to meet it: the AI
+		// missed it, stopped it, a clip that the footballer's rig lacks, or kicked it from a step away or at rest), its
+		// forces on the stadium's ground as the action's schema setup gives them, and its prediction (BallSetup).
 		ball = new GameObject("Ball");
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<SphereCollider>();
 		BallForcesSystem forces = ball.AddComponent<BallForcesSystem>();
-		forces.onCollisionSpinAdjFactor = 1f;	// a prefab setting: a bounce divides by it (0 made the ball NaN)
+		forces.onCollisionSpinAdjFactor = 1f;
 		forces.Init(stadium.ground.gameObject);
-		BallPrediction prediction = ball.AddComponent<BallPrediction>();
-		prediction.maxFramePredict = 400;
+		ball.AddComponent<BallPrediction>().maxFramePredict = 400;
 		MatchResourcesManager.Instance.Set("Ball", ball);
-		prediction.Init();
-
-		GameObject services = new GameObject("services");
-		services.AddComponent<ActionController>();
-		predictor = services.AddComponent<PredictBallTrajectory>();
-		services.AddComponent<GlobalEnvironmentSettings>();
-		foreach (int id in new[] { StaticConf.GameComponentsID.ActionController, StaticConf.GameComponentsID.PredictBallTrajectory, StaticConf.GameComponentsID.GlobalEnvironmentSettings, StaticConf.GameComponentsID.FootballGameEvents })
-			Register(id, services);
-		services.AddComponent<FootballGameEvents>();
-
-		TagBag tags = new GameObject("TagBag").AddComponent<TagBag>();
-		tags.tags.Add(new TagDefinitions("Teammate") { Amount = 2, Obj = Body(), Group = "field" });
-		tags.tags.Add(new TagDefinitions("Opponent") { Amount = 2, Obj = Body(), Group = "field" });
-		MatchResourcesManager.Instance.FlushGroup("field");	// copies of an earlier field, destroyed by Host.Reset, go too
-		MatchResourcesManager.Instance.SetTagBag(tags);
-		MatchResourcesManager.Instance.LoadGroup("field");
-		MatchResourcesManager.Instance.Set("Goalkeeper", Body());
-		MatchResourcesManager.Instance.Set("GoalkeeperTeammate", Body());
-		MatchResourcesManager.Instance.Set("Player", Body());
-
-		TrainingTests.MainPlayer();	// the career's main player as a new game makes it (other tests use it after)
-
-		GameObject fieldObject = new GameObject("field");
-		fieldObject.SetActive(false);
-		SoccerPlayingField field = fieldObject.AddComponent<SoccerPlayingField>();
-		field.debugFont = new Font();
-		field.entityTeam1 = new TeamInfo();
-		field.entityTeam2 = new TeamInfo();
-		field.entityTeam1.accelerationCurve = field.entityTeam2.accelerationCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-		fieldObject.SetActive(true);
-		Register(StaticConf.GameComponentsID.SoccerPlayingField, fieldObject);
+		ball.GetComponent<BallPrediction>().Init();
+		predictor = roots.Find(root => root.name == "PredictBallTrajectory").GetComponent<PredictBallTrajectory>();
+		SoccerPlayingField field = roots.Find(root => root.name == "SoccerPlayingField").GetComponent<SoccerPlayingField>();
 		field.Init(new FootballTeamData { Name = "Home" }, new FootballTeamData { Name = "Away" });
 		return field;
 	}
