@@ -43,7 +43,8 @@ public sealed class Boot : IObserver<int>
 			new[] { "CameraManager", "GameplayCamera.GameplayCameraManager", "PlayerCameraManager" }, new[] { "MainCamera", "PostEffect" },
 			new[] { "GameSupervisor", "GameSupervisor" }, new[] { "GameLoop", "GameLoop" }, new[] { "TrainingPluginScoreChecker", "TrainingPluginScoreChecker" },
 			new[] { "CommentaryStream", "CommentaryStream" }, new[] { "MatchPlayersWatcher", "MatchPlayersWatcher" }, new[] { "EndMatchWatcher", "EndMatchWatcher" },
-			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "GameInitializer", "GameInitializer" },
+			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "TrainAudioDirector", "TrainAudioDirector" },
+			new[] { "GameInitializer", "GameInitializer" },
 			// The input direction wakes after the GameInitializer, whose awake steps select the stadium that its Awake reads.
 			new[] { "InputDirection", "InputDirectionViewer" } } },
 	};
