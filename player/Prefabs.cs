@@ -54,6 +54,8 @@ public static class Prefabs
 			return built.TryGetValue(path, out GameObject part) && part != null ? part : built[path] = TackleQtePart(name);
 		if (path == "Commentary/CommentaryItem" && type.IsAssignableFrom(typeof(GameObject)))
 			return built.TryGetValue(path, out GameObject item) && item != null ? item : built[path] = CommentaryItem();
+		if (path == "Training/Pole" && type.IsAssignableFrom(typeof(GameObject)))
+			return built.TryGetValue(path, out GameObject pole) && pole != null ? pole : built[path] = Pole();
 		if (!(isMenu || isStadium || isBall || footballers.Contains(path)) || !type.IsAssignableFrom(typeof(GameObject)))
 			return null;
 		GameObject prefab;
@@ -1046,6 +1048,15 @@ public static class Prefabs
 		}
 		if (go.name == "SoccerPlayingField")
 			go.GetComponent<SoccerPlayingField>().debugFont = new Font();
+		// The trail that shows a training's course through its targets: the curve sampled 50 times, drawn by a trail
+		// that moves a point a tick and lasts a second at its end.
+		if (go.name == "TrajectoryTrail")
+		{
+			Set(go.GetComponent<TrajectoryCalculator>(), "trail", Child(go, "trail").AddComponent<TrailRenderer>());
+			Set(go.GetComponent<TrajectoryCalculator>(), "step", 0.02f);
+			Set(go.GetComponent<TrajectoryCalculator>(), "trailSpeed", 1);
+			Set(go.GetComponent<TrajectoryCalculator>(), "rate", 1f);
+		}
 		if (go.name == "TrainingWatchers")
 		{
 			TrainingWatcherComponents watchers = go.GetComponent<TrainingWatchers>().trainingWatcherComponents;
@@ -1200,6 +1211,16 @@ public static class Prefabs
 		GameObject root = Host.NewPrefab("CommentaryItem");
 		root.AddComponent<UIWidget>();
 		Fill(root.AddComponent<CommentaryItem>(), 2);
+		return root;
+	}
+
+	// A training's pole that the TagBag pools: its managed object and the highlight of its drawn part (blank art).
+	static GameObject Pole()
+	{
+		GameObject root = Host.NewPrefab("Pole");
+		root.AddComponent<TrainingManagedPole>();
+		root.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "pole" };
+		root.AddComponent<InstantHighlight>().goWithRender = root;
 		return root;
 	}
 
