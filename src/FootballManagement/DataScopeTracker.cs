@@ -408,15 +408,16 @@ namespace FootballManagement {
 		}
 		
 		private void HandlePlayerOnContractUpdate(PlayerData.ContractChangeType type, PlayerContract contract) {
-			// Signed, None and CancelledByContractor make sure the contractor's teams are loaded
-			// and the team list is rebuilt. The contractor is cast to Team, so it must be a Team.
-			if (type == PlayerData.ContractChangeType.Signed || type == PlayerData.ContractChangeType.None || type == PlayerData.ContractChangeType.CancelledByContractor) {
+			// Signed, NewAutoSigned (a contract added already signed, as the first one) and
+			// CancelledByContractor make sure the contractor's teams are loaded and the team list
+			// is rebuilt. The contractor is cast to Team, so it must be a Team.
+			if (type == PlayerData.ContractChangeType.Signed || type == PlayerData.ContractChangeType.NewAutoSigned || type == PlayerData.ContractChangeType.CancelledByContractor) {
 				Team team = (Team) contract.Contractor;
 				LoadTeamsForTeam(team);
 				
 				RefreshTeamsWhosePlayersAreNeeded();
 			}
-			if (type == PlayerData.ContractChangeType.None || type == PlayerData.ContractChangeType.Signed) {
+			if (type == PlayerData.ContractChangeType.NewAutoSigned || type == PlayerData.ContractChangeType.Signed) {
 				Team team = (Team) contract.Contractor;
 				if (contract.Player.Data.Type == PlayerType.Main) {
 					Team club = (Team) contract.Contractor;
@@ -433,7 +434,7 @@ namespace FootballManagement {
 						}
 						
 						CompetitionData league = club.CurrentLeague;
-						// A ChangedClub metric is posted on every Signed or None update of the
+						// A ChangedClub metric is posted on every Signed or NewAutoSigned update of the
 						// main player with a club. This happens even when the club did not change.
 						MetricsEvents.PostNewLeagueDivision(
 							league.Type, league.LeagueDivisionNumber,
@@ -452,10 +453,10 @@ namespace FootballManagement {
 				Scheduler.Instance.ScheduleCompetitionsAndMatches();
 			}
 			
-			if (type == PlayerData.ContractChangeType.None || type == PlayerData.ContractChangeType.Signed || type == PlayerData.ContractChangeType.CancelledByContractor) {
-				// The save runs only for None and Signed. CancelledByContractor reaches this block
+			if (type == PlayerData.ContractChangeType.NewAutoSigned || type == PlayerData.ContractChangeType.Signed || type == PlayerData.ContractChangeType.CancelledByContractor) {
+				// The save runs only for NewAutoSigned and Signed. CancelledByContractor reaches this block
 				// but does not save.
-				if (type == PlayerData.ContractChangeType.None || type == PlayerData.ContractChangeType.Signed) {
+				if (type == PlayerData.ContractChangeType.NewAutoSigned || type == PlayerData.ContractChangeType.Signed) {
 					SaveManager.SaveAllImmediate();
 				}
 			}

@@ -118,7 +118,6 @@ namespace FootballManagement
 			AuxiliaryRelation2Changed,
 			BecameCaptain,
 			NoMoreCaptain,
-			None,
 			RosterPositionUpdated,
 			NotSigned,
 		}

@@ -128,13 +128,15 @@ frames 900
 	}
 
 	// The tutorial that a new game starts, from the shoes shop through its three shots, three passes to a teammate and
-	// the last shot, each aimed with a swipe and its story passed with taps, to its end story.
+	// the last shot, each aimed with a swipe and its story passed with taps, to its end story, whose club contract
+	// saves the career: back to the career menu, and a second start continues that career.
 	[Fact]
-	public void TutorialPlaysFromTheNewGameToItsEndStory()
+	public void TutorialPlaysToItsEndAndTheNextStartContinuesTheCareer()
 	{
 		Func<string, string> shot = length => "swipe Ball 0 " + length + " 20\nframes 100\nswipe Ball 0 0 1\nframes 1500\n";
 		string story = "press PopupEventStory NextPressed\npress PopupEventStory NextPressed\npress PopupEventStory OkPressed\nframes 300\n";
-		string log = Play(Path.Combine(Host.DataPath, "tutorial-" + Guid.NewGuid().ToString("N")), @"
+		string dataFolder = Path.Combine(Host.DataPath, "tutorial-" + Guid.NewGuid().ToString("N"));
+		string log = Play(dataFolder, @"
 press MainMenuContent OnButtonNewGamePressed
 set PageNewGameContent/setName Marco
 set PageNewGameContent/setLastName Rossi
@@ -162,9 +164,13 @@ frames 600
 press PopupEventStory OkPressed
 press PopupEventStory OkPressed
 " + shot("-30") + shot("-10.2") + shot("-10.2") + story + shot("-30") + story + shot("-30") + story + shot("-30") + story
-			+ "press PopupEventStory OkPressed\nframes 300\n" + shot("-10.2") + story + "show\n");
+			+ "press PopupEventStory OkPressed\nframes 300\n" + shot("-10.2") + story + story + "frames 900\npress PopupEventStory OkPressed\n");
 		Assert.Contains("ShowPopup: TutorialIntroEventStep1_1", log);
 		Assert.Contains("ShowPopup: TutorialIntroEventStep4_1", log);
-		Assert.Contains("label PopupEventStory/descriptionLabel: TutorialIntroEvent_End_page_1", log);
+		Assert.Contains("CompleteEvent: TutorialIntroEvent_End", log);
+		Assert.Contains("tutorial_end -> loading_game_menu -> game_menu_init -> game_menu", log);
+		log = Play(dataFolder, "press MainMenuContent OnButtonContinuePressed\nframes 300\nshow\n");
+		Assert.Contains("states: intro -> loading_main_menu -> pre_main_menu -> main_menu -> game_menu_init -> game_menu", log);
+		Assert.Contains("label StatBarContent/statBarManager/playerSurname: ROSSI", log);
 	}
 }
