@@ -71,8 +71,8 @@ show
 		Assert.Contains("label StatBarContent/statBarManager/playerSurname: ROSSI", log);
 	}
 
-	// A personal trainer's training from the training page, left alone to its end recap (failed), whose exit
-	// returns to the career menu.
+	// A personal trainer's training from the training page, its shot aimed between the poles and struck: the end
+	// recap tells the success and its reward (the trainer's bonus), and its exit returns to the career menu.
 	[Fact]
 	public void TrainingPlaysToItsRecapAndBackToTheCareerMenu()
 	{
@@ -82,14 +82,19 @@ press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScro
 press PageTrainingContent OnBonusStageStart PersonalTrainer
 frames 900
 press PopupEventTrainTutorial OkPressed
-frames 3600
+frames 100
+swipe Ball 0 -150
+frames 100
+swipe Ball 0 0 1
+frames 600
 show
 press PageEndTrainRecapContent OnExitButton PageEndTrainRecapContent
 frames 900
 show
 ");
 		Assert.Contains("game_menu -> loading_game_mode -> train_start -> train_running -> action -> train_running -> train_end -> loading_game_menu -> game_menu_init -> game_menu", log);
-		Assert.Contains("label PageEndTrainRecapContent/titleLabel: ENDTRAINFAILURE", log);
+		Assert.Contains("label PageEndTrainRecapContent/titleLabel: ENDTRAINSUCCESS", log);
+		Assert.Contains("label PageEndTrainRecapContent/messageLabel: BonusTrainer", log);
 	}
 
 	// The next league match from the match selector, through both halves, the end page, the reward and the day's
