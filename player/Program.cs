@@ -75,12 +75,17 @@ public static class Program
 		Vector2 at = Camera.main.WorldToScreenPoint(go.transform.position);
 		Vector2 step = new Vector2(move[0], move[1]) / (move.Length > 2 ? move[2] : 10f);
 		Host.Touches.Add(new Touch { position = at, phase = TouchPhase.Began });
+		// As on the device, the finger is also the mouse: button 0 held where it touches, up as it lifts.
+		Host.MouseButtonsHeld.Add(0);
+		Host.MousePosition = at;
 		boot.Run(1);
 		for (int i = 1; i <= (move.Length > 2 ? (int)move[2] : 10); i++)
 		{
 			Host.Touches[0] = new Touch { position = at + step * i, deltaPosition = step, phase = TouchPhase.Moved };
+			Host.MousePosition = Host.Touches[0].position;
 			boot.Run(1);
 		}
+		Host.MouseButtonsHeld.Remove(0);
 		Host.Touches[0] = new Touch { position = Host.Touches[0].position, phase = TouchPhase.Ended };
 		boot.Run(1);
 		Host.Touches.Clear();
