@@ -40,7 +40,7 @@ public static class Program
 		return Host.LastException == null && !failed ? 0 : 1;
 	}
 
-	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | show | swipe PATH DX DY [N] | # comment
+	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | show | swipe PATH DX DY [N [X Y]] | # comment
 	static void Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#"))
@@ -65,14 +65,15 @@ public static class Program
 	}
 
 	// A finger on the screen: down where the main camera shows the object at PATH (a match object by its TagBag id, as
-	// the ball, else the active object at PATH), moved by DX, DY pixels over N frames (10 if not given), then lifted.
+	// the ball, else the active object at PATH), X, Y pixels off it, moved by DX, DY pixels over N frames (10 if not
+	// given), then lifted.
 	static void Swipe(string path, float[] move)
 	{
 		GameObject go = MatchResourcesManager.Instance.GetAllObjectsByTag(path).FirstOrDefault() ?? Find(path);
 		if (go == null)
 			return;
 		Console.WriteLine("> swipe " + path + " " + string.Join(" ", move.Select(m => m.ToString(CultureInfo.InvariantCulture))));
-		Vector2 at = Camera.main.WorldToScreenPoint(go.transform.position);
+		Vector2 at = (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) + (move.Length > 4 ? new Vector2(move[3], move[4]) : Vector2.zero);
 		Vector2 step = new Vector2(move[0], move[1]) / (move.Length > 2 ? move[2] : 10f);
 		Host.Touches.Add(new Touch { position = at, phase = TouchPhase.Began });
 		// As on the device, the finger is also the mouse: button 0 held where it touches, up as it lifts.
