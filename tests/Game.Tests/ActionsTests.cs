@@ -135,6 +135,29 @@ public class ActionsTests
 		Assert.Equal(0, Played.TeamGoals[his]);
 	}
 
+	// The main player's pass is his regular shot on the Pass schema: the teammate's Receive after his kick ends it and
+	// keeps the ball for his team, and counts as one pass however many actions of his follow.
+	[Fact]
+	public void MainPlayersPassReceivedKeepsTheBallAndCountsOnce()
+	{
+		if (Fresh())
+			return;
+		int his = PlayLastChance(SoccerPhaseCategory.Attack, MatchSimulator.StaticConf.ID.Phase.pass, StaticConf.ActionHandlers.RegularShoot);
+		FootballGameEvents events = GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>(StaticConf.GameComponentsID.FootballGameEvents);
+		Assert.True(Host.RunUntil(() => GameplayComponents.Instance.GetObjectComponent<InputDirectionViewer>(StaticConf.GameComponentsID.InputDirection).enabled, 600));
+		events.NotifyEventAsHuman(GameEvent.Kick);
+		events.NotifyEventAsCPU(GameEvent.Receive);
+		End();
+		Assert.Equal(his, Played.BallPossession);
+		began = 0;
+		new PlayLastChanceCommand(setup.simulator, setup.matchData.GetLocalHumanPlayer().ID, (int)SoccerPhaseCategory.Attack, MatchSimulator.StaticConf.ID.Phase.shoot, true).Execute();
+		Begin(StaticConf.ActionHandlers.RegularShoot);
+		Host.RunUntil(() => false, 30);
+		events.NotifyEvent(GameEvent.Save);
+		End();
+		Assert.Equal(1, setup.matchData.GetLocalHumanPlayer().Performance.successfulPass);
+	}
+
 	// A tackle the main player is sent to make is played by his team without the ball: its bind starts the tackle
 	// QTE, and his tackle (a tap on the QTE's ball once it is seen) wins the ball.
 	[Fact]
