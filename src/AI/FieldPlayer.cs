@@ -64,6 +64,15 @@ namespace AI
 			}
 		}
 
+		/// <summary>
+		/// A stopped player waits, as a stopped human player falls back to his animation state: the
+		/// state he was in is left, so a chase that never met the ball stops listening to it.
+		/// </summary>
+		protected override void OnStop()
+		{
+			ChangeState(PlayerFieldStates.Waiting.ID);
+		}
+
 		protected override AnimationEventInfo AnimationQueueEventInternal(AnimationEventInfo animationEventInfo)
 		{
 			// Mask bit 2 marks a field player, as 4 marks the keeper and 1 the human player.

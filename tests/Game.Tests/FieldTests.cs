@@ -54,20 +54,14 @@ public class FieldTests : System.IDisposable
 		return field;
 	}
 
-	// The human plays the ball along the ground past a teammate: the field AI sends the teammate
-	// to the point where he meets the ball, he runs there on his rig's clips, plays his kick as the
-	// ball gets there, and at the contact (the kick clip's target event) the AI kicks the ball on
-	// towards the goal.
-	[Fact]
-	public void FieldAiRunsTheTeammateToMeetThePassAndKicksItOn()
+	// The human plays the ball along the ground past a teammate, and the field AI sends the teammate to meet it.
+	static FieldPlayer Pass(out GameObject ball, out SoccerPlayingField field)
 	{
-		GameObject ball;
 		PredictBallTrajectory predictor;
-		SoccerPlayingField field = BuildField(out ball, out predictor);
+		field = BuildField(out ball, out predictor);
 		GameObject mate = MatchResourcesManager.Instance.GetObjectByID("Teammate");
 		mate.transform.position = new Vector3(-9f, 0f, 5f);
 		mate.transform.rotation = Quaternion.LookRotation(Vector3.back);
-		Vector3 start = mate.transform.position;
 		ball.transform.position = new Vector3(0f, 0.11f, 0f);
 		predictor.PredictPlayerShoot(new Vector3(-12f, 0f, 0f), Vector2.zero, Vector3.zero, Vector3.zero, ball.transform.position, Vector3.zero);
 
@@ -83,8 +77,21 @@ public class FieldTests : System.IDisposable
 		// Each prediction gives the ball back to MatchResourcesManager, whose release puts it
 		// away (inactive); it is lent again to stay in play.
 		MatchResourcesManager.Instance.GetObjectByID("Ball");
+		return mate.GetComponent<FieldPlayer>();
+	}
 
-		FieldPlayer chaser = mate.GetComponent<FieldPlayer>();
+	// The human plays the ball along the ground past a teammate: the field AI sends the teammate
+	// to the point where he meets the ball, he runs there on his rig's clips, plays his kick as the
+	// ball gets there, and at the contact (the kick clip's target event) the AI kicks the ball on
+	// towards the goal.
+	[Fact]
+	public void FieldAiRunsTheTeammateToMeetThePassAndKicksItOn()
+	{
+		GameObject ball;
+		SoccerPlayingField field;
+		FieldPlayer chaser = Pass(out ball, out field);
+		GameObject mate = chaser.gameObject;
+		Vector3 start = new Vector3(-9f, 0f, 5f);
 		Vector3 meet = chaser.AnimationRef.PlayerAnimationRef.pathFinder.positionB;
 		Assert.Equal(AI.PlayerFieldStates.ChaseInterceptPoint.ID, chaser.CurrentStateID);
 		Assert.InRange(meet.x, -12f, -1f);
@@ -102,6 +109,21 @@ public class FieldTests : System.IDisposable
 		for (int frame = 0; frame < 60; frame++)
 			Host.Frame();
 		Assert.True(ball.transform.position.x < meet.x - 10f);
+	}
+
+	// The action ends (the AI stopped) while the teammate still runs to meet the pass, as when a wide pass goes out of
+	// play: he stops chasing, and the ball's run goes on to its end without him.
+	[Fact]
+	public void TeammateStoppedOnHisWayToThePassNoLongerFollowsTheBall()
+	{
+		GameObject ball;
+		SoccerPlayingField field;
+		FieldPlayer chaser = Pass(out ball, out field);
+		field.StopAI();
+		Assert.Equal(AI.PlayerFieldStates.Waiting.ID, chaser.CurrentStateID);
+		for (int frame = 0; frame < 300; frame++)
+			Host.Frame();
+		Assert.Null(Host.LastException);
 	}
 
 	static bool InView(Camera camera, Vector3 point)
