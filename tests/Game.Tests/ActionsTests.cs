@@ -158,6 +158,19 @@ public class ActionsTests
 		Assert.Equal(1, setup.matchData.GetLocalHumanPlayer().Performance.successfulPass);
 	}
 
+	// An intercept the main player lets run out (no tap) ends with its schema's two opponents put away, so that none
+	// of them is on the pitch to meet the ball of his next action.
+	[Fact]
+	public void MainPlayersInterceptLeavesNoOpponentOnThePitch()
+	{
+		if (Fresh())
+			return;
+		PlayLastChance(SoccerPhaseCategory.Defense, MatchSimulator.StaticConf.ID.Phase.intercept, StaticConf.ActionHandlers.InterceptQTE);
+		Assert.True(Host.RunUntil(() => MatchResourcesManager.Instance.GetActiveObjectsByTag("Opponent").Count == 2, 300));
+		Assert.True(Host.RunUntil(() => ended, 3000), "" + Host.LastException);
+		Assert.Empty(MatchResourcesManager.Instance.GetActiveObjectsByTag("Opponent"));
+	}
+
 	// A tackle the main player is sent to make is played by his team without the ball: its bind starts the tackle
 	// QTE, and his tackle (a tap on the QTE's ball once it is seen) wins the ball.
 	[Fact]
