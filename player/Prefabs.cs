@@ -146,7 +146,11 @@ public static class Prefabs
 		if (category != null)
 			category.SetValue(page, Enum.Parse(category.FieldType, contentId.Substring(4, contentId.Length - 11)));
 		Fill(page, 4);
-		Values(page, Json("Scenes/PageFields.json", type.Name));
+		// The values that the editor holds for the page class's fields and that its code reads as data (a slider's
+		// steps, a price list).
+		JsonElement values = Json("Scenes/PageFields.json", type.Name);
+		if (values.ValueKind == JsonValueKind.Object)
+			AssetJson.Fill(page, values);
 		if (page is UIMenu.NavBarContent)
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
 		if (page is UIMenu.PageMatchSelectorContent)
@@ -167,23 +171,6 @@ public static class Prefabs
 			((Animation)GetField(page, "stampAnimation")).clip = stamp;
 		}
 		return page;
-	}
-
-	// The values that the editor holds for a page class's fields and that its code reads as data (a slider's steps,
-	// a price list), as Resources/Scenes/PageFields.json lists them: a part's or an asset's own values, else the field's.
-	static void Values(object target, JsonElement values)
-	{
-		JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } };
-		foreach (JsonProperty value in values.ValueKind == JsonValueKind.Object ? values.EnumerateObject() : Enumerable.Empty<JsonProperty>())
-		{
-			FieldInfo f = null;
-			for (Type t = target.GetType(); f == null && t != null; t = t.BaseType)
-				f = t.GetField(value.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-			if (f.GetValue(target) is UnityEngine.Object)
-				Values(f.GetValue(target), value.Value);
-			else
-				f.SetValue(target, value.Value.Deserialize(f.FieldType, options));
-		}
 	}
 
 	static JsonElement Json(string file, string key)
