@@ -912,8 +912,6 @@ public static class Prefabs
 		return items;
 	}
 
-	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
-	// item that it has just added with AddElem, its parent with get_parent).
 	// The fields that the code of a class other than theirs (and its subclasses) reads, or that their class hands to an
 	// object that it creates (the end recap page's info box to its UIEndTraining view): the parts that the editor wires.
 	static HashSet<FieldInfo> readElsewhere;
@@ -942,6 +940,8 @@ public static class Prefabs
 		return readElsewhere;
 	}
 
+	// The parts that the type's code gets (GetComponent<T>) from the object that a call of the method gives (a grid
+	// item that it has just added with AddElem, its parent with get_parent).
 	static IEnumerable<Type> Gets(Type t, string method)
 	{
 		// The code of the type and of its bases (a page's base fills the grid: the end-of-day recap's match list).
