@@ -212,20 +212,27 @@ public static class Program
 	}
 
 	// The active object at PATH: a page (an active object of that name under UI Root, else a scene's root
-	// object), then its children as Transform.Find takes them.
+	// object), then its children by name, NAME#N for the N-th of that name among its siblings.
 	static GameObject Find(string path, bool report = true)
 	{
-		int slash = path.IndexOf('/');
-		string first = slash < 0 ? path : path.Substring(0, slash);
+		string[] parts = path.Split('/');
+		string first = parts[0];
 		GameObject uiRoot = GameObject.Find("UI Root");
 		GameObject go = uiRoot == null ? null
 			: uiRoot.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(o => o.name == first && o != uiRoot);
 		if (go == null)
 			go = GameObject.Find(first);
-		if (go != null && slash >= 0)
+		for (int i = 1; go != null && i < parts.Length; i++)
 		{
-			Transform child = go.transform.Find(path.Substring(slash + 1));
-			go = child == null ? null : child.gameObject;
+			// NAME#N: the N-th child of that name, counting from 1; NAME alone the first, as Transform.Find takes it.
+			int hash = parts[i].LastIndexOf('#'), n;
+			if (hash <= 0 || !int.TryParse(parts[i].Substring(hash + 1), out n))
+			{
+				hash = parts[i].Length;
+				n = 1;
+			}
+			string name = parts[i].Substring(0, hash);
+			go = go.transform.Cast<Transform>().Where(c => c.name == name).Skip(n - 1).Select(c => c.gameObject).FirstOrDefault();
 		}
 		if (go != null && go.activeInHierarchy)
 			return go;
@@ -264,11 +271,15 @@ public static class Program
 		return p.Length == 0 || (p.Length == 1 && new[] { typeof(int), typeof(string), typeof(bool), typeof(GameObject) }.Contains(p[0].ParameterType));
 	}
 
+	// The path from the page down to t, as Find takes it: #N where a name repeats among its siblings.
 	static string PathOf(Transform t, Transform page)
 	{
-		string path = t.name;
-		for (Transform p = t.parent; p != null && p != page.parent; p = p.parent)
-			path = p.name + "/" + path;
+		string path = null;
+		for (; t != null && t != page.parent; t = t.parent)
+		{
+			List<Transform> same = t.parent == null || t == page ? new List<Transform> { t } : t.parent.Cast<Transform>().Where(c => c.name == t.name).ToList();
+			path = t.name + (same.Count > 1 ? "#" + (same.IndexOf(t) + 1) : "") + (path == null ? "" : "/" + path);
+		}
 		return path;
 	}
 }
