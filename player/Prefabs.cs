@@ -303,9 +303,9 @@ public static class Prefabs
 	// The class that the code takes a content as: the page class of the id's name; where none has it, the one
 	// whose own RegisterMenuContentId files a page under the id, else the class that GetMenuContent<T> asks for,
 	// else the page class with an enum value that the id names, else, for a popup id (PopupContentsId), of the
-	// popup classes that file a popup under the name set in the editor, the one whose name's words best match the
-	// id's (most shared, fewest of its own besides; the shorter name on a tie); the class of the id's plural name
-	// (PopupSkill: PopupSkills) before those.
+	// popup classes that file a popup under the name set in the editor and take the parameters that the code shows the
+	// popup with, the one whose name's words best match the id's (most shared, fewest of its own besides; the shorter
+	// name on a tie); the class of the id's plural name (PopupSkill: PopupSkills) before those.
 	static Type PageClass(string contentId)
 	{
 		Type asked;
@@ -313,7 +313,44 @@ public static class Prefabs
 		return Array.Find(types, t => t.Name == contentId || t.Name == contentId + "s") ?? Array.Find(types, t => Registers(t, contentId))
 			?? (AskedFor().TryGetValue(contentId, out asked) ? asked : null) ?? Array.Find(types, t => Category(t, contentId) != null)
 			?? types.Where(t => typeof(StaticConf.Game.PopupContentsId).GetField(contentId) != null && typeof(UIMenu.IPopupContent).IsAssignableFrom(t)
-				&& Registers(t, "EditorName", "EditorName")).OrderByDescending(t => Match(t.Name, contentId)).ThenBy(t => t.Name.Length).FirstOrDefault();
+				&& Registers(t, "EditorName", "EditorName") && Takes(t, contentId)).OrderByDescending(t => Match(t.Name, contentId)).ThenBy(t => t.Name.Length).FirstOrDefault();
+	}
+
+	static Dictionary<string, List<Type>> passed;
+
+	// Whether the popup class's SetParameters takes (its cast, isinst) each parameter class that a ShowPopup call passes
+	// with the id: the last PopUpParameters that the calling method builds before the call, under the last string
+	// that it hashes.
+	static bool Takes(Type type, string contentId)
+	{
+		if (passed == null)
+		{
+			passed = new Dictionary<string, List<Type>>();
+			foreach (Type t in typeof(UIMenu.IMenuContent).Assembly.GetTypes())
+			{
+				string last = null, id = null;
+				Type built = null;
+				MethodBase method = null;
+				foreach (Tuple<MethodBase, OpCode, int> ins in Instructions(t))
+				{
+					if (ins.Item1 != method)
+					{
+						last = id = null;
+						built = null;
+					}
+					method = ins.Item1;
+					MethodBase called = ins.Item2 == OpCodes.Call || ins.Item2 == OpCodes.Callvirt || ins.Item2 == OpCodes.Newobj ? ins.Item1.Module.ResolveMethod(ins.Item3, Generic(t), Generic(ins.Item1)) : null;
+					last = ins.Item2 == OpCodes.Ldstr ? ins.Item1.Module.ResolveString(ins.Item3) : last;
+					id = called != null && (called.Name == "Of" || called.Name == "GetHashCode") ? last : id;
+					built = ins.Item2 == OpCodes.Newobj && typeof(UIMenu.PopUpParameters).IsAssignableFrom(called.DeclaringType) ? called.DeclaringType : built;
+					if (called != null && called.Name == "ShowPopup" && id != null && built != null)
+						(passed.ContainsKey(id) ? passed[id] : passed[id] = new List<Type>()).Add(built);
+				}
+			}
+		}
+		MethodInfo set = type.GetMethod("SetParameters");
+		Type taken = Instructions(set.DeclaringType).Where(i => i.Item1.MetadataToken == set.MetadataToken && i.Item2 == OpCodes.Isinst).Select(i => set.Module.ResolveType(i.Item3)).FirstOrDefault();
+		return taken == null || !passed.ContainsKey(contentId) || passed[contentId].All(taken.IsAssignableFrom);
 	}
 
 	// A page class that shows one of its enum's values, the one that the id names ("Page" + value + "Content"):

@@ -4,6 +4,11 @@
 /// </summary>
 public class UIEndTrainingRelation : UIEndTraining
 {
+    /// <summary>
+    /// Told true on success; the relations page hands it on as it starts the coach's relation training.
+    /// </summary>
+    public static System.Action<bool> resultCallBack;
+
     public UIEndTrainingRelation(UILabel messageLabel, UILabel infoLabel, UILabel infoValue, UITrainingInfoBox uiTrainingInfoBox, UISliderAnimation uiSliderAnimation)
         : base(messageLabel, infoLabel, infoValue, uiTrainingInfoBox, uiSliderAnimation)
     {
@@ -16,6 +21,7 @@ public class UIEndTrainingRelation : UIEndTraining
         infoLabel.text = string.Empty;
         infoValue.text = string.Empty;
         messageLabel.text = LanguageLabelManager.Instance().GetText(ScheduledEnhancedTraining.Instance.CurrentData.relationTeamType.ToString());
+        resultCallBack(true);
     }
 
     public override void ShowFailure()

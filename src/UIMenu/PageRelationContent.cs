@@ -211,6 +211,7 @@ namespace UIMenu
         /// </summary>
         public void OnRelationTrainingStart()
         {
+            UIEndTrainingRelation.resultCallBack = CoachTrainingCallBack;
             Training.StartNewRandomRelationTraining(iTeamTypeForCoachCallback, DecreaseCreditAnimation);
         }
 
