@@ -11,8 +11,9 @@ using Xunit;
 // folder and takes the session's typed commands on its standard input (README, "Playing: typed commands").
 public class PlayingTests
 {
-	// The player's output after it has played the session on the data folder; it exits with 0 (no script threw).
-	internal static string Play(string dataFolder, string session)
+	// The player's output after it has played the session on the data folder; it exits with 0 (no script threw), unless
+	// the caller takes any exit.
+	internal static string Play(string dataFolder, string session, bool anyExit = false)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", "player.dll 300") { WorkingDirectory = AppContext.BaseDirectory,
 			RedirectStandardInput = true, RedirectStandardOutput = true };
@@ -23,14 +24,14 @@ public class PlayingTests
 			player.StandardInput.Close();
 			string log = player.StandardOutput.ReadToEnd();
 			player.WaitForExit();
-			Assert.True(player.ExitCode == 0, log);
+			Assert.True(anyExit || player.ExitCode == 0, log);
 			return log;
 		}
 	}
 
 	// The session played on a career with a club, saved as the game saves it, whose intro tutorial is done (the
 	// pref that the tutorial's end sets).
-	static string PlayCareerAfterTheIntro(string session)
+	static string PlayCareerAfterTheIntro(string session, bool anyExit = false)
 	{
 		ManagementDataManager data = ManagementTests.StartCareer();
 		MainPlayerGeneration.MainPlayerFirstContract(ManagementTests.ItalianClub(data, "ITA_1"));
@@ -40,7 +41,7 @@ public class PlayingTests
 		PlayerPrefs.Save();
 		try
 		{
-			return Play(Host.DataPath, session);
+			return Play(Host.DataPath, session, anyExit);
 		}
 		finally
 		{
@@ -95,6 +96,49 @@ show
 		Assert.Contains("game_menu -> loading_game_mode -> train_start -> train_running -> action -> train_running -> train_end -> loading_game_menu -> game_menu_init -> game_menu", log);
 		Assert.Contains("label PageEndTrainRecapContent/titleLabel: ENDTRAINSUCCESS", log);
 		Assert.Contains("label PageEndTrainRecapContent/messageLabel: BonusTrainer", log);
+	}
+
+	// The coach's row on the relations page starts a relation training, a random skill's level 0: its shot won, the
+	// recap tells the success and the page's coach's bar is up by Training.coachIncrease (of 100). The session's shot wins
+	// the power, technique, vision and endurance trainings; a control training (its trainer's popup, no tutorial's)
+	// takes other taps, so the pick is played again.
+	[Fact]
+	public void WonRelationTrainingRaisesTheCoachsRelation()
+	{
+		string log = null;
+		for (int i = 0; i < 10 && (log == null || log.Contains("nameLabel: CONTROL")); i++)
+			log = PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 1
+press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
+show
+press PageRelationContent/teamRelationGrid/grid/elemPrefab#1 OnBtPressed
+frames 900
+show
+press PopupEventTrainTutorial OkPressed
+frames 100
+swipe Ball 0 -30 20
+frames 100
+swipe Ball 0 0 1 0 1.5
+frames 1500
+show
+press PageEndTrainRecapContent OnExitButton PageEndTrainRecapContent
+frames 900
+press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 1
+press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
+frames 60
+show
+", true);
+		Assert.DoesNotContain("Exception", log);
+		Assert.Contains("label PageEndTrainRecapContent/titleLabel: ENDTRAINSUCCESS", log);
+		MatchCollection coach = Regex.Matches(log, @"teamRelationGrid/grid/elemPrefab#1/sliderValue/slider: ([\d.]+)\n");
+		Assert.Equal(2, coach.Count);
+		Assert.Equal(Value(coach[0]) + Utils.Training.coachIncrease / 100f, Value(coach[1]), 3);
+	}
+
+	static float Value(System.Text.RegularExpressions.Match number)
+	{
+		return float.Parse(number.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	// The next league match from the match selector, through both halves, the end page, the reward and the day's
