@@ -1088,6 +1088,13 @@ public static class Prefabs
 			Set(go.GetComponent<TrajectoryCalculator>(), "trailSpeed", 1);
 			Set(go.GetComponent<TrajectoryCalculator>(), "rate", 1f);
 		}
+		// The ball entrance's minigame (the control training's) at the game's own speed whatever its difficulty, failed
+		// after 10 s.
+		if (go.name == "MinigameManager")
+		{
+			go.GetComponent<MinigameManager>().timeScaleDifficultyBased = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+			go.GetComponent<MinigameManager>().minigameTimeout = 10f;
+		}
 		if (go.name == "TrainingWatchers")
 		{
 			TrainingWatcherComponents watchers = go.GetComponent<TrainingWatchers>().trainingWatcherComponents;
