@@ -119,6 +119,32 @@ public class CareerTests : System.IDisposable
 		Assert.Equal("Italy - " + club.CurrentLeague.FullName, MenusTests.Widget<UILabel>(page, "labelDivision").text);
 	}
 
+	// A renegotiation of the signed contract, its raise slider at the popup's full +100%: the gauge's arrow swings, a
+	// press stops it inside the win range (the gauge's zone widths, 20 + 40, times the popup's 0.3 span the whole
+	// gauge), and the contract page shows the doubled salary of the accepted contract.
+	[Fact]
+	public void ContractNegotiationStoppedInTheWinRangeRaisesTheSalary()
+	{
+		ManagementGameInitializer.NewGame(0);
+		MainPlayerGeneration.MainPlayerFirstContract(Club("ITA_1"));
+		Host.Reset();
+		PageYourContractContent page = Open<PageYourContractContent>("PageYourContractContent");
+		PlayerContract signed = ManagementDataManager.GetInstance().MainPlayer.SignedClubContract;
+		int salary = signed.Data.matchMoney;
+		page.ContractNegotiate();
+		PopupMessageNegotiation popup = UIController.Menu.GetPopupContent<PopupMessageNegotiation>("PopupNegotiation".GetHashCode());
+		Transform arrow = MenusTests.Widget<Transform>(popup, "sliderGauge/gaugeArrow");
+		float start = arrow.eulerAngles.z;
+		Host.RunUntil(() => false, 5);
+		Assert.NotEqual(start, arrow.eulerAngles.z);
+		popup.SendMessage("OnNegotiatePressed");
+		Host.RunUntil(() => false, 60);
+
+		Assert.Equal(2 * salary, signed.Data.matchMoney);
+		Assert.Equal("PopupContractNegotiationSucces", MenusTests.Widget<UILabel>(UIController.Menu.GetPopupContent<PopupMessageOk>("PopupContentOk".GetHashCode()), "messageLabel").text);
+		Assert.Equal(2 * salary + "[808080]", MenusTests.Widget<UILabel>(MenusTests.Widget<UIContract>(page, "offers"), "contractFieldGrid/grid/elemPrefab/field").text);
+	}
+
 	// The day recap lists the week of the main player's next match: its league (of Italy) and week, and the two
 	// matches of the four clubs' round, unplayed, the main player's club among them.
 	[Fact]
