@@ -120,8 +120,7 @@ public class CareerTests : System.IDisposable
 	}
 
 	// A renegotiation of the signed contract, its raise slider at the popup's full +100%: the gauge's arrow swings, a
-	// press stops it inside the win range (the gauge's zone widths, 20 + 40, times the popup's 0.3 span the whole
-	// gauge), and the contract page shows the doubled salary of the accepted contract.
+	// press while it is inside the win range accepts, and the contract page shows the doubled salary.
 	[Fact]
 	public void ContractNegotiationStoppedInTheWinRangeRaisesTheSalary()
 	{
@@ -133,10 +132,8 @@ public class CareerTests : System.IDisposable
 		int salary = signed.Data.matchMoney;
 		page.ContractNegotiate();
 		PopupMessageNegotiation popup = UIController.Menu.GetPopupContent<PopupMessageNegotiation>("PopupNegotiation".GetHashCode());
-		Transform arrow = MenusTests.Widget<Transform>(popup, "sliderGauge/gaugeArrow");
-		float start = arrow.eulerAngles.z;
-		Host.RunUntil(() => false, 5);
-		Assert.NotEqual(start, arrow.eulerAngles.z);
+		GaugeSlider gauge = MenusTests.Widget<GaugeSlider>(popup, "sliderGauge");
+		Assert.True(Host.RunUntil(() => gauge.Value > gauge.MinWinRange && gauge.Value < gauge.MaxWinRange, 300));
 		popup.SendMessage("OnNegotiatePressed");
 		Host.RunUntil(() => false, 60);
 
