@@ -241,7 +241,7 @@ public static class Program
 		return null;
 	}
 
-	// What the user sees: the state, each page shown with its labels' texts, and the page's tap handlers.
+	// What the user sees: the state, each page shown with its labels' texts, its sliders' values (a bar's fill), and the page's tap handlers.
 	static void Show()
 	{
 		Console.WriteLine("> show");
@@ -255,6 +255,8 @@ public static class Program
 			foreach (UILabel label in page.GetComponentsInChildren<UILabel>())
 				if (!string.IsNullOrEmpty(label.text))
 					Console.WriteLine("  label " + PathOf(label.transform, page.transform) + ": " + label.text);
+			foreach (UISlider slider in page.GetComponentsInChildren<UISlider>())
+				Console.WriteLine("  slider " + PathOf(slider.transform, page.transform) + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
 			List<string> handlers = new List<string>();
 			for (Type type = page.GetType(); type != typeof(IMenuContent); type = type.BaseType)
 				foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))

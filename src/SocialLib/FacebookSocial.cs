@@ -1,16 +1,22 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace SocialLib
 {
 	/// <summary>
-	/// Facebook connector. There is no Facebook here: login answers NotLogged, and every request
-	/// that needs a signed-in user answers Error, so the callers take their not-logged paths.
+	/// The stand-in for Facebook (the sign-in service is not rebuilt): Login signs in one local user,
+	/// and while he is signed in each request is granted as Facebook grants it (permissions, an empty
+	/// friends list, a feed, an app request, a photo kept as a PNG file in the data folder and its info);
+	/// each post prints one line of what was posted. Signed out, every request answers Error.
 	/// Answers come on the next frame, as the network's dialogs and requests do.
 	/// </summary>
 	public class FacebookSocial
 	{
 		private const string NotLoggedError = "Not logged in to Facebook";
+		private const string PhotoSource = "source";
+
+		private bool logged;
 
 		public string facebookUserID = string.Empty;
 		public string facebookUserName = string.Empty;
@@ -22,7 +28,7 @@ namespace SocialLib
 
 		public bool IsLogged
 		{
-			get { return false; }
+			get { return logged; }
 		}
 
 		public string UserPictureUrl
@@ -37,27 +43,40 @@ namespace SocialLib
 
 		public void Login(SocialManagerCallback callback)
 		{
-			Answer(callback, CallbackResult.NotLogged, null);
+			Answers.Raise(() =>
+			{
+				logged = true;
+				facebookUserID = "local";
+				facebookUserName = "Local User";
+				facebookAccessToken = "local-token";
+				Debug.Log("Facebook: signed in as " + facebookUserName);
+				if (callback != null)
+					callback(SocialNetwork.Facebook, CallbackResult.Logged, null);
+			});
 		}
 
 		public void Logout(SocialManagerCallback callback)
 		{
+			logged = false;
+			facebookUserID = facebookUserName = facebookAccessToken = string.Empty;
+			Debug.Log("Facebook: signed out");
 			Answer(callback, CallbackResult.LoggedOut, null);
 		}
 
 		public bool FacebookHasPermission(string permission)
 		{
-			return false;
+			return logged;
 		}
 
 		public void FacebookPermissionsRequest(string permission, SocialManagerCallback callback)
 		{
-			Answer(callback, CallbackResult.Error, NotLoggedError);
+			Grant(callback, CallbackResult.Logged, null);
 		}
 
 		public void FacebookGetFriendsList(SocialManagerCallback callback)
 		{
-			Answer(callback, CallbackResult.Error, NotLoggedError);
+			isFriendListAvailable = logged;
+			Grant(callback, CallbackResult.APISend, null);
 		}
 
 		public void FacebookGetProfilePictureTexture(string userID, FacebookProfilePictureTypeEnum type, int width, int height, SocialManagerCallback callback)
@@ -67,22 +86,55 @@ namespace SocialLib
 
 		public void FacebookAppRequest(string message, string title, string filters, string data, SocialManagerCallback callback)
 		{
-			Answer(callback, CallbackResult.Error, NotLoggedError);
+			if (logged)
+				Debug.Log("Facebook: app request sent to friends: " + title + ": " + message);
+			Grant(callback, CallbackResult.RequestSent, null);
 		}
 
 		public void FacebookFeed(global::FacebookObject feed, SocialManagerCallback callback)
 		{
-			Answer(callback, CallbackResult.Error, NotLoggedError);
+			if (logged)
+				Debug.Log("Facebook: feed posted: " + feed.title + ": " + feed.description + (string.IsNullOrEmpty(feed.imageUrl) ? "" : " (" + feed.imageUrl + ")"));
+			Grant(callback, CallbackResult.FeedSent, null);
 		}
 
+		/// <summary>
+		/// The photo's id is its file's name (without .png) in the data folder's Facebook folder.
+		/// </summary>
 		public void FacebookPhotoShare(Texture2D photo, string title, string description, SocialManagerCallback callback)
 		{
-			Answer(callback, CallbackResult.Error, NotLoggedError);
+			if (!logged)
+			{
+				Answer(callback, CallbackResult.Error, NotLoggedError);
+				return;
+			}
+			string folder = Path.Combine(Application.persistentDataPath, "Facebook");
+			Directory.CreateDirectory(folder);
+			string photoId = "photo" + (Directory.GetFiles(folder, "*.png").Length + 1);
+			File.WriteAllBytes(PhotoFile(photoId), photo.EncodeToPNG());
+			Debug.Log("Facebook: photo shared: " + title + ": " + description + " (" + PhotoFile(photoId) + ")");
+			Answer(callback, CallbackResult.PhotoShared, photoId);
 		}
 
 		public void FacebookPhotoInfo(string photoId, SocialManagerCallback callback)
 		{
-			Answer(callback, CallbackResult.Error, NotLoggedError);
+			Grant(callback, CallbackResult.PhotoInfoGetted, new Dictionary<string, object> { { PhotoSource, PhotoFile(photoId) } });
+		}
+
+		private static string PhotoFile(string photoId)
+		{
+			return Path.Combine(Application.persistentDataPath, "Facebook", photoId + ".png");
+		}
+
+		/// <summary>
+		/// Signed in, the request is granted with result; signed out, it answers Error.
+		/// </summary>
+		private void Grant(SocialManagerCallback callback, CallbackResult result, object info)
+		{
+			if (logged)
+				Answer(callback, result, info);
+			else
+				Answer(callback, CallbackResult.Error, NotLoggedError);
 		}
 
 		private void Answer(SocialManagerCallback callback, CallbackResult result, object info)

@@ -4,7 +4,7 @@ namespace SocialLib
 {
 	/// <summary>
 	/// Holds one connector per social network and routes login and logout to it. Facebook is the
-	/// only network, and its connector here never signs in.
+	/// only network, and its connector here is the stand-in that signs in one local user.
 	/// </summary>
 	public class SocialManager
 	{

@@ -29,12 +29,14 @@ public class PlayingTests
 	}
 
 	// The session played on a career with a club, saved as the game saves it, whose intro tutorial is done (the
-	// pref that the tutorial's end sets).
-	static string PlayCareerAfterTheIntro(string session)
+	// pref that the tutorial's end sets); setUp, if given, changes the career before it is saved.
+	internal static string PlayCareerAfterTheIntro(string session, Action<ManagementDataManager> setUp = null)
 	{
 		ManagementDataManager data = ManagementTests.StartCareer();
 		MainPlayerGeneration.MainPlayerFirstContract(ManagementTests.ItalianClub(data, "ITA_1"));
 		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		if (setUp != null)
+			setUp(data);
 		SaveManager.SaveAllImmediate();
 		PlayerPrefs.SetInt("storyline_tutorial_intro", 3);
 		PlayerPrefs.Save();

@@ -1,11 +1,10 @@
 using System.Reflection;
-using SocialLib;
-using UIMenu;
+using FootballManagement;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// Facebook (the plain SocialLib stand-in: never signed in) and ads (the InMobi stand-in: no fill) as the menus
+// Facebook (the SocialLib stand-in: one local user signs in) and ads (the InMobi stand-in: no fill) as the menus
 // and states call them.
 public class SocialTests
 {
@@ -14,22 +13,58 @@ public class SocialTests
 		return (int)typeof(Loading).GetField("externalOperations", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
-	// The multiplayer page's login: input is blocked while Facebook answers; not signed in, it is given
-	// back on the answer and the page stays on its login button.
+	// The main menu's Facebook login signs the local user in: its answer swaps the login button for the logout
+	// button (a tap lands only on a shown button), and the logout swaps them back.
 	[Fact]
-	public void MultiplayerLoginWithoutFacebookGivesInputBack()
+	public void MainMenuLoginSwapsToLogoutAndBack()
 	{
-		MenusTests.Wake("Intro", "MenuCollider");
-		PageMultiplayerMenuContent page = (PageMultiplayerMenuContent)Object.Instantiate(((GameObject)Prefabs.Provide(StaticConf.Game.MenuSubsistem.subsistemMultiplayerMenu, typeof(GameObject))).GetComponentsInChildren<PageMultiplayerMenuContent>(true)[0]);
-		page.Initialize();
+		string log = PlayingTests.Play(System.IO.Path.Combine(Host.DataPath, "login-" + System.Guid.NewGuid().ToString("N")), @"
+press MainMenuContent OnFBLoginPressed
+swipe MainMenuContent/FBLogoutGO 0 0 1
+press MainMenuContent OnFBLogoutPressed
+swipe MainMenuContent/FBLoginGO 0 0 1
+");
+		Assert.Contains("Facebook: signed in as Local User", log);
+	}
 
-		page.OnFacebookLoginClick();
-		Assert.False(UIController.Menu.IsInputEnable);
-		Host.Frame();
+	// The credits page's free credits: after the login an app request goes to friends, and its answer grants 2
+	// credits (8 fill the 10) and closes the page.
+	[Fact]
+	public void FreeCreditsAfterAnAppRequestAddTwoCredits()
+	{
+		string log = PlayingTests.PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press StatBarContent OnButtonCreditsPressed
+press CreditsMenuContent OnButtonGratisCreditsPressed
+press StatBarContent OnButtonCreditsPressed
+show
+", data =>
+		{
+			PlayerStats stats = data.MainPlayer.Data.Stats;
+			stats.credits = 8;
+			data.MainPlayer.Data.ApplyData(stats);
+		});
+		Assert.Contains("Facebook: app request sent to friends: ZenmeLor: Play to ZenmeLor", log);
+		Assert.Contains("label CreditsMenuContent/labelTime: CreditsFull", log);
+	}
 
-		Assert.True(UIController.Menu.IsInputEnable);
-		Assert.False(SocialManager.Instance.IsLogged(SocialNetwork.Facebook));
-		Object.DestroyImmediate(page.gameObject);
+	// The relations page's fans row: its share popup's yes posts the season's statistics, and the fans' relation
+	// rises by the share's 10 (from 0.5 to 0.6 of its bar).
+	[Fact]
+	public void FansShareRaisesTheFansRelation()
+	{
+		string log = PlayingTests.PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 1
+press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
+press PageRelationContent/teamRelationGrid/grid/elemPrefab#3 OnBtPressed
+show
+press PopupContentChooseWithIconMenu YesPressed
+frames 60
+show
+");
+		Assert.Contains("Facebook: feed posted: StatisticOfKey", log);
+		Assert.Matches(@"elemPrefab#3/sliderValue/slider: 0\.5\n(.|\n)*Facebook: feed posted(.|\n)*elemPrefab#3/sliderValue/slider: 0\.6\n", log);
 	}
 
 	// A menu's loading asks for an interstitial (the SDK started as the main menu does): the loading
