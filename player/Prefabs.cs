@@ -147,10 +147,13 @@ public static class Prefabs
 			category.SetValue(page, Enum.Parse(category.FieldType, contentId.Substring(4, contentId.Length - 11)));
 		Fill(page, 4);
 		// The values that the editor holds for the page class's fields and that its code reads as data (a slider's
-		// steps, a price list).
-		JsonElement values = Json("Scenes/PageFields.json", type.Name);
-		if (values.ValueKind == JsonValueKind.Object)
-			AssetJson.Fill(page, values);
+		// steps, a price list); a value that differs by prefab (each scene's status bar) under the prefab's path.
+		foreach (string key in new[] { type.Name, root.name + "/" + type.Name })
+		{
+			JsonElement values = Json("Scenes/PageFields.json", key);
+			if (values.ValueKind == JsonValueKind.Object)
+				AssetJson.Fill(page, values);
+		}
 		if (page is UIMenu.NavBarContent)
 			NavBarPages((NavigationBar)GetField(page, "navBar"), contentId);
 		if (page is UIMenu.PageMatchSelectorContent)
