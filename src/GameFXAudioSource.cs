@@ -4,7 +4,16 @@
 /// </summary>
 public static class GameFXAudioSource
 {
-	public const string AudioGroupId = "GameFX";
+	// Not a const: each effects source reads it for its group, so the saved settings are in force before one plays.
+	public static readonly string AudioGroupId = "GameFX";
+
+	// The effects take the options page's saved settings (a stored 1 means not muted) before anything reads or plays
+	// them, as the music and the stadium sources take theirs at their Awake.
+	static GameFXAudioSource()
+	{
+		Volume = UnityEngine.PlayerPrefs.GetFloat(StaticConf.Audio.PlayerPref.GameFxVolume, Volume);
+		MuteState = UnityEngine.PlayerPrefs.GetInt(StaticConf.Audio.PlayerPref.GameFxMuted, StaticConf.Audio.PlayerPref.DefaultMuteState) != 1;
+	}
 
 	static AudioGroup Group
 	{

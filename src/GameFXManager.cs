@@ -76,9 +76,6 @@ public sealed class GameFXManager
 		};
 		source = AudioManager.Instance.ExtendAudioSource(gameObject.AddComponent<AudioSource>(), definition);
 		stoppableSource = AudioManager.Instance.ExtendAudioSource(gameObject.AddComponent<AudioSource>(), definition);
-		// The effects take the options page's saved settings (a stored 1 means not muted), as the music source does.
-		GameFXAudioSource.Volume = PlayerPrefs.GetFloat(StaticConf.Audio.PlayerPref.GameFxVolume, GameFXAudioSource.Volume);
-		GameFXAudioSource.MuteState = PlayerPrefs.GetInt(StaticConf.Audio.PlayerPref.GameFxMuted, StaticConf.Audio.PlayerPref.DefaultMuteState) != 1;
 	}
 
 	public void Play(string key)

@@ -178,4 +178,24 @@ press PopupEventStory OkPressed
 		Assert.Contains("states: intro -> loading_main_menu -> pre_main_menu -> main_menu -> game_menu_init -> game_menu", log);
 		Assert.Contains("label StatBarContent/statBarManager/playerSurname: ROSSI", log);
 	}
+
+	// The effects' volume and mute set on the options page at one start are shown by the page at the next start, which
+	// saves them again as it closes with no change.
+	[Fact]
+	public void OptionsSetOnOneStartAreKeptAtTheNext()
+	{
+		string dataFolder = Path.Combine(Host.DataPath, "options-" + Guid.NewGuid().ToString("N"));
+		Play(dataFolder, @"
+press MainMenuContent OnButtonOptionsPressed
+set OptionsMenuContent/GameFXVolume 0.4
+press OptionsMenuContent OnGameFXVolumeChanged
+set OptionsMenuContent/GameFXCheckbox true
+press OptionsMenuContent OnGameFXMuteChanged
+press StatBarBackButtonMenuContent OnButtonUndoPressed
+");
+		Play(dataFolder, "press MainMenuContent OnButtonOptionsPressed\npress StatBarBackButtonMenuContent OnButtonUndoPressed\n");
+		string prefs = File.ReadAllText(Path.Combine(dataFolder, "PlayerPrefs.json"));
+		Assert.Contains("\"GameFxMuted\":[\"i\",\"0\"]", prefs);
+		Assert.Contains("\"GameFxVolume\":[\"f\",\"0.4\"]", prefs);
+	}
 }
