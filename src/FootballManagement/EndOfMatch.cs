@@ -4,7 +4,8 @@ namespace FootballManagement
 {
 	/// <summary>
 	/// Closes a match that was played live: the simulated score and the local human player's
-	/// performance go into the match in play, which is then completed like a quick-simulated one.
+	/// performance go into the match in play, which is then completed like a quick-simulated one,
+	/// and the other open matches of its competition phase in that week are played.
 	/// </summary>
 	public static class EndOfMatch
 	{
@@ -22,6 +23,7 @@ namespace FootballManagement
 			human.Performance = SimToDbConverter.ConvertPlayerPerformance(humanData.Performance);
 
 			MatchPlayer.GetInstance().CompleteMatch(match);
+			Scheduler.Instance.PlayMatchesOfCompetitionInstance(match.competition, match.phaseNum, match.matchData.calendarTime);
 		}
 	}
 }

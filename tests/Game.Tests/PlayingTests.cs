@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using FootballManagement;
 using UnityEngine;
@@ -28,13 +30,15 @@ public class PlayingTests
 		}
 	}
 
-	// The session played on a career with a club, saved as the game saves it, whose intro tutorial is done (the
-	// pref that the tutorial's end sets).
-	static string PlayCareerAfterTheIntro(string session)
+	// The session played on a career with a club (after the given steps of its season, if any), saved as the game
+	// saves it, whose intro tutorial is done (the pref that the tutorial's end sets).
+	static string PlayCareerAfterTheIntro(string session, Action<ManagementDataManager> season = null)
 	{
 		ManagementDataManager data = ManagementTests.StartCareer();
 		MainPlayerGeneration.MainPlayerFirstContract(ManagementTests.ItalianClub(data, "ITA_1"));
 		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		if (season != null)
+			season(data);
 		SaveManager.SaveAllImmediate();
 		PlayerPrefs.SetInt("storyline_tutorial_intro", 3);
 		PlayerPrefs.Save();
@@ -130,6 +134,50 @@ frames 900
 		GroupCollection score = Regex.Match(log, @"scoreLabelHome: (\d+)\n.*scoreLabelAway: (\d+)").Groups;
 		Assert.Contains("goalsHomeTeam: " + score[1].Value + "\n", log);
 		Assert.Contains("goalsAwayTeam: " + score[2].Value + "\n", log);
+	}
+
+	// A career on the last week of its league, which the main player's club leads by five wins (the other clubs'
+	// matches drawn): his match from the match selector, its end page, the won league's trophy scene (skipped), the
+	// reward and the day's results, which hold the score of the week's other match, played when his match ended.
+	[Fact]
+	public void LastLeagueWeekPlaysTheOtherMatchAndTheWonLeagueItsTrophyScene()
+	{
+		string log = PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press PageContinueMenuStadiumContent OnPlaySinglePlayer
+press PageMatchSelectorContent/matchEventManager/parentGO/NormalEvent(Clone) OnPressed
+press PageMatchSelectorContent OnPlayPressed
+press PopupSkill YesPressed PopupSkill
+frames 300
+press PageMatchStartContent OnPlay PageMatchStartContent
+frames 20000
+press BreakContent OnButtonContinuePressed
+frames 20000
+press PageMatchEndContent OnEndPressed
+frames 300
+press PageWonCupContent OnSkipPress
+frames 300
+press RewardContent OnButtonContinuePressed
+frames 600
+show
+", data =>
+		{
+			List<FootballManagement.Match> matches = data.GetCompetitionsInstances()["ITAA_inst_year_1".GetHashCode()].GetMatches(1, 1);
+			WeekOfYear lastWeek = matches.Max(m => m.matchData.calendarTime);
+			foreach (FootballManagement.Match match in matches.FindAll(m => !m.MainPlayerInMatch() && m.matchData.calendarTime != lastWeek))
+				MatchPlayer.GetInstance().CompleteMatch(match);
+			for (int i = 0; i < 5; i++)
+			{
+				ManagementScheduler.HandleDataOnPrePlayMatch();
+				FootballManagement.Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+				match.matchData.goalsHomeTeam = match.HomeTeam.MainPlayerPlaysHere() ? 1 : 0;
+				match.matchData.goalsAwayTeam = 1 - match.matchData.goalsHomeTeam;
+				MatchPlayer.GetInstance().CompleteMatch(match);
+				Scheduler.Instance.ScheduleMatches();
+			}
+		});
+		Assert.Contains("match_end -> check_competition_won -> match_reward", log);
+		Assert.Equal(2, Regex.Matches(log, @"goalsHomeTeam: \d+\n").Count);
 	}
 
 	// The tutorial that a new game starts, from the shoes shop through its three shots, three passes to a teammate and
