@@ -27,7 +27,8 @@ public class MatchResourcesManager {
 		}
 	}
 
-	private TagBag tagBag = null;
+	// The bag's tags: its scene object goes with the first scene, and the modes load their groups later.
+	private List<TagDefinitions> tags = null;
 	private Dictionary<string, TagPool> pools = new Dictionary<string, TagPool>();
 	private Dictionary<string, GameObject> setObjects = new Dictionary<string, GameObject>();
 	private Dictionary<GameObject, string> owners = new Dictionary<GameObject, string>();
@@ -36,26 +37,26 @@ public class MatchResourcesManager {
 	}
 
 	public void SetTagBag(TagBag bag) {
-		tagBag = bag;
+		tags = bag == null ? null : bag.tags;
 	}
 
 	/// <summary>
 	/// Makes the copies of every tag marked for prewarm; tags already loaded are kept as they are.
 	/// </summary>
 	public void LoadAll() {
-		if (tagBag == null) return;
-		for (int i = 0; i < tagBag.tags.Count; i++) {
-			if (tagBag.tags[i].Prewarm) {
-				Load(tagBag.tags[i]);
+		if (tags == null) return;
+		for (int i = 0; i < tags.Count; i++) {
+			if (tags[i].Prewarm) {
+				Load(tags[i]);
 			}
 		}
 	}
 
 	public void LoadGroup(string group) {
-		if (tagBag == null) return;
-		for (int i = 0; i < tagBag.tags.Count; i++) {
-			if (tagBag.tags[i].Group == group) {
-				Load(tagBag.tags[i]);
+		if (tags == null) return;
+		for (int i = 0; i < tags.Count; i++) {
+			if (tags[i].Group == group) {
+				Load(tags[i]);
 			}
 		}
 	}
