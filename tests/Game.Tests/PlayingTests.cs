@@ -97,14 +97,9 @@ show
 		Assert.Contains("label PageEndTrainRecapContent/messageLabel: BonusTrainer", log);
 	}
 
-	// The next league match from the match selector, through both halves, the end page, the reward and the day's
-	// results, back to the career menu (which a life event's popup may hold in game_menu_init, as the newspaper after
-	// a lost match does); the day's results hold the final score.
-	[Fact]
-	public void LeagueMatchPlaysToTheDayResultsAndBackToTheCareerMenu()
-	{
-		string log = PlayCareerAfterTheIntro(@"
-press MainMenuContent OnButtonContinuePressed
+	// The next league match from the stadium page: the match selector, both halves, the end page, the reward and the
+	// day's results, back to the career menu.
+	const string LeagueMatch = @"
 press PageContinueMenuStadiumContent OnPlaySinglePlayer
 press PageMatchSelectorContent/matchEventManager/parentGO/NormalEvent(Clone) OnPressed
 press PageMatchSelectorContent OnPlayPressed
@@ -123,13 +118,34 @@ frames 600
 show
 press PageEndDayRecapGameContent OnSecondButton PageEndDayRecapGameContent
 frames 900
-");
+";
+
+	// The next league match from the match selector, through both halves, the end page, the reward and the day's
+	// results, back to the career menu (which a life event's popup may hold in game_menu_init, as the newspaper after
+	// a lost match does); the day's results hold the final score.
+	[Fact]
+	public void LeagueMatchPlaysToTheDayResultsAndBackToTheCareerMenu()
+	{
+		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n" + LeagueMatch);
 		Assert.Contains("game_menu -> loading_game_mode -> match_start -> commentary", log);
 		Assert.Contains("match_end -> match_reward -> loading_game_menu -> game_menu_init", log);
 		Assert.Contains("label RewardContent/labelMatchResult: MATCH", log);
 		GroupCollection score = Regex.Match(log, @"scoreLabelHome: (\d+)\n.*scoreLabelAway: (\d+)").Groups;
 		Assert.Contains("goalsHomeTeam: " + score[1].Value + "\n", log);
 		Assert.Contains("goalsAwayTeam: " + score[2].Value + "\n", log);
+	}
+
+	// A season is played in one sitting: after a league match and its day's results, the stadium page's next league
+	// match plays in the same run (its commentary's lines are the pool's again: the match's groups are flushed on the way
+	// back to the menu and loaded anew), and the career page's calendar holds both results.
+	[Fact]
+	public void TwoLeagueMatchesPlayInARow()
+	{
+		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n" + LeagueMatch
+			+ "press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 0\n" + LeagueMatch + "show\n");
+		Assert.Equal(2, Regex.Matches(log, "match_end -> match_reward -> loading_game_menu -> game_menu_init").Count);
+		string calendar = log.Substring(log.LastIndexOf("> show"));
+		Assert.Equal(2, Regex.Matches(calendar, @"calendarTable/gridTransform/\d+th match/homeTeamScore: \d+\n").Count);
 	}
 
 	// The tutorial that a new game starts, from the shoes shop through its three shots, three passes to a teammate and
