@@ -119,6 +119,29 @@ public class CareerTests : System.IDisposable
 		Assert.Equal("Italy - " + club.CurrentLeague.FullName, MenusTests.Widget<UILabel>(page, "labelDivision").text);
 	}
 
+	// A renegotiation of the signed contract, its raise slider at the popup's full +100%: the gauge's arrow swings, a
+	// press while it is inside the win range accepts, and the contract page shows the doubled salary.
+	[Fact]
+	public void ContractNegotiationStoppedInTheWinRangeRaisesTheSalary()
+	{
+		ManagementGameInitializer.NewGame(0);
+		MainPlayerGeneration.MainPlayerFirstContract(Club("ITA_1"));
+		Host.Reset();
+		PageYourContractContent page = Open<PageYourContractContent>("PageYourContractContent");
+		PlayerContract signed = ManagementDataManager.GetInstance().MainPlayer.SignedClubContract;
+		int salary = signed.Data.matchMoney;
+		page.ContractNegotiate();
+		PopupMessageNegotiation popup = UIController.Menu.GetPopupContent<PopupMessageNegotiation>("PopupNegotiation".GetHashCode());
+		GaugeSlider gauge = MenusTests.Widget<GaugeSlider>(popup, "sliderGauge");
+		Assert.True(Host.RunUntil(() => gauge.Value > gauge.MinWinRange && gauge.Value < gauge.MaxWinRange, 300));
+		popup.SendMessage("OnNegotiatePressed");
+		Host.RunUntil(() => false, 60);
+
+		Assert.Equal(2 * salary, signed.Data.matchMoney);
+		Assert.Equal("PopupContractNegotiationSucces", MenusTests.Widget<UILabel>(UIController.Menu.GetPopupContent<PopupMessageOk>("PopupContentOk".GetHashCode()), "messageLabel").text);
+		Assert.Equal(2 * salary + "[808080]", MenusTests.Widget<UILabel>(MenusTests.Widget<UIContract>(page, "offers"), "contractFieldGrid/grid/elemPrefab/field").text);
+	}
+
 	// The day recap lists the week of the main player's next match: its league (of Italy) and week, and the two
 	// matches of the four clubs' round, unplayed, the main player's club among them.
 	[Fact]

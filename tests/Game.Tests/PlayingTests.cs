@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using FootballManagement;
 using UnityEngine;
@@ -30,12 +32,14 @@ public class PlayingTests
 	}
 
 	// The session played on a career with a club, saved as the game saves it, whose intro tutorial is done (the
-	// pref that the tutorial's end sets).
-	static string PlayCareerAfterTheIntro(string session, bool anyExit = false)
+	// pref that the tutorial's end sets); setUp, if given, changes the career before it is saved.
+	internal static string PlayCareerAfterTheIntro(string session, Action<ManagementDataManager> setUp = null, bool anyExit = false)
 	{
 		ManagementDataManager data = ManagementTests.StartCareer();
 		MainPlayerGeneration.MainPlayerFirstContract(ManagementTests.ItalianClub(data, "ITA_1"));
 		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		if (setUp != null)
+			setUp(data);
 		SaveManager.SaveAllImmediate();
 		PlayerPrefs.SetInt("storyline_tutorial_intro", 3);
 		PlayerPrefs.Save();
@@ -128,7 +132,7 @@ press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScro
 press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
 frames 60
 show
-", true);
+", anyExit: true);
 		Assert.DoesNotContain("Exception", log);
 		Assert.Contains("label PageEndTrainRecapContent/titleLabel: ENDTRAINSUCCESS", log);
 		MatchCollection coach = Regex.Matches(log, @"teamRelationGrid/grid/elemPrefab#1/sliderValue/slider: ([\d.]+)\n");
@@ -141,14 +145,9 @@ show
 		return float.Parse(number.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
-	// The next league match from the match selector, through both halves, the end page, the reward and the day's
-	// results, back to the career menu (which a life event's popup may hold in game_menu_init, as the newspaper after
-	// a lost match does); the day's results hold the final score.
-	[Fact]
-	public void LeagueMatchPlaysToTheDayResultsAndBackToTheCareerMenu()
-	{
-		string log = PlayCareerAfterTheIntro(@"
-press MainMenuContent OnButtonContinuePressed
+	// The next league match from the stadium page: the match selector, both halves, the end page, the reward and the
+	// day's results, back to the career menu.
+	const string LeagueMatch = @"
 press PageContinueMenuStadiumContent OnPlaySinglePlayer
 press PageMatchSelectorContent/matchEventManager/parentGO/NormalEvent(Clone) OnPressed
 press PageMatchSelectorContent OnPlayPressed
@@ -167,13 +166,78 @@ frames 600
 show
 press PageEndDayRecapGameContent OnSecondButton PageEndDayRecapGameContent
 frames 900
-");
+";
+
+	// The next league match from the match selector, through both halves, the end page, the reward and the day's
+	// results, back to the career menu (which a life event's popup may hold in game_menu_init, as the newspaper after
+	// a lost match does); the day's results hold the final score.
+	[Fact]
+	public void LeagueMatchPlaysToTheDayResultsAndBackToTheCareerMenu()
+	{
+		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n" + LeagueMatch);
 		Assert.Contains("game_menu -> loading_game_mode -> match_start -> commentary", log);
 		Assert.Contains("match_end -> match_reward -> loading_game_menu -> game_menu_init", log);
 		Assert.Contains("label RewardContent/labelMatchResult: MATCH", log);
 		GroupCollection score = Regex.Match(log, @"scoreLabelHome: (\d+)\n.*scoreLabelAway: (\d+)").Groups;
 		Assert.Contains("goalsHomeTeam: " + score[1].Value + "\n", log);
 		Assert.Contains("goalsAwayTeam: " + score[2].Value + "\n", log);
+	}
+
+	// A career on the last week of its league, which the main player's club leads by five wins (the other clubs'
+	// matches drawn): his match from the match selector, its end page, the won league's trophy scene (skipped), the
+	// reward and the day's results, which hold the score of the week's other match, played when his match ended.
+	[Fact]
+	public void LastLeagueWeekPlaysTheOtherMatchAndTheWonLeagueItsTrophyScene()
+	{
+		string log = PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press PageContinueMenuStadiumContent OnPlaySinglePlayer
+press PageMatchSelectorContent/matchEventManager/parentGO/NormalEvent(Clone) OnPressed
+press PageMatchSelectorContent OnPlayPressed
+press PopupSkill YesPressed PopupSkill
+frames 300
+press PageMatchStartContent OnPlay PageMatchStartContent
+frames 20000
+press BreakContent OnButtonContinuePressed
+frames 20000
+press PageMatchEndContent OnEndPressed
+frames 300
+press PageWonCupContent OnSkipPress
+frames 300
+press RewardContent OnButtonContinuePressed
+frames 600
+show
+", data =>
+		{
+			List<FootballManagement.Match> matches = data.GetCompetitionsInstances()["ITAA_inst_year_1".GetHashCode()].GetMatches(1, 1);
+			WeekOfYear lastWeek = matches.Max(m => m.matchData.calendarTime);
+			foreach (FootballManagement.Match match in matches.FindAll(m => !m.MainPlayerInMatch() && m.matchData.calendarTime != lastWeek))
+				MatchPlayer.GetInstance().CompleteMatch(match);
+			for (int i = 0; i < 5; i++)
+			{
+				ManagementScheduler.HandleDataOnPrePlayMatch();
+				FootballManagement.Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+				match.matchData.goalsHomeTeam = match.HomeTeam.MainPlayerPlaysHere() ? 1 : 0;
+				match.matchData.goalsAwayTeam = 1 - match.matchData.goalsHomeTeam;
+				MatchPlayer.GetInstance().CompleteMatch(match);
+				Scheduler.Instance.ScheduleMatches();
+			}
+		});
+		Assert.Contains("match_end -> check_competition_won -> match_reward", log);
+		Assert.Equal(2, Regex.Matches(log, @"goalsHomeTeam: \d+\n").Count);
+	}
+
+	// A season is played in one sitting: after a league match and its day's results, the stadium page's next league
+	// match plays in the same run (its commentary's lines are the pool's again: the match's groups are flushed on the way
+	// back to the menu and loaded anew), and the career page's calendar holds both results.
+	[Fact]
+	public void TwoLeagueMatchesPlayInARow()
+	{
+		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n" + LeagueMatch
+			+ "press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 0\n" + LeagueMatch + "show\n");
+		Assert.Equal(2, Regex.Matches(log, "match_end -> match_reward -> loading_game_menu -> game_menu_init").Count);
+		string calendar = log.Substring(log.LastIndexOf("> show"));
+		Assert.Equal(2, Regex.Matches(calendar, @"calendarTable/gridTransform/\d+th match/homeTeamScore: \d+\n").Count);
 	}
 
 	// The tutorial that a new game starts, from the shoes shop through its three shots, three passes to a teammate and
@@ -221,5 +285,25 @@ press PopupEventStory OkPressed
 		log = Play(dataFolder, "press MainMenuContent OnButtonContinuePressed\nframes 300\nshow\n");
 		Assert.Contains("states: intro -> loading_main_menu -> pre_main_menu -> main_menu -> game_menu_init -> game_menu", log);
 		Assert.Contains("label StatBarContent/statBarManager/playerSurname: ROSSI", log);
+	}
+
+	// The effects' volume and mute set on the options page at one start are shown by the page at the next start, which
+	// saves them again as it closes with no change.
+	[Fact]
+	public void OptionsSetOnOneStartAreKeptAtTheNext()
+	{
+		string dataFolder = Path.Combine(Host.DataPath, "options-" + Guid.NewGuid().ToString("N"));
+		Play(dataFolder, @"
+press MainMenuContent OnButtonOptionsPressed
+set OptionsMenuContent/GameFXVolume 0.4
+press OptionsMenuContent OnGameFXVolumeChanged
+set OptionsMenuContent/GameFXCheckbox true
+press OptionsMenuContent OnGameFXMuteChanged
+press StatBarBackButtonMenuContent OnButtonUndoPressed
+");
+		Play(dataFolder, "press MainMenuContent OnButtonOptionsPressed\npress StatBarBackButtonMenuContent OnButtonUndoPressed\n");
+		string prefs = File.ReadAllText(Path.Combine(dataFolder, "PlayerPrefs.json"));
+		Assert.Contains("\"GameFxMuted\":[\"i\",\"0\"]", prefs);
+		Assert.Contains("\"GameFxVolume\":[\"f\",\"0.4\"]", prefs);
 	}
 }
