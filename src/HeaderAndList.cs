@@ -194,8 +194,7 @@ public class HeaderAndList : MonoBehaviour {
 		nUItem.setMatchesDraw(nDatas.caps - (nDatas.matchesWon + nDatas.matchesLost));
 		nUItem.setGoals(nDatas.goalsScored);
 		nUItem.setGoalsTaken(nDatas.goalsTaken);
-		// The difference is shown without sign: 5 scored and 8 taken show 3.
-		nUItem.setGoalsDifference(Mathf.Abs(nDatas.goalsScored - nDatas.goalsTaken));
+		nUItem.setGoalsDifference(nDatas.goalsScored - nDatas.goalsTaken);
 		nUItem.setScore(nDatas.score);
 		nUItem.setHighlight(nDatas.highlightColor);
 	}

@@ -119,6 +119,36 @@ public class CareerTests : System.IDisposable
 		Assert.Equal("Italy - " + club.CurrentLeague.FullName, MenusTests.Widget<UILabel>(page, "labelDivision").text);
 	}
 
+	// The stadium page's league table after the main player's club lost 0-2: its goal difference is the goals
+	// scored less those taken, -2, and the winner's 2.
+	[Fact]
+	public void LeagueTableShowsTheGoalDifferenceWithItsSign()
+	{
+		ManagementGameInitializer.NewGame(0);
+		MainPlayerGeneration.MainPlayerFirstContract(Club("ITA_1"));
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+		FootballManagement.Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+		match.matchData.goalsHomeTeam = match.HomeTeam.MainPlayerPlaysHere() ? 0 : 2;
+		match.matchData.goalsAwayTeam = 2 - match.matchData.goalsHomeTeam;
+		MatchPlayer.GetInstance().CompleteMatch(match);
+		Host.Reset();
+		// The page shows its tables once the intro's tutorial is done (the pref that its end sets).
+		PlayerPrefs.SetInt("storyline_tutorial_intro", 3);
+		try
+		{
+			PageContinueMenuStadiumContent page = Open<PageContinueMenuStadiumContent>("PageContinueMenuStadiumContent");
+			Host.RunUntil(() => false, 30);
+			string[] differences = System.Array.ConvertAll(page.GetComponentsInChildren<UILabel>(true), l => l.name == "goalsDifferenceCount" ? l.text : null);
+			Assert.Contains("-2", differences);
+			Assert.Contains("2", differences);
+		}
+		finally
+		{
+			PlayerPrefs.DeleteKey("storyline_tutorial_intro");
+		}
+	}
+
 	// A renegotiation of the signed contract, its raise slider at the popup's full +100%: the gauge's arrow swings, a
 	// press while it is inside the win range accepts, and the contract page shows the doubled salary.
 	[Fact]
