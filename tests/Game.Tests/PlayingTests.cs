@@ -229,15 +229,15 @@ show
 
 	// A season is played in one sitting: after a league match and its day's results, the stadium page's next league
 	// match plays in the same run (its commentary's lines are the pool's again: the match's groups are flushed on the way
-	// back to the menu and loaded anew), and the career page's calendar holds both results.
+	// back to the menu and loaded anew), and each week's day results hold the scores of its two matches. (A life event
+	// that the session leaves unanswered may hold the career page in game_menu_init at the end.)
 	[Fact]
 	public void TwoLeagueMatchesPlayInARow()
 	{
 		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n" + LeagueMatch
-			+ "press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 0\n" + LeagueMatch + "show\n");
+			+ "press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 0\n" + LeagueMatch);
 		Assert.Equal(2, Regex.Matches(log, "match_end -> match_reward -> loading_game_menu -> game_menu_init").Count);
-		string calendar = log.Substring(log.LastIndexOf("> show"));
-		Assert.Equal(2, Regex.Matches(calendar, @"calendarTable/gridTransform/\d+th match/homeTeamScore: \d+\n").Count);
+		Assert.Equal(4, Regex.Matches(log, @"PageEndDayRecapGameContent/matches/grid/\d+th/goalsHomeTeam: \d+\n").Count);
 	}
 
 	// The tutorial that a new game starts, from the shoes shop through its three shots, three passes to a teammate and
