@@ -189,25 +189,8 @@ frames 900
 	[Fact]
 	public void LastLeagueWeekPlaysTheOtherMatchAndTheWonLeagueItsTrophyScene()
 	{
-		string log = PlayCareerAfterTheIntro(@"
-press MainMenuContent OnButtonContinuePressed
-press PageContinueMenuStadiumContent OnPlaySinglePlayer
-press PageMatchSelectorContent/matchEventManager/parentGO/NormalEvent(Clone) OnPressed
-press PageMatchSelectorContent OnPlayPressed
-press PopupSkill YesPressed PopupSkill
-frames 300
-press PageMatchStartContent OnPlay PageMatchStartContent
-frames 20000
-press BreakContent OnButtonContinuePressed
-frames 20000
-press PageMatchEndContent OnEndPressed
-frames 300
-press PageWonCupContent OnSkipPress
-frames 300
-press RewardContent OnButtonContinuePressed
-frames 600
-show
-", data =>
+		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n"
+			+ LeagueMatch.Replace("press RewardContent", "press PageWonCupContent OnSkipPress\nframes 300\npress RewardContent"), data =>
 		{
 			List<FootballManagement.Match> matches = data.GetCompetitionsInstances()["ITAA_inst_year_1".GetHashCode()].GetMatches(1, 1);
 			WeekOfYear lastWeek = matches.Max(m => m.matchData.calendarTime);
