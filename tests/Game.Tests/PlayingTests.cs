@@ -212,13 +212,17 @@ frames 900
 
 	// A season is played in one sitting: after a league match and its day's results, the stadium page's next league
 	// match plays in the same run (its commentary's lines are the pool's again: the match's groups are flushed on the way
-	// back to the menu and loaded anew), and each week's day results hold the scores of its two matches. (A life event
-	// that the session leaves unanswered may hold the career page in game_menu_init at the end.)
+	// back to the menu and loaded anew), and each week's day results hold the scores of its two matches. The life event
+	// that may come on the career page between them (at random; it holds the page in game_menu_init until it is
+	// answered) is refused, in two taps where its text is still being typed; a tap on a popup that did not come finds
+	// nothing, so the run's exit code is not read, but no script may throw.
 	[Fact]
 	public void TwoLeagueMatchesPlayInARow()
 	{
-		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n" + LeagueMatch
-			+ "press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 0\n" + LeagueMatch);
+		string answer = string.Concat(new[] { "PopupEventSimple", "PopupEventNewspaper", "PopupEventChooseWithCharaMenu" }.Select(p => "press " + p + " NoPressed\npress " + p + " NoPressed\n"));
+		string log = PlayCareerAfterTheIntro("press MainMenuContent OnButtonContinuePressed\n" + LeagueMatch + answer
+			+ "press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 0\n" + LeagueMatch, anyExit: true);
+		Assert.DoesNotContain("Exception: ", log);
 		Assert.Equal(2, Regex.Matches(log, "match_end -> match_reward -> loading_game_menu -> game_menu_init").Count);
 		Assert.Equal(4, Regex.Matches(log, @"PageEndDayRecapGameContent/matches/grid/\d+th/goalsHomeTeam: \d+\n").Count);
 	}
