@@ -108,11 +108,11 @@ namespace SocialLib
 				Answer(callback, CallbackResult.Error, NotLoggedError);
 				return;
 			}
-			string folder = Path.Combine(Application.persistentDataPath, "Facebook");
-			Directory.CreateDirectory(folder);
-			string photoId = "photo" + (Directory.GetFiles(folder, "*.png").Length + 1);
-			File.WriteAllBytes(PhotoFile(photoId), photo.EncodeToPNG());
-			Debug.Log("Facebook: photo shared: " + title + ": " + description + " (" + PhotoFile(photoId) + ")");
+			Directory.CreateDirectory(PhotoFolder);
+			string photoId = "photo" + (Directory.GetFiles(PhotoFolder, "*.png").Length + 1);
+			string file = PhotoFile(photoId);
+			File.WriteAllBytes(file, photo.EncodeToPNG());
+			Debug.Log("Facebook: photo shared: " + title + ": " + description + " (" + file + ")");
 			Answer(callback, CallbackResult.PhotoShared, photoId);
 		}
 
@@ -121,9 +121,14 @@ namespace SocialLib
 			Grant(callback, CallbackResult.PhotoInfoGetted, new Dictionary<string, object> { { PhotoSource, PhotoFile(photoId) } });
 		}
 
+		private static string PhotoFolder
+		{
+			get { return Path.Combine(Application.persistentDataPath, "Facebook"); }
+		}
+
 		private static string PhotoFile(string photoId)
 		{
-			return Path.Combine(Application.persistentDataPath, "Facebook", photoId + ".png");
+			return Path.Combine(PhotoFolder, photoId + ".png");
 		}
 
 		/// <summary>
