@@ -173,6 +173,18 @@ public static class Prefabs
 			Set(page, "stampAnimation", page.gameObject.AddComponent<Animation>());
 			((Animation)GetField(page, "stampAnimation")).clip = stamp;
 		}
+		// The credits' Animation, on the page (its clips' events reach it), holds the clips of Animations/Credits/; the
+		// teams' part has a label for each name of its longest entry.
+		if (page is UIMenu.CompanyCreditsMenuContent)
+		{
+			Animation anim = page.gameObject.AddComponent<Animation>();
+			foreach (string clip in new[] { "CreditsTitleAnim", "CreditsTeamAnim", "CreditsSubtitleAnim" })
+				anim.AddClip(Resources.Load<AnimationClip>("Animations/Credits/" + clip), clip);
+			Set(page, "anim", anim);
+			CompanyTeams teams = (CompanyTeams)GetField(page, "companyTeamInfo");
+			int names = ((CompanyTeams.team_info[])GetField(teams, "teamInfo")).Max(t => t.GetTeamLength());
+			Set(teams, "teamLabel", Enumerable.Range(0, names).Select(i => (UILabel)Blank(teams, typeof(UILabel), "teamLabel" + i, 1)).ToArray());
+		}
 		return page;
 	}
 

@@ -76,6 +76,22 @@ show
 		Assert.Contains("label StatBarContent/statBarManager/playerSurname: ROSSI", log);
 	}
 
+	// The main menu's credits roll through their team list to its last entry and stay there; back returns to the main menu.
+	[Fact]
+	public void CreditsRollToTheirLastEntryAndBack()
+	{
+		string log = Play(Path.Combine(Host.DataPath, "credits-" + Guid.NewGuid().ToString("N")), @"
+press MainMenuContent OnCompanyCreditsButtonPressed
+frames 900
+show
+press StatBarBackButtonMenuContent OnButtonUndoPressed
+show
+");
+		Assert.Contains("label CompanyCreditsMenuContent/title: THANKS\n  label CompanyCreditsMenuContent/subTitle: Players\n  label CompanyCreditsMenuContent/companyTeamInfo/teamLabel0: Every Player\n", log);
+		Assert.DoesNotContain("teamLabel1", log);
+		Assert.Contains("page: MainMenuContent", log);
+	}
+
 	// A personal trainer's training from the training page, its shot aimed between the poles and struck: the end
 	// recap tells the success and its reward (the trainer's bonus), and its exit returns to the career menu.
 	[Fact]
