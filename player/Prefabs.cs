@@ -637,6 +637,9 @@ public static class Prefabs
 					}
 					value = selectors;
 				}
+				// The relation popup's minigame of three gauges ("tres gauges"): a gauge part each.
+				if (target is UIMenu.IncreaseRelationPopUp && f.Name == "slider")
+					value = Enumerable.Range(0, 3).Select(i => (GaugeSlider)Blank((Component)target, typeof(GaugeSlider), f.Name + i, depth)).ToArray();
 				if (target is CreditManager && f.Name == "credits")
 					value = Credits((CreditManager)target);
 				if (value != null)
@@ -645,6 +648,14 @@ public static class Prefabs
 		}
 		if (target is UIAnimations.UIAnimationManager)
 			Animate((UIAnimations.UIAnimationManager)target);
+		// A gradient texture (a gauge's) paints through a blank mask of its size onto a texture widget on its object.
+		GradientTexture gradient = target as GradientTexture;
+		if (gradient != null && gradient.target == null)
+		{
+			gradient.maskTexture = new Texture2D(gradient.textureSize, gradient.textureSize);
+			gradient.target = gradient.gameObject;
+			gradient.gameObject.AddComponent<UITexture>();
+		}
 		// A part whose code switches its own collider (this.collider: a consumable, the pacing bar) has a box, as a
 		// button's.
 		Component own = target as Component;

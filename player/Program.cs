@@ -12,8 +12,8 @@ using UnityEngine.StandIn;
 // ends; then it quits as Unity does and prints the scenes loaded and the FSM states entered.
 public static class Program
 {
-	// Frames that run after a tap or a typing, for the game to answer.
-	const int AnswerFrames = 60;
+	// Frames that run after a tap or a typing, for the game to answer (answer N sets them).
+	static int AnswerFrames = 60;
 
 	static Boot boot;
 	static bool failed;
@@ -40,7 +40,7 @@ public static class Program
 		return Host.LastException == null && !failed ? 0 : 1;
 	}
 
-	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | show | swipe PATH DX DY [N [X Y]] | # comment
+	// press PATH HANDLER [ARG] | set PATH [VALUE] | frames N | answer N | show | swipe PATH DX DY [N [X Y]] | # comment
 	static void Command(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#"))
@@ -56,6 +56,8 @@ public static class Program
 			Set(words[1], words.Length == 3 ? words[2] : string.Empty);
 		else if (words[0] == "frames" && words.Length == 2 && int.TryParse(words[1], out count))
 			boot.Run(count);
+		else if (words[0] == "answer" && words.Length == 2 && int.TryParse(words[1], out count))
+			AnswerFrames = count;
 		else if (words[0] == "show" && words.Length == 1)
 			Show();
 		else if (words[0] == "swipe" && words.Length == 3)
@@ -241,7 +243,7 @@ public static class Program
 		return null;
 	}
 
-	// What the user sees: the state, each page shown with its labels' texts, its sliders' values (a bar's fill), and the page's tap handlers.
+	// What the user sees: the state, each page shown with its labels' texts, its sliders' values (a bar's fill), and the page's tap handlers (its public On... methods, and those that take the tapped button, sender).
 	static void Show()
 	{
 		Console.WriteLine("> show");
@@ -259,8 +261,8 @@ public static class Program
 				Console.WriteLine("  slider " + PathOf(slider.transform, page.transform) + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
 			List<string> handlers = new List<string>();
 			for (Type type = page.GetType(); type != typeof(IMenuContent); type = type.BaseType)
-				foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					if (m.Name.StartsWith("On") && IsTapHandler(m) && !handlers.Any(h => h.Split(' ')[0] == m.Name))
+				foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if ((m.IsPublic ? m.Name.StartsWith("On") : m.GetParameters().Length == 1 && m.GetParameters()[0].Name == "sender") && IsTapHandler(m) && !handlers.Any(h => h.Split(' ')[0] == m.Name))
 						handlers.Add(m.Name + string.Concat(m.GetParameters().Select(p => " " + p.ParameterType.Name)));
 			foreach (string h in handlers)
 				Console.WriteLine("  handler " + h);

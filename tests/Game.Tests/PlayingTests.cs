@@ -140,6 +140,41 @@ show
 		Assert.Equal(Value(coach[0]) + Utils.Training.coachIncrease / 100f, Value(coach[1]), 3);
 	}
 
+	// The relations page's team and sponsor rows open the three gauges' popup: each tap stops the sweeping gauge (one
+	// a second); all three in their win range raise the team's relation by the popup's rewardValue (20 of 100), the
+	// sponsor's second gauge stopped late lowers the sponsor's by as much; the popup hides and each bar moves once.
+	[Fact]
+	public void RelationGaugesWonRaiseAndLostLowerTheBar()
+	{
+		string log = PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 1
+press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
+answer 0
+press PageRelationContent/teamRelationGrid/grid/elemPrefab#2 OnBtPressed
+frames 15
+press IncreaseRelationPopUp ButtonGamePressed
+frames 15
+press IncreaseRelationPopUp ButtonGamePressed
+frames 15
+press IncreaseRelationPopUp ButtonGamePressed
+frames 5
+show
+frames 120
+press PageRelationContent/sponsorRelationGrid/grid/elemPrefab OnBtPressed
+frames 15
+press IncreaseRelationPopUp ButtonGamePressed
+frames 27
+press IncreaseRelationPopUp ButtonGamePressed
+frames 5
+show
+frames 120
+show
+");
+		Assert.Matches(@"resultLabel: WinKey(.|\n)*resultLabel: LoseKey", log);
+		Assert.Matches(@"elemPrefab#2/sliderValue/slider: 0\.7\n.*\n.*sponsorRelationGrid/grid/elemPrefab/sliderValue/slider: 0\.45\n", log);
+	}
+
 	static float Value(System.Text.RegularExpressions.Match number)
 	{
 		return float.Parse(number.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
