@@ -33,6 +33,7 @@ public sealed class Boot : IObserver<int>
 			new[] { "MenuContentInitializer", "MenuContentInitializer" },
 			new[] { "Scheduler", "CommandScheduler", "BatchRepository" }, new[] { "FootballGameEvents", "FootballGameEvents" }, new[] { "WaitUtils", "WaitUtils" },
 			new[] { "ActionTimeout", "ActionTimeout" }, new[] { "PostActionWait", "FakePostActionWait" }, new[] { "ActionMonitor", "ActionMonitor" },
+			new[] { "ActionEventReceiver", "ActionEventReceiver" },
 			new[] { "ActionController", "ActionController" }, new[] { "MatchTiming", "GamePluginMatchTiming" }, new[] { "SoccerPlayingField", "SoccerPlayingField" },
 			new[] { "TrainingWatchers", "TrainingWatchers" }, new[] { "PowerUpBarLogic", "PowerUpBarLogic" },
 			new[] { "DribblingDirector", "DribblingDirector" }, new[] { "InterceptDirector", "InterceptDirector" }, new[] { "MinigameManager", "MinigameManager" },

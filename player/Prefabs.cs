@@ -173,7 +173,33 @@ public static class Prefabs
 			Set(page, "stampAnimation", page.gameObject.AddComponent<Animation>());
 			((Animation)GetField(page, "stampAnimation")).clip = stamp;
 		}
+		if (page is UIMenu.InGameMessageContent)
+			Messages((UIMenu.UIInGameMessageManager)GetField(page, "ingameMessageManager"));
 		return page;
+	}
+
+	// The message page's slots: three (an action's message and its season's and career's records), each a message with
+	// its labels, its move (a tween on it) and its enter clip (Resources/Animations/InGameMessage/Enter), whose end event
+	// starts its show time; and a place for each.
+	static void Messages(UIMenu.UIInGameMessageManager manager)
+	{
+		UIMenu.InGameMessageInterface[] slots = new UIMenu.InGameMessageInterface[3];
+		Transform[] places = new Transform[slots.Length];
+		for (int i = 0; i < slots.Length; i++)
+		{
+			GameObject slot = Child(manager.gameObject, "message" + i);
+			Animation enter = slot.AddComponent<Animation>();
+			enter.clip = Resources.Load<AnimationClip>("Animations/InGameMessage/Enter");
+			enter.playAutomatically = false;
+			UIMenu.UIInGameMessage message = slot.AddComponent<UIMenu.UIInGameMessage>();
+			Set(message, "anim_enter", enter);
+			(message.animAdjustMessage = slot.AddComponent<TweenPosition>()).enabled = false;
+			Fill(message, 2);
+			slots[i] = message;
+			places[i] = Child(manager.gameObject, "place" + i).transform;
+		}
+		Set(manager, "inGameMessages", slots);
+		Set(manager, "messageFinalTranf", places);
 	}
 
 	static JsonElement Json(string file, string key)

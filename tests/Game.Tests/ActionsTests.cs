@@ -158,6 +158,28 @@ public class ActionsTests
 		Assert.Equal(1, setup.matchData.GetLocalHumanPlayer().Performance.successfulPass);
 	}
 
+	// The main player's received pass is told on the message page (its event and distance), and the action ends once the
+	// message has ended and released its lock on the game's components.
+	[Fact]
+	public void MainPlayersReceivedPassIsToldAndItsMessageEndsBeforeTheAction()
+	{
+		if (Fresh())
+			return;
+		PlayLastChance(SoccerPhaseCategory.Attack, MatchSimulator.StaticConf.ID.Phase.pass, StaticConf.ActionHandlers.RegularShoot);
+		FootballGameEvents events = GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>(StaticConf.GameComponentsID.FootballGameEvents);
+		Assert.True(Host.RunUntil(() => GameplayComponents.Instance.GetObjectComponent<InputDirectionViewer>(StaticConf.GameComponentsID.InputDirection).enabled, 600));
+		events.NotifyEventAsHuman(GameEvent.Kick);
+		events.NotifyEventAsCPU(GameEvent.Receive);
+		Assert.True(Host.RunUntil(() => LockComponents.Instance.IsAlreadyLockedBy(MessagesDisplayer.MESSAGE_DISPLAYER_ID), 30));
+		UIMenu.InGameMessageContent page = UIController.Menu.GetMenuContent<UIMenu.InGameMessageContent>("InGameMessageContent".GetHashCode());
+		Transform message = page.IngameMessageManager.transform.Find("message0");
+		Assert.True(page.IsActive);
+		Assert.Equal("RECEIVE", message.Find("labelInfo").GetComponent<UILabel>().text);
+		Assert.Matches(@"^\d+(\.\d)?m$", message.Find("labelValue").GetComponent<UILabel>().text);
+		End();
+		Assert.False(LockComponents.Instance.IsAlreadyLockedBy(MessagesDisplayer.MESSAGE_DISPLAYER_ID));
+	}
+
 	// An intercept the main player lets run out (no tap) ends with its schema's two opponents put away, so that none
 	// of them is on the pitch to meet the ball of his next action.
 	[Fact]
