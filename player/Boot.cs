@@ -45,6 +45,7 @@ public sealed class Boot : IObserver<int>
 			new[] { "CommentaryStream", "CommentaryStream" }, new[] { "MatchPlayersWatcher", "MatchPlayersWatcher" }, new[] { "EndMatchWatcher", "EndMatchWatcher" },
 			new[] { "EndTrainWatcher", "EndTrainWatcher" }, new[] { "MatchAudioDirector", "MatchAudioDirector" }, new[] { "TrainAudioDirector", "TrainAudioDirector" },
 			new[] { "GameInitializer", "GameInitializer" },
+			new[] { "CameraGauge" }, new[] { "GaugePower", "Gauge3D" }, new[] { "GaugeBanana", "Gauge3D" },
 			// The input direction wakes after the GameInitializer, whose awake steps select the stadium that its Awake reads.
 			new[] { "InputDirection", "InputDirectionViewer" } } },
 	};

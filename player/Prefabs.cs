@@ -591,6 +591,12 @@ public static class Prefabs
 			{
 				if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null)
 					continue;
+				// The power-up selector's bar is one slider, which its animation moves.
+				if (target is UISliderAnalogToDigital && f.Name == "slider")
+				{
+					f.SetValue(target, GetField(GetField(target, "sliderAnim"), "slider"));
+					continue;
+				}
 				// An item prefab ("...Prefab"), a widget, a collider and a tween are wired parts even where public; so are a
 				// page's own game objects and its scripts that other classes read.
 				bool item = f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") || typeof(UIWidget).IsAssignableFrom(f.FieldType) || typeof(UIProgressBar).IsAssignableFrom(f.FieldType)
@@ -1057,6 +1063,16 @@ public static class Prefabs
 				go.transform.position = new Vector3(-12f, 8f, 0f);
 				go.transform.rotation = Quaternion.LookRotation(-go.transform.position);
 			}
+		}
+		// The power-up pages' gauge camera, on when a gauge shows, and their gauges: a pivot that the curve gauge turns, holding
+		// the sprite that the power gauge fills.
+		if (go.name == "CameraGauge")
+			go.AddComponent<Camera>().enabled = false;
+		if (go.GetComponent<Gauge3D>() != null)
+		{
+			GameObject pivot = Child(go, "pivot");
+			Set(go.GetComponent<Gauge3D>(), "pivot", pivot.transform);
+			Set(go.GetComponent<Gauge3D>(), "sprite", Child(pivot, "sprite").AddComponent<UISprite>());
 		}
 		// The input direction's arrow prefab: a blend-shaped arrow of blank meshes and material.
 		if (go.name == "InputDirection")

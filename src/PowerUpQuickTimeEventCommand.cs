@@ -80,6 +80,7 @@ public class PowerUpQuickTimeEventCommand : BaseCommand {
     private void ShowPlayer() {
         GameObject player = MatchResourcesManager.Instance.GetObjectByID("Player");
         player.GetComponent<PlayerConfiguration>().SetRender(true);
+        player.GetComponent<HumanPlayer>().StartAnimationTimeline();
         MatchResourcesManager.Instance.ReleaseObject(player);
     }
 

@@ -66,7 +66,7 @@ public class ActionsTests
 
 	// The next league match of a career with a club, from its start page's Play; the coach gives the main player a
 	// last chance in the phase category and phase given, and the action with the handler begins. His team's id.
-	int PlayLastChance(SoccerPhaseCategory category, int phase, int handler)
+	int PlayLastChance(SoccerPhaseCategory category, int phase, int handler, Action<ManagementDataManager> setUp = null)
 	{
 		Launch(GameMode.SingleplayerMatch, () =>
 		{
@@ -74,6 +74,7 @@ public class ActionsTests
 			MainPlayerGeneration.MainPlayerFirstContract(ManagementTests.ItalianClub(data, "ITA_1"));
 			Scheduler.Instance.ScheduleCompetitionsAndMatches();
 			ManagementScheduler.HandleDataOnPrePlayMatch();
+			setUp?.Invoke(data);
 		});
 		Assert.True(Host.RunUntil(() => FSM.Instance.CurrentStateHash == "match_start".GetHashCode(), 600), "" + Host.LastException);
 		GameObject.Find("UI Root").GetComponentsInChildren<UIMenu.PageMatchStartContent>()[0].SendMessage("OnPlay", (GameObject)null);
@@ -116,6 +117,54 @@ public class ActionsTests
 		MatchResourcesManager.Instance.GetAllObjectsByTag("Ball")[0].transform.position = new Vector3(53f, 1f, 0f);
 		End();
 		Assert.Equal(1, Played.TeamGoals[Played.Team1]);
+	}
+
+	// A finger down where the main camera shows the point, moved by the pixels over the frames, then lifted (the player's swipe).
+	static void Swipe(Vector3 point, Vector2 move, int frames)
+	{
+		Vector2 at = Camera.main.WorldToScreenPoint(point);
+		Host.Touches.Add(new Touch { position = at, phase = TouchPhase.Began });
+		Host.Frame();
+		for (int i = 1; i <= frames; i++)
+		{
+			Host.Touches[0] = new Touch { position = at + move * i / frames, deltaPosition = move / frames, phase = TouchPhase.Moved };
+			Host.Frame();
+		}
+		Host.Touches[0] = new Touch { position = Host.Touches[0].position, phase = TouchPhase.Ended };
+		Host.Frame();
+		Host.Touches.Clear();
+	}
+
+	// The power shot chosen on the selector that the main player's shot shows before the aim (his bar full, his power feat
+	// trained): once aimed and struck, its gauge page shows as his foot meets the ball, and the gauge stopped by a tap
+	// scales the shot's direction by one plus its fill, before the ball goes.
+	[Fact]
+	public void PowerShotChosenBeforeTheAimShowsItsGaugeAndScalesTheShot()
+	{
+		if (Fresh())
+			return;
+		PlayLastChance(SoccerPhaseCategory.Attack, MatchSimulator.StaticConf.ID.Phase.shoot, StaticConf.ActionHandlers.RegularShoot, data =>
+			data.MainPlayer.Data.SkillsTrainLevel[(int)Utils.SkillType.POWER_FEAT] = 5);
+		GameplayComponents.Instance.GetObjectComponent<PowerUpBarLogic>(StaticConf.GameComponentsID.PowerUpBarLogic).Value01 = 1f;
+		UIMenu.PagePowerUpSelectorContent selector = UIController.Menu.GetMenuContent<UIMenu.PagePowerUpSelectorContent>("PagePowerUpSelectorContent".GetHashCode());
+		Assert.True(Host.RunUntil(() => selector.IsActive, 300), "" + Host.LastException);
+		selector.SendMessage("OnPowerPress");
+		GameObject ball = MatchResourcesManager.Instance.GetAllObjectsByTag("Ball")[0];
+		Swipe(ball.transform.position, new Vector2(0f, -150f), 10);
+		Host.RunUntil(() => false, 60);
+		Swipe(ball.transform.position, Vector2.zero, 1);
+		UIMenu.PagePowerShootEventContent gauge = UIController.Menu.GetMenuContent<UIMenu.PagePowerShootEventContent>("PagePowerShootEventContent".GetHashCode());
+		Assert.True(Host.RunUntil(() => gauge.IsActive, 600), "" + Host.LastException);
+		ShootParam shot = Resources.Load<ShootParam>("Scenes/Batches/Params/Shoot");
+		Vector3 aimed = shot.out_direction;
+		Host.RunUntil(() => false, 20);
+		gauge.SendMessage("ButtonGamePressed");
+		float fill = ((GameObject)GameplayComponents.Instance.GetComponent(StaticConf.GameComponentsID.GaugePower)).GetComponent<Gauge3D>().Sprite.fillAmount;
+		Assert.True(Host.RunUntil(() => !gauge.IsActive, 300), "" + Host.LastException);
+		Assert.True(fill > 0f);
+		Assert.Equal(aimed * (1f + fill), shot.out_direction);
+		Assert.Equal(ShootPowerUp.PowerShoot, shot.powerUpSelected);
+		End();
 	}
 
 	// The last chance the coach gives the main player is a shot of his: its bind starts the regular shot, and the
