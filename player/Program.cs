@@ -76,23 +76,29 @@ public static class Program
 			return;
 		Console.WriteLine("> swipe " + path + " " + string.Join(" ", move.Select(m => m.ToString(CultureInfo.InvariantCulture))));
 		Vector2 at = (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) + (move.Length > 4 ? new Vector2(move[3], move[4]) : Vector2.zero);
-		Vector2 step = new Vector2(move[0], move[1]) / (move.Length > 2 ? move[2] : 10f);
+		Swipe(at, new Vector2(move[0], move[1]), move.Length > 2 ? (int)move[2] : 10, boot.Run);
+		boot.Run(AnswerFrames);
+	}
+
+	// A finger down at the screen point, moved by the pixels over the steps, then lifted; run plays the frames between.
+	public static void Swipe(Vector2 at, Vector2 move, int steps, Action<int> run)
+	{
+		Vector2 step = move / steps;
 		Host.Touches.Add(new Touch { position = at, phase = TouchPhase.Began });
 		// As on the device, the finger is also the mouse: button 0 held where it touches, up as it lifts.
 		Host.MouseButtonsHeld.Add(0);
 		Host.MousePosition = at;
-		boot.Run(1);
-		for (int i = 1; i <= (move.Length > 2 ? (int)move[2] : 10); i++)
+		run(1);
+		for (int i = 1; i <= steps; i++)
 		{
 			Host.Touches[0] = new Touch { position = at + step * i, deltaPosition = step, phase = TouchPhase.Moved };
 			Host.MousePosition = Host.Touches[0].position;
-			boot.Run(1);
+			run(1);
 		}
 		Host.MouseButtonsHeld.Remove(0);
 		Host.Touches[0] = new Touch { position = Host.Touches[0].position, phase = TouchPhase.Ended };
-		boot.Run(1);
+		run(1);
 		Host.Touches.Clear();
-		boot.Run(AnswerFrames);
 	}
 
 	static void Fail(string message)

@@ -119,22 +119,6 @@ public class ActionsTests
 		Assert.Equal(1, Played.TeamGoals[Played.Team1]);
 	}
 
-	// A finger down where the main camera shows the point, moved by the pixels over the frames, then lifted (the player's swipe).
-	static void Swipe(Vector3 point, Vector2 move, int frames)
-	{
-		Vector2 at = Camera.main.WorldToScreenPoint(point);
-		Host.Touches.Add(new Touch { position = at, phase = TouchPhase.Began });
-		Host.Frame();
-		for (int i = 1; i <= frames; i++)
-		{
-			Host.Touches[0] = new Touch { position = at + move * i / frames, deltaPosition = move / frames, phase = TouchPhase.Moved };
-			Host.Frame();
-		}
-		Host.Touches[0] = new Touch { position = Host.Touches[0].position, phase = TouchPhase.Ended };
-		Host.Frame();
-		Host.Touches.Clear();
-	}
-
 	// The power shot chosen on the selector that the main player's shot shows before the aim (his bar full, his power feat
 	// trained): once aimed and struck, its gauge page shows as his foot meets the ball, and the gauge stopped by a tap
 	// scales the shot's direction by one plus its fill, before the ball goes.
@@ -150,9 +134,9 @@ public class ActionsTests
 		Assert.True(Host.RunUntil(() => selector.IsActive, 300), "" + Host.LastException);
 		selector.SendMessage("OnPowerPress");
 		GameObject ball = MatchResourcesManager.Instance.GetAllObjectsByTag("Ball")[0];
-		Swipe(ball.transform.position, new Vector2(0f, -150f), 10);
+		Program.Swipe(Camera.main.WorldToScreenPoint(ball.transform.position), new Vector2(0f, -150f), 10, n => Host.RunUntil(() => false, n));
 		Host.RunUntil(() => false, 60);
-		Swipe(ball.transform.position, Vector2.zero, 1);
+		Program.Swipe(Camera.main.WorldToScreenPoint(ball.transform.position), Vector2.zero, 1, n => Host.RunUntil(() => false, n));
 		UIMenu.PagePowerShootEventContent gauge = UIController.Menu.GetMenuContent<UIMenu.PagePowerShootEventContent>("PagePowerShootEventContent".GetHashCode());
 		Assert.True(Host.RunUntil(() => gauge.IsActive, 600), "" + Host.LastException);
 		ShootParam shot = Resources.Load<ShootParam>("Scenes/Batches/Params/Shoot");
