@@ -224,7 +224,7 @@ namespace ABM {
                 string downloadTaskId = taskFactory.GetTaskId(_ABM_TASK_DOWNLOAD, request);
 
                 // se manca il task dalla coda di scheduling
-                if (!taskScheduler.IsEnqueued(downloadTaskId)) {
+                if (!taskScheduler.IsEnqueued(downloadTaskId) && !taskScheduler.IsProcessing(downloadTaskId)) {
                     ABMDownloadTask downloadTask = BuildDownloadTask(request);
                     taskScheduler.Enqueue(downloadTask);
                     return ABMError.NoError;
