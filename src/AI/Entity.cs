@@ -88,8 +88,9 @@ namespace AI
 
         public override bool Equals (object o)
         {
-            // Casts, so a non-Entity argument throws. A null argument throws on other.ID.
-            return Equals( (Entity) o );
+            // A null or non-Entity argument is never equal.
+            Entity other = o as Entity;
+            return other != null && Equals( other );
         }
 
         public bool Equals (Entity other)
