@@ -195,7 +195,7 @@ namespace AI
 		
 		/// <summary>
 		/// Projects the flat ball heading to the goal-line x and compares the crossing z with the
-		/// post, within goalRayThreshold times the goal half-sizes.
+		/// goal centre, within goalRayThreshold times the goal half-sizes.
 		/// </summary>
 		public bool BallDirectionInGoal( Vector3 position, Vector3 velocity )
 		{
@@ -215,7 +215,7 @@ namespace AI
 			// NaN slope.
 			var _m = _yv/_xi;
 			var _yp = _m*(MyTeam.StadiumInfo.goalPostBL.position.x-P0.x) + _xv;
-			var _result = _yp - MyTeam.StadiumInfo.goalPostBL.position.z;
+			var _result = _yp - MyTeam.StadiumInfo.goalCenter.position.z;
 
 			return Mathf.Abs( _result )<goalRayHor*goalRayThreshold && position.y<goalRayVer*goalRayThreshold;
 		}
