@@ -107,6 +107,7 @@ public sealed class AchievementConnector {
 		// The achievements are loaded only once per connection
 		if (connected && param == "GPGModelAllAchievementMetadataKey" && !achievementsAlreadyLoaded) {
 			achievementsAlreadyLoaded = true;
+			achievementDescriptorList.Clear ();
 			
 			List<GPGAchievementMetadata> metadata = PlayGameServices.getAllAchievementMetadata ();
 			foreach (GPGAchievementMetadata data in metadata) {
