@@ -45,14 +45,14 @@ namespace Achievements
 			// the cap count can be the last one to reach its threshold.
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnContractUpdate += ContractUpdate;
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnCompletedMatch += HandleOnCompletedMatch;
-			// Only the contract handler is attached again when the main player changes; the match
-			// handler stays on the player that was current when Link ran.
+			// Both the contract and match handlers are attached again when the main player changes.
 			FootballManagement.ManagementDataManager.GetInstance().OnMainPlayerChange += MainPlayerChanged;
 		}
 
 		private static void MainPlayerChanged ()
 		{
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnContractUpdate += ContractUpdate;
+			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnCompletedMatch += HandleOnCompletedMatch;
 		}
 
 		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType arg1, FootballManagement.PlayerContract arg2)
