@@ -38,6 +38,8 @@ namespace Achievements {
 				{
 					case CompetitionLocality.National:
 					case CompetitionLocality.Local:
+						break;
+					default:
 					{
 						if(manager.MainPlayer.LastEndedMatchConsequences.performance.numGoals >= 3) {
 							var mgr = new AchievementManager (achievement, controller);
