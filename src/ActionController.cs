@@ -22,8 +22,11 @@ public class ActionController : MonoBehaviour
 	
 	private void Start()
 	{
-		// Update is only needed while waiting for frames, so it starts disabled.
-		this.enabled = false;
+		// Update is only needed while waiting for frames, so it starts disabled unless a wait is already pending.
+		if( this._actionHandler == null || this.waitHandler )
+		{
+			this.enabled = false;
+		}
 	}
 	
 	public void AddAction (int actionId, BaseActionHandler actionHandler)
