@@ -213,9 +213,9 @@ public class AnimationQueue : MonoBehaviour {
 		float animationLength = animData.length;
 		float animationStightMargin = 0.001f;
 		// Normalizes the elapsed time in this path segment into clip time. Example: clip length 2
-		// s, speed 1, cut 1, 0.5 s into the segment gives 0.25. Speed and cut scale the result up,
-		// so a cut or sped-up clip reaches the end of its range sooner.
-		pathTimeNormalized = ((timelineInternal - queuePathTime[currentPathIndex]) / animationLength) * queueData[currentPathIndex].speed * queueData[currentPathIndex].cut;
+		// s, speed 1, cut 1, 0.5 s into the segment gives 0.25. Speed scales the result up, so a
+		// sped-up clip reaches the end of its range sooner, and a cut clip ends at its cut point.
+		pathTimeNormalized = ((timelineInternal - queuePathTime[currentPathIndex]) / animationLength) * queueData[currentPathIndex].speed;
 		// The clamp keeps sampling inside the clip by 0.001 on each end, so a looping or clamped
 		// wrap mode never snaps to the other end at exactly 0 or 1.
 		pathTimeNormalized = Mathf.Clamp(pathTimeNormalized, animationStightMargin, 1f - animationStightMargin);
@@ -1713,8 +1713,8 @@ public class AnimationQueue : MonoBehaviour {
 
 	/// <summary>
 	/// Spreads the gap between the path start and the actual position over the first one or two
-	/// clips as offsets, so the character eases back onto the path. Fewer than three points still
-	/// uses one clip, which needs at least one queued clip.
+	/// clips as offsets, so the character eases back onto the path. Four points or fewer use
+	/// one clip, which needs at least one queued clip.
 	/// </summary>
 	public void CorrectPathStartPointError(Vector3 point) {
 		
@@ -1723,7 +1723,7 @@ public class AnimationQueue : MonoBehaviour {
 
 		// Calculate amount of animations which compose interpolation with start only
 		int availableCorrectionAnimations = queuePath.Count - 3;
-		if(availableCorrectionAnimations < 0) {
+		if(availableCorrectionAnimations < 1) {
 			availableCorrectionAnimations = 1;
 		}
 		if(availableCorrectionAnimations > 2) {
