@@ -103,7 +103,7 @@ public static class AtlasLoader {
             var resourceAtlas = ResourceLoaderUtils.BuildResourceRequest(textures[i], typeof(Texture2D), AssetBundlesIds.TextureAtlas, true, null);
             
             textureRefCount[textures[i]]--;
-            if (textureRefCount[textures[i]] == 0 || forceUnload) {
+            if (textureRefCount[textures[i]] == 0 || textureRefCount[textures[i]] == uint.MaxValue || forceUnload) {
                 textureRefCount[textures[i]] = 0;
                 ResourceLoader.Instance.Unload(resourceAtlas, typeof(Texture2D));
             }
