@@ -63,7 +63,10 @@ public class AudioProcessor : MonoBehaviour
 			// Targets beyond one clip length need whole loops counted first. With a 100000-sample
 			// clip and a target of 250000, two wraps must be seen.
 			if (referenceSamples > referenceSource.Clip.samples)
+			{
 				numLoopsToCount = referenceSamples / referenceSource.Clip.samples;
+				this.referenceSamples = referenceSamples % referenceSource.Clip.samples;
+			}
 			else
 				numLoopsToCount = 0;
 		}
@@ -274,7 +277,7 @@ public class AudioProcessor : MonoBehaviour
 
 
 					// Fires only once the reference is past the target and enough wraps have been
-					// counted. Until then, past-target frames neither count nor fire.
+					// counted. A wrap is counted whether or not the reference is past the target.
 					if (data.referenceSource.TimeSamples >= data.referenceSamples)
 					{
 						if (data.NumLoops >= data.numLoopsToCount)
@@ -284,7 +287,7 @@ public class AudioProcessor : MonoBehaviour
 							data.playSource.Play ();
 						}
 					}
-					else if (data.referenceSource.TimeSamples < data.LastReferenceSamples)
+					if (data.referenceSource.TimeSamples < data.LastReferenceSamples)
 						data.NumLoops++;
 
 					data.LastReferenceSamples = data.referenceSource.TimeSamples;
