@@ -144,7 +144,7 @@ namespace AudioSet {
             keyHashes.Clear();
             for( int i = 0; i < components.Count; i++ )
             {
-                components[i].Clear();
+                if( components[i] != null ) components[i].Clear();
             }
             components.Clear();
         }
