@@ -59,9 +59,9 @@ public static class BSPlugin
 		if (numDisplacements > 0) {
 			_DisplaceMesh (ref resultVerts [0], ref (originalVertices [0]), ref (displacements [0]), numDisplacements, originalVertices.Length);
 		} else {
-			// Reassigns only the local parameter, so the caller's resultVerts array is not changed
-			// by this branch.
-			resultVerts = (Vector3[])originalVertices.Clone ();
+			// Copies the original vertices into the caller's resultVerts array
+			// in this branch.
+			System.Array.Copy (originalVertices, resultVerts, originalVertices.Length);
 			_DisplaceMesh (ref resultVerts [0], ref (originalVertices [0]), ref (originalVertices [0]), numDisplacements, originalVertices.Length);
 		}
 	}
