@@ -198,6 +198,8 @@ public class BallForcesSystem : MonoBehaviour {
 		ballFollowsPrediction = false;
 		elapsedTime = 0f;
 		externalForce = iExternalForce;
+		rigidbody.isKinematic = false;
+		this.rigidbody.collider.isTrigger = false;
 		rigidbody.useGravity = true;
 		rigidbody.AddForce(Impulse, ForceMode.Impulse);
         rigidbody.AddTorque(GetInitialAngularVelocityTorque(Impulse, spinPosition), ForceMode.Impulse);
@@ -787,8 +789,8 @@ private void OnCollisionEnter(Collision Target) {
 							  computedVelocityY * Vector3.up +
 							  computedVelocityX * Vector3.forward;
 
-		rigidbody.angularVelocity = computedAngularVelocityX * Vector3.right -
-								    computedAngularVelocityZ * Vector3.forward +
+		rigidbody.angularVelocity = computedAngularVelocityZ * Vector3.right -
+								    computedAngularVelocityX * Vector3.forward +
 								    0f * Vector3.up;
 	
 		// lastVelocity is updated at once so a second contact in the same step starts from the
@@ -797,8 +799,8 @@ private void OnCollisionEnter(Collision Target) {
 		lastVelocity.x = computedVelocityZ;
 		lastVelocity.z = computedVelocityX;
 		lastAngularVelocity.y = 0;
-		lastAngularVelocity.x = computedAngularVelocityX;
-		lastAngularVelocity.z = -computedAngularVelocityZ;
+		lastAngularVelocity.x = computedAngularVelocityZ;
+		lastAngularVelocity.z = -computedAngularVelocityX;
 	}
 
 }
