@@ -81,6 +81,7 @@ public class BasketTrainingSetup : InGameTrainingSetup
         MatchResourcesManager.Instance.ReleaseObject(basket.gameObject);
 
         basket.OnTriggerBall = OnSuccess;
+        basket.EnableCollision = true;
         basket.ObjectToCheck = ball.transform;
         for (int i = 0; i < fallArea.Count; i++)
         {
