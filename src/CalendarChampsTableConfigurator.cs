@@ -20,6 +20,7 @@ public class CalendarChampsTableConfigurator : MonoBehaviour {
 	private ManagementDataManager manager;
 	
 	private Vector3 originalPos, hiddenPos;
+	private System.Action mUnsubscribeContract;
 	#endregion
 		
 	void Awake() {
@@ -50,11 +51,24 @@ public class CalendarChampsTableConfigurator : MonoBehaviour {
 	private void Subscribe() {
 		Scheduler.Instance.OnFinishedScheduling += HandleOnFinishedScheduling;
 		manager.OnMainPlayerChange += HandleOnMainPlayerChanged;
-		manager.MainPlayer.OnContractUpdate += HandleOnContractUpdate;
+		SubscribeContract();
+	}
+
+	private void SubscribeContract() {
+		var player = manager.MainPlayer;
+		player.OnContractUpdate += HandleOnContractUpdate;
+		mUnsubscribeContract = delegate { player.OnContractUpdate -= HandleOnContractUpdate; };
+	}
+
+	private void UnsubscribeContract() {
+		if(mUnsubscribeContract != null) {
+			mUnsubscribeContract();
+			mUnsubscribeContract = null;
+		}
 	}
 
 	public virtual void Unsubscribe() {
-		manager.MainPlayer.OnContractUpdate -= HandleOnContractUpdate;
+		UnsubscribeContract();
 		manager.OnMainPlayerChange -= HandleOnMainPlayerChanged;
 		Scheduler.Instance.OnFinishedScheduling -= HandleOnFinishedScheduling;
 	}
@@ -76,6 +90,8 @@ public class CalendarChampsTableConfigurator : MonoBehaviour {
 	/// finished schedule or contract rebuild.
 	/// </summary>
 	private void HandleOnMainPlayerChanged() {
+		UnsubscribeContract();
+		SubscribeContract();
 		ClearAllDatas();
 	}
 	private void HandleOnFinishedScheduling() {
