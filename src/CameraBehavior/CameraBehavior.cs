@@ -154,15 +154,15 @@ namespace CameraBehavior {
 			// directions.
 			if (ang >= 45 && ang < 135) {
 				// The signed angle folds the left and right cases apart. Only the side with a
-				// negative dot product and angle -45 or more lands in the forward branch;
-				// otherwise the value stays back.
+				// negative dot product lands in the forward branch; otherwise the value stays
+				// back.
 				ang *= Mathf.Sign (Vector3.Dot (Vector3.right, direction));
 				
-				if (ang >= -45 && ang < 45)
+				if (ang < 0)
 					ret = (Vector3.forward);
 				
 			} else
-				ret = (Vector3.right * Mathf.Sign (Vector3.Dot (Vector3.right, direction)));
+				ret = (Vector3.right * Mathf.Sign (Vector3.Dot (Vector3.forward, direction)));
 			// The result is negated so the camera's up points against the snapped direction, as
 			// the comment above the LookRotation call describes.
 			return -ret;
@@ -195,9 +195,9 @@ namespace CameraBehavior {
 			// parse.
 			Vector3Exstension.TryParse (positionFromObject, DictionaryTool.GetValueString (param, "positionFromObject", "(0.0,0.0,0.0)"), out positionFromObject);
 			Vector3Exstension.TryParse (forwardFromObject, DictionaryTool.GetValueString (param, "forwardFromObject", "(0.0,0.0,0.0)"), out forwardFromObject);
-			// smoothness is parsed as an int, so a saved non-integer value such as "1.5" throws
-			// here.
-			smoothness = int.Parse (DictionaryTool.GetValueString (param, "smoothness", "1"));
+			// smoothness is parsed as a float, so a saved non-integer value such as "1.5" is
+			// kept.
+			smoothness = float.Parse (DictionaryTool.GetValueString (param, "smoothness", "1"));
 		}
 		
 		/// <summary>
@@ -492,12 +492,12 @@ namespace CameraBehavior {
 			// the LookAt up vector, so the top of the screen faces the ball's direction of play.
 			areaForward *= Vector3.Dot(target.forward, areaForward) > 0? 1:-1;
 			float newHeight;
-			// Height needed to fit the rect of interest. These are tan-based products, not
-			// divisions. For example, width 20 with fov 75 (tan 37.5° ≈ 0.767) gives 7.67; this is
-			// then multiplied by heightIncr (default 1.5) to give 11.5.
-			float hMin = (interestAreaRect.width/2) * tanHalfFov; 
+			// Height needed to fit the rect of interest: each half extent is divided by the
+			// tangent. For example, width 20 with fov 75 (tan 37.5° ≈ 0.767) gives 13.0; this is
+			// then multiplied by heightIncr (default 1.5) to give 19.6.
+			float hMin = (interestAreaRect.width/2) / tanHalfFov; 
 			// Uses Camera.main's aspect, not mCamera's aspect.
-			float wMin = (interestAreaRect.height/2) * tanHalfFov * UnityEngine.Camera.main.aspect;
+			float wMin = (interestAreaRect.height/2) / (tanHalfFov * UnityEngine.Camera.main.aspect);
 			newHeight = Mathf.Max(wMin ,hMin);
 			newHeight *= heightIncr;
 			
