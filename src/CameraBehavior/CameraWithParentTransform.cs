@@ -33,10 +33,10 @@ namespace CameraBehavior
 		public float camMaxDistance = 8.0f;
 		public float propFactLengthHigh = 4.0f;
 		/// <summary>
-		/// Holds radians here, but SetParam loads a degree default of 60 and Quaternion.Euler reads
+		/// Holds degrees; SetParam loads a degree default of 60 and Quaternion.Euler reads
 		/// it as degrees.
 		/// </summary>
-		public float rotDegAboutXAxis = Mathf.PI/6.0f;
+		public float rotDegAboutXAxis = Mathf.PI/6.0f*Mathf.Rad2Deg;
 		protected Rect interestAreaRect = new Rect(0.0f, 0.0f, 0.0f, 0.0f);
 		
 		protected float lerpSpeed = 1.0f;
