@@ -46,11 +46,12 @@ namespace CameraBehavior
             // The forward is reset to startFw first so TransformDirection below turns
             // positionFromObject relative to the starting direction, not to the angle slerped on
             // the last frame.
+            Vector3 previousFw = mCamera.transform.forward;
             mCamera.transform.forward = startFw;
 
             mCamera.transform.localPosition = Vector3.Lerp(mCamera.transform.localPosition,target.position + cameraUsed.transform.TransformDirection(positionFromObject), smoothness);
 
-            mCamera.transform.forward = Vector3.Slerp(mCamera.transform.forward, (target.position + forwardFromObject- mCamera.transform.position).normalized, smoothness);
+            mCamera.transform.forward = Vector3.Slerp(previousFw, (target.position + forwardFromObject- mCamera.transform.position).normalized, smoothness);
         }
 
         public override void SetTargets(object iTarList)
@@ -78,8 +79,8 @@ namespace CameraBehavior
         {
             positionFromObject = Vector3Exstension.Parse(positionFromObject, DictionaryTool.GetValueString(param, "positionFromObject", "(0.0,0.0,0.0)"));
             forwardFromObject = Vector3Exstension.Parse(forwardFromObject, DictionaryTool.GetValueString(param, "forwardFromObject", "(0.0,0.0,0.0)"));
-            // float.Parse follows the current culture, so a saved value such as "0.5" may fail to
-            // parse where the decimal separator is a comma.
+            // GetValueString turns a loaded number into text in the current culture, and
+            // float.Parse reads it back in that same culture.
             smoothness = float.Parse(DictionaryTool.GetValueString(param, "smoothness", "1"));
         }
 
