@@ -184,9 +184,9 @@ namespace CameraBehavior
             currentYPosLerp = currentLerpReductionFactorByBallDistanceY * lerpPosFactor; //valeur finale pour Y
 
             Vector3 positionFromTarget = goalLimitPosition + (norlalizeLimitTarget * (this.minDistanceFromLimit + distValue)); // final goal pos with the right direction;
-            // The target height is deltaHeight scaled by the Y lerp factor, never lower than the
+            // The target height is deltaHeight, never lower than the
             // ball's own height.
-            float goalFinalDeltaHeight = deltaHeight * currentYPosLerp > lastTargetPosition.y ? deltaHeight * currentYPosLerp : lastTargetPosition.y * 1f; // position finale camera sur Y
+            float goalFinalDeltaHeight = deltaHeight > lastTargetPosition.y ? deltaHeight : lastTargetPosition.y * 1f; // position finale camera sur Y
 
             // --- Position X Z de la caméra: ---
             // Lerp sur X et Z exclusivement:
@@ -242,11 +242,11 @@ namespace CameraBehavior
             deltaForwardFromTarget = float.Parse(DictionaryTool.GetValueString(param, "deltaForwardFromTarget", "-12"));
             rotDegAboutXAxis = float.Parse(DictionaryTool.GetValueString(param, "rotDegAboutXAxis", "30"));
             minDistanceFromLimit = float.Parse(DictionaryTool.GetValueString(param, "minDistanceFromLimit", "800"));
-            // These three defaults (800) differ from the field defaults (10, 10, 5), so a file
-            // that omits a key gets values unlike a new instance.
-            XZlerpReductionFactor = float.Parse(DictionaryTool.GetValueString(param, "XZlerpReductionFactor", "800"));
-            YlerpReductionFactor = float.Parse(DictionaryTool.GetValueString(param, "YlerpReductionFactor", "800"));
-            minDistStopLerp = float.Parse(DictionaryTool.GetValueString(param, "minDistStopLerp", "800"));
+            // These three defaults match the field defaults (10, 10, 5), so a file
+            // that omits a key gets the same values as a new instance.
+            XZlerpReductionFactor = float.Parse(DictionaryTool.GetValueString(param, "XZlerpReductionFactor", "10"));
+            YlerpReductionFactor = float.Parse(DictionaryTool.GetValueString(param, "YlerpReductionFactor", "10"));
+            minDistStopLerp = float.Parse(DictionaryTool.GetValueString(param, "minDistStopLerp", "5"));
         }
 
         public override Dictionary<string, object> ObjectForSave()
