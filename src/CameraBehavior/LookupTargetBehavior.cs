@@ -110,15 +110,15 @@ namespace CameraBehavior
 	}
 
 	/// <summary>
-	/// The first update after activation places the camera at fixed scene coordinates instead of
-	/// relative to the target.
+	/// The first update after activation places the camera relative to the target and aims it
+	/// at the target.
 	/// </summary>
 	private void InitialSetting()
 	{
-    Vector3 targetPos = new Vector3 (0.1526f, 1.2669f, -0.0488f);
+    Vector3 targetPos = target.position;
     targetBeginPos = targetPos;
 
-    cameraUsed.transform.position = new Vector3 (1.0409f, 0.967f, 4.2527f);
+    cameraUsed.transform.position = targetPos + positionFromObject;
 
     fwdFromObj = forwardFromObject;
     fwdFromObj.x += fwdXOffset;
