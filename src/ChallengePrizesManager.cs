@@ -79,9 +79,11 @@ public class ChallengePrizesManager : ScriptableObject
 			weights[i] = avaiablePrizesForCategory[i].randomWeight;
 		}
 		
+		if (avaiablePrizesForCategory.Count == 0) {
+			return null;
+		}
 		int index = Utils.Tools.PickRandom(avaiablePrizesForCategory.Count, weights);
-		// When no prize is available the list is empty; the result then depends on PickRandom, and
-		// the indexing can throw.
+		// When no prize is available the list is empty; null is returned before PickRandom is called.
 		return avaiablePrizesForCategory[index];
 	}
 }

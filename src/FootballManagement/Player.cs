@@ -2522,6 +2522,10 @@ public class Player
             Utils.ChallengeType type = availableMinigames[UnityEngine.Random.Range(0,availableMinigames.Length)];
             int level = Utils.ChallengeTraining.GetRolledLevel();
             ChallengePrize prize = Utils.ChallengeTraining.GetRandomPrize();
+            if (prize == null)
+            {
+                return;
+            }
             int prizeId = prize.ID.GetHashCode();
             Utils.ChallengeTraining.CalculatePrizeAmount(prize);
 
