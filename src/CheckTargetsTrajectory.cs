@@ -12,6 +12,7 @@ public partial class CheckTargetsTrajectory
     float targetRadius;
     List<Utils.PairOfTarget<Vector3>> pairOfTargets; //only static points
     List<int> completed = new List<int>();
+    private bool successNotified;
 
     private Vector3 prevTargetPos = Vector3.zero;
 
@@ -49,8 +50,7 @@ public partial class CheckTargetsTrajectory
                 UpdatePoints(i, out target1, out target2, out point);
                 CheckLineIntersection(i, target1, target2, point);
             }
-            // Runs once per pair, so with every pair done NotifySuccess fires several times in one
-            // tick; listeners must tolerate repeats.
+            // Runs once per pair; NotifySuccess fires only the first time every pair is done.
             CheckGameCompletion();
         }
             
@@ -145,8 +145,9 @@ public partial class CheckTargetsTrajectory
     {
         // Empty pair list counts as success at once, but only when at least one pair is looped
         // over.
-        if (completed.Count == pairOfTargets.Count)
+        if (completed.Count == pairOfTargets.Count && !successNotified)
         {
+            successNotified = true;
             NotifySuccess(); 
         }
     }
