@@ -23,13 +23,16 @@ public class ClipController
 			this.preloaded = true;
 			this.preloadFinished = onPreloadFinished;
 			
-			this.loadCount = 0;
+			// One extra count and lock held while the loads are started, released after the loop.
+			this.loadCount = 1;
+			Loading.Lock();
 			
 			string[] clipNames = AnimationLibrary.Instance.GetAllClipsName();
 			for( int i = 0; i < clipNames.Length; ++i )
 			{
 				this.PreloadClip( clipNames[i] );
 			}
+			this.OnClipLoaded( null );
 		}
 	}
 
