@@ -25,6 +25,7 @@ public class CommandScheduler : MonoBehaviour {
   private int currentCommandIndex;
   private int frameCount;
   private bool currentCommandExecuted;
+  private bool currentBatchStarted;
 
   public BatchRepository batchRepository;
 
@@ -93,9 +94,9 @@ public class CommandScheduler : MonoBehaviour {
 
   private void ExecuteCommand(BaseCommandsBatch batch, BaseCommand command) {
     if (command != null) {
-      // Index 0 is the first command of the batch, so the start notification fires once per batch.
-      // If the first command is disabled, the index is never 0 here and no start is sent.
-      if (currentCommandIndex == 0) {
+      // The first executed command of the batch sends the start notification, once per batch.
+      if (!currentBatchStarted) {
+        currentBatchStarted = true;
         NotifyBatchStart(currentBatch.ID, currentBatch.UID);
         currentBatch.EventStart();
       }
@@ -146,9 +147,8 @@ public class CommandScheduler : MonoBehaviour {
   private void CommandEnd() {
     currentBatch.PostUpdateParameters(CurrentCommandIndex, CurrentCommandID);
     currentCommand.Reset();
-    // The end notification fires only when the last command in the list completes. If the last
-    // command is disabled, no end event is sent for that batch.
-    if (currentCommandIndex == CurrentBatchCommandCount - 1) {
+    // The end notification fires only when the last enabled command in the list completes.
+    if (IsLastEnabledCommand()) {
       NotifyBatchEnd(currentBatch.batchID, currentBatch.UID);
       currentBatch.EventEnd();
     }
@@ -158,6 +158,15 @@ public class CommandScheduler : MonoBehaviour {
     // Clearing currentCommand first is required, because ExecuteNextCommand does nothing while
     // IsProcessingCommand is true.
     ExecuteNextCommand();
+  }
+
+  private bool IsLastEnabledCommand() {
+    for (int i = currentCommandIndex + 1; i < CurrentBatchCommandCount; ++i) {
+      if (currentBatch.commands[i].Enabled) {
+        return false;
+      }
+    }
+    return true;
   }
 
   private void InterruptedCallback() {
@@ -182,6 +191,7 @@ public class CommandScheduler : MonoBehaviour {
       buffer.RemoveAt(0);
       currentCommandIndex = -1;
       currentCommandExecuted = false;
+      currentBatchStarted = false;
     }
     else {
       currentBatch = null;
