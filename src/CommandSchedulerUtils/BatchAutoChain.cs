@@ -120,6 +120,7 @@ namespace CommandSchedulerUtils{
         private void OnSingleBatchEnd(StaticConf.BatchID batchID, int batchUID)
         {
             scheduler.GetCommandsBatch(batchID).OnEnd -= OnSingleBatchEnd;
+            bool isLastBatch = RemainingBatch == 0;
 
             if(onBatchEndCallback[index] != null)
                 onBatchEndCallback[index](batchID, batchUID);
@@ -132,7 +133,7 @@ namespace CommandSchedulerUtils{
             if(OnProgramEnd != null)
             {
                 //Chiamato solo all'ultimo elemento
-                if(RemainingBatch == 0)
+                if(isLastBatch)
                     OnProgramEnd(id);
             }
         }
