@@ -402,7 +402,7 @@ namespace Commentary{
 			//Set the parser
 			CommentaryUtils.GetInstance().ParserRep_SetPlayer(FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.Surname);
 			//Get the message
-			currMessage = buildMessage (myPhaseOut.Hash);
+			currMessage = myPhaseOut != null ? buildMessage (myPhaseOut.Hash) : String.Empty;
 			
 			
 			if(currMessage.GetHashCode() != String.Empty.GetHashCode())	{
