@@ -12,6 +12,8 @@ public class ConesTrainingWatcher : TrainingWatcher
     public override event System.Action<int> OnPairCompleted;
 
     private CheckTargetsTrajectory checkPoles;
+    private int lastTotalPairCount;
+    private int lastCompletedPairCount;
 
     void Awake()
     {
@@ -38,6 +40,11 @@ public class ConesTrainingWatcher : TrainingWatcher
         OnSuccess = null;
         OnPairCompleted = null;
         // Drops the checker on disable, so Init must run again before re-enabling.
+        if (checkPoles != null)
+        {
+            lastTotalPairCount = checkPoles.TotalPairCount;
+            lastCompletedPairCount = checkPoles.CompletedPairCount;
+        }
         checkPoles = null;
     }
 
@@ -85,14 +92,14 @@ public class ConesTrainingWatcher : TrainingWatcher
     {
         get
         {
-            return checkPoles.TotalPairCount;
+            return checkPoles != null ? checkPoles.TotalPairCount : lastTotalPairCount;
         }
     }
     public override int CompletedPairCount
     {
         get
         {
-            return checkPoles.CompletedPairCount;
+            return checkPoles != null ? checkPoles.CompletedPairCount : lastCompletedPairCount;
         }
     }
 }
