@@ -22,6 +22,8 @@ public class Credit : MonoBehaviour
 
     private bool isVisible;
 
+    private float restAlpha = 1f;
+
     void Awake()
     {
         enabled = false;
@@ -36,11 +38,12 @@ public class Credit : MonoBehaviour
 
     /// <summary>
     /// Moves the sprite back to its resting position and color after animations. Showing keeps the
-    /// current alpha, so an infinite-credit dim is not undone.
+    /// current alpha of an already visible sprite, and a hidden one comes back at the last alpha
+    /// SetAlpha gave, so an infinite-credit dim is not undone.
     /// </summary>
     public void SetVisible(bool visible)
     {
-        float previous = sprite.alpha;
+        float previous = isVisible ? sprite.alpha : restAlpha;
         transform.localPosition = position;
         sprite.color = color;
         isVisible = visible;
@@ -49,6 +52,7 @@ public class Credit : MonoBehaviour
 
     public void SetAlpha(float iValue)
     {
+        restAlpha = iValue;
         sprite.alpha = iValue;
         parentSprite.alpha = iValue;
     }
