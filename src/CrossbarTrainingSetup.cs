@@ -27,11 +27,12 @@ public class CrossbarTrainingSetup : InGameTrainingSetup
     }
     public override void StopComponents()
     {
-        
+        Clean();
     }
 
     private void OnSuccess(int priority)
     {
+        crossbar.GetComponent<CrossbarHitChecker>().OnSuccess -= OnSuccess;
         crossbar.GetComponent<GlowScript>().StopGlowAnimation();
         ExitWithSuccess();
     }
@@ -51,6 +52,8 @@ public class CrossbarTrainingSetup : InGameTrainingSetup
 
     protected override void Clean()
     {
+        if (crossbar != null)
+            crossbar.GetComponent<CrossbarHitChecker>().OnSuccess -= OnSuccess;
         
     }
 }
