@@ -156,6 +156,7 @@ public class CrowdController : MonoBehaviour, System.IObserver<int> {
 		{
 			//NELLA FASE DI COMMENTO, REIMPOSTA IL PARAMETRO DI ANIMAZIONE FOLLA AD UN VALORE NEUTRALE
 			crowdAnimator.SetAnimParam(crowdAnimatorTeamIdx, CROWD_ANIM_INDEX_DEFAULT);
+			crowdAnimator.SetAnimParam(crowdAnimatorOpponentIdx, CROWD_ANIM_INDEX_DEFAULT);
 		}
 	}
 
