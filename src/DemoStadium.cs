@@ -19,8 +19,8 @@ public class DemoStadium : MonoBehaviour {
     private void Update() {
         float dist = PinchDistance();
         // Step scales with pinch span as a fraction of screen width; fingers spreading lower the
-        // field of view, closing or holding still raise it.
-        float distDelta = dist / Screen.width * stepFOV * (prevDist < dist ? -1 : +1);
+        // field of view, closing raises it, holding still leaves it.
+        float distDelta = dist / Screen.width * stepFOV * (prevDist < dist ? -1 : prevDist > dist ? +1 : 0);
 
         mainCam.fieldOfView = Mathf.Clamp(mainCam.fieldOfView + distDelta, minFOV, maxFOV);
 
