@@ -30,9 +30,9 @@ public class DribblingShootDirection : BaseCommand
 	[SerializeField]
 	public float attenuacyMultiplier = 2f;
 	
-	public static new ShootDirectionInputCommand Create()
+	public static new DribblingShootDirection Create()
 	{
-		return ScriptableObject.CreateInstance<ShootDirectionInputCommand>();
+		return ScriptableObject.CreateInstance<DribblingShootDirection>();
 	}
 	
 	protected override void Execute_pv()
