@@ -65,8 +65,13 @@ namespace FSMStates
 
         private void HandleOnLifeEventCompleted(LifeEvent arg1, LifeEventChoice arg2)
         {
-            // The handler removes itself, so EndChallenge runs once, on the first completion
-            // reported.
+            // The handler removes itself, so EndChallenge runs once, after every started event has
+            // reported completion.
+            pendingEventsCount--;
+            if (pendingEventsCount > 0)
+            {
+                return;
+            }
             LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
             EndChallenge();
         }
