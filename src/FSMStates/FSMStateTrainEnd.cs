@@ -52,8 +52,7 @@ namespace FSMStates
 				LifeEventsManager.Instance.BeginEvents(availableTutorialEvents);  
 			}
 			     
-			// The handler removes itself after the first completed event, so training ends after
-			// one event even when several are pending.
+			// The handler removes itself once every pending event has completed, then training ends.
 			if(pendingEventsCount > 0)
 			{
                 LifeEventsManager.Instance.OnLifeEventCompleted += HandleOnLifeEventCompleted;				
@@ -66,6 +65,11 @@ namespace FSMStates
 
         private void HandleOnLifeEventCompleted (LifeEvent arg1, LifeEventChoice arg2)
         {
+			pendingEventsCount--;
+			if(pendingEventsCount > 0)
+			{
+				return;
+			}
 			LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
 			EndTraining();            
         }
