@@ -66,8 +66,7 @@ namespace FSMStates
 				
 				UIController.Menu.ShowContentsAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfTrainStart);
 				
-				// Unsubscribes on the first completion, so the match starts after one completed
-				// event rather than after all of them.
+				// Unsubscribes once every begun event has completed, then starts the match.
 				LifeEvents.LifeEventsManager.Instance.OnLifeEventCompleted += HandleOnLifeEventCompleted;
 			}
 			else
@@ -78,6 +77,12 @@ namespace FSMStates
 
 		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent arg1, LifeEvents.LifeEventChoice arg2)
 		{
+			pendingEventsCount--;
+			if (pendingEventsCount > 0)
+			{
+				return;
+			}
+			
 			LifeEvents.LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
 			
 			StartMatch();
