@@ -140,7 +140,11 @@ public sealed class FSMSystem : IObservable<int>
     public void ChangeState(string stateID)
     {
         if(currentState.stateID == stateID)
-        { return; }
+        {
+            if(!locked)
+            { ProcessQueue(); }
+            return;
+        }
         
         if(transitionQueue.Contains(stateID))
         { 
@@ -152,16 +156,17 @@ public sealed class FSMSystem : IObservable<int>
         if(Lock())
         {
             if(! StateExists(stateID))
-            { Unlock(); return; }
+            { Unlock(); ProcessQueue(); return; }
             
             FSMState toState   = GetStateByStateID(stateID);
             if(toState == null)
-            { Unlock(); return; }
+            { Unlock(); ProcessQueue(); return; }
             
             FSMTransitionType type = currentState.IsTransitionPossible(toState);
             if(type == FSMTransitionType.INVALID)
             {
                 Unlock();
+                ProcessQueue();
                 return;
             }
             
