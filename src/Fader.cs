@@ -182,12 +182,13 @@ public class Fader : MonoBehaviour
 		// The state is already NONE when the callback runs, so GetFadingState reports NONE inside
 		// it.
 		faderState = FadingState.NONE;		
-		if (onFadeEnded!=null)
+		Action endedAction = onFadeEnded;
+		onFadeEnded = null;
+		enabled = false;
+		if (endedAction!=null)
 		{
-			onFadeEnded();			
-			onFadeEnded = null;
-		}	
-		enabled = false;				
+			endedAction();
+		}
 	}
 	
 	void Update() {
