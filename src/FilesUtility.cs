@@ -108,10 +108,11 @@ public class FilesUtility
 		if (reader != null) 
 		{
 			// The buffer is sized from the byte length of the file, not its char count. With a
-			// multi-byte encoding, the tail after the decoded chars is left as '\0' and is still
-			// returned.
+			// multi-byte encoding fewer chars are decoded, so the array is trimmed to the decoded
+			// count before it is returned.
 			text = new char[theSourceFile.Length];
-			reader.Read(text, 0, (int)theSourceFile.Length);
+			int charsRead = reader.Read(text, 0, (int)theSourceFile.Length);
+			Array.Resize(ref text, charsRead);
 			reader.Close ();  
 			reader.Dispose ();
 		}
