@@ -171,6 +171,10 @@ public class FootballGameEvents : MonoBehaviour {
 	}
 
 	private void OnDestroy() {
+		if(actionController != null) {
+			actionController.OnActionBegin -= OnActionBegin;
+			actionController.OnActionEnd -= OnActionEnd;
+		}
 		eventsDispatcher = null;
 		actionController = null;
 	}
