@@ -51,6 +51,11 @@ namespace FootballManagement
 			{
 				if (qualifiedTeams == null)
 				{
+					if (QualifiedTeamsR1 == null || QualifiedTeamsR2 == null || QualifiedTeamsR3 == null || QualifiedTeamsRoundRobin == null)
+					{
+						return null;
+					}
+
 					qualifiedTeams = new List<TeamId> ();
 					qualifiedTeams.AddRange (QualifiedTeamsR1);
 					qualifiedTeams.AddRange (QualifiedTeamsR2);
@@ -590,7 +595,7 @@ namespace FootballManagement
 			List<TeamId> qualifiedTeamsWIds = new List<TeamId> (QualifiedTeamsR2WestAsia);
 			qualifiedTeamsWIds.AddRange (winnersIds.GetRange (0, 3));
 			List<TeamId> qualifiedTeamsEIds = new List<TeamId> (QualifiedTeamsR2EastAsia);
-			qualifiedTeamsWIds.AddRange (winnersIds.GetRange (3, 2));
+			qualifiedTeamsEIds.AddRange (winnersIds.GetRange (3, 2));
 			
 			List<Team> teamsW = ManagementDataManager.GetInstance ().GetTeamsByIds (qualifiedTeamsWIds, TeamNotFoundReaction.LoadTeamsAsset);
 			List<Team> teamsE = ManagementDataManager.GetInstance ().GetTeamsByIds (qualifiedTeamsEIds, TeamNotFoundReaction.LoadTeamsAsset);
@@ -625,7 +630,7 @@ namespace FootballManagement
 			// GetRange copies, so adding to this list leaves WinnersIds unchanged.
 			List<TeamId> qualifiedTeamsWIds = winnersIds.GetRange (0, 4);
 			List<TeamId> qualifiedTeamsEIds = new List<TeamId> (QualifiedTeamsR3);
-			qualifiedTeamsWIds.AddRange (winnersIds.GetRange (4, 2));
+			qualifiedTeamsEIds.AddRange (winnersIds.GetRange (4, 2));
 			
 			List<Team> teamsW = ManagementDataManager.GetInstance ().GetTeamsByIds (qualifiedTeamsWIds, TeamNotFoundReaction.LoadTeamsAsset);
 			List<Team> teamsE = ManagementDataManager.GetInstance ().GetTeamsByIds (qualifiedTeamsEIds, TeamNotFoundReaction.LoadTeamsAsset);
