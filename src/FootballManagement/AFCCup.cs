@@ -225,7 +225,7 @@ namespace FootballManagement
                     for(int i = 0; i < losersIds.Count; i++) {
 
                         TeamId loser = losersIds[i];
-                        if(!losersIds.Contains(loser) && !AC_Group3_Group4_countryIds.Contains(loser.countryId)) {
+                        if(!CL_AC_group3_losers.Contains(loser) && !CL_AC_group4_losers.Contains(loser) && !AC_Group3_Group4_countryIds.Contains(loser.countryId)) {
 
                             Country country = mdm.GetCountryById(loser.countryId);
                             if(westAsiaCountries.Contains(country)) {
@@ -438,7 +438,7 @@ namespace FootballManagement
             for(int i = 0; i < losersIds.Count; i++) {
 
                 TeamId loser = losersIds[i];
-                if(!losersIds.Contains(loser) && !AC_Group3_Group4_countryIds.Contains(loser.countryId)) {
+                if(!CL_AC_group3_losers.Contains(loser) && !CL_AC_group4_losers.Contains(loser) && !AC_Group3_Group4_countryIds.Contains(loser.countryId)) {
 
                     Country country = mdm.GetCountryById(loser.countryId);
                     if(westAsiaCountries.Contains(country)) {
@@ -630,7 +630,7 @@ namespace FootballManagement
             }
 
             List<TeamId> clubsGroup = ClubsQualifiedGroupStage;
-            if(clubsGroup == null) {
+            if(clubsGroup == null || !qualifiedTeamsGroupStageComplete) {
                 qualifiedDataComplete = true;
             } else if(clubsGroup.Contains(team.Data.CompleteId)) {
                 return 2;
