@@ -347,7 +347,7 @@ namespace FootballManagement
             Phase titleHolderPhase = PhaseTitleHolderQualifiesFor;
             var teamsPerPhases = TeamsPerPhase;
             // If the holder's league phase is still unknown, the modified table stays null.
-            // GenerateQualifiedTeams then returns empty lists rather than null.
+            // GenerateQualifiedTeams then returns null, so the lists are worked out again later.
             if (titleHolderPhase != Phase.Undefined && teamsPerPhases != null)
             {
                 // The copy has its own keys but shares the list objects. The moves below therefore
@@ -483,6 +483,9 @@ namespace FootballManagement
             }
             var teamsIds = new List<TeamId>();
             Dictionary<Phase, List<TeamInPhase>> teamsPerPhases = TeamsPerPhaseModified;
+            if (teamsPerPhases == null) {
+                return null;
+            }
             if (teamsPerPhases != null) 
             {
                 for (int i = 0; i < teamsPerPhases[phase].Count; i++) {
@@ -532,7 +535,7 @@ namespace FootballManagement
             Team titleHolder = TitleHolder;
             // A holder that did not reach the group stage through its league is added here on top
             // of the league slots.
-            if (titleHolder != null && PhaseTitleHolderQualifiesFor != Phase.RoundRobin) {
+            if (titleHolder != null && qualifiedTeamsRoundRobin != null && PhaseTitleHolderQualifiesFor != Phase.RoundRobin) {
                 qualifiedTeamsRoundRobin.Add(titleHolder.Data.CompleteId);
             }
         }
@@ -546,6 +549,7 @@ namespace FootballManagement
         public List<TeamId> QualifiedTeams {
             get { 
                 if (qualifiedTeams == null) {
+                    if (QualifiedTeamsR1 == null || QualifiedTeamsR2 == null || QualifiedTeamsR3Champions == null || QualifiedTeamsR3NonChampions == null || QualifiedTeamsNonChampionsPlayoff == null || QualifiedTeamsRoundRobin == null) return null;
                     qualifiedTeams = new List<TeamId>();
                     if (QualifiedTeamsR1 == null) return null;
                     qualifiedTeams.AddRange(QualifiedTeamsR1);
