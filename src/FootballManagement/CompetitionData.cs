@@ -216,8 +216,7 @@ namespace FootballManagement {
         }
 
         /// <summary>
-        /// GlobalNationsUnderCup is not in the nations list, so it falls to ClubsCup along with the
-        /// national, continental and global club cups.
+        /// Types not listed fall to ClubsCup: the national, continental and global club cups.
         /// </summary>
         public CompetitionMacroType MacroType {
             get {
@@ -232,7 +231,7 @@ namespace FootballManagement {
                     return CompetitionMacroType.Friendly;
                 }
                 else if (info.type == CompetitionType.ContinentalNationsCup || info.type == CompetitionType.ContinentalNationsUnderCup
-                    || info.type == CompetitionType.GlobalNationsCup) {
+                    || info.type == CompetitionType.GlobalNationsCup || info.type == CompetitionType.GlobalNationsUnderCup) {
                     return CompetitionMacroType.NationsCup;
                 }
                 else {
