@@ -119,9 +119,9 @@ namespace FootballManagement {
 
                 if (c.Version <= seasonVersion) {
 
-                    // Unlike the method above, only the phase offset is used here, not
-                    // DependenciesOffset, so the two can pick different versions.
-                    int competitionFirstYear = c.EarliestPhasesYearOffset;
+                    // As in the method above, the earlier of the phase offset and
+                    // DependenciesOffset is used, so the two pick the same version.
+                    int competitionFirstYear = Mathf.Min(c.EarliestPhasesYearOffset, c.DependenciesOffset);
                     int initialYear = finalYear + (int)( competitionFirstYear );
 
                     int initialYearVersion = ManagementDataManager.GetInstance().selectedGame.CompetitionsVersionInYear(initialYear);
