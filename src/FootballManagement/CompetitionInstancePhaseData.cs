@@ -17,7 +17,7 @@ namespace FootballManagement
                 int num = 0;
                 for (int i = 0; i < groups.Count; i++)
                 {
-                    num += groups[i].matches.Count;
+                    num += groups[i].ranking.Count;
                 }
                 return num;
             }
