@@ -71,8 +71,8 @@ namespace FootballManagement
             }
         }
         /// <summary>
-        /// For groups this multiplies by all rounds rather than rounds minus one. For example, week
-        /// 10 with 4 teams and space 1 gives 10 + 3 * 2 = 16.
+        /// For groups this multiplies by rounds minus one. For example, week
+        /// 10 with 4 teams and space 1 gives 10 + 2 * 2 = 14.
         /// </summary>
         public int LastMatchesWeekWithoutYearOffset
         {
@@ -93,11 +93,11 @@ namespace FootballManagement
                 {
                     if (secondLegWeek == 0)
                     {
-                        return firstLegWeek + (MaxNumMatchesPerLeg * (firstLegSpace + 1));
+                        return firstLegWeek + ((MaxNumMatchesPerLeg - 1) * (firstLegSpace + 1));
                     }
                     else
                     {
-                        return secondLegWeek + (MaxNumMatchesPerLeg * (secondLegSpace + 1));
+                        return secondLegWeek + ((MaxNumMatchesPerLeg - 1) * (secondLegSpace + 1));
                     }
                 }
             }
