@@ -329,7 +329,7 @@ namespace FootballManagement
         public static bool CompetitionsAreComplete(List<int> competitionsIds, int year )
         {
             ManagementDataManager dataManager = ManagementDataManager.GetInstance();
-            for (int i = 1; i < competitionsIds.Count; i++)
+            for (int i = 0; i < competitionsIds.Count; i++)
             {
                 CompetitionInstanceData latestCompInstance = MatchesGeneration.GetOrGenerateCompetitionInstance(dataManager.GetCompetitionByIdLatestVersion(competitionsIds[i]), year);
                 // A missing instance counts the same as one that is not finished. The first one
@@ -1078,7 +1078,7 @@ namespace FootballManagement
         public static List<Team> GetNationalCupBestClubs(Country country, int year, int fromNum, int numClubsToGet)
         {
             CompetitionInstanceData cupInstanceData = GetNationalCupInstance(country, year);
-            if (cupInstanceData.Status != CompetitionStatus.Completed)
+            if (cupInstanceData == null || cupInstanceData.Status != CompetitionStatus.Completed)
             {
                 return null;
             }
@@ -1218,13 +1218,18 @@ namespace FootballManagement
 
         /// <summary>
         /// Tries the cup's first ranking entry, then its second, and falls back to the top league
-        /// only when both are in clubsToAvoid. Null if the cup is not completed.
+        /// when both are in clubsToAvoid or the country has no level 1 cup. Null if the cup is not
+        /// completed.
         /// </summary>
         public static Team GetWinnerOrLooserClubInNationalCupOrRankedInTopLeague(Country country, int year, List<TeamId> clubsToAvoid, int numRanksToSkipInTopLeague)
         {
 
             ManagementDataManager dataManager = ManagementDataManager.GetInstance();
             CompetitionInstanceData dataNationalCup = CompetitionSchedulingUtils.GetNationalCupInstance(country, year);
+            if (dataNationalCup == null)
+            {
+                return CompetitionSchedulingUtils.GetTopLeagueBestClubSkipping(country.Data.HashCode, CompetitionType.League, year, numRanksToSkipInTopLeague, clubsToAvoid);
+            }
             if (dataNationalCup.Status != CompetitionStatus.Completed)
             {
                 return null;
@@ -1252,6 +1257,10 @@ namespace FootballManagement
         {
 
             CompetitionInstanceData dataNationalCup = CompetitionSchedulingUtils.GetNationalCupInstance(country, year);
+            if (dataNationalCup == null)
+            {
+                return CompetitionSchedulingUtils.GetTopLeagueBestClubIdSkipping(country.Data.HashCode, CompetitionType.League, year, numRanksToSkipInTopLeague, clubsToAvoid);
+            }
             if (dataNationalCup.Status != CompetitionStatus.Completed)
             {
                 return null;
