@@ -41,8 +41,8 @@ namespace FootballManagement
 		public override void SaveElement(ref Dictionary<string,object> itemToSave,int index)
 		{
 			CompetitionInstanceData data=(CompetitionInstanceData)ItemList[index];
-			// Friendly competitions write nothing beyond what the base adds. On load, the missing
-			// "competitionId" key would then make the parse throw.
+			// Friendly competitions write nothing beyond what the base adds. On load, entries
+			// without the "competitionId" key are skipped.
 			if(data.Competition.Type == CompetitionType.Friendly)
 				return;
 			itemToSave.Add("competitionId",data.CompetitionId.ToString());
@@ -201,6 +201,8 @@ namespace FootballManagement
 					for(int i=0;i < itemList.Count;i++)
 					{
 						IDictionary<string,object> item=itemList[i] as IDictionary<string,object>;
+						if(!item.ContainsKey("competitionId"))
+							continue;
 						CompetitionInstanceData.CompetitionInstanceDataInfo data=new CompetitionInstanceData.CompetitionInstanceDataInfo();
 						data.id=item["id"].ToString();
 						data.competitionId=int.Parse(item["competitionId"].ToString());
