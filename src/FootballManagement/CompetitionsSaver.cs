@@ -399,10 +399,10 @@ namespace FootballManagement
 							compPhase.rankingTieSolutionType = RankingTieSolutionType.Custom;
 						}
 						
-						// Explicit steps apply only to Custom phases. A preset type that did not
-						// set steps, such as Custom without a list, falls through: direct-match
-						// phases get score, direct goals, away goals; all others are turned into
-						// Avulsa.
+						// Explicit steps apply only to Custom phases. Other presets keep the steps
+						// chosen above, except Avulsa, which like Custom without a list falls
+						// through: direct-match phases get score, direct goals, away goals; all
+						// others are turned into Avulsa.
 						if (compPhase.rankingTieSolutionType == RankingTieSolutionType.Custom && phase.ContainsKey("rankingTieSolutionSteps"))
 						{
 							List<RankingTieSolutionStep> tieSolutionSteps = new List<RankingTieSolutionStep>();
@@ -417,6 +417,10 @@ namespace FootballManagement
 								tieSolutionSteps.Add(solutionStep);
 							}
 							compPhase.rankingTieSolutionSteps = tieSolutionSteps;
+						}
+						else if (compPhase.rankingTieSolutionType != RankingTieSolutionType.Custom && compPhase.rankingTieSolutionType != RankingTieSolutionType.Avulsa && compPhase.rankingTieSolutionSteps != null)
+						{
+							// The preset type already chose its steps above.
 						}
 						else if (compPhase.type == CompetitionPhaseType.DirectMatches)
 						{
