@@ -38,14 +38,19 @@ namespace FootballManagement {
 
         /// <summary>
         /// R1 entrants first, then round-robin entrants. Built once and cached. If either list is
-        /// still null afterwards, AddRange throws instead of returning null.
+        /// still null, null is returned and nothing is cached.
         /// </summary>
         public List <TeamId> QualifiedTeams {
             get {
                 if (qualifiedTeams == null) {
+                    List<TeamId> r1 = QualifiedTeamsR1;
+                    List<TeamId> roundRobin = QualifiedTeamsRoundRobin;
+                    if (r1 == null || roundRobin == null) {
+                        return null;
+                    }
                     qualifiedTeams = new List<TeamId>();
-                    qualifiedTeams.AddRange(QualifiedTeamsR1);
-                    qualifiedTeams.AddRange(QualifiedTeamsRoundRobin);
+                    qualifiedTeams.AddRange(r1);
+                    qualifiedTeams.AddRange(roundRobin);
                 }
                 return qualifiedTeams;
             }
