@@ -202,7 +202,9 @@ namespace FootballManagement {
 					if (championsCupCompetitionInstance != null) {
 						ChampionsLeague championsLeague = (ChampionsLeague)championsCupCompetitionInstance.CompetitionScheduler;
 						List<TeamId> qualifiedTeams = championsLeague.QualifiedTeams;
-						championsCupQualifiedTeams = new List<TeamId>(qualifiedTeams);
+						if (qualifiedTeams != null) {
+							championsCupQualifiedTeams = new List<TeamId>(qualifiedTeams);
+						}
 					}
 				}
 				return championsCupQualifiedTeams;
@@ -766,9 +768,9 @@ namespace FootballManagement {
 			}
 			
 			List<TeamId> teamsByLeagueCountries = this.QualifiedTeamsGroupStage;
-			// This list is never null once its getter has run, so a partial group-stage list is
-			// read here as if it were whole.
-			if (teamsByLeagueCountries == null) {
+			// This list is never null once its getter has run, so the complete flag tells whether
+			// it is whole.
+			if (!qualifiedTeamsGroupStageComplete) {
 				isUnknown = true;
 			} else if (teamsByLeagueCountries.Contains(team.Data.CompleteId)) {
 				return 5;
@@ -778,7 +780,7 @@ namespace FootballManagement {
 			// Like the group-stage list, this is never null after its getter, even when the top
 			// cup group stage is not finished.
 			List<TeamId> teamsByLeagueCountries32 = this.QualifiedTeams16;
-			if (teamsByLeagueCountries32 == null) {
+			if (!qualifiedTeams16Complete) {
 				isUnknown = true;
 			} else if (teamsByLeagueCountries32.Contains(team.Data.CompleteId)) {
 				return 6;
