@@ -236,13 +236,13 @@ namespace FootballManagement
 		
 		public static Team PickFriendlyMatchAdversary(Player player, FriendlyMatchAdversaryPriority priority)
 		{
-			// Returns null unless the player has both a club and a national team.
-			if(player.Club == null || player.NationalTeam == null)
+			// Returns null if the player has neither a club nor a national team.
+			if(player.Club == null && player.NationalTeam == null)
 			{
 				return null;
 			}
 			
-			if(priority == FriendlyMatchAdversaryPriority.Club || player.NationalTeam == null)
+			if((priority == FriendlyMatchAdversaryPriority.Club && player.Club != null) || player.NationalTeam == null)
 			{
 				return PickFriendlyMatchAdversary(player.Club);
 			}
@@ -279,7 +279,7 @@ namespace FootballManagement
 				
 				Country country = ManagementDataManager.GetInstance().RandomCountryExcludingAndWithLeaguesInDivision(team.Country, team.CurrentLeague.LeagueDivisionNumber, team.CurrentLeague.Type, ManagementDataManager.GetInstance().selectedGame.CurrentYearCompetitionsVersion);
 				
-				List<CompetitionData> competitionsInDivision = ManagementDataManager.GetInstance().GetLeaguesByCountryDivisionNumber(country, team.CurrentLeague.LeagueDivisionNumber, team.CurrentLeague.Type, ManagementDataManager.GetInstance().GetLatestCompetitionsVersion());
+				List<CompetitionData> competitionsInDivision = ManagementDataManager.GetInstance().GetLeaguesByCountryDivisionNumber(country, team.CurrentLeague.LeagueDivisionNumber, team.CurrentLeague.Type, ManagementDataManager.GetInstance().selectedGame.CurrentYearCompetitionsVersion);
 				
 				// Random.Range with ints excludes the upper bound; an empty list gives index 0 and
 				// the lookup below throws.
