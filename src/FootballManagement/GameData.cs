@@ -99,8 +99,8 @@ namespace FootballManagement
 		public int CompetitionsVersionInYear(int year)
 		{
 			// A year beyond the stored list gets the last stored version. This check runs before
-			// the future-year check, so an empty list throws here.
-			if (info.competitionsVersionsInYears.Count < year) return info.competitionsVersionsInYears[info.competitionsVersionsInYears.Count-1];
+			// the future-year check; an empty list gets the latest version.
+			if (info.competitionsVersionsInYears.Count < year) return info.competitionsVersionsInYears.Count > 0 ? info.competitionsVersionsInYears[info.competitionsVersionsInYears.Count-1] : ManagementDataManager.GetInstance().GetLatestCompetitionsVersion();
 			if (year > CurrentCalendarTime.year)
 			{
 				return ManagementDataManager.GetInstance().GetLatestCompetitionsVersion();
