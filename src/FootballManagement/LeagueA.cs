@@ -25,13 +25,15 @@ namespace FootballManagement
         public LeagueA() : base() {}
 
         /// <summary>
-        /// This constructor sets neither fullId nor numTeams, so id stays 0. Init then looks up
-        /// clubs for league id 0 to fill numTeams.
+        /// This constructor sets no numTeams, so Init looks up the clubs of this league to fill
+        /// it.
         /// </summary>
         public LeagueA(string countryId)
         {
             countryFullId = countryId;
             this.countryId = countryFullId.GetHashCode();
+            fullId = countryId + "A";
+            id = fullId.GetHashCode();
             numDivision1Leagues = 1;
             numDivision2Leagues = 1;
             Init();
@@ -39,7 +41,7 @@ namespace FootballManagement
 
         /// <summary>
         /// Here fullId is built from the string country id, e.g. "XYZ" gives "XYZA". The int
-        /// constructors below build it from the number instead.
+        /// constructors below build it the same way from the resolved string ID.
         /// </summary>
         public LeagueA(string countryId, int numTeams)
         {
@@ -63,9 +65,8 @@ namespace FootballManagement
             Country country = dataManager.GetCountryById(countryId);
             countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            // This concatenates the int parameter, not countryFullId, so the league id hash comes
-            // from the numeric text plus "A".
-            fullId = countryId + "A";
+            // This concatenates countryFullId, so the league id hash matches the competition data id.
+            fullId = countryFullId + "A";
             id = fullId.GetHashCode();
             this.numTeams = numTeams; // Asumming this league is the league correspondent to 1st division (league A)
             numDivision1Leagues = 1;
@@ -79,7 +80,7 @@ namespace FootballManagement
             Country country = dataManager.GetCountryById(countryId);
             countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            fullId = countryId + "A";
+            fullId = countryFullId + "A";
             id = fullId.GetHashCode();
             this.numTeams = numTeams; // Asumming this league is the league correspondent to 1st division (league A)
             this.numDivision1Leagues = numDivision1Leagues;
