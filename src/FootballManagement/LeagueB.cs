@@ -25,13 +25,15 @@ namespace FootballManagement
         public LeagueB() : base() {}
 
         /// <summary>
-        /// This constructor sets neither fullId nor numTeams, so id stays 0 and Init looks up
-        /// league id 0.
+        /// This constructor sets no numTeams, so Init looks up the clubs of this league to fill
+        /// it.
         /// </summary>
         public LeagueB(string countryId)
         {
             countryFullId = countryId;
             this.countryId = countryFullId.GetHashCode();
+            fullId = countryId + "B";
+            id = fullId.GetHashCode();
             numDivision1Leagues = 1;
             numDivision2Leagues = 1;
             numDivision3Leagues = 1;
@@ -57,8 +59,8 @@ namespace FootballManagement
             Country country = dataManager.GetCountryById(countryId);
             countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            // This uses the int country id, so the hash comes from the numeric text plus "B".
-            fullId = countryId + "B";
+            // This uses the country string id, so the hash comes from that id plus "B".
+            fullId = countryFullId + "B";
             id = fullId.GetHashCode();
             this.numTeams = numTeams;
             numDivision1Leagues = 1;
@@ -73,7 +75,7 @@ namespace FootballManagement
             Country country = dataManager.GetCountryById(countryId);
             countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            fullId = countryId + "B";
+            fullId = countryFullId + "B";
             id = fullId.GetHashCode();
             this.numTeams = numTeams;
             this.numDivision1Leagues = numDivision1Leagues;
