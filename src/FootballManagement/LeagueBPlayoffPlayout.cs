@@ -25,12 +25,14 @@ namespace FootballManagement
         public LeagueBPlayoffPlayout() : base() {}
 
         /// <summary>
-        /// No fullId or numTeams is set here, so id stays 0 for the lookup in Init.
+        /// No numTeams is set here, so Init looks it up from the clubs in the league.
         /// </summary>
         public LeagueBPlayoffPlayout(string countryId)
         {
             countryFullId = countryId;
             this.countryId = countryFullId.GetHashCode();
+            fullId = countryId + "B";
+            id = fullId.GetHashCode();
             Init();
         }
 
@@ -50,7 +52,7 @@ namespace FootballManagement
             Country country = dataManager.GetCountryById(countryId);
             countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            fullId = countryId + "B";
+            fullId = countryFullId + "B";
             id = fullId.GetHashCode();
             this.numTeams = numTeams;
             Init();
@@ -264,9 +266,10 @@ namespace FootballManagement
             phaseData1.legs = CompetitionPhaseLegs.Two;
             phaseData1.maxNumTeamsPerGroup = numTeams;
             phaseData1.name = "League";
-            // These 2 winners are the ones PlayoffSemifinal reads as numWinnersPerGroup. The
-            // potential-winner and loser counts it uses are not set on this phase.
+            // The 4 potential winners below the 2 winners are the 4 teams PlayoffSemifinal reads.
+            // The loser counts that Playout uses are not set on this phase.
             phaseData1.numWinnersPerGroup = 2;
+            phaseData1.numPotentialWinnersPerGroup = 4;
             phaseData1.outcome = CompetitionPhaseOutcome.Final;
             phaseData1.rankingTieSolutionType = RankingTieSolutionType.Avulsa;
             info.phases.Add(phaseData1);
