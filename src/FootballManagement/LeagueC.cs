@@ -31,6 +31,8 @@ namespace FootballManagement
             // constructors also rehash the string they look up, so both paths give the same value
             // for the same country.
             this.countryId = countryFullId.GetHashCode();
+            this.fullId = countryId + "C";
+            this.id = fullId.GetHashCode();
             // Both division counts default to one. They only feed the promotion count in
             // GenerateCompetitionDataInfo.
             numDivision2Leagues = 1;
@@ -59,7 +61,7 @@ namespace FootballManagement
 
             this.countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            this.fullId = countryId + "C";
+            this.fullId = countryFullId + "C";
             this.id = fullId.GetHashCode();
             this.numTeams = numTeams;
             numDivision2Leagues = 1;
@@ -74,7 +76,7 @@ namespace FootballManagement
 
             this.countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            this.fullId = countryId + "C";
+            this.fullId = countryFullId + "C";
             this.id = fullId.GetHashCode();
             this.numTeams = numTeams;
             this.numDivision2Leagues = numDivision2Leagues;
@@ -288,7 +290,7 @@ namespace FootballManagement
             ManagementDataManager mdm = ManagementDataManager.GetInstance();
             List<TeamData.TeamDataInfo> clubsInfos = GenerateClubsInfos();
 
-            for (int i = 1; i < clubsInfos.Count; i++)
+            for (int i = 0; i < clubsInfos.Count; i++)
             {
                 TeamData.TeamDataInfo clubInfo = clubsInfos[i];
                 TeamData teamData = new TeamData(clubInfo, fullId.GetHashCode());
