@@ -24,9 +24,11 @@ namespace FootballManagement
         public LeagueCGroups(string countryId)
         {
             this.countryFullId = countryId;
-            // This constructor leaves id and numTeams unset before Init. Init then counts clubs
-            // for id 0.
+            // This constructor leaves numTeams unset before Init. Init then counts clubs
+            // for this league's id.
             this.countryId = countryFullId.GetHashCode();
+            this.fullId = countryId + "C";
+            this.id = fullId.GetHashCode();
             Init();
         }
 
@@ -47,7 +49,7 @@ namespace FootballManagement
 
             this.countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            this.fullId = countryId + "C";
+            this.fullId = countryFullId + "C";
             this.id = fullId.GetHashCode();
             this.numTeams = numTeams;
             Init();
@@ -249,9 +251,9 @@ namespace FootballManagement
             phase.extratime = false;
             phase.penalties = false;
             phase.firstLegWeek = 7;
-            // Week spacing assumes every team meets every other. The per-group sizes computed
-            // above are not used here.
-            phase.secondLegWeek = phase.firstLegWeek + (numTeams - 1);
+            // Week spacing follows the largest group, the last one, where every team meets every
+            // other team of its group.
+            phase.secondLegWeek = phase.firstLegWeek + ((numGroups > 0 ? NumTeamsInLastGroup : numTeams) - 1);
             phase.legs = CompetitionPhaseLegs.Two;
             phase.maxNumTeamsPerGroup = numTeams;
             phase.name = "League";
@@ -309,7 +311,7 @@ namespace FootballManagement
             ManagementDataManager mdm = ManagementDataManager.GetInstance();
             List<TeamData.TeamDataInfo> clubsInfos = GenerateClubsInfos();
 
-            for (int i = 1; i < clubsInfos.Count; i++)
+            for (int i = 0; i < clubsInfos.Count; i++)
             {
                 TeamData.TeamDataInfo clubInfo = clubsInfos[i];
                 // The team data is keyed by the hash of fullId, the same value as id.
