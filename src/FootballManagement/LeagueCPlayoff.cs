@@ -22,8 +22,10 @@ namespace FootballManagement
         public LeagueCPlayoff(string countryId)
         {
             this.countryFullId = countryId;
-            // Without a team count, Init counts the clubs registered for id 0.
+            // Without a team count, Init counts the clubs registered for this league.
             this.countryId = countryFullId.GetHashCode();
+            this.fullId = countryId + "C";
+            this.id = fullId.GetHashCode();
             Init();
         }
 
@@ -44,7 +46,7 @@ namespace FootballManagement
 
             this.countryFullId = country.Data.ID;
             this.countryId = countryFullId.GetHashCode();
-            this.fullId = countryId + "C";
+            this.fullId = countryFullId + "C";
             this.id = fullId.GetHashCode();
             this.numTeams = numTeams;
             Init();
@@ -244,7 +246,7 @@ namespace FootballManagement
             List<TeamData.TeamDataInfo> clubsInfos = GenerateClubsInfos();
 
             // Each club gets its data, team, squad and contracts registered in that order.
-            for (int i = 1; i < clubsInfos.Count; i++)
+            for (int i = 0; i < clubsInfos.Count; i++)
             {
                 TeamData.TeamDataInfo clubInfo = clubsInfos[i];
                 TeamData teamData = new TeamData(clubInfo, fullId.GetHashCode());
