@@ -415,7 +415,7 @@ namespace FootballManagement
 					
 					//controlla quali leghe ci sono in una nazione e se non ci sono, genera
 					List<CompetitionData> compsWithLevel1InThisCountry = GetLeaguesByCountryDivisionNumber(country.Data.HashCode, 1,
-					                                                                                      CompetitionType.League, selectedGame.CurrentCalendarTime.year);
+					                                                                                      CompetitionType.League, selectedGame.CurrentYearCompetitionsVersion);
 
 					
 					if (compsWithLevel1InThisCountry.Count == 0)
@@ -472,12 +472,13 @@ namespace FootballManagement
 				
 				// NATIONAL CUP GENERATION
 				int selectedGameYear = selectedGame.CurrentCalendarTime.year;
+				int selectedGameVersion = selectedGame.CurrentYearCompetitionsVersion;
 				List<CompetitionData> leaguesWithDivision1 = GetLeaguesByCountryDivisionNumber(country.Data.HashCode, 1,
-	                                                    CompetitionType.League, selectedGameYear);
+	                                                    CompetitionType.League, selectedGameVersion);
 				List<CompetitionData> leaguesWithDivision2 = GetLeaguesByCountryDivisionNumber(country.Data.HashCode, 2,
-	                                                    CompetitionType.League, selectedGameYear);
-				// Cups are looked up by final year, while the leagues above are matched by version
-				// number using the year value.
+	                                                    CompetitionType.League, selectedGameVersion);
+				// Cups are looked up by final year, while the leagues above are matched by the
+				// current year's competitions version number.
 				List<CompetitionData> nationalCupsInCountry = GetCompetitionsOfType(country.Data.HashCode, CompetitionType.NationalClubsCup,
                                                   selectedGameYear);
 				
