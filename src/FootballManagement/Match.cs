@@ -118,6 +118,9 @@ namespace FootballManagement {
 
         public MatchResultEndCondition ResultEndCondition {
             get {
+                if (CompetitionPhase.type == CompetitionPhaseType.RoundRobin) {
+                    return MatchResultEndCondition.AnyResult;
+                }
                 if (matchData.leg == CompetitionLeg.First) {
                     return CompetitionPhase.legs == CompetitionPhaseLegs.One ?
                         MatchResultEndCondition.DifferentGoals :
