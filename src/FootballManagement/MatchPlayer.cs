@@ -754,9 +754,13 @@ namespace FootballManagement
 				}
 			}
 
-			// Only home team players get LastMatchOfOwnTeam set to this match.
+			// Players of both teams get LastMatchOfOwnTeam set to this match.
 			for (int i=0;i<match.HomeTeam.Players.Count;i++) {
 				Player player = match.HomeTeam.Players[i];
+				player.LastMatchOfOwnTeam = match;
+			}
+			for (int i=0;i<match.AwayTeam.Players.Count;i++) {
+				Player player = match.AwayTeam.Players[i];
 				player.LastMatchOfOwnTeam = match;
 			}
 			
