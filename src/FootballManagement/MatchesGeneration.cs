@@ -156,7 +156,11 @@ namespace FootballManagement
                     // Schedulers that support it resolve the whole competition themselves.
                     // Otherwise the instance is rebuilt with empty uninitialized phases and
                     // resolved phase by phase below.
-                    if (competitionInstance.CompetitionScheduler.SupportsQuickScheduling)
+                    if (competitionInstance.CompetitionScheduler == null)
+                    {
+                        // Without a scheduler the competition is left for complete simulation below.
+                    }
+                    else if (competitionInstance.CompetitionScheduler.SupportsQuickScheduling)
                     {
                         competitionInstance.CompetitionScheduler.QuickSimulate();
                     } else
@@ -178,7 +182,7 @@ namespace FootballManagement
                         QuickSimulationWithPhases(competitionInstance);
                     }
 
-                    simulated = true;
+                    simulated = competitionInstance.CompetitionScheduler != null;
                 }
             }
             // This branch also covers past competitions with no pre-generated structure, so they
