@@ -1059,8 +1059,8 @@ public class Player
     }
 
     /// <summary>
-    /// delayedEventContract is not cleared after it is sent. A later batch that captures nothing
-    /// would send the previous batch's contract again.
+    /// delayedEventContract is cleared after it is sent, so a later batch that captures nothing
+    /// sends nothing.
     /// </summary>
     public void EndContractsUpdateMacroSequence()
     {
@@ -1074,6 +1074,7 @@ public class Player
                 {
                     OnContractUpdate(delayedEventContractChangeType, delayedEventContract);
                 }
+                delayedEventContract = null;
             }
         }
     }
@@ -1678,8 +1679,8 @@ public class Player
         }
         else if(observingData && turn == ObserveTurn.Off)
         {
-            observingData = false;
             UnsubscribePlayerDataEvents();
+            observingData = false;
         }
     }
 
