@@ -1952,10 +1952,10 @@ namespace FootballManagement
 		{
 			ConfederationSanction originalSanction = GetConfederationSanction (sanction.confederationId);
 			info.sanctions[sanction.confederationId] = sanction;
+			SetDirty ();
 
 			// A rise in disqualifications reports a new ban and a fall reports one served.
-			// OnSanctionUpdate always fires, even with no change. This method doesn't call
-			// SetDirty.
+			// OnSanctionUpdate always fires, even with no change.
 			if (sanction.disqualifications > originalSanction.disqualifications) {
 				if (OnDisqualifiedUpdate != null) {
 					OnDisqualifiedUpdate();
@@ -2216,10 +2216,10 @@ namespace FootballManagement
 				SetDirty ();
 
 				if (OnContractUpdateHighPriority != null) {
-					OnContractUpdateHighPriority(PlayerData.ContractChangeType.AuxiliaryRelationChanged, HashCode);
+					OnContractUpdateHighPriority(PlayerData.ContractChangeType.AuxiliaryRelationChanged, data.id.GetHashCode());
 				}
 				if (OnContractUpdate != null) {
-					OnContractUpdate(PlayerData.ContractChangeType.AuxiliaryRelationChanged, HashCode);
+					OnContractUpdate(PlayerData.ContractChangeType.AuxiliaryRelationChanged, data.id.GetHashCode());
 				}
 			}
 		}
@@ -2235,10 +2235,10 @@ namespace FootballManagement
 				SetDirty ();
 
 				if (OnContractUpdateHighPriority != null) {
-					OnContractUpdateHighPriority(PlayerData.ContractChangeType.AuxiliaryRelation2Changed, HashCode);
+					OnContractUpdateHighPriority(PlayerData.ContractChangeType.AuxiliaryRelation2Changed, data.id.GetHashCode());
 				}
 				if (OnContractUpdate != null) {
-					OnContractUpdate(PlayerData.ContractChangeType.AuxiliaryRelation2Changed, HashCode);
+					OnContractUpdate(PlayerData.ContractChangeType.AuxiliaryRelation2Changed, data.id.GetHashCode());
 				}
 			}
 		}
@@ -2336,10 +2336,10 @@ namespace FootballManagement
 			SetDirty ();
 
 			if (OnContractUpdateHighPriority != null) {
-				OnContractUpdateHighPriority (PlayerData.ContractChangeType.Renewed, HashCode);
+				OnContractUpdateHighPriority (PlayerData.ContractChangeType.Renewed, data.id.GetHashCode ());
 			}
 			if (OnContractUpdate != null) {
-				OnContractUpdate (PlayerData.ContractChangeType.Renewed, HashCode);
+				OnContractUpdate (PlayerData.ContractChangeType.Renewed, data.id.GetHashCode ());
 			}
 		}
 		
