@@ -20,8 +20,7 @@ namespace FootballManagement
 		private SubstitutionReason substitutionReason;
 
 		/// <summary>
-		/// Set true only in the constructor for starters; SendToField does not change it, so a
-		/// substitute who comes on keeps false.
+		/// Set true in the constructor for starters and by SendToField when a substitute comes on.
 		/// </summary>
 		private bool didPlay = false;
 
@@ -117,6 +116,7 @@ namespace FootballManagement
 		public void SendToField()
 		{
 			status = PlayerStatusInMatch.Playing;
+			didPlay = true;
 			RaiseOnPlayerStatusChanged(status);
 		}
 
