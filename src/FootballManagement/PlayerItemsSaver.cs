@@ -342,13 +342,10 @@ namespace FootballManagement
 						}
 		            }
 					
-					// A saved id missing from the catalogue adds a blank entry with default
-					// fields, which then gets only its lock flag.
+					// A saved id missing from the catalogue is skipped.
 					if (found == false)
 					{
-						dataList.Add (new PlayerItemData.PlayerItemDataInfo());
-						itemIndex = dataList.Count - 1;
-						found = true;
+						continue;
 					}
 					
 					if (found == true && savedItemDict.ContainsKey ("locked"))
