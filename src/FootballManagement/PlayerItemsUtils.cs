@@ -31,7 +31,7 @@ namespace FootballManagement
 			if (lowLevelsGrowthFactor > 0)
 			{
 				lowLevelsGrowth = lowLevelsGrowthFactor;
-				levelMultiplier = 10f/indexLevel;
+				levelMultiplier = indexLevel > 0 ? 10f/indexLevel : 10f;
 			}
 			else
 			{
