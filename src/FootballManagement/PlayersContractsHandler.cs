@@ -490,7 +490,7 @@ namespace FootballManagement
                         int maxTeamsForEachLeagueRanking = Mathf.Max(2, maxTeamsForEachLeague / clubsInLeague.Count);
                         for (int teamRankVec = 0; teamRankVec < clubsInLeague.Count; teamRankVec++)
                         {
-                            var leagueRankingClubs = clubsInLeague[teamRankVec];
+                            var leagueRankingClubs = clubsInLeague[teamRankVec].Where(t => feederClubsInterested.Contains(t)).ToList();
                             if (leagueRankingClubs.Count > maxTeamsForEachLeagueRanking)
                             {
                                 // Spreads unpicked teams across the gaps so the picks span the
