@@ -23,6 +23,7 @@ namespace FootballManagement
 		/// </summary>
 		private bool dirty = false;
 		private Dictionary<int, IItemHash> items = new Dictionary<int, IItemHash>();
+		private string saveBasePath = string.Empty;
 
 		public string GlobalConfSaveDirectory { get; set; }
 		public string SaveDirectory { get; set; }
@@ -75,6 +76,7 @@ namespace FootballManagement
 			// written. Without that, the deleted files would not be recreated.
 			if (manager.DeletePlayersOnSave)
 			{
+				saveBasePath = basePath;
 				DeleteAllPlayersSaves();
 			}
 			
@@ -224,7 +226,7 @@ namespace FootballManagement
 		private void DeleteAllPlayersSaves()
 		{
 			string filename = SaveFile;
-			string directory = "Conf/Management";
+			string directory = saveBasePath + Path.AltDirectorySeparatorChar + SaveManager.CurrentSaveSubSlotPath();
 
 			if (FilesUtility.ExistDirectoryAtDataPath(directory))
 			{
@@ -1002,7 +1004,7 @@ namespace FootballManagement
 					playerData.staff = staff;
 				}
 
-				// Each look key is read unconditionally once the block exists.
+				// Colour, height and muscle keys are read unconditionally once the block exists.
 				if (jsonElem.ContainsKey("look"))
 				{
 				
@@ -1013,11 +1015,11 @@ namespace FootballManagement
 					playerData.look.eyesColor = NGUIText.ParseColor(look["eyesColor"].ToString());
 					playerData.look.hairColor = NGUIText.ParseColor(look["hairColor"].ToString());
 					
-					playerData.look.skinColor = look["skinColor"].ToString();
-					playerData.look.eyesType = look["eyesType"].ToString();
-					playerData.look.jawType = look["jawType"].ToString();
-					playerData.look.noseType = look["noseType"].ToString();
-					playerData.look.hairStyle = look["hairStyle"].ToString();
+					if (look.ContainsKey("skinColor")) playerData.look.skinColor = look["skinColor"].ToString();
+					if (look.ContainsKey("eyesType")) playerData.look.eyesType = look["eyesType"].ToString();
+					if (look.ContainsKey("jawType")) playerData.look.jawType = look["jawType"].ToString();
+					if (look.ContainsKey("noseType")) playerData.look.noseType = look["noseType"].ToString();
+					if (look.ContainsKey("hairStyle")) playerData.look.hairStyle = look["hairStyle"].ToString();
 					playerData.look.height = int.Parse(look["height"].ToString());
 					playerData.look.muscles = look["muscles"].ToString();
 				}
@@ -1380,7 +1382,7 @@ namespace FootballManagement
 							int countryId = (contractAux["contractorCountryId"].ToString()).GetHashCode();
 							contractData.contractorId = new TeamId(teamId, countryId);
 						}
-						if (contractAux.ContainsKey("additionalContractorId"))
+						if (contractAux.ContainsKey("addContractorId"))
 						{
 							if (multiLang)
 							{
