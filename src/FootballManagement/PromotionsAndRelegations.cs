@@ -287,9 +287,9 @@ namespace FootballManagement
 					// Relegation always stays in the same country, one division number higher.
 					int DestinationDivisionNumber = (competition.LeagueDivisionNumber) + 1;
 					List<CompetitionData> DestinationLeagues = mngManager.GetLeaguesByCountryDivisionNumber( competition.CountryId, DestinationDivisionNumber, competition.Type, newLeagueYear);
-					// Only direct relegations are moved here, even when TotNumRelegation counts
-					// more.
-					MoveWorstTeamsToLeague(competitionInstance.RelegatedTeams, competition.NumDirectRelegation, DestinationLeagues);
+					// All relegations counted by TotNumRelegation are moved here, so RelegatedTeams
+					// must hold at least that many entries.
+					MoveWorstTeamsToLeague(competitionInstance.RelegatedTeams, competition.TotNumRelegation, DestinationLeagues);
 					FootballManagement.CompetitionPhaseOutcomes.IncreaseNumPromotionsAndRelegations(DestinationLeagues);
 				}
 			}
