@@ -20,6 +20,10 @@ namespace FootballManagement
 		{
 			// With no team count given, Init reads it from the clubs already stored for this
 			// league in year 1.
+            countryFullId = "Global";
+            countryId = countryFullId.GetHashCode();
+            fullId = "Street";
+            id = fullId.GetHashCode();
 			Init();
 		}
 
