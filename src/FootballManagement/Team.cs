@@ -274,10 +274,10 @@ namespace FootballManagement
 					// The cut is a quarter of the prestige spread below the top club. For example,
 					// top 80 and bottom 40 give a limit of 70.
 					int prestigeLimit = firstClubPrestige - (prestigeDif / 4);
-					int foo = clubs.Count - 1;
+					int foo = 1;
 					// Walks down from the top. The first club below the limit marks where level 6
-					// begins. Index 0 is never tested, so it stays in level 5 unless every club is
-					// at or above the limit.
+					// begins. Index 0 (the lowest club, always below the limit here) is never
+					// tested and stays in level 5, the only one when no other club is below it.
 					for(int i = clubs.Count - 1; i > 0; i--)
 					{
 						if(clubs[i].Prestige < prestigeLimit)
