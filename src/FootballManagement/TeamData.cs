@@ -273,12 +273,12 @@ namespace FootballManagement
             {
                 if (OnAttackSkillUpdate != null)
                 {
-                    // update is set only when the matching per-skill listener exists. With no
-                    // listener attached, dirty stays unset and OnSkillUpdate and OnUpdate do not
-                    // fire.
+                    // The per-skill event fires only when its listener exists; update is set for
+                    // any changed skill either way.
                     update = true;
                     OnAttackSkillUpdate(prevSkills.attack, skills.attack);
                 }
+                update = true;
                 skillUpdate = TeamSkill.Attack;
             }
             if (prevSkills.defense != skills.defense)
@@ -288,6 +288,7 @@ namespace FootballManagement
                     update = true;
                     OnDefenseSkillUpdate(prevSkills.defense, skills.defense);
                 }
+                update = true;
                 skillUpdate = TeamSkill.Defense;
             }
             if (prevSkills.midfield != skills.midfield)
@@ -299,6 +300,7 @@ namespace FootballManagement
                 }
                 // This check runs last, so when several skills change OnSkillUpdate reports
                 // Midfield first, then Defense, over Attack.
+                update = true;
                 skillUpdate = TeamSkill.Midfield;
             }
             if (update)
