@@ -505,9 +505,24 @@ namespace FootballManagement
 
 		public void Delete()
 		{
-			// Targets "teams.txt" without a country suffix, not the per-country files DoSave
+			// Targets "teams.txt" without a country suffix and the per-country files DoSave
 			// writes.
 			string resourcesPath = SaveManager.CurrentSaveSubSlotPath() + Path.AltDirectorySeparatorChar + SaveFile;
+			string slotDirectory = Application.persistentDataPath + Path.AltDirectorySeparatorChar + SaveManager.CurrentSaveSubSlotPath();
+
+			if(Directory.Exists(slotDirectory))
+			{
+				foreach(string filePath in Directory.GetFiles(slotDirectory, SaveFile + "*.txt"))
+				{
+					string suffix = Path.GetFileNameWithoutExtension(filePath).Substring(SaveFile.Length);
+					int countryId;
+
+					if(Path.GetExtension(filePath) == ".txt" && int.TryParse(suffix, out countryId))
+					{
+						FilesUtility.DeleteFileAtDataPath(resourcesPath + suffix + ".txt");
+					}
+				}
+			}
 
 			if(System.IO.File.Exists(Application.persistentDataPath + Path.AltDirectorySeparatorChar + resourcesPath + ".txt"))
 			{
