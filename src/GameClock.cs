@@ -78,7 +78,10 @@ public class GameClock : MonoBehaviour
 
     void OnApplicationQuit()
     {
-        GameTimerHUB.Instance.Save();
+        if (ManagementDataManager.GetInstance().MainPlayer != null)
+        {
+            GameTimerHUB.Instance.Save();
+        }
     }
 
 
