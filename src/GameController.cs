@@ -63,10 +63,10 @@ public class GameController : System.IDisposable, System.IObserver<IGameControll
 	{
 		if (started && !waitPlugin && !waitSimulator)
 		{
-			// Both waits are set, and plugins marked busy, before the step so a report during
-			// ContinueSimulation is not overwritten.
+			// Both waits are set (the plugin wait only when plugins are registered), and plugins
+			// marked busy, before the step so a report during ContinueSimulation is not overwritten.
 			waitSimulator = true;
-			waitPlugin = true;
+			waitPlugin = pluginsId.Count > 0;
 			SetAllPluginsAsBusy();
 			
 			SimulatorError error = simulator.ContinueSimulation();
