@@ -93,10 +93,13 @@ public class GameEventsDispatcher {
 			IncreaseNotificationCount(gameEvent);
 			
 			notifying = true;
-			for(int i=0; i<subscribersId.Count; ++i) {
-				NotifyEventToSubscriber(gameEvent, subscribersId[i], eventParam);
+			try {
+				for(int i=0; i<subscribersId.Count; ++i) {
+					NotifyEventToSubscriber(gameEvent, subscribersId[i], eventParam);
+				}
+			} finally {
+				notifying = false;
 			}
-			notifying = false;
 		}
 	}
 	
