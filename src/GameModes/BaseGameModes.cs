@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using MatchSimulator;
 
@@ -145,6 +146,7 @@ namespace GameModes
 		
 		private GameMode runningGameMode;
 		private GameModeGroup runningGameModeGroup;
+		private Func<bool> runningGameModeEnd;
 		
 		public GameModeLauncher()
 		{
@@ -227,6 +229,7 @@ namespace GameModes
 					{
 						runningGameMode = mode.Mode;
                         runningGameModeGroup = mode.Group;
+						runningGameModeEnd = mode.End;
 						running = mode.Begin();
 					}
 				}
@@ -243,6 +246,7 @@ namespace GameModes
 				{
 					runningGameMode = mode.Mode;
                     runningGameModeGroup = mode.Group;
+					runningGameModeEnd = mode.End;
 					running = mode.Begin();
 				}
 			}
@@ -254,7 +258,7 @@ namespace GameModes
 			{
 				BaseGameMode mode = GetGameMode(runningGameMode);
 				// Running stays true if End reports failure, so ExitMode can be retried.
-				running = !mode.End();
+				running = !runningGameModeEnd();
 			}
 		}
 		
