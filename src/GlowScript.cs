@@ -12,8 +12,8 @@ public class GlowScript : MonoBehaviour
     private Material glowMaterial;
     /// <summary>
     /// Static, so every instance shares one table, built by whichever instance initializes first.
-    /// Later instances' factorLength, minGlow and maxGlow do not change it, so factorLength must
-    /// not exceed the first table's length.
+    /// Later instances' factorLength, minGlow and maxGlow do not change it, so the cycle follows
+    /// the first table's length.
     /// </summary>
     static float[] glowFactor;
 
@@ -84,7 +84,7 @@ public class GlowScript : MonoBehaviour
         // pulseFactor is the number of table entries skipped per frame. A value of 2 with 10
         // entries cycles every 5 frames.
         index += currentPulseFactor;
-        index %= factorLength;
+        index %= glowFactor.Length;
     }
 
     /// <summary>
