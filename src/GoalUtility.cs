@@ -15,10 +15,11 @@ public class FunRectBorderGetter:ScriptableObject
 		//clamp per x
 		float window =  xCurve.Evaluate (iTime);
 
-		// Only xCurve is sampled, and the same weight drives both axes, so results lie on the rect
-		// diagonal from min to max.
+		// xCurve weights the x axis and yCurve weights the y axis, so each axis
+		// follows its own curve between min and max.
 		outPos.x = iRect.xMin * (1 - window) + window * iRect.xMax;
-		outPos.y = iRect.yMin * (1 - window) + window * iRect.yMax;
+		float windowY = yCurve.Evaluate (iTime);
+		outPos.y = iRect.yMin * (1 - windowY) + windowY * iRect.yMax;
 
 		return outPos;
 	}
