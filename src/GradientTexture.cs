@@ -126,7 +126,7 @@ public class GradientTexture : MonoBehaviour
 		for (int i = 0; i < gradientColor.colorKeys.Length; i++) {
 			// Key times 0..1 become 0..50 here; for example, time 1 gives 50. The fixed end points
 			// added are 0 and 100.
-			float position = gradientColor.colorKeys [i].time * 100 / 200f;
+			float position = gradientColor.colorKeys [i].time * 100 / 2f;
 			AddColorPosition (ref keys, position);
 		}
 		AddColorPosition (ref keys, 100);
