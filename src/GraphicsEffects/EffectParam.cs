@@ -7,12 +7,17 @@ namespace GraphicsEffects
 	public abstract class EffectParam : ScriptableObject, ICloneable
 	{
 		private static readonly int id = "EffectParam".GetHashCode();
+		private static bool registered;
 		public static int ID
 		{
 			get
 			{
-				// Each read adds the entry again, and the register throws on the second read.
-				EffectParamRegister.AddEntry(id, Create);
+				// The entry is added on the first read only, since the register throws on a repeated key.
+				if (!registered)
+				{
+					EffectParamRegister.AddEntry(id, Create);
+					registered = true;
+				}
 				return id;
 			}
 		}
@@ -31,6 +36,7 @@ namespace GraphicsEffects
 			EffectParam clone = CloneInternal ();
 			// Keeps the name, since CloneInternal builds an unnamed instance.
 			clone.name = this.name;
+			clone.enabled = this.enabled;
 			return clone;
 		}
 	}
