@@ -77,6 +77,7 @@ namespace GraphicsEffects
 
 		public override void GetParam (EffectParam param)
 		{
+			param.enabled = fogScript.enabled;
 			GetParam((FogEffectsParam)param);
 		}
 		
