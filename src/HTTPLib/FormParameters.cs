@@ -41,7 +41,7 @@ namespace HTTPLib
         {
             for (int i = 0; i < parameters.Count; i++)
             {
-                if (parameters[i].paramName == parameter.ToLower())
+                if (string.Equals(parameters[i].paramName, parameter, StringComparison.OrdinalIgnoreCase))
                 {
                     return parameters[i];
                 }
