@@ -71,9 +71,19 @@ namespace HTTPLib.Utils
         #region Private HTTP Methods
         private static Dictionary<string, string> CombineHeadersTable(WWWForm form, FormHeaders headers = null)
         {
-            Dictionary<string, string> totalHeaders = new Dictionary<string, string>();
+            // Header names match in any case, so a caller's "content-type" keeps the form's "Content-Type" out.
+            Dictionary<string, string> totalHeaders = new Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
+            Dictionary<string, string> formHeaders = new Dictionary<string, string>();
+            CopyTable(form.headers, ref formHeaders);
 
             AddHeaders(ref totalHeaders, headers);
+            foreach (KeyValuePair<string, string> elem in formHeaders)
+            {
+                if (!totalHeaders.ContainsKey(elem.Key))
+                {
+                    totalHeaders.Add(elem.Key, elem.Value);
+                }
+            }
 
             return totalHeaders;
         }
@@ -89,7 +99,8 @@ namespace HTTPLib.Utils
         {
             if ((headers != null && headers.Count > 0) ||
                 (parameters != null && parameters.Count > 0) ||
-                (binaryData != null && binaryData.Count > 0))
+                (binaryData != null && binaryData.Count > 0) ||
+                (rawData != null && rawData.Length > 0))
             {
                 WWWForm form = new WWWForm();
 
