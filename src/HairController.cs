@@ -38,6 +38,12 @@ public class HairController
 				preloadFinished = onPreloadFinished;
 				FootballResourceManager.Instance.Create( hairParams, OnHairLoadComplete );
 			}
+			else
+			{
+				Loading.Lock();
+				preloadFinished = onPreloadFinished;
+				OnHairLoadComplete( hairParams );
+			}
 		}
 	}
 
