@@ -190,9 +190,9 @@ public class InterceptDirector : MonoBehaviour
 
     void CheckFinalState(InterceptState iState)
     {
-        // When time runs out, it is a tackle only if the player is exactly on tacklePosition.
-        // Otherwise the player stops.
-        state = (timeNoMove + timeMove > miniGameTime) ? (Vector3.Distance(param.player.transform.position, tacklePosition) == 0 ? InterceptState.Tackle : InterceptState.StopPlayer) : iState;
+        // When time runs out, it is a tackle only if the player is on tacklePosition (within
+        // Vector3 equality tolerance). Otherwise the player stops.
+        state = (timeNoMove + timeMove > miniGameTime) ? (param.player.transform.position == tacklePosition ? InterceptState.Tackle : InterceptState.StopPlayer) : iState;
     }
 
     void NoMovePlayer()
