@@ -22,6 +22,10 @@ public static class IntersectionUtils
 		// if dy/dx does not equals (p.y - v1.y)/(p.x - v1.x), the
 		// point (test point) is not on the line since the side triangles
 		// are not similar    
+		if (v2.x - v1.x == 0f || v2.y - v1.y == 0f) {
+			return (v2.x - v1.x != 0f || Mathf.Abs (p.x - v1.x) <= MATH_CONSTANT.FLOAT_EPSILON + displace)
+				&& (v2.y - v1.y != 0f || Mathf.Abs (p.y - v1.y) <= MATH_CONSTANT.FLOAT_EPSILON + displace);
+		}
 		float slopeXTest1 = (p.x - v1.x) / (v2.x - v1.x) - MATH_CONSTANT.FLOAT_EPSILON - displace;   
 		float slopeYTest = (p.y - v1.y) / (v2.y - v1.y);
 		float slopeXTest2 = (p.x - v1.x) / (v2.x - v1.x) + MATH_CONSTANT.FLOAT_EPSILON + displace;   
