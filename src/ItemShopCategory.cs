@@ -24,7 +24,7 @@ public class ItemShopCategory: MonoBehaviour
 	public void SetInfo(string categoryText, string spriteName, string itemShopContentId, GameObject target)
 	{
 		labelCategory.text = categoryText;
-		spriteItem.name = spriteName;
+		spriteItem.spriteName = spriteName;
 		this.itemShopContentId = itemShopContentId;
 		buttonMessage.target = target;
 	}
