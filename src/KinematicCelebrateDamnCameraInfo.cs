@@ -16,7 +16,7 @@ public class KinematicCelebrateDamnCameraInfo : KinematicCameraInfo
 
 	public override void OnStartActionPV (AI.AnimationEventInfo info)
 	{
-		// If the lock is already held, onUpdate is not assigned here. Update would then throw if
+		// If the lock is already held, onUpdate is not assigned here. Update then does nothing if
 		// no earlier start assigned it.
 		if(!LockComponents.Instance.IsAlreadyLockedBy(KinematicCelebrateDamnCameraInfoID))
 		{
@@ -41,7 +41,8 @@ public class KinematicCelebrateDamnCameraInfo : KinematicCameraInfo
 
 	public override void Update ()
 	{
-		onUpdate();
+		if(onUpdate != null)
+			onUpdate();
 	}
 
 	public override void OnDeactivatePv ()
