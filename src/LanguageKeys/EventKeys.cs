@@ -153,7 +153,7 @@ namespace LanguageKeys
 		public const string newsWonMatchClubPage3 = "newsWonMatchClubPage3";
 
 		public const string newsWonMatchNatPage1 = "newsWonMatchNatPage1";
-		public const string newsWonMatchNatPage2 = "newsWonMatchNatPage3";
+		public const string newsWonMatchNatPage2 = "newsWonMatchNatPage2";
 		public const string newsWonMatchNatPage3 = "newsWonMatchNatPage3";
 
 		public const string newsWonMatchScoreClubPage1 = "newsWonMatchScoreClubPage1";
