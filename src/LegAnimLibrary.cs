@@ -130,7 +130,7 @@ public class LegAnimLibrary : MonoBehaviour {
 		{
 			string txt=legAnimConfig.text;
 			
-			string[] lines=txt.Split(new char[]{'\n'});
+			string[] lines=txt.Replace("\r","").Split(new char[]{'\n'});
 			int activeLine=0;
 			// Lines-1 skips the empty line left after the final newline.
 			while (activeLine<(lines.Length-1))
