@@ -80,7 +80,11 @@ namespace LifeEvents
             object competitionInstance = LifeEventsCache.GetKey("end_of_league_competition");
             object competitionNext = LifeEventsCache.GetKey("end_of_league_next_competition");
             Team team = (Team)LifeEventsCache.GetKey("end_of_competition_team");            
-            // The rank is read before the null check, so the cache keys must be present here.
+            if (team == null)
+            {
+                team = this.team;
+            }
+            // The rank is read before the null check, so the competition cache keys must be present here.
             // SetOk removes them only after display.
             int rank = ((CompetitionInstanceData)competitionInstance).GetTeamRank(team.Data.CompleteId);
             if (competitionInstance != null && competitionNext != null)
