@@ -17,7 +17,7 @@ namespace LifeEvents
             COUNT
         }
 
-        private const string eventId = "EventTutorialPreMatch";
+        private const string eventId = "EventTutorialMatchSelector";
         private const LifeEventStyle eventStyle = LifeEventStyle.IndicatorAndStory;
         private const SoccerEventType eventType = SoccerEventType.AutoDisable;
         private const SoccerEventChoice eventChoice = SoccerEventChoice.Single;
