@@ -40,8 +40,8 @@ namespace LifeEvents
             this.EventID = eventId;
             this.style = eventstyle;
 
-            // Order matters. IsEnabled calls Reset on enablingRequirements, so
-            // CreateEnablingRequirements must give a non-null object. These virtual calls run
+            // Order matters. IsEnabled reads enablingRequirements, so
+            // CreateEnablingRequirements must run first. These virtual calls run
             // before derived constructor bodies, so overrides cannot rely on fields set there.
             CreateRequirements(out requirements);
             CreateEnablingRequirements(out enablingRequirements);
@@ -120,13 +120,15 @@ namespace LifeEvents
 
         private void SetupRequirements()
         {
-            requirements.Reset();
+            if (requirements != null)
+                requirements.Reset();
             SetRequirements(ref requirements);
         }
 
         private void SetupEnablingRequirements()
         {
-            enablingRequirements.Reset();
+            if (enablingRequirements != null)
+                enablingRequirements.Reset();
             SetEnablingRequirements(ref enablingRequirements);
         }
         #endregion
