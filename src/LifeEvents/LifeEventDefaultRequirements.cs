@@ -884,6 +884,7 @@ namespace LifeEvents
             RequiredPrestigeLevel = false;
             RequiredLifestyleLevel = false;
             RequiredProfessionalTeam = false;
+            RequiredInitialLeagueLevel = false;
             RequiredTeamSameCountry = false;
             RequiredEndOfSeason = false;
             RequiredWonLastMatch = false;
@@ -921,6 +922,9 @@ namespace LifeEvents
             RequiredPlayerInjuryStatus = false;
             RequiredPlayerHaveSupercar = false;
             RequiredTeamLostTwice = false;
+            RequiredScheduledNationalTeamMatch = false;
+            RequiredScheduledClubTeamMatch = false;
+            RequiredScheduledMatchConvocation = false;
             RequiredPlayedFirstMatch = false;
             fsmStates.Clear();
             updatedTimestamps.Clear();
