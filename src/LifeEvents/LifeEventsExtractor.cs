@@ -31,6 +31,7 @@ namespace LifeEvents
         {
             type = extractorType;
             activationChance = activation;
+            regroup = regroupType;
 
             allEvents = new List<LifeEvent>();
             availableEvents = new List<int>(allEvents.Count);
