@@ -125,6 +125,8 @@ namespace LifeEvents
                 eventsQueue.Clear();
                 LifeEventsCache.Clear();
                 exaustedPages.Clear();
+                runningEventsCount = 0;
+                runningEvent = null;
             }
         }
 
