@@ -22,7 +22,7 @@ namespace LifeEventsConfigurators
             // the same value.
             RegisterEvent(new EventNewsWonMatch("newsWonMatchClub1", string.Empty, relGainAggregator, TeamType.Club, pagesText), 0);
 
-            pagesText = new string[] { "newsWonMatchNatPage1", "newsWonMatchNatPage3", "newsWonMatchNatPage3" };
+            pagesText = new string[] { "newsWonMatchNatPage1", "newsWonMatchNatPage2", "newsWonMatchNatPage3" };
             relGainAggregator = 6;
             RegisterEvent(new EventNewsWonMatch("newsWonMatchNat1", string.Empty, relGainAggregator, TeamType.National, pagesText), 0);
 
