@@ -66,15 +66,18 @@ public class ManagementMatchPlayersWatcher : MonoBehaviour, IObserver<Simulator>
             }
 
             Actor teamActor = simulator.GetActorById(teamActorId);
-            // The response actor is looked up inside the team actor, so it can be null; the
-            // non-goal branch checks for that.
+            // The response actor is looked up inside the team actor, so it can be null; both
+            // branches check for that.
             Actor playerActor = teamActor.GetActorByID(responseData.ActorId);
 
             if (responseData.Goal) {
                 if ((teamActorId != homeTeam.Data.HashCode) && teamActorId != awayTeam.Data.HashCode) {
                     Debug.LogError("Simulator outcome with an actor team ('" + teamActorTeamName + "' id '" + teamActorId + "') not playing in the match in play according to the management system!");
                 }
-                if (validTeamSimulation) {
+                if (validTeamSimulation && playerActor == null) {
+                    Debug.LogError("Simulator goal outcome with a player actor id '" + responseData.ActorId + "' not found in team '" + teamActorTeamName + "'!");
+                }
+                else if (validTeamSimulation) {
                     // Every goal is credited through the Attacker role; PickPlayer only uses the
                     // role for non-main players.
                     PlayerInMatch teamPlayer = PickPlayer(matchInPlay, playerActor.ActorData, isHomeTeamAction, FootballManagement.PlayerMacroRole.Attacker);
