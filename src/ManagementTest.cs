@@ -303,7 +303,12 @@ public class ManagementTest : MonoBehaviour {
                 var signedContract = dataManager.MainPlayer.SignedClubContract;
                 // Each bonus is the current signed contract's value plus one, so the new deal
                 // always beats the old one; this needs a signed club contract, otherwise
-                // SignedClubContract is read here without a check.
+                // nothing is offered.
+                if(signedContract == null)
+                {
+                    Debug.Log("Main player has no signed club contract, can't sign with team '" + newContractTeamId + "'");
+                    return;
+                }
                 var contractNegotiation = PlayersContractsHandler.NewPlayerTeamContractNegotiation(
                     dataManager.MainPlayer, teamToJoin,
                     signedContract.Data.matchMoney + 1,
