@@ -141,6 +141,7 @@ public class Actor : IObservable<ActorBehaviourNotify>
         if (running && connectedSimulatorUID == simulatorUID)
         {
             running = false;
+            waitingResponse = false;
             connectedSimulatorUID = -1;
             actorBehaviour.EndSimulation(this);
             actorData = (BaseActorData)actorDataOriginalCopy.Clone();
