@@ -8,9 +8,11 @@ public class Matrix<Elem> where Elem : new()
 	[SerializeField]
 	Elem[]	mMatrix;
 	/// <summary>
-	/// Dimensions are not serialized, so after deserialization the indexer uses zero columns.
+	/// Dimensions are serialized so the indexer keeps its layout after deserialization.
 	/// </summary>
+	[SerializeField]
 	int 	mNumColumn;
+	[SerializeField]
 	int		mNumRow;
 	
 	public Matrix (int iNumRow, int iNumColumn)
