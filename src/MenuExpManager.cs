@@ -111,7 +111,8 @@ public class MenuExpManager : MonoBehaviour
 
 
     /// <summary>
-    /// Runs when each bar pass ends. It resets the bar and starts the next pass. The level-up
+    /// Runs when each bar pass ends. It resets the bar and starts the next pass, or finishes
+    /// the animation after the last one. The level-up
     /// callback only fires when particles are enabled.
     /// </summary>
     void OnParticleFinished()
@@ -126,6 +127,10 @@ public class MenuExpManager : MonoBehaviour
                     onLevelUp();
                 particle.Play();
             }
+        }
+        else
+        {
+            OnBarAnimationFinished();
         }
     }
 }
