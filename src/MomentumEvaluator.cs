@@ -66,6 +66,7 @@ public class MomentumEvaluator : IObserver<MatchSimulator.Simulator>
 				if ((response.ActivePlayer.Flags & 4) > 0)
 				{
 					ActionFinished();
+					currentOutcome = response.OutcomeId;
 				}
 
 				// A goal clears the scoring team's positive momentum, after any finished-action
