@@ -127,7 +127,7 @@ public class MomentumTable
 		
 		if (momentum >= 0)
 		{
-			if (activeMomentum >= 0f)
+			if (activeMomentum >= 0f || momentum == 0)
 			{
 				activeMomentum += momentum;
 			}
