@@ -170,9 +170,9 @@ namespace Multiplayer
 					UpdateProfile();
 					break;
 
-				// With two or more profiles no sync is started, so OnProfileSynced does not run
-				// here.
+				// With two or more profiles the first one is updated, as with a single profile.
 				default:
+					UpdateProfile();
 					break;
 			}
 			
@@ -359,6 +359,7 @@ namespace Multiplayer
 
 		private void OnErrorRetrievingProfiles( MultiplayerCommandError error, string boh )
 		{
+			UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
 			UIController.Menu.EnableUIColliders();
 		}
 
@@ -562,6 +563,8 @@ namespace Multiplayer
 						true,
 						delegate( List<Match> m )
 						{
+							UIController.Menu.EnableUIColliders();
+							UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
 							onFinishedWithSuccess();
 						},
 						ErrorMessageHandler
