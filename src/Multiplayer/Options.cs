@@ -26,6 +26,6 @@ namespace Multiplayer
         /// <summary>
         /// Format string used for server date and time values.
         /// </summary>
-        public const String serverDateTimeFormat                        = "YYYY-MM-dd HH:mm:ss";
+        public const String serverDateTimeFormat                        = "yyyy-MM-dd HH:mm:ss";
 	}
 }
