@@ -248,7 +248,7 @@ namespace Multiplayer
             }
 
             //create match
-            decoded_match = new ServerMatch(match_id, match_type, (ServerMatchStatus)Enum.Parse(typeof(ServerMatchStatus), match_status), profiles_list, invite_list, turn_list, matchData, owner_profile_id, creation_date, last_update);
+            decoded_match = new ServerMatch(match_id, match_type, match_status.Length > 0 ? (ServerMatchStatus)Enum.Parse(typeof(ServerMatchStatus), match_status) : default(ServerMatchStatus), profiles_list, invite_list, turn_list, matchData, owner_profile_id, creation_date, last_update);
 
             return decoded_match;
         }
