@@ -60,7 +60,7 @@ public class ObjectDispatcher<T1> where T1:class
 
 	~ObjectDispatcher()
 	{
-		foreach (var item in instances.Keys)
+		foreach (var item in new List<int>(instances.Keys))
 		{
 			instances[item]		= (T1) null;
 		}
