@@ -17,9 +17,9 @@ public class ObjectHandler
 	public ObjectHandler(Transform obj)
 	{
 		objectHandled = obj;
-		// Seeds the pitch from the current y angle. The constructor then overrides the field
+		// Seeds the pitch from the current x angle. The constructor then overrides the field
 		// defaults.
-		rotationY = objectHandled.localEulerAngles.y;
+		rotationY = -Mathf.DeltaAngle(0f, objectHandled.localEulerAngles.x);
 		sensibilityMovementRightLeft = 0.1f;
 		sensibilityMovementUpDown = 0.2f;
 		sensibilityRotationVertical = 1.5f;

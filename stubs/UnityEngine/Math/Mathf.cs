@@ -85,6 +85,12 @@ namespace UnityEngine
 		{
 			return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
 		}
+		// The shortest signed difference from current to target, in degrees (-180 to 180).
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = Repeat(target - current, 360f);
+			return delta > 180f ? delta - 360f : delta;
+		}
 		// t bounced between 0 and length.
 		public static float PingPong(float t, float length)
 		{
