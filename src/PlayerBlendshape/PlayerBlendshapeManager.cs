@@ -203,11 +203,12 @@ public sealed class PlayerBlendshapeManager
 		}
 		else
 		{
-			// In any other mode the renderer keeps its current shared mesh, and the reassignment
-			// of partMesh has no effect outside this method.
+			// In any other mode the renderer keeps its current shared mesh, and that mesh is
+			// recorded for the player.
 			partMesh = partMeshRenderer.sharedMesh;
 		}
 		
+		this.instantiatedPlayer.mesh[partIdx] = partMesh;
 		return (this.instantiatedPlayer);
 	}
 
