@@ -37,7 +37,7 @@ public class PlayerCameraManager : MonoBehaviour
 		switch(mode)
 		{
 		case PlayerCameraManagerMode.NGDefault:
-			camerasManager.behaviorManager.SetActiveBehavior("NGDefault", Camera.main, null, player.targetHead);
+			camerasManager.behaviorManager.SetActiveBehavior("NGDefault", Camera.main, null, player.targetWaist);
 			break;
 		case PlayerCameraManagerMode.NGBack:
 			camerasManager.behaviorManager.SetActiveBehavior("NGBack", Camera.main, null, player.targetWaist);
