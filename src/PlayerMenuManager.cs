@@ -193,7 +193,7 @@ public class PlayerMenuManager : MonoBehaviour, IObserver<UIMenu.MenuContentInfo
             else if (contentInfo.menuContent == "PageTrainingContent".GetHashCode())
             {
                 // Training enter
-                PreMatchPage_Appear();
+                TrainPage_Appear();
             }
             else if (contentInfo.menuContent == "PageUIInventoryClosetContent".GetHashCode())
             {
