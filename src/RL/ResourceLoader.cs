@@ -204,12 +204,12 @@ namespace RL
     }
 
     /// <summary>
-    /// Null results are not cached, so a failed load can be requested again. Add throws if the uid
-    /// is already cached.
+    /// Null results are not cached, so a failed load can be requested again. An already cached uid
+    /// keeps its resource.
     /// </summary>
     private void AddResourceToCache(string resourceUid, UnityEngine.Object resource)
     {
-      if(resource != null)
+      if(resource != null && !resources.ContainsKey(resourceUid))
       {
         resources.Add(resourceUid, resource);
       }
