@@ -43,11 +43,11 @@ namespace RL
     }
 
     /// <summary>
-    /// The name followed by the bundle id. Local requests have id 0, so "hero" gives "hero0".
+    /// The uid that ResourceLoaderUtils.GetResourceUid gives. Local requests have id 0, so "hero" gives "hero|0".
     /// </summary>
     public string ResourceUid
     {
-      get { return ResourceName + AssetBundleID; }
+      get { return ResourceLoaderUtils.GetResourceUid(ResourceName, AssetBundleID); }
     }
   }
 }

@@ -7,12 +7,12 @@ namespace RL
     public static class ResourceLoaderUtils
     {
         /// <summary>
-        /// The uid is the name with the bundle id appended and no separator, so "a1"+2 and "a"+12
-        /// both give "a12".
+        /// The uid is the name with the bundle id appended after a '|' separator, so "a1"+2 gives
+        /// "a1|2" and "a"+12 gives "a|12".
         /// </summary>
         public static string GetResourceUid(string resourceName, int assetBundleId = 0)
         {
-            return resourceName + assetBundleId.ToString();
+            return resourceName + "|" + assetBundleId.ToString();
         }
 
         /// <summary>

@@ -37,13 +37,13 @@ public class ResourcesTests
 		Assert.Equal("Test/ball(Clone)", ball.name);
 		Assert.False(ball.activeSelf);
 		Assert.Equal("Prefab_Test/ball", manager.GetAllParams(PrefabType)[0].GetUniqueId());
-		Assert.True(RL.ResourceLoader.Instance.IsLoaded("Test/ball0"));
+		Assert.True(RL.ResourceLoader.Instance.IsLoaded("Test/ball|0"));
 
 		int flushed = 0;
 		manager.Flush(PrefabType, t => flushed = t);
 		Assert.True(Host.RunUntil(() => flushed == PrefabType && ball == null, 50));
 		Assert.Equal(0, manager.StorageSize(PrefabType));
-		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/ball0"));
+		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/ball|0"));
 		Host.AssetProvider = null;
 	}
 
@@ -60,7 +60,7 @@ public class ResourcesTests
 		Assert.True(Host.RunUntil(() => done == 2 && manager.StorageSize(PrefabType) == 1 && old == null, 50));
 		Assert.False(manager.Contains(Prefab("Test/old")));
 		Assert.Equal("Test/new(Clone)", ((GameObject)manager.GetLatest(PrefabType)).name);
-		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/old0"));
+		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/old|0"));
 		Host.AssetProvider = null;
 	}
 }
