@@ -51,6 +51,7 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
     
 	private ButtonRankingIDs.RankingIDs mChangeTo;
     private CompetitionsIcon mCompToIcon;
+    private Player mSubscribedPlayer;
     #endregion
 
     #region init_datas
@@ -73,7 +74,8 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
         Scheduler.Instance.OnFinishedScheduling += HandleOnFinishedScheduling;
 
         mManager.OnMainPlayerChange += HandleOnMainPlayerChanged;
-        mManager.MainPlayer.OnContractUpdate += HandleOnContractUpdate;
+        mSubscribedPlayer = mManager.MainPlayer;
+        mSubscribedPlayer.OnContractUpdate += HandleOnContractUpdate;
     }
     void InitLocals() {
         mClubRanks = new Dictionary<int, Dictionary<int, List<UIRankingTable.RankingItemTableData>>>();
@@ -309,6 +311,12 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
         tableTitle.text = string.Empty;
         tableTitlePhase.text = string.Empty;
         ClearAllDatas();
+
+        if (mSubscribedPlayer != null)
+            mSubscribedPlayer.OnContractUpdate -= HandleOnContractUpdate;
+        mSubscribedPlayer = mManager.MainPlayer;
+        if (mSubscribedPlayer != null)
+            mSubscribedPlayer.OnContractUpdate += HandleOnContractUpdate;
     }
 
     void ClearAllInedexes()
@@ -320,7 +328,9 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
     public virtual void UnsubscribeFromActions()
     {
-        mManager.MainPlayer.OnContractUpdate -= HandleOnContractUpdate;
+        if (mSubscribedPlayer != null)
+            mSubscribedPlayer.OnContractUpdate -= HandleOnContractUpdate;
+        mSubscribedPlayer = null;
         mManager.OnMainPlayerChange -= HandleOnMainPlayerChanged;
 
         Scheduler.Instance.OnFinishedScheduling -= HandleOnFinishedScheduling;
@@ -509,12 +519,12 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
                 // Qualifications whose team is neither the current club nor the national team are
                 // dropped.
-                if (currQual.teamId == cTeam.Data.HashCode)
+                if (cTeam != null && currQual.teamId == cTeam.Data.HashCode)
                 {
                     mClubRanks.Add(compInst.HashCode, rTempDict);
                     mClubMatches.Add(compInst.HashCode, mTempDict);
                 }
-                else if (currQual.teamId == nTeam.Data.HashCode)
+                else if (nTeam != null && currQual.teamId == nTeam.Data.HashCode)
                 {
                     mNationalRanks.Add(compInst.HashCode, rTempDict);
                     mNationalMatches.Add(compInst.HashCode, mTempDict);
