@@ -71,11 +71,11 @@ public static class RectUtility
 	
 	public static bool Intersect(Rect a, Rect b)
 	{
-		// Returns false only when the x ranges are apart and the y test also holds, so rects apart
-		// on y alone still count as intersecting.
+		// Returns false when the x ranges are apart or the y ranges are apart; the y tests assume
+		// negative height.
 		return !(
 				(( b.xMin > a.xMax ) || ( b.xMax < a.xMin ))
-				&& (( b.yMin < a.yMax) || (b.yMax > a.yMin ))
+				|| (( b.yMin < a.yMax) || (b.yMax > a.yMin ))
 				);
 	}
 
@@ -112,7 +112,7 @@ public static class RectUtility
 
 		// Negative half height: a rect at y 10 with height -4 splits into quarters starting at y
 		// 10 and 8.
-		float halfHeight = -(iRect.height/2);
+		float halfHeight = iRect.height/2;
 		returnValue[0].Set( iRect.xMin, iRect.yMin, halfWidth, halfHeight);
 		returnValue[1].Set( iRect.xMin + halfWidth, iRect.yMin, halfWidth, halfHeight);
 		returnValue[2].Set( iRect.xMin, iRect.yMin + halfHeight, halfWidth, halfHeight);
