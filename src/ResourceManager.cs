@@ -73,8 +73,8 @@ public class ResourceManager
     {
         string publicKey = baseParam.GetUniqueId();
         // The counter only grows, so two requests with the same public key still get distinct ids,
-        // e.g. key "ball_red" gives "ball_red1" and then "ball_red2".
-        return publicKey + ++internalUidCounter;
+        // e.g. key "ball_red" gives "ball_red#1" and then "ball_red#2".
+        return publicKey + "#" + ++internalUidCounter;
     }
 
     /// <summary>
@@ -392,12 +392,17 @@ public class ResourceManager
         dstrctReq.InternalUid = storedResource.InternalUID;
         dstrctReq.Resource = storedResource;
         dstrctReq.OnFinished = onFinish;
-        // Unload options are computed at scheduling time, while the storage still holds every
-        // resource still queued for destruction.
-        dstrctReq.UnloadOpt = GetUnloadOptions(baseParams);
+        // Unload options are computed when the task runs, so entries already destroyed are no
+        // longer counted.
+        dstrctReq.GetUnloadOptions = GetUnloadOptions;
         // Recycling and an explicit Destroy can target the same stored entry; only the first
-        // request is tracked, though both tasks are still enqueued.
-        if(!runningRequests.ContainsKey(dstrctReq.InternalUid)) runningRequests.Add(dstrctReq.InternalUid, dstrctReq);
+        // request is tracked and enqueued, later callers are added to its callback.
+        if (runningRequests.ContainsKey(dstrctReq.InternalUid))
+        {
+            runningRequests[dstrctReq.InternalUid].OnFinished += onFinish;
+            return;
+        }
+        runningRequests.Add(dstrctReq.InternalUid, dstrctReq);
 
         DestroyTask task = BuildDestroyTask(dstrctReq);
         taskScheduler.Enqueue(task);
@@ -488,12 +493,12 @@ public class ResourceManager
         }
         else
         {
-            // Despite the Oldest label, indexing from the end picks the newest entries, up to slot
-            // of them; a slot of 0 schedules nothing.
+            // Entries come in creation order, so indexing from the start picks the oldest entries,
+            // up to slot of them; a slot of 0 schedules nothing.
             int end = Mathf.Min(slot, resources.Length);
             for (int i = 0; i < end ; ++i)
             {
-                ScheduleDestroy(resources[resources.Length -1 - i].ResourceParam, resources[resources.Length - 1 - i], null);
+                ScheduleDestroy(resources[i].ResourceParam, resources[i], null);
             }
         }
     }
@@ -590,6 +595,7 @@ public class ResourceManager
         private void ExecuteDestroy(Action endExecution)
         {
             this.endExecution = endExecution;
+            Request.UnloadOpt = Request.GetUnloadOptions(Request.Params);
             Request.Loader.Destroy(Request.Params, Request.Resource.Instance, Request.UnloadOpt, OnComplete);
         }
 
@@ -724,6 +730,7 @@ public class ResourceManager
         public StoredResource Resource;
         public Action<string, BaseResourceParams, StoredResource> OnDestroyComplete;
         public UnloadOptions UnloadOpt;
+        public Func<BaseResourceParams, UnloadOptions> GetUnloadOptions;
         public DestroyRequest() : base(BaseRequestType.Destroy)
         {
         }
