@@ -732,9 +732,9 @@ namespace Schema
         {
             get
             {
-                // Bounds takes a size, not an extents value, so the result is half as large as a
-                // box built from aabbExtend used as extents.
-                return new Bounds(this.aabbCenter, this.aabbExtend);
+                // Bounds takes a size, not an extents value, so aabbExtend is doubled to give the
+                // full size.
+                return new Bounds(this.aabbCenter, this.aabbExtend * 2f);
             }
         }
         public List<Area> AreaList
