@@ -933,10 +933,9 @@ namespace Schema
                 Vector3 pos = editorParentTransform.TransformPoint(obj.transform.position);
                 obj.transform.position = pos;
 
-                // TransformDirection is applied to the Euler angle vector, converting it as if it
-                // were a direction.
-                Vector3 rot = editorParentTransform.TransformDirection(obj.transform.rotation.eulerAngles);
-                obj.transform.rotation = Quaternion.Euler(rot);
+                // The parent's rotation is composed with the object's rotation.
+                Quaternion rot = editorParentTransform.rotation * obj.transform.rotation;
+                obj.transform.rotation = rot;
             }
         }
 
@@ -1039,6 +1038,7 @@ namespace Schema
 
 
             TagBag bag = obj.GetComponent<TagBag>();
+            List<SpawnedObject> added = new List<SpawnedObject>();
 
             if (bag != null)
             {
@@ -1058,12 +1058,14 @@ namespace Schema
 
                     objEntity.AddComponent<ObjectHandler>().mySchemaOwner = this;
 
-                    list.Add(new SpawnedObject(bag.tags[i].ID, objEntity));
+                    SpawnedObject spawned = new SpawnedObject(bag.tags[i].ID, objEntity);
+                    list.Add(spawned);
+                    added.Add(spawned);
 
                     if (useQuadTree)
                     {
                         // Add to quadtree
-                        QuadTreePositionItem<GameObject> qtItem = new QuadTreePositionItem<GameObject>(objEntity, quadTree.BoundAlign, rndUnitPos, objEntity.collider.bounds);
+                        QuadTreePositionItem<GameObject> qtItem = new QuadTreePositionItem<GameObject>(objEntity, quadTree.BoundAlign, objEntity.transform.position, objEntity.collider.bounds);
                         quadTree.Insert(qtItem);
                     }
                 }
@@ -1072,6 +1074,7 @@ namespace Schema
                 
                 // DestroyImmediate removes the container at once, so its transform cannot be read
                 // afterwards.
+                list.RemoveAll(s => s.obj == obj);
                 UnityEngine.GameObject.DestroyImmediate(obj);
             }
             else
@@ -1080,10 +1083,9 @@ namespace Schema
                 return;
             }
 
-            // The list grows during expansion, so each new entry is expanded in turn; since
-            // containers are added before they are destroyed, destroyed objects can remain in the
-            // list.
-            foreach(SpawnedObject spawnObj in list)
+            // Each entry added by this call is expanded in turn; containers are removed from the
+            // list before they are destroyed.
+            foreach(SpawnedObject spawnObj in added)
             {
                 TagBagInstantiate(spawnObj.obj, list, useQuadTree);
             }
@@ -1275,14 +1277,12 @@ namespace Schema
             this.LockPosAxeZ = area.lockPosAxeZ;
             this.ShowForward = area.showForward;
 
-            // Only the first saved behaviour is added, because the loop breaks after one entry.
+            // Every saved behaviour is added.
             this.BehaviourList.Clear();
 
             foreach (SchemaBehaviour behaviour in area.behaviourListIns)
             {
                 this.BehaviourList.Add(behaviour);
-
-                break;
             }
 
             // Behaviours load after every field is restored.
