@@ -22,6 +22,8 @@ public class SchemaBehaviourDrawFreeKick : MonoBehaviour {
 		}
 
 
+		if(counter < 2) return;
+
 		//Draw
 		Vector3 goalLeft = closests[0].transform.position;
 		// Every point is flattened to height 1 so the lines lie in one horizontal plane.
@@ -76,6 +78,7 @@ public class SchemaBehaviourDrawFreeKick : MonoBehaviour {
             opponents[i].transform.position = p;
         }
 	    // Takes the middle opponent; its distance sets how long the black line is.
+	    if (opponents.Length == 0) return;
 	    int idx = Mathf.Clamp(opponents.Length / 2, 0, opponents.Length - 1);
         float distance = Vector3.Distance(playerPosition, opponents[idx].transform.position);
         Vector3 test = playerPosition + distance * (dir - playerPosition).normalized;
