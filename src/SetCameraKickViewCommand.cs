@@ -24,10 +24,12 @@ public class SetCameraKickViewCommand : SetCameraModeCommand
         ShootParam param = (ShootParam)parameters;
 
         soccerPlayingField = GameplayComponents.Instance.GetObjectComponent<SoccerPlayingField>(StaticConf.GameComponentsID.SoccerPlayingField);
-        // This does not return; execution goes on to the base call, which also checks the same
-        // status.
+        // On a failed shot the command ends here and the base call is not run.
         if (param.minigameCompleted == ShootStatus.ShootFail)
+        {
             commandEndCallback();
+            return;
+        }
 
         GameObject ball = MatchResourcesManager.Instance.GetObjectByID("Ball");
         GameObject localStadium = MatchResourcesManager.Instance.GetObjectByID("Stadium");
