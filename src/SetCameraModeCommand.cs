@@ -118,10 +118,12 @@ public class SetCameraModeCommand : BaseCommand
     {
         ShootParam param = (ShootParam)parameters;
 
-        // No return here, so the callback can run and the camera still be set, calling the
-        // callback again when the mode ends.
+        // On a failed shot the command ends at once and no camera mode is set.
         if (param.minigameCompleted == ShootStatus.ShootFail)
+        {
             commandEndCallback();
+            return;
+        }
 
 
         GameplayCameraManager gameplayCameraManager = GameplayComponents.Instance.GetObjectComponent<GameplayCameraManager>(StaticConf.GameComponentsID.CameraManager);
