@@ -66,12 +66,12 @@ namespace SetupComponents {
         }
 
         /// <summary>
-        /// Mirrors Init and relies on IsConnected having the same value it had there, since the
-        /// trackers exist only if Init ran while connected.
+        /// Mirrors Init and tears down the trackers only if they exist, since they exist only if
+        /// Init ran while connected.
         /// </summary>
         public override void Deinit(GameSetupData setupData, GameSetupComponents setupComponents) {
             // Achievements
-            if (AchievementConnector.Instance.IsConnected) {
+            if (performsPassInMatch5 != null) {
                 performsPassInMatch5.Stop();
                 performsPassInMatch5Disposable.Dispose();
                 performsPassInMatch5 = null;
