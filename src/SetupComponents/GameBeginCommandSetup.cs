@@ -24,7 +24,7 @@ namespace SetupComponents
 
         public override void Deinit(GameSetupData setupData, GameSetupComponents setupComponents)
         {
-            setupData.commadsRepository.RemoveCommand(CommandID.GameBegin);
+            setupData.commadsRepository.RemoveCommand(CommandID.GameInit);
         }
     }
 }
