@@ -508,8 +508,8 @@ public class SetupSchemaCommand : BaseCommand
     }
 
     /// <summary>
-    /// The pivot is applied with TransformDirection, so position and Euler angles are rotated and
-    /// scaled but not translated.
+    /// The pivot is applied to the position with TransformDirection, so it is rotated and scaled but
+    /// not translated; the pivot's rotation is composed with the object's rotation.
     /// </summary>
     private void TransformCoordinates(FootballArea area, Transform pivot, GameObject obj) //localizza il parent in coordinate world (per area)
     {
@@ -520,8 +520,7 @@ public class SetupSchemaCommand : BaseCommand
 
             obj.transform.forward = area.Forward;
 
-            Vector3 objRot = pivot.TransformDirection(obj.transform.rotation.eulerAngles);
-            obj.transform.rotation = Quaternion.Euler(objRot);
+            obj.transform.rotation = pivot.rotation * obj.transform.rotation;
         }
     }
 
@@ -550,6 +549,7 @@ public class SetupSchemaCommand : BaseCommand
     private void InstantiateObjectViaTagBag(GameObject obj, ref List<GameObject> outList, FootballArea area, Transform parentTransform, Dictionary<int, List<GameObject>> dictObjectsBehaviours)
     {
         TagBag bag = obj.GetComponent<TagBag>();
+        int start = outList.Count;
         if (bag != null)
         {
             for (int j = 0; j < bag.tags.Count; j++)
@@ -563,13 +563,14 @@ public class SetupSchemaCommand : BaseCommand
                 outList.Add(t);
                 AddObjectToDictionary(dictObjectsBehaviours, bag.TagsID[j].GetHashCode(), t);
             }
+            outList.Remove(obj);
             MatchResourcesManager.Instance.ReleaseObject(obj);
             obj = null;
         }
         else {
             return;
         }
-        foreach (GameObject go in outList)
+        foreach (GameObject go in outList.GetRange(start, outList.Count - start))
         {
             InstantiateObjectViaTagBag(go, ref outList, area, parentTransform, dictObjectsBehaviours);
         }
