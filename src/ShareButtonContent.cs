@@ -69,6 +69,9 @@ public class ShareButtonContent : MonoBehaviour
 				Set(info[titleforpost] as string, info[descriptionforpost] as string, info[source] as string);
 				SocialManager.Instance.GetSocial<FacebookSocial>(SocialNetwork.Facebook).FacebookFeed(objectRef, OnSocialRequest);
 			break;
+			case CallbackResult.Error:
+				OnSocialRequest(iNetwork, iResult, iInfo);
+			break;
 			case CallbackResult.NotLogged:
 			break;
 		}	
@@ -178,9 +181,12 @@ public class ShareButtonContent : MonoBehaviour
 		void OnPhotoInfoGetted(SocialNetwork i_network, CallbackResult i_result, object i_info)
 		{
 			Dictionary<string,object> info = i_info as Dictionary<string, object>;
-			// Dictionary.Add throws if these keys already exist in the returned info.
-			info.Add(titleforpost, title);
-			info.Add(descriptionforpost, description);
+			if (info != null)
+			{
+				// Dictionary.Add throws if these keys already exist in the returned info.
+				info.Add(titleforpost, title);
+				info.Add(descriptionforpost, description);
+			}
 			onSocialRequest(i_network, i_result, i_info);
 		}	
 	}
