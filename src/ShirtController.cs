@@ -81,9 +81,23 @@ public class ShirtController
 			preloadFinished = onPreloadFinished;
 
 			uniformLoadCount = 0;
-			// If the uniform is already cached, PreloadUniform starts no load, so OnUniformLoaded
-			// never runs, onPreloadFinished is never called and preloading stays true.
+			// If the uniform is already cached, PreloadUniform starts no load and OnUniformLoaded
+			// never runs, so the finish callbacks are invoked here directly.
 			PreloadUniform("Atlas_gol_team_d", "Atlas_gol_team_n", "atlas_lookup", player.configs[0].bodyRenderer.sharedMaterial.shader);
+			if (uniformLoadCount == 0 && preloading)
+			{
+				if (preloadFinished != null)
+				{
+					preloadFinished();
+				}
+
+				if (OnUniformPreloadFinished != null)
+				{
+					OnUniformPreloadFinished();
+				}
+
+				preloading = false;
+			}
 		}
 	}
 
