@@ -186,9 +186,11 @@ public class ShirtTextureLoader : IResourceLoader {
 		ShirtTextureSet textureSet = instance as ShirtTextureSet;
 		
 		bool normalTanSpaceChange = false;
-		// Scans primary shirt and shoes sets. The normal texture is unloaded only when none of
-		// them shares it.
+		// Scans primary shirt, secondary shirt and shoes sets. The normal texture is unloaded only
+		// when none of them shares it.
 		normalTanSpaceChange |= IsSameNormalTanUsed(FootballResourceManager._TYPE_PRIMARY_PLAYER_SHIRT_TEXTURE,
+		                                            textureSet.normalTanSpaceTex.name, textureSet.shirtParams.GetUniqueId());
+		normalTanSpaceChange |= IsSameNormalTanUsed(FootballResourceManager._TYPE_SECONDARY_PLAYER_SHIRT_TEXTURE,
 		                                            textureSet.normalTanSpaceTex.name, textureSet.shirtParams.GetUniqueId());
 		normalTanSpaceChange |= IsSameNormalTanUsed(FootballResourceManager._TYPE_PLAYER_SHOES_TEXTURE,
 		                                            textureSet.normalTanSpaceTex.name, textureSet.shirtParams.GetUniqueId());
