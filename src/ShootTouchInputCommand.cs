@@ -64,8 +64,8 @@ public class ShootTouchInputCommand : BaseCommand
 
         // A zero value stays zero, which avoids the constant offset moving a dead-zone result away
         // from 0.
-        outSpin.x = outSpin.x != 0 ? Mathf.Sign(outSpin.x) * (-1 / (deadZone - 1)) * Mathf.Abs(outSpin.x) + deadZone / (deadZone - 1): 0;
-        outSpin.y = outSpin.y != 0 ? Mathf.Sign(outSpin.y) * (-1 / (deadZone - 1)) * Mathf.Abs(outSpin.y) + deadZone / (deadZone - 1) : 0;
+        outSpin.x = outSpin.x != 0 ? Mathf.Sign(outSpin.x) * ((-1 / (deadZone - 1)) * Mathf.Abs(outSpin.x) + deadZone / (deadZone - 1)): 0;
+        outSpin.y = outSpin.y != 0 ? Mathf.Sign(outSpin.y) * ((-1 / (deadZone - 1)) * Mathf.Abs(outSpin.y) + deadZone / (deadZone - 1)) : 0;
       
         //clampo i valori così non rischiamo di andare a 0 di nuovo
         outSpin.x = Mathf.Clamp(outSpin.x, -1, 1);
@@ -96,7 +96,7 @@ public class ShootTouchInputCommand : BaseCommand
         {
             kick_Y_Component = (1 - isOnGround) * outSpin.y;
             kick_Y_Component *=  -(1 - isOnGround) * shootTouchInputParam.yMaxAirPositiveSpinFactor;
-            kick_Y_Component =  isOnGround * shootTouchInputParam.verticalSpinByForce *s_Param.out_force;
+            kick_Y_Component +=  isOnGround * shootTouchInputParam.verticalSpinByForce *s_Param.out_force;
         }        
         else
         {
