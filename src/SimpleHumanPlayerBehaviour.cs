@@ -41,6 +41,7 @@ public class SimpleHumanPlayerBehaviour : IActorBehaviour, ISoccerPlayerBehaviou
 		FootballMatchData matchData = GameplayComponents.Instance.GetComponentAs<FootballMatchData> (StaticConf.GameComponentsID.MatchData);
 		sharedPlayerData = matchData.GetPlayerByID (self.ID);
 		playerData.Inactivity = 0;
+		previousMatchTime = 0;
 		playedPhases.Clear ();
 		playedActions = 0;
 	}
