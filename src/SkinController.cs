@@ -44,17 +44,18 @@ public class SkinController
             
             this.preloadFinished = onPreloadFinished;
 
-            skinLoadCount = 0;
+            skinLoadCount = 1;
             
-            // skinLoadCount rises only for sets not already cached, so a load finishing early can
-            // drop the count to zero and fire the callbacks before later skins are requested.
+            // skinLoadCount rises only for sets not already cached; it starts at one so a load
+            // finishing early cannot fire the callbacks before later skins are requested.
             PreloadSkin("Skin_type1_d");
             PreloadSkin("Skin_type2_d");
             PreloadSkin("Skin_type3_d");
             PreloadSkin("Skin_type4_d");
-            // If every skin is already cached, no load starts, the callbacks never fire and
-            // preloading stays true.
             PreloadSkin("Skin_goalkeeper_type1_d");
+
+            // If every skin is already cached, no load starts and the callbacks fire here.
+            SkinLoadFinished();
         }
 	}
 
@@ -76,9 +77,13 @@ public class SkinController
 	private void OnSkinLoaded(BaseResourceParams baseParam)
 	{
         Loading.Unlock();
-        
-        // The finish callbacks run once the count reaches zero, after which a new preload can
-        // start.
+        SkinLoadFinished();
+    }
+
+    // The finish callbacks run once the count reaches zero, after which a new preload can
+    // start.
+    private void SkinLoadFinished()
+    {
         if (--skinLoadCount <= 0)
 		{
 			if (preloadFinished != null)
