@@ -644,6 +644,13 @@ public class SlotMachineProgram : MonoBehaviour
 
     private void OnDisable()
     {
+        StopAllCoroutines();
+        stop = false;
+        runningLights = false;
+        jackPot = false;
+        machineRuns = false;
+        lever.LeverLocked = false;
+        EnableStatBarContent();
         RaiseOnClose();
     }
 
