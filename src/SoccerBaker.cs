@@ -162,9 +162,9 @@ public class SoccerBaker : MonoBehaviour
 		}
 		else
 		{
-			// An empty queue, or a busy baker, disables Update, so remaining requests wait until
-			// the next Bake call re-enables it.
-			enabled = false;
+			// An empty queue disables Update until the next Bake call re-enables it; a busy baker
+			// keeps it polling.
+			enabled = bakeReqQueue.Count > 0;
 		}
 	}
 	
