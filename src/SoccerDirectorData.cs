@@ -95,6 +95,7 @@ public class SoccerDirectorData : BaseDirectorData
         {
             idx = -1;
             entries.Clear();
+            currentEntry = null;
         }
 
         public bool HasProgram { get { return currentEntry != null; } }
