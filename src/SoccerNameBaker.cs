@@ -110,10 +110,14 @@ public class SoccerNameBaker : MonoBehaviour
 		// Reads from the active render target, which is the camera's target during OnPostRender.
 		bakedTexture.ReadPixels (new Rect (0, 0, targetTexture.width, targetTexture.height), 0, 0);
 		// A non-readable texture frees its CPU copy and can no longer be read or edited.
-		bakedTexture.Apply (mipmapsSupport, !readableTexture);
+		bakedTexture.Apply (mipmapsSupport, !readableTexture && !compressEnabled);
         if (compressEnabled)
         {
             bakedTexture.Compress(false);
+            if (!readableTexture)
+            {
+                bakedTexture.Apply (false, true);
+            }
         }
 		// Clearing busy before the callback lets the callback start another bake.
 		busy = false;
