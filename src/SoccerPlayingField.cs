@@ -398,8 +398,8 @@ public class SoccerPlayingField : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Candidate lists are tried in fixed priority: near the trajectory, then near the trajectory
-	/// and beating the defender, then beating the defender, then near the goal. Each list is
+	/// Candidate lists are tried in fixed priority: near the trajectory and beating the defender,
+	/// then beating the defender, then near the trajectory, then near the goal. Each list is
 	/// sorted, so its first value has the smallest key. Returns null when every list is empty.
 	/// </summary>
 	private SimulationResult GetBestAttacker(
@@ -410,17 +410,17 @@ public class SoccerPlayingField : MonoBehaviour
 	{
 		SimulationResult bestAttacker = null;
 
-		if (iBestAttackerNearBallTrajectory.Count > 0)
-		{
-			bestAttacker = iBestAttackerNearBallTrajectory.FirstValue();
-		}
-		else if (iBestAttackerAvoidDefenderNearTrajectory.Count > 0)
+		if (iBestAttackerAvoidDefenderNearTrajectory.Count > 0)
 		{
 			bestAttacker = iBestAttackerAvoidDefenderNearTrajectory.FirstValue();
 		}
 		else if (iBestAttackerAvoidDefender.Count > 0)
 		{
 			bestAttacker = iBestAttackerAvoidDefender.FirstValue();
+		}
+		else if (iBestAttackerNearBallTrajectory.Count > 0)
+		{
+			bestAttacker = iBestAttackerNearBallTrajectory.FirstValue();
 		}
 		else if (iBestAttackerNearGoal.Count > 0)
 		{
@@ -636,7 +636,7 @@ public class SoccerPlayingField : MonoBehaviour
 						// horizontally (squared distance 4) and the ball is no higher than its
 						// jump stat. These entries are keyed by time, so the earliest reach sorts
 						// first.
-						bool closeToBallInPointToGo = pionterDistance <= nearDistanceCatch && pointToGoal.y <= res.playerRef.Stat.Jump;
+						bool closeToBallInPointToGo = pionterDistance <= nearDistanceCatch && res.interceptPoint.y <= res.playerRef.Stat.Jump;
 
                         if (closeToBallInPointToGo)
 						{
