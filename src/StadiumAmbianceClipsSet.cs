@@ -269,15 +269,14 @@ public class StadiumAmbianceClipsSet
 		{
 			MaterialPairToAudioClipsSet newSet = new MaterialPairToAudioClipsSet(nKeyA, nKeyB, nSet);
 			FxOnCollision.Add(corePairA, newSet);
-			FxOnCollision.Add(corePairAInst + nKeyB.GetHashCode(), newSet);
-			// When both names are equal, the two mixed keys are the same and would be added twice,
-			// which throws.
+			FxOnCollision[corePairAInst + nKeyB.GetHashCode()] = newSet;
+			// When both names are equal, the two mixed keys are the same and would be set twice.
 			if(nKeyA.GetHashCode() + corePairBInst != corePairAInst + nKeyB.GetHashCode())
 			{
-				// Different pairs whose hash sums collide make Add throw here.
-				FxOnCollision.Add(nKeyA.GetHashCode() + corePairBInst, newSet);
+				// Different pairs whose hash sums collide overwrite each other here.
+				FxOnCollision[nKeyA.GetHashCode() + corePairBInst] = newSet;
 			}
-			FxOnCollision.Add(corePairAInst + corePairBInst, newSet);
+			FxOnCollision[corePairAInst + corePairBInst] = newSet;
 		}
 		else
 		{
