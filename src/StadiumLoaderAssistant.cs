@@ -209,7 +209,9 @@ public class StadiumLoaderAssistant  {
 			SubSchema = stadiumConf.SubSchema,
 			StadiumLevel = stadiumConf.StadiumLevel,
 			CrowdDensity = stadiumConf.CrowdDensity,
-			AmbientId = stadiumConf.AmbientId
+			AmbientId = stadiumConf.AmbientId,
+			TeamColor = stadiumConf.TeamColor,
+			OpponentColor = stadiumConf.OpponentColor
 		};
 	}
 	
@@ -223,7 +225,9 @@ public class StadiumLoaderAssistant  {
 			SubSchema = stadiumConf.SubSchema,
 			StadiumLevel = stadiumConf.StadiumLevel,
 			CrowdDensity = stadiumConf.CrowdDensity,
-			AmbientId = stadiumConf.AmbientId
+			AmbientId = stadiumConf.AmbientId,
+			TeamColor = stadiumConf.TeamColor,
+			OpponentColor = stadiumConf.OpponentColor
 		};
 	}	
 		
