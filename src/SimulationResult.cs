@@ -43,9 +43,9 @@ public class SimulationResult : ICloneable, IComparable, IEquatable<SimulationRe
     #region implement equatable
     public override bool Equals(object obj)
     {
-        // The cast throws InvalidCastException for a non-SimulationResult argument. A null
-        // argument then fails inside Equals(SimulationResult) when it reads other.playerRef.
-        return Equals((SimulationResult)obj);
+        // A null or non-SimulationResult argument is never equal.
+        SimulationResult other = obj as SimulationResult;
+        return other != null && Equals(other);
     }
     public bool Equals(SimulationResult other)
     {
