@@ -252,10 +252,14 @@ public class TextureBaker : MonoBehaviour
             bakedTexture.filterMode = filterMode;
 		
 		    bakedTexture.ReadPixels(new Rect(0, 0, targetTexture.width, targetTexture.height), 0, 0);
-		    bakedTexture.Apply(mipmapsSupport, !readableTexture);
+		    bakedTexture.Apply(mipmapsSupport, !readableTexture && !compressEnabled);
             if (compressEnabled)
             {
                 bakedTexture.Compress(false);
+                if (!readableTexture)
+                {
+                    bakedTexture.Apply(false, true);
+                }
             }
        }
 		
