@@ -12,6 +12,8 @@ public class PolesTrainingWatcher : TrainingWatcher
     /// The check pole and the trajectory of the ball
     /// </summary>
     private CheckTargetsTrajectory checkPoles;
+    private int lastTotalPairCount;
+    private int lastCompletedPairCount;
 
     /// <summary>
     /// Gives a signal if the main target has been hit
@@ -60,6 +62,11 @@ public class PolesTrainingWatcher : TrainingWatcher
         OnFailure = null;
         OnSuccess = null;
         OnPairCompleted = null;
+        if (checkPoles != null)
+        {
+            lastTotalPairCount = checkPoles.TotalPairCount;
+            lastCompletedPairCount = checkPoles.CompletedPairCount;
+        }
         checkPoles = null;
     }
 
@@ -122,8 +129,7 @@ public class PolesTrainingWatcher : TrainingWatcher
     {
         get
         {
-            // Valid only between Init and disable, while checkPoles is set.
-            return checkPoles.TotalPairCount;
+            return checkPoles != null ? checkPoles.TotalPairCount : lastTotalPairCount;
         }
     }
 
@@ -134,7 +140,7 @@ public class PolesTrainingWatcher : TrainingWatcher
     {
         get
         {
-            return checkPoles.CompletedPairCount;
+            return checkPoles != null ? checkPoles.CompletedPairCount : lastCompletedPairCount;
         }
     }
 }
