@@ -82,6 +82,11 @@ namespace FSMStates
 
 		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent arg1, LifeEvents.LifeEventChoice arg2)
 		{
+			pendingEventsCount--;
+			if (pendingEventsCount > 0)
+			{
+				return;
+			}
 			// Quito el evento, para ya no recibir mas
 			LifeEvents.LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
 			

@@ -92,9 +92,14 @@ namespace FSMStates
 
 		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent arg1, LifeEvents.LifeEventChoice arg2)
 		{
+			pendingEventsCount--;
+			if (pendingEventsCount > 0)
+			{
+				return;
+			}
 			// Quito el evento, para ya no recibir mas
 			LifeEvents.LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
-			// Starts after the first completed event, even if more were begun.
+			// Starts once every event begun has completed.
 			StartMatch();
 		}
 		
