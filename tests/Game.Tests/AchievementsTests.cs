@@ -89,4 +89,20 @@ public class AchievementsTests
 		Assert.True(tiered.Completed);
 		SignOut();
 	}
+
+	// Signing in again loads the service's achievements anew: one entry for each, with its state as the service now
+	// gives it (unlocked since the first sign-in).
+	[Fact]
+	public void SigningInAgainReloadsTheAchievements()
+	{
+		TrainingTests.MainPlayer();
+		SignInAndLoad(new GPGAchievementMetadata { achievementId = "RELOADED", state = 1, numberOfSteps = 1 });
+		Assert.False(AchievementConnector.Instance.GetAchievement("RELOADED").Completed);
+		SignOut();
+
+		SignInAndLoad(new GPGAchievementMetadata { achievementId = "RELOADED", state = 0, numberOfSteps = 1 });
+		Assert.True(AchievementConnector.Instance.GetAchievement("RELOADED").Completed);
+		Assert.Single(AchievementConnector.Instance.GetAllAchievements(), a => a.Identifier == "RELOADED");
+		SignOut();
+	}
 }

@@ -82,4 +82,37 @@ public class BootTests
 		Assert.Equal("intro", system.GetCurrentState().stateID);
 		Assert.Single(recorder.Hashes);
 	}
+
+	// An observer that, at the first state it is told of, asks for the given changes, which wait in the queue
+	// while that change runs.
+	class Requester : IObserver<int>
+	{
+		readonly FSMSystem system;
+		string[] requests;
+		public Requester(FSMSystem system, params string[] requests) { this.system = system; this.requests = requests; }
+		public void OnNext(int value)
+		{
+			string[] asked = requests;
+			requests = null;
+			foreach (string state in asked ?? new string[0])
+				system.ChangeState(state);
+		}
+		public void OnError(Exception error) { }
+		public void OnCompleted() { }
+	}
+
+	// Requests queued during the first state's setup: one for a state that the config lacks and one for a state
+	// that intro does not list are dropped, and the change queued after them still runs.
+	[Fact]
+	public void QueuedChangeRunsAfterQueuedRequestsThatAreDropped()
+	{
+		FSMSystem system = new FSMJsonConfigurator(StaticConf.FSM.Conf.fileName).Build(new FSMStateBuilder());
+		Recorder recorder = new Recorder();
+		system.Subscribe(new Requester(system, "no_such_state", "main_menu", "loading_main_menu"));
+		system.Subscribe(recorder);
+		system.Init(StaticConf.FSM.Conf.initialState, new FSMConsistencyCheck());
+
+		Assert.Equal("loading_main_menu", system.GetCurrentState().stateID);
+		Assert.Equal(new List<int> { "intro".GetHashCode(), "loading_main_menu".GetHashCode() }, recorder.Hashes);
+	}
 }

@@ -63,4 +63,28 @@ public class ResourcesTests
 		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/old|0"));
 		Host.AssetProvider = null;
 	}
+
+	// A load scheduled on the loader's scheduler and a synchronous load of the same name before the scheduled one has
+	// run: the synchronous load gives the resource at once and keeps it when the queued task runs after it (no script
+	// throws), and the loader goes on with a load scheduled next.
+	[Fact]
+	public void SynchronousLoadOfAQueuedNameKeepsTheLoaderWorking()
+	{
+		NewManager(0);
+		RL.ResourceLoader loader = RL.ResourceLoader.Instance;
+		Assert.Equal(RL.ResourceLoader.LoadError.LoadScheduled, loader.Load(new RL.LoadRequest("Test/ball")));
+		GameObject now = loader.Load<GameObject>("Test/ball");
+		Assert.NotNull(now);
+		for (int i = 0; i < 5; i++)
+			Host.Frame();
+
+		Object later = null;
+		RL.LoadRequest next = new RL.LoadRequest("Test/other");
+		next.OnLoadComplete += r => later = r;
+		Assert.Equal(RL.ResourceLoader.LoadError.LoadScheduled, loader.Load(next));
+		Assert.True(Host.RunUntil(() => later != null, 50));
+		Assert.Null(Host.LastException);
+		Assert.Same(now, loader.GetResourceByUid(RL.ResourceLoaderUtils.GetResourceUid("Test/ball")));
+		Host.AssetProvider = null;
+	}
 }

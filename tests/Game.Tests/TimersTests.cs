@@ -83,6 +83,49 @@ public class TimersTests
 		Assert.Null(Host.LastException);
 	}
 
+	// The sprite of a credit icon of the status bar, whose alpha shows or hides it.
+	static UISprite Icon(Credit credit)
+	{
+		return (UISprite)typeof(Credit).GetField("sprite", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(credit);
+	}
+
+	// On the career menu's status bar (the menu scene's page) a match's spent credit hides its icon when the bar's
+	// animation ends; when the credit comes back the icon shows again. Once the infinite credits item is owned the
+	// icons are dimmed, and the bar shown again keeps them dimmed.
+	[Fact]
+	public void StatusBarShowsACreditThatCameBackAndKeepsTheInfiniteDim()
+	{
+		ManagementGameInitializer.NewGame(0);
+		Player player = Start();
+		SetCredits(player, 10);
+		MenusTests.LoadMenuScene();
+		int statBar = "StatBarContent".GetHashCode();
+		UIController.Menu.ShowContentsAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfContinueMenu);
+		UIMenu.StatBarContent page = UIController.Menu.GetMenuContent<UIMenu.StatBarContent>(statBar);
+		CreditManager bar = page.GetComponentInChildren<CreditManager>(true);
+		Assert.Equal(1f, Icon(bar.credits[9]).alpha);
+
+		bool ended = false;
+		page.animationCreditsFinished = () => ended = true;
+		GameInfo.RemoveStatOnPlaySinglePlayer();
+		Assert.True(Host.RunUntil(() => ended, 60));
+		Assert.Equal(0f, Icon(bar.credits[9]).alpha);
+
+		ended = false;
+		page.animationCreditsFinished = () => ended = true;
+		SetCredits(player, 10);
+		Assert.True(Host.RunUntil(() => ended, 60));
+		Assert.Equal(1f, Icon(bar.credits[9]).alpha);
+
+		Assert.True(player.Data.AddItem(StaticConf.Management.PlayerItemsIds.InfiniteCredits));
+		UIController.Menu.HideContents(statBar);
+		UIController.Menu.ShowContentsAndHideAll(StaticConf.Game.MenuConfiguratorId.ConfContinueMenu);
+		Assert.All(bar.credits, c => Assert.Equal(0.15f, Icon(c).alpha));
+		UIController.Menu.HideContents(statBar);
+		player.Data.RemoveItem(StaticConf.Management.PlayerItemsIds.InfiniteCredits);
+		Assert.Null(Host.LastException);
+	}
+
 	// A career that owns the infinite credits item (the credits page's product) plays without spending energy.
 	[Fact]
 	public void InfiniteCreditsItemKeepsTheEnergy()
