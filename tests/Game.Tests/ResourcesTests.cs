@@ -37,13 +37,13 @@ public class ResourcesTests
 		Assert.Equal("Test/ball(Clone)", ball.name);
 		Assert.False(ball.activeSelf);
 		Assert.Equal("Prefab_Test/ball", manager.GetAllParams(PrefabType)[0].GetUniqueId());
-		Assert.True(RL.ResourceLoader.Instance.IsLoaded("Test/ball0"));
+		Assert.True(RL.ResourceLoader.Instance.IsLoaded("Test/ball|0"));
 
 		int flushed = 0;
 		manager.Flush(PrefabType, t => flushed = t);
 		Assert.True(Host.RunUntil(() => flushed == PrefabType && ball == null, 50));
 		Assert.Equal(0, manager.StorageSize(PrefabType));
-		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/ball0"));
+		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/ball|0"));
 		Host.AssetProvider = null;
 	}
 
@@ -60,7 +60,31 @@ public class ResourcesTests
 		Assert.True(Host.RunUntil(() => done == 2 && manager.StorageSize(PrefabType) == 1 && old == null, 50));
 		Assert.False(manager.Contains(Prefab("Test/old")));
 		Assert.Equal("Test/new(Clone)", ((GameObject)manager.GetLatest(PrefabType)).name);
-		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/old0"));
+		Assert.False(RL.ResourceLoader.Instance.IsLoaded("Test/old|0"));
+		Host.AssetProvider = null;
+	}
+
+	// A load scheduled on the loader's scheduler and a synchronous load of the same name before the scheduled one has
+	// run: the synchronous load gives the resource at once and keeps it when the queued task runs after it (no script
+	// throws), and the loader goes on with a load scheduled next.
+	[Fact]
+	public void SynchronousLoadOfAQueuedNameKeepsTheLoaderWorking()
+	{
+		NewManager(0);
+		RL.ResourceLoader loader = RL.ResourceLoader.Instance;
+		Assert.Equal(RL.ResourceLoader.LoadError.LoadScheduled, loader.Load(new RL.LoadRequest("Test/ball")));
+		GameObject now = loader.Load<GameObject>("Test/ball");
+		Assert.NotNull(now);
+		for (int i = 0; i < 5; i++)
+			Host.Frame();
+
+		Object later = null;
+		RL.LoadRequest next = new RL.LoadRequest("Test/other");
+		next.OnLoadComplete += r => later = r;
+		Assert.Equal(RL.ResourceLoader.LoadError.LoadScheduled, loader.Load(next));
+		Assert.True(Host.RunUntil(() => later != null, 50));
+		Assert.Null(Host.LastException);
+		Assert.Same(now, loader.GetResourceByUid(RL.ResourceLoaderUtils.GetResourceUid("Test/ball")));
 		Host.AssetProvider = null;
 	}
 }
