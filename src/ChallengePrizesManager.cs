@@ -79,11 +79,11 @@ public class ChallengePrizesManager : ScriptableObject
 			weights[i] = avaiablePrizesForCategory[i].randomWeight;
 		}
 		
+		// When no prize is available the list is empty; null is returned before PickRandom is called.
 		if (avaiablePrizesForCategory.Count == 0) {
 			return null;
 		}
 		int index = Utils.Tools.PickRandom(avaiablePrizesForCategory.Count, weights);
-		// When no prize is available the list is empty; null is returned before PickRandom is called.
 		return avaiablePrizesForCategory[index];
 	}
 }
