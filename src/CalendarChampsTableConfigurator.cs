@@ -20,7 +20,7 @@ public class CalendarChampsTableConfigurator : MonoBehaviour {
 	private ManagementDataManager manager;
 	
 	private Vector3 originalPos, hiddenPos;
-	private System.Action mUnsubscribeContract;
+	private Player mSubscribedPlayer;
 	#endregion
 		
 	void Awake() {
@@ -55,15 +55,14 @@ public class CalendarChampsTableConfigurator : MonoBehaviour {
 	}
 
 	private void SubscribeContract() {
-		var player = manager.MainPlayer;
-		player.OnContractUpdate += HandleOnContractUpdate;
-		mUnsubscribeContract = delegate { player.OnContractUpdate -= HandleOnContractUpdate; };
+		mSubscribedPlayer = manager.MainPlayer;
+		mSubscribedPlayer.OnContractUpdate += HandleOnContractUpdate;
 	}
 
 	private void UnsubscribeContract() {
-		if(mUnsubscribeContract != null) {
-			mUnsubscribeContract();
-			mUnsubscribeContract = null;
+		if(mSubscribedPlayer != null) {
+			mSubscribedPlayer.OnContractUpdate -= HandleOnContractUpdate;
+			mSubscribedPlayer = null;
 		}
 	}
 

@@ -86,17 +86,7 @@ public class ShirtController
 			PreloadUniform("Atlas_gol_team_d", "Atlas_gol_team_n", "atlas_lookup", player.configs[0].bodyRenderer.sharedMaterial.shader);
 			if (uniformLoadCount == 0 && preloading)
 			{
-				if (preloadFinished != null)
-				{
-					preloadFinished();
-				}
-
-				if (OnUniformPreloadFinished != null)
-				{
-					OnUniformPreloadFinished();
-				}
-
-				preloading = false;
+				UniformPreloadFinished();
 			}
 		}
 	}
@@ -130,18 +120,23 @@ public class ShirtController
 		uniformLoadCount--;
 		if (uniformLoadCount <= 0)
 		{
-			if (preloadFinished != null)
-			{
-				preloadFinished();
-			}
-
-			if (OnUniformPreloadFinished != null)
-			{
-				OnUniformPreloadFinished();
-			}
-
-			preloading = false;
+			UniformPreloadFinished();
 		}
+	}
+
+	private void UniformPreloadFinished()
+	{
+		if (preloadFinished != null)
+		{
+			preloadFinished();
+		}
+
+		if (OnUniformPreloadFinished != null)
+		{
+			OnUniformPreloadFinished();
+		}
+
+		preloading = false;
 	}
 
 	public int PlayerCurrentShirtIndex { get { return playerCurrentShirtIndex; } }

@@ -23,7 +23,6 @@ namespace FootballManagement
 		/// </summary>
 		private bool dirty = false;
 		private Dictionary<int, IItemHash> items = new Dictionary<int, IItemHash>();
-		private string saveBasePath = string.Empty;
 
 		public string GlobalConfSaveDirectory { get; set; }
 		public string SaveDirectory { get; set; }
@@ -76,8 +75,7 @@ namespace FootballManagement
 			// written. Without that, the deleted files would not be recreated.
 			if (manager.DeletePlayersOnSave)
 			{
-				saveBasePath = basePath;
-				DeleteAllPlayersSaves();
+				DeleteAllPlayersSaves(basePath);
 			}
 			
 			// With no forced delete and nothing dirty, DoSave does nothing but reset the flag.
@@ -223,10 +221,10 @@ namespace FootballManagement
 		/// Removes every file whose name starts with the save file name, such as "players.txt" and
 		/// "players7.txt", in the given directory.
 		/// </summary>
-		private void DeleteAllPlayersSaves()
+		private void DeleteAllPlayersSaves(string basePath)
 		{
 			string filename = SaveFile;
-			string directory = saveBasePath + Path.AltDirectorySeparatorChar + SaveManager.CurrentSaveSubSlotPath();
+			string directory = basePath + Path.AltDirectorySeparatorChar + SaveManager.CurrentSaveSubSlotPath();
 
 			if (FilesUtility.ExistDirectoryAtDataPath(directory))
 			{

@@ -275,7 +275,6 @@ namespace FootballManagement
                 {
                     // The per-skill event fires only when its listener exists; update is set for
                     // any changed skill either way.
-                    update = true;
                     OnAttackSkillUpdate(prevSkills.attack, skills.attack);
                 }
                 update = true;
@@ -285,7 +284,6 @@ namespace FootballManagement
             {
                 if (OnDefenseSkillUpdate != null)
                 {
-                    update = true;
                     OnDefenseSkillUpdate(prevSkills.defense, skills.defense);
                 }
                 update = true;
@@ -295,7 +293,6 @@ namespace FootballManagement
             {
                 if (OnMidfieldSkillUpdate != null)
                 {
-                    update = true;
                     OnMidfieldSkillUpdate(prevSkills.midfield, skills.midfield);
                 }
                 // This check runs last, so when several skills change OnSkillUpdate reports

@@ -256,7 +256,6 @@ namespace GameModes
 		{
 			if(running)
 			{
-				BaseGameMode mode = GetGameMode(runningGameMode);
 				// Running stays true if End reports failure, so ExitMode can be retried.
 				running = !runningGameModeEnd();
 			}
