@@ -83,8 +83,8 @@ public class StandardTrainingSetup : InGameTrainingSetup
 
     /// <summary>
     /// Each call replaces the list passed by ref, re-points trainingWatcher at the given watcher
-    /// and adds one to successNeeded. With both poles and cones present, successNeeded is 2 but
-    /// only the cones watcher stays in trainingWatcher for Clean to unhook.
+    /// and adds one to successNeeded. With both poles and cones present, successNeeded is 2 and
+    /// only the cones watcher stays in trainingWatcher, so Clean unhooks the poles watcher directly.
     /// </summary>
     void SetupPairOfTarget(ref List<PairOfTarget<Transform>> pairOfTarget, ref List<GameObject> targetList, TrainingWatcher trainingWatcher)
     {
@@ -409,6 +409,8 @@ public class StandardTrainingSetup : InGameTrainingSetup
         if (poleWatcher != null)
         {
             poleWatcher.OnPairCompleted -= HandleOnPairPolesCompleted;
+            poleWatcher.OnSuccess -= OnMultipleSuccess;
+            poleWatcher.OnFailure -= OnFailure;
         }
 
         TrainingWatcher coneWatcher = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(GameComponentsID.TrainingWatcher).trainingWatcherComponents.conesTrainingWatcher;
@@ -456,5 +458,6 @@ public class StandardTrainingSetup : InGameTrainingSetup
         }
 
         GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(GameComponentsID.TrainingWatcher).trainingWatcherComponents.trainingPointsWatcher.OnSuccess -= OnSuccess;
+        GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(GameComponentsID.TrainingWatcher).trainingWatcherComponents.trainingPointsWatcher.OnFailure -= OnFailure;
     }
 }
