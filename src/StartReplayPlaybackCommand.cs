@@ -193,6 +193,9 @@ public class StartReplayPlaybackCommand : BaseCommand
 
 		if (loopReq)
 		{
+			TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
+			touchDetector.enabled = false;
+			touchDetector.TouchCallBack = null;
 			OnPlayFinished();
 
 		}
