@@ -25,16 +25,18 @@ public class SteeringBehaviors : MonoBehaviour {
 	private float sqrSlowingRadius = 0.1f;
 
 	/// <summary>
-	/// The cache is created as a field initializer when the component is built.
+	/// The cache is created by CalculateSpaceDisplace when none is assigned.
 	/// </summary>
 	[SerializeField]
-	private AccelerationCurveCache velocityCurveCache = ScriptableObject.CreateInstance<AccelerationCurveCache>();
+	private AccelerationCurveCache velocityCurveCache;
 
 	/// <summary>
 	/// Must run before GetIntegratedSpeed so the cache holds the integrated curve. It uses the
 	/// config maximum speed, not this component's maxSpeed.
 	/// </summary>
 	public void CalculateSpaceDisplace() {
+		if (velocityCurveCache == null)
+			velocityCurveCache = ScriptableObject.CreateInstance<AccelerationCurveCache>();
 		velocityCurveCache.maxSpeed = AI.PlayerStatistics.conf.MaxSpeed;
 		velocityCurveCache.acceleration = velocityCurve;
 		velocityCurveCache.IntegrateSpeed();
