@@ -124,7 +124,10 @@ namespace System.Collections.Generic
 			T      outElem   = pool [currentFree];
 			
 			// Update next
-			nextList[end]        = currentFree;
+			if (count == 0)
+				start            = currentFree;
+			else
+				nextList[end]    = currentFree;
 			nextList[currentFree]= capacity;
 			prevList[currentFree]= end;
 			
@@ -156,7 +159,7 @@ namespace System.Collections.Generic
 					
 					// Relink Node NextNode<-PrevNode
 					if (index == start)
-						start = (nextList[index] == capacity) ? 0 : nextList[index];
+						start = nextList[index];
 					else
 						nextList[prevList[index]] = nextList[index];
 					
