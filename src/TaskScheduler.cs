@@ -296,7 +296,7 @@ public class TaskScheduler
 	
 	SchedulerTask GetWorkById(string id){
 		for(int i=0; i<worksQueue.Count; ++i){
-			if(id == worksQueue[i].TaskId){
+			if(id == worksQueue[i].TaskId && worksQueue[i].Enabled){
 				return worksQueue[i];
 			}
 		}
