@@ -195,6 +195,10 @@ public class TaskSchedulerManager
 
 	private void OnControllerDestroy(int controllerId)
 	{
+		if (!ControllerExists(controllerId))
+		{
+			return;
+		}
 		controllers[controllerId] = null;
 		controllers.Remove(controllerId);
 		DisposeOrphanScheduler(controllerId);
