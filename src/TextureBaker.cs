@@ -176,7 +176,7 @@ public class TextureBaker : MonoBehaviour
         {
             PerformHPadding(width, height, ref pTraposed);
         }
-        TrasposeTexture(width, height, ref pTraposed, ref pOriginal);
+        TrasposeTexture(height, width, ref pTraposed, ref pOriginal);
 
     }
     
@@ -212,7 +212,7 @@ public class TextureBaker : MonoBehaviour
         {
             for (int k = 0; k < h; k++)
             {
-                trasposed[j + k + (w - 1) * j] = original[w * k + j];
+                trasposed[j * h + k] = original[w * k + j];
             }
         }
     }
