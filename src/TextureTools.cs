@@ -23,10 +23,10 @@ public class TextureTools : MonoBehaviour{
 	{
 		for (int i = 0; i < textureSize; i++) {
 			texture.SetPixel (i, 0, empty);
-			texture.SetPixel (i, 256, empty);
+			texture.SetPixel (i, textureSize - 1, empty);
 			
 			texture.SetPixel (0, i, empty);
-			texture.SetPixel (256, i, empty);
+			texture.SetPixel (textureSize - 1, i, empty);
 		}
 		
 		texture.Apply ();
