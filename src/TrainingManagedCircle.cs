@@ -59,6 +59,7 @@ public class TrainingManagedCircle : TrainingManagedObject
         // previous drill.
         OnFailure = null;
         OnSuccess = null;
+        OnPairCompleted = null;
 
         checkPoles = null;
         ball = null;
