@@ -88,13 +88,13 @@ public class TrainingPointsWatcher : MonoBehaviour
         {
             // Once success is sent, the trainer must not take more chances off the athlete            
             ScheduledEnhancedTraining.Instance.CompleteAllExtraKicks();
-            OnSuccess(priority);
+            if (OnSuccess != null) OnSuccess(priority);
 		}
 		else if (ScheduledEnhancedTraining.Instance.ExtraKicksComplete()) 
 		{
 			if(pointsCounter >= pointsNeeded)
 			{
-				OnSuccess(priority);
+				if (OnSuccess != null) OnSuccess(priority);
 			}
 			else
 			{
@@ -106,7 +106,7 @@ public class TrainingPointsWatcher : MonoBehaviour
         }
         else if (pointsCounter > oldPointsValue)
         {
-            OnSuccess(priority);
+            if (OnSuccess != null) OnSuccess(priority);
         }
         // Remembered so the next attempt can tell whether it added points.
         oldPointsValue = pointsCounter;
