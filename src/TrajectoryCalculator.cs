@@ -37,6 +37,7 @@ public class TrajectoryCalculator : MonoBehaviour
 
     private WaitForSeconds waitTrailRate;
     private WaitForSeconds waitForSeconds;
+    private Coroutine trailRoutine;
 
     void Awake()
     {
@@ -55,7 +56,9 @@ public class TrajectoryCalculator : MonoBehaviour
         // before it is cleared.
         trail.time = rate;
         enabled = true;
-        StartCoroutine(TrailCorutine());
+        if (trailRoutine != null)
+            StopCoroutine(trailRoutine);
+        trailRoutine = StartCoroutine(TrailCorutine());
     }
 
     public void ClearAnsStop()

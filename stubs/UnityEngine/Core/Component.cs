@@ -211,6 +211,11 @@ namespace UnityEngine
 			StandIn.Host.StopCoroutines(this, c => c.MethodName == methodName);
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			StandIn.Host.StopCoroutines(this, c => ReferenceEquals(c, routine));
+		}
+
 		public void StopAllCoroutines()
 		{
 			StandIn.Host.StopCoroutines(this, c => true);
