@@ -607,6 +607,10 @@ namespace UIAnimations
                     this.OnFinishedAllAnimations();
                 }
             }
+            else
+            {
+                this.OnFinishedAllAnimations();
+            }
         }
 
         private void NextAnimation()
@@ -662,12 +666,18 @@ namespace UIAnimations
         {
             foreach (AnimationInfo anim in this.animationsInfo)
             {
+                var finishedCallback = anim.animations.animationFinishedCallback;
+                anim.animations.animationFinishedCallback = null;
                 anim.animations.SkipAnimation();
+                anim.animations.animationFinishedCallback = finishedCallback;
             }
 
             foreach (UIManagerInfo man in this.syncManagers)
             {
+                var finishedCallback = man.manager.animationFinishedCallback;
+                man.manager.animationFinishedCallback = null;
                 man.manager.SkipAnimation();
+                man.manager.animationFinishedCallback = finishedCallback;
             }
 
             if (this.collider != null)
