@@ -64,7 +64,8 @@ namespace UIAnimations
 
         public void SetExpValueAndShow(float ival)
         {
-			AdaptRange (ref toValue, ival);
+			float mappedValue = 0;
+			AdaptRange (ref mappedValue, ival);
 			// A full bar writes exactly 1 instead of the mapped value.
 			if (ival == 1)
 			{
@@ -72,7 +73,7 @@ namespace UIAnimations
 			}
 			else
 			{
-				expMaterial.SetFloat (expValueString, 1 - toValue);
+				expMaterial.SetFloat (expValueString, 1 - mappedValue);
 			}
         }
 
