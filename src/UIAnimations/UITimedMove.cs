@@ -20,6 +20,8 @@ namespace UIAnimations{
 
         private int moveAnimationDirection;
 
+        private GameObject fromAnchor;
+
         /// <summary>
         /// A single notification, because only the move tween reports back.
         /// </summary>
@@ -45,7 +47,10 @@ namespace UIAnimations{
 
             if (posFrom == null)
             {
-                posFrom = this.transform;
+                fromAnchor = new GameObject(name + "_from");
+                fromAnchor.transform.parent = this.transform.parent;
+                fromAnchor.transform.localPosition = this.transform.localPosition;
+                posFrom = fromAnchor.transform;
             }
 
             base.Start();
@@ -59,8 +64,7 @@ namespace UIAnimations{
         }
 
         /// <summary>
-        /// Writes into the posFrom transform itself, so when it fell back to this.transform the
-        /// object is moved as well.
+        /// Writes into the posFrom transform itself.
         /// </summary>
         public void SetFromPosition(Vector3 pFrom)
         {
@@ -121,6 +125,10 @@ namespace UIAnimations{
         }
 
         void OnDestroy(){
+            if (fromAnchor != null)
+            {
+                Destroy(fromAnchor);
+            }
             posTo = null;
             posFrom = null;
         }
