@@ -132,9 +132,9 @@ public class UIContract : MonoBehaviour
 
                 if (previousYearLeague.leagueId == currentYearLeague.leagueId)
                 {
-                    CompetitionInstanceData instance = mgr.GetCompetitionInstanceByFinalPhaseYear(currentYearLeague.leagueId, now.year);
+                    CompetitionInstanceData instance = mgr.GetCompetitionInstanceByFinalPhaseYear(currentYearLeague.leagueId, previousYear);
                     // Same league as last year: the rank comes from the competition instance whose
-                    // final phase falls in this year. If that instance is missing or
+                    // final phase fell in last year. If that instance is missing or
                     // uninitialized, the starting rank is shown instead.
                     rank = IsInitialized(instance) ? instance.GetTeamRank(team.Data.CompleteId) : team.Data.LeagueYear0Rank;
                 }
