@@ -53,10 +53,12 @@ public class UIInventoryItemDescription : MonoBehaviour
     }
 	
 	/// <summary>
-	/// Passes the already translated default texts back through the key lookup.
+	/// Shows the already translated default texts and the default image.
 	/// </summary>
 	public void ResetDescriptionField()
 	{
-        this.SetDescription(this.m_defaultNameText, this.m_defaultImageName, this.m_defaultDescriptionText);
+        this.m_nameLabel.text = this.m_defaultNameText;
+        this.m_image.spriteName = this.m_defaultImageName;
+        this.m_descriptionLabel.text = this.m_defaultDescriptionText;
 	}
 }
