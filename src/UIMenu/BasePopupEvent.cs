@@ -421,8 +421,9 @@ namespace UIMenu
 			// press is needed to choose.
 			if(!SkipTyperAnim())
 			{
-				// The callback is deferred until the menu reports it has finished closing. Each
-				// press adds another subscription, and RaiseCallback removes only one.
+				// The callback is deferred until the menu reports it has finished closing. Any
+				// earlier subscription is removed first, so only one is ever held.
+				UIController.Menu.OnMenuFinished -= RaiseCallback;
 				UIController.Menu.OnMenuFinished += RaiseCallback;
 
 				buttonType = BUTTON_TYPE.BUTTON_TYPE_OK;
@@ -439,6 +440,7 @@ namespace UIMenu
 		{
 			if(!SkipTyperAnim())
 			{
+				UIController.Menu.OnMenuFinished -= RaiseCallback;
 				UIController.Menu.OnMenuFinished += RaiseCallback;
 				
 				buttonType = BUTTON_TYPE.BUTTON_TYPE_YES;
@@ -455,6 +457,7 @@ namespace UIMenu
 		{
 			if(!SkipTyperAnim())
 			{
+				UIController.Menu.OnMenuFinished -= RaiseCallback;
 				UIController.Menu.OnMenuFinished += RaiseCallback;
 				
 				buttonType		= BUTTON_TYPE.BUTTON_TYPE_NO;
