@@ -108,10 +108,10 @@ namespace UIMenu
 			
 			timeVal -= Time.deltaTime;
 			
-			// EndTimer runs once because the component was already disabled above when timeVal
-			// became non-positive.
+			// EndTimer runs once because the component is disabled here before it is called.
 			if(timeVal <= MATH_CONSTANT.FLOAT_ZERO)
 			{
+				this.enabled = false;
 				EndTimer();
 			}		
 		}
