@@ -126,6 +126,11 @@ namespace UIMenu
 				// recreated; Reset does not re-enable it.
 				if(index >= this.slider.Length || !inRange)				
 				{
+					if(inRange && !cheked[prevIndex])
+					{
+						index = prevIndex;
+						this.CheckPoint();
+					}
 					this.finished(this.inRange);
 					this.enabled = false;
 				}
@@ -138,6 +143,7 @@ namespace UIMenu
 					// rounded final value.
 					if(prevIndex != index && !cheked[prevIndex])
 					{
+						index = prevIndex;
 						this.CheckPoint();
 					}
 					
