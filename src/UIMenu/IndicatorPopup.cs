@@ -139,8 +139,8 @@ namespace UIMenu
         protected void ReleaseCurrentIndicatorObj()
         {
             MatchResourcesManager.Instance.ReleaseObject(currIndicatorGO);
-            // currIndicatorGO keeps its reference after release, so a later page reuses the
-            // released object.
+            // Both references are cleared after release, so a later page fetches a new object.
+            currIndicatorGO = null;
             uiIndicator = null;
         }
 	}
