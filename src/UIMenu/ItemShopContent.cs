@@ -138,7 +138,7 @@ namespace UIMenu
 
 		private void OnTextureCompleted()
 		{
-			if (atlasConf != null)
+			if (atlasConfShopManager != null)
 				atlasConfShopManager.SetAtlasTextureLoaded(itemsShopAtlasList.ToArray());
 
 			SetUpSpritesAtlas();
