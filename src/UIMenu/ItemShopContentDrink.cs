@@ -45,7 +45,7 @@ namespace UIMenu
             // Overwrites the level number written into labelItemDesc above; the quantity text is
             // what ends up shown.
             this.shopContent.labelItemDesc.text = LanguageLabelManager.Instance().GetText("DrinksQuantityKey") + numConsumables.ToString();
-            this.shopContent.labelLevelItem.text = LanguageLabelManager.Instance().GetText("Level " + level).ToUpper();
+            this.shopContent.labelLevelItem.text = LanguageLabelManager.Instance().GetText("Level").ToUpper() + " " + level;
             // With none owned the quantity label is hidden rather than showing zero.
             this.shopContent.labelItemDesc.alpha = numConsumables == 0 ? 0f : 1f;
 			
