@@ -384,8 +384,12 @@ namespace UIMenu {
             System.Collections.Generic.List<int> contentsToShow;
             MergeContentsList( icontentsConfig, imenuContentsToShow, out contentsToShow );
 
-            requestId = reqId;
-            ShowContentsPushUndoAndHideAll( contentsToShow.ToArray( ) );
+            if( !IS_LOCK ) {
+                requestId = reqId;
+                ShowContentsPushUndoAndHideAll( contentsToShow.ToArray( ) );
+            } else {
+                pendingRequestQueue.Enqueue( new MenuContentPendingRequest( ShowContentsPushUndoAndHideAllAction, reqId, contentsToShow.ToArray( ) ) );
+            }
         }
 
         /// <summary>
@@ -482,7 +486,9 @@ namespace UIMenu {
         }
 
         public void HideAll( string reqID ) {
-            requestId = reqID;
+            if( !IS_LOCK ) {
+                requestId = reqID;
+            }
             HideAll( );
         }
 
@@ -521,8 +527,12 @@ namespace UIMenu {
 
             System.Collections.Generic.List<int> contentsToHide;
             MergeContentsList( icontentsConfigToHide, imenuContentsToHide, out contentsToHide );
-            requestId = reqId;
-            HideContents( contentsToHide.ToArray( ) );
+            if( !IS_LOCK ) {
+                requestId = reqId;
+                HideContents( contentsToHide.ToArray( ) );
+            } else {
+                pendingRequestQueue.Enqueue( new MenuContentPendingRequest( HideContentsAction, reqId, contentsToHide.ToArray( ) ) );
+            }
         }
 
         private void HideContentsAction( string reqId, int[] imenuContentsToHide ) {
