@@ -113,6 +113,7 @@ namespace UIMenu
 		
 		public void OnFocusButtonPressed()
 		{
+			if(focusLocked || focusTime) return;
 			GameplayComponents.Instance.GetObjectComponent<MinigameManager>(StaticConf.GameComponentsID.MinigameManager).ActivateFocus();
 			ButtonPressed();
 		}
