@@ -245,12 +245,12 @@ namespace UIMenu
                     Mathf.PingPong(this.time + Time.deltaTime, 1));
 
             // Maps spin -1..1 onto the gauge angle with mul 0.5: spin -1 gives minVal (-34), spin
-            // 0 gives -68, spin 1 gives -102 degrees around Z.
+            // 0 gives 0, spin 1 gives maxVal (34) degrees around Z.
             this.gaugePivot.localRotation = Quaternion.Euler(
                 new Vector3(
                     0.0f,
                     0.0f,
-                    this.minVal + ((this.minVal - this.maxVal) * ((this.spinValue + 1) * mul))));
+                    this.minVal + ((this.maxVal - this.minVal) * ((this.spinValue + 1) * mul))));
 
             // elapsed time
             this.time = this.time + Time.fixedDeltaTime;
