@@ -135,9 +135,8 @@ namespace UIMenu
 
 		void IndicatorPressed()
 		{
-            // pageIdx is already one past the shown page here, so the Ok branch is taken one page
-            // earlier than NextPage's own last-page test.
-            if (pageIdx < eventInfo.Customization.PageCount - 1)
+            // pageIdx is already one past the shown page here, so the shown page is pageIdx - 1.
+            if (pageIdx - 1 < eventInfo.Customization.PageCount - 1)
             {
                 NextPressed();
             }
