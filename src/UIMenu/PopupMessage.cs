@@ -127,9 +127,12 @@ namespace UIMenu
 
         public void ButtonPressed()
         {
-            // Runs directly, with no wait for the menu to close, and throws when no callback was
-            // given.
-            callback();
+            // Runs directly, with no wait for the menu to close, and does nothing when no callback
+            // was given.
+            if(callback != null)
+            {
+                callback();
+            }
         }
         public override void Dealloc()
         {
