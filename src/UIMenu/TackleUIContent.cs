@@ -72,6 +72,7 @@ namespace UIMenu
                 hitSprite.color = Color.red;
             }
             timeCounter = 0;
+            enabled = true;
         }
 
         public void HideUI()
