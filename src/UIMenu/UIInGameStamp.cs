@@ -84,11 +84,11 @@ namespace UIMenu
 
         private void SetupColor()
         {
-            // A record sets gold, but it is used only if an external colour was requested;
-            // otherwise a random preset is still picked.
+            // A record uses gold for this stamp.
             if (isRecord)
             {
                 externalColor = StaticConf.Game.UIColorPreset.stampGoldColor;
+                useExternalColor = true;
             }
             if (useExternalColor)
             {
@@ -124,9 +124,8 @@ namespace UIMenu
 
         protected override void InternalReset()
         {
-            // Sets the world position from a value captured as a local position; the two differ
-            // when the parent is transformed.
-            transform.position = initPos;
+            // Restores the local position captured at initialization.
+            transform.localPosition = initPos;
         }
 
         /// <summary>
