@@ -168,6 +168,12 @@ namespace UIMenu
                 stat.sponsorsRelation += iValue;
                 managementDataMgr.MainPlayer.Data.ApplyData(stat);
             }
+            else if (iTeamType == TeamType.Girlfriend)
+            {
+                FootballManagement.PlayerStats stat = managementDataMgr.MainPlayer.Data.Stats;
+                stat.girlfriendRelation += iValue;
+                managementDataMgr.MainPlayer.Data.ApplyData(stat);
+            }
             else
             {
                 switch (iType)
