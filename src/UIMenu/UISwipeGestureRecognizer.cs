@@ -134,7 +134,7 @@ namespace UIMenu
 			swipeGestureInfo.Direction = swipeDirection;
 		}
 		
-		void FixedUpdate ()
+		void Update ()
 		{
 			// Only touch 0 is read. Each step checks Began (reset), then Moved (accumulate), then
 			// Ended (reset).
