@@ -61,7 +61,7 @@ public class UIOptionSelector : MonoBehaviour
 		int totalElementsInRow = grid.maxPerLine > 0 ? grid.maxPerLine : 1;
 		// The integer division runs before the float cast. With 5 children in one line, 5/(2*1) =
 		// 2, so the offset is two cells; 6 children give three.
-		mGridCenterOffset = grid.arrangement == UIGrid.Arrangement.Horizontal ? (float) (objectListSize / (2 * totalElementsInRow)) * grid.cellWidth * Vector3.right : (float) (objectListSize / (2 * totalElementsInRow)) * grid.cellHeight * Vector3.up;
+		mGridCenterOffset = grid.arrangement == UIGrid.Arrangement.Horizontal ? (float) (objectListSize / (2 * totalElementsInRow)) * grid.cellWidth * Vector3.right : (float) (objectListSize / (2 * totalElementsInRow)) * grid.cellHeight * Vector3.down;
 		ReCenter ();
 		enabled = false;
 	}
@@ -124,9 +124,10 @@ public class UIOptionSelector : MonoBehaviour
 	private void OnElementPressed (GameObject nSender)
 	{
 		SetSelectedObject (nSender);
-		Vector3 centerOffset = grid.arrangement == UIGrid.Arrangement.Horizontal ? 
+		Vector3 centerOffset = (grid.transform.childCount % 2 == 0) ? 
+				(grid.arrangement == UIGrid.Arrangement.Horizontal ? 
 				grid.cellWidth * 0.5f * Vector3.right : 
-				grid.cellHeight * 0.5f * Vector3.down;
+				grid.cellHeight * 0.5f * Vector3.down) : Vector3.zero;
 		UpdateDragPanelPos (nSender.transform.localPosition - mGridCenterOffset + centerOffset);
 	}
 
