@@ -51,7 +51,7 @@ public class UIProduct : MonoBehaviour
 
 	public void SetInfo(GameProducts.ProductType iType, string id, string title, string price, string currency, string iTypeStr, int bonus, string spriteIconName, string atlasName, Color iColor, Action<string> iOnClickCallback)
 	{
-        float iprice = float.Parse(price);
+        float iprice = float.Parse(price, System.Globalization.CultureInfo.InvariantCulture);
 		float currentBaseBonus = (float)bonus;
 
 		// Price per unit of bonus for the base pack: base price over 15 for gold, over 100000 for
@@ -113,7 +113,7 @@ public class UIProducts : UIGridFiller
 		products.Clear();
         // The first product's price becomes the static base price for its type; this must happen
         // before any SetInfo call below. An empty array throws here.
-        float price = float.Parse(iProducts[0].Price);
+        float price = float.Parse(iProducts[0].Price, System.Globalization.CultureInfo.InvariantCulture);
         if (iProducts[0].Type == GameProducts.ProductType.Gold)
             UIProduct.BasePriceGold = price;
         else
