@@ -166,24 +166,24 @@ public class UIRearrangeableGrid : UIGrid
 		float depth = lastGO.transform.localPosition.z;
 		
         if (lastElementIndex > 0) {
-            // maxPerLine 0 is treated as 1 so the division and modulo below never divide by zero.
-            int nMaxPerLine = Mathf.Max(maxPerLine, 1);
+            // maxPerLine 0 is no limit: every element stays on the first line, as in the full relayout.
+            int nMaxPerLine = maxPerLine > 0 ? maxPerLine : int.MaxValue;
             int prevIndex = (topDown)? insertIndex - 1 : insertIndex + 1;
 			Vector3 prevElemPosition = sortedList[prevIndex].transform.localPosition;
 			startX = prevElemPosition.x;
 			startY = prevElemPosition.y;
-			deltaY = lastElementIndex/nMaxPerLine - prevIndex/nMaxPerLine;
-			deltaX = lastElementIndex%nMaxPerLine - prevIndex%nMaxPerLine;
+			deltaY = insertIndex/nMaxPerLine - prevIndex/nMaxPerLine;
+			deltaX = insertIndex%nMaxPerLine - prevIndex%nMaxPerLine;
 		}
 
         if (topDown) {
             lastGO.transform.localPosition = (arrangement == Arrangement.Horizontal) ?
-                new Vector3(startX + cellWidth * deltaY, startY - cellHeight * deltaX, depth) :
-                new Vector3(startX + cellWidth * deltaX, startY - cellHeight * deltaY, depth);
+                new Vector3(startX + cellWidth * deltaX, startY - cellHeight * deltaY, depth) :
+                new Vector3(startX + cellWidth * deltaY, startY - cellHeight * deltaX, depth);
         } else {
             lastGO.transform.localPosition = (arrangement == Arrangement.Horizontal) ?
-                new Vector3(startX - cellWidth * deltaY, startY + cellHeight * deltaX, depth) :
-                new Vector3(startX - cellWidth * deltaX, startY + cellHeight * deltaY, depth);
+                new Vector3(startX - cellWidth * deltaX, startY + cellHeight * deltaY, depth) :
+                new Vector3(startX - cellWidth * deltaY, startY + cellHeight * deltaX, depth);
         }
 	}
 
