@@ -36,7 +36,7 @@ namespace Utils
             
             ScriptableObject result = Resources.Load<ScriptableObject> (dbKey);
             
-            if (schemaLevel >= 0 && result == null) {
+            if (schemaLevel > 0 && result == null) {
                 result = LoadInfo(schemaTag, 0);
             }
 
