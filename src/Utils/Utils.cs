@@ -248,12 +248,11 @@ namespace Utils
         public static int RangeWithExclusion(int min, int max, List<int> exludeCollection)
         {
             HashSet<int> exclude = new HashSet<int>(exludeCollection);
-            // Enumerable.Range takes a start and a count, so this covers min through min + max -
-            // 1.
-            IEnumerable<int> range = Enumerable.Range(min, max).Where(i => !exclude.Contains(i));
+            // Enumerable.Range takes a start and a count, so this covers min through max - 1.
+            IEnumerable<int> range = Enumerable.Range(min, max - min).Where(i => !exclude.Contains(i));
 
             System.Random rnd = new System.Random();
-            int index = rnd.Next(min, max - exclude.Count);
+            int index = rnd.Next(0, range.Count());
 
             if (range.Count() > 0)
             {
@@ -268,10 +267,10 @@ namespace Utils
             HashSet<int> exclude = new HashSet<int>();
             exclude.Add(exludeValue);
 
-            IEnumerable<int> range = Enumerable.Range(min, max).Where(i => !exclude.Contains(i));
+            IEnumerable<int> range = Enumerable.Range(min, max - min).Where(i => !exclude.Contains(i));
 
             System.Random rnd = new System.Random();
-            int index = rnd.Next(min, max - exclude.Count);
+            int index = rnd.Next(0, range.Count());
 
             if (range.Count() > 0)
             {
