@@ -43,7 +43,18 @@ public class WaitForInputCommand : BaseCommand
 
         protected override void Interrupt_pv()
         {
+            ReleaseTouchDetector();
             base.Interrupt_pv();
+        }
+
+        /// <summary>
+        /// Turns the detector off and detaches this command's callback.
+        /// </summary>
+        private void ReleaseTouchDetector()
+        {
+            if (touchDetector == null) return;
+            touchDetector.enabled = false;
+            touchDetector.TouchCallBack = null;
         }
 
         /// <summary>
@@ -51,8 +62,8 @@ public class WaitForInputCommand : BaseCommand
         /// </summary>
         public override void Reset()
         {
-            // This clears only the reference. The detector's callback and enabled state are left
-            // as they are.
+            // The detector is turned off and its callback cleared before the reference is dropped.
+            ReleaseTouchDetector();
             touchDetector = null;
         }
 }
