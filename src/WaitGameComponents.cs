@@ -168,19 +168,19 @@ public static class WaitGameComponents
         CheckWaitComponents();
     }
     /// <summary>
-    /// The accessors do not call CheckWaitComponents, so adding a handler after Reset throws until
-    /// another static method recreates the instance.
+    /// The accessors call CheckWaitComponents, so adding a handler after Reset recreates the
+    /// instance.
     /// </summary>
     public static event Action OnWaitBegin
     {
-        add { waitComponents.OnWaitBegin += value; }
-        remove { waitComponents.OnWaitBegin -= value; }
+        add { CheckWaitComponents(); waitComponents.OnWaitBegin += value; }
+        remove { CheckWaitComponents(); waitComponents.OnWaitBegin -= value; }
     }
 
     public static event Action OnWaitEnd
     {
-        add { waitComponents.OnWaitEnd += value; }
-        remove { waitComponents.OnWaitEnd -= value; }
+        add { CheckWaitComponents(); waitComponents.OnWaitEnd += value; }
+        remove { CheckWaitComponents(); waitComponents.OnWaitEnd -= value; }
     }
 
     private static void CheckWaitComponents()
