@@ -237,6 +237,9 @@ public class iCloudObject : MonoBehaviour {
 		for(int i = 0; i < currentData.iCloudFilename.Count; i++) {
 			iCloudWrapper.Instance.DownloadFile(currentData.iCloudFilename[i], currentData.fileNameAndPath[i]);
 		}
+		if (currentData.iCloudFilename.Count == 0 && LoadFromCloudCompleted != null) {
+			LoadFromCloudCompleted(true);
+		}
 	}
 	
 	#endregion
