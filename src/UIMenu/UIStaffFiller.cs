@@ -236,11 +236,11 @@ namespace UIMenu
         }
 
         /// <summary>
-        /// The text key is built from the next level number, so level 2 looks up "Level 3".
+        /// The label shows the next level number, so level 2 shows "Level 3".
         /// </summary>
         private string GetUnlockedLabel(int currentLevelItem, int maxLevel)
         {
-            return (currentLevelItem < maxLevel - 1) ? LanguageLabelManager.Instance().GetText("Level " + (currentLevelItem + 1)) : "MAX";
+            return (currentLevelItem < maxLevel - 1) ? LanguageLabelManager.Instance().GetText("Level") + " " + (currentLevelItem + 1) : "MAX";
         }
 
         private string GetLockedByLevelLabel(int unlockLevel)
