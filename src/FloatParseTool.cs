@@ -18,7 +18,7 @@ public static class FloatParseTool
 		// concatenated into one string; null means nothing matched.
 		for (Match match = Regex.Match(iStr, iRegex); match.Success; match = match.NextMatch()) {
 			float value;
-			if (float.TryParse (match.Value, out value)) {
+			if (float.TryParse (match.Value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value)) {
 			
 				outStr += match.Value.Trim ();
 			}

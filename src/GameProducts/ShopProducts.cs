@@ -37,7 +37,7 @@ namespace GameProducts
 
     public Product[] GetProductsOf(ProductType type) {
       Product[] arr = products.FindAll(obj => obj.Type == type).ToArray();
-      Array.Sort(arr, (a, b) => float.Parse(a.Price).CompareTo(float.Parse(b.Price)));
+      Array.Sort(arr, (a, b) => float.Parse(a.Price, System.Globalization.CultureInfo.InvariantCulture).CompareTo(float.Parse(b.Price, System.Globalization.CultureInfo.InvariantCulture)));
       return arr;
     }
   }
