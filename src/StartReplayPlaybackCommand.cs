@@ -215,6 +215,12 @@ public class StartReplayPlaybackCommand : BaseCommand
 	
 	protected override void Interrupt_pv()
 	{
+		if (replayParam.replayMode != ReplayParam.ReplayMode.Disabled)
+		{
+			TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
+			touchDetector.enabled = false;
+			touchDetector.TouchCallBack = null;
+		}
 		base.Interrupt_pv();
 	}
 	
