@@ -156,6 +156,7 @@ namespace UIMenu
 		
 		public void OkPressed()
 		{			
+			UIController.Menu.OnMenuFinished -= RaiseCallback;
 			UIController.Menu.OnMenuFinished += RaiseCallback;
 			
 			buttonType = BasePopupEvent.BUTTON_TYPE.BUTTON_TYPE_OK;

@@ -170,6 +170,7 @@ namespace UIMenu
 		protected virtual void NoPressedAction()
 		{
 			// continue execution
+            UIController.Menu.OnMenuFinished -= RaiseCallback;
             UIController.Menu.OnMenuFinished += RaiseCallback;
 				
             buttonType = PopupMessageOk.BUTTON_TYPE.BUTTON_TYPE_NO;
@@ -181,6 +182,7 @@ namespace UIMenu
 		protected virtual void YesPressedAction()
 		{				
 			// Continuar la ejecución de la app normalmente!
+            UIController.Menu.OnMenuFinished -= RaiseCallback;
             UIController.Menu.OnMenuFinished += RaiseCallback;
                 
             buttonType = PopupMessageOk.BUTTON_TYPE.BUTTON_TYPE_YES;

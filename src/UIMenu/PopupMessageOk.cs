@@ -214,6 +214,7 @@ namespace UIMenu
 		protected virtual void OkPressedAction()
 		{
 			//SET ACTION ON THE RESPONSE
+			UIController.Menu.OnMenuFinished -= RaiseCallback;
 			UIController.Menu.OnMenuFinished += RaiseCallback;
 			
 			this.buttonType = BUTTON_TYPE.BUTTON_TYPE_OK;
