@@ -189,6 +189,30 @@ public class MenusTests
 		}
 	}
 
+	// On a device whose locale writes decimals with a comma (and groups digits with a space), the shop lists
+	// the products at the store's prices all the same: the game keeps them dotted.
+	[Fact]
+	public void ShopPageListsTheProductsUnderACommaLocale()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = " ";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		ResetShop();
+		try
+		{
+			UIProduct[] gold = OpenShop().transform.Find("goldGrid").GetComponentsInChildren<UIProduct>();
+			Assert.Equal(6, gold.Length);
+			Assert.Equal("€: 1.79", Widget<UILabel>(gold[0], "priceLabel").text);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+			ResetShop();
+		}
+	}
+
 	// Buying a product on the shop page asks the store, which answers unpaid: the connecting popup gives way
 	// to the failed purchase message, and the career's gold stays as it was.
 	[Fact]
@@ -215,6 +239,49 @@ public class MenusTests
 		{
 			ResetShop();
 		}
+	}
+
+	// The connecting popup of a purchase is shown with no callback: its Back button does nothing and throws nothing, and
+	// the store's answer still comes.
+	[Fact]
+	public void ShopPageConnectingPopupsButtonWithoutCallbackDoesNothing()
+	{
+		FootballManagement.ManagementGameInitializer.NewGame(0);
+		ResetShop();
+		try
+		{
+			PageSelectionIAPContent page = OpenShop();
+			Host.Frame();
+			page.transform.Find("goldGrid").GetComponentsInChildren<UIProduct>()[5].OnClickButton();
+			PopupMessage connecting = UIController.Menu.GetPopupContent<PopupMessage>("PopupContent".GetHashCode());
+			Assert.True(connecting.IsActive);
+			connecting.ButtonPressed();
+			Assert.True(Host.RunUntil(() => UIController.Menu.GetPopupContent<PopupMessageOk>("PopupContentOk".GetHashCode()).IsActive, 10));
+		}
+		finally
+		{
+			ResetShop();
+		}
+	}
+
+	// The countdown (InGameTimerContent, as the control training shows it) reaches zero and calls its end callback,
+	// which ends the training's command, once; the content stays shown while the menu hides it.
+	[Fact]
+	public void CountdownCallsItsEndOnce()
+	{
+		Host.Reset();
+		var content = new GameObject("InGameTimerContent");
+		InGameTimerContent timer = content.AddComponent<InGameTimerContent>();
+		Set(timer, "timerLabel", new GameObject("timerLabel").AddComponent<UILabel>());
+		Set(timer, "pulseAnimation", content.AddComponent<Animation>());
+		int ends = 0;
+		timer.endCallBack = () => ends++;
+		timer.TimeVal = 0.5f;
+
+		Assert.True(Host.RunUntil(() => ends > 0, 100));
+		for (int i = 0; i < 10; i++)
+			Host.Frame();
+		Assert.Equal(1, ends);
 	}
 
 	// The store and its purchase manager are one per process: each shop test starts (and leaves) them as new.

@@ -191,6 +191,31 @@ show
 		Assert.Matches(@"elemPrefab#2/sliderValue/slider: 0\.7\n.*\n.*sponsorRelationGrid/grid/elemPrefab/sliderValue/slider: 0\.45\n", log);
 	}
 
+	// A gauge left to sweep past its end is scored at its end value, out of the win band: the popup tells the loss, a
+	// tap after it throws nothing, and the team's bar goes down by the popup's rewardValue.
+	[Fact]
+	public void RelationGaugeLeftToSweepIsScoredAtItsEnd()
+	{
+		string log = PlayCareerAfterTheIntro(@"
+press MainMenuContent OnButtonContinuePressed
+press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 1
+press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
+answer 0
+press PageRelationContent/teamRelationGrid/grid/elemPrefab#2 OnBtPressed
+frames 15
+press IncreaseRelationPopUp ButtonGamePressed
+frames 40
+press IncreaseRelationPopUp ButtonGamePressed
+frames 5
+show
+frames 120
+show
+");
+		Assert.Contains("slider[1]: [0.25;0.75] - 1\n", log);
+		Assert.Contains("resultLabel: LoseKey", log);
+		Assert.Contains("elemPrefab#2/sliderValue/slider: 0.3\n", log);
+	}
+
 	static float Value(System.Text.RegularExpressions.Match number)
 	{
 		return float.Parse(number.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
