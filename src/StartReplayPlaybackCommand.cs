@@ -193,6 +193,9 @@ public class StartReplayPlaybackCommand : BaseCommand
 
 		if (loopReq)
 		{
+			TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
+			touchDetector.enabled = false;
+			touchDetector.TouchCallBack = null;
 			OnPlayFinished();
 
 		}
@@ -212,6 +215,12 @@ public class StartReplayPlaybackCommand : BaseCommand
 	
 	protected override void Interrupt_pv()
 	{
+		if (replayParam.replayMode != ReplayParam.ReplayMode.Disabled)
+		{
+			TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
+			touchDetector.enabled = false;
+			touchDetector.TouchCallBack = null;
+		}
 		base.Interrupt_pv();
 	}
 	

@@ -135,9 +135,8 @@ namespace UIMenu
 
 		void IndicatorPressed()
 		{
-            // pageIdx is already one past the shown page here, so the Ok branch is taken one page
-            // earlier than NextPage's own last-page test.
-            if (pageIdx < eventInfo.Customization.PageCount - 1)
+            // pageIdx is already one past the shown page here, so the shown page is pageIdx - 1.
+            if (pageIdx - 1 < eventInfo.Customization.PageCount - 1)
             {
                 NextPressed();
             }
@@ -157,6 +156,7 @@ namespace UIMenu
 		
 		public void OkPressed()
 		{			
+			UIController.Menu.OnMenuFinished -= RaiseCallback;
 			UIController.Menu.OnMenuFinished += RaiseCallback;
 			
 			buttonType = BasePopupEvent.BUTTON_TYPE.BUTTON_TYPE_OK;
