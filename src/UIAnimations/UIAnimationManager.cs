@@ -666,18 +666,12 @@ namespace UIAnimations
         {
             foreach (AnimationInfo anim in this.animationsInfo)
             {
-                var finishedCallback = anim.animations.animationFinishedCallback;
-                anim.animations.animationFinishedCallback = null;
-                anim.animations.SkipAnimation();
-                anim.animations.animationFinishedCallback = finishedCallback;
+                SkipWithoutReport(anim.animations);
             }
 
             foreach (UIManagerInfo man in this.syncManagers)
             {
-                var finishedCallback = man.manager.animationFinishedCallback;
-                man.manager.animationFinishedCallback = null;
-                man.manager.SkipAnimation();
-                man.manager.animationFinishedCallback = finishedCallback;
+                SkipWithoutReport(man.manager);
             }
 
             if (this.collider != null)
@@ -687,6 +681,18 @@ namespace UIAnimations
 
             this.EnableColliders();
             this.OnFinishedAllAnimations();
+        }
+
+        /// <summary>
+        /// Skips a child with its finish callback held back, so the child does not move this
+        /// manager on in the middle of its own skip.
+        /// </summary>
+        private static void SkipWithoutReport(UIGroupAnimation animation)
+        {
+            var finishedCallback = animation.animationFinishedCallback;
+            animation.animationFinishedCallback = null;
+            animation.SkipAnimation();
+            animation.animationFinishedCallback = finishedCallback;
         }
 
         /// <summary>
