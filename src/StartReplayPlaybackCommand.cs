@@ -173,9 +173,7 @@ public class StartReplayPlaybackCommand : BaseCommand
 	{
 		if (performingTransition == false)
 		{
-            TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
-			touchDetector.enabled = false;
-			touchDetector.TouchCallBack = null;
+            ReleaseTouchDetector();
             
 			DisableAutoPlayback();
 
@@ -184,6 +182,16 @@ public class StartReplayPlaybackCommand : BaseCommand
 		}
 	}
 	
+	/// <summary>
+	/// Turns the shared touch detector off and detaches this command's callback.
+	/// </summary>
+	private void ReleaseTouchDetector()
+	{
+		TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
+		touchDetector.enabled = false;
+		touchDetector.TouchCallBack = null;
+	}
+
 	private void OnPlayAutoStop()
 	{
 
@@ -193,9 +201,7 @@ public class StartReplayPlaybackCommand : BaseCommand
 
 		if (loopReq)
 		{
-			TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
-			touchDetector.enabled = false;
-			touchDetector.TouchCallBack = null;
+			ReleaseTouchDetector();
 			OnPlayFinished();
 
 		}
@@ -217,9 +223,7 @@ public class StartReplayPlaybackCommand : BaseCommand
 	{
 		if (replayParam.replayMode != ReplayParam.ReplayMode.Disabled)
 		{
-			TouchDetector touchDetector = GameplayComponents.Instance.GetObjectComponent<TouchDetector>(StaticConf.GameComponentsID.TouchDetector);
-			touchDetector.enabled = false;
-			touchDetector.TouchCallBack = null;
+			ReleaseTouchDetector();
 		}
 		base.Interrupt_pv();
 	}
