@@ -223,11 +223,7 @@ public class MenusTests
 		ResetShop();
 		try
 		{
-			PageSelectionIAPContent page = OpenShop();
-			Host.Frame();
-			page.transform.Find("goldGrid").GetComponentsInChildren<UIProduct>()[5].OnClickButton();
-			PopupMessage connecting = UIController.Menu.GetPopupContent<PopupMessage>("PopupContent".GetHashCode());
-			Assert.True(connecting.IsActive);
+			PopupMessage connecting = StartAGoldPurchase();
 			PopupMessageOk failed = UIController.Menu.GetPopupContent<PopupMessageOk>("PopupContentOk".GetHashCode());
 			Assert.True(Host.RunUntil(() => failed.IsActive, 10));
 
@@ -250,11 +246,7 @@ public class MenusTests
 		ResetShop();
 		try
 		{
-			PageSelectionIAPContent page = OpenShop();
-			Host.Frame();
-			page.transform.Find("goldGrid").GetComponentsInChildren<UIProduct>()[5].OnClickButton();
-			PopupMessage connecting = UIController.Menu.GetPopupContent<PopupMessage>("PopupContent".GetHashCode());
-			Assert.True(connecting.IsActive);
+			PopupMessage connecting = StartAGoldPurchase();
 			connecting.ButtonPressed();
 			Assert.True(Host.RunUntil(() => UIController.Menu.GetPopupContent<PopupMessageOk>("PopupContentOk".GetHashCode()).IsActive, 10));
 		}
@@ -312,6 +304,17 @@ public class MenusTests
 		Assert.True(page.transform.Find("waitPanel").gameObject.activeSelf);
 		Assert.True(Host.RunUntil(() => selection.activeSelf, 10));
 		return page;
+	}
+
+	// A purchase of the shop page's dearest gold product: the connecting popup that it shows while the store answers.
+	static PopupMessage StartAGoldPurchase()
+	{
+		PageSelectionIAPContent page = OpenShop();
+		Host.Frame();
+		page.transform.Find("goldGrid").GetComponentsInChildren<UIProduct>()[5].OnClickButton();
+		PopupMessage connecting = UIController.Menu.GetPopupContent<PopupMessage>("PopupContent".GetHashCode());
+		Assert.True(connecting.IsActive);
+		return connecting;
 	}
 
 	// The statistics page of a new career shows the main player's five skills (with equipment), as text and on

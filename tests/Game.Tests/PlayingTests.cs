@@ -156,13 +156,9 @@ show
 		Assert.Equal(Value(coach[0]) + Utils.Training.coachIncrease / 100f, Value(coach[1]), 3);
 	}
 
-	// The relations page's team and sponsor rows open the three gauges' popup: each tap stops the sweeping gauge (one
-	// a second); all three in their win range raise the team's relation by the popup's rewardValue (20 of 100), the
-	// sponsor's second gauge stopped late lowers the sponsor's by as much; the popup hides and each bar moves once.
-	[Fact]
-	public void RelationGaugesWonRaiseAndLostLowerTheBar()
-	{
-		string log = PlayCareerAfterTheIntro(@"
+	// The relations page from the career menu, its team row's three gauges' popup opened and the first gauge stopped in
+	// its win range.
+	const string TeamGaugesFirstStopped = @"
 press MainMenuContent OnButtonContinuePressed
 press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 1
 press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
@@ -170,7 +166,15 @@ answer 0
 press PageRelationContent/teamRelationGrid/grid/elemPrefab#2 OnBtPressed
 frames 15
 press IncreaseRelationPopUp ButtonGamePressed
-frames 15
+";
+
+	// The relations page's team and sponsor rows open the three gauges' popup: each tap stops the sweeping gauge (one
+	// a second); all three in their win range raise the team's relation by the popup's rewardValue (20 of 100), the
+	// sponsor's second gauge stopped late lowers the sponsor's by as much; the popup hides and each bar moves once.
+	[Fact]
+	public void RelationGaugesWonRaiseAndLostLowerTheBar()
+	{
+		string log = PlayCareerAfterTheIntro(TeamGaugesFirstStopped + @"frames 15
 press IncreaseRelationPopUp ButtonGamePressed
 frames 15
 press IncreaseRelationPopUp ButtonGamePressed
@@ -196,15 +200,7 @@ show
 	[Fact]
 	public void RelationGaugeLeftToSweepIsScoredAtItsEnd()
 	{
-		string log = PlayCareerAfterTheIntro(@"
-press MainMenuContent OnButtonContinuePressed
-press NavBarContentHome/navBar PagePreviewPressed NavBarContentHome/navBar/mScrollview/Page 1
-press PageStatusMenuContent/PageRelationContentButton OnButtonPressed
-answer 0
-press PageRelationContent/teamRelationGrid/grid/elemPrefab#2 OnBtPressed
-frames 15
-press IncreaseRelationPopUp ButtonGamePressed
-frames 40
+		string log = PlayCareerAfterTheIntro(TeamGaugesFirstStopped + @"frames 40
 press IncreaseRelationPopUp ButtonGamePressed
 frames 5
 show
