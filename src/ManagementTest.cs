@@ -316,7 +316,7 @@ public class ManagementTest : MonoBehaviour {
                     signedContract.Data.assistMoney + 1,
                     signedContract.Data.manOfTheMatchMoney + 1);
                 PlayersContractsHandler.SignTeamContract(contractNegotiation);
-                Debug.Log("Player '" + contractNegotiation.Player.Data.Name + contractNegotiation.Player.Data.Surname + "' signed a contract with team '" + ((Team)contractNegotiation.Contractor).Data.Name + "'");
+                Debug.Log("Player '" + contractNegotiation.Player.Data.Name + contractNegotiation.Player.Data.Surname + "' signed a contract with team '" + contractNegotiation.Contractor.Data.Name + "'");
             }
         }
 

@@ -162,7 +162,7 @@ public class PlayerManager
         {
             // The contractor of a signed or repositioned contract is assumed to be a Team; any
             // other contractor type makes this cast throw.
-            FootballManagement.Team team = (FootballManagement.Team)contract.Contractor;
+            FootballManagement.Team team = contract.Contractor;
             
             // Only equips automatically when the team's pool matches the current one, so signing
             // with another club does not redress the player mid-context.

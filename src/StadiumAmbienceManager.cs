@@ -110,7 +110,7 @@ public class StadiumAmbienceManager {
         ManagementDataManager managementDataManager = ManagementDataManager.GetInstance();
         // Assumes the first contract's contractor is a Team; the cast throws otherwise, and so
         // does an empty contract list.
-        Team mainTeam = (Team)managementDataManager.MainPlayer.Contracts[0].Contractor;
+        Team mainTeam = managementDataManager.MainPlayer.Contracts[0].Contractor;
         float relationFromMainPlayer = managementDataManager.MainPlayer.GetTeamContract(mainTeam).Data.auxiliaryRelation2;
 
         if(clipsSet.CrowdSet != null) {

@@ -183,7 +183,7 @@ public class UIContract : MonoBehaviour
     /// </summary>
     public void SetContractLabeled(PlayerContract contract, PlayerContract playerContract)
     {
-        Team team = contract.Contractor as Team;
+        Team team = contract.Contractor;
         SetHeaderContract(team);
         // Street teams never allow negotiation.
         bool canNegotiate = team.Data.Type != TeamType.Street;

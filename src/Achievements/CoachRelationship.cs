@@ -50,7 +50,7 @@ namespace Achievements
                 {
                     // The contractor is cast to Team without a type check, so every contractor
                     // reaching this line must be a Team.
-                    var t = (Team)arg2.Contractor;
+                    var t = arg2.Contractor;
                     if (t.Data.MacroType == TeamMacroType.Club)
                     {
                         if (arg2.Data.relation >= 100)

@@ -58,7 +58,7 @@ namespace Achievements
 				{
 					// The contractor is cast with as, and the result is used without a null test.
 					// The contractor is expected to be a Team.
-					FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;
+					FootballManagement.Team club = arg2.Contractor;
 					// Only teams whose macro type is Club count; any other team type is skipped.
 					if(club.Data.MacroType == FootballManagement.TeamMacroType.Club)
 					{

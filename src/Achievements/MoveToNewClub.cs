@@ -56,7 +56,7 @@ namespace Achievements
 			if(arg1 == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
 			{
 				// The contractor is expected to be a Team, since the cast result is used directly.
-				FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;
+				FootballManagement.Team club = arg2.Contractor;
 				// Only teams of type Club unlock; other team types never do.
 				if(club.Data.Type == FootballManagement.TeamType.Club)
 				{

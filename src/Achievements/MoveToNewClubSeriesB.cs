@@ -55,7 +55,7 @@ namespace Achievements
 			// Both a contract added already signed and a signing are checked.
 			if(arg1 == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
 			{
-				FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;
+				FootballManagement.Team club = arg2.Contractor;
 				// The league level of the new club is read at signing time. Level 1 is excluded,
 				// so a club at level 2 or deeper unlocks.
 				if(club.Data.Type == FootballManagement.TeamType.Club && club.CurrentLeague.Level > 1)

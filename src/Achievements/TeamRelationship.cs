@@ -55,7 +55,7 @@ namespace Achievements
                 if (arg2.Data.phase == ContractPhase.Signed)
                 {
                     // The cast assumes the contractor is a Team and throws if it is not.
-                    Team team = (Team)arg2.Contractor;
+                    Team team = arg2.Contractor;
                     // Only club teams qualify, so other team macro types are skipped.
                     if (team.Data.MacroType == TeamMacroType.Club)
                     {

@@ -412,15 +412,15 @@ namespace FootballManagement {
 			// CancelledByContractor make sure the contractor's teams are loaded and the team list
 			// is rebuilt. The contractor is cast to Team, so it must be a Team.
 			if (type == PlayerData.ContractChangeType.Signed || type == PlayerData.ContractChangeType.NewAutoSigned || type == PlayerData.ContractChangeType.CancelledByContractor) {
-				Team team = (Team) contract.Contractor;
+				Team team = contract.Contractor;
 				LoadTeamsForTeam(team);
 				
 				RefreshTeamsWhosePlayersAreNeeded();
 			}
 			if (type == PlayerData.ContractChangeType.NewAutoSigned || type == PlayerData.ContractChangeType.Signed) {
-				Team team = (Team) contract.Contractor;
+				Team team = contract.Contractor;
 				if (contract.Player.Data.Type == PlayerType.Main) {
-					Team club = (Team) contract.Contractor;
+					Team club = contract.Contractor;
 					if (club.Data.MacroType == TeamMacroType.Club) {
 						// The league-change subscription is moved to the main player's new club
 						// only when it really differs by HashCode. This avoids a double

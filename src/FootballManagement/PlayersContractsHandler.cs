@@ -109,7 +109,7 @@ namespace FootballManagement
             // see two signed club contracts.
             contract.SetPhase(ContractPhase.Signed, PlayerData.SetContractPhaseEventMode.WaitForOtherContractRemove);
 
-            Team team = (Team)contract.Contractor;
+            Team team = contract.Contractor;
 
             // Only club-like teams replace the current club contract and cancel other team
             // negotiations; other team types keep them.
@@ -698,8 +698,8 @@ namespace FootballManagement
         }
         public static int PlayerTeamContractMatchMoney(int playerLevel, int teamPrestige, float teamWealth)
         {
-            float equipRal = (float)teamPrestige;
-            float trainingRal = (float)playerLevel;
+            float equipRal = teamPrestige;
+            float trainingRal = playerLevel;
             float salaryLowBoundary = (float)(trainingRal * trainingRal * 5f * teamWealth);
             float salaryHighBoundary = salaryLowBoundary * 6f;
             // Salary runs linearly from the low boundary at prestige 0 to six times it at prestige

@@ -42,7 +42,7 @@ namespace LifeEvents
             {
                 // The contractor is cast to Team and its Data is read right away, so the
                 // contractor must be a Team.
-                var team = (contract.Contractor as Team);
+                var team = contract.Contractor;
 
                 if (team.Data.MacroType == TeamMacroType.National)
                 {

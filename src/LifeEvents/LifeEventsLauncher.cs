@@ -145,7 +145,7 @@ namespace LifeEvents
             // if Contractor is not a Team.
             if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.ExpiredDueToOtherSigned)
             {
-                var team = (Team)contract.Contractor;
+                var team = contract.Contractor;
                 if (team.Data.Type == TeamType.Club)
                 {
                     LifeEventsCache.UnsetKey(StaticConf.LifeEvents.CacheKeys.Gambling.AllKeys);

@@ -38,7 +38,7 @@ namespace LifeEvents
 			if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.NewAutoSigned)
 			{
 				// The cast assumes the contractor is a Team; another contractor type throws here.
-				Team team = (Team)contract.Contractor;
+				Team team = contract.Contractor;
 				if (team.Data.Type == TeamType.Club && team.InitialLeague.Level == 1)
 				{
 					// Begins the event directly; SetRequirements still limits when it is shown.

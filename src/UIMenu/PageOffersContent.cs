@@ -231,7 +231,7 @@ namespace UIMenu
 			GameObject[] elems                               = new  GameObject[contracts.Count];
 			teamsGrid.Grid.ActivateAllBut ();
 			for(int contractIter=0; contractIter<contracts.Count; contractIter++) {
-				Team 			  team        	 			 = contracts[contractIter].Contractor as Team;
+				Team 			  team        	 			 = contracts[contractIter].Contractor;
 				int 			  idLeague    	 			 = team.CurrentLeagueId;
 				CompetitionData   competitionData 			 = ManagementDataManager.GetInstance().GetCompetitionByIdLatestVersion(idLeague);
 				Country 		  countryData				 = ManagementDataManager.GetInstance().GetCountryById(competitionData.CountryId);
@@ -319,7 +319,7 @@ namespace UIMenu
 		}
 		
 		string[] CreateMessage() {
-			Team team = SelectedContract.Contractor as Team;
+			Team team = SelectedContract.Contractor;
 			result[0] = LanguageLabelManager.Instance().GetText("ContractWithKey").Replace("<TeamTag>", team.Data.Name);
 			result[1] = LanguageLabelManager.Instance().GetText("NowGainKey").Replace("<GainValueTag>", SelectedContract.Data.matchMoney.ToString());
 			return result;
@@ -350,7 +350,7 @@ namespace UIMenu
 			
 			
 			UIController.Menu.RemovePopup("PopupContent".GetHashCode());
-			Team team = SelectedContract.Contractor as Team;
+			Team team = SelectedContract.Contractor;
 			SetOffersPanel (false);
 			UIController.Menu.ShowPopup("PopupContentChooseWithIconMenu".GetHashCode(), new PopupMessageChooseWithIconParam{message = LanguageLabelManager.Instance ().GetText ("ShareContractsMessageKey").Replace ("<TeamTag>", team.Data.Name), yesLabel = LanguageLabelManager.Instance ().GetText ("ShareKey"), callBackYes = ShareButton, callBackNo = ToYourContractPage, noEnabled = true, yesEnabled = true});
 
@@ -525,7 +525,7 @@ namespace UIMenu
 		public void OnTeamVauleChange () {
 
 			offers.SetContractLabeled (SelectedContract, ManagementDataManager.GetInstance().MainPlayer.SignedClubContract);
-			Team  team  = SelectedContract.Contractor as Team;
+			Team  team  = SelectedContract.Contractor;
 			// Negotiation is allowed only in the Negotiation phase, and never for a club whose
 			// current league is level 2; national teams can always negotiate.
 			offers.SetNegotiateButtonActive (SelectedContract.Data.phase == ContractPhase.Negotiation && (

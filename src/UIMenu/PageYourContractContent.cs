@@ -63,7 +63,7 @@ namespace UIMenu
             buttonNegotiate.isEnabled = yourContract.Data.renegotiable;
             offers.SetContractLabeled(yourContract, yourContract);
             // Assumes the contractor is a Team. Any other type gives a null club here.
-            var club = yourContract.Contractor as Team;
+            var club = yourContract.Contractor;
             var div = club.CurrentLeague.FullName;
             var country = ManagementDataManager.GetInstance().GetCountryById(club.CurrentLeague.CountryId).Data.Name;
             labelDivision.text = country + " - " + div;

@@ -134,7 +134,7 @@ namespace UIMenu
                     chaceValues[2] = playerContract.Data.goalMoney;
                     chaceValues[3] = playerContract.Data.assistMoney;
 
-                    titleLabelTeamName.text = ((Team)contract.Contractor).Data.Name;
+                    titleLabelTeamName.text = contract.Contractor.Data.Name;
                 }
             }
         }
