@@ -22,7 +22,7 @@ public class SceneEffects : ScriptableObject
 	
 	public static SceneEffects Create()
 	{
-		return ScriptableObject.CreateInstance<SceneEffects>() as SceneEffects;
+		return ScriptableObject.CreateInstance<SceneEffects>();
 	}	
 	
 	public EffectsContainer Container

@@ -130,11 +130,11 @@ public class UIGridFiller : MonoBehaviour
 	{ get { return activated[i]; } }
 
 	public GameObject this[string name]
-	{ get { return activated.Find(elem => elem.name == name) as GameObject; } }
+	{ get { return activated.Find(elem => elem.name == name); } }
 
 	public GameObject GetGameObject(string iName)
 	{
-		return elemsGameObject.Find(elem => elem.name == iName) as GameObject;
+		return elemsGameObject.Find(elem => elem.name == iName);
 	}
 
 	public bool Contains(string iName)

@@ -48,7 +48,7 @@ public class baketest : MonoBehaviour
 		if ( GUI.Button(new Rect(0, 0, 100, 100), "SHIRT") ) 
 		{
 			// The setting id must match a configured BakingSetting and a registered handler.
-			ShirtBakeParams bakeParam = new ShirtBakeParams("teammates_shirt" ) as ShirtBakeParams;
+			ShirtBakeParams bakeParam = new ShirtBakeParams("teammates_shirt" );
 			
 			bakeParam.mask = SoccerBaker.Instance.GetMaskTexture(shirtMaskIndex);
 			bakeParam.color0 = shirtColor1;
@@ -60,7 +60,7 @@ public class baketest : MonoBehaviour
 
 		if ( GUI.Button(new Rect(100, 0, 100, 100), "SHOES") ) 
 		{
-			ShirtBakeParams bakeParam = new ShirtBakeParams("player_shoes") as ShirtBakeParams;
+			ShirtBakeParams bakeParam = new ShirtBakeParams("player_shoes");
 			
 			bakeParam.mask = SoccerBaker.Instance.GetMaskTexture(shoesMaskIndex);
 			bakeParam.color0 = shoesColor1;

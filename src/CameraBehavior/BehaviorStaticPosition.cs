@@ -49,7 +49,7 @@ namespace CameraBehavior {
 
         public static CameraStaticPosition Create()
         {
-            return ScriptableObject.CreateInstance<CameraStaticPosition>() as CameraStaticPosition;
+            return ScriptableObject.CreateInstance<CameraStaticPosition>();
         }
         protected override void FixedUpdateImplementation()
         {

@@ -65,7 +65,7 @@ namespace CameraBehavior {
 
         public static CameraInterceptQTE Create()
         {
-            return ScriptableObject.CreateInstance<CameraInterceptQTE>() as CameraInterceptQTE;
+            return ScriptableObject.CreateInstance<CameraInterceptQTE>();
         }
         protected override void FixedUpdateImplementation()
         { 

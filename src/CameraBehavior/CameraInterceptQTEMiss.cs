@@ -44,7 +44,7 @@ namespace CameraBehavior {
 
         public static CameraInterceptQTERun Create()
         {
-            return ScriptableObject.CreateInstance<CameraInterceptQTERun>() as CameraInterceptQTERun;
+            return ScriptableObject.CreateInstance<CameraInterceptQTERun>();
         }
         protected override void FixedUpdateImplementation()
         {

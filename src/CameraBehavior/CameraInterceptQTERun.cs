@@ -42,7 +42,7 @@ namespace CameraBehavior {
 
         public static CameraInterceptQTERun Create()
         {
-            return ScriptableObject.CreateInstance<CameraInterceptQTERun>() as CameraInterceptQTERun;
+            return ScriptableObject.CreateInstance<CameraInterceptQTERun>();
         }
         protected override void FixedUpdateImplementation()
         {

@@ -33,7 +33,7 @@ namespace CameraBehavior {
 
         public static CameraStaticPosition Create()
         {
-            return ScriptableObject.CreateInstance<CameraStaticPosition>() as CameraStaticPosition;
+            return ScriptableObject.CreateInstance<CameraStaticPosition>();
         }
         protected override void FixedUpdateImplementation()
         {

@@ -13,7 +13,7 @@ namespace CameraBehavior {
 		System.Random random;
 
 		public static CommentaryCameraBehavior Create(){
-			return ScriptableObject.CreateInstance<CommentaryCameraBehavior>() as CommentaryCameraBehavior;
+			return ScriptableObject.CreateInstance<CommentaryCameraBehavior>();
 		}
 
 		protected override void FixedUpdateImplementation() {

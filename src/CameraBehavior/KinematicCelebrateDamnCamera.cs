@@ -62,7 +62,7 @@ namespace CameraBehavior
   {
     camTargets = iTarList as KinematicCameraInfo.KinematicActionCameraInputTargets;
 
-    target = (camTargets.playerTarget.GetComponent<PlayerConfiguration>() as PlayerConfiguration).centerTarget;
+    target = camTargets.playerTarget.GetComponent<PlayerConfiguration>().centerTarget;
 
     // Wall-clock seconds are used as an angle, so each call places the camera at a different point
     // on a circle of radius ray around the player.

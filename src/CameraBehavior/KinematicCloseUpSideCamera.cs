@@ -82,7 +82,7 @@ namespace CameraBehavior
   {
     camTargets = iTarList as KinematicCameraInfo.KinematicActionCameraInputTargets;
 
-    AnimationQueue animationQueue = camTargets.playerTarget.GetComponent<AnimationQueue>() as AnimationQueue;
+    AnimationQueue animationQueue = camTargets.playerTarget.GetComponent<AnimationQueue>();
     rootBoneActor = animationQueue.rigRoot;
 
     previusJointPositionNoY = rootBoneActor.position;

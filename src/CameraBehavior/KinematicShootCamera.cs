@@ -90,7 +90,7 @@ namespace CameraBehavior
   {
     camTargets = iTarList as KinematicCameraInfo.KinematicActionCameraInputTargets;
 
-    AnimationQueue animationQueue = camTargets.playerTarget.GetComponent<AnimationQueue>() as AnimationQueue;
+    AnimationQueue animationQueue = camTargets.playerTarget.GetComponent<AnimationQueue>();
     rootBoneActor = animationQueue.rigRoot;
     Vector3 ballPos = camTargets.ball.position;
     Vector3 jointPos = rootBoneActor.position;

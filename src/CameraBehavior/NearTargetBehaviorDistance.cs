@@ -87,7 +87,7 @@ namespace CameraBehavior
     target = gameMngrParam.ball;
     startShotForward = gameMngrParam.direction;
     startBallPosition = target.position;
-    player = (gameMngrParam.player.GetComponent<PlayerConfiguration>()as PlayerConfiguration).centerTarget.transform;
+    player = gameMngrParam.player.GetComponent<PlayerConfiguration>().centerTarget.transform;
   }
 
   public override void DataFromLoad(Dictionary<string, object> obj)

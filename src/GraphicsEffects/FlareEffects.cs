@@ -37,7 +37,7 @@ namespace GraphicsEffects
 		
 		public static new Effect Create()
 		{
-			return ScriptableObject.CreateInstance<FlareEffects>() as Effect;
+			return ScriptableObject.CreateInstance<FlareEffects>();
 		}
 		
 		#endregion

@@ -35,7 +35,7 @@ namespace GraphicsEffects
 		
 		public static new Effect Create()
 		{
-			return ScriptableObject.CreateInstance<FogEffects>() as Effect;
+			return ScriptableObject.CreateInstance<FogEffects>();
 		}
 		
 		#endregion

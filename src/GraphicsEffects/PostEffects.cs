@@ -37,7 +37,7 @@ namespace GraphicsEffects
 
 		public static new Effect Create()
 		{
-			return ScriptableObject.CreateInstance<PostEffects>() as Effect;
+			return ScriptableObject.CreateInstance<PostEffects>();
 		}
 		
 		#endregion
@@ -63,7 +63,7 @@ namespace GraphicsEffects
 		
 		public override void SetActive(bool iActive)
 		{
-			(postEffect as Behaviour).enabled = iActive;
+			postEffect.enabled = iActive;
 		}
 		
 		public PostEffect PostEffectComponent

@@ -26,7 +26,7 @@ namespace GraphicsEffects
 		
 		public static new EffectParam Create()
 		{
-			return ScriptableObject.CreateInstance<PostEffectsParam>() as EffectParam;
+			return ScriptableObject.CreateInstance<PostEffectsParam>();
 		}
 		
 		#endregion

@@ -36,7 +36,7 @@ namespace GraphicsEffects
 		
 		public static new Effect Create()
 		{
-			return ScriptableObject.CreateInstance<RainEffects>() as Effect;
+			return ScriptableObject.CreateInstance<RainEffects>();
 		}
 		
 		#endregion

@@ -27,7 +27,7 @@ namespace GraphicsEffects
 		
 		public static new EffectParam Create()
 		{
-			return ScriptableObject.CreateInstance<RainEffectsParam>() as EffectParam;
+			return ScriptableObject.CreateInstance<RainEffectsParam>();
 		}
 		
 		#endregion

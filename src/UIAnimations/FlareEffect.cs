@@ -34,10 +34,10 @@ namespace UIAnimations
         {
 			// Works with either a UISprite or a UITexture; with neither, image stays null and the
 			// offset helpers throw.
-			image = (UIWidget)GetComponent<UISprite> ();
+			image = GetComponent<UISprite> ();
 			if (image == null)
 			{
-				image = (UIWidget)GetComponent<UITexture>();
+				image = GetComponent<UITexture>();
 			}
             // The tweens need their endpoints before AutoPlay may start them.
             InitializeTweenAnimations();

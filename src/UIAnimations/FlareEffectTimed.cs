@@ -19,10 +19,10 @@ namespace UIAnimations
 
         void Start()
         {
-			image = (UIWidget)GetComponent<UISprite>();
+			image = GetComponent<UISprite>();
 			if (image == null)
 			{
-				image = (UIWidget)GetComponent<UITexture>();
+				image = GetComponent<UITexture>();
 			}
 
             // The image is found before base.Start runs, because InternalUpdateAnimation uses it.

@@ -35,10 +35,10 @@ namespace UIAnimations
             SetCounterAnimation(NUM_ANIMATIONS_NOTIFICATIONS);
             // The counts are set before base.Start, which may start the first cycle.
             ResetAnimCount();            
-			image = (UIWidget)GetComponent<UISprite>();
+			image = GetComponent<UISprite>();
 			if (image == null)
 			{
-				image = (UIWidget)GetComponent<UITexture>();
+				image = GetComponent<UITexture>();
 			}
 			// Kept hidden until the first cycle so it does not show at rest.
 			image.enabled = false;
