@@ -73,8 +73,8 @@ public class AchievementDescriptor : IAchievementDescriptor {
 	// Getter: gets the progress as a percent
 	public float Progress {
 		get { 
-			float nSteps = (float) this.numberOfSteps;
-			float cSteps = (float) this.completedSteps;
+			float nSteps = this.numberOfSteps;
+			float cSteps = this.completedSteps;
 
 			// Percent of steps done: 3 of 10 steps gives 30. With zero steps, float division gives
 			// NaN or infinity instead of throwing.

@@ -55,7 +55,7 @@ public class ActionCPU : BaseActionHandler
 		ActionCPUParam param = (ActionCPUParam) inOutParam;
 		
 		// Referee actions never count toward player statistics.
-		if( this.playersInMatch != null && param.teamId != (int) MatchSimulator.StaticConf.ID.Team.referees )
+		if( this.playersInMatch != null && param.teamId != MatchSimulator.StaticConf.ID.Team.referees )
 		{
 			this.playersInMatch.UpdateActivePlayerStatistics( param.outcomeId );
 		}

@@ -295,7 +295,7 @@ public abstract class ActionShoot : BaseActionHandler
         this.actionTimeout.WaitStop();
         // A timeout is reported as the event that last set it. For example, if event E set the
         // timeout and it then expired, endCondition is E.
-        this.inOutParam.endCondition = gameEvent == GameEvent.Timeout && (int)this.timeoutEvent != 0 ? this.timeoutEvent : gameEvent;
+        this.inOutParam.endCondition = gameEvent == GameEvent.Timeout && this.timeoutEvent != 0 ? this.timeoutEvent : gameEvent;
                
     	// Only the first end condition subscribes; later ones only update endCondition.
     	if(!this.endConditionReceived)

@@ -261,7 +261,7 @@ public class AnimationQueue : MonoBehaviour {
 				
 				// Interpolation time is 0-1, and corresponds to (i - 1, current)
 				interpolationTime = (timelineInternal - (queuePathTime[currentPathIndex] - queueData[currentPathIndex].preInterpolation));
-				interpolationTime /= (float)(queueData[currentPathIndex].preInterpolation + queueData[currentPathIndex].postInterpolation);
+				interpolationTime /= queueData[currentPathIndex].preInterpolation + queueData[currentPathIndex].postInterpolation;
 
 				// Reverse interpolation time
 				interpolationTime = 1 - interpolationTime;
@@ -1104,14 +1104,14 @@ public class AnimationQueue : MonoBehaviour {
 				animationLibraries[animationLibraryID].animationData[animationsCount].translation.y = 0f;
 				
 				// Check last letter of animation name - Indicates either the Left, or Right foot are first to touch floor
-				string animationName = (animationReference.clip as AnimationClip).name;
+				string animationName = animationReference.clip.name;
 				animationName = animationName.Substring(0, animationName.Length - 3);
 				if(!animationChangeFoot.ContainsKey(animationName)) {
-					animationChangeFoot.Add(animationName, (animationReference.clip as AnimationClip).name.Contains("_RL") || (animationReference.clip as AnimationClip).name.Contains("_LR"));
+					animationChangeFoot.Add(animationName, animationReference.clip.name.Contains("_RL") || animationReference.clip.name.Contains("_LR"));
 				}
 				
 				// Get the last three letters of the name
-				string det = (animationReference.clip as AnimationClip).name.Substring((animationReference.clip as AnimationClip).name.Length - 3, 3);
+				string det = animationReference.clip.name.Substring(animationReference.clip.name.Length - 3, 3);
 
 				// Get the transition of the last two letters
 				string first = det.Substring(1, 1);

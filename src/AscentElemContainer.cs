@@ -78,7 +78,7 @@ public class AscentElemContainer : ScriptableObject
     {
         bool isAscended = false;
         // creazione  del map value
-        float mapValue = (float)AchievementsUtils.GetTotalAchievementsPoints() / (float)AchievementsUtils.TotalPoint();
+        float mapValue = AchievementsUtils.GetTotalAchievementsPoints() / (float)AchievementsUtils.TotalPoint();
         
         // Defaults to Zero's ID even when Zero itself is not reached.
         int lastAscentLevel = Zero.ID;

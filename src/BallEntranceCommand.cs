@@ -16,7 +16,7 @@ public class BallEntranceCommand : BaseCommand
 		ShootParam param = (ShootParam)parameters;
 
 		// Setup
-		SetupMinigame((float)param.minigameDifficulty);
+		SetupMinigame(param.minigameDifficulty);
 		
 		MinigameManager minigameManager = GameplayComponents.Instance.GetObjectComponent<MinigameManager>(StaticConf.GameComponentsID.MinigameManager);
 		

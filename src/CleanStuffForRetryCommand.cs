@@ -30,7 +30,7 @@ public class CleanStuffForRetryCommand : BaseCommand
 		
 		for(int i =0; i < allBuddys.Count; ++i)
 		{
-			((GameObject)allBuddys[i]).SetActive(false);
+			allBuddys[i].SetActive(false);
 		}	
 		
 		//destroys circles

@@ -92,7 +92,7 @@ public class DribblingShootDirection : BaseCommand
 		float[] valuesArrow = {rankLimitsSpeedArrow[rank], rankLimitsSpeedArrow[rank+1]};
 		// With adeguacyDelta 0 the factor is 0, so the arrow speed is the lower bound of the rank,
 		// e.g. 1.5 for rank 1.
-		float interpolationFactor = Mathf.Clamp01((float)playerLevel / (float)currentSkill * adeguacyDelta);
+		float interpolationFactor = Mathf.Clamp01(playerLevel / (float)currentSkill * adeguacyDelta);
 		// The last term adds level times delta divided by 100 / first speed limit *
 		// attenuacyMultiplier, 50 with the defaults.
 		float calculatedValue = (valuesArrow[1]-valuesArrow[0]) * interpolationFactor + valuesArrow[0] + ((float)playerLevel * adeguacyDelta / difficultyDivider);
@@ -102,7 +102,7 @@ public class DribblingShootDirection : BaseCommand
 		//goal Error
 		difficultyDivider = 100f / rankLimitsGoalError[0] * attenuacyMultiplier;
 		float[] valuesGoal = {rankLimitsGoalError[rank], rankLimitsGoalError[rank+1]};
-		calculatedValue = (valuesGoal[1]-valuesGoal[0]) * interpolationFactor + valuesGoal[0] + ((float)playerLevel / difficultyDivider);
+		calculatedValue = (valuesGoal[1]-valuesGoal[0]) * interpolationFactor + valuesGoal[0] + (playerLevel / difficultyDivider);
 		currentGoalError = Mathf.Clamp(calculatedValue, rankLimitsGoalError[0], rankLimitsGoalError[rankLimitsGoalError.Length-1]);
 	}
 	

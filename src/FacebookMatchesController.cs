@@ -236,7 +236,7 @@ public class FacebookMatchesController : MonoBehaviour
 
         float uiHeight = transform.root.GetComponent<UIRoot>().manualHeight;
         // The UI width is derived from the screen aspect ratio because only manualHeight is fixed.
-        float uiWidth = uiHeight * ((float)Screen.width / (float)Screen.height);
+        float uiWidth = uiHeight * (Screen.width / (float)Screen.height);
 
         float heightAdjustment = Screen.height / uiHeight;
         float widthAdjustment = Screen.width / uiWidth;

@@ -239,7 +239,7 @@ public class FacebookRandomOpponentController : MonoBehaviour
 		float height = m_screenCaptureFieldWidget.height;
 		
 		float uiHeight= transform.root.GetComponent<UIRoot>().manualHeight;
-		float uiWidth= uiHeight * (float)Screen.width / (float)Screen.height;
+		float uiWidth= uiHeight * Screen.width / Screen.height;
 		
 		float heightAdjustment = Screen.height / uiHeight;
 		float widthAdjustment = Screen.width / uiWidth;

@@ -57,7 +57,7 @@ public class GestureTemplateSaved : ScriptableObject
 		{
 			ArrayList temps = new ArrayList();
 			for (int i = 0; i < templatePointsSaved.Count; i++) {
-				Vector2 dataPoint = (Vector2)templatePointsSaved[i];
+				Vector2 dataPoint = templatePointsSaved[i];
 				temps.Add(dataPoint);
 			}
 			return temps;

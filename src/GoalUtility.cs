@@ -48,7 +48,7 @@ public class GoalUtility : MonoBehaviour
 		// view.
 		Rect[] subRect = iRect.SubRect ();
 		for (int i = 0; i < subRect.Length; i++) {
-			Drawing.WireRectZYDebug (new Color ((float)i / (float)subRect.Length, (float)i / (float)subRect.Length, 0f), subRect [i], axisValue);
+			Drawing.WireRectZYDebug (new Color (i / (float)subRect.Length, i / (float)subRect.Length, 0f), subRect [i], axisValue);
 		}
 	}
 
@@ -56,7 +56,7 @@ public class GoalUtility : MonoBehaviour
 	{
 		Rect[] subRect = RectUtility.SubRect (iRect, iRectIn);
 		for (int i = 0; i < subRect.Length; i++) {
-			Drawing.WireRectZYDebug (new Color ((float)i / (float)subRect.Length, 0f, (float)i / (float)subRect.Length, 1f), subRect [i], axisValue);
+			Drawing.WireRectZYDebug (new Color (i / (float)subRect.Length, 0f, i / (float)subRect.Length, 1f), subRect [i], axisValue);
 		}
 	}
 	// Update is called once per frame

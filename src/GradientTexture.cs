@@ -87,7 +87,7 @@ public class GradientTexture : MonoBehaviour
 			if (TextureTools.isInsideBounds (x, y, textureSize)) {
 				// x1/2 is integer division, so each line gets a single colour. With size 256 and
 				// x1 = 128: 0.5 + 64/256 = 0.75, on the line x+y = 384.
-				Color32 colorT = gradientColor.Evaluate (0.5f + ((float)(x1 / 2) / (float)textureSize));
+				Color32 colorT = gradientColor.Evaluate (0.5f + (x1 / 2 / (float)textureSize));
 				
 				// Color32 alpha is a byte; multiplying by the 0..1 mask alpha truncates the
 				// result.
@@ -105,7 +105,7 @@ public class GradientTexture : MonoBehaviour
 			int y = y1 + ((y2 - y1) / (x2 - x1)) * (x - x1);
 			
 			if (TextureTools.isInsideBounds (x, y, textureSize)) {
-				Color32 colorT = gradientColor.Evaluate ((float)(x2 / 2) / (float)textureSize);
+				Color32 colorT = gradientColor.Evaluate (x2 / 2 / (float)textureSize);
 				colorT.a = (byte)(colorT.a * maskPixels [x] [y].a);
 				
 				pixels [x] [y] = colorT;

@@ -82,7 +82,7 @@ public class KinematicCameraContainer
         cameraId = 0;
         kinematicActionCameraInputTargets = null;
         // The indexer throws for a flag that was never added.
-        List<CameraIdAndProbability> camAux = (List<CameraIdAndProbability>)camerasContainer[cameraFlag];
+        List<CameraIdAndProbability> camAux = camerasContainer[cameraFlag];
         float prob = UnityEngine.Random.Range(0f, 1f);
 
         for (int i = 0; i < camAux.Count; i++)

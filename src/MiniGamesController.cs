@@ -292,7 +292,7 @@ public class MinigameManager : MonoBehaviour
             }
         }
 
-        int selectedMinigameIdx = (int)UnityEngine.Random.Range(0,minigameCount);
+        int selectedMinigameIdx = UnityEngine.Random.Range(0,minigameCount);
         selectedMinigameInstance = kickMinigame[selectedMinigameIdx];
 
         DetectFocus(selectedMinigameIdx);

@@ -29,7 +29,7 @@ public class MirrorGradientTexture : GradientTexture
 			
 			if (TextureTools.isInsideBounds (x, y, textureSize)) {
 				// With size 256 and x1 = 64: (0.5 - 32/256) * 2 = 0.75, on the line x+y = 320.
-				Color32 colorT = gradientColor.Evaluate ((0.5f - ((float)(x1 / 2) / (float)textureSize)) * 2);
+				Color32 colorT = gradientColor.Evaluate ((0.5f - (x1 / 2 / (float)textureSize)) * 2);
 				colorT.a = (byte)(colorT.a * maskPixels [x] [y].a);
 				
 				
@@ -45,7 +45,7 @@ public class MirrorGradientTexture : GradientTexture
 			
 			if (TextureTools.isInsideBounds (x, y, textureSize)) {
 				// With size 256 and x2 = 64: (32/256) * 2 = 0.25, on the line x+y = 64.
-				Color32 colorT = gradientColor.Evaluate (((float)(x2 / 2) / (float)textureSize) * 2);
+				Color32 colorT = gradientColor.Evaluate ((x2 / 2 / (float)textureSize) * 2);
 				colorT.a = (byte)(colorT.a * maskPixels [x] [y].a);
 				
 				pixels [x] [y] = colorT;

@@ -425,9 +425,9 @@ public class MultiplayerMatchesController : MonoBehaviour
 		float height = m_screenCaptureFieldWidget.height;
 		
 		float uiHeight =  transform.root.GetComponent<UIRoot>().manualHeight;
-		float uiWidth = uiHeight * ((float)Screen.width / (float)Screen.height);
-		float heightAdjustment = (float)Screen.height / uiHeight;
-		float widthAdjustment = (float)Screen.width / uiWidth;
+		float uiWidth = uiHeight * (Screen.width / (float)Screen.height);
+		float heightAdjustment = Screen.height / uiHeight;
+		float widthAdjustment = Screen.width / uiWidth;
 		
 		Rect rect = new Rect((left) * widthAdjustment,  (bottom) * heightAdjustment, width * widthAdjustment, height * heightAdjustment);
 		Texture2D textureToPost = new Texture2D((int)(width * widthAdjustment), (int)(height * heightAdjustment));

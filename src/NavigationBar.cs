@@ -151,8 +151,8 @@ public class NavigationBar : MonoBehaviour
                 if (mNumButtons > 3 && eppurSiMuove)
                 {
                     mIsCircular = true;
-                    mIndexLastElementDx = (int)(mNumButtons / 2);
-                    mIndexLastElementSx = (int)(mNumButtons / 2) + 1;
+                    mIndexLastElementDx = mNumButtons / 2;
+                    mIndexLastElementSx = mNumButtons / 2 + 1;
                 }
 
                 mNavBarElements = new PagePreview[mNumButtons];
@@ -227,13 +227,13 @@ public class NavigationBar : MonoBehaviour
 
                 mNavBarElements[0].transform.localPosition = mNavBarElementsCircPoitions[0];
 
-                int maxTransalIterator = (int)(mNumButtons / 2) + 1;
+                int maxTransalIterator = mNumButtons / 2 + 1;
                 // With an even count the middle page takes the last slot, which is on the left.
                 // Example for 6 pages: page 3 sits at -3 steps and the loop below places pages 1-2
                 // and 5-4 on either side.
                 if (mNumButtons % 2 == 0)
                 {
-                    mNavBarElements[(int)(mNumButtons / 2)].transform.localPosition = mNavBarElementsCircPoitions[mNumButtons - 1];
+                    mNavBarElements[mNumButtons / 2].transform.localPosition = mNavBarElementsCircPoitions[mNumButtons - 1];
                     --maxTransalIterator;
                 }
 

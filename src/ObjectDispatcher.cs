@@ -35,7 +35,7 @@ public class ObjectDispatcher<T1> where T1:class
 			}
 		}
 
-		return (T1) null;
+		return null;
 	}
 
 	public bool Contains(int id)
@@ -62,7 +62,7 @@ public class ObjectDispatcher<T1> where T1:class
 	{
 		foreach (var item in new List<int>(instances.Keys))
 		{
-			instances[item]		= (T1) null;
+			instances[item]		= null;
 		}
 
 		instances.Clear();

@@ -64,7 +64,7 @@ public class PositionAndVelocityController : MonoBehaviour {
     MatchResourcesManager.Instance.ReleaseObject(stadium.gameObject);
     Vector3 middle = (stadium.StadiumNorth.goalCenter.position + stadium.StadiumSouth.goalCenter.position) * 0.5f;
     // Unit vector from the field middle toward the goal chosen by stadium.side.
-    Vector3 move = (((int)stadium.side == 0 ? stadium.StadiumNorth.goalCenter.position : stadium.StadiumSouth.goalCenter.position) - middle).normalized;
+    Vector3 move = ((stadium.side == 0 ? stadium.StadiumNorth.goalCenter.position : stadium.StadiumSouth.goalCenter.position) - middle).normalized;
     ballStartPositionPlane.SetNormalAndPosition(move, middle);
     // If the ball is already behind the middle plane, the plane is moved to 1 unit behind the
     // ball. Rolling back past it then counts as out of play.

@@ -103,7 +103,7 @@ public class RainGenerator : MonoBehaviour {
             rq.ApplyRenderQueue();
             // Layers are spaced rainRange apart along the fall direction so they recycle at
             // different times.
-            gO.transform.position += direction * rainRange * (float)i;
+            gO.transform.position += direction * rainRange * i;
             strikes[i] = gO.transform;
         }
 

@@ -8,7 +8,7 @@ public class SchemaBehaviourDrawFreeKick : MonoBehaviour {
 
 		// Only objects tagged Goalpost and in front of this object's facing are used, and the
 		// first two found are taken, not the nearest.
-		GameObject thisPlayer = ((Component)this).gameObject;
+		GameObject thisPlayer = this.gameObject;
         
 		//Find the closest two
 		GameObject[] closests = new GameObject[2];

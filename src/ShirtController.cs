@@ -667,13 +667,13 @@ public class ShirtController
 	public ShirtTextureAtlasLoaderParam GetCurrentTeamShirtParams()
 	{
 		ShirtAtlasTextureLoader.ShirtAtlasTextureSet ts = GetLastBakedTeamShirt();
-		return ts != null ? ts.shirtParams as ShirtTextureAtlasLoaderParam : null;
+		return ts != null ? ts.shirtParams : null;
 	}
 
 	public ShirtTextureAtlasLoaderParam GetCurrentOpponentShirtParams()
 	{
 		ShirtAtlasTextureLoader.ShirtAtlasTextureSet ts = GetLastBakedOpponentShirt();
-		return ts != null ? ts.shirtParams as ShirtTextureAtlasLoaderParam : null;
+		return ts != null ? ts.shirtParams : null;
 	}
 
 	public bool IsLoading

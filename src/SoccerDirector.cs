@@ -209,7 +209,7 @@ public class SoccerDirector : MatchSimulator.IDirectorBehaviour
 
 			// The flags set by the previous UpdateData are read here and cleared straight after,
 			// so each one affects exactly one category pick.
-			pick = (int)GetNextPhaseCategory(soccerMatchData, contact, corner, foul);
+			pick = GetNextPhaseCategory(soccerMatchData, contact, corner, foul);
 
 			// The category is remembered so that, without a new foul, GetPhaseCategory can stay in
 			// InAreaFoulConsequences and UpdateData can keep possession on a foul in that

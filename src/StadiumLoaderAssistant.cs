@@ -325,8 +325,8 @@ public class StadiumLoaderAssistant  {
 	{
 		// This relies on Primary being 0. Primary maps to types 1/2, and any other pool maps to
 		// 3/4.
-		int loaderType = ((int)stadiumPool == 0)? 1 : 3;
-		int ambientType = ((int)stadiumPool == 0)? 2 : 4;
+		int loaderType = (stadiumPool == 0)? 1 : 3;
+		int ambientType = (stadiumPool == 0)? 2 : 4;
 		
 		List<StadiumConfiguration> loadedStadiumConf = new List<StadiumConfiguration>();
 		BaseResourceParams[] loadedStadiumParams = FootballResourceManager.Instance.GetAllParams(loaderType, ResourceManager.SelectOptions.All);

@@ -165,7 +165,7 @@ public class StartTackleQTEAnimationCommand : BaseCommand
 		};
 
 		// A negative adequacy delta lowers this share; 30 delta points remove the whole share.
-		float clampedLevel = Mathf.Clamp01(((float)playerLevel / (float)skillsData.vision) + ((float)adeguacyDelta/(float)maxAdeguacyDelta));
+		float clampedLevel = Mathf.Clamp01((playerLevel / (float)skillsData.vision) + (adeguacyDelta/(float)maxAdeguacyDelta));
 
 		float calculatedSpeed = ((extremes[1] - extremes[0]) * (clampedLevel)) + extremes[0] + (playerLevel/attenuance);
 		calculatedSpeed = Mathf.Clamp(calculatedSpeed , rankLimits[0] , rankLimits[rankLimits.Length-1]);

@@ -61,7 +61,7 @@ public class StatisticItem : MonoBehaviour
                 spriteInc.alpha = labelInc.alpha = 1.0f;
                 labelInc.text = incVal.ToString();
             }
-            sliderBar.value = (float)val / 100.0f;
+            sliderBar.value = val / 100.0f;
         }
         labelValue.text = val.ToString();
     }
@@ -76,7 +76,7 @@ public class StatisticItem : MonoBehaviour
     {
         labelValue.text = val.ToString();
         // Integer pixels: width 200, val 40 and diffPos 0 give x = 80.
-        sliderDiffIndicator.gameObject.transform.localPosition = Vector3.right * (float)((barWidth * (val - diffPos)) / 100);
+        sliderDiffIndicator.gameObject.transform.localPosition = Vector3.right * ((barWidth * (val - diffPos)) / 100);
 
         int diff = (100 - val);
         // A gain is capped at the space left to 100, so val 95 with +10 shows 5. For a loss incVal

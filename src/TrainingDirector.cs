@@ -6,7 +6,7 @@ public class TrainingDirector : MatchSimulator.IDirectorBehaviour
 
 	public static MatchSimulator.IDirectorBehaviour Create()
 	{
-		return (MatchSimulator.IDirectorBehaviour)new TrainingDirector();
+		return new TrainingDirector();
 	}
 
 	/// <summary>
@@ -34,7 +34,7 @@ public class TrainingDirector : MatchSimulator.IDirectorBehaviour
 
 	public void CreateSimulationData(out MatchSimulator.SimulationData simulationData, System.Collections.Generic.List<MatchSimulator.Actor> actors)
 	{
-		simulationData = new MatchSimulator.SimulationData((MatchSimulator.BaseRequestData)new SoccerRequestData(), (MatchSimulator.BaseResponseData)new SoccerResponseData());
+		simulationData = new MatchSimulator.SimulationData(new SoccerRequestData(), new SoccerResponseData());
 	}
 
 	/// <summary>

@@ -61,7 +61,7 @@ public class UIOptionSelector : MonoBehaviour
 		int totalElementsInRow = grid.maxPerLine > 0 ? grid.maxPerLine : 1;
 		// The integer division runs before the float cast. With 5 children in one line, 5/(2*1) =
 		// 2, so the offset is two cells; 6 children give three.
-		mGridCenterOffset = grid.arrangement == UIGrid.Arrangement.Horizontal ? (float) (objectListSize / (2 * totalElementsInRow)) * grid.cellWidth * Vector3.right : (float) (objectListSize / (2 * totalElementsInRow)) * grid.cellHeight * Vector3.down;
+		mGridCenterOffset = grid.arrangement == UIGrid.Arrangement.Horizontal ? objectListSize / (2 * totalElementsInRow) * grid.cellWidth * Vector3.right : objectListSize / (2 * totalElementsInRow) * grid.cellHeight * Vector3.down;
 		ReCenter ();
 		enabled = false;
 	}

@@ -52,7 +52,7 @@ public class UIProduct : MonoBehaviour
 	public void SetInfo(GameProducts.ProductType iType, string id, string title, string price, string currency, string iTypeStr, int bonus, string spriteIconName, string atlasName, Color iColor, Action<string> iOnClickCallback)
 	{
         float iprice = float.Parse(price, System.Globalization.CultureInfo.InvariantCulture);
-		float currentBaseBonus = (float)bonus;
+		float currentBaseBonus = bonus;
 
 		// Price per unit of bonus for the base pack: base price over 15 for gold, over 100000 for
 		// coins. The base price is whatever SetProducts last stored for this product type.

@@ -25,7 +25,7 @@ public class UIWindMenu : MonoBehaviour
 		if(intensity > 0 && windAnim != null)
 		{			
 			// Higher intensity spins faster: 6 / 3 gives 2 seconds per turn.
-			windAnim.rotDuration = rotDuration / (float)intensity;
+			windAnim.rotDuration = rotDuration / intensity;
 			windAnim.StartAnimations();
 		}
 	}

@@ -28,10 +28,10 @@ public class WonCupPhotoCommand : BaseCommand
 
 			// The photo keeps the screen's aspect ratio. For example, with a 1080 by 1920 screen,
 			// a 1080-pixel width gives a height of 1920.
-			int l_heightAspect = (int)(photoDimension * ((float)Screen.height / (float)Screen.width));
-            Texture2D tex = new Texture2D((int)photoDimension,l_heightAspect , TextureFormat.RGB24, false);
-            rect.width =(float) photoDimension;
-            rect.height =(float) l_heightAspect;
+			int l_heightAspect = (int)(photoDimension * (Screen.height / (float)Screen.width));
+            Texture2D tex = new Texture2D(photoDimension,l_heightAspect , TextureFormat.RGB24, false);
+            rect.width = photoDimension;
+            rect.height = l_heightAspect;
             // ReadPixels copies from the active render target into the texture, starting at the
             // bottom-left corner. It runs from the end-of-frame callback so that the frame has
             // been fully drawn.

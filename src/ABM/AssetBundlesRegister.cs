@@ -8,27 +8,27 @@ namespace ABM {
 	public static class AssetBundlesRegister {
 
         static AssetBundlesRegister() {
-			Register( (int)AssetBundlesIds.OlimpicStadiumTextures, AssetBundlesNames.OlimpicStadiumTextures, AssetBundlesVersions.OlimpicStadiumTextures );
-			Register( (int)AssetBundlesIds.StreetStadiumTextures, AssetBundlesNames.StreetStadiumTextures, AssetBundlesVersions.StreetStadiumTextures );
-			Register( (int)AssetBundlesIds.IndoorStadiumTextures, AssetBundlesNames.IndoorStadiumTextures, AssetBundlesVersions.IndoorStadiumTextures );
-            Register((int)AssetBundlesIds.InternationalStadiumTextures, AssetBundlesNames.InternationalStadiumTextures, AssetBundlesVersions.InternationalStadiumTextures);
-            Register( (int)AssetBundlesIds.FavelasStadiumTextures, AssetBundlesNames.FavelasStadiumTextures, AssetBundlesVersions.FavelasStadiumTextures );
-			Register( (int)AssetBundlesIds.CageStadiumTextures, AssetBundlesNames.CageStadiumTextures, AssetBundlesVersions.CageStadiumTextures );
+			Register(AssetBundlesIds.OlimpicStadiumTextures, AssetBundlesNames.OlimpicStadiumTextures, AssetBundlesVersions.OlimpicStadiumTextures );
+			Register(AssetBundlesIds.StreetStadiumTextures, AssetBundlesNames.StreetStadiumTextures, AssetBundlesVersions.StreetStadiumTextures );
+			Register(AssetBundlesIds.IndoorStadiumTextures, AssetBundlesNames.IndoorStadiumTextures, AssetBundlesVersions.IndoorStadiumTextures );
+            Register(AssetBundlesIds.InternationalStadiumTextures, AssetBundlesNames.InternationalStadiumTextures, AssetBundlesVersions.InternationalStadiumTextures);
+            Register(AssetBundlesIds.FavelasStadiumTextures, AssetBundlesNames.FavelasStadiumTextures, AssetBundlesVersions.FavelasStadiumTextures );
+			Register(AssetBundlesIds.CageStadiumTextures, AssetBundlesNames.CageStadiumTextures, AssetBundlesVersions.CageStadiumTextures );
 
-			Register( (int)AssetBundlesIds.OlimpicStadiumAudio, AssetBundlesNames.OlimpicStadiumAudio, AssetBundlesVersions.OlimpicStadiumAudio );
-			Register( (int)AssetBundlesIds.StreetStadiumAudio, AssetBundlesNames.StreetStadiumAudio, AssetBundlesVersions.StreetStadiumAudio );
-			Register( (int)AssetBundlesIds.IndoorStadiumAudio, AssetBundlesNames.IndoorStadiumAudio, AssetBundlesVersions.IndoorStadiumAudio );
-            Register((int)AssetBundlesIds.InternationalStadiumAudio, AssetBundlesNames.InternationalStadiumAudio, AssetBundlesVersions.InternationalStadiumAudio);
-            Register( (int)AssetBundlesIds.FavelasStadiumAudio, AssetBundlesNames.FavelasStadiumAudio, AssetBundlesVersions.FavelasStadiumAudio );
-			Register( (int)AssetBundlesIds.CageStadiumAudio, AssetBundlesNames.CageStadiumAudio, AssetBundlesVersions.CageStadiumAudio );
+			Register(AssetBundlesIds.OlimpicStadiumAudio, AssetBundlesNames.OlimpicStadiumAudio, AssetBundlesVersions.OlimpicStadiumAudio );
+			Register(AssetBundlesIds.StreetStadiumAudio, AssetBundlesNames.StreetStadiumAudio, AssetBundlesVersions.StreetStadiumAudio );
+			Register(AssetBundlesIds.IndoorStadiumAudio, AssetBundlesNames.IndoorStadiumAudio, AssetBundlesVersions.IndoorStadiumAudio );
+            Register(AssetBundlesIds.InternationalStadiumAudio, AssetBundlesNames.InternationalStadiumAudio, AssetBundlesVersions.InternationalStadiumAudio);
+            Register(AssetBundlesIds.FavelasStadiumAudio, AssetBundlesNames.FavelasStadiumAudio, AssetBundlesVersions.FavelasStadiumAudio );
+			Register(AssetBundlesIds.CageStadiumAudio, AssetBundlesNames.CageStadiumAudio, AssetBundlesVersions.CageStadiumAudio );
 
 
-            Register((int)AssetBundlesIds.GameTextures, AssetBundlesNames.GameTextures, AssetBundlesVersions.GameTextures);
-            Register((int)AssetBundlesIds.PlayerAnimations, AssetBundlesNames.PlayerAnimations, AssetBundlesVersions.PlayerAnimations);
-            Register((int)AssetBundlesIds.Languages, AssetBundlesNames.Languages, AssetBundlesVersions.Languages);
+            Register(AssetBundlesIds.GameTextures, AssetBundlesNames.GameTextures, AssetBundlesVersions.GameTextures);
+            Register(AssetBundlesIds.PlayerAnimations, AssetBundlesNames.PlayerAnimations, AssetBundlesVersions.PlayerAnimations);
+            Register(AssetBundlesIds.Languages, AssetBundlesNames.Languages, AssetBundlesVersions.Languages);
             // TextureAtlas is a property, so the name registered is whatever it returns when this
             // constructor runs.
-            Register((int)AssetBundlesIds.TextureAtlas, AssetBundlesNames.TextureAtlas, AssetBundlesVersions.TextureAtlas);
+            Register(AssetBundlesIds.TextureAtlas, AssetBundlesNames.TextureAtlas, AssetBundlesVersions.TextureAtlas);
         }
 
 		static Dictionary<int, int> versions = new Dictionary<int, int>();

@@ -76,24 +76,24 @@ namespace AI
 		protected override AnimationEventInfo AnimationQueueEventInternal(AnimationEventInfo animationEventInfo)
 		{
 			// Mask bit 2 marks a field player, as 4 marks the keeper and 1 the human player.
-			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_RUN | MyTeam.SenderType |
-				2u | actionActor | followActor);
+			animationEventInfo.AnimMask = GolEventCtrl.ANIM_BIT_KEEPER_TO_RUN | MyTeam.SenderType |
+				2u | actionActor | followActor;
 			animationEventInfo.Actor = this;
 			return animationEventInfo;
 		}
 
 		protected override AnimationEventInfo AnimationQueuePrepareEventInternal(AnimationEventInfo animationEventInfo)
 		{
-			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_IDLE | MyTeam.SenderType |
-				2u | actionActor | followActor);
+			animationEventInfo.AnimMask = GolEventCtrl.ANIM_BIT_KEEPER_TO_IDLE | MyTeam.SenderType |
+				2u | actionActor | followActor;
 			animationEventInfo.Actor = this;
 			return animationEventInfo;
 		}
 
 		protected override AnimationEventInfo OnActionFromSimulationInternal()
 		{
-			uint animMask = (uint)(GolEventCtrl.ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 | MyTeam.SenderType |
-				2u | actionActor | followActor);
+			uint animMask = GolEventCtrl.ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 | MyTeam.SenderType |
+				2u | actionActor | followActor;
 			return AnimationRef.AfterPathInfo(animMask, this);
 		}
 	}

@@ -286,24 +286,24 @@ namespace AI
 		protected override AnimationEventInfo AnimationQueueEventInternal(AnimationEventInfo animationEventInfo)
 		{
 			// Mask bit 4 marks the keeper, as 1 marks the human player in HumanPlayer.
-			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_RUN | MyTeam.SenderType | 
-				4u | actionActor);
+			animationEventInfo.AnimMask = GolEventCtrl.ANIM_BIT_KEEPER_TO_RUN | MyTeam.SenderType | 
+				4u | actionActor;
 			animationEventInfo.Actor = this;
 			return animationEventInfo;
 		}
 
 		protected override AnimationEventInfo AnimationQueuePrepareEventInternal(AnimationEventInfo animationEventInfo)
 		{
-			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_IDLE | MyTeam.SenderType | 
-				4u | actionActor);
+			animationEventInfo.AnimMask = GolEventCtrl.ANIM_BIT_KEEPER_TO_IDLE | MyTeam.SenderType | 
+				4u | actionActor;
 			animationEventInfo.Actor = this;
 			return animationEventInfo;
 		}
 
 		protected override AnimationEventInfo OnActionFromSimulationInternal()
 		{
-			uint animMask = (uint)(GolEventCtrl.ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 | MyTeam.SenderType |
-				4u | actionActor);
+			uint animMask = GolEventCtrl.ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 | MyTeam.SenderType |
+				4u | actionActor;
 			return AnimationRef.AfterPathInfo( animMask, this );
 		}
 	}

@@ -34,7 +34,7 @@ namespace AI
 		protected override void OnPlay()
 		{
 			// The leader bit is set only when neither team already has a leading actor.
-			actionActor = (uint)(MyTeam.HaveLeadingActor || MyTeam.Opponent.HaveLeadingActor ? 0 : GolEventCtrl.ANIM_BIT_ACTION_LEADER);
+			actionActor = MyTeam.HaveLeadingActor || MyTeam.Opponent.HaveLeadingActor ? 0 : GolEventCtrl.ANIM_BIT_ACTION_LEADER;
 		}
 
 		public override void SimulateActionInitialSituation( float duration )
@@ -45,7 +45,7 @@ namespace AI
 		public override void SimulateActionBeforeKick( ShootParam param )
 		{
 			// The kicker always becomes action leader and stops following anyone.
-			actionActor = (uint)GolEventCtrl.ANIM_BIT_ACTION_LEADER;
+			actionActor = GolEventCtrl.ANIM_BIT_ACTION_LEADER;
 
 			AnimationRef.PlayerAnimationRef.SetHitDirection( param.normalized_spin );
 			AnimationRef.PlayerAnimationRef.SetHitForce( param.force );
@@ -68,24 +68,24 @@ namespace AI
 
 		protected override AnimationEventInfo AnimationQueueEventInternal(AnimationEventInfo animationEventInfo)
 		{
-			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_RUN | MyTeam.SenderType | 
-				1u | actionActor | followActor);
+			animationEventInfo.AnimMask = GolEventCtrl.ANIM_BIT_KEEPER_TO_RUN | MyTeam.SenderType | 
+				1u | actionActor | followActor;
 			animationEventInfo.Actor = this;
 			return animationEventInfo;
 		}
 
 		protected override AnimationEventInfo AnimationQueuePrepareEventInternal(AnimationEventInfo animationEventInfo)
 		{
-			animationEventInfo.AnimMask = (uint)(GolEventCtrl.ANIM_BIT_KEEPER_TO_IDLE | MyTeam.SenderType | 
-				1u | actionActor | followActor);
+			animationEventInfo.AnimMask = GolEventCtrl.ANIM_BIT_KEEPER_TO_IDLE | MyTeam.SenderType | 
+				1u | actionActor | followActor;
 			animationEventInfo.Actor = this;
 			return animationEventInfo;
 		}
 
 		protected override AnimationEventInfo OnActionFromSimulationInternal()
 		{
-			uint animMask = (uint)(GolEventCtrl.ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 | MyTeam.SenderType |
-				1u | actionActor | followActor);
+			uint animMask = GolEventCtrl.ANIM_BIT_EVENT_CREATE_BALL_ACTION_M0 | MyTeam.SenderType |
+				1u | actionActor | followActor;
 			
 			return AnimationRef.AfterPathInfo(animMask, this);
 		}

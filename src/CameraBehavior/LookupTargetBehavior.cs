@@ -102,7 +102,7 @@ namespace CameraBehavior
 
     // Maps the screen aspect to a factor: 16:9 gives 1, and 4:3 gives 1 - (1.7778 - 1.3333)/0.4444
     // = 0. Wider screens give values above 1.
-    aspectRatioOffset = 1.0f - (1.7777778f - (float)Screen.width / (float)Screen.height) / 0.44444442f;
+    aspectRatioOffset = 1.0f - (1.7777778f - Screen.width / (float)Screen.height) / 0.44444442f;
 
     fwdXOffset = maxAspectRatioOffset * aspectRatioOffset;
     

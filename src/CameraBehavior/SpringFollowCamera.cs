@@ -52,7 +52,7 @@ namespace CameraBehavior
 		public override void SetTargets (object iTarList)
 		{
 			GameplayCameraManagerParam l_GameplayParam = iTarList as GameplayCameraManagerParam;
-			target = (Transform)l_GameplayParam.ball;
+			target = l_GameplayParam.ball;
 		}
 		
 		protected override void OnActivatedImpl ()

@@ -119,7 +119,7 @@ namespace CameraBehavior
         public override void SetTargets(object iTarList)
         {
             GameplayCameraManagerParam l_GameplayParam = iTarList as GameplayCameraManagerParam;
-            targetFirst = (Transform)l_GameplayParam.ball;
+            targetFirst = l_GameplayParam.ball;
             targetSecond = l_GameplayParam.south.goalPostTL;
 
             // The ball's pose is captured at the moment targets are set, and DefaultPos frames

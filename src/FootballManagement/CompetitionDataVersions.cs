@@ -122,7 +122,7 @@ namespace FootballManagement {
                     // As in the method above, the earlier of the phase offset and
                     // DependenciesOffset is used, so the two pick the same version.
                     int competitionFirstYear = Mathf.Min(c.EarliestPhasesYearOffset, c.DependenciesOffset);
-                    int initialYear = finalYear + (int)( competitionFirstYear );
+                    int initialYear = finalYear + competitionFirstYear;
 
                     int initialYearVersion = ManagementDataManager.GetInstance().selectedGame.CompetitionsVersionInYear(initialYear);
                     int competitionVersion = this.GetCompetitionVersion(initialYearVersion).Version;

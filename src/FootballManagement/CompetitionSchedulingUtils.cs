@@ -164,7 +164,7 @@ namespace FootballManagement
         /// </summary>
         public static List<List<Team>> SplitTeamsInPotsAndShufflePots(List<Team> teams, int numPots )
         {
-            int numTeamsPerPot = (int)Mathf.Ceil((float)teams.Count / (float)numPots );
+            int numTeamsPerPot = (int)Mathf.Ceil(teams.Count / (float)numPots );
             int seqEnd = 0;
             List<List<Team>> pots = new List<List<Team>>();
             for (int i = 0; i < numPots; i++)

@@ -296,7 +296,7 @@ namespace FootballManagement {
             leagueRanking = 0;
             // countries must hold at least maxCountryRanking entries, or indexing throws.
             for (int i = minCountryRanking - 1; i < maxCountryRanking; i++) {
-                Country country = (Country) countries[i];
+                Country country = countries[i];
                 List<Team> clubs = CompetitionSchedulingUtils.GetLeagueDivisionBestClubs(country.Data.HashCode, inputLeagueType, divisionNumber, year, fromLeagueRanking, numTeamsPerCountry);
                     
                 if (clubs == null) {
@@ -329,7 +329,7 @@ namespace FootballManagement {
                 }
                 int fromLeagueRanking = minsRank[numTeamsIndex];
                 int numTeamsPerCountry = numsTeams[numTeamsIndex];
-                Country country = (Country) countries[i];
+                Country country = countries[i];
                 List<Team> clubs = CompetitionSchedulingUtils.GetLeagueDivisionBestClubs(country.Data.HashCode, inputLeagueType, divisionNumber, year, fromLeagueRanking, numTeamsPerCountry);
                     
                 if (clubs == null) {

@@ -51,7 +51,7 @@ namespace FootballManagement
 		{
 			// Divides by the configured skill count. That count must stay 5 to match the five
 			// fields added here.
-			get{ return ( (float)(power + control + technique + endurance + vision) ) / (float)StaticConf.Management.Player.numFootballSkills; }
+			get{ return (power + control + technique + endurance + vision) / (float)StaticConf.Management.Player.numFootballSkills; }
 		}
 
 		public int MinValue

@@ -127,7 +127,7 @@ namespace FootballManagement
 
 
             // Fill scheduling data
-            List<Team> teams = ManagementDataManager.GetInstance().GetTeamsByIds(phase.GetTeamsByRankInAllGroups((int)phaseData.numWinnersPerGroup, (int)phaseData.numPotentialWinnersPerGroup), TeamNotFoundReaction.LoadTeamsAsset);
+            List<Team> teams = ManagementDataManager.GetInstance().GetTeamsByIds(phase.GetTeamsByRankInAllGroups(phaseData.numWinnersPerGroup, phaseData.numPotentialWinnersPerGroup), TeamNotFoundReaction.LoadTeamsAsset);
             // Teams are placed by rank index into two ties: [0] with [1], and [3] with [2]. The
             // list must therefore hold at least 4 teams, or the indexing throws.
             List<Team> group1 = data.GetList(ListIdentifier.List1Group1);
@@ -167,7 +167,7 @@ namespace FootballManagement
 
 
             // Fill scheduling data
-            List<Team> teams = ManagementDataManager.GetInstance().GetTeamsByIds(phase.GetLastTeamsByRankInAllGroupsSkipping((int)phaseData.numPotentialLoosersPerGroup, (int)phaseData.numDeepLoosersPerGroup), TeamNotFoundReaction.LoadTeamsAsset);
+            List<Team> teams = ManagementDataManager.GetInstance().GetTeamsByIds(phase.GetLastTeamsByRankInAllGroupsSkipping(phaseData.numPotentialLoosersPerGroup, phaseData.numDeepLoosersPerGroup), TeamNotFoundReaction.LoadTeamsAsset);
             List<Team> group1 = data.GetList(ListIdentifier.List1Group1);
             List<Team> group2 = data.GetList(ListIdentifier.List2Group1);
             // The two teams go into separate lists, one per tie slot, so at least 2 teams must

@@ -363,7 +363,7 @@ namespace FootballManagement {
 
             // Example: scores 25 and 15 with a range of 30 down to 10 give 10 / 20 = 0.5. The
             // result lies between -1 and 1.
-            return (float)(relativeScore - otherScore) / (float)scoreRange;
+            return (relativeScore - otherScore) / (float)scoreRange;
         }
 
         public enum ResultPossibility {

@@ -49,7 +49,7 @@ namespace FootballManagement
 			
 			// The raw score is scaled down by ten and rounded. Mathf.RoundToInt rounds halves to
 			// even, so 5/10 gives 0 and 15/10 gives 2.
-			return Mathf.RoundToInt((float)score/10.0f);
+			return Mathf.RoundToInt(score/10.0f);
 		}
 
 		/// <summary>
@@ -67,7 +67,7 @@ namespace FootballManagement
 
 			int score = performance.SuccessfulPasses * teamPassFactor + performance.numAssists * teamAssistFactor + performance.numGoals * teamGoalFactor + teamFailedFactor * performance.failedActions + removedFromPlayFactor;
 			
-			return Mathf.RoundToInt((float)score/10.0f);
+			return Mathf.RoundToInt(score/10.0f);
 		}
 
 		/// <summary>

@@ -133,7 +133,7 @@ namespace FootballManagement
 
 			// Rounded up so the largest group fits, e.g. 70 teams in 16 groups gives ceil(4.375) =
 			// 5.
-			maxNumTeamsPerGroupInPhase1 = Mathf.CeilToInt((float)numTeams / (float)numGroupsInPhase1);
+			maxNumTeamsPerGroupInPhase1 = Mathf.CeilToInt(numTeams / (float)numGroupsInPhase1);
 		}
 
 		public bool NationalCupQuickScheduling()

@@ -49,7 +49,7 @@ namespace FootballManagement {
         /// With no votes, falls back to the carried-over average, so a new record with no votes
         /// reads 0. Example: totVotes 20 over 3 votes gives about 6.67, rounded to 6.7.
         /// </summary>
-        public float AverageVote => numVotes == 0 ? oldAverageVote : (totVotes / (float)numVotes);
+        public float AverageVote => numVotes == 0 ? oldAverageVote : (totVotes / numVotes);
         public float AverageVoteRounded => MathUtility.MathUtility.RoundTo(AverageVote, 1);
 
 

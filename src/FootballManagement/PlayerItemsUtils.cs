@@ -14,7 +14,7 @@ namespace FootballManagement
 		public static int ProgressiveMoneyPriceByLevel( float typeMoneyFactor, int level, int numLevels, float lowLevelsGrowthFactor = 0)
 		{
 			// level is cast to float here so the division is not done in integers.
-			float normalizedLevel = ((float)level) / (float)numLevels;
+			float normalizedLevel = level / (float)numLevels;
 
 			// The 0.1 keeps float error from dropping a step, for example 2.9999 flooring to 2.
 			// The result is 10 at the top level, or 4/4 for 4-level types.

@@ -35,7 +35,7 @@ namespace FootballManagement
             int minXpNextLevel = XpByLevel(level + 1);
             int totalThisLevelGap = minXpNextLevel - minXpThisLevel;
             int xpMinusThisLevel = xp - minXpThisLevel;
-            return (float)xpMinusThisLevel / (float)totalThisLevelGap;
+            return xpMinusThisLevel / (float)totalThisLevelGap;
         }
 
         // Total xp for this level

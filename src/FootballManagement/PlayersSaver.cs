@@ -1097,7 +1097,7 @@ namespace FootballManagement
 						// owned, and a timed one as none.
 						if (item.ContainsKey("numOwned"))
 						{
-							numOwned = (int) int.Parse(item["numOwned"].ToString());
+							numOwned = int.Parse(item["numOwned"].ToString());
 						}
 						else if (endPurchaseTime == 0)
 						{
@@ -1110,7 +1110,7 @@ namespace FootballManagement
 
 						if (item.ContainsKey("numUsesLeft"))
 						{
-							numUsesLeft = (int) int.Parse(item["numUsesLeft"].ToString());
+							numUsesLeft = int.Parse(item["numUsesLeft"].ToString());
 						}
 						else
 						{

@@ -181,9 +181,9 @@ namespace FootballManagement
         List<TeamId> range = teamsIdsByRank.GetRange(competitionPhase.numWinnersPerGroup, competitionPhase.numPotentialWinnersPerGroup);
         List<Team> teamsByIds = instance.GetTeamsByIds(range, TeamNotFoundReaction.LoadTeamsAsset);
         if (index % 2 == 0)
-          list1.AddRange((IEnumerable<Team>) teamsByIds);
+          list1.AddRange(teamsByIds);
         else
-          list2.AddRange((IEnumerable<Team>) teamsByIds);
+          list2.AddRange(teamsByIds);
       }
       return true;
     }
@@ -208,9 +208,9 @@ namespace FootballManagement
         List<TeamId> range = teamsIdsByRank.GetRange(0, competitionPhase.numWinnersPerGroup);
         List<Team> teamsByIds = instance.GetTeamsByIds(range, TeamNotFoundReaction.LoadTeamsAsset);
         if (index % 2 == 0)
-          list1.AddRange((IEnumerable<Team>) teamsByIds);
+          list1.AddRange(teamsByIds);
         else
-          list2.AddRange((IEnumerable<Team>) teamsByIds);
+          list2.AddRange(teamsByIds);
       }
       return true;
     }
@@ -230,7 +230,7 @@ namespace FootballManagement
       CompetitionPhaseData competitionPhase = competitionInstance.Competition.Phases[inputPhaseNum - 1];
       List<TeamId> topRankedTeamIdsInEachGroup = phase.GetTopRankedTeamIdsInEachGroup(competitionPhase.numWinnersPerGroup);
       List<Team> teamsByIds = instance.GetTeamsByIds(topRankedTeamIdsInEachGroup, TeamNotFoundReaction.LoadTeamsAsset);
-      list1.AddRange((IEnumerable<Team>) teamsByIds);
+      list1.AddRange(teamsByIds);
       list1.Shuffle();
       return true;
     }

@@ -202,8 +202,8 @@ namespace GameLogic
 			// HOURS gives "01:02:05", MINUTES gives "02:05" with the hour left out, and SECONDS
 			// gives "05".
 			int hour    = (int)((time / (3600))); // ore
-			int minutes = (int)(((int)time % 3600) / 60); // minuti
-			int seconds = (int)(((int)time % 3600) % 60); // secondi
+			int minutes = ((int)time % 3600) / 60; // minuti
+			int seconds = ((int)time % 3600) % 60; // secondi
 			
 			// Any other format value returns an empty string.
 			switch(time_format) {

@@ -113,7 +113,7 @@ namespace Multiplayer
         string _profileStatuses;
 		
 		public QueryMatchesCommand( string matchId, string profileId, string matchType, ServerMatchStatus[] statuses, ServerMatchStatus[] profileStatuses )
-			: base(PublicID, (SessionAuth)null, 131072)
+			: base(PublicID, null, 131072)
         {
             _matchId = matchId;
             _profileId = profileId;

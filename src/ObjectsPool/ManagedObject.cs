@@ -119,7 +119,7 @@ namespace ObjectsPool
 		#region Contains
 		public bool ContainsCategory(string category)
 		{
-			return objectsPool.ContainsKey ((int)category.GetHashCode ());
+			return objectsPool.ContainsKey (category.GetHashCode ());
 		}
 		public bool ContainsObject(GameObject obj)
 		{

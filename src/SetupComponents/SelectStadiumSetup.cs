@@ -26,7 +26,7 @@ namespace SetupComponents {
         public override void Init(GameSetupData setupData, GameSetupComponents setupComponents) {
             FootballManagement.StadiumConfiguration[] stadiumConfs = StadiumLoaderAssistant.Instance.GetLoadedStadiums();
             // Match type 0 is the regular match. Any type not listed here selects no stadium.
-            if ((int)setupData.matchData.matchType == 0) {
+            if (setupData.matchData.matchType == 0) {
                 SelectStadiumForMatch(stadiumConfs);
             } else if (setupData.matchData.matchType == MatchDataConverter.FootballMatchType.Training) {
                 SelectStadiumForTraining(stadiumConfs);

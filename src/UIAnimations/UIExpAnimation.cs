@@ -40,7 +40,7 @@ namespace UIAnimations
                 float iDest = 0;
                 // Maps a 0..1 fraction into the shader range: 0 gives (0+0.3)*0.7 = 0.21 and 1
                 // gives 0.91.
-                AdaptRange(ref iDest, ((float)i) / ((float)expValLength));
+                AdaptRange(ref iDest, i / ((float)expValLength));
                 expValues[i] = iDest;
                 
             }

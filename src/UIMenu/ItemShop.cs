@@ -102,14 +102,14 @@ namespace UIMenu
         /// </summary>
         protected int GetMoneyPriceWithDiscount(int moneyPrice)
         {
-            float moneyPriceFloat = (float)moneyPrice;
+            float moneyPriceFloat = moneyPrice;
             int moneyPriceDiscounted = (int)(moneyPriceFloat * (1f - this.discountMoneyValue));
             return moneyPriceDiscounted;
         }
 
         protected int GetGoldPriceWithDiscount(int goldPrice)
         {
-            float goldPriceFloat = (float)goldPrice;
+            float goldPriceFloat = goldPrice;
             return (int)(goldPriceFloat * (1f - this.discountGoldValue));
         }
         #endregion

@@ -22,7 +22,7 @@ namespace UIMenu {
             gameObject.transform.localPosition = Vector3.zero;
 
             for( int index = 0; index < menuContents.Length; index++ ) {
-                IMenuContent menuContent = menuContents [index] as IMenuContent;
+                IMenuContent menuContent = menuContents [index];
                 menuContent.Initialize( );
             }
             InitializeAnchors( );

@@ -485,7 +485,7 @@ namespace UIMenu
 		{
 			// Turns the slider value into a step index; with 7 steps the step size is 1/6, so a
 			// value of 0.5 gives index 3 ("none").
-			float num = 1f / (float)(hairsSlider.numberOfSteps - 1);
+			float num = 1f / (hairsSlider.numberOfSteps - 1);
 			int num2 = Mathf.RoundToInt(hairsSlider.value / num);
 			if (num2 != prevHairIdx)
 			{
@@ -502,7 +502,7 @@ namespace UIMenu
 
 		public void OnEyesValueChanged()
 		{
-			float num = 1f / (float)(eyesSlider.numberOfSteps - 1);
+			float num = 1f / (eyesSlider.numberOfSteps - 1);
 			int num2 = Mathf.RoundToInt(eyesSlider.value / num);
 			if (num2 != prevEyeIdx)
 			{
@@ -519,7 +519,7 @@ namespace UIMenu
 
 		public void OnNoseValueChanged()
 		{
-			float num = 1f / (float)(nosesSlider.numberOfSteps - 1);
+			float num = 1f / (nosesSlider.numberOfSteps - 1);
 			int num2 = Mathf.RoundToInt(nosesSlider.value / num);
 			if (num2 != prevNoseIdx)
 			{
@@ -534,7 +534,7 @@ namespace UIMenu
 
 		public void OnMouthValueChanged()
 		{
-			float num = 1f / (float)(mouthsSlider.numberOfSteps - 1);
+			float num = 1f / (mouthsSlider.numberOfSteps - 1);
 			int num2 = Mathf.RoundToInt(mouthsSlider.value / num);
 			if (num2 != prevJawIdx)
 			{
@@ -564,7 +564,7 @@ namespace UIMenu
 
 		public void OnWeightValueChange()
 		{
-			float num = 1f / (float)(weightSlider.numberOfSteps - 1);
+			float num = 1f / (weightSlider.numberOfSteps - 1);
 			int num2 = Mathf.RoundToInt(weightSlider.value / num);
 			if (num2 != prevWeightIdx)
 			{
@@ -575,7 +575,7 @@ namespace UIMenu
 			// The middle step is neutral, with shapes on both sides. With 5 steps the middle is 2:
 			// indices 0 and 1 use entries 0 and 1, index 2 is neutral, and indices 3 and 4 use
 			// entries 2 and 3.
-			int num3 = Mathf.FloorToInt((float)weightSlider.numberOfSteps / 2f);
+			int num3 = Mathf.FloorToInt(weightSlider.numberOfSteps / 2f);
 			if (num2 < num3)
 			{
 				mMainPlayer.muscles = mBodyBlendshapes[num2];

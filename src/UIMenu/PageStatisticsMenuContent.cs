@@ -155,7 +155,7 @@ namespace UIMenu
 			for (int i = 0; i < uiSliders.Length; i++)
 			{			
 				// Skills are on a 0 to 100 scale. A stat of 73 gives a slider value of 0.73.
-				uiSliders[i].value = playerStats[i] / (float)100;
+				uiSliders[i].value = playerStats[i] / 100;
 			}			
 		}
 		

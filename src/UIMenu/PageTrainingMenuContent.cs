@@ -248,7 +248,7 @@ namespace UIMenu
 				// The first five entries are skills on a 0 to 100 scale, and the rest are feats on
 				// a 0 to 5 scale. A feat of 3 gives 0.6.
 				int max = (i<5)?100:5;
-				uiSliders[i].value = playerStats[i] / (float)max;
+				uiSliders[i].value = playerStats[i] / max;
 			}			
 		}
 		
@@ -303,17 +303,17 @@ namespace UIMenu
 					// current block is drawn.
 					captainRank = Staff.GetRank(Staff.StaffType.PersonalCoach);
 					maxLevels = 10;
-					personalLevel = (int)ManagementDataManager.GetInstance().MainPlayer.Data.Staff.personalCoachLevel;
+					personalLevel = ManagementDataManager.GetInstance().MainPlayer.Data.Staff.personalCoachLevel;
 					break;
 				case TrainingPageType.SKILLS_2:
 					captainRank = Staff.GetRank(Staff.StaffType.PersonalTrainer);
 					maxLevels = 10;
-					personalLevel = (int)ManagementDataManager.GetInstance().MainPlayer.Data.Staff.personalTrainerLevel;
+					personalLevel = ManagementDataManager.GetInstance().MainPlayer.Data.Staff.personalTrainerLevel;
 					break;	
 				case TrainingPageType.FEATS:
 					captainRank = Staff.GetRank(Staff.StaffType.Mentor);
 					maxLevels = 5;
-					personalLevel = (int)ManagementDataManager.GetInstance().MainPlayer.Data.Staff.mentorLevel;
+					personalLevel = ManagementDataManager.GetInstance().MainPlayer.Data.Staff.mentorLevel;
 					break;								
 				}
 				if(maxLevels > 0)

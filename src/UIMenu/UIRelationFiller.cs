@@ -120,12 +120,12 @@ namespace UIMenu
             // Sponsor and Girlfriend ignore iType and read one shared player stat.
             if (iTeamType == TeamType.Sponsor)
             {
-                value = (float)managementDataMgr.MainPlayer.Data.Stats.sponsorsRelation;
+                value = managementDataMgr.MainPlayer.Data.Stats.sponsorsRelation;
                 value /= 100f;
             }
             else if (iTeamType == TeamType.Girlfriend)
             {
-                value = (float)managementDataMgr.MainPlayer.Data.Stats.girlfriendRelation;
+                value = managementDataMgr.MainPlayer.Data.Stats.girlfriendRelation;
                 value /= 100f;
             }
             else if ( (managementDataMgr.MainPlayer.SignedClubContract != null && iTeamType == TeamType.Club)
@@ -136,15 +136,15 @@ namespace UIMenu
                 switch (iType)
                 {
                     case TeamRelationType.Coach:
-                        value = (iTeamType == TeamType.Club) ? (float)managementDataMgr.MainPlayer.SignedClubContract.Data.relation : (float)managementDataMgr.MainPlayer.NationalContract.Data.relation;
+                        value = (iTeamType == TeamType.Club) ? managementDataMgr.MainPlayer.SignedClubContract.Data.relation : managementDataMgr.MainPlayer.NationalContract.Data.relation;
                         value /= 100f;
                         break;
                     case TeamRelationType.Team:
-                        value = (iTeamType == TeamType.Club) ? (float)managementDataMgr.MainPlayer.SignedClubContract.Data.auxiliaryRelation : (float)managementDataMgr.MainPlayer.NationalContract.Data.auxiliaryRelation;
+                        value = (iTeamType == TeamType.Club) ? managementDataMgr.MainPlayer.SignedClubContract.Data.auxiliaryRelation : managementDataMgr.MainPlayer.NationalContract.Data.auxiliaryRelation;
                         value /= 100f;
                         break;
                     case TeamRelationType.Fans:
-                        value = (iTeamType == TeamType.Club) ? (float)managementDataMgr.MainPlayer.SignedClubContract.Data.auxiliaryRelation2 : (float)managementDataMgr.MainPlayer.NationalContract.Data.auxiliaryRelation2;
+                        value = (iTeamType == TeamType.Club) ? managementDataMgr.MainPlayer.SignedClubContract.Data.auxiliaryRelation2 : managementDataMgr.MainPlayer.NationalContract.Data.auxiliaryRelation2;
                         value /= 100f;
                         break;
                 }
