@@ -125,15 +125,15 @@ namespace UIMenu
 			EYE_ID = StaticConf.Player.Blendshapes.Head.GroupIds.Eye;
 			JAW_ID = StaticConf.Player.Blendshapes.Head.GroupIds.Jaw;
 			NOSE_ID = StaticConf.Player.Blendshapes.Head.GroupIds.Nose;
-			List<string> list = new List<string>();
-			list.Add("style_02");
-			list.Add("style_01");
-			list.Add("default");
-			list.Add("style_03");
-			list.Add("none");
-			list.Add("style_04");
-			list.Add("style_05");
-			HAIR_TYPE = list;
+			List<string> hairTypes = new List<string>();
+			hairTypes.Add("style_02");
+			hairTypes.Add("style_01");
+			hairTypes.Add("default");
+			hairTypes.Add("style_03");
+			hairTypes.Add("none");
+			hairTypes.Add("style_04");
+			hairTypes.Add("style_05");
+			HAIR_TYPE = hairTypes;
 		}
 
 		private void RaiseOnNewGameStart()
@@ -435,10 +435,10 @@ namespace UIMenu
 				{
 					// A digit string too long for an int makes Convert.ToInt32 throw an
 					// OverflowException, for example "99999999999".
-					int num = Convert.ToInt32(UIInput.current.value);
-					if (num > 0)
+					int shirtNum = Convert.ToInt32(UIInput.current.value);
+					if (shirtNum > 0)
 					{
-						mMainPlayer.shirtNum = num;
+						mMainPlayer.shirtNum = shirtNum;
 						PlayerManager.Instance.ShirtName.SetShirtName(mMainPlayer.surname.ToUpper(), mMainPlayer.shirtNum.ToString());
 						RaiseOnNumberSet();
 					}
@@ -467,9 +467,9 @@ namespace UIMenu
 		public void OnNationsGridValueChange()
 		{
 			PlayClick();
-			UIFlagElems component = nationSelectedField.Selected.GetComponent<UIFlagElems>();
+			UIFlagElems flagElem = nationSelectedField.Selected.GetComponent<UIFlagElems>();
 			// The country is stored as the hash of the flag's ID string.
-			mMainPlayer.countryId = component.ID.GetHashCode();
+			mMainPlayer.countryId = flagElem.ID.GetHashCode();
 			RaiseOnCountrySet();
 		}
 
@@ -485,64 +485,64 @@ namespace UIMenu
 		{
 			// Turns the slider value into a step index; with 7 steps the step size is 1/6, so a
 			// value of 0.5 gives index 3 ("none").
-			float num = 1f / (float)(hairsSlider.numberOfSteps - 1);
-			int num2 = Mathf.RoundToInt(hairsSlider.value / num);
-			if (num2 != prevHairIdx)
+			float step = 1f / (float)(hairsSlider.numberOfSteps - 1);
+			int hairIdx = Mathf.RoundToInt(hairsSlider.value / step);
+			if (hairIdx != prevHairIdx)
 			{
 				// The sound direction follows the index change: a rising index plays the "slideDX"
 				// sound, a falling one "slideSX".
-				int tagId = ((prevHairIdx < num2) ? sliderSndTagDx : sliderSndTagSx);
+				int tagId = ((prevHairIdx < hairIdx) ? sliderSndTagDx : sliderSndTagSx);
 				GameFXManager.Instance.Play(tagId);
-				prevHairIdx = num2;
+				prevHairIdx = hairIdx;
 			}
-			mMainPlayer.hairStyle = HAIR_TYPE[num2];
+			mMainPlayer.hairStyle = HAIR_TYPE[hairIdx];
 			PlayerManager.Instance.Hair.SetPlayerHair(mMainPlayer.hairStyle, mMainPlayer.hairColor);
 			RaiseOnHairsSet();
 		}
 
 		public void OnEyesValueChanged()
 		{
-			float num = 1f / (float)(eyesSlider.numberOfSteps - 1);
-			int num2 = Mathf.RoundToInt(eyesSlider.value / num);
-			if (num2 != prevEyeIdx)
+			float step = 1f / (float)(eyesSlider.numberOfSteps - 1);
+			int eyeIdx = Mathf.RoundToInt(eyesSlider.value / step);
+			if (eyeIdx != prevEyeIdx)
 			{
-				int tagId = ((prevEyeIdx < num2) ? sliderSndTagDx : sliderSndTagSx);
+				int tagId = ((prevEyeIdx < eyeIdx) ? sliderSndTagDx : sliderSndTagSx);
 				GameFXManager.Instance.Play(tagId);
-				prevEyeIdx = num2;
+				prevEyeIdx = eyeIdx;
 			}
 			// Index 0 means the neutral shape; index n maps to entry n-1 of the eye group, so the
 			// slider needs one more step than that group has entries.
-			mMainPlayer.eyesType = ((num2 == 0) ? "Zero_ID" : mHeadBlendshapes[EYE_ID][num2 - 1]);
+			mMainPlayer.eyesType = ((eyeIdx == 0) ? "Zero_ID" : mHeadBlendshapes[EYE_ID][eyeIdx - 1]);
 			PlayerManager.Instance.Look.BlendToShapeEyes(mMainPlayer.eyesType, 0.5f);
 			RaiseOnEyesSet();
 		}
 
 		public void OnNoseValueChanged()
 		{
-			float num = 1f / (float)(nosesSlider.numberOfSteps - 1);
-			int num2 = Mathf.RoundToInt(nosesSlider.value / num);
-			if (num2 != prevNoseIdx)
+			float step = 1f / (float)(nosesSlider.numberOfSteps - 1);
+			int noseIdx = Mathf.RoundToInt(nosesSlider.value / step);
+			if (noseIdx != prevNoseIdx)
 			{
-				int tagId = ((prevNoseIdx < num2) ? sliderSndTagDx : sliderSndTagSx);
+				int tagId = ((prevNoseIdx < noseIdx) ? sliderSndTagDx : sliderSndTagSx);
 				GameFXManager.Instance.Play(tagId);
-				prevNoseIdx = num2;
+				prevNoseIdx = noseIdx;
 			}
-			mMainPlayer.noseType = ((num2 == 0) ? "Zero_ID" : mHeadBlendshapes[NOSE_ID][num2 - 1]);
+			mMainPlayer.noseType = ((noseIdx == 0) ? "Zero_ID" : mHeadBlendshapes[NOSE_ID][noseIdx - 1]);
 			PlayerManager.Instance.Look.BlendToShapeNose(mMainPlayer.noseType, 0.5f);
 			RaiseOnNoseSet();
 		}
 
 		public void OnMouthValueChanged()
 		{
-			float num = 1f / (float)(mouthsSlider.numberOfSteps - 1);
-			int num2 = Mathf.RoundToInt(mouthsSlider.value / num);
-			if (num2 != prevJawIdx)
+			float step = 1f / (float)(mouthsSlider.numberOfSteps - 1);
+			int jawIdx = Mathf.RoundToInt(mouthsSlider.value / step);
+			if (jawIdx != prevJawIdx)
 			{
-				int tagId = ((prevJawIdx < num2) ? sliderSndTagDx : sliderSndTagSx);
+				int tagId = ((prevJawIdx < jawIdx) ? sliderSndTagDx : sliderSndTagSx);
 				GameFXManager.Instance.Play(tagId);
-				prevJawIdx = num2;
+				prevJawIdx = jawIdx;
 			}
-			mMainPlayer.jawType = ((num2 == 0) ? "Zero_ID" : mHeadBlendshapes[JAW_ID][num2 - 1]);
+			mMainPlayer.jawType = ((jawIdx == 0) ? "Zero_ID" : mHeadBlendshapes[JAW_ID][jawIdx - 1]);
 			PlayerManager.Instance.Look.BlendToShapeJaw(mMainPlayer.jawType, 0.5f);
 			RaiseOnMouthSet();
 		}
@@ -564,31 +564,31 @@ namespace UIMenu
 
 		public void OnWeightValueChange()
 		{
-			float num = 1f / (float)(weightSlider.numberOfSteps - 1);
-			int num2 = Mathf.RoundToInt(weightSlider.value / num);
-			if (num2 != prevWeightIdx)
+			float step = 1f / (float)(weightSlider.numberOfSteps - 1);
+			int weightIdx = Mathf.RoundToInt(weightSlider.value / step);
+			if (weightIdx != prevWeightIdx)
 			{
-				int tagId = ((prevWeightIdx < num2) ? sliderSndTagDx : sliderSndTagSx);
+				int tagId = ((prevWeightIdx < weightIdx) ? sliderSndTagDx : sliderSndTagSx);
 				GameFXManager.Instance.Play(tagId);
-				prevWeightIdx = num2;
+				prevWeightIdx = weightIdx;
 			}
 			// The middle step is neutral, with shapes on both sides. With 5 steps the middle is 2:
 			// indices 0 and 1 use entries 0 and 1, index 2 is neutral, and indices 3 and 4 use
 			// entries 2 and 3.
-			int num3 = Mathf.FloorToInt((float)weightSlider.numberOfSteps / 2f);
-			if (num2 < num3)
+			int middleStep = Mathf.FloorToInt((float)weightSlider.numberOfSteps / 2f);
+			if (weightIdx < middleStep)
 			{
-				mMainPlayer.muscles = mBodyBlendshapes[num2];
+				mMainPlayer.muscles = mBodyBlendshapes[weightIdx];
 			}
 			else
 			{
-				if (num2 == num3)
+				if (weightIdx == middleStep)
 				{
 					mMainPlayer.muscles = "Zero_ID";
 				}
 				else
 				{
-					mMainPlayer.muscles = mBodyBlendshapes[num2 - 1];
+					mMainPlayer.muscles = mBodyBlendshapes[weightIdx - 1];
 				}
 			}
 			PlayerManager.Instance.Look.BlendToShapeBody(mMainPlayer.muscles, 0.5f);
@@ -653,10 +653,10 @@ namespace UIMenu
 		/// </summary>
 		public static bool isAValidInt(string iText)
 		{
-			char[] array = iText.ToCharArray();
-			for (int i = 0; i < array.Length; i++)
+			char[] chars = iText.ToCharArray();
+			for (int i = 0; i < chars.Length; i++)
 			{
-				if (array[i] > '9' || array[i] < '0')
+				if (chars[i] > '9' || chars[i] < '0')
 				{
 					return false;
 				}
