@@ -85,15 +85,15 @@ namespace UIMenu
         /// </summary>
         public void AddRelationType(TeamType iTeamType, TeamRelationType iType, Action<TeamType, TeamRelationType> iOnButtonUpPressed, bool showButton)
         {
-            UIRelationElem gameObject = this.AddElem().gameObject.GetComponent<UIRelationElem>();
+            UIRelationElem relationElem = this.AddElem().gameObject.GetComponent<UIRelationElem>();
             RelationElem re = GetElemByType(iType);
-            gameObject.SetInfo(re.title, re.spriteName, GetRelationValueByType(iTeamType, re.type), iOnButtonUpPressed, true, false, showButton);
-            gameObject.uiTeamType = iTeamType;
-            gameObject.uiTeamRelationType = iType;
+            relationElem.SetInfo(re.title, re.spriteName, GetRelationValueByType(iTeamType, re.type), iOnButtonUpPressed, true, false, showButton);
+            relationElem.uiTeamType = iTeamType;
+            relationElem.uiTeamRelationType = iType;
 
             // Kept in elemsRel so SwitchToType, GetElementByType and UpdateValue can reach the row
             // later.
-            elemsRel.Add(gameObject);
+            elemsRel.Add(relationElem);
         }
 
         /// <summary>
