@@ -206,9 +206,9 @@ namespace UIMenu
             challengeTimerLabel.text = GameLogic.GameTimerHUB.Instance.GetTimeWithFormat(GameTimerComponentsInfo.TIME_FORMAT.MINUTES, time);
         }
 
-        private void OnBounceEventUpdate( int num)
+        private void OnBounceEventUpdate( int bounces)
         {
-            numBounce = num;
+            numBounce = bounces;
             if(numBounce <= 0)
             {
                 backGround.alpha = 0;
@@ -216,9 +216,9 @@ namespace UIMenu
             UpdateUI();
         }
 
-        private void OnExtraKicksEventUpdate(int num)
+        private void OnExtraKicksEventUpdate(int kicks)
         {
-            numKick = num;
+            numKick = kicks;
             if (numKick <= 0)
             {
                 backGroundExtraKick.alpha = 0;
@@ -227,15 +227,15 @@ namespace UIMenu
             UpdateUIKick();
         }
 
-        private void OnGameTimeUpdate(float num)
+        private void OnGameTimeUpdate(float time)
         {
             // Shows the time left with one decimal digit. Example: 10 extra minus 3.47 elapsed is
             // 6.53, shown as "6:5".
-            num = tempGameTime - num;
-            if (num >= 0)
+            time = tempGameTime - time;
+            if (time >= 0)
             {
-                int lSide = (int)num;
-                int rSide = (int)((num - lSide) * 10);
+                int lSide = (int)time;
+                int rSide = (int)((time - lSide) * 10);
                 gameTime.text = lSide + ":" + rSide;
             }
         }
@@ -244,10 +244,10 @@ namespace UIMenu
         /// Negative totals leave the labels unchanged; the increment label then animates through
         /// its tween.
         /// </summary>
-        private void OnPointsUpdate(int num,int inc)
+        private void OnPointsUpdate(int totalPoints,int inc)
         {
-            scoredPoints = num;
-            if (num >= 0)
+            scoredPoints = totalPoints;
+            if (totalPoints >= 0)
             {
                 points.text = scoredPoints.ToString() + "/" + neededPoints;
                 currentPoint.text = inc.ToString();
