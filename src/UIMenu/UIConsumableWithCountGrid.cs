@@ -75,7 +75,7 @@ namespace UIMenu
 		public void UpdateCount( string id )
 		{
 			// An unknown id is ignored.
-			int index = Array.FindIndex( elems, ( obj ) => obj.ID == id );
+			int index = Array.FindIndex( elems, ( elem ) => elem.ID == id );
 			
 			if( index > -1 )
 			{
@@ -113,7 +113,7 @@ namespace UIMenu
 		
 		public string GetSpriteIconName( string id )
 		{
-			int index = Array.FindIndex( elems, ( obj ) => obj.ID == id );
+			int index = Array.FindIndex( elems, ( elem ) => elem.ID == id );
 			// An unknown id gives index -1 and throws.
 			return uiWithCountElems[ index ].GetIconSpriteName();
 		}
