@@ -32,9 +32,9 @@ namespace UIMenu
         /// <summary>
         /// The event id is a page index; ids with no page are ignored.
         /// </summary>
-        private void HandleGameLogicNavBarNotificationHarvestOnEventReceived(int obj)
+        private void HandleGameLogicNavBarNotificationHarvestOnEventReceived(int id)
         {
-            PagePreview page = navBar.GetPage(obj);
+            PagePreview page = navBar.GetPage(id);
             if (page != null)
             {
                 page.ShowNotification();
