@@ -112,7 +112,7 @@ public class UIMatchSelectorEventInfo : MonoBehaviour
     /// <summary>
     /// The int argument is ignored; any change to the active match triggers a full refresh.
     /// </summary>
-    private void HandleOnActiveMatchUpdate(int obj)
+    private void HandleOnActiveMatchUpdate(int matchId)
     {
         UpdateUI();
         UpdateMatchInfoUI();
