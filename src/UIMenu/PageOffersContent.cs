@@ -128,7 +128,7 @@ namespace UIMenu
 			RegisterMainPlayerEvents ();
 		}
 
-		private void SetupPage(Player.ContractsUpdate obj) {
+		private void SetupPage(Player.ContractsUpdate contractsUpdate) {
 				SetupPage();
 		}
 
@@ -211,8 +211,8 @@ namespace UIMenu
 			base.Dealloc ();
 		}
 
-		private void SetTeamElem(GameObject obj, string teamName, Team iTeam, UITeamElem.State iState) {
-			UITeamElem uiTeamElem = obj.GetComponent<UITeamElem> ();
+		private void SetTeamElem(GameObject teamElemGo, string teamName, Team iTeam, UITeamElem.State iState) {
+			UITeamElem uiTeamElem = teamElemGo.GetComponent<UITeamElem> ();
 			uiTeamElem.TeamName = teamName;
 			uiTeamElem.OnTeamSelected = teamsGrid.OnElemSelected;
 			uiTeamElem.LevelAgent = iTeam.AgentNecessaryLevel;
