@@ -65,10 +65,10 @@ namespace UIMenu
 
 		private void HidePlayer()
 		{
-			GameObject objectByID = MatchResourcesManager.Instance.GetObjectByID("Player");
-			PlayerConfiguration component = objectByID.GetComponent<PlayerConfiguration>();
-			component.SetRender(false);
-			MatchResourcesManager.Instance.ReleaseObject(objectByID);
+			GameObject playerGo = MatchResourcesManager.Instance.GetObjectByID("Player");
+			PlayerConfiguration playerConfig = playerGo.GetComponent<PlayerConfiguration>();
+			playerConfig.SetRender(false);
+			MatchResourcesManager.Instance.ReleaseObject(playerGo);
 		}
 	}
 }
