@@ -455,13 +455,13 @@ namespace UIMenu
 			managementDataManager.MainPlayer.InitReferences();
 			// The first contract always goes to the tutorial team; if that team is missing the
 			// contract is skipped after the player data is already committed.
-			Team teamById = managementDataManager.GetTeamById(StaticConf.Management.Team.TutorialPlayerTeamId, TeamNotFoundReaction.LoadTeamsAsset);
-			if (teamById == null)
+			Team tutorialTeam = managementDataManager.GetTeamById(StaticConf.Management.Team.TutorialPlayerTeamId, TeamNotFoundReaction.LoadTeamsAsset);
+			if (tutorialTeam == null)
 			{
 				Debug.Log("Can't find team");
 				return;
 			}
-			MainPlayerGeneration.MainPlayerFirstContract(teamById);
+			MainPlayerGeneration.MainPlayerFirstContract(tutorialTeam);
 		}
 
 		public void OnNationsGridValueChange()
