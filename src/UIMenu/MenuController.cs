@@ -758,8 +758,7 @@ namespace UIMenu {
         /// </summary>
         private VisualComponent FindInVisualComponent( System.Collections.Generic.Dictionary<int, VisualComponent> iDict, int iContentId ) {
             UIController.Loader.LoadSubsistem( iContentId );
-            VisualComponent visualComponent = iDict.ContainsKey( iContentId ) ? iDict [iContentId] : null;
-            return visualComponent;
+            return iDict.ContainsKey( iContentId ) ? iDict [iContentId] : null;
         }
         #endregion
 
