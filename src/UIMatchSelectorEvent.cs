@@ -95,7 +95,7 @@ public class UIMatchSelectorEvent : MonoBehaviour
         mainPlayer.OnHasHealthToPlayChange -= this.HandleOnHasHealthToPlayChange;
     }
 
-    private void HandleOnHasHealthToPlayChange(bool arg1, PlayerData.ReasonHasHealthToPlayChanged arg2)
+    private void HandleOnHasHealthToPlayChange(bool hasHealthToPlay, PlayerData.ReasonHasHealthToPlayChanged reasonChanged)
     {
         UpdateInfo();
     }
