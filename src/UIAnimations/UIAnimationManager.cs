@@ -425,12 +425,12 @@ namespace UIAnimations
 
         private void CreateGroup(int currentGroup)
         {
-            GroupInfo foo = new GroupInfo();
+            GroupInfo groupInfo = new GroupInfo();
 
-            foo.Create();
-            foo.animationGroup = currentGroup;
+            groupInfo.Create();
+            groupInfo.animationGroup = currentGroup;
 
-            this.groupAnimationsList.Add(foo);
+            this.groupAnimationsList.Add(groupInfo);
         }
 
         public void OnFinishedAnimation()
