@@ -416,9 +416,7 @@ namespace UIAnimations
             {
                 this.groupAnimationsList.Sort((GroupInfo x, GroupInfo y) =>
                            {
-                               int value = x.animationGroup.CompareTo(y.animationGroup);
-
-                               return value;
+                               return x.animationGroup.CompareTo(y.animationGroup);
                            });
             }
         }
