@@ -513,7 +513,7 @@ namespace UIMenu
 			// Index 0 means the neutral shape; index n maps to entry n-1 of the eye group, so the
 			// slider needs one more step than that group has entries.
 			mMainPlayer.eyesType = ((eyeIdx == 0) ? "Zero_ID" : mHeadBlendshapes[EYE_ID][eyeIdx - 1]);
-			PlayerManager.Instance.Look.BlendToShapeEyes(mMainPlayer.eyesType, 0.5f);
+			PlayerManager.Instance.Look.BlendToShapeEyes(mMainPlayer.eyesType, BS_DURATION);
 			RaiseOnEyesSet();
 		}
 
@@ -528,7 +528,7 @@ namespace UIMenu
 				prevNoseIdx = noseIdx;
 			}
 			mMainPlayer.noseType = ((noseIdx == 0) ? "Zero_ID" : mHeadBlendshapes[NOSE_ID][noseIdx - 1]);
-			PlayerManager.Instance.Look.BlendToShapeNose(mMainPlayer.noseType, 0.5f);
+			PlayerManager.Instance.Look.BlendToShapeNose(mMainPlayer.noseType, BS_DURATION);
 			RaiseOnNoseSet();
 		}
 
@@ -543,7 +543,7 @@ namespace UIMenu
 				prevJawIdx = jawIdx;
 			}
 			mMainPlayer.jawType = ((jawIdx == 0) ? "Zero_ID" : mHeadBlendshapes[JAW_ID][jawIdx - 1]);
-			PlayerManager.Instance.Look.BlendToShapeJaw(mMainPlayer.jawType, 0.5f);
+			PlayerManager.Instance.Look.BlendToShapeJaw(mMainPlayer.jawType, BS_DURATION);
 			RaiseOnMouthSet();
 		}
 
@@ -591,7 +591,7 @@ namespace UIMenu
 					mMainPlayer.muscles = mBodyBlendshapes[weightIdx - 1];
 				}
 			}
-			PlayerManager.Instance.Look.BlendToShapeBody(mMainPlayer.muscles, 0.5f);
+			PlayerManager.Instance.Look.BlendToShapeBody(mMainPlayer.muscles, BS_DURATION);
 			RaiseOnWeightSet();
 		}
 
