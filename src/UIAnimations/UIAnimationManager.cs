@@ -498,9 +498,9 @@ namespace UIAnimations
 
         private void PlaySimultaneousAnimation()
         {
-            foreach (UIGroupAnimation anims in this.groupAnimationsList[this.currentGroup].animationListSimultaneous)
+            foreach (UIGroupAnimation anim in this.groupAnimationsList[this.currentGroup].animationListSimultaneous)
             {
-                anims.ChangeAnimationState(ANIMATION_STATES.PLAY);
+                anim.ChangeAnimationState(ANIMATION_STATES.PLAY);
             }
         }
 
