@@ -229,9 +229,9 @@ namespace UIAnimations
 
                 for (int i = 0; i < this.syncManagers.Length; ++i)
                 {
-                    UIManagerInfo manan = this.syncManagers[i];
+                    UIManagerInfo man = this.syncManagers[i];
 
-                    this.ConfigureManagers(manan);
+                    this.ConfigureManagers(man);
                 }
 
                 // Groups are created in the order they are first seen, so sorting makes playback
