@@ -189,7 +189,7 @@ namespace UIMenu
 
             GameObject ball = MatchResourcesManager.Instance.GetObjectByID("Ball");
 
-            Vector3 normal = ball.transform.forward;
+            Vector3 original = ball.transform.forward;
 
             this.gaugeCamera.Activate();
             // The ball is turned to face the shot only for a moment, so that the gauge can be
@@ -210,7 +210,7 @@ namespace UIMenu
 
             // Restores the ball's own facing before it goes back to the pool, so the temporary
             // turn does not leak into the match.
-            ball.transform.forward = normal;
+            ball.transform.forward = original;
             MatchResourcesManager.Instance.ReleaseObject(ball);
 
             this.enabled = true;
