@@ -256,11 +256,11 @@ namespace UIMenu
 			}
 		}
 
-		private void RaiseOnStepChange(int i)
+		private void RaiseOnStepChange(int step)
 		{
 			if (this.OnStepChange != null)
 			{
-				this.OnStepChange(i);
+				this.OnStepChange(step);
 			}
 		}
 
