@@ -42,7 +42,7 @@ namespace UIMenu {
 
         #region Variables
         /// <summary>
-        /// Marks the lock as unowned; any owner may take it while isLockOwner holds this value.
+        /// Marks the lock as unowned; any owner may take it while lockOwner holds this value.
         /// </summary>
         private const int noLockOwner = -1;
 
@@ -64,7 +64,7 @@ namespace UIMenu {
         protected string requestId = string.Empty;
 
         private bool isLock;
-        private int isLockOwner = noLockOwner;
+        private int lockOwner = noLockOwner;
         private bool isInputEnable = true;
         private int _menuCounter;
 
@@ -160,9 +160,9 @@ namespace UIMenu {
         /// </summary>
         protected void SetLock( bool lockValue, int ownerID ) {
             if( ( lockValue && !isLock ) || ( !lockValue && isLock ) ) {
-                if( ownerID == isLockOwner || isLockOwner == noLockOwner ) {
+                if( ownerID == lockOwner || lockOwner == noLockOwner ) {
                     isLock = lockValue;
-                    isLockOwner = isLock ? ownerID : noLockOwner;
+                    lockOwner = isLock ? ownerID : noLockOwner;
                 }
             }
         }
