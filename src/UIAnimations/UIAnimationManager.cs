@@ -229,9 +229,9 @@ namespace UIAnimations
 
                 for (int i = 0; i < this.syncManagers.Length; ++i)
                 {
-                    UIManagerInfo manan = this.syncManagers[i];
+                    UIManagerInfo man = this.syncManagers[i];
 
-                    this.ConfigureManagers(manan);
+                    this.ConfigureManagers(man);
                 }
 
                 // Groups are created in the order they are first seen, so sorting makes playback
@@ -416,21 +416,19 @@ namespace UIAnimations
             {
                 this.groupAnimationsList.Sort((GroupInfo x, GroupInfo y) =>
                            {
-                               int value = x.animationGroup.CompareTo(y.animationGroup);
-
-                               return value;
+                               return x.animationGroup.CompareTo(y.animationGroup);
                            });
             }
         }
 
         private void CreateGroup(int currentGroup)
         {
-            GroupInfo foo = new GroupInfo();
+            GroupInfo groupInfo = new GroupInfo();
 
-            foo.Create();
-            foo.animationGroup = currentGroup;
+            groupInfo.Create();
+            groupInfo.animationGroup = currentGroup;
 
-            this.groupAnimationsList.Add(foo);
+            this.groupAnimationsList.Add(groupInfo);
         }
 
         public void OnFinishedAnimation()
@@ -500,9 +498,9 @@ namespace UIAnimations
 
         private void PlaySimultaneousAnimation()
         {
-            foreach (UIGroupAnimation anims in this.groupAnimationsList[this.currentGroup].animationListSimultaneous)
+            foreach (UIGroupAnimation anim in this.groupAnimationsList[this.currentGroup].animationListSimultaneous)
             {
-                anims.ChangeAnimationState(ANIMATION_STATES.PLAY);
+                anim.ChangeAnimationState(ANIMATION_STATES.PLAY);
             }
         }
 
