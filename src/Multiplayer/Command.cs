@@ -103,23 +103,23 @@ namespace Multiplayer
 		
 		public static bool CheckMask(int mask, params CommandOpt[] elements)
 		{
-			int aux = GetEncodingMask(elements);
+			int elementsMask = GetEncodingMask(elements);
 			// True only if every requested bit is set. An empty list always returns true, since 0
 			// & mask == 0.
-			return ((mask & aux) == aux);
+			return ((mask & elementsMask) == elementsMask);
 		}
 		
 		public static void AddToMask(ref int mask, params CommandOpt[] elements)
 		{
-			int aux = GetEncodingMask(elements);
-			mask = (mask | aux);
+			int elementsMask = GetEncodingMask(elements);
+			mask = (mask | elementsMask);
 		}
 		
 		public static void SubToMask(ref int mask, params CommandOpt[] elements)
 		{
-			int aux = GetEncodingMask(elements);
+			int elementsMask = GetEncodingMask(elements);
 			// Clears only the given bits and leaves the others as they were.
-			mask = (mask & (~aux));
+			mask = (mask & (~elementsMask));
 		}
 		
 		/// <summary>

@@ -100,8 +100,8 @@ namespace Multiplayer
 
 		public static bool CheckMask(int mask, params EncodingElements[] elements)
 		{
-			int aux = MatchCommand.GetEncodingMask(elements);
-			return ((mask & aux) == aux);
+			int elementsMask = MatchCommand.GetEncodingMask(elements);
+			return ((mask & elementsMask) == elementsMask);
 		}
 
 		#endregion
