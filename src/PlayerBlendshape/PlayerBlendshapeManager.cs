@@ -75,11 +75,11 @@ public sealed class PlayerBlendshapeManager
 	/// </summary>
 	public Blendshape.MeshVerticesData GenerateBodyBsVertices (int displacementsToApplyId)
 	{
-		List<int> d = new List<int> ();
+		List<int> displacementsToApplyIds = new List<int> ();
 		if ( displacementsToApplyId != 0 )
-			d.Add (displacementsToApplyId);
-		Blendshape.MeshVerticesData bsVerticesData = GenerateBsVertices ( this.bodyBaseMeshVertices, this.playerBodyBlendshapeSet, d);
-		d.Clear(); d = null;
+			displacementsToApplyIds.Add (displacementsToApplyId);
+		Blendshape.MeshVerticesData bsVerticesData = GenerateBsVertices ( this.bodyBaseMeshVertices, this.playerBodyBlendshapeSet, displacementsToApplyIds);
+		displacementsToApplyIds.Clear(); displacementsToApplyIds = null;
 		return (bsVerticesData);
 	}
 	
