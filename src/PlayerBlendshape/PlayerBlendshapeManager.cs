@@ -143,8 +143,7 @@ public sealed class PlayerBlendshapeManager
 		Vector3[] combinedVertives = new Vector3[baseMeshVertices.Length];
 
 		BSPlugin.DisplaceMesh (combinedVertives, baseMeshVertices, displacementsToApplyArray, displacementsToApplyIds.Count);
-		Blendshape.MeshVerticesData cachedData = new Blendshape.MeshVerticesData (combinedVertives); 
-		return (cachedData);
+		return (new Blendshape.MeshVerticesData (combinedVertives));
 	}
 	
 
@@ -220,14 +219,11 @@ public sealed class PlayerBlendshapeManager
 	/// </summary>
 	public List<string> GetBodyBlendshapes ()
 	{
-		List<string> r;
 		List<string> l = new List<string> ();
 		l.Add ("Body_Skinny");
 		l.Add ("Body_Fit");
 
-		r = l;
-
-		return (r);
+		return (l);
 	}
 	
 	/// <summary>
