@@ -81,7 +81,7 @@ namespace Schema
 
             Vector3 playerPos = player.transform.position;
             // Only x and z follow the ball; the player's height is kept so it stays on the ground.
-            float temp = player.transform.position.y;
+            float playerHeight = player.transform.position.y;
             playerPos.x = ballPosition.x;
             playerPos.z = ballPosition.z;
             player.transform.position = playerPos;
@@ -91,7 +91,7 @@ namespace Schema
 			player.transform.position += -player.transform.forward * 1.25f;
 
             playerPos = player.transform.position;
-            playerPos.y = temp;
+            playerPos.y = playerHeight;
             player.transform.position = playerPos;
             //end of player positioning           
 
