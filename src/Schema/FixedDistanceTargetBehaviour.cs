@@ -44,7 +44,7 @@ namespace Schema
 			Quaternion prevBallRot = ballTransform.rotation;
             bool contained = false;
             
-            Vector3 temp = new Vector3(targetTransform.position.x, ballTransform.position.y, targetTransform.position.z);
+            Vector3 center = new Vector3(targetTransform.position.x, ballTransform.position.y, targetTransform.position.z);
 
 			// Folds the level into 1..maxLevel: with maxLevel 10, level 23 gives 3 and level 20
 			// gives 10.
@@ -56,17 +56,17 @@ namespace Schema
             {
                 ballTransform.position = prevBallPos;
 				ballTransform.rotation = prevBallRot;
-                Vector3 delta = ballTransform.position - temp;
+                Vector3 delta = ballTransform.position - center;
                 float mag = delta.magnitude;
                 // The ball must not start directly over the target, or mag is zero and the
                 // direction becomes NaN.
                 Vector3 dir = delta / mag;
                 
                 dFromCenter = distanceBetweenTagerAndBall * (levelMultiplier * init) + startDistance;
-                Vector3 newPos = temp + dir * dFromCenter;
+                Vector3 newPos = center + dir * dFromCenter;
                 
                 ballTransform.position = newPos;
-                ballTransform.RotateAround(temp, Vector3.up, UnityEngine.Random.Range(rotationRange.x, rotationRange.y));
+                ballTransform.RotateAround(center, Vector3.up, UnityEngine.Random.Range(rotationRange.x, rotationRange.y));
                 init--;
 
                 contained = stadiumBorders.GameAreaContains(ballTransform.position);
