@@ -445,13 +445,13 @@ namespace TicketQuest
 		{
 			QUEST_DIFFICULTY currentDifficulty = GetCurrentDifficulty();
 			
-			ITicketQuest temp = iquests[currentDifficulty];
+			ITicketQuest questPool = iquests[currentDifficulty];
 			
 			// The int overload of Random.Range excludes the upper bound, so the index stays within
 			// 0 to GetCount() - 1.
-			int i = UnityEngine.Random.Range(0,temp.GetCount());
+			int i = UnityEngine.Random.Range(0,questPool.GetCount());
 			
-			iquest = temp.GetQuest(i);
+			iquest = questPool.GetQuest(i);
 		}
 		
 		/// <summary>
@@ -478,9 +478,9 @@ namespace TicketQuest
 			
 			if (currentQuest != null)
 			{
-				TicketQuestBase ba = (TicketQuestBase) currentQuest.GetQuest(0);
+				TicketQuestBase firstQuest = (TicketQuestBase) currentQuest.GetQuest(0);
 				
-				str = ba.GetQuestTitle();
+				str = firstQuest.GetQuestTitle();
 			}
 				
 			return str;
@@ -523,16 +523,16 @@ namespace TicketQuest
 				
 				str = LanguageLabelManager.Instance().GetText("TicketQuestPretestTitle") + QuestGiverName();
 			
-				string s = currentQuest.GetQuestDescription();
-				int r = currentQuest.GetTicketReward();
+				string description = currentQuest.GetQuestDescription();
+				int reward = currentQuest.GetTicketReward();
 				
 				
 				// The placeholder is replaced before the quest description is appended, so only
 				// the intro text's placeholder is filled.
-				str = str.Replace("<ticketQuestNum>",r.ToString());
+				str = str.Replace("<ticketQuestNum>",reward.ToString());
 				
 				
-				str += s;
+				str += description;
 				
 			}
 			
@@ -547,7 +547,7 @@ namespace TicketQuest
 			string str = string.Empty;
 			
 			bool succ = currentQuest.CheckQuestResult();
-			int r = currentQuest.GetTicketReward();
+			int reward = currentQuest.GetTicketReward();
 			
 			if (succ)
 			{
@@ -558,7 +558,7 @@ namespace TicketQuest
 				str = LanguageLabelManager.Instance().GetText("TicketQuestFailed");
 			}
 			
-			str = str.Replace("<ticketQuestReward>",r.ToString());
+			str = str.Replace("<ticketQuestReward>",reward.ToString());
 			
 			str = str + "\n" + currentQuest.GetQuestDescriptionFailure();
 			
