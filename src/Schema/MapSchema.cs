@@ -906,12 +906,12 @@ namespace Schema
                         // Throws KeyNotFoundException when the id is requested but no type has put
                         // a factory into Area.Register for it. A type registers only in its static
                         // constructor, so that constructor must have run before this call.
-                        Area js = Area.Create(areaType.GetHashCode());
+                        Area area = Area.Create(areaType.GetHashCode());
                         // The parent transform settings go onto the area before SetArea runs, so
                         // an override of SetArea can already read them.
-                        js.SetParentTransform(this.useParentTransform, this.tagBagParentId);
-                        js.SetArea(areaData);
-                        this.defineAreaList.Add(js);
+                        area.SetParentTransform(this.useParentTransform, this.tagBagParentId);
+                        area.SetArea(areaData);
+                        this.defineAreaList.Add(area);
                     }
                 }
             }
@@ -941,10 +941,10 @@ namespace Schema
                     {
                         // Same lookup as the JSON path, so a scene reference needs the same
                         // factory registration before it is loaded.
-                        Area js = Area.Create(areaType.GetHashCode());
-                        js.SetParentTransform(this.useParentTransform, this.tagBagParentId);
-                        js.SetArea(areaData);
-                        this.defineAreaList.Add(js);
+                        Area area = Area.Create(areaType.GetHashCode());
+                        area.SetParentTransform(this.useParentTransform, this.tagBagParentId);
+                        area.SetArea(areaData);
+                        this.defineAreaList.Add(area);
                     }
                 }
             }
