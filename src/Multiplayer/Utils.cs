@@ -629,28 +629,24 @@ namespace Multiplayer
             public static byte[] i16tob(short i16)
             {
                 // Bytes are in host order; pass through hton to get network (big-endian) order.
-                byte[] result = BitConverter.GetBytes(i16);
-                return result;
+                return BitConverter.GetBytes(i16);
             }
 
             public static short btoi16(byte[] b)
             {
-                byte[] n = b;
                 // Reads the first two bytes in host order; an array shorter than that throws.
-                return BitConverter.ToInt16(n, 0);
+                return BitConverter.ToInt16(b, 0);
             }
 
             public static byte[] i32tob(int i32)
             {
-                byte[] result = BitConverter.GetBytes(i32);
-                return result;
+                return BitConverter.GetBytes(i32);
             }
 
             public static int btoi32(byte[] b)
             {
-                byte[] n = b;
                 // Reads the first four bytes in host order; an array shorter than that throws.
-                return BitConverter.ToInt32(n, 0);
+                return BitConverter.ToInt32(b, 0);
             }
         }
     }
