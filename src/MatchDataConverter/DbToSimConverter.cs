@@ -17,8 +17,8 @@ namespace MatchDataConverter
             matchData.ID = matchId;
             // Fills slots 0 and 1 directly, without using HomeTeamIndex or AwayTeamIndex.
             matchData.Teams = new FootballTeamData[2];
-            matchData.Teams[0] = new FootballTeamData();
-            matchData.Teams[1] = new FootballTeamData();
+            matchData.Teams[FootballMatchData.HOME_IDX] = new FootballTeamData();
+            matchData.Teams[FootballMatchData.AWAY_IDX] = new FootballTeamData();
 
             return matchData;
         }
