@@ -885,15 +885,15 @@ namespace Schema
 
                 if(quadTree!=null)
                 {
-                    QuadTreePositionItem<GameObject> gm = quadTree.GetItem((GameObject)obj);
+                    QuadTreePositionItem<GameObject> qtItem = quadTree.GetItem((GameObject)obj);
 
-                    if(gm!=null)
+                    if(qtItem!=null)
                     {
                         // Removing the quadtree item before the destroy keeps the tree from
                         // holding a destroyed object.
-                        gm.Delete();
+                        qtItem.Delete();
 
-                        gm = null;
+                        qtItem = null;
                     }
                 }
 
@@ -1155,13 +1155,13 @@ namespace Schema
             {
                 if (quadTree != null)
                 {
-                    QuadTreePositionItem<GameObject> gm = quadTree.GetItem(objSpawnedList[i].obj);
+                    QuadTreePositionItem<GameObject> qtItem = quadTree.GetItem(objSpawnedList[i].obj);
 
-                    if (gm != null)
+                    if (qtItem != null)
                     {
-                        gm.Delete();
+                        qtItem.Delete();
 
-                        gm = null;
+                        qtItem = null;
                     }
                 }
 
