@@ -40,7 +40,7 @@ namespace SetupComponents {
         private const string nightSuffix = "_Night";
 
         private CameraFSMObserver observerFSM;
-        private IDisposable dis;
+        private IDisposable fsmUnsubscriber;
 
         private static readonly int id = "SceneEffectsSetup".GetHashCode();
         private SceneEffectsSetup() {
@@ -63,7 +63,7 @@ namespace SetupComponents {
         public override void Init(GameSetupData setupData, GameSetupComponents setupComponents) {
             observerFSM = new CameraFSMObserver();
 
-            dis = FSM.Instance.Subscribe(observerFSM);
+            fsmUnsubscriber = FSM.Instance.Subscribe(observerFSM);
 
             FootballManagement.StadiumConfiguration sConfig = StadiumLoaderAssistant.Instance.GetActiveStadium();
             Stadium stadium = MatchResourcesManager.Instance.GetObjectByID("Stadium").GetComponent<Stadium>();
@@ -80,9 +80,9 @@ namespace SetupComponents {
         }
 
         public override void Deinit(GameSetupData setupData, GameSetupComponents setupComponents) {
-            this.dis.Dispose();
+            this.fsmUnsubscriber.Dispose();
             this.observerFSM = null;
-            this.dis = null;
+            this.fsmUnsubscriber = null;
         }
     }
 }
