@@ -33,8 +33,7 @@ namespace SetupComponents {
             MatchSimulator.Actor[] teams = setupData.simulator.GetAllActors();
             actorTeamsUnsubscribers = new List<IDisposable>();
             for (int i = 0; i < teams.Length; ++i) {
-                IDisposable d = teams[i].Subscribe(setupData.playersInMatch);
-                actorTeamsUnsubscribers.Add(d);
+                actorTeamsUnsubscribers.Add(teams[i].Subscribe(setupData.playersInMatch));
             }
         }
 
