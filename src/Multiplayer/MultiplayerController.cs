@@ -300,11 +300,11 @@ namespace Multiplayer
 						(
 							newMatch,
 							m_profile,
-							delegate( List<Match> m )
+							delegate( List<Match> matches )
 							{
 								// Unlike the Profile overload, this path leaves currentMatch
 								// unchanged.
-								matchList = m;
+								matchList = matches;
 								UIController.Menu.EnableUIColliders();
 								UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
 
@@ -330,15 +330,15 @@ namespace Multiplayer
 				(
 					newMatch,
 					m_profile,
-					delegate( List<Match> m )
+					delegate( List<Match> matches )
 					{
-						matchList = m;
+						matchList = matches;
 						currentMatch = newMatch;
 						UIController.Menu.EnableUIColliders();
 						UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
 
 						if( onMatchUpdated != null )
-							onMatchUpdated( m );
+							onMatchUpdated( matches );
 					},
 					ErrorMessageHandler
 				);
@@ -409,10 +409,10 @@ namespace Multiplayer
 			(
 				currentMatch,
 				m_profile,
-				delegate( List<Match> m )
+				delegate( List<Match> matches )
 				{
 					UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
-					callback( m );
+					callback( matches );
 				},
 				ErrorMessageHandler
 			);
@@ -428,12 +428,12 @@ namespace Multiplayer
 				m_profile,
 				true,
 				true,
-				delegate( List<Match> m )
+				delegate( List<Match> matches )
 				{
 					// Only the first returned match moves on to CloseTurn. With an empty result
 					// the callback is never called.
-					if( m.Count > 0 )
-						CloseTurn( m[ 0 ], callback );
+					if( matches.Count > 0 )
+						CloseTurn( matches[ 0 ], callback );
 					else
 					{
 						UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
@@ -452,10 +452,10 @@ namespace Multiplayer
 			(
 				currentMatch,
 				m_profile,
-				delegate( List<Match> m )
+				delegate( List<Match> matches )
 				{
 					UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
-					callback( m );
+					callback( matches );
 				},
 				ErrorMessageHandler
 			);
@@ -485,12 +485,12 @@ namespace Multiplayer
 					updatedMatch,
 					m_profile,
 					true,
-					delegate( List<Match> m )
+					delegate( List<Match> matches )
 					{
 						// With an empty result the callback is skipped, but the overlay is still
 						// hidden.
-						if( m.Count > 0 )
-							callback( m[ 0 ] );
+						if( matches.Count > 0 )
+							callback( matches[ 0 ] );
 						UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
 					},
 					ErrorMessageHandler
@@ -561,7 +561,7 @@ namespace Multiplayer
 						m_profile,
 						true,
 						true,
-						delegate( List<Match> m )
+						delegate( List<Match> matches )
 						{
 							UIController.Menu.EnableUIColliders();
 							UIController.Menu.HideContents( new int[] { "MultiplayerLoadingContent".GetHashCode() } );
