@@ -105,22 +105,22 @@ namespace Schema
             _distancePolesFromCones = m_maxDistancePolesFromCones * m_distancePolesFromConesCurve.Evaluate(x2 / x2Range);
             _distanceBallFromPoles = m_maxDistanceBallFromPoles * m_distanceBallFromPolesCurve.Evaluate(x2 / x2Range);
 
-            Vector3 centerGoalPosition = Vector3.zero;
-            Vector3 alternativCenterperPosition = Vector3.zero;
+            Vector3 goalPostPosition = Vector3.zero;
+            Vector3 otherGoalPostPosition = Vector3.zero;
             if(stadium.side==Stadium.PlayerSide.South)
             {
-                centerGoalPosition = stadium.StadiumSouth.goalPostTR.position;
-                alternativCenterperPosition = stadium.StadiumSouth.goalPostTL.position;
+                goalPostPosition = stadium.StadiumSouth.goalPostTR.position;
+                otherGoalPostPosition = stadium.StadiumSouth.goalPostTL.position;
             }
             else
             {
-                centerGoalPosition = stadium.StadiumNorth.goalPostTL.position;
-                alternativCenterperPosition = stadium.StadiumNorth.goalPostTR.position;
+                goalPostPosition = stadium.StadiumNorth.goalPostTL.position;
+                otherGoalPostPosition = stadium.StadiumNorth.goalPostTR.position;
             }
 
             // Midpoint between the two posts of the player's goal, flattened to the ground. It is
             // then shifted back along x and centred on z = 0.
-            Vector3 centerGoal = (centerGoalPosition + alternativCenterperPosition) * 0.5f;
+            Vector3 centerGoal = (goalPostPosition + otherGoalPostPosition) * 0.5f;
             centerGoal.y = 0;
             centerGoal.x -= _distanceCenterConesFromGoal;
             centerGoal.z = 0;
