@@ -1020,17 +1020,17 @@ namespace Schema
             // point is never resampled, so retries repeat the same query.
             if(useQuadTree)
             {
-                int maxTries = 0;
+                int tries = 0;
                 int maxRetries = 5;
                 rndUnitPos = GetRandomUnitPoint();
                 List<QuadTreePositionItem<GameObject>> qtList = new List<QuadTreePositionItem<GameObject>>();
                 quadTree.GetItems(rndUnitPos, ref qtList);
 
-                while (qtList.Count >= quadTree.MaxItems && maxTries < maxRetries)
+                while (qtList.Count >= quadTree.MaxItems && tries < maxRetries)
                 {
                     quadTree.GetItems(rndUnitPos, ref qtList);
 
-                    maxTries = maxTries + 1;
+                    tries = tries + 1;
                 }
                 
             }
