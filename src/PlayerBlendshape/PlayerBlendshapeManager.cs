@@ -75,11 +75,11 @@ public sealed class PlayerBlendshapeManager
 	/// </summary>
 	public Blendshape.MeshVerticesData GenerateBodyBsVertices (int displacementsToApplyId)
 	{
-		List<int> d = new List<int> ();
+		List<int> displacementsToApplyIds = new List<int> ();
 		if ( displacementsToApplyId != 0 )
-			d.Add (displacementsToApplyId);
-		Blendshape.MeshVerticesData bsVerticesData = GenerateBsVertices ( this.bodyBaseMeshVertices, this.playerBodyBlendshapeSet, d);
-		d.Clear(); d = null;
+			displacementsToApplyIds.Add (displacementsToApplyId);
+		Blendshape.MeshVerticesData bsVerticesData = GenerateBsVertices ( this.bodyBaseMeshVertices, this.playerBodyBlendshapeSet, displacementsToApplyIds);
+		displacementsToApplyIds.Clear(); displacementsToApplyIds = null;
 		return (bsVerticesData);
 	}
 	
@@ -143,8 +143,7 @@ public sealed class PlayerBlendshapeManager
 		Vector3[] combinedVertives = new Vector3[baseMeshVertices.Length];
 
 		BSPlugin.DisplaceMesh (combinedVertives, baseMeshVertices, displacementsToApplyArray, displacementsToApplyIds.Count);
-		Blendshape.MeshVerticesData cachedData = new Blendshape.MeshVerticesData (combinedVertives); 
-		return (cachedData);
+		return (new Blendshape.MeshVerticesData (combinedVertives));
 	}
 	
 
@@ -220,14 +219,11 @@ public sealed class PlayerBlendshapeManager
 	/// </summary>
 	public List<string> GetBodyBlendshapes ()
 	{
-		List<string> r;
 		List<string> l = new List<string> ();
 		l.Add ("Body_Skinny");
 		l.Add ("Body_Fit");
 
-		r = l;
-
-		return (r);
+		return (l);
 	}
 	
 	/// <summary>

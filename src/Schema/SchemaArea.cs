@@ -885,15 +885,15 @@ namespace Schema
 
                 if(quadTree!=null)
                 {
-                    QuadTreePositionItem<GameObject> gm = quadTree.GetItem((GameObject)obj);
+                    QuadTreePositionItem<GameObject> qtItem = quadTree.GetItem((GameObject)obj);
 
-                    if(gm!=null)
+                    if(qtItem!=null)
                     {
                         // Removing the quadtree item before the destroy keeps the tree from
                         // holding a destroyed object.
-                        gm.Delete();
+                        qtItem.Delete();
 
-                        gm = null;
+                        qtItem = null;
                     }
                 }
 
@@ -1020,17 +1020,17 @@ namespace Schema
             // point is never resampled, so retries repeat the same query.
             if(useQuadTree)
             {
-                int maxTries = 0;
+                int tries = 0;
                 int maxRetries = 5;
                 rndUnitPos = GetRandomUnitPoint();
                 List<QuadTreePositionItem<GameObject>> qtList = new List<QuadTreePositionItem<GameObject>>();
                 quadTree.GetItems(rndUnitPos, ref qtList);
 
-                while (qtList.Count >= quadTree.MaxItems && maxTries < maxRetries)
+                while (qtList.Count >= quadTree.MaxItems && tries < maxRetries)
                 {
                     quadTree.GetItems(rndUnitPos, ref qtList);
 
-                    maxTries = maxTries + 1;
+                    tries = tries + 1;
                 }
                 
             }
@@ -1155,13 +1155,13 @@ namespace Schema
             {
                 if (quadTree != null)
                 {
-                    QuadTreePositionItem<GameObject> gm = quadTree.GetItem(objSpawnedList[i].obj);
+                    QuadTreePositionItem<GameObject> qtItem = quadTree.GetItem(objSpawnedList[i].obj);
 
-                    if (gm != null)
+                    if (qtItem != null)
                     {
-                        gm.Delete();
+                        qtItem.Delete();
 
-                        gm = null;
+                        qtItem = null;
                     }
                 }
 
