@@ -122,11 +122,11 @@ public class DribblingPhaseShoot : IDribblingPhase
 	{
 		arrow.transform.position = ballTarget.position;
 
-		Vector3 faux = goalLeft;
+		Vector3 vTL = goalLeft;
 		// Flattening to the ball's height keeps the arrow level.
-		faux.y = ballTarget.position.y;
-		faux -= ballTarget.position;
-		faux.Normalize();
+		vTL.y = ballTarget.position.y;
+		vTL -= ballTarget.position;
+		vTL.Normalize();
 		
 		Vector3 vTR = goalRight;
 		vTR.y = ballTarget.position.y;
@@ -134,7 +134,7 @@ public class DribblingPhaseShoot : IDribblingPhase
 		vTR.Normalize();
 		// PingPong gives 0 to 1 and back, so the arrow swings right post, left post, right post; a
 		// multiplier of 2 takes 1 s per side.
-		arrow.gameObject.transform.forward = Vector3.Lerp(vTR, faux, Mathf.PingPong(time,1f));
+		arrow.gameObject.transform.forward = Vector3.Lerp(vTR, vTL, Mathf.PingPong(time,1f));
 		// time is never reset in SetupPhase, so a repeat starts mid-swing.
 		time += Time.deltaTime*arrowSpeedMultiplier;
 	}
