@@ -448,9 +448,9 @@ public class ActionMonitor : MonoBehaviour
 			// goal.
 			if (actionData.PreviousEventStats != null)
 			{
-				int p = lastEvntPlayerType;
+				int playerType = lastEvntPlayerType;
 
-				if (gameEvent == GameEvent.Goal && DetectAssist(recordedStats, ref p))
+				if (gameEvent == GameEvent.Goal && DetectAssist(recordedStats, ref playerType))
 				{
 					customEvent = GameEvent.Assist;
 					
@@ -458,7 +458,7 @@ public class ActionMonitor : MonoBehaviour
 					// shot.
 					eventStats.ShootDistance = actionData.PreviousEventStats.ShootDistance;
 					
-					lastEvntPlayerType = p;
+					lastEvntPlayerType = playerType;
 				}
 			}
 			
