@@ -69,11 +69,11 @@ public abstract class ExecuteSchemaBehaviour : MatchSimulator.IPhaseBehaviour
 
 
       // Extract the schema
-      SchemaBind.SchemaLoadInfo temp;
-      temp = new SchemaBind.SchemaLoadInfo();
+      SchemaBind.SchemaLoadInfo schemaLoadInfo;
+      schemaLoadInfo = new SchemaBind.SchemaLoadInfo();
       // Extraction is limited to the root of the chosen group and to the index range read above.
-      SchemaBind.SelectionError error = SchemaBindManager.ExtractSchema(subGroupInfo, ref temp, SchemaBind.SelectionOption.RootGroupOnly, minSchemaRange, maxSchemaRange);
-      actionParam.schemaLoadInfo = temp;
+      SchemaBind.SelectionError error = SchemaBindManager.ExtractSchema(subGroupInfo, ref schemaLoadInfo, SchemaBind.SelectionOption.RootGroupOnly, minSchemaRange, maxSchemaRange);
+      actionParam.schemaLoadInfo = schemaLoadInfo;
       // The action waits this many frames before starting.
       actionParam.WaitFrame = (int)_self.GetProp(PhaseCustomProp.FrameBeforeAction);
       ActionController actionCtrl = (ActionController)self.GetProp(PhaseCustomProp.ActionCtrl);
