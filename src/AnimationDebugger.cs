@@ -28,13 +28,13 @@ public class AnimationDebugger : MonoBehaviour
 				float drawDebugForwardsAmount = 0.1f;
 				// Target is taken in the object's local frame, with rotation and position applied
 				// and scale ignored.
-				Vector3 tempVec3 = transform.rotation * library.animationData[i].target + transform.position;
+				Vector3 targetPosition = transform.rotation * library.animationData[i].target + transform.position;
 
 				// Each red cross is 0.2 wide per axis and lasts 10 seconds, so crosses drawn every
 				// frame pile up.
-				Debug.DrawLine(tempVec3 - Vector3.right * drawDebugForwardsAmount, tempVec3 + Vector3.right * drawDebugForwardsAmount, Color.red, 10f);
-				Debug.DrawLine(tempVec3 - Vector3.up * drawDebugForwardsAmount, tempVec3 + Vector3.up * drawDebugForwardsAmount, Color.red, 10f);
-				Debug.DrawLine(tempVec3 - Vector3.forward * drawDebugForwardsAmount, tempVec3 + Vector3.forward * drawDebugForwardsAmount, Color.red, 10f);
+				Debug.DrawLine(targetPosition - Vector3.right * drawDebugForwardsAmount, targetPosition + Vector3.right * drawDebugForwardsAmount, Color.red, 10f);
+				Debug.DrawLine(targetPosition - Vector3.up * drawDebugForwardsAmount, targetPosition + Vector3.up * drawDebugForwardsAmount, Color.red, 10f);
+				Debug.DrawLine(targetPosition - Vector3.forward * drawDebugForwardsAmount, targetPosition + Vector3.forward * drawDebugForwardsAmount, Color.red, 10f);
 				Debug.Log("Target -> " + library.animationData[i].targetTime);
 			}
 		}
