@@ -71,8 +71,8 @@ public class FSMJsonConfigurator : FSMConfigurator
         if(transition[0] == '+' || transition[0] == '-')
         {
             //filtro il + -
-            string tmp = transition.Substring(1, transition.Length-1);
-            return tmp.GetHashCode();
+            string stateId = transition.Substring(1, transition.Length-1);
+            return stateId.GetHashCode();
         }
 
         return transition.GetHashCode();
