@@ -84,9 +84,9 @@ public class CreditManager : MonoBehaviour
         decreaseEnAnim.animationFinishedCallback = OnAnimationFinished;
     }
 
-    void HandleOnItemAddedUpdate(int obj)
+    void HandleOnItemAddedUpdate(int itemId)
     {
-        if (obj == PlayerItemsIds.InfiniteCredits)
+        if (itemId == PlayerItemsIds.InfiniteCredits)
         {
             UpdateInfiniteCredits();
         }
