@@ -88,20 +88,20 @@ public sealed class AchievementsTool
         }
     }
 
-    void HandleAchievementUpdatedSucceededEvent(IAchievementDescriptor arg1)
+    void HandleAchievementUpdatedSucceededEvent(IAchievementDescriptor descriptor)
     {
         // An event with no subscribers is null, so invoking it unchecked would throw.
         if (AchievementUpdatedEvent != null)
         {
-            AchievementUpdatedEvent(arg1);
+            AchievementUpdatedEvent(descriptor);
         }
     }
 
-    void HandleAchievementUpdatedErrorEvent(string err1)
+    void HandleAchievementUpdatedErrorEvent(string error)
     {
         if (AchievementUpdatedErrorEvent != null)
         {
-            AchievementUpdatedErrorEvent(err1);
+            AchievementUpdatedErrorEvent(error);
         }
     }
 
