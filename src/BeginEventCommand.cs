@@ -61,7 +61,7 @@ public class BeginEventCommand : BaseCommand
 		}
 	}
 
-	void HandleOnLifeEventCompleted (LifeEvent arg1, LifeEventChoice arg2)
+	void HandleOnLifeEventCompleted (LifeEvent lifeEvent, LifeEventChoice choice)
 	{
 		// The handler counts every completion the manager raises, and unsubscribes when the count
 		// reaches zero or below.
