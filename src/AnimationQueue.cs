@@ -1315,21 +1315,21 @@ public class AnimationQueue : MonoBehaviour {
 		// Iterate samples and animation names
 		for(int i = 1; i < queuePath.Count; i ++) {
 			
-			JointSample current;
-			current = new JointSample();
+			JointSample sample;
+			sample = new JointSample();
 			// When no sample matches a clip name, a zero position and a default rotation are used.
 			for(int j = 0; j < samples.Length; j++) {	
 				if(samples[j].animationName == queueData[i - 1].name) {
-					current = samples[j];
+					sample = samples[j];
 					break;
 				}
 			}
 
-			Vector3 position = current.position;
+			Vector3 position = sample.position;
 			position = queuePathRotation[i - 1] * position;
 			position += queuePath[i - 1];
 			
-			Quaternion rotation = current.rotation;
+			Quaternion rotation = sample.rotation;
 			rotation = queuePathRotation[i - 1] * rotation;
 
 			headLookAt[i] = rotation * Quaternion.LookRotation(headForward);
