@@ -19,11 +19,11 @@ public class FreeHandDrawing : MonoBehaviour
 
 	public void Draw (Vector3 pos)
 	{
-		Vector3 v3			= camera2D.ScreenToWorldPoint(pos);
+		Vector3 worldPos			= camera2D.ScreenToWorldPoint(pos);
 		// Overwrites the depth so the trail stays on one plane.
-		v3.z				=  z;
-		transform.position	= v3;
-		trail.transform.position	= v3;
+		worldPos.z				=  z;
+		transform.position	= worldPos;
+		trail.transform.position	= worldPos;
 	}
 
 	void OnDestroy ()
