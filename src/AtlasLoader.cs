@@ -71,8 +71,7 @@ public static class AtlasLoader {
 
     public static UnityEngine.Texture2D GetAtlasLoaded( string resourceName )
     {
-        var tex = RL.ResourceLoader.Instance.GetResourceByUid( RL.ResourceLoaderUtils.GetResourceUid( resourceName, ABM.AssetBundlesIds.TextureAtlas) ) as Texture2D;
-        return tex;
+        return RL.ResourceLoader.Instance.GetResourceByUid( RL.ResourceLoaderUtils.GetResourceUid( resourceName, ABM.AssetBundlesIds.TextureAtlas) ) as Texture2D;
 
     }
 
