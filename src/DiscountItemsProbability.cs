@@ -53,9 +53,7 @@ public class DiscountItemsProbability
         // Writes into the shared array made for all categories. The slots after the filtered ones
         // are zeroed and never exceed the maximum.
         CalcCumProb(ref filterItemsProb, ref cumulativeProb);
-        string item = ExtractItem(ref filterItemsProb, ref cumulativeProb);
-
-        return item;
+        return ExtractItem(ref filterItemsProb, ref cumulativeProb);
     }
 
     private string ExtractItem(ref Dictionary<string, int> prob, ref int[] arr)
