@@ -256,8 +256,7 @@ public sealed class AchievementConnector {
 			return controller;
 		}
 		else {
-			EmptyController controller = new EmptyController();
-			return controller;
+			return new EmptyController();
 		}
 	}
 }
