@@ -31,8 +31,7 @@ public class AnimationLibrary
 	public string[] GetAllClipsName()
 	{
 		// Returns this fixed list regardless of which clips have been added.
-		string[] names = new string[]{ "LodA_Turn60_LR" };
-		return names;
+		return new string[]{ "LodA_Turn60_LR" };
 	}
 
 	public AnimationClip[] GetAllClips()
