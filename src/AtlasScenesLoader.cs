@@ -12,9 +12,7 @@ public class AtlasScenesLoader : ScriptableObject
     /// </summary>
     public static AtlasScenesLoader Create()
     {
-        AtlasScenesLoader loader = AtlasScenesLoader.CreateInstance<AtlasScenesLoader>();
-        
-        return loader;
+        return AtlasScenesLoader.CreateInstance<AtlasScenesLoader>();
     }
 
     public AtlasInfo[] GetAtlasInfo()
