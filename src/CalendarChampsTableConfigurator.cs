@@ -165,8 +165,7 @@ public class CalendarChampsTableConfigurator : MonoBehaviour {
 		if(iPlayerTeamsID.Contains(iMatch.matchData.homeTeamId)) playerTeamId = iMatch.matchData.homeTeamId;
 		else playerTeamId = iMatch.matchData.awayTeamId;
 		
-		CalendarItemTableData data = new CalendarItemTableData(iMatch, homeTeamName, awayTeamName, playerTeamId);
-		return data;
+		return new CalendarItemTableData(iMatch, homeTeamName, awayTeamName, playerTeamId);
 	}
 	
 	private void updateTable(string nCompetitionName) {
