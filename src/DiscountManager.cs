@@ -249,8 +249,7 @@ public class DiscountManager : IObservable<DiscountManager>, SmLoader, SmSaver, 
         List<ItemInfo> itemsFiltered = items[itemSelected]; // obtenemos la lista de los items que son del mismo tipo.
         int index = 0;
         // Always the first item that is not owned in the chosen category.
-        ItemInfo info = itemsFiltered[index];
-        return info;
+        return itemsFiltered[index];
     }
 
     /// <summary>
