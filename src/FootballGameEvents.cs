@@ -34,8 +34,8 @@ public class FootballGameEvents : MonoBehaviour {
 		actionController.OnActionBegin += OnActionBegin;
 		actionController.OnActionEnd += OnActionEnd;
 		
-		defaultCpuEventParam.playerType = 1;
-		defaultHumanEventParam.playerType = 2;
+		defaultCpuEventParam.playerType = BaseFootballGameEventsParam.TYPE_CPU;
+		defaultHumanEventParam.playerType = BaseFootballGameEventsParam.TYPE_HUMAN;
 		
 		// Default rule: among Interrupt, Timeout, Goal, OutOfPlay, Intercept and Block, only one
 		// notification passes until the counters are reset. This rule is cleared when an action
@@ -113,12 +113,12 @@ public class FootballGameEvents : MonoBehaviour {
 	/// written.
 	/// </summary>
 	public void NotifyEventAsCPU(GameEvent gameEvent, BaseFootballGameEventsParam eventParam) {
-		eventParam.playerType = 1;
+		eventParam.playerType = BaseFootballGameEventsParam.TYPE_CPU;
 		NotifyEvent(gameEvent, eventParam);
 	}
 	
 	public void NotifyEventAsHuman(GameEvent gameEvent, BaseFootballGameEventsParam eventParam) {
-		eventParam.playerType = 2;
+		eventParam.playerType = BaseFootballGameEventsParam.TYPE_HUMAN;
 		NotifyEvent(gameEvent, eventParam);
 	}
 
