@@ -436,11 +436,11 @@ public class ActionMonitor : MonoBehaviour
 			{
 				// A receive after a kick by player type 2 is credited to type 2, and the kick is
 				// then cleared so it is not reused.
-				if(lastKickPlayerType == 2)
+				if(lastKickPlayerType == BaseFootballGameEventsParam.TYPE_HUMAN)
 				{
-					lastEvntPlayerType 	= 2;
+					lastEvntPlayerType 	= BaseFootballGameEventsParam.TYPE_HUMAN;
 					
-					lastKickPlayerType	= 0;
+					lastKickPlayerType	= BaseFootballGameEventsParam.TYPE_DEFAULT;
 				}
 			}
 			
@@ -533,7 +533,7 @@ public class ActionMonitor : MonoBehaviour
 			List<EventStats> recordedStats)
 		{
 			// Records are counted only for player type 2.
-			if (eventStats.PlayerType == 2)
+			if (eventStats.PlayerType == BaseFootballGameEventsParam.TYPE_HUMAN)
 			{
 				if (eventStats.TriggerEvent == GameEvent.Goal)
 				{
