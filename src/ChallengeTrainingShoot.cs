@@ -103,24 +103,24 @@ public class ChallengeTrainingShoot : ActionShoot {
 	{
 		// Setup flows 0 to 1 to 2 automatically; program 2 does not chain to postgame here, that
 		// only happens through EndConditionReceived.
-		if(programId == batchPrograms.GetOrderedProgramsID()[0])
+		if(programId == batchPrograms.GetOrderedProgramsID()[_PROGRAM_ONETIMESETUP])
 		{
-			batchPrograms.RunProgram(batchPrograms.GetOrderedProgramsID()[1], scheduler);
+			batchPrograms.RunProgram(batchPrograms.GetOrderedProgramsID()[_PROGRAM_ALLTIMESETUP], scheduler);
 		}
-		else if(programId == batchPrograms.GetOrderedProgramsID()[1])
+		else if(programId == batchPrograms.GetOrderedProgramsID()[_PROGRAM_ALLTIMESETUP])
 		{
-			batchPrograms.RunProgram(batchPrograms.GetOrderedProgramsID()[2], scheduler);
+			batchPrograms.RunProgram(batchPrograms.GetOrderedProgramsID()[_PROGRAM_MINIGAME], scheduler);
 		}
-		else if(programId == batchPrograms.GetOrderedProgramsID()[2])
+		else if(programId == batchPrograms.GetOrderedProgramsID()[_PROGRAM_MINIGAME])
 		{
 			// Unlocks the training menu button locked in StartingAction.
 			UIController.Menu.GetMenuContent<TrainingInfoMenuContent>("TrainingInfoMenuContent".GetHashCode()).LockButton = false;
 		}
-		else if(programId == batchPrograms.GetOrderedProgramsID()[3])
+		else if(programId == batchPrograms.GetOrderedProgramsID()[_PROGRAM_POSTGAME])
 		{
-			batchPrograms.RunProgram(batchPrograms.GetOrderedProgramsID()[4], scheduler);
+			batchPrograms.RunProgram(batchPrograms.GetOrderedProgramsID()[_PROGRAM_CLEANGAME], scheduler);
 		}
-		else if(programId == batchPrograms.GetOrderedProgramsID()[4])
+		else if(programId == batchPrograms.GetOrderedProgramsID()[_PROGRAM_CLEANGAME])
 		{
 			// Only the clean program ends the action.
 			EndAction();
