@@ -90,7 +90,7 @@ public class ActionMonitor : MonoBehaviour
 		
 			// Events matching this bit still reach the monitors but leave the current stats open
 			// to keep collecting.
-			skipArchiveEvents = 65536;
+			skipArchiveEvents = (int)GameEvent.Kick;
 			
 			GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>(StaticConf.GameComponentsID.FootballGameEvents).
 				Subscribe(GetInstanceID(), trappedEvents, OnGameEvent);
