@@ -7,7 +7,7 @@ public class BallTextureSetLoaderParam : BaseResourceParams
 
     public BallTextureSetLoaderParam()
     {
-        resourceType = 19;
+        resourceType = FootballResourceManager._TYPE_BALL_TEXTURE_SET;
     }
 
     /// <summary>
