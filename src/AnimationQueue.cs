@@ -600,7 +600,7 @@ public class AnimationQueue : MonoBehaviour {
 
 			// Check if killer queue
 			if(selectedQueue == GetInstanceID()) {
-				if(getAnimationTargetType(queueData[currentPathIndex].name) == 10 || getAnimationTargetType(queueData[currentPathIndex].name) == 11) {
+				if(getAnimationTargetType(queueData[currentPathIndex].name) == (int)SoccerPlayerAnimation.TargetActionType.CELEBRATE || getAnimationTargetType(queueData[currentPathIndex].name) == (int)SoccerPlayerAnimation.TargetActionType.DAMN) {
 					forceEvent = true;
 				}
 			}
@@ -1081,7 +1081,7 @@ public class AnimationQueue : MonoBehaviour {
 
 				// Hardcode some specific animations
 				if(animationReference.name == "LodA_SavesT2C05_RL" || animationReference.name == "LodA_SavesT2C05_LR") {
-					animationLibraries[animationLibraryID].animationData[animationsCount].targetType = 2;
+					animationLibraries[animationLibraryID].animationData[animationsCount].targetType = (int)SoccerPlayerAnimation.TargetActionType.CATCH;
 					animationLibraries[animationLibraryID].animationData[animationsCount].targetPostAction = 3;
 				}
 				if(animationReference.name == "LodA_SideMovement_RL" || animationReference.name == "LodA_SideMovement_LR") {
@@ -1092,12 +1092,12 @@ public class AnimationQueue : MonoBehaviour {
 				if(animationLibraries[animationLibraryID].animationData[animationsCount].identifier == "LodA_CelebrationT1C01" ||
 				   animationLibraries[animationLibraryID].animationData[animationsCount].identifier == "LodA_CelebrationT1C02" ||
 				   animationLibraries[animationLibraryID].animationData[animationsCount].identifier == "LodA_CelebrationT1C03") {
-					animationLibraries[animationLibraryID].animationData[animationsCount].targetType = 10;
+					animationLibraries[animationLibraryID].animationData[animationsCount].targetType = (int)SoccerPlayerAnimation.TargetActionType.CELEBRATE;
 				}
 				if(animationLibraries[animationLibraryID].animationData[animationsCount].identifier == "LodA_DamnMiscellaneousT1C02" ||
 				   animationLibraries[animationLibraryID].animationData[animationsCount].identifier == "LodA_DamnMiscellaneousT1C06" ||
 				   animationLibraries[animationLibraryID].animationData[animationsCount].identifier == "LodA_DamnMiscellaneousT1C09") {
-					animationLibraries[animationLibraryID].animationData[animationsCount].targetType = 11;
+					animationLibraries[animationLibraryID].animationData[animationsCount].targetType = (int)SoccerPlayerAnimation.TargetActionType.DAMN;
 				}
 
 				// Explicitly mute y axis translation
@@ -1157,7 +1157,7 @@ public class AnimationQueue : MonoBehaviour {
 					float distD = Vector3.Distance(leftAnkle.position, target.position);
 					
 					float minDist = float.MaxValue;
-					if(animationLibraries[animationLibraryID].animationData[animationsCount].targetType == 2 || animationLibraries[animationLibraryID].animationData[animationsCount].targetType == 7) {
+					if(animationLibraries[animationLibraryID].animationData[animationsCount].targetType == (int)SoccerPlayerAnimation.TargetActionType.CATCH || animationLibraries[animationLibraryID].animationData[animationsCount].targetType == (int)SoccerPlayerAnimation.TargetActionType.REPEL) {
 						if(distA < distB && distA < minDist) {
 							minDist = distA;
 							animationLibraries[animationLibraryID].animationData[animationsCount].targetLimb = IKLimb.RIGHTHAND;
@@ -1173,7 +1173,7 @@ public class AnimationQueue : MonoBehaviour {
 							}
 						}
 					}
-					if(animationLibraries[animationLibraryID].animationData[animationsCount].targetType == 1) {
+					if(animationLibraries[animationLibraryID].animationData[animationsCount].targetType == (int)SoccerPlayerAnimation.TargetActionType.KICK) {
 						if(distC < distD && distC < minDist) {
 							minDist = distB;
 							animationLibraries[animationLibraryID].animationData[animationsCount].targetLimb = IKLimb.RIGHTFOOT;
