@@ -111,12 +111,12 @@ public sealed class AudioManager
 	}
 
 	/// <summary>
-	/// Adds a new AudioSource component to obj on every call. A null groupId falls back to the
+	/// Adds a new AudioSource component to target on every call. A null groupId falls back to the
 	/// "TempLoop" group.
 	/// </summary>
-	public AudioSourcePlus PlayLoop(AudioClip clip, string groupId, GameObject obj)
+	public AudioSourcePlus PlayLoop(AudioClip clip, string groupId, GameObject target)
 	{
-		AudioSource newSource = obj.AddComponent<AudioSource>();
+		AudioSource newSource = target.AddComponent<AudioSource>();
 		AudioDefinition definition = new AudioDefinition() {
 			volumeOffset = 0,
 			loop = true,
@@ -134,9 +134,9 @@ public sealed class AudioManager
 	/// One-shot play. It also adds a new AudioSource component on every call and always uses the
 	/// "TempLoop" group.
 	/// </summary>
-	public AudioSourcePlus Play(AudioClip clip, GameObject obj)
+	public AudioSourcePlus Play(AudioClip clip, GameObject target)
 	{
-		AudioSource newSource = obj.AddComponent<AudioSource>();
+		AudioSource newSource = target.AddComponent<AudioSource>();
 		AudioDefinition definition = new AudioDefinition() {
 			volumeOffset = 0,
 			loop = false,
