@@ -282,14 +282,14 @@ public class BallPrediction : MonoBehaviour
 		bool inGameArea = stadiumBorders.GameAreaContains(predictionArray[currentPredictionArrayIndex].position, gameAreaRectDisplace);
 		bool isInMaxPredictArea = (currentPredictionArrayIndex + 1 < maxFramePredict);
 		// True means keep going: still moving, inside the area and with room left in the array.
-		bool endPrediction = movingBallCondition && inGameArea && isInMaxPredictArea; 
-		if(!endPrediction)
+		bool continuePrediction = movingBallCondition && inGameArea && isInMaxPredictArea; 
+		if(!continuePrediction)
 		{
 			predictionStatus = PredictionStatus.COMPLETED;
 			// Leaving the area takes priority over stopping, and stopping over filling the array.
 			outResultType = inGameArea?(movingBallCondition?PredictionResultType.END_OF_FRAME:PredictionResultType.VELOCITY_ZERO):PredictionResultType.OUT_OF_AREA;
 		}
-		return endPrediction;
+		return continuePrediction;
 	}
 		
 	/// <summary>
