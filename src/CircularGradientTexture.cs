@@ -43,10 +43,10 @@ public class CircularGradientTexture : GradientTexture
 				float x1 = rx + Mathf.Sin (d) * r;
 				float y1 = ry + Mathf.Cos (d) * r;
 				
-				// A 0..1 fraction of the sweep, despite the name. For example, halfway through a
+				// A 0..1 fraction of the sweep. For example, halfway through a
 				// 360 degree sweep gives 0.5.
-				float angleDegrees = (d - circleStartRad) / degreeRad;
-				Color color = gradientColor.Evaluate (angleDegrees);
+				float sweepFraction = (d - circleStartRad) / degreeRad;
+				Color color = gradientColor.Evaluate (sweepFraction);
 				
 				if (TextureTools.isInsideBounds ((int)x1, (int)y1, textureSize)) {
 					color.a = color.a * maskPixels [(int)x1] [(int)y1].a;
