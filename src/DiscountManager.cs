@@ -266,10 +266,9 @@ public class DiscountManager : IObservable<DiscountManager>, SmLoader, SmSaver, 
         {
             ItemInfo itemInfo = itemsList[0];
             float itemPrice = itemInfo.GetMoney();
-            // Despite the name, this is the discounted price.
-            int itemPriceWithOutDiscount = (int)(itemPrice * discountVal);
+            int discountedPrice = (int)(itemPrice * discountVal);
             string categoryID = itemInfo.GetCategoryID();
-            if (playerMoney < itemPriceWithOutDiscount && itemProbability.HasItemToDiscount(categoryID))
+            if (playerMoney < discountedPrice && itemProbability.HasItemToDiscount(categoryID))
                 filteredItemsCategoty.Add(itemInfo.GetCategoryID());
         }
     }
