@@ -90,7 +90,7 @@ public class ActionMonitor : MonoBehaviour
 		
 			// Events matching this bit still reach the monitors but leave the current stats open
 			// to keep collecting.
-			skipArchiveEvents = 65536;
+			skipArchiveEvents = (int)GameEvent.Kick;
 			
 			GameplayComponents.Instance.GetObjectComponent<FootballGameEvents>(StaticConf.GameComponentsID.FootballGameEvents).
 				Subscribe(GetInstanceID(), trappedEvents, OnGameEvent);
@@ -436,11 +436,11 @@ public class ActionMonitor : MonoBehaviour
 			{
 				// A receive after a kick by player type 2 is credited to type 2, and the kick is
 				// then cleared so it is not reused.
-				if(lastKickPlayerType == 2)
+				if(lastKickPlayerType == BaseFootballGameEventsParam.TYPE_HUMAN)
 				{
-					lastEvntPlayerType 	= 2;
+					lastEvntPlayerType 	= BaseFootballGameEventsParam.TYPE_HUMAN;
 					
-					lastKickPlayerType	= 0;
+					lastKickPlayerType	= BaseFootballGameEventsParam.TYPE_DEFAULT;
 				}
 			}
 			
@@ -448,9 +448,9 @@ public class ActionMonitor : MonoBehaviour
 			// goal.
 			if (actionData.PreviousEventStats != null)
 			{
-				int p = lastEvntPlayerType;
+				int playerType = lastEvntPlayerType;
 
-				if (gameEvent == GameEvent.Goal && DetectAssist(recordedStats, ref p))
+				if (gameEvent == GameEvent.Goal && DetectAssist(recordedStats, ref playerType))
 				{
 					customEvent = GameEvent.Assist;
 					
@@ -458,7 +458,7 @@ public class ActionMonitor : MonoBehaviour
 					// shot.
 					eventStats.ShootDistance = actionData.PreviousEventStats.ShootDistance;
 					
-					lastEvntPlayerType = p;
+					lastEvntPlayerType = playerType;
 				}
 			}
 			
@@ -533,7 +533,7 @@ public class ActionMonitor : MonoBehaviour
 			List<EventStats> recordedStats)
 		{
 			// Records are counted only for player type 2.
-			if (eventStats.PlayerType == 2)
+			if (eventStats.PlayerType == BaseFootballGameEventsParam.TYPE_HUMAN)
 			{
 				if (eventStats.TriggerEvent == GameEvent.Goal)
 				{

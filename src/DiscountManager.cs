@@ -249,8 +249,7 @@ public class DiscountManager : IObservable<DiscountManager>, SmLoader, SmSaver, 
         List<ItemInfo> itemsFiltered = items[itemSelected]; // obtenemos la lista de los items que son del mismo tipo.
         int index = 0;
         // Always the first item that is not owned in the chosen category.
-        ItemInfo info = itemsFiltered[index];
-        return info;
+        return itemsFiltered[index];
     }
 
     /// <summary>
@@ -267,10 +266,9 @@ public class DiscountManager : IObservable<DiscountManager>, SmLoader, SmSaver, 
         {
             ItemInfo itemInfo = itemsList[0];
             float itemPrice = itemInfo.GetMoney();
-            // Despite the name, this is the discounted price.
-            int itemPriceWithOutDiscount = (int)(itemPrice * discountVal);
+            int discountedPrice = (int)(itemPrice * discountVal);
             string categoryID = itemInfo.GetCategoryID();
-            if (playerMoney < itemPriceWithOutDiscount && itemProbability.HasItemToDiscount(categoryID))
+            if (playerMoney < discountedPrice && itemProbability.HasItemToDiscount(categoryID))
                 filteredItemsCategoty.Add(itemInfo.GetCategoryID());
         }
     }
