@@ -68,50 +68,50 @@ public class SetCameraModeCommand : BaseCommand
     /// </summary>
     protected void GetActiveElementsTransform(ref List<Transform> elements)
     {
-        List<GameObject> activeElements = MatchResourcesManager.Instance.GetActiveObjectsByTag("EnduranceGameBoard");
-        List<GameObject> activeElements1 = MatchResourcesManager.Instance.GetActiveObjectsByTag("Pole");
-        List<GameObject> activeElements2 = MatchResourcesManager.Instance.GetActiveObjectsByTag("Silhouette");
-        List<GameObject> activeElements3 = MatchResourcesManager.Instance.GetActiveObjectsByTag("SmallCone");
-        List<GameObject> activeElements4 = MatchResourcesManager.Instance.GetActiveObjectsByTag("BigCone");
-        List<GameObject> activeElements5 = MatchResourcesManager.Instance.GetActiveObjectsByTag("SilhouetteTarget");
-        List<GameObject> activeElements6 = MatchResourcesManager.Instance.GetActiveObjectsByTag("ConeArea");
-        List<GameObject> activeElements7 = MatchResourcesManager.Instance.GetActiveObjectsByTag("SuccessArea");
-        List<GameObject> activeElements8 = MatchResourcesManager.Instance.GetActiveObjectsByTag("BounceArea");
-        List<GameObject> activeElements9 = MatchResourcesManager.Instance.GetActiveObjectsByTag("Ninepin");
-        List<GameObject> activeElements10 = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingBox");
-        List<GameObject> activeElements11 = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingMetalBox");
-        List<GameObject> activeElements12 = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingColumn");
-        List<GameObject> activeElements13 = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingMetalColumn");
+        List<GameObject> enduranceBoards = MatchResourcesManager.Instance.GetActiveObjectsByTag("EnduranceGameBoard");
+        List<GameObject> poles = MatchResourcesManager.Instance.GetActiveObjectsByTag("Pole");
+        List<GameObject> silhouettes = MatchResourcesManager.Instance.GetActiveObjectsByTag("Silhouette");
+        List<GameObject> smallCones = MatchResourcesManager.Instance.GetActiveObjectsByTag("SmallCone");
+        List<GameObject> bigCones = MatchResourcesManager.Instance.GetActiveObjectsByTag("BigCone");
+        List<GameObject> silhouetteTargets = MatchResourcesManager.Instance.GetActiveObjectsByTag("SilhouetteTarget");
+        List<GameObject> coneAreas = MatchResourcesManager.Instance.GetActiveObjectsByTag("ConeArea");
+        List<GameObject> successAreas = MatchResourcesManager.Instance.GetActiveObjectsByTag("SuccessArea");
+        List<GameObject> bounceAreas = MatchResourcesManager.Instance.GetActiveObjectsByTag("BounceArea");
+        List<GameObject> ninepins = MatchResourcesManager.Instance.GetActiveObjectsByTag("Ninepin");
+        List<GameObject> trainingBoxes = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingBox");
+        List<GameObject> trainingMetalBoxes = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingMetalBox");
+        List<GameObject> trainingColumns = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingColumn");
+        List<GameObject> trainingMetalColumns = MatchResourcesManager.Instance.GetActiveObjectsByTag("TrainingMetalColumn");
 
-        GetTransforms(activeElements, ref elements);
-        GetTransforms(activeElements1, ref elements);
-        GetTransforms(activeElements2, ref elements);
-        GetTransforms(activeElements3, ref elements);
-        GetTransforms(activeElements4, ref elements);
-        GetTransforms(activeElements9, ref elements);
-        GetTransforms(activeElements10, ref elements);   
-        GetTransforms(activeElements5, ref elements);
-        GetTransforms(activeElements6, ref elements);
-        GetTransforms(activeElements7, ref elements);
-        GetTransforms(activeElements8, ref elements);
-        GetTransforms(activeElements11, ref elements);
-        GetTransforms(activeElements12, ref elements);
-        GetTransforms(activeElements13, ref elements);
+        GetTransforms(enduranceBoards, ref elements);
+        GetTransforms(poles, ref elements);
+        GetTransforms(silhouettes, ref elements);
+        GetTransforms(smallCones, ref elements);
+        GetTransforms(bigCones, ref elements);
+        GetTransforms(ninepins, ref elements);
+        GetTransforms(trainingBoxes, ref elements);   
+        GetTransforms(silhouetteTargets, ref elements);
+        GetTransforms(coneAreas, ref elements);
+        GetTransforms(successAreas, ref elements);
+        GetTransforms(bounceAreas, ref elements);
+        GetTransforms(trainingMetalBoxes, ref elements);
+        GetTransforms(trainingColumns, ref elements);
+        GetTransforms(trainingMetalColumns, ref elements);
 
-        MatchResourcesManager.Instance.ReleaseObject(activeElements.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements1.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements2.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements3.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements4.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements9.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements5.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements6.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements7.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements8.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements10.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements11.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements12.ToArray());
-        MatchResourcesManager.Instance.ReleaseObject(activeElements13.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(enduranceBoards.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(poles.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(silhouettes.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(smallCones.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(bigCones.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(ninepins.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(silhouetteTargets.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(coneAreas.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(successAreas.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(bounceAreas.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(trainingBoxes.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(trainingMetalBoxes.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(trainingColumns.ToArray());
+        MatchResourcesManager.Instance.ReleaseObject(trainingMetalColumns.ToArray());
     }
 
     protected override void Execute_pv()
