@@ -627,9 +627,8 @@ public class SlotMachineProgram : MonoBehaviour
     void UpdateTicketAmount()
     {
         ConsumableData consumableData = GameLogic.GameInfo.GetConsumable("eventTicket".GetHashCode());
-        // Despite its name, this holds the number of event tickets owned, not a hash.
-        int hashCode = GameLogic.GameInfo.GetNumConsumable(consumableData);
-        ticketAmountLabel.text = hashCode.ToString();
+        int ticketCount = GameLogic.GameInfo.GetNumConsumable(consumableData);
+        ticketAmountLabel.text = ticketCount.ToString();
     }
 
     private void OnEnable()
