@@ -377,9 +377,9 @@ public static class ShirtUtils
 		
 		if (mostDifferentShirtIndex == -1)
 		{
-			// Despite the name, this keeps the largest weighted total seen so far; a shirt scoring
+			// Keeps the largest weighted total seen so far; a shirt scoring
 			// exactly 0 is never chosen here.
-			double minDiversity = 0;
+			double maxDiversity = 0;
 			for (int i = 0; i < possibleShirts.Count; i++)
 			{
 				double shirtDiversity = 0;
@@ -406,9 +406,9 @@ public static class ShirtUtils
 					}
 				}
 				
-				if (shirtDiversity > minDiversity)
+				if (shirtDiversity > maxDiversity)
 				{
-					minDiversity = shirtDiversity;
+					maxDiversity = shirtDiversity;
 					mostDifferentShirtIndex = i;
 				}
 			}
