@@ -112,16 +112,16 @@ public class SoccerPlayingField : MonoBehaviour
 
 		Stadium stadium = MatchResourcesManager.Instance.GetObjectByID("Stadium").GetComponent<Stadium>();
 
-		var playerManager = ManagementDataManager.GetInstance().MainPlayer;
+		var player = ManagementDataManager.GetInstance().MainPlayer;
 		var activeMatch = MatchPlayer.GetInstance().ActiveMatchInPlay;
 		SkillAdequacy skillAdequacy = SkillAdequacy.Adequate;
 		PlayerData.PlayerFootballSkill? worstSkill = null;
-		if (activeMatch != null && playerManager != null)
+		if (activeMatch != null && player != null)
 		{
-			var bibidisi = AdequacyEvaluator.Evaluate(playerManager, activeMatch.match);
-			worstSkill = bibidisi.MostInadequateSkill;
+			var playerAdequacy = AdequacyEvaluator.Evaluate(player, activeMatch.match);
+			worstSkill = playerAdequacy.MostInadequateSkill;
 			if (worstSkill != null) 
-				skillAdequacy = bibidisi.GetSkillAdequacy(worstSkill.Value).adequacy;
+				skillAdequacy = playerAdequacy.GetSkillAdequacy(worstSkill.Value).adequacy;
 		}
 
 		var ball = MatchResourcesManager.Instance.GetObjectByID("Ball");
@@ -627,7 +627,7 @@ public class SoccerPlayingField : MonoBehaviour
 
 					Vector3 pointToGoal = res.interceptPoint;
 					pointToGoal.y = res.playerRef.transform.position.y;
-					float pionterDistance = (pointToGoal - res.playerRef.transform.position).sqrMagnitude;
+					float pointToGoalSqrDistance = (pointToGoal - res.playerRef.transform.position).sqrMagnitude;
 					
 					if (fieldPlayerCanCatch)
 					{
@@ -636,7 +636,7 @@ public class SoccerPlayingField : MonoBehaviour
 						// horizontally (squared distance 4) and the ball is no higher than its
 						// jump stat. These entries are keyed by time, so the earliest reach sorts
 						// first.
-						bool closeToBallInPointToGo = pionterDistance <= nearDistanceCatch && res.interceptPoint.y <= res.playerRef.Stat.Jump;
+						bool closeToBallInPointToGo = pointToGoalSqrDistance <= nearDistanceCatch && res.interceptPoint.y <= res.playerRef.Stat.Jump;
 
                         if (closeToBallInPointToGo)
 						{
