@@ -169,8 +169,8 @@ public class ShootTouchInputCommand : BaseCommand
          
             // Technique skill picks the horizontal spin factor between the min and max spin
             // factors.
-            float tmp_Protect = ShootTouchInputParam.getParamInfluncedBySkill(shootTouchInputParam.minSpinFactor, shootTouchInputParam.maxSpinFactor, skillBeingUsed.Technique01);
-            s_Param.out_ball_spin.x = s_Param.ball_spin.x* tmp_Protect;
+            float spinFactor = ShootTouchInputParam.getParamInfluncedBySkill(shootTouchInputParam.minSpinFactor, shootTouchInputParam.maxSpinFactor, skillBeingUsed.Technique01);
+            s_Param.out_ball_spin.x = s_Param.ball_spin.x* spinFactor;
 
             //Ora faccio il calcolo di impulso finale e spin da SpinComponent e lo tengo da parte
             ComputeFinalImpulse(s_Param.out_force * s_Param.out_direction, s_Param.out_ball_spin, out s_Param.out_direction, out s_Param.out_ball_spin);
