@@ -262,28 +262,28 @@ public class SetupSchemaCommand : BaseCommand
             }
             // When the look-at object is missing, the objects take the area's forward, mirrored if
             // the schema is specular.
-            foreach (KeyValuePair<string, List<GameObject>> c in containerToRotateObjects)
+            foreach (KeyValuePair<string, List<GameObject>> lookAtGroup in containerToRotateObjects)
             {
-                GameObject lookAtGO = MatchResourcesManager.Instance.GetObjectByID(c.Key);
+                GameObject lookAtGO = MatchResourcesManager.Instance.GetObjectByID(lookAtGroup.Key);
                 if (lookAtGO != null)
                 {
                     Transform lookAt = lookAtGO.transform;
-                    for (int i = 0; i < c.Value.Count; i++)
+                    for (int i = 0; i < lookAtGroup.Value.Count; i++)
                     {
-                        Vector3 lookatansformPos = lookAt.position;
+                        Vector3 lookAtPos = lookAt.position;
                         // The target's height is flattened to 0 so the objects turn only around
                         // the vertical axis.
-                        lookatansformPos.y = 0;
-                        c.Value[i].transform.LookAt(lookatansformPos);
+                        lookAtPos.y = 0;
+                        lookAtGroup.Value[i].transform.LookAt(lookAtPos);
                     }
                     MatchResourcesManager.Instance.ReleaseObject(lookAtGO);
                 }
                 else
                 {
-                    for (int i = 0; i < c.Value.Count; i++)
+                    for (int i = 0; i < lookAtGroup.Value.Count; i++)
                     {
-                        c.Value[i].transform.forward = area.Forward;
-                        SpecularRotation(c.Value[i]);
+                        lookAtGroup.Value[i].transform.forward = area.Forward;
+                        SpecularRotation(lookAtGroup.Value[i]);
                     }
                 }
             }
