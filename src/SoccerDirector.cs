@@ -92,18 +92,18 @@ public class SoccerDirector : MatchSimulator.IDirectorBehaviour
 	private void InitDrawers(System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<int, float>> phaseCategoryChance, System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<int, float>> phaseCategoryFactor)
 	{
 		phaseDrawers.Clear();
-		foreach (int key in phaseCategoryChance.Keys)
+		foreach (int phaseCategory in phaseCategoryChance.Keys)
 		{
 			// All drawers are seeded from the clock, so drawn phases differ from run to run and
 			// cannot be reproduced. Drawers created in the same tick share a seed.
-			phaseDrawers.Add(key, new RandomDrawer<int>((int)System.DateTime.Now.Ticks, ChanceType.Fixed));
-			foreach (int key2 in phaseCategoryChance[key].Keys)
+			phaseDrawers.Add(phaseCategory, new RandomDrawer<int>((int)System.DateTime.Now.Ticks, ChanceType.Fixed));
+			foreach (int phaseId in phaseCategoryChance[phaseCategory].Keys)
 			{
-				float chance = phaseCategoryChance[key][key2];
+				float chance = phaseCategoryChance[phaseCategory][phaseId];
 				// The factor table must have the same category and phase keys as the chance table.
 				// A key missing there throws KeyNotFoundException.
-				float factor = phaseCategoryFactor[key][key2];
-				phaseDrawers[key].Add(key2, chance, factor);
+				float factor = phaseCategoryFactor[phaseCategory][phaseId];
+				phaseDrawers[phaseCategory].Add(phaseId, chance, factor);
 			}
 		}
 	}
