@@ -95,18 +95,18 @@ public class ZenmeLorLocalNotifications
 
     private bool DoScheduleLocalNotification(TimeSpan afterTime, string alertAction, string alertBody, IDictionary userInfo = null, bool forceService = true, string soundName = "reward_2-v1.wav")
     {
-        LocalNotificationData not = new LocalNotificationData();
-        not.fireDate = DateTime.Now + afterTime;
-        not.hasAction = true;
-        not.alertAction = alertAction;
-        not.alertBody = alertBody;
-        not.userInfo = userInfo;
-        not.soundName = soundName;
+        LocalNotificationData notification = new LocalNotificationData();
+        notification.fireDate = DateTime.Now + afterTime;
+        notification.hasAction = true;
+        notification.alertAction = alertAction;
+        notification.alertBody = alertBody;
+        notification.userInfo = userInfo;
+        notification.soundName = soundName;
 
         // Only reminders accepted by the scheduler are kept in the Notifications list.
-        if (LocalNotifications.ScheduleLocalNotification(not))
+        if (LocalNotifications.ScheduleLocalNotification(notification))
         {
-            _notifications.Add(not);
+            _notifications.Add(notification);
             return true;
         }
 
@@ -140,9 +140,9 @@ public class ZenmeLorLocalNotifications
 
         // 48 hours, which is 172800 seconds.
         int seconds = 60 * 60 * 48;
-        string msg2 = LanguageLabelManager.Instance().GetText("PlayReminderNotification");
+        string reminderMsg = LanguageLabelManager.Instance().GetText("PlayReminderNotification");
         // The two-day reminder is tagged with the same type as the credits reminder.
-        notifications.Add(new ZenmeLorLocalNotificationData(ZenmeLorNotificationType.FullCredits, TimeSpan.FromSeconds(seconds), LanguageLabelManager.Instance().GetText("LocalNotificationPlay"), msg2, "reward_2-v1.wav"));
+        notifications.Add(new ZenmeLorLocalNotificationData(ZenmeLorNotificationType.FullCredits, TimeSpan.FromSeconds(seconds), LanguageLabelManager.Instance().GetText("LocalNotificationPlay"), reminderMsg, "reward_2-v1.wav"));
 
         return notifications;
     }
@@ -174,12 +174,12 @@ public class ZenmeLorLocalNotifications
 
         var notifications = GenerateAllPossibleLocalNotifications();
 
-        foreach (var not in notifications)
+        foreach (var notification in notifications)
         {
             IDictionary dict = new Dictionary<string, string>();
             
             // Earlier alarms are not cancelled here, so calling this twice schedules duplicates.
-            ScheduleLocalNotification(not.afterTime, not.actionText, not.description, dict, soundName: not.soundName);
+            ScheduleLocalNotification(notification.afterTime, notification.actionText, notification.description, dict, soundName: notification.soundName);
         }
     }
 
