@@ -314,10 +314,10 @@ public class StadiumLoaderAssistant  {
 		StadiumLoaderParams stadiumParams = NewStadiumLoadParams(stadiumConf);
 		StadiumAmbientParams ambientParams = NewAmbientLoadParams(stadiumConf);
 		
-		int num1 = FootballResourceManager.Instance.ResourceCount(stadiumParams);
-		int num2 = FootballResourceManager.Instance.ResourceCount(ambientParams);
+		int stadiumCount = FootballResourceManager.Instance.ResourceCount(stadiumParams);
+		int ambientCount = FootballResourceManager.Instance.ResourceCount(ambientParams);
 		
-		return ( (num1 > 0) && (num2 > 0) );
+		return ( (stadiumCount > 0) && (ambientCount > 0) );
 
 	}
 	
