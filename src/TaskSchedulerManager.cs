@@ -29,9 +29,9 @@ public class TaskSchedulerManager
 	{
 		if (!ControllerExists(controllerId))
 		{
-			GameObject temp = new GameObject("SchedulerCtrl_" + controllerId.ToString());
-			UnityEngine.Object.DontDestroyOnLoad(temp); // if a scene is loaded, this scheduler remains intact.
-			TaskSchedulerController tsc = temp.AddComponent<TaskSchedulerController>();
+			GameObject controllerObject = new GameObject("SchedulerCtrl_" + controllerId.ToString());
+			UnityEngine.Object.DontDestroyOnLoad(controllerObject); // if a scene is loaded, this scheduler remains intact.
+			TaskSchedulerController tsc = controllerObject.AddComponent<TaskSchedulerController>();
 			controllers.Add(controllerId, tsc);
 			controllerConnections.Add(controllerId, new List<int>());
 			// OnControllerDestroy is handed to the controller here. It drops the controller entry
