@@ -63,11 +63,11 @@ public class SchemaBehaviourDrawFreeKick : MonoBehaviour {
         midpoint.y = 0;
 		
 		// Aim point halfway between the nearer post and the goal centre.
-		Vector3 dir = Vector3.Lerp(closestTarget, midpoint, 0.5f);
-		dir.y = 1;
+		Vector3 aimPoint = Vector3.Lerp(closestTarget, midpoint, 0.5f);
+		aimPoint.y = 1;
 		
 		Gizmos.color = Color.cyan;
-		Gizmos.DrawLine(playerPosition,dir);
+		Gizmos.DrawLine(playerPosition,aimPoint);
 
         GameObject [] opponents = GameObject.FindGameObjectsWithTag("Opponent");
         for (int i = 0; i < opponents.Length;i++ )
@@ -81,18 +81,18 @@ public class SchemaBehaviourDrawFreeKick : MonoBehaviour {
 	    if (opponents.Length == 0) return;
 	    int idx = Mathf.Clamp(opponents.Length / 2, 0, opponents.Length - 1);
         float distance = Vector3.Distance(playerPosition, opponents[idx].transform.position);
-        Vector3 test = playerPosition + distance * (dir - playerPosition).normalized;
+        Vector3 lineEnd = playerPosition + distance * (aimPoint - playerPosition).normalized;
 
 	    Gizmos.color = Color.black;
-        Gizmos.DrawLine(playerPosition, test);
+        Gizmos.DrawLine(playerPosition, lineEnd);
 
         /* Normale al percorso */
-        Vector3 dir2 = (dir - playerPosition).normalized;
+        Vector3 aimDirection = (aimPoint - playerPosition).normalized;
         // Horizontal perpendicular to the aim line, drawn 4 units long in red.
-        Vector3 normal = Vector3.Cross(dir2, Vector3.up).normalized;
+        Vector3 normal = Vector3.Cross(aimDirection, Vector3.up).normalized;
 
         Gizmos.color = Color.red;
-        Gizmos.DrawLine(test, test + normal.normalized * 4);
+        Gizmos.DrawLine(lineEnd, lineEnd + normal.normalized * 4);
 	}
 	
 	
@@ -102,7 +102,7 @@ public class SchemaBehaviourDrawFreeKick : MonoBehaviour {
 	bool IsInFront(Vector3 p1, Vector3 p2, Vector3 forward){
 		
 		/* Dot product */
-		float val = (p2.x - p1.x) * forward.x + (p2.y - p1.y) * forward.y + (p2.z - p1.z) * forward.z;
-		return val > 0;
+		float dot = (p2.x - p1.x) * forward.x + (p2.y - p1.y) * forward.y + (p2.z - p1.z) * forward.z;
+		return dot > 0;
 	}
 }
