@@ -14,11 +14,11 @@ public class SlotGroupUniqueJackpotBehaviour : SlotGroupBehaviour
 		int prizeLength = groupToManage.GetPrizeLength();
 		List<int> list = new List<int>();
 		
-		bool jackot = true;
+		bool noJackpotFound = true;
 		SlotMachinePrize finalPrize = null;
 		
 		// Tries prizes in random order until it finds one that is available and not repeatable.
-		while (list.Count < prizeLength && jackot)
+		while (list.Count < prizeLength && noJackpotFound)
 		{
 			int randLevel = Tools.RangeWithExclusion(0, prizeLength, list);
 			list.Add(randLevel);
@@ -29,13 +29,13 @@ public class SlotGroupUniqueJackpotBehaviour : SlotGroupBehaviour
 				roll1OffsetUV = finalPrize.offsetUV;
 				roll2OffsetUV = finalPrize.offsetUV;
 				roll3OffsetUV = finalPrize.offsetUV;
-				jackot = false;
+				noJackpotFound = false;
 				break;
 			}
 		}
 		
 		// no available not repeatable prize found
-		if (jackot)
+		if (noJackpotFound)
 		{
 			finalPrize = null;
 			list.Clear();
