@@ -54,9 +54,9 @@ public class TrainingManagedPianoPunteggio : TrainingManagedObject {
 		base.OnHit (sender);
 		// Sender counts as success when it is a success collider or a moving object; moving
 		// objects must carry a TrainingManagedHitChecker or the points lookup throws.
-		List<GameObject> l1 = new List<GameObject>(successColliders);
-		List<GameObject> l3 = new List<GameObject>(movingObjects);
-		if(l1.Contains(sender) || l3.Contains(sender))
+		List<GameObject> successList = new List<GameObject>(successColliders);
+		List<GameObject> movingList = new List<GameObject>(movingObjects);
+		if(successList.Contains(sender) || movingList.Contains(sender))
 		{
 			// Callbacks fire only while activated, so a second hit after DisableAllColliders
 			// reports nothing.
@@ -72,8 +72,8 @@ public class TrainingManagedPianoPunteggio : TrainingManagedObject {
 		}
 		else 
 		{
-			List<GameObject> l4 = new List<GameObject>(failureColliders);
-			if(l4.Contains(sender))
+			List<GameObject> failureList = new List<GameObject>(failureColliders);
+			if(failureList.Contains(sender))
 			{
 				if(OnFailure != null && activated)
 				{
