@@ -32,31 +32,31 @@ public class SkinTextureSetLoader : IResourceLoader
 
         // Each request is counted before any Load call below, so a texture that is already loaded
         // and completes at once cannot make resourceLoaded equal resourceCount early.
-        LoadRequest req1 = ResourceLoaderUtils.BuildResourceRequest(
+        LoadRequest requestColorMap = ResourceLoaderUtils.BuildResourceRequest(
             textureSet.skinParam.skinType, typeof(Texture2D), AssetBundlesIds.GameTextures, false, OnColorMapLoadComplete);
         resourceCount++;
 
-        LoadRequest req2 = ResourceLoaderUtils.BuildResourceRequest(
+        LoadRequest requestTSNormalMap = ResourceLoaderUtils.BuildResourceRequest(
             "Skin_og_n", typeof(Texture2D), AssetBundlesIds.GameTextures, false, OnTSSPecularMapLoadComplete);
         resourceCount++;
 
-        LoadRequest req3 = ResourceLoaderUtils.BuildResourceRequest(
+        LoadRequest requestLookupLight = ResourceLoaderUtils.BuildResourceRequest(
             "skin_lookup", typeof(Texture2D), AssetBundlesIds.GameTextures, false, OnLookupLightLoadComplete);
         resourceCount++;
 
         // Only AlreadyLoaded triggers the callback here; for any other result the callback given
         // in the request is expected to fire when loading finishes.
-        if (ResourceLoader.Instance.Load(req1, 0) == ResourceLoader.LoadError.AlreadyLoaded)
+        if (ResourceLoader.Instance.Load(requestColorMap, 0) == ResourceLoader.LoadError.AlreadyLoaded)
         {
-            OnColorMapLoadComplete(ResourceLoader.Instance.GetResourceByUid(req1.ResourceUid));
+            OnColorMapLoadComplete(ResourceLoader.Instance.GetResourceByUid(requestColorMap.ResourceUid));
         }
-        if (ResourceLoader.Instance.Load(req2, 0) == ResourceLoader.LoadError.AlreadyLoaded)
+        if (ResourceLoader.Instance.Load(requestTSNormalMap, 0) == ResourceLoader.LoadError.AlreadyLoaded)
         {
-            OnTSSPecularMapLoadComplete(ResourceLoader.Instance.GetResourceByUid(req2.ResourceUid));
+            OnTSSPecularMapLoadComplete(ResourceLoader.Instance.GetResourceByUid(requestTSNormalMap.ResourceUid));
         }
-        if (ResourceLoader.Instance.Load(req3, 0) == ResourceLoader.LoadError.AlreadyLoaded)
+        if (ResourceLoader.Instance.Load(requestLookupLight, 0) == ResourceLoader.LoadError.AlreadyLoaded)
         {
-            OnLookupLightLoadComplete(ResourceLoader.Instance.GetResourceByUid(req3.ResourceUid));
+            OnLookupLightLoadComplete(ResourceLoader.Instance.GetResourceByUid(requestLookupLight.ResourceUid));
         }
 
     }
