@@ -48,8 +48,8 @@ public class stubForPhysic: MonoBehaviour
 		{
 			// 1000 slots; prediction also stops at the BallPrediction frame limit, which must not
 			// exceed this.
-			BallPrediction.PredictionValues[] te = new BallPrediction.PredictionValues[1000];
-			ballPrediction.PredictionArray = te;
+			BallPrediction.PredictionValues[] predictions = new BallPrediction.PredictionValues[1000];
+			ballPrediction.PredictionArray = predictions;
 			int arrayIndex = 0;
 			
 			// With no impulse, no path is predicted and arrayIndex stays 0.
@@ -68,17 +68,17 @@ public class stubForPhysic: MonoBehaviour
 
 				// storing prediction array output values
 				BallPrediction.PredictionResultType result;
-				te = ballPrediction.GetPredictionValues(out arrayIndex, out result);
+				predictions = ballPrediction.GetPredictionValues(out arrayIndex, out result);
 				
 				// Draws each step as a red segment that stays visible for 1000 seconds.
 				for(int i = 1; i < arrayIndex; i++)
 				{
-					Debug.DrawLine(te[i-1].position, te[i].position, Color.red, 1000);
+					Debug.DrawLine(predictions[i-1].position, predictions[i].position, Color.red, 1000);
 				}
 			}
 
 			// start TEST
-			ballForcesSystem.StartSystemKinematic(ref te, arrayIndex, Vector3.zero, false);
+			ballForcesSystem.StartSystemKinematic(ref predictions, arrayIndex, Vector3.zero, false);
 			forceMagnitude = impulse.magnitude;
 
 			start = false;
