@@ -513,8 +513,7 @@ public class SchemaBind
         List<SchemaLoadInfo> schemaInfoList = new List<SchemaLoadInfo>();
         for(int i = 0; i < groups.Length; i++)
         {
-            List<SchemaLoadInfo> aux = GetAllSchema(groups[i], selectionOption);
-            schemaInfoList.AddRange(aux);
+            schemaInfoList.AddRange(GetAllSchema(groups[i], selectionOption));
         }
         return schemaInfoList;
     }
