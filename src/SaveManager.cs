@@ -238,9 +238,7 @@ public static class SaveManager
 	{
 		if  ( PlayerPrefs.HasKey ( "SaveSlot" ) )
 		{
-			int saveSlot = PlayerPrefs.GetInt( "SaveSlot" );
-			
-			return saveSlot;
+			return PlayerPrefs.GetInt( "SaveSlot" );
 		}
 		else
 		{

@@ -17,9 +17,7 @@ public class Cmd_GetPlayChance : BaseCmd<ISoccerPlayerBehaviour>
 	{
 		bool once = props.HasProp (PhaseCustomProp.Once) ? (bool)props.GetProp (PhaseCustomProp.Once) : false;
 		int phaseId = props.HasProp (PhaseCustomProp.PhaseId) ? (int)props.GetProp (PhaseCustomProp.PhaseId) : -1;
-		float val = receiver.GetPlayChance (once, phaseId);
-
-		return val;
+		return receiver.GetPlayChance (once, phaseId);
 	}
 }
 public class Cmd_ResetPlayedPhases : BaseCmd<ISoccerPlayerBehaviour>

@@ -20,9 +20,7 @@ public class SchemaReference : ScriptableObject
     
 	public static SchemaReference Load(string path)
 	{	
-		SchemaReference file = null;
-
-		return file;
+		return null;
 	}
 
 

@@ -321,9 +321,7 @@ public static class ShirtUtils
 		ColorUtils.ColorCieLab color1CieLab = ColorUtils.ConvertXYZColorToCieLab(ColorUtils.ConvertRBGColorToXYZ(color1.r * 255.0f, color1.g * 255.0f, color1.b * 255.0f));
 		ColorUtils.ColorCieLab color2CieLab = ColorUtils.ConvertXYZColorToCieLab(ColorUtils.ConvertRBGColorToXYZ(color2.r * 255.0f, color2.g * 255.0f, color2.b * 255.0f));
 		
-		double diversity = ColorUtils.CompareColors(color1CieLab, color2CieLab, 1d, 1d, 1d);
-		
-		return diversity;
+		return ColorUtils.CompareColors(color1CieLab, color2CieLab, 1d, 1d, 1d);
 	}
 	
 	/// <summary>

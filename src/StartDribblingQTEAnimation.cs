@@ -517,8 +517,7 @@ public class StartDribblingQTEAnimation : BaseCommand {
 	private Vector3 GetCurrentPosition(Transform parent, Transform pelvis) {
 		// Horizontal position comes from the pelvis and height from the root, so re-rooting never
 		// lifts the player off the ground.
-		Vector3 currentPos = new Vector3(pelvis.position.x, parent.position.y, pelvis.position.z);
-		return currentPos;
+		return new Vector3(pelvis.position.x, parent.position.y, pelvis.position.z);
 	}
 	#endregion
 

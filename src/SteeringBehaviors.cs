@@ -174,9 +174,7 @@ public class SteeringBehaviors : MonoBehaviour {
 		this.Seek(targetPosition);
 		
 		// Returns true once the player is inside the radius.
-		var result = currentSpeed < 0.1f;
-		
-		return result;
+		return currentSpeed < 0.1f;
 	}
 	/// <summary>
 	/// Arrives the synchronize.

@@ -60,8 +60,7 @@ public class iCloudWrapper {
 	/// </returns>
 	public bool CloudIsAvailable()
 	{
-		bool result = false;
-return result;
+		return false;
 	}
 	
 	/// <summary>
@@ -72,8 +71,7 @@ return result;
 	/// </returns>
 	public bool CloudUbiquityContainerIsAvailable()
 	{
-		bool result = false;
-return result;
+		return false;
 	}
 	
 	/// <summary>
@@ -90,8 +88,7 @@ return result;
 	/// <param name='filename'>File name to look for.</param>
 	public bool FileExistInCloud(string filename)
 	{
-        bool result = false;
-return result;
+        return false;
 	}
 	
 	/// <summary>
