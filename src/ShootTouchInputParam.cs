@@ -46,8 +46,7 @@ public class ShootTouchInputParam : BaseCommandParam
 
     public static ShootTouchInputParam Create()
     {
-        ShootTouchInputParam result = ScriptableObject.CreateInstance<ShootTouchInputParam>();
-        return result;
+        return ScriptableObject.CreateInstance<ShootTouchInputParam>();
     }
 
     public static float getParamInfluncedBySkill(float paramMinValue, float paramMaxValue, float skillValue)

@@ -20,8 +20,7 @@ public class StadiumInfo : ScriptableObject {
 		public List<CustomLightInfo> customLightInfo = new List<CustomLightInfo>();
 
 		public static StadiumInfo Create () {
-			StadiumInfo stadiumInfo = ScriptableObject.CreateInstance <StadiumInfo>();
-				return stadiumInfo;
+			return ScriptableObject.CreateInstance <StadiumInfo>();
 		}
 
 		/// <summary>

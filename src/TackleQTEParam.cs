@@ -25,9 +25,7 @@ public class TackleQTEParam : BaseCommandParam
 
     public static TackleQTEParam Create()
     {
-        TackleQTEParam result = ScriptableObject.CreateInstance<TackleQTEParam>();
-        
-        return result;
+        return ScriptableObject.CreateInstance<TackleQTEParam>();
     }
 
 }

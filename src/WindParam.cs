@@ -14,9 +14,7 @@ public class WindParam : BaseCommandParam
 
     public static WindParam Create()
     {
-        WindParam result = ScriptableObject.CreateInstance<WindParam>();
-        
-        return result;
+        return ScriptableObject.CreateInstance<WindParam>();
     }
 
 }

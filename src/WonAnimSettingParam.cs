@@ -25,8 +25,7 @@ public class WonAnimSettingParam : ScriptableObject
 
 	public static WonAnimSettingParam Create()
 	{
-		WonAnimSettingParam result = ScriptableObject.CreateInstance<WonAnimSettingParam>();		
-		return result;
+		return ScriptableObject.CreateInstance<WonAnimSettingParam>();
 	}
 
 }

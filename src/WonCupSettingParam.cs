@@ -27,9 +27,7 @@ public class WonCupSettingParam : BaseCommandParam
 
     public static WonCupSettingParam Create()
     {
-        WonCupSettingParam result = ScriptableObject.CreateInstance<WonCupSettingParam>();
-        
-        return result;
+        return ScriptableObject.CreateInstance<WonCupSettingParam>();
     }
 
 }
