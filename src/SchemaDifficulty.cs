@@ -116,14 +116,14 @@ public class SchemaDifficulty
 				break;
 			}
 			
-			float val = UnityEngine.Random.Range( 0.0f, 1f);
+			float roll = UnityEngine.Random.Range( 0.0f, 1f);
 			
 			// The hardProb fields are never read; Hard is whatever is left above normalProb.
-			if ( val > diffCfg.normalProb )
+			if ( roll > diffCfg.normalProb )
 			{
 				Difficulty.SetDifficulty( Difficulty.DifficultyLevel.Hard);
 			}
-			else if ( val > diffCfg.easyProb )
+			else if ( roll > diffCfg.easyProb )
 			{
                 Difficulty.SetDifficulty(Difficulty.DifficultyLevel.Normal);
 			}

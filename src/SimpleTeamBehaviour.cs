@@ -206,14 +206,14 @@ public class SimpleTeamBehaviour : IActorBehaviour, ISoccerTeamBehaviour
 		float neutralPlayers = 0;
 
 		for (int i = 0; i < actors.Count; i++) {
-			float val = (float)actors [i].ExecuteCommand ("get_play_chance", getPlayerChanceProps);
-			chances.Add (i, val);
+			float chance = (float)actors [i].ExecuteCommand ("get_play_chance", getPlayerChanceProps);
+			chances.Add (i, chance);
 			// Explicit chances add up to at most 100; neutral players share what is left equally.
 			// With 60 assigned and 4 neutral, each neutral gets 10.
-			if (val < 0)
+			if (chance < 0)
 				neutralPlayers++;
 			else
-				assignedChance = UnityEngine.Mathf.Min (100f, assignedChance + val);
+				assignedChance = UnityEngine.Mathf.Min (100f, assignedChance + chance);
 		}
 
 		float remainingChance = neutralPlayers > 0 ? (100f - assignedChance) / neutralPlayers : 0f;

@@ -92,26 +92,26 @@ public class SlotNextSkillLevelFreeCommand : PrizeCommand
 		Player player = ManagementDataManager.GetInstance().MainPlayer;
 		PlayerStaffData staffData = player.Data.Staff;
 		
-		int val = 0;
+		int newLevel = 0;
 		switch(tmpParam.KindOfStaff)
 		{
 		case Utils.Staff.StaffType.PersonalCoach:
 			
 			// Clamp value
-			val = Mathf.Clamp(staffData.personalCoachLevel + tmpParam.Amount, 0, 41);
-			staffData.personalCoachLevel = val;
+			newLevel = Mathf.Clamp(staffData.personalCoachLevel + tmpParam.Amount, 0, 41);
+			staffData.personalCoachLevel = newLevel;
 			break;
 		case Utils.Staff.StaffType.PersonalTrainer:
 			
 			// Clamp value
-			val = Mathf.Clamp(staffData.personalTrainerLevel + tmpParam.Amount, 0, 41);
-			staffData.personalTrainerLevel = val;
+			newLevel = Mathf.Clamp(staffData.personalTrainerLevel + tmpParam.Amount, 0, 41);
+			staffData.personalTrainerLevel = newLevel;
 			break;
 		case Utils.Staff.StaffType.Mentor:
 			
 			// Clamp value
-			val = Mathf.Clamp(staffData.mentorLevel + tmpParam.Amount, 0, 6);
-			staffData.mentorLevel = val;
+			newLevel = Mathf.Clamp(staffData.mentorLevel + tmpParam.Amount, 0, 6);
+			staffData.mentorLevel = newLevel;
 			break;
 		}
 	
