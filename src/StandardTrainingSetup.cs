@@ -119,31 +119,31 @@ public class StandardTrainingSetup : InGameTrainingSetup
     }
 
     /// <summary>
-    /// obj is a 1-based pair number; pair 1 maps to pairOfPoles[0].
+    /// pairNumber is a 1-based pair number; pair 1 maps to pairOfPoles[0].
     /// </summary>
-    void HandleOnPairPolesCompleted(int obj)
+    void HandleOnPairPolesCompleted(int pairNumber)
     {
         
-        if (pairOfPoles[obj - 1].first.GetComponent<InstantHighlight>() != null)
+        if (pairOfPoles[pairNumber - 1].first.GetComponent<InstantHighlight>() != null)
         {
-            pairOfPoles[obj - 1].first.GetComponent<InstantHighlight>().Highlight(true);
+            pairOfPoles[pairNumber - 1].first.GetComponent<InstantHighlight>().Highlight(true);
         }
-        if (pairOfPoles[obj - 1].second.GetComponent<InstantHighlight>() != null)
+        if (pairOfPoles[pairNumber - 1].second.GetComponent<InstantHighlight>() != null)
         {
-            pairOfPoles[obj - 1].second.GetComponent<InstantHighlight>().Highlight(true);
+            pairOfPoles[pairNumber - 1].second.GetComponent<InstantHighlight>().Highlight(true);
         }
         TrainAudioDirector.Instance.CorrectTrajectory();
     }
 
-    void HandleOnPairConesCompleted(int obj)
+    void HandleOnPairConesCompleted(int pairNumber)
     {
-        if (pairOfCones[obj - 1].first.GetComponent<InstantHighlight>() != null)
+        if (pairOfCones[pairNumber - 1].first.GetComponent<InstantHighlight>() != null)
         {
-            pairOfCones[obj - 1].first.GetComponent<InstantHighlight>().Highlight(true);
+            pairOfCones[pairNumber - 1].first.GetComponent<InstantHighlight>().Highlight(true);
         }
-        if (pairOfCones[obj - 1].second.GetComponent<InstantHighlight>() != null)
+        if (pairOfCones[pairNumber - 1].second.GetComponent<InstantHighlight>() != null)
         {
-            pairOfCones[obj - 1].second.GetComponent<InstantHighlight>().Highlight(true);
+            pairOfCones[pairNumber - 1].second.GetComponent<InstantHighlight>().Highlight(true);
         }
         TrainAudioDirector.Instance.CorrectTrajectory();
     }
