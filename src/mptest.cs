@@ -48,9 +48,9 @@ public class mptest : MonoBehaviour
 		Debug.Log("slot updated: "+match);
     }
 
-    void HandleOnError (MultiplayerCommandError arg1, string arg2)
+    void HandleOnError (MultiplayerCommandError errType, string errMessage)
     {
-		Debug.Log("ERROR "+arg1+" "+arg2);
+		Debug.Log("ERROR "+errType+" "+errMessage);
     }
 
     void HandleOnMatchJoined (System.Collections.Generic.List<Match> match)
