@@ -523,9 +523,9 @@ public class ShirtController
 		{
 			// The cast and [0] assume Get returns at least one uniform set whenever Contains is
 			// true.
-			UniformTextureSetLoader.UniformTextureSet p = (UniformTextureSetLoader.UniformTextureSet)FootballResourceManager.Instance.Get(uniformParam, ResourceManager.SelectOptions.All)[0];
+			UniformTextureSetLoader.UniformTextureSet uniformSet = (UniformTextureSetLoader.UniformTextureSet)FootballResourceManager.Instance.Get(uniformParam, ResourceManager.SelectOptions.All)[0];
 			
-			playerConfig.SetAtlas(p.material);
+			playerConfig.SetAtlas(uniformSet.material);
 		}
 	
 	}
