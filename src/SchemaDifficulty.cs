@@ -17,9 +17,7 @@ public class Cmd_GetPlayChance : BaseCmd<ISoccerPlayerBehaviour>
 	{
 		bool once = props.HasProp (PhaseCustomProp.Once) ? (bool)props.GetProp (PhaseCustomProp.Once) : false;
 		int phaseId = props.HasProp (PhaseCustomProp.PhaseId) ? (int)props.GetProp (PhaseCustomProp.PhaseId) : -1;
-		float val = receiver.GetPlayChance (once, phaseId);
-
-		return val;
+		return receiver.GetPlayChance (once, phaseId);
 	}
 }
 public class Cmd_ResetPlayedPhases : BaseCmd<ISoccerPlayerBehaviour>
@@ -118,14 +116,14 @@ public class SchemaDifficulty
 				break;
 			}
 			
-			float val = UnityEngine.Random.Range( 0.0f, 1f);
+			float roll = UnityEngine.Random.Range( 0.0f, 1f);
 			
 			// The hardProb fields are never read; Hard is whatever is left above normalProb.
-			if ( val > diffCfg.normalProb )
+			if ( roll > diffCfg.normalProb )
 			{
 				Difficulty.SetDifficulty( Difficulty.DifficultyLevel.Hard);
 			}
-			else if ( val > diffCfg.easyProb )
+			else if ( roll > diffCfg.easyProb )
 			{
                 Difficulty.SetDifficulty(Difficulty.DifficultyLevel.Normal);
 			}

@@ -321,9 +321,7 @@ public static class ShirtUtils
 		ColorUtils.ColorCieLab color1CieLab = ColorUtils.ConvertXYZColorToCieLab(ColorUtils.ConvertRBGColorToXYZ(color1.r * 255.0f, color1.g * 255.0f, color1.b * 255.0f));
 		ColorUtils.ColorCieLab color2CieLab = ColorUtils.ConvertXYZColorToCieLab(ColorUtils.ConvertRBGColorToXYZ(color2.r * 255.0f, color2.g * 255.0f, color2.b * 255.0f));
 		
-		double diversity = ColorUtils.CompareColors(color1CieLab, color2CieLab, 1d, 1d, 1d);
-		
-		return diversity;
+		return ColorUtils.CompareColors(color1CieLab, color2CieLab, 1d, 1d, 1d);
 	}
 	
 	/// <summary>
@@ -377,9 +375,9 @@ public static class ShirtUtils
 		
 		if (mostDifferentShirtIndex == -1)
 		{
-			// Despite the name, this keeps the largest weighted total seen so far; a shirt scoring
+			// Keeps the largest weighted total seen so far; a shirt scoring
 			// exactly 0 is never chosen here.
-			double minDiversity = 0;
+			double maxDiversity = 0;
 			for (int i = 0; i < possibleShirts.Count; i++)
 			{
 				double shirtDiversity = 0;
@@ -406,9 +404,9 @@ public static class ShirtUtils
 					}
 				}
 				
-				if (shirtDiversity > minDiversity)
+				if (shirtDiversity > maxDiversity)
 				{
-					minDiversity = shirtDiversity;
+					maxDiversity = shirtDiversity;
 					mostDifferentShirtIndex = i;
 				}
 			}
