@@ -28,10 +28,10 @@ public class GamePluginMatchEvents : IObserver<MatchSimulator.Simulator>, IObser
         LifeEventsManager.Instance.OnLifeEventContinue += HandleOnLifeEventContinue;
     }
 
-    void HandleOnLifeEventContinue (LifeEvent arg1, LifeEventChoice arg2) {
+    void HandleOnLifeEventContinue (LifeEvent lifeEvent, LifeEventChoice choice) {
     }
 
-    void HandleOnLifeEventCompleted (LifeEvent arg1, LifeEventChoice arg2)
+    void HandleOnLifeEventCompleted (LifeEvent lifeEvent, LifeEventChoice choice)
     {
         // Completions with nothing pending are ignored. The plugin finishes on the completion that
         // brings the count to zero.

@@ -27,7 +27,7 @@ public class MatchCommentaryExitCommand : GameCommand
 		}
 	}
 	
-	void HandleOnLifeEventCompleted (LifeEvent arg1, LifeEventChoice arg2)
+	void HandleOnLifeEventCompleted (LifeEvent lifeEvent, LifeEventChoice choice)
 	{
 		// Unsubscribe on the first completion so EndMatch runs only once per event chain.
 		LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
