@@ -22,12 +22,12 @@ public class NewGameCommand : GameCommand
         PlayerManager.Instance.Shoes.SetPlayerDefaultShoes();
     }
     
-    void HandleOnPlayerShoesChanged(bool obj)
+    void HandleOnPlayerShoesChanged(bool recycled)
     {
         GotoNewGame();       
     }
 
-    void HandleOnPlayerShirtChanged(bool obj)
+    void HandleOnPlayerShirtChanged(bool recycled)
     {
         GotoNewGame();        
     }
