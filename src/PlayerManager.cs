@@ -67,7 +67,7 @@ public class PlayerManager
         FootballManagement.MatchPlayer.GetInstance().OnActiveMatchUpdate += HandleOnActiveMatchUpdate;
     }
 
-    private void HandleOnActiveMatchUpdate(int obj)
+    private void HandleOnActiveMatchUpdate(int matchId)
     {
         if (FootballManagement.MatchPlayer.GetInstance().ActiveMatchInPlay != null)
         {
