@@ -60,7 +60,7 @@ public class GradientTexture : MonoBehaviour
 		target.GetComponent<UITexture>().mainTexture = this.proceduralGradientTexture;
 	}
 
-	protected virtual void WritePixels (ref Texture2D a, ref Color[][] pixels, ref Color[][] maskPixels)
+	protected virtual void WritePixels (ref Texture2D texture, ref Color[][] pixels, ref Color[][] maskPixels)
 	{
 		// LineTop draws the lines x+y = size+x, which fill the upper-right triangle. LineBot below
 		// draws x+y = x, which fill the lower-left triangle.
@@ -77,7 +77,7 @@ public class GradientTexture : MonoBehaviour
 
 	}
 	
-	private void LineTop (int x1, int y1, int x2, int y2, ref Texture2D a, ref Color[][] pixels, ref Color[][] maskPixels)
+	private void LineTop (int x1, int y1, int x2, int y2, ref Texture2D texture, ref Color[][] pixels, ref Color[][] maskPixels)
 	{
 		
 		for (int x = x1; x <= x2; x++) {
@@ -99,7 +99,7 @@ public class GradientTexture : MonoBehaviour
 		}
 	}
 	
-	private void LineBot (int x1, int y1, int x2, int y2, ref Texture2D a, ref Color[][] pixels, ref Color[][] maskPixels)
+	private void LineBot (int x1, int y1, int x2, int y2, ref Texture2D texture, ref Color[][] pixels, ref Color[][] maskPixels)
 	{
 		for (int x = x1; x <= x2; x++) {
 			int y = y1 + ((y2 - y1) / (x2 - x1)) * (x - x1);

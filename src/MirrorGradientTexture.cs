@@ -8,7 +8,7 @@ public class MirrorGradientTexture : GradientTexture
 {
 	#region functions
 	
-	protected override void WritePixels (ref Texture2D a, ref Color[][] pixels, ref Color[][] maskPixels)
+	protected override void WritePixels (ref Texture2D texture, ref Color[][] pixels, ref Color[][] maskPixels)
 	{
 		for (int x = 0; x < textureSize; x++) {
 			LineTop (x, textureSize, textureSize, x, ref proceduralGradientTexture, ref pixels, ref maskPixels);
@@ -21,7 +21,7 @@ public class MirrorGradientTexture : GradientTexture
 		
 	}
 	
-	private void LineTop (int x1, int y1, int x2, int y2, ref Texture2D a, ref Color[][] pixels, ref Color[][] maskPixels)
+	private void LineTop (int x1, int y1, int x2, int y2, ref Texture2D texture, ref Color[][] pixels, ref Color[][] maskPixels)
 	{
 		
 		for (int x = x1; x <= x2; x++) {
@@ -38,7 +38,7 @@ public class MirrorGradientTexture : GradientTexture
 		}
 	}
 	
-	private void LineBot (int x1, int y1, int x2, int y2, ref Texture2D a, ref Color[][] pixels, ref Color[][] maskPixels)
+	private void LineBot (int x1, int y1, int x2, int y2, ref Texture2D texture, ref Color[][] pixels, ref Color[][] maskPixels)
 	{
 		for (int x = x1; x <= x2; x++) {
 			int y = y1 + ((y2 - y1) / (x2 - x1)) * (x - x1);
