@@ -237,19 +237,19 @@ public class HeaderAndList : MonoBehaviour {
 	}
 	
 	private GameObject createItemGO(GameObject nItemPrefab, Transform nTransform) {
-		GameObject obj = Instantiate(nItemPrefab) as GameObject;
+		GameObject itemGO = Instantiate(nItemPrefab) as GameObject;
 		
 		// This name is temporary; every caller overwrites it.
-		obj.name = nTransform.childCount + "th";
-		obj.transform.parent = nTransform;
-		obj.transform.localScale = Vector3.one;
-		obj.transform.localRotation = Quaternion.identity;
-		obj.transform.localPosition = Vector3.zero;
+		itemGO.name = nTransform.childCount + "th";
+		itemGO.transform.parent = nTransform;
+		itemGO.transform.localScale = Vector3.one;
+		itemGO.transform.localRotation = Quaternion.identity;
+		itemGO.transform.localPosition = Vector3.zero;
 		// The item takes the grid's layer so the same UI camera renders it.
-		obj.layer = nTransform.gameObject.layer;
+		itemGO.layer = nTransform.gameObject.layer;
 		
-		obj.SetActive(true);
+		itemGO.SetActive(true);
 		
-		return obj;
+		return itemGO;
 	}
 }
