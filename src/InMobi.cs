@@ -173,12 +173,12 @@ public class InMobi : MonoBehaviour
         InterstitialState state = InterstitialState.None;
         // The plugin state string is lower-cased and trimmed before matching. Any text not listed
         // below maps to None.
-        string str = InMobiAndroid.getInterstitialState().ToLower().Trim();
-        if( str == "init" ) { state = InterstitialState.Init; }
-        else if( str == "loading" ) { state = InterstitialState.Loading; }
-        else if( str == "ready" ) { state = InterstitialState.Ready; }
-        else if( str == "active" ) { state = InterstitialState.Active; }
-        else if( str == "unknow" ) { state = InterstitialState.Unknown; }
+        string stateName = InMobiAndroid.getInterstitialState().ToLower().Trim();
+        if( stateName == "init" ) { state = InterstitialState.Init; }
+        else if( stateName == "loading" ) { state = InterstitialState.Loading; }
+        else if( stateName == "ready" ) { state = InterstitialState.Ready; }
+        else if( stateName == "active" ) { state = InterstitialState.Active; }
+        else if( stateName == "unknow" ) { state = InterstitialState.Unknown; }
         else { state = InterstitialState.None; }
         return state;
     }
