@@ -247,15 +247,15 @@ public class MatchEventInfoCommand
                                                             StaticConf.Management.ConfederationIds.Friendly,
                                                             out unconvocabilityReason, out reserveReason);
 
-                    bool cond1 = unconvocabilityReason.Contains(PlayerUnconvocabilityReason.UnconvocableInjuried);
-                    bool cond2 = unconvocabilityReason.Contains(PlayerUnconvocabilityReason.UnconvocableLowEnergy);
+                    bool isInjured = unconvocabilityReason.Contains(PlayerUnconvocabilityReason.UnconvocableInjuried);
+                    bool hasLowEnergy = unconvocabilityReason.Contains(PlayerUnconvocabilityReason.UnconvocableLowEnergy);
 
-                    if (cond1 || cond2)
+                    if (isInjured || hasLowEnergy)
                     {
                         string message;
 
                         // Injury takes priority over low energy when both apply.
-                        if (cond1)
+                        if (isInjured)
                         {
                             message = LanguageLabelManager.Instance().GetText("eventTutorialInjuriedPage");
                         }
