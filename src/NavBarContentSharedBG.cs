@@ -144,8 +144,8 @@ public class NavBarContentSharedBG : IMenuContent
         if (inGameEnergyLabel != null)
         {
             // Truncates, so 99.9 energy shows as 99.
-            int valor = (int)currPlayerData.Stats.energy;
-            inGameEnergyLabel.text = valor.ToString();
+            int energy = (int)currPlayerData.Stats.energy;
+            inGameEnergyLabel.text = energy.ToString();
         }
     }
 
