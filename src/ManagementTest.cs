@@ -325,13 +325,13 @@ public class ManagementTest : MonoBehaviour {
             var dataManager = ManagementDataManager.GetInstance();
             
             Player player = dataManager.MainPlayer;
-            var time1 = dataManager.selectedGame.CurrentCalendarTime;
+            var calendarTime = dataManager.selectedGame.CurrentCalendarTime;
             
-            var competitionsCaps = player.GetTeamsCompetitionsCapsInYear(time1.year);
+            var competitionsCaps = player.GetTeamsCompetitionsCapsInYear(calendarTime.year);
             
             foreach(var competitionCap in competitionsCaps)
             {
-                string text = "COMPETITION " + competitionCap.competitionInstance.ID + " ";
+                string competitionLine = "COMPETITION " + competitionCap.competitionInstance.ID + " ";
                 // Counts groups across all phases, not per phase, so commas are placed only
                 // between groups after the first one overall.
                 int totGroupsNums = 0;
@@ -341,20 +341,20 @@ public class ManagementTest : MonoBehaviour {
                     phases++;
                     if(phases > 1)
                     {
-                        text += " -- ";
+                        competitionLine += " -- ";
                     }
-                    text += " phase n. " + phase.phaseNum + " groups ";
+                    competitionLine += " phase n. " + phase.phaseNum + " groups ";
                     foreach(var groupNum in phase.groupsNums)
                     {
                         totGroupsNums++;
                         if(totGroupsNums > 1){
-                            text += ",";
+                            competitionLine += ",";
                         }
-                        text += groupNum;
+                        competitionLine += groupNum;
                     }
                 }
                 
-                Debug.Log(text);
+                Debug.Log(competitionLine);
             }
         }
 
