@@ -34,14 +34,14 @@ public class GoalkeeperAnimation
 		float disToForward=Vector3.Dot(point-aq.rigRoot.position,direction);
 		float radiusDistance=Vector3.Magnitude(point-aq.rigRoot.position);
 		
-		float r1=(radiusDistance-(radiusLimit+radiusOffset-gradient))*(1.0f/gradient);
+		float radiusWeight=(radiusDistance-(radiusLimit+radiusOffset-gradient))*(1.0f/gradient);
 		// The -gradient+gradient cancels out, so the forward weight goes from 0 at forwardLimit to
 		// 1 one gradient ahead of it.
-		float z1=(disToForward-(forwardLimit-gradient+gradient))*(1.0f/gradient);
+		float forwardWeight=(disToForward-(forwardLimit-gradient+gradient))*(1.0f/gradient);
 		
-		r1=Mathf.Clamp(1-r1,0,1);
-		z1=Mathf.Clamp(z1,0,1);
-		return Mathf.Min(r1,z1);
+		radiusWeight=Mathf.Clamp(1-radiusWeight,0,1);
+		forwardWeight=Mathf.Clamp(forwardWeight,0,1);
+		return Mathf.Min(radiusWeight,forwardWeight);
 	}
 	
 	public bool ballInsideSingleTryRange(Vector3 point,float radiusOffset)
