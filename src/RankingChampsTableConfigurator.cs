@@ -614,12 +614,12 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
     private List<List<UIRankingTable.RankingItemTableData>> getRanksInPhase(CompetitionInstanceData iCompetitionInst, int iPhaseNum)
     {
-        CompetitionInstancePhaseData tCompetitionStuff = iCompetitionInst.GetPhase(iPhaseNum);
+        CompetitionInstancePhaseData phaseData = iCompetitionInst.GetPhase(iPhaseNum);
         var res = new List<List<UIRankingTable.RankingItemTableData>>();
         List<RankingData> rankingData = null;
-        for (int i = 0; i < tCompetitionStuff.groups.Count; ++i)
+        for (int i = 0; i < phaseData.groups.Count; ++i)
         {
-            rankingData = tCompetitionStuff.groups[i].ranking;
+            rankingData = phaseData.groups[i].ranking;
             res.Add(extractRanking(iCompetitionInst, iPhaseNum, rankingData));
         }
         return res;
@@ -733,11 +733,11 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
     private List<Match> extractMatches(CompetitionInstanceData iCompetitionInst, int iPhaseNum, int iGroupNum)
     {
-        var tCompetitionStuff = iCompetitionInst.GetPhase(iPhaseNum);
+        var phaseData = iCompetitionInst.GetPhase(iPhaseNum);
         // An uninitialized phase, or a group number beyond the phase's group count, yields an
         // empty list instead of an out-of-range access.
-        if (tCompetitionStuff.status == CompetitionStatus.Uninitialized ||
-            tCompetitionStuff.groups.Count < iGroupNum)
+        if (phaseData.status == CompetitionStatus.Uninitialized ||
+            phaseData.groups.Count < iGroupNum)
         {
             return new List<Match>();
         }
