@@ -656,11 +656,11 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
         // Marks rows for any team the main player belongs to, so both club and national teams get
         // highlighted.
-        bool assester = mManager.MainPlayer.Teams.Contains(mManager.GetTeamById(iDatas.teamId, TeamNotFoundReaction.LoadTeamsAsset));
+        bool highlighted = mManager.MainPlayer.Teams.Contains(mManager.GetTeamById(iDatas.teamId, TeamNotFoundReaction.LoadTeamsAsset));
 
         Color? txtColor = OutcomeToHighlightColor(outcome);
 
-        return new UIRankingTable.RankingItemTableData(iPos, teamName, caps, matchW, matchL, goalS, goalT, iDatas.score, assester, txtColor);
+        return new UIRankingTable.RankingItemTableData(iPos, teamName, caps, matchW, matchL, goalS, goalT, iDatas.score, highlighted, txtColor);
     }
 
     /// <summary>
