@@ -742,9 +742,7 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
             return new List<Match>();
         }
 
-        List<Match> iMatches = iCompetitionInst.GetMatches(iPhaseNum, iGroupNum);
-
-        return iMatches;
+        return iCompetitionInst.GetMatches(iPhaseNum, iGroupNum);
     }
 
     #endregion
