@@ -11,9 +11,7 @@ public static class PageDayRecapUtils
 	public static WeekOfYear GetPreviousMatchWeek()
 	{
         Match matchData = MatchPlayer.GetInstance().PreviousActiveMatchInPlay;
-		WeekOfYear week = matchData.matchData.calendarTime;
-
-		return week;
+		return matchData.matchData.calendarTime;
 	}
 
     public static MatchInPlayManagementData GetMatchInPlay()
@@ -23,14 +21,12 @@ public static class PageDayRecapUtils
 
     public static CompetitionPhaseData GetPhaseData(MatchInPlayManagementData matchInPlay)
     {
-        CompetitionPhaseData phaseData = matchInPlay.match.CompetitionPhase;
-        return phaseData;
+        return matchInPlay.match.CompetitionPhase;
     }
 
 	public static CompetitionPhaseData GetPhaseData(Match match)
 	{
-		CompetitionPhaseData phaseData = match.CompetitionPhase;
-		return phaseData;
+		return match.CompetitionPhase;
 	}
   
    
