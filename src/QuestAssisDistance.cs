@@ -86,8 +86,7 @@ public class QuestAssisDistance : TicketQuestBase, ITicketQuest
     public override string GetQuestDescriptionFailure()
     {
         // Shows how many assists were missing, e.g. a goal of 3 with 1 made gives "2 ".
-        string description = (numAssistDistance - GetCorrectAssist()).ToString() + " " + GetShortQuestTitle();
-        return description;
+        return (numAssistDistance - GetCorrectAssist()).ToString() + " " + GetShortQuestTitle();
     }
 
     public int GetCount()

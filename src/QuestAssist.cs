@@ -68,8 +68,7 @@ public class QuestAssist : TicketQuestBase, ITicketQuest
     public override string GetQuestDescriptionFailure()
     {
         // Missing count, e.g. 3 needed and 1 made gives "2"; it turns negative if more were made.
-        string description = (numAssist - GetAssist()).ToString() + " " + GetShortQuestTitle();
-        return description;
+        return (numAssist - GetAssist()).ToString() + " " + GetShortQuestTitle();
     }
 
     public ITicketQuest GetQuest(int index)

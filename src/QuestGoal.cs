@@ -67,8 +67,7 @@ public class QuestGoal : TicketQuestBase, ITicketQuest
     public override string GetQuestDescriptionFailure()
     {
         // Missing goals, e.g. needing 2 with 0 scored gives "2".
-        string description = (numGoal - GetGoal()).ToString() + " " + GetShortQuestTitle();
-        return description;
+        return (numGoal - GetGoal()).ToString() + " " + GetShortQuestTitle();
     }
 
     public int GetCount()

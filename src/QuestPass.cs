@@ -66,8 +66,7 @@ public class QuestPass : TicketQuestBase, ITicketQuest
     public override string GetQuestDescriptionFailure()
     {
         // Missing passes from the same sum, e.g. 15 needed and 12 made gives "3".
-        string description = (numPass - GetPass()).ToString() + " " + GetShortQuestTitle();
-        return description;
+        return (numPass - GetPass()).ToString() + " " + GetShortQuestTitle();
     }
 
     public int GetCount()
