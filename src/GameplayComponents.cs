@@ -69,9 +69,7 @@ public sealed class GameplayComponents
 	
 	public TComponentType GetComponentAs<TComponentType>(int componentId) where TComponentType: class
 	{
-		TComponentType component = (TComponentType)components[componentId];
-
-		return component;
+		return (TComponentType)components[componentId];
 	}
 
 	/// <summary>
@@ -79,9 +77,7 @@ public sealed class GameplayComponents
 	/// </summary>
 	public TUnityComponent GetObjectComponent<TUnityComponent>(int componentId) where TUnityComponent: UnityEngine.Component
 	{
-		TUnityComponent component = ((GameObject)components[componentId]).GetComponent<TUnityComponent>();
-
-		return component;
+		return ((GameObject)components[componentId]).GetComponent<TUnityComponent>();
 	}
 
 	public bool Contains (int componentId)
