@@ -15,7 +15,6 @@ public class MatchEventInfoSlotMachine : MatchEventInfo
 
     public override bool IsLocked()
     {
-        var result = true;
-        return result;
+        return true;
     }
 }
