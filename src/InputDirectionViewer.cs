@@ -31,8 +31,8 @@ public class InputDirectionViewer: MonoBehaviour
 	private GameObject directionViewer;
 
 	//Função que fornece os resultados
-	private Action<Vector3,float> directionResultAction = delegate(Vector3 obj, float obj2) {
-		Debug.Log("Vector: " + obj + "Length: " + obj2);
+	private Action<Vector3,float> directionResultAction = delegate(Vector3 direction, float length) {
+		Debug.Log("Vector: " + direction + "Length: " + length);
 	};
 
 	public enum InputState { WaitTouch, InTouch, MoveCamera, ReleaseTouch };
