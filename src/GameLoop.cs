@@ -168,7 +168,7 @@ public class GameLoop : MonoBehaviour, IObserver<Simulator>
 		onBreakState = String.Empty;
 		
 		// PlayFactor is zeroed for every actor returned for flag 4.
-		List<Actor> players = simulator.GetActorsByFlags(4);
+		List<Actor> players = simulator.GetActorsByFlags(MatchPlayerFlags.Main);
 
 		foreach(Actor p in players) {
 			SimulatorPlayerData d = (SimulatorPlayerData)p.ActorData;
