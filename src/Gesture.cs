@@ -130,14 +130,14 @@ public class Gesture : MonoBehaviour
 		{
 			if(mouse_state == MOUSE_STATE.DOWN)
 			{
-				Vector3 v3		= Camera.main.WorldToViewportPoint(gestureDrawing.transform.position);
-				Vector3 v2		= Vector3.zero;
+				Vector3 drawingViewportPoint		= Camera.main.WorldToViewportPoint(gestureDrawing.transform.position);
+				Vector3 touchScreenPoint		= Vector3.zero;
 				
-				v2.x			= touchPosition.x;
-				v2.y			= touchPosition.y;
-				v2.z			= v3.z;
+				touchScreenPoint.x			= touchPosition.x;
+				touchScreenPoint.y			= touchPosition.y;
+				touchScreenPoint.z			= drawingViewportPoint.z;
 				
-				Vector3 vw3		= Camera.main.ScreenToViewportPoint(v2);
+				Vector3 vw3		= Camera.main.ScreenToViewportPoint(touchScreenPoint);
 				
 				gestureDrawing.transform.position = vw3;
 			}
