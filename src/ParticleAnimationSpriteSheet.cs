@@ -25,11 +25,11 @@ public class ParticleAnimationSpriteSheet : MonoBehaviour
         
         Vector2 size = new Vector2(1.0f / uvX, 1.0f / uvY);
 
-        int tempX = index % uvX;
-        int tempY = index / uvX;
+        int column = index % uvX;
+        int row = index / uvX;
 
         // Rows count down from the top of the texture; row 1 of 2 gives offset y 0.
-        Vector2 offset = new Vector2(tempX * size.x, 1.0f - size.y - tempY * size.y);
+        Vector2 offset = new Vector2(column * size.x, 1.0f - size.y - row * size.y);
         
         // Accessing renderer.material creates a per-object material instance.
         renderer.material.SetTextureOffset("_MainTex", offset);
