@@ -41,10 +41,10 @@ public class ItemsShopCategoryInfo
 	
 		for (int i = 0; i < itemsShopList.Count; i++)
 		{
-			Dictionary<string, object> itemHasUsList = itemsShopList[i] as Dictionary<string, object>;
+			Dictionary<string, object> categoryGroups = itemsShopList[i] as Dictionary<string, object>;
 			// Every key is tried against each known group name; keys not in this list are ignored.
 			// Categories are added in file order, and that order becomes the tab order.
-			foreach (KeyValuePair<string, object> keyVal in itemHasUsList)
+			foreach (KeyValuePair<string, object> keyVal in categoryGroups)
 			{
 				PopulateList("Drinks", keyVal);
 				
