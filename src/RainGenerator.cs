@@ -201,11 +201,11 @@ public class RainGenerator : MonoBehaviour {
     private void Update() {
         Thunderstruck();
         
-        billyBoard++;
+        frameCounter++;
         for (int i = 0; i < nRipplesLayers; i++) {
-            // billyBoard >> 2 moves the animation on every 4 frames. Layers are offset by 6 frames
+            // frameCounter >> 2 moves the animation on every 4 frames. Layers are offset by 6 frames
             // within a 6×layers cycle. Example with 2 layers: layer 1 starts at frame 6.
-            int frame = ((billyBoard >> 2) + nRippleSprites * i) % (nRippleSprites * nRipplesLayers);
+            int frame = ((frameCounter >> 2) + nRippleSprites * i) % (nRippleSprites * nRipplesLayers);
             Vector3 cameraForward = currentCamera.forward;
             cameraForward.y = 0;
             cameraForward.Normalize();
@@ -322,7 +322,7 @@ public class RainGenerator : MonoBehaviour {
     private Transform[] strikes;
     private GameObject thunderQuad;
     private AudioSource audioSource;
-    private int billyBoard;
+    private int frameCounter;
     private Vector2 billboardOffsetting;
     private Vector3 ripplesPositioning;
     private float time;
