@@ -194,7 +194,7 @@ public class RainGenerator : MonoBehaviour {
         time -= Time.deltaTime;
         // The opacity falls by 10% per frame, so the fade speed depends on the frame rate: about
         // 0.35 after 10 frames.
-        thunderOpacity *= 0.9f;
+        thunderOpacity *= decreaseFactor;
         thunderQuad.transform.renderer.material.SetVector("_Color", new Vector4(1.0f, 1.0f, 1.0f, thunderOpacity));
     }
 
