@@ -91,7 +91,7 @@ public class PlayersInMatch : IObserver<Simulator>, IObserver<ActorBehaviourNoti
   /// </summary>
   void IObserver<ActorBehaviourNotify>.OnNext(ActorBehaviourNotify nNotify) {
     TeamBehaviourNotify notify = (TeamBehaviourNotify)nNotify;
-    if(notify.Code == 1)
+    if(notify.Code == MatchSimulator.Const.TeamBehaviourNotify.HumanPlayerChosen)
     {
       SetMainPlayerActive();
     }
