@@ -28,13 +28,13 @@ public class GameLoop : MonoBehaviour, IObserver<Simulator>
 	{                
 		// Statuses 2, 3, 5 and 7 break the game and 6 stops it. Every other status is ignored.
 		switch(simulator.MatchData.Status) {
-		case 2:
-		case 3:
-		case 5:
-		case 7:
+		case MatchSimulator.Const.MatchStatus.HalfRegularTime:
+		case MatchSimulator.Const.MatchStatus.FullRegularTime:
+		case MatchSimulator.Const.MatchStatus.HalfOverTime:
+		case MatchSimulator.Const.MatchStatus.FullOverTime:
 			BreakGame();
 			break;
-		case 6:
+		case MatchSimulator.Const.MatchStatus.MatchEnded:
 			StopGame();
 			break;
 		}
