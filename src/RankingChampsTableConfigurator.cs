@@ -614,12 +614,12 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
     private List<List<UIRankingTable.RankingItemTableData>> getRanksInPhase(CompetitionInstanceData iCompetitionInst, int iPhaseNum)
     {
-        CompetitionInstancePhaseData tCompetitionStuff = iCompetitionInst.GetPhase(iPhaseNum);
+        CompetitionInstancePhaseData phaseData = iCompetitionInst.GetPhase(iPhaseNum);
         var res = new List<List<UIRankingTable.RankingItemTableData>>();
         List<RankingData> rankingData = null;
-        for (int i = 0; i < tCompetitionStuff.groups.Count; ++i)
+        for (int i = 0; i < phaseData.groups.Count; ++i)
         {
-            rankingData = tCompetitionStuff.groups[i].ranking;
+            rankingData = phaseData.groups[i].ranking;
             res.Add(extractRanking(iCompetitionInst, iPhaseNum, rankingData));
         }
         return res;
@@ -656,11 +656,11 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
         // Marks rows for any team the main player belongs to, so both club and national teams get
         // highlighted.
-        bool assester = mManager.MainPlayer.Teams.Contains(mManager.GetTeamById(iDatas.teamId, TeamNotFoundReaction.LoadTeamsAsset));
+        bool highlighted = mManager.MainPlayer.Teams.Contains(mManager.GetTeamById(iDatas.teamId, TeamNotFoundReaction.LoadTeamsAsset));
 
         Color? txtColor = OutcomeToHighlightColor(outcome);
 
-        return new UIRankingTable.RankingItemTableData(iPos, teamName, caps, matchW, matchL, goalS, goalT, iDatas.score, assester, txtColor);
+        return new UIRankingTable.RankingItemTableData(iPos, teamName, caps, matchW, matchL, goalS, goalT, iDatas.score, highlighted, txtColor);
     }
 
     /// <summary>
@@ -733,18 +733,16 @@ public class RankingChampsTableConfigurator : MonoBehaviour {
 
     private List<Match> extractMatches(CompetitionInstanceData iCompetitionInst, int iPhaseNum, int iGroupNum)
     {
-        var tCompetitionStuff = iCompetitionInst.GetPhase(iPhaseNum);
+        var phaseData = iCompetitionInst.GetPhase(iPhaseNum);
         // An uninitialized phase, or a group number beyond the phase's group count, yields an
         // empty list instead of an out-of-range access.
-        if (tCompetitionStuff.status == CompetitionStatus.Uninitialized ||
-            tCompetitionStuff.groups.Count < iGroupNum)
+        if (phaseData.status == CompetitionStatus.Uninitialized ||
+            phaseData.groups.Count < iGroupNum)
         {
             return new List<Match>();
         }
 
-        List<Match> iMatches = iCompetitionInst.GetMatches(iPhaseNum, iGroupNum);
-
-        return iMatches;
+        return iCompetitionInst.GetMatches(iPhaseNum, iGroupNum);
     }
 
     #endregion
