@@ -42,7 +42,7 @@ public class MomentumEvaluator : IObserver<MatchSimulator.Simulator>
 	{
 		// Only monitor events with player type 2 are kept. The last one seen before an action
 		// finishes decides the Receive adjustment.
-		if (eventStats.PlayerType == 2)
+		if (eventStats.PlayerType == BaseFootballGameEventsParam.TYPE_HUMAN)
 		{
 			currentGameEvent = eventStats.TriggerEvent;
 		}

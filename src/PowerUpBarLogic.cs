@@ -63,7 +63,7 @@ public class PowerUpBarLogic : MonoBehaviour {
   //--------- EVENTS---------
   private void OnGameEventExpired(ActionMonitor.EventStats eventStats) {
     // Only events from player type 2 fill the bar.
-    if(eventStats.PlayerType == 2) {
+    if(eventStats.PlayerType == BaseFootballGameEventsParam.TYPE_HUMAN) {
       IncreaseForGameEvent inc = this[eventStats.TriggerEvent, eventStats.ShootDistance];
       if(inc != null) {
         bar.AddValue(inc.bonus * featValue);

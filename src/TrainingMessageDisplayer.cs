@@ -44,7 +44,7 @@ public class TrainingMessageDisplayer : MessagesDisplayer
 		
 		// Failure-type events other than Failure itself reach the check below only for player type
 		// 2.
-		if (eventStats.PlayerType == 2 || (successOrFailureFlags & (int)eventStats.TriggerEvent) > 0)
+		if (eventStats.PlayerType == BaseFootballGameEventsParam.TYPE_HUMAN || (successOrFailureFlags & (int)eventStats.TriggerEvent) > 0)
 		{
 			if (success.Contains(eventStats.TriggerEvent))
 			{
