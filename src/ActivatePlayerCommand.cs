@@ -19,7 +19,7 @@ public class ActivatePlayerCommand : GameCommand
 		this.inGameEnergy = inGameEnergy;
 		// Flag 4 selects the human actors; if several share playerId the last one wins, and if
 		// none match mainHumanActor stays null and Execute will throw.
-		Actor[] humans = simulator.GetActorsByFlags(4).ToArray();
+		Actor[] humans = simulator.GetActorsByFlags(MatchPlayerFlags.Main).ToArray();
 		for(int i = 0;i<humans.Length;i++)
 		{
 			if(humans[i].ID == playerId)

@@ -15,7 +15,7 @@ public class CureInjuryCommand : GameCommand
 		FootballPlayerData humanSide = matchData.GetLocalHumanPlayer();
 		int humanSidePlayerId = humanSide.ID;
 		// If no human actor has this ID, localHumanPlayer stays null and Execute throws.
-		List<Actor> humanActors = simulator.GetActorsByFlags(4);
+		List<Actor> humanActors = simulator.GetActorsByFlags(MatchPlayerFlags.Main);
 		for(int i = 0;i<humanActors.Count;i++)
 		{
 			if(humanActors[i].ID == humanSidePlayerId)

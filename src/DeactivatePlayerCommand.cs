@@ -15,7 +15,7 @@ public class DeactivatePlayerCommand : GameCommand
 	{
 		this.inGameEnergy = inGameEnergy;
 		// Last matching ID wins; no match leaves mainHumanActor null and Execute throws.
-		Actor[] humans = simulator.GetActorsByFlags(4).ToArray();
+		Actor[] humans = simulator.GetActorsByFlags(MatchPlayerFlags.Main).ToArray();
 		for(int i = 0;i<humans.Length;i++)
 		{
 			if(humans[i].ID == playerId)

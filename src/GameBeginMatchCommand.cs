@@ -16,7 +16,7 @@ public class GameBeginMatchCommand : GameCommand
 		this.matchTiming = matchTiming;
 		this.inGameEnergy = inGameEnergy;
 		// Humans are snapshotted at construction; actors added later won't get the pacing.
-		this.humans = simulator.GetActorsByFlags(4).ToArray();
+		this.humans = simulator.GetActorsByFlags(MatchPlayerFlags.Main).ToArray();
 
 	}
 

@@ -18,7 +18,7 @@ public class MatchBeginCommand : GameCommand
         this.matchTiming = matchTiming;
         this.inGameEnergy = inGameEnergy;
 		this.convocationCommand = convocationCommand;
-        humans = simulator.GetActorsByFlags(4).ToArray();
+        humans = simulator.GetActorsByFlags(MatchPlayerFlags.Main).ToArray();
     }
 
     public override void Execute()

@@ -21,7 +21,7 @@ public class MatchInitCommand : GameCommand
 		m_matchTiming = i_matchTiming;
 		m_inGameEnergy = i_inGameEnergy;
 		m_convocationCommand = i_convocationCommand;
-		m_humans = i_simulator.GetActorsByFlags( 4 ).ToArray();
+		m_humans = i_simulator.GetActorsByFlags( MatchPlayerFlags.Main ).ToArray();
 		m_playerID = i_playerID;
 	}
 
