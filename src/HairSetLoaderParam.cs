@@ -8,7 +8,7 @@ public class HairSetLoaderParam : BaseResourceParams
 {
     public HairSetLoaderParam()
     {
-        resourceType = 17;
+        resourceType = FootballResourceManager._TYPE_HAIR_SET;
     }
 
     public string HairSetPrefabName { get { return "PlayerHairPresets"; } }

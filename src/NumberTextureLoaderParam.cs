@@ -10,7 +10,7 @@ public class NumberTextureLoaderParam : BaseResourceParams
 
     public NumberTextureLoaderParam()
     {
-        resourceType = 15;
+        resourceType = FootballResourceManager._TYPE_PLAYER_NUMBER_TEXTURE;
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ public class PlayerAnimClipLoaderParam : BaseResourceParams
     public PlayerAnimClipLoaderParam()
     {        
 
-        resourceType = 20;
+        resourceType = FootballResourceManager._TYPE_PLAYER_ANIMATION_CLIP;
     }
 
     /// <summary>

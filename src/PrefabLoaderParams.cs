@@ -4,7 +4,7 @@ public class PrefabLoaderParams : BaseResourceParams
 
     public PrefabLoaderParams()
     {
-        resourceType = 100;
+        resourceType = FootballResourceManager._TYPE_PREFAB;
     }
 
     /// <summary>

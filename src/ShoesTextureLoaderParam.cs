@@ -9,7 +9,7 @@ public class ShoesTextureLoaderParam : BaseResourceParams
 
     public ShoesTextureLoaderParam()
     {
-        resourceType = 14;
+        resourceType = FootballResourceManager._TYPE_PLAYER_SHOES_TEXTURE;
     }
 
     /// <summary>

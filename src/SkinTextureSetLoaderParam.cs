@@ -7,7 +7,7 @@ public class SkinTextureSetLoaderParam : BaseResourceParams
 
     public SkinTextureSetLoaderParam()
     {
-        resourceType = 16;
+        resourceType = FootballResourceManager._TYPE_SKIN_TEXTURE_SET;
     }
 
     /// <summary>

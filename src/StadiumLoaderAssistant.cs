@@ -524,14 +524,14 @@ public class StadiumLoaderAssistant  {
 		if (stadium != null)
 		{
 			ShirtAtlasTextureLoader.ShirtAtlasTextureSet flagsA =
-				FootballResourceManager.Instance.GetLatest(12) as ShirtAtlasTextureLoader.ShirtAtlasTextureSet;
+				FootballResourceManager.Instance.GetLatest(FootballResourceManager._TYPE_TEAM_SHIRT_TEXTURE) as ShirtAtlasTextureLoader.ShirtAtlasTextureSet;
 			// A missing flag texture set leaves the current flags unchanged.
 			if (flagsA != null) {
 				stadium.SetStadiumTeamFlagsTexture(flagsA.atlasColor);
 			}
 			
 			ShirtAtlasTextureLoader.ShirtAtlasTextureSet flagsB =
-				FootballResourceManager.Instance.GetLatest(13) as ShirtAtlasTextureLoader.ShirtAtlasTextureSet;
+				FootballResourceManager.Instance.GetLatest(FootballResourceManager._TYPE_OPPONENT_SHIRT_TEXTURE) as ShirtAtlasTextureLoader.ShirtAtlasTextureSet;
 			if (flagsB != null) {
 				stadium.SetStadiumOpponentFlagsTexture(flagsB.atlasColor);
 			}

@@ -10,7 +10,7 @@ public class UniformTextureSetLoaderParam : BaseResourceParams
 
     public UniformTextureSetLoaderParam()
     {
-        resourceType = 18;
+        resourceType = FootballResourceManager._TYPE_UNIFORM_TEXTURE_SET;
     }
 
     /// <summary>
