@@ -902,8 +902,8 @@ namespace FootballManagement
 		{
 			get
 			{
-				int num = Mathf.Min(Competition.TotNumPromotion, info.ranking.Count);
-				return info.ranking.GetRange(0, num);
+				int numPromoted = Mathf.Min(Competition.TotNumPromotion, info.ranking.Count);
+				return info.ranking.GetRange(0, numPromoted);
 			}
 		}
 
@@ -914,8 +914,8 @@ namespace FootballManagement
 		{
 			get
 			{
-				int num = Mathf.Min(Competition.TotNumRelegation, info.ranking.Count);
-				List<TeamId> ret = info.ranking.GetRange(info.ranking.Count - num, num);
+				int numRelegated = Mathf.Min(Competition.TotNumRelegation, info.ranking.Count);
+				List<TeamId> ret = info.ranking.GetRange(info.ranking.Count - numRelegated, numRelegated);
 				ret.Reverse();
 				return ret;
 			}
@@ -928,8 +928,8 @@ namespace FootballManagement
 		{
 			get
 			{
-				int num = Mathf.Min(Competition.TotNumPromotion, info.ranking.Count);
-				return info.ranking.GetRange(num, info.ranking.Count - num);
+				int numPromoted = Mathf.Min(Competition.TotNumPromotion, info.ranking.Count);
+				return info.ranking.GetRange(numPromoted, info.ranking.Count - numPromoted);
 			}
 		}
 
@@ -939,30 +939,30 @@ namespace FootballManagement
 
 		public int TeamMatchesWonInPhase(int phaseNum, int teamId)
 		{
-			int num = 0;
+			int matchesWon = 0;
 			List<MatchData> matches = PlayedMatchesOfTeamInPhase(phaseNum, teamId);
 			for (int i = 0; i < matches.Count; i++)
 			{
 				if (matches[i].WinnerId.teamId == teamId)
 				{
-					num++;
+					matchesWon++;
 				}
 			}
-			return num;
+			return matchesWon;
 		}
 
 		public int TeamMatchesLostInPhase(int phaseNum, int teamId)
 		{
-			int num = 0;
+			int matchesLost = 0;
 			List<MatchData> matches = PlayedMatchesOfTeamInPhase(phaseNum, teamId);
 			for (int i = 0; i < matches.Count; i++)
 			{
 				if (matches[i].LooserId.teamId == teamId)
 				{
-					num++;
+					matchesLost++;
 				}
 			}
-			return num;
+			return matchesLost;
 		}
 
 		public int TeamGoalsScoredInPhase(int phaseNum, int teamId)
