@@ -14,12 +14,12 @@ namespace FootballManagement
         {
             get
             {
-                int num = 0;
+                int numTeams = 0;
                 for (int i = 0; i < groups.Count; i++)
                 {
-                    num += groups[i].ranking.Count;
+                    numTeams += groups[i].ranking.Count;
                 }
-                return num;
+                return numTeams;
             }
         }
         /// <summary>
