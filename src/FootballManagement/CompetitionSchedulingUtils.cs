@@ -21,16 +21,16 @@ namespace FootballManagement
             // throws.
             if (rawData.ContainsKey(prefix + "Group"))
             {
-                int num = int.Parse(rawData[prefix + "Group"].ToString());
-                groupsNum.Add(num);
+                int groupNum = int.Parse(rawData[prefix + "Group"].ToString());
+                groupsNum.Add(groupNum);
             }
             else if (rawData.ContainsKey(prefix + "Groups"))
             {
                 List<System.Object> objects = (List<System.Object>)rawData[prefix + "Groups"];
                 for (int i = 0; i < objects.Count; i++)
                 {
-                    int num = int.Parse(objects[i].ToString());
-                    groupsNum.Add(num);
+                    int groupNum = int.Parse(objects[i].ToString());
+                    groupsNum.Add(groupNum);
                 }
             }
             else
@@ -47,14 +47,14 @@ namespace FootballManagement
             // key found is used, and that key alone decides listType for every identifier.
             if (rawData.ContainsKey(prefix + "List"))
             {
-                int num = int.Parse(rawData[prefix + "List"].ToString());
-                listsNum.Add(num);
+                int listNum = int.Parse(rawData[prefix + "List"].ToString());
+                listsNum.Add(listNum);
                 listType = SchedulingListType.Final;
             }
             else if (rawData.ContainsKey(prefix + "TempList"))
             {
-                int num = int.Parse(rawData[prefix + "TempList"].ToString());
-                listsNum.Add(num);
+                int listNum = int.Parse(rawData[prefix + "TempList"].ToString());
+                listsNum.Add(listNum);
                 listType = SchedulingListType.Temp;
             }
             else if (rawData.ContainsKey(prefix + "Lists"))
@@ -62,8 +62,8 @@ namespace FootballManagement
                 List<System.Object> objects = (List<System.Object>)rawData[prefix + "Lists"];
                 for (int i = 0; i < objects.Count; i++)
                 {
-                    int num = int.Parse(objects[i].ToString());
-                    listsNum.Add(num);
+                    int listNum = int.Parse(objects[i].ToString());
+                    listsNum.Add(listNum);
                 }
                 listType = SchedulingListType.Final;
             }
@@ -72,8 +72,8 @@ namespace FootballManagement
                 List<System.Object> objects = (List<System.Object>)rawData[prefix + "TempLists"];
                 for (int i = 0; i < objects.Count; i++)
                 {
-                    int num = int.Parse(objects[i].ToString());
-                    listsNum.Add(num);
+                    int listNum = int.Parse(objects[i].ToString());
+                    listsNum.Add(listNum);
                 }
                 listType = SchedulingListType.Temp;
             }
@@ -460,10 +460,10 @@ namespace FootballManagement
             List<Team> result = new List<Team>();
 
             for (int i = 0; i < leagueDivisions.Count; i ++) {
-                int num = totalNum / leagueDivisions.Count;
+                int numFromLeague = totalNum / leagueDivisions.Count;
                 if (totalNum % leagueDivisions.Count > i)
                 {
-                    num++;
+                    numFromLeague++;
                 }
                 CompetitionData competitionData = leagueDivisions[i];
                 // Teams are loaded before the instance is fetched so that the ranking ids can be
@@ -474,7 +474,7 @@ namespace FootballManagement
                 {
                     return null;
                 }
-                result.AddRange(dataManager.GetTeamsByIds(competitionInstanceData.Ranking.GetRange(fromNum - 1, num), TeamNotFoundReaction.LoadTeamsAsset));
+                result.AddRange(dataManager.GetTeamsByIds(competitionInstanceData.Ranking.GetRange(fromNum - 1, numFromLeague), TeamNotFoundReaction.LoadTeamsAsset));
             }
 
 
@@ -494,10 +494,10 @@ namespace FootballManagement
 
             for (int i = 0; i < leagueDivisions.Count; i++)
             {
-                int num = totalNum / leagueDivisions.Count;
+                int numFromLeague = totalNum / leagueDivisions.Count;
                 if (totalNum % leagueDivisions.Count > i)
                 {
-                    num++;
+                    numFromLeague++;
                 }
                 CompetitionData competitionData = leagueDivisions[i];
                 DataScopeTracker.Instance.LoadTeamsInLeague(competitionData);
@@ -506,7 +506,7 @@ namespace FootballManagement
                 {
                     return null;
                 }
-                result.AddRange(competitionInstanceData.Ranking.GetRange(fromNum - 1, num));
+                result.AddRange(competitionInstanceData.Ranking.GetRange(fromNum - 1, numFromLeague));
             }
 
 
@@ -549,9 +549,9 @@ namespace FootballManagement
                 return null;
             }
 
-            int num = competitionInstanceData.Ranking.Count;
+            int rankingCount = competitionInstanceData.Ranking.Count;
             int numIncl = 0;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < rankingCount; i++)
             {
                 if (!clubsToAvoid.Contains(competitionInstanceData.Ranking[i]))
                 {
@@ -595,9 +595,9 @@ namespace FootballManagement
                 return null;
             }
 
-            int num = competitionInstanceData.Ranking.Count;
+            int rankingCount = competitionInstanceData.Ranking.Count;
             int numIncl = 0;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < rankingCount; i++)
             {
                 if (!clubsToAvoid.Contains(competitionInstanceData.Ranking[i]))
                 {
@@ -643,10 +643,10 @@ namespace FootballManagement
             {
                 return null;
             }
-            int num = competitionInstanceData.Ranking.Count;
+            int rankingCount = competitionInstanceData.Ranking.Count;
             int numIncl = 0;
             List<TeamId> result = new List<TeamId>();
-            for (int i = 0; i < num && result.Count < numClubs; i++)
+            for (int i = 0; i < rankingCount && result.Count < numClubs; i++)
             {
                 if (!clubsToAvoid.Contains(competitionInstanceData.Ranking[i]))
                 {
