@@ -1660,29 +1660,29 @@ namespace FootballManagement
 							{
 								if (jsonElem.ContainsKey("name"))
 								{
-									PlayerData.PlayerDataInfo data2 = dataList[j];
-									data2.name = jsonElem["name"].ToString();
+									PlayerData.PlayerDataInfo playerInfo = dataList[j];
+									playerInfo.name = jsonElem["name"].ToString();
 									// The entry is copied, changed and written back, because the
 									// list holds copies.
-									dataList[j] = data2;
+									dataList[j] = playerInfo;
 								}
 
 								if (jsonElem.ContainsKey("surname"))
 								{
-									PlayerData.PlayerDataInfo data2 = dataList[j];
-									data2.surname = jsonElem["surname"].ToString();
-									dataList[j] = data2;
+									PlayerData.PlayerDataInfo playerInfo = dataList[j];
+									playerInfo.surname = jsonElem["surname"].ToString();
+									dataList[j] = playerInfo;
 								}
 								
 								if (jsonElem.ContainsKey("shirtNum"))
 								{
-									PlayerData.PlayerDataInfo data2 = dataList[j];
+									PlayerData.PlayerDataInfo playerInfo = dataList[j];
 									int shirtNum = int.Parse(jsonElem["shirtNum"].ToString());
 									// A shirt number of 0 or below in the global config leaves the
 									// saved number unchanged.
 									if (shirtNum > 0){
-									data2.shirtNum = int.Parse(jsonElem["shirtNum"].ToString ());
-										dataList[j] = data2;
+									playerInfo.shirtNum = int.Parse(jsonElem["shirtNum"].ToString ());
+										dataList[j] = playerInfo;
 								}
 								}
 
@@ -1691,63 +1691,63 @@ namespace FootballManagement
 									 
 									IDictionary<string, object> look = (IDictionary<string, object>)jsonElem["look"];
 									if (look.ContainsKey("eyesColor")){
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.eyesColor = NGUIText.ParseColor(look["eyesColor"].ToString());
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.eyesColor = NGUIText.ParseColor(look["eyesColor"].ToString());
+											dataList[j] = playerInfo;
 									}
 									if (look.ContainsKey("hairColor"))
 										{
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.hairColor = NGUIText.ParseColor(look["hairColor"].ToString());
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.hairColor = NGUIText.ParseColor(look["hairColor"].ToString());
+											dataList[j] = playerInfo;
 									}
 									if (look.ContainsKey("skinColor"))
 										{
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.skinColor = look["skinColor"].ToString();
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.skinColor = look["skinColor"].ToString();
+											dataList[j] = playerInfo;
 									}
 									if (look.ContainsKey("eyesType"))
 										{
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.eyesType= look["eyesType"].ToString();
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.eyesType= look["eyesType"].ToString();
+											dataList[j] = playerInfo;
 									}
 									if (look.ContainsKey("jawType"))
 										{
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.jawType = look["jawType"].ToString();
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.jawType = look["jawType"].ToString();
+											dataList[j] = playerInfo;
 									}
 									if (look.ContainsKey("noseType")){
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.noseType = look["noseType"].ToString();
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.noseType = look["noseType"].ToString();
+											dataList[j] = playerInfo;
 									}
 									if (look.ContainsKey("eyesType")){
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.eyesType = look["eyesType"].ToString();
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.eyesType = look["eyesType"].ToString();
+											dataList[j] = playerInfo;
 									}
 									if (look.ContainsKey("hairStyle"))
 										{
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.hairStyle = look["hairStyle"].ToString();
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.hairStyle = look["hairStyle"].ToString();
+											dataList[j] = playerInfo;
 									}
 								
 									if (look.ContainsKey("height"))
 										{
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.height = int.Parse(look["height"].ToString());
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.height = int.Parse(look["height"].ToString());
+											dataList[j] = playerInfo;
 									}
 								
 									if (look.ContainsKey("muscles"))
 										{
-											PlayerData.PlayerDataInfo data2 = dataList[j];
-											data2.look.muscles = look["muscles"].ToString();
-											dataList[j] = data2;
+											PlayerData.PlayerDataInfo playerInfo = dataList[j];
+											playerInfo.look.muscles = look["muscles"].ToString();
+											dataList[j] = playerInfo;
 									}
 								}
 
