@@ -104,43 +104,43 @@ namespace FootballManagement {
         /// Phase 1 winners meet division 1 clubs in direct matches, using the last season's tables.
         /// </summary>
         public bool CoppaItaliaR2(SchedulingData data) {
-            int snum = 1;
+            int inputPhaseNum = 1;
             int divisionNum = 1;
             int numQualifiedSerieAPerCountry = 9;
             int numPromotedPerCountry = 12;
             int backTimeOffset = -1;
-            return SchedulingTemplates.DivisionTeamsAndPhaseWinnersToDirectMatches(competitionInstance, data, snum, countryId, inputLeagueType, divisionNum, numQualifiedSerieAPerCountry, numPromotedPerCountry, backTimeOffset);
+            return SchedulingTemplates.DivisionTeamsAndPhaseWinnersToDirectMatches(competitionInstance, data, inputPhaseNum, countryId, inputLeagueType, divisionNum, numQualifiedSerieAPerCountry, numPromotedPerCountry, backTimeOffset);
         }
 
         public bool CoppaItaliaR3(SchedulingData data) {
-            int snum = 2;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 2;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         /// <summary>
         /// Phase 3 winners join an equal number of division teams for direct matches.
         /// </summary>
         public bool CoppaItalia8(SchedulingData data) {
-            int snum = 3;
+            int inputPhaseNum = 3;
             int numQualifiedSerieAPerCountry = 1;
             int numQualifiedSerieBPerCountry = 1;
             int backTimeOffset = -1;
-            return SchedulingTemplates.PhaseWinnersAndSameNumberOfDivisionTeamsToDirectMatches(competitionInstance, data, snum, countryId, inputLeagueType, numQualifiedSerieAPerCountry, numQualifiedSerieBPerCountry, backTimeOffset);
+            return SchedulingTemplates.PhaseWinnersAndSameNumberOfDivisionTeamsToDirectMatches(competitionInstance, data, inputPhaseNum, countryId, inputLeagueType, numQualifiedSerieAPerCountry, numQualifiedSerieBPerCountry, backTimeOffset);
         }
 
         public bool CoppaItaliaQuarterFinals(SchedulingData data) {
-            int snum = 4;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 4;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public bool CoppaItaliaSemiFinals(SchedulingData data) {
-            int snum = 5;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 5;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public bool CoppaItaliaFinal(SchedulingData data) {
-            int snum = 6;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 6;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public override Competition GenerateInstance(CompetitionInstanceData instanceData) {
