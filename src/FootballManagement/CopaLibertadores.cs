@@ -380,12 +380,12 @@ namespace FootballManagement {
         /// most one club per country in a group.
         /// </summary>
         public bool CopaLibertadoresRoundRobin(SchedulingData data) {
-            int snum = 1;
+            int inputPhaseNum = 1;
             int numGroups = 8;
             int numPots = 4;
             int maxSameCountryClubsPerGroup = 1;
 
-            CompetitionInstancePhaseData previousPhase = competitionInstance.GetPhase(snum);
+            CompetitionInstancePhaseData previousPhase = competitionInstance.GetPhase(inputPhaseNum);
             if (previousPhase.status != CompetitionStatus.Completed) {
                 return false;
             }
@@ -406,24 +406,24 @@ namespace FootballManagement {
         }
 
         public bool CopaLibertadores8(SchedulingData data) {
-            int snum = 2;
+            int inputPhaseNum = 2;
             return SchedulingTemplates.RoundRobinWinnersInEachGroupToDirectMatchesHigherRankedVsLowerRanked(
-                competitionInstance, data, snum);
+                competitionInstance, data, inputPhaseNum);
         }
 
         public bool CopaLibertadoresQuarterFinals(SchedulingData data) {
-            int snum = 3;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 3;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public bool CopaLibertadoresSemiFinals(SchedulingData data) {
-            int snum = 4;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 4;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public bool CopaLibertadoresFinal(SchedulingData data) {
-            int snum = 5;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 5;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public override Competition GenerateInstance(CompetitionInstanceData instanceData) {
