@@ -360,15 +360,15 @@ namespace FootballManagement {
             }                
 
             List<Team> qualifiedTeams = ManagementDataManager.GetInstance().GetTeamsByIds(qualifiedTeamsR1, TeamNotFoundReaction.LoadTeamsAsset);
-            List<Team> a = data.GetList(ListIdentifier.List1Group1);
-            List<Team> b = data.GetList(ListIdentifier.List2Group1);
+            List<Team> list1 = data.GetList(ListIdentifier.List1Group1);
+            List<Team> list2 = data.GetList(ListIdentifier.List2Group1);
 
             qualifiedTeams.Shuffle();
             // With an odd count, the last club after shuffling is left out. For example, 27 clubs
             // give 13 + 13.
             int middleSplitPoint = qualifiedTeams.Count / 2;
-            a.AddRange(qualifiedTeams.GetRange(0, middleSplitPoint));
-            b.AddRange(qualifiedTeams.GetRange(middleSplitPoint, middleSplitPoint));
+            list1.AddRange(qualifiedTeams.GetRange(0, middleSplitPoint));
+            list2.AddRange(qualifiedTeams.GetRange(middleSplitPoint, middleSplitPoint));
 
             
             return true;
