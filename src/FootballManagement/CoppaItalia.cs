@@ -92,11 +92,11 @@ namespace FootballManagement {
             int year = competitionInstance.Year + backTimeOffset;
             List<Team> clubs2 = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, divisionNumber - 1, year);
             List<TeamId> bestLeagueClub1 = CompetitionSchedulingUtils.GetLeagueDivisionBestClubsIds(countryId, inputLeagueType, divisionNumber, year, 1, 18);
-            List<Team> lista = data.GetList(ListIdentifier.List1Group1);
+            List<Team> list1 = data.GetList(ListIdentifier.List1Group1);
             List<Team> list2 = data.GetList(ListIdentifier.List2Group1);
-            lista.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(bestLeagueClub1, TeamNotFoundReaction.LoadTeamsAsset));
+            list1.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(bestLeagueClub1, TeamNotFoundReaction.LoadTeamsAsset));
             list2.AddRange(clubs2);
-            CompetitionSchedulingUtils.ShuffleAndBalanceLists(lista, list2);
+            CompetitionSchedulingUtils.ShuffleAndBalanceLists(list1, list2);
             return true;
         }
  
