@@ -646,11 +646,11 @@ namespace FootballManagement
 				CompetitionData comp = ItemList[m] as CompetitionData;
 				if (comp.MacroType == CompetitionMacroType.League)
 				{
-					int num = 0;
-					if (comp.NumDirectPromotion > 0) num++;
-					if (comp.NumDirectRelegation > 0) num++;
-					if (comp.NumPlayoffPromotion > 0) num++;
-					if (comp.NumPlayoutRelegation > 0) num++;
+					int numPromotionsAndRelegations = 0;
+					if (comp.NumDirectPromotion > 0) numPromotionsAndRelegations++;
+					if (comp.NumDirectRelegation > 0) numPromotionsAndRelegations++;
+					if (comp.NumPlayoffPromotion > 0) numPromotionsAndRelegations++;
+					if (comp.NumPlayoutRelegation > 0) numPromotionsAndRelegations++;
 					for (int n = 0; n < ItemList.Count; n++)
 					{
 						if (m != n)
@@ -658,19 +658,19 @@ namespace FootballManagement
 							CompetitionData seco = ItemList[n] as CompetitionData;
 							if (seco.Type == comp.Type && seco.CountryId == comp.CountryId && seco.Version == comp.Version)
 							{
-								if (seco.NumDirectPromotion > 0 && seco.Level == comp.Level + 1) num++;
-								if (seco.NumDirectRelegation > 0 && seco.Level == comp.Level - 1) num++;
-								if (seco.NumPlayoffPromotion > 0 && seco.Level == comp.Level + 1) num++;
-								if (seco.NumPlayoutRelegation > 0 && seco.Level == comp.Level - 1) num++;
+								if (seco.NumDirectPromotion > 0 && seco.Level == comp.Level + 1) numPromotionsAndRelegations++;
+								if (seco.NumDirectRelegation > 0 && seco.Level == comp.Level - 1) numPromotionsAndRelegations++;
+								if (seco.NumPlayoffPromotion > 0 && seco.Level == comp.Level + 1) numPromotionsAndRelegations++;
+								if (seco.NumPlayoutRelegation > 0 && seco.Level == comp.Level - 1) numPromotionsAndRelegations++;
 							}
 							else if (seco.MacroType == CompetitionMacroType.LeaguePlayoffOrPlayout && comp.Type == CompetitionType.League && seco.Version == comp.Version)
 							{
-								if (seco.PromotionLeagueCountry.GetHashCode() == comp.CountryId && seco.PromotionLeagueDivisionNumber == comp.Level) num++;
-								if (seco.RelegationLeagueCountry.GetHashCode() == comp.CountryId && seco.RelegationLeagueDivisionNumber == comp.Level) num++;
+								if (seco.PromotionLeagueCountry.GetHashCode() == comp.CountryId && seco.PromotionLeagueDivisionNumber == comp.Level) numPromotionsAndRelegations++;
+								if (seco.RelegationLeagueCountry.GetHashCode() == comp.CountryId && seco.RelegationLeagueDivisionNumber == comp.Level) numPromotionsAndRelegations++;
 							}
 						}
 					}
-					(ItemList[m] as CompetitionData).InitNumPromotionsAndRelegations(num);
+					(ItemList[m] as CompetitionData).InitNumPromotionsAndRelegations(numPromotionsAndRelegations);
 				}
 			}
 			#endregion
