@@ -291,21 +291,21 @@ namespace FootballManagement {
 			// take the form "FIX" + team ID + "_" + number, so a team with ID 7 starts with
 			// "FIX7_1".
 			for (int totalNumOfPlayers = 15, playerNum = 1; playerNum <= totalNumOfPlayers; playerNum ++) {
-				int num = playerNum;
+				int idNum = playerNum;
 				string name = "FIX" + team.Data.ID + "_" + playerNum;
 				// Candidate ids are checked by the hash of the id string, the same key used for
-				// player lookup. If "FIX7_3" is taken, num moves to 4, 5, … until a free one is
-				// found. The shirt number and role still follow playerNum, not num.
+				// player lookup. If "FIX7_3" is taken, idNum moves to 4, 5, … until a free one is
+				// found. The shirt number and role still follow playerNum, not idNum.
 				while (ManagementDataManager.GetInstance().GetPlayerById(name.GetHashCode()) != null) {
-					num ++;
-					name = "FIX" + team.Data.ID + "_" + num;
+					idNum ++;
+					name = "FIX" + team.Data.ID + "_" + idNum;
 				}
 				
 				PlayerData.PlayerDataInfo playerDataInfo = new PlayerData.PlayerDataInfo();
-				playerDataInfo.id = "FIX" + team.Data.ID + "_" + num;
+				playerDataInfo.id = "FIX" + team.Data.ID + "_" + idNum;
 				playerDataInfo.type = PlayerType.CPU;
-				playerDataInfo.name = "Name_" + team.Data.Name + "_" + num;
-				playerDataInfo.surname = "Surname_" + team.Data.Name + "_" + num;
+				playerDataInfo.name = "Name_" + team.Data.Name + "_" + idNum;
+				playerDataInfo.surname = "Surname_" + team.Data.Name + "_" + idNum;
 				Country country = team.Country;
 				playerDataInfo.countryId = country.Data.HashCode;
 				playerDataInfo.itemsIds = new List<PurchasedPlayerItem>();
