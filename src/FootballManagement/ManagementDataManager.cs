@@ -1588,13 +1588,13 @@ namespace FootballManagement
 		
 		public int GetNumPlayerItemsByType(ItemType type)
 		{
-			int num = 0;
+			int numItems = 0;
 			foreach (KeyValuePair<int, PlayerItemData> itemData in playerItems)
 			{
 				if (itemData.Value.Type == type)
-					num++;
+					numItems++;
 			}
-			return num;
+			return numItems;
 		}
 		
 		public List<PlayerItemData> GetPlayerItemsByType(ItemType type)

@@ -991,17 +991,17 @@ namespace FootballManagement
 		
 		public int GetNumItems (ItemType type)
 		{
-			int num = 0;
+			int numItems = 0;
 			ManagementDataManager manager = ManagementDataManager.GetInstance ();
 			for (int i = 0; i < info.itemsIds.Count; i++)
 			{
 				PlayerItemData itemData = manager.GetPlayerItemById (info.itemsIds[i].id);
 				if (itemData.Type == type)
 				{
-					num++;
+					numItems++;
 				}
 			}
-			return num;
+			return numItems;
 		}
 
 		private int IndexOfItem (ItemType type)
