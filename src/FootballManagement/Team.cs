@@ -119,16 +119,16 @@ namespace FootballManagement
 			{
 				// Unlike the other squad accessors, this does not call LoadTeamData, so it counts
 				// only players already registered.
-				int num = 0;
+				int numForeigners = 0;
 				for(int i = 0; i < players.Count; i++)
 				{
 					Player player = players[i];
 					if(player.Country.Data.HashCode != data.CountryId)
 					{
-						num += 1;
+						numForeigners += 1;
 					}
 				}
-				return num;
+				return numForeigners;
 			}
 		}
 
