@@ -112,14 +112,14 @@ namespace FootballManagement
         /// </summary>
         public static bool LoadGame()
         {
-            bool r = false;
+            bool careerLoaded = false;
             ManagementDataManager mgmtdm = ManagementDataManager.GetInstance();
 
             LoadGamesList();
 
             if(mgmtdm.gamesSaver.ItemList.Count == 0)
             {
-                r = false;
+                careerLoaded = false;
             }
             else
             {
@@ -128,24 +128,24 @@ namespace FootballManagement
                 int slot = SaveManager.GetSaveSlot();
                 if(slot != 0)
                 {
-                    GameData gameNum = mgmtdm.GetGameNumber(slot);
-                    if(gameNum == null)
+                    GameData game = mgmtdm.GetGameNumber(slot);
+                    if(game == null)
                     {
                         // Stops at the first existing slot, unlike the slot-0 branch below, which
                         // keeps the last existing one of 1 to 4.
-                        for(int i = 1; i <= 4 && gameNum == null; i++)
+                        for(int i = 1; i <= 4 && game == null; i++)
                         {
-                            gameNum = mgmtdm.GetGameNumber(i);
-                            if(gameNum != null)
+                            game = mgmtdm.GetGameNumber(i);
+                            if(game != null)
                             {
-                                mgmtdm.selectedGame = gameNum;
+                                mgmtdm.selectedGame = game;
                                 mgmtdm.selectedGameNum = i;
                             }
                         }
                     }
                     else
                     {
-                        mgmtdm.selectedGame = gameNum;
+                        mgmtdm.selectedGame = game;
                         mgmtdm.selectedGameNum = slot;
                     }
                 }
@@ -153,10 +153,10 @@ namespace FootballManagement
                 {
                     for(int i = 1; i <= 4; i++)
                     {
-                        GameData gameNum = mgmtdm.GetGameNumber(i);
-                        if(gameNum != null)
+                        GameData game = mgmtdm.GetGameNumber(i);
+                        if(game != null)
                         {
-                            mgmtdm.selectedGame = gameNum;
+                            mgmtdm.selectedGame = game;
                             mgmtdm.selectedGameNum = i;
                         }
                     }
@@ -189,22 +189,22 @@ namespace FootballManagement
 
                     if(mgmtdm.MainPlayer != null && mgmtdm.MainPlayer.Club != null && mgmtdm.MainPlayer.Club.Data.Type != TeamType.Tutorial)
                     {
-                        r = true;
+                        careerLoaded = true;
                     }
                     else
                     {
-                        r = false;
+                        careerLoaded = false;
                     }
                 }
                 else
                 {
-                    r = false;
+                    careerLoaded = false;
                 }
 
-                return r;
+                return careerLoaded;
             }
 			
-            return r;
+            return careerLoaded;
         }
 
         public static void UpdateDatabase()
