@@ -253,9 +253,7 @@ namespace FootballManagement
         {
             if(PlayerPrefs.HasKey("DatabaseVersion"))
             {
-                int v = PlayerPrefs.GetInt("DatabaseVersion");
-
-                return v;
+                return PlayerPrefs.GetInt("DatabaseVersion");
             }
             else
             {
