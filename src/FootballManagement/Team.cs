@@ -274,7 +274,7 @@ namespace FootballManagement
 					// The cut is a quarter of the prestige spread below the top club. For example,
 					// top 80 and bottom 40 give a limit of 70.
 					int prestigeLimit = firstClubPrestige - (prestigeDif / 4);
-					int foo = 1;
+					int level6Start = 1;
 					// Walks down from the top. The first club below the limit marks where level 6
 					// begins. Index 0 (the lowest club, always below the limit here) is never
 					// tested and stays in level 5, the only one when no other club is below it.
@@ -282,12 +282,12 @@ namespace FootballManagement
 					{
 						if(clubs[i].Prestige < prestigeLimit)
 						{
-							foo = i + 1;
+							level6Start = i + 1;
 							break;
 						}
 					}
-					level6Clubs = clubs.GetRange(foo, clubs.Count - foo);
-					level5Clubs = clubs.GetRange(0, foo);
+					level6Clubs = clubs.GetRange(level6Start, clubs.Count - level6Start);
+					level5Clubs = clubs.GetRange(0, level6Start);
 				}
 				else
 				{
@@ -337,10 +337,10 @@ namespace FootballManagement
 			InitReferences();
 			// The delegate is copied first, so a listener removed on another thread cannot leave a
 			// null between the check and the call.
-			var foo = OnLoadedData;
-			if(foo != null)
+			var handler = OnLoadedData;
+			if(handler != null)
 			{
-				foo(this);
+				handler(this);
 			}
 		}
 
