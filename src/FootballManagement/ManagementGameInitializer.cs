@@ -399,9 +399,9 @@ namespace FootballManagement
         /// </summary>
         private static void CleanAfterUpdateToMultiSave()
         {
-            string backupDirectory = "Conf/Management";
-            string bPath = Path.Combine(Application.persistentDataPath, backupDirectory);
-            string[] filePaths = FilesUtility.GetDirectoryFiles(bPath);
+            string managementDir = "Conf/Management";
+            string managementPath = Path.Combine(Application.persistentDataPath, managementDir);
+            string[] filePaths = FilesUtility.GetDirectoryFiles(managementPath);
             foreach(string filePath in filePaths)
             {
                 FileInfo fi = new FileInfo(filePath);
