@@ -226,8 +226,7 @@ namespace FootballManagement
 		private Color StringToColor(string colorString)
 		{
 			string[] colorParts = colorString.Split(',');
-			Color col = new Color(float.Parse(colorParts[0])/255f, float.Parse(colorParts[1])/255f, float.Parse(colorParts[2])/255f);
-			return col;
+			return new Color(float.Parse(colorParts[0])/255f, float.Parse(colorParts[1])/255f, float.Parse(colorParts[2])/255f);
 		}
 	}
 }

@@ -376,9 +376,7 @@ namespace FootballManagement
 		/// </summary>
 		private UnityEngine.Color StringToColor (string colorString) {
 			string[] splits = colorString.Split (',');
-			UnityEngine.Color color = new UnityEngine.Color (float.Parse (splits[0]) / 255, float.Parse (splits[1]) / 255, float.Parse (splits[2]) / 255);
-			
-			return color;
+			return new UnityEngine.Color (float.Parse (splits[0]) / 255, float.Parse (splits[1]) / 255, float.Parse (splits[2]) / 255);
 		}
 	}
 }

@@ -491,16 +491,13 @@ namespace FootballManagement
 			// Expects "r,g,b" on a 0..255 scale, e.g. "255,128,0" gives (1, 0.502, 0); extra parts
 			// are ignored, fewer throw.
 			string[] colored = colorString.Split(new char[1] { ',' });
-			Color color = new Color(float.Parse(colored[0]) / 255f, float.Parse(colored[1])/255f, float.Parse(colored[2]) / 255f);
-			
-			return color;
+			return new Color(float.Parse(colored[0]) / 255f, float.Parse(colored[1])/255f, float.Parse(colored[2]) / 255f);
 		}
 
 		private static string ColorToString(Color color)
 		{
 			// Inverse of StringToColor; float products may print fractions like "127.5".
-			string colorString = color.r*255 + "," + color.g*255 + "," + color.b*255; // Standard text to string here!
-			return colorString;
+			return color.r*255 + "," + color.g*255 + "," + color.b*255; // Standard text to string here!
 		}
 
 		public void Delete()
