@@ -490,8 +490,8 @@ namespace FootballManagement
 		{
 			// Expects "r,g,b" on a 0..255 scale, e.g. "255,128,0" gives (1, 0.502, 0); extra parts
 			// are ignored, fewer throw.
-			string[] colored = colorString.Split(new char[1] { ',' });
-			return new Color(float.Parse(colored[0]) / 255f, float.Parse(colored[1])/255f, float.Parse(colored[2]) / 255f);
+			string[] colorParts = colorString.Split(new char[1] { ',' });
+			return new Color(float.Parse(colorParts[0]) / 255f, float.Parse(colorParts[1])/255f, float.Parse(colorParts[2]) / 255f);
 		}
 
 		private static string ColorToString(Color color)
