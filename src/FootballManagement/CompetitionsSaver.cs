@@ -632,8 +632,8 @@ namespace FootballManagement
 			
 			for (int i = 0; i < competitionDataInfos.Count; i++)
 			{
-				CompetitionData chd = new CompetitionData(competitionDataInfos[i]);
-				ItemList.Add(chd);
+				CompetitionData competitionData = new CompetitionData(competitionDataInfos[i]);
+				ItemList.Add(competitionData);
 			}
 
 			// The count is one for each of the league's own nonzero slot kinds, plus same-type,

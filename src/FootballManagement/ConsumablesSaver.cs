@@ -212,8 +212,8 @@ namespace FootballManagement
 			
 			for (int i = 0; i < itemDataInfos.Count; i++)
 			{
-				ConsumableData chd = new ConsumableData(itemDataInfos[i]);
-				ItemList.Add(chd);
+				ConsumableData consumableData = new ConsumableData(itemDataInfos[i]);
+				ItemList.Add(consumableData);
 			}
 			#endregion
 		}
