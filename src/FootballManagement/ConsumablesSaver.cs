@@ -129,29 +129,29 @@ namespace FootballManagement
 				}
 				if (itemValues.ContainsKey("footballSkills"))
 				{
-					FootballSkillsData sh = new FootballSkillsData();
+					FootballSkillsData skillsMods = new FootballSkillsData();
 					IDictionary<string, object> skillsDict = (IDictionary<string, object>)itemValues["footballSkills"];
 					if (skillsDict.ContainsKey("power"))
 					{
-						sh.power = int.Parse(skillsDict["power"].ToString());
+						skillsMods.power = int.Parse(skillsDict["power"].ToString());
 					}
 					if (skillsDict.ContainsKey("control"))
 					{
-						sh.control = int.Parse(skillsDict["control"].ToString());
+						skillsMods.control = int.Parse(skillsDict["control"].ToString());
 					}
 					if (skillsDict.ContainsKey("technique"))
 					{
-						sh.technique = int.Parse(skillsDict["technique"].ToString());
+						skillsMods.technique = int.Parse(skillsDict["technique"].ToString());
 					}
 					if (skillsDict.ContainsKey("endurance"))
 					{
-						sh.endurance = int.Parse(skillsDict["endurance"].ToString());
+						skillsMods.endurance = int.Parse(skillsDict["endurance"].ToString());
 					}
 					if (skillsDict.ContainsKey("vision"))
 					{
-						sh.vision = int.Parse(skillsDict["vision"].ToString());
+						skillsMods.vision = int.Parse(skillsDict["vision"].ToString());
 					}
-					consumableDataInfo.skillsMods = sh;
+					consumableDataInfo.skillsMods = skillsMods;
 				}
 				else
 				{
