@@ -1399,20 +1399,20 @@ namespace FootballManagement
 
 
         /// <summary>
-        /// Trims every pot to num, collecting the overflow in pot order, then tops up the short
-        /// pots from that overflow in the same order. For example, pots of 6, 4 and 5 with num 5
+        /// Trims every pot to teamsPerPot, collecting the overflow in pot order, then tops up the short
+        /// pots from that overflow in the same order. For example, pots of 6, 4 and 5 with teamsPerPot 5
         /// move the sixth team of pot 0 into pot 1. The total must be enough to fill every pot.
         /// </summary>
-        public static void BalancePots(List<List<Team>> pots, int num)
+        public static void BalancePots(List<List<Team>> pots, int teamsPerPot)
         {
             List<Team> extra = new List<Team>();
             for (int i = 0; i < pots.Count; i++)
             {
                 var pot = pots[i];
-                if (pot.Count > num)
+                if (pot.Count > teamsPerPot)
                 {
-                    extra.AddRange(pot.GetRange(num, pot.Count - num));
-                    pot.RemoveRange(num, pot.Count - num);
+                    extra.AddRange(pot.GetRange(teamsPerPot, pot.Count - teamsPerPot));
+                    pot.RemoveRange(teamsPerPot, pot.Count - teamsPerPot);
                 }
             }
 
@@ -1420,9 +1420,9 @@ namespace FootballManagement
             for (int i = 0; i < pots.Count; i++)
             {
                 var pot = pots[i];
-                if (pot.Count < num)
+                if (pot.Count < teamsPerPot)
                 {
-                    int extraSteal = num - pot.Count;
+                    int extraSteal = teamsPerPot - pot.Count;
                     pot.AddRange(extra.GetRange(extraIndex, extraSteal));
                     extraIndex += extraSteal;
                 }
