@@ -107,10 +107,10 @@ namespace FootballManagement
 			return formation;
 		}
 
-		private static void TakeRole(List<Player> candidates, List<Player> starters, PlayerMacroRole role, int num)
+		private static void TakeRole(List<Player> candidates, List<Player> starters, PlayerMacroRole role, int count)
 		{
 			int taken = 0;
-			for (int i = 0; i < candidates.Count && taken < num; )
+			for (int i = 0; i < candidates.Count && taken < count; )
 			{
 				if (candidates[i].Data.Role == role)
 				{
