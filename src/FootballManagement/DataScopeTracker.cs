@@ -267,7 +267,7 @@ namespace FootballManagement {
 			// Only teams with fewer than 15 players get placeholders. A team at 15 or more is left
 			// untouched. The generated contracts are not used here; each player's contract already
 			// sits inside its own data.
-			if (team.Players.Count < 15) {
+			if (team.Players.Count < PlayersGeneration.GeneratedPlayersPerTeam) {
 				List<PlayerData> players;
 				List<PlayerContractData.PlayerContractDataInfo> contracts;
 				GenerateTeamPlayers(team, out players, out contracts);
@@ -290,7 +290,7 @@ namespace FootballManagement {
 			// Always builds exactly 15 entries, whatever the team already holds. Placeholder ids
 			// take the form "FIX" + team ID + "_" + number, so a team with ID 7 starts with
 			// "FIX7_1".
-			for (int totalNumOfPlayers = 15, playerNum = 1; playerNum <= totalNumOfPlayers; playerNum ++) {
+			for (int totalNumOfPlayers = PlayersGeneration.GeneratedPlayersPerTeam, playerNum = 1; playerNum <= totalNumOfPlayers; playerNum ++) {
 				int idNum = playerNum;
 				string name = "FIX" + team.Data.ID + "_" + playerNum;
 				// Candidate ids are checked by the hash of the id string, the same key used for
