@@ -349,18 +349,18 @@ namespace FootballManagement
 
                 // Data
                 string idCompetition = fullId;
-                TeamData team = new TeamData(clubInfo, idCompetition.GetHashCode());
-                dataManager.teamsSaver.ItemList.Add(team.HashCode, team);
+                TeamData teamData = new TeamData(clubInfo, idCompetition.GetHashCode());
+                dataManager.teamsSaver.ItemList.Add(teamData.HashCode, teamData);
 
                 // Runtime object
-                Team team2 = new Team(team);
-                ManagementDataManager.GetInstance().AddTeam(team2);
-                team2.InitReferences();
+                Team team = new Team(teamData);
+                ManagementDataManager.GetInstance().AddTeam(team);
+                team.InitReferences();
 
                 // Players
                 List<PlayerData> datas;
                 List<PlayerContractData.PlayerContractDataInfo> contractInfos;
-                PlayersGeneration.GenerateTeamPlayers(team2, out datas, out contractInfos, true, 0);
+                PlayersGeneration.GenerateTeamPlayers(team, out datas, out contractInfos, true, 0);
                 for (int j = 0; j < datas.Count; j++)
                 {
                     // Data
