@@ -193,13 +193,13 @@ namespace FootballManagement
 
 		public void SaveElement(ref Dictionary<string, System.Object> itemToSave, IItemHash team)
 		{
-			TeamData teamRcast = (TeamData) team;
+			TeamData teamData = (TeamData) team;
 			
 			// Only club teams store leagueIds; the saved ints are read back directly in
 			// LoadAndJsonDeserializeTeamsDb.
-			if(teamRcast.MacroType == TeamMacroType.Club)
+			if(teamData.MacroType == TeamMacroType.Club)
 			{
-				itemToSave.Add("leagueIds", teamRcast.GetLeagueIds);
+				itemToSave.Add("leagueIds", teamData.GetLeagueIds);
 			}
 		}
 		
