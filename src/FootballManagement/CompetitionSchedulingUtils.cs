@@ -624,8 +624,7 @@ namespace FootballManagement
             {
                 return null;
             }
-            List<TeamId> result = competitionInstanceData.Ranking.GetRange(fromRank - 1, numClubs);
-            return result;
+            return competitionInstanceData.Ranking.GetRange(fromRank - 1, numClubs);
         }
 
 
@@ -1042,8 +1041,7 @@ namespace FootballManagement
             {
                 if (nationalCups[a].Level == 1)
                 {
-                    CompetitionInstanceData competitionInstanceData = MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
-                    return competitionInstanceData;
+                    return MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
                 }
             }
             return null;
@@ -1060,8 +1058,7 @@ namespace FootballManagement
             {
                 if (nationalCups[a].Level == level)
                 {
-                    CompetitionInstanceData competitionInstanceData = MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
-                    return competitionInstanceData;
+                    return MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
                 }
             }
             return null;
@@ -1085,8 +1082,7 @@ namespace FootballManagement
             else
             {
                 ManagementDataManager dataManager = ManagementDataManager.GetInstance();
-                List<Team> results = dataManager.GetTeamsByIds(cupInstanceData.Ranking.GetRange(fromNum - 1, numClubsToGet), TeamNotFoundReaction.LoadTeamsAsset);
-                return results;
+                return dataManager.GetTeamsByIds(cupInstanceData.Ranking.GetRange(fromNum - 1, numClubsToGet), TeamNotFoundReaction.LoadTeamsAsset);
             }
         }
 
