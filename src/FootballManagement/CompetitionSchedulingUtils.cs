@@ -1053,12 +1053,12 @@ namespace FootballManagement
         public static CompetitionInstanceData GetContinentalClubsCupInstance(FootballConfederation confederation, int year, int level)
         {
             ManagementDataManager dataManager = ManagementDataManager.GetInstance();
-            List<CompetitionData> nationalCups = dataManager.GetCompetitionsOfType(confederation, CompetitionType.ContinentalClubsCup, year);
-            for (int a = 0; a < nationalCups.Count; a++)
+            List<CompetitionData> continentalCups = dataManager.GetCompetitionsOfType(confederation, CompetitionType.ContinentalClubsCup, year);
+            for (int a = 0; a < continentalCups.Count; a++)
             {
-                if (nationalCups[a].Level == level)
+                if (continentalCups[a].Level == level)
                 {
-                    return MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
+                    return MatchesGeneration.GetOrGenerateCompetitionInstance( continentalCups[a], year);
                 }
             }
             return null;
