@@ -49,9 +49,7 @@ namespace FootballManagement
             info.phase = ContractPhase.Negotiation;
             info.renegotiable = false;
 
-            PlayerContract newContract = player.AddContract(info);
-
-            return newContract;
+            return player.AddContract(info);
         }
 
         public static PlayerContract NewPlayerSignedTeamContract(Player player, Team team, int matchMoney, int goalMoney, int assistMoney, int manOfTheMatchMoney,
@@ -76,9 +74,7 @@ namespace FootballManagement
             info.phase = ContractPhase.Signed;
             info.renegotiable = false;
 
-            PlayerContract newContract = player.AddContract(info);
-
-            return newContract;
+            return player.AddContract(info);
         }
 
         /// <summary>
@@ -834,8 +830,7 @@ namespace FootballManagement
                 {
                     // Linear interpolation between breakpoints, integer division truncates.
                     // Example: skill 20 falls between 11 and 38, giving 10 + 9*5/27 = 11.
-                    int result = leaguePrestiges[i-1] + (modifiedPlayerSkills - modifiedPrestiges[i-1]) * (leaguePrestiges[i] - leaguePrestiges[i-1]) / (modifiedPrestigeFrom - modifiedPrestiges[i-1]);
-                    return result;
+                    return leaguePrestiges[i-1] + (modifiedPlayerSkills - modifiedPrestiges[i-1]) * (leaguePrestiges[i] - leaguePrestiges[i-1]) / (modifiedPrestigeFrom - modifiedPrestiges[i-1]);
                 }
             }
             return leaguePrestiges[leaguePrestiges.Length-1];
@@ -853,8 +848,7 @@ namespace FootballManagement
                 {
                     // Same interpolation onto team prestige. Example: skill 20 gives 20 + 9*15/27
                     // = 25; skill 100 or more returns the last value, 100.
-                    int result = teamPrestiges[i-1] + (modifiedPlayerSkills - modifiedPrestiges[i-1]) * (teamPrestiges[i] - teamPrestiges[i-1]) / (modifiedPrestigeFrom - modifiedPrestiges[i-1]);
-                    return result;
+                    return teamPrestiges[i-1] + (modifiedPlayerSkills - modifiedPrestiges[i-1]) * (teamPrestiges[i] - teamPrestiges[i-1]) / (modifiedPrestigeFrom - modifiedPrestiges[i-1]);
                 }
             }
             return teamPrestiges[teamPrestiges.Length-1];
