@@ -210,9 +210,7 @@ namespace FootballManagement
 			ManagementDataManager manager = ManagementDataManager.GetInstance();
 
 			// The opponent is always the configured challenge team, whatever the club.
-			Team adversaryTeam = manager.GetTeamById(StaticConf.Management.Team.ChallengeTeamId, TeamNotFoundReaction.LoadTeamsAsset);
-
-			return adversaryTeam;
+			return manager.GetTeamById(StaticConf.Management.Team.ChallengeTeamId, TeamNotFoundReaction.LoadTeamsAsset);
 		}
 
 #endregion

@@ -780,8 +780,7 @@ namespace FootballManagement
 					CompetitionInstanceData leagueInst = manager.GetCompetitionInstanceByFinalPhaseYear(leagueId.leagueId, i);
 					if(leagueInst != null && leagueInst.Status != CompetitionStatus.Uninitialized)
 					{
-						int ranking = leagueInst.GetTeamRank(data.CompleteId);
-						return ranking;
+						return leagueInst.GetTeamRank(data.CompleteId);
 					}
 				}
 				// Used when no instance in the window has started yet.
