@@ -1588,10 +1588,10 @@ public class Player
         }
     }
 
-    private void HandleDataOnStaffUpdate( PlayerData.PlayerStaffElement obj )
+    private void HandleDataOnStaffUpdate( PlayerData.PlayerStaffElement staffElement )
     {
         if(OnStaffUpdate != null){
-            OnStaffUpdate(obj);
+            OnStaffUpdate(staffElement);
         }
     }
 
