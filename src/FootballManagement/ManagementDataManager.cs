@@ -585,9 +585,9 @@ namespace FootballManagement
 		/// and onto every version of the Favelas and Street competitions. Both competition ids must
 		/// be in competitions, or the indexer throws.
 		/// </summary>
-		private void HandleMainPlayerOnUpdate(Player.PlayerChangeType obj)
+		private void HandleMainPlayerOnUpdate(Player.PlayerChangeType changeType)
 		{
-			if (obj == Player.PlayerChangeType.Personal)
+			if (changeType == Player.PlayerChangeType.Personal)
 			{
 				//Assign player's country to Favelas teams, Favelas competition
 				List<Team> streetClubs = GetStreetClubs();
