@@ -494,11 +494,11 @@ namespace FootballManagement
                                 // in entries.
                                 int totalExtras = maxTeamsForEachLeagueRanking + 1;
                                 int rankingTeamDiff = leagueRankingClubs.Count - maxTeamsForEachLeagueRanking;
-                                var arr = MathUtility.MathUtility.EvenlyDistributeNumber(rankingTeamDiff,totalExtras);
+                                var gaps = MathUtility.MathUtility.EvenlyDistributeNumber(rankingTeamDiff,totalExtras);
                                 int rankingPos = 0;
                                 for (int leagueRanking = 0; leagueRanking < maxTeamsForEachLeagueRanking; leagueRanking++)
                                 {
-                                    rankingPos += arr[leagueRanking];
+                                    rankingPos += gaps[leagueRanking];
                                     selectedTeams.Add(leagueRankingClubs[rankingPos]);
                                     rankingPos++;
                                 }
