@@ -106,8 +106,8 @@ namespace FootballManagement
 			}
 
 			Dictionary<string, object> finalDictionary = new Dictionary<string, object>();
-			bool saveFile = false;
-			bool saveFile2 = false;
+			bool exportPlayers = false;
+			bool exportTeams = false;
 			string folerFileName = manager.playersSaver.GlobalConfSaveDirectory + Path.AltDirectorySeparatorChar + manager.playersSaver.SaveFile;
 			// A null result is taken to mean the file is missing or unreadable, and then no
 			// players are exported.
@@ -115,7 +115,7 @@ namespace FootballManagement
 			
 			if(savePlayerCode != null)
 			{
-				saveFile = true;
+				exportPlayers = true;
 				// Exports the full unfiltered player list from the asset, not finalListPlayer.
 				List <object> finalListPlayerWithId = (List <object>) dictionary ["players"];
 				finalDictionary.Add("players", finalListPlayerWithId);
@@ -127,12 +127,12 @@ namespace FootballManagement
 			
 			if(saveTeamCode != null)
 			{
-				saveFile2 = true;
+				exportTeams = true;
 				List <object> finalListTeamWithId = (List <object>) dictionary ["teams"];
 				finalDictionary.Add("teams", finalListTeamWithId);
 			}
 
-			if (saveFile || saveFile2)
+			if (exportPlayers || exportTeams)
 			{
 				string exportFileDirectory = "ExportData";
 				string exportFile = "exportdata";
