@@ -418,15 +418,15 @@ namespace FootballManagement
             }
             if (position == -1)
             {
-                TeamCompetitionCapPhase tcccp = new TeamCompetitionCapPhase();
-                tcccp.groupsNums = new List<int>();
-                tcccp.phaseNum = phaseNum;
+                TeamCompetitionCapPhase newPhase = new TeamCompetitionCapPhase();
+                newPhase.groupsNums = new List<int>();
+                newPhase.phaseNum = phaseNum;
                 position = phases.Count;
-                phases.Add(tcccp);
+                phases.Add(newPhase);
             }
-            TeamCompetitionCapPhase tccc2 = phases[position];
-            tccc2.groupsNums.AddIfNew<int>(groupNum);
-            phases[position] = tccc2;
+            TeamCompetitionCapPhase phase = phases[position];
+            phase.groupsNums.AddIfNew<int>(groupNum);
+            phases[position] = phase;
         }
 
         [Serializable]
