@@ -292,13 +292,13 @@ namespace FootballManagement {
             string filePathDir = dataManager.playersSaver.GlobalConfSaveDirectory;
             string filePathName = dataManager.playersSaver.SaveFile;
             string filePath = filePathDir + Path.AltDirectorySeparatorChar + filePathName;
-            char[] dataC1 = FilesUtility.ReadFromDataPathToChar(filePath + ".txt");
+            char[] dataChars = FilesUtility.ReadFromDataPathToChar(filePath + ".txt");
             string dataStr = null;
             globalPlayersData = new Dictionary<int, GlobaPlayerData>();
-            if (dataC1 != null) {
-                dataC1 = FilesUtility.XOR(dataC1, XORValue);
-                dataStr = new string(dataC1);
-                dataC1 = null;
+            if (dataChars != null) {
+                dataChars = FilesUtility.XOR(dataChars, XORValue);
+                dataStr = new string(dataChars);
+                dataChars = null;
 
                 Dictionary<string, object> root = MiniJSON.Json.Deserialize(dataStr) as Dictionary<string, object>;
                 // The root must hold a "players" list and every entry must have an "id"; missing
