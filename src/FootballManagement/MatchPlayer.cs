@@ -177,9 +177,9 @@ namespace FootballManagement
 			Dictionary<int, Player> humanPlayersInMatches = new Dictionary<int, Player>();
 			// Builds a fresh map of every human player in the tracked matches, keyed by
 			// Data.HashCode. A player who appears in several matches is added once.
-			foreach (KeyValuePair<int, MatchInPlayManagementData> karma in this.matchesInPlay) {
-				List<Player> homeTeamHumanPlayers = karma.Value.match.HomeTeam.HumanPlayers;
-				homeTeamHumanPlayers.AddRange(karma.Value.match.AwayTeam.HumanPlayers);
+			foreach (KeyValuePair<int, MatchInPlayManagementData> matchInPlayEntry in this.matchesInPlay) {
+				List<Player> homeTeamHumanPlayers = matchInPlayEntry.Value.match.HomeTeam.HumanPlayers;
+				homeTeamHumanPlayers.AddRange(matchInPlayEntry.Value.match.AwayTeam.HumanPlayers);
 				for(int i=0;i<homeTeamHumanPlayers.Count;i++) {					
 					Player humanPlayerInMatch = homeTeamHumanPlayers[i];
 					if (!humanPlayersInMatches.ContainsKey(humanPlayerInMatch.Data.HashCode)) {
@@ -349,8 +349,8 @@ namespace FootballManagement
 			Dictionary <int, MatchInPlayManagementData> newMatchesInPlay = new Dictionary<int, MatchInPlayManagementData>();
 			
 			List<int> prevPlayMatchesIds = new List<int>(); 
-			foreach (KeyValuePair<int, MatchInPlayManagementData> matchKarma in this.matchesInPlay) {
-					prevPlayMatchesIds.Add(matchKarma.Key);
+			foreach (KeyValuePair<int, MatchInPlayManagementData> matchInPlayEntry in this.matchesInPlay) {
+					prevPlayMatchesIds.Add(matchInPlayEntry.Key);
 			}
 			
 			List<int> updateMatchesInPlayIds = new List<int>();
