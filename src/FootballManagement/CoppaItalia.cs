@@ -48,14 +48,14 @@ namespace FootballManagement {
         /// </summary>
         public bool CoppaItaliaQuickScheduling() {
             int backTimeOffset = -1;
-            List<TeamId> teams = CompetitionSchedulingUtils.GetLeagueDivisionBestClubsIds(this.countryId, inputLeagueType, 3, this.competitionInstance.Year + backTimeOffset, 1, 18);
-            List<Team> teams1 = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 2, this.competitionInstance.Year + backTimeOffset);
-            List<Team> teams2 = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 1, this.competitionInstance.Year + backTimeOffset);
-            List<Team> teams3 = new List<Team>();
-            teams3.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(teams, TeamNotFoundReaction.LoadTeamsAsset));
-            teams3.AddRange(teams1);
-            teams3.AddRange(teams2);
-            this.competitionInstance.AddToRanking(CompetitionSchedulingUtils.QuickSimulateTeamsRanking(teams3));
+            List<TeamId> division3ClubIds = CompetitionSchedulingUtils.GetLeagueDivisionBestClubsIds(this.countryId, inputLeagueType, 3, this.competitionInstance.Year + backTimeOffset, 1, 18);
+            List<Team> division2Clubs = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 2, this.competitionInstance.Year + backTimeOffset);
+            List<Team> division1Clubs = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 1, this.competitionInstance.Year + backTimeOffset);
+            List<Team> allClubs = new List<Team>();
+            allClubs.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(division3ClubIds, TeamNotFoundReaction.LoadTeamsAsset));
+            allClubs.AddRange(division2Clubs);
+            allClubs.AddRange(division1Clubs);
+            this.competitionInstance.AddToRanking(CompetitionSchedulingUtils.QuickSimulateTeamsRanking(allClubs));
             return true;
         }
 
