@@ -21,16 +21,16 @@ namespace FootballManagement
             // throws.
             if (rawData.ContainsKey(prefix + "Group"))
             {
-                int num = int.Parse(rawData[prefix + "Group"].ToString());
-                groupsNum.Add(num);
+                int groupNum = int.Parse(rawData[prefix + "Group"].ToString());
+                groupsNum.Add(groupNum);
             }
             else if (rawData.ContainsKey(prefix + "Groups"))
             {
                 List<System.Object> objects = (List<System.Object>)rawData[prefix + "Groups"];
                 for (int i = 0; i < objects.Count; i++)
                 {
-                    int num = int.Parse(objects[i].ToString());
-                    groupsNum.Add(num);
+                    int groupNum = int.Parse(objects[i].ToString());
+                    groupsNum.Add(groupNum);
                 }
             }
             else
@@ -47,14 +47,14 @@ namespace FootballManagement
             // key found is used, and that key alone decides listType for every identifier.
             if (rawData.ContainsKey(prefix + "List"))
             {
-                int num = int.Parse(rawData[prefix + "List"].ToString());
-                listsNum.Add(num);
+                int listNum = int.Parse(rawData[prefix + "List"].ToString());
+                listsNum.Add(listNum);
                 listType = SchedulingListType.Final;
             }
             else if (rawData.ContainsKey(prefix + "TempList"))
             {
-                int num = int.Parse(rawData[prefix + "TempList"].ToString());
-                listsNum.Add(num);
+                int listNum = int.Parse(rawData[prefix + "TempList"].ToString());
+                listsNum.Add(listNum);
                 listType = SchedulingListType.Temp;
             }
             else if (rawData.ContainsKey(prefix + "Lists"))
@@ -62,8 +62,8 @@ namespace FootballManagement
                 List<System.Object> objects = (List<System.Object>)rawData[prefix + "Lists"];
                 for (int i = 0; i < objects.Count; i++)
                 {
-                    int num = int.Parse(objects[i].ToString());
-                    listsNum.Add(num);
+                    int listNum = int.Parse(objects[i].ToString());
+                    listsNum.Add(listNum);
                 }
                 listType = SchedulingListType.Final;
             }
@@ -72,8 +72,8 @@ namespace FootballManagement
                 List<System.Object> objects = (List<System.Object>)rawData[prefix + "TempLists"];
                 for (int i = 0; i < objects.Count; i++)
                 {
-                    int num = int.Parse(objects[i].ToString());
-                    listsNum.Add(num);
+                    int listNum = int.Parse(objects[i].ToString());
+                    listsNum.Add(listNum);
                 }
                 listType = SchedulingListType.Temp;
             }
@@ -460,10 +460,10 @@ namespace FootballManagement
             List<Team> result = new List<Team>();
 
             for (int i = 0; i < leagueDivisions.Count; i ++) {
-                int num = totalNum / leagueDivisions.Count;
+                int numFromLeague = totalNum / leagueDivisions.Count;
                 if (totalNum % leagueDivisions.Count > i)
                 {
-                    num++;
+                    numFromLeague++;
                 }
                 CompetitionData competitionData = leagueDivisions[i];
                 // Teams are loaded before the instance is fetched so that the ranking ids can be
@@ -474,7 +474,7 @@ namespace FootballManagement
                 {
                     return null;
                 }
-                result.AddRange(dataManager.GetTeamsByIds(competitionInstanceData.Ranking.GetRange(fromNum - 1, num), TeamNotFoundReaction.LoadTeamsAsset));
+                result.AddRange(dataManager.GetTeamsByIds(competitionInstanceData.Ranking.GetRange(fromNum - 1, numFromLeague), TeamNotFoundReaction.LoadTeamsAsset));
             }
 
 
@@ -494,10 +494,10 @@ namespace FootballManagement
 
             for (int i = 0; i < leagueDivisions.Count; i++)
             {
-                int num = totalNum / leagueDivisions.Count;
+                int numFromLeague = totalNum / leagueDivisions.Count;
                 if (totalNum % leagueDivisions.Count > i)
                 {
-                    num++;
+                    numFromLeague++;
                 }
                 CompetitionData competitionData = leagueDivisions[i];
                 DataScopeTracker.Instance.LoadTeamsInLeague(competitionData);
@@ -506,7 +506,7 @@ namespace FootballManagement
                 {
                     return null;
                 }
-                result.AddRange(competitionInstanceData.Ranking.GetRange(fromNum - 1, num));
+                result.AddRange(competitionInstanceData.Ranking.GetRange(fromNum - 1, numFromLeague));
             }
 
 
@@ -549,9 +549,9 @@ namespace FootballManagement
                 return null;
             }
 
-            int num = competitionInstanceData.Ranking.Count;
+            int rankingCount = competitionInstanceData.Ranking.Count;
             int numIncl = 0;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < rankingCount; i++)
             {
                 if (!clubsToAvoid.Contains(competitionInstanceData.Ranking[i]))
                 {
@@ -595,9 +595,9 @@ namespace FootballManagement
                 return null;
             }
 
-            int num = competitionInstanceData.Ranking.Count;
+            int rankingCount = competitionInstanceData.Ranking.Count;
             int numIncl = 0;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < rankingCount; i++)
             {
                 if (!clubsToAvoid.Contains(competitionInstanceData.Ranking[i]))
                 {
@@ -624,8 +624,7 @@ namespace FootballManagement
             {
                 return null;
             }
-            List<TeamId> result = competitionInstanceData.Ranking.GetRange(fromRank - 1, numClubs);
-            return result;
+            return competitionInstanceData.Ranking.GetRange(fromRank - 1, numClubs);
         }
 
 
@@ -643,10 +642,10 @@ namespace FootballManagement
             {
                 return null;
             }
-            int num = competitionInstanceData.Ranking.Count;
+            int rankingCount = competitionInstanceData.Ranking.Count;
             int numIncl = 0;
             List<TeamId> result = new List<TeamId>();
-            for (int i = 0; i < num && result.Count < numClubs; i++)
+            for (int i = 0; i < rankingCount && result.Count < numClubs; i++)
             {
                 if (!clubsToAvoid.Contains(competitionInstanceData.Ranking[i]))
                 {
@@ -1042,8 +1041,7 @@ namespace FootballManagement
             {
                 if (nationalCups[a].Level == 1)
                 {
-                    CompetitionInstanceData competitionInstanceData = MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
-                    return competitionInstanceData;
+                    return MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
                 }
             }
             return null;
@@ -1055,13 +1053,12 @@ namespace FootballManagement
         public static CompetitionInstanceData GetContinentalClubsCupInstance(FootballConfederation confederation, int year, int level)
         {
             ManagementDataManager dataManager = ManagementDataManager.GetInstance();
-            List<CompetitionData> nationalCups = dataManager.GetCompetitionsOfType(confederation, CompetitionType.ContinentalClubsCup, year);
-            for (int a = 0; a < nationalCups.Count; a++)
+            List<CompetitionData> continentalCups = dataManager.GetCompetitionsOfType(confederation, CompetitionType.ContinentalClubsCup, year);
+            for (int a = 0; a < continentalCups.Count; a++)
             {
-                if (nationalCups[a].Level == level)
+                if (continentalCups[a].Level == level)
                 {
-                    CompetitionInstanceData competitionInstanceData = MatchesGeneration.GetOrGenerateCompetitionInstance( nationalCups[a], year);
-                    return competitionInstanceData;
+                    return MatchesGeneration.GetOrGenerateCompetitionInstance( continentalCups[a], year);
                 }
             }
             return null;
@@ -1085,8 +1082,7 @@ namespace FootballManagement
             else
             {
                 ManagementDataManager dataManager = ManagementDataManager.GetInstance();
-                List<Team> results = dataManager.GetTeamsByIds(cupInstanceData.Ranking.GetRange(fromNum - 1, numClubsToGet), TeamNotFoundReaction.LoadTeamsAsset);
-                return results;
+                return dataManager.GetTeamsByIds(cupInstanceData.Ranking.GetRange(fromNum - 1, numClubsToGet), TeamNotFoundReaction.LoadTeamsAsset);
             }
         }
 
@@ -1399,20 +1395,20 @@ namespace FootballManagement
 
 
         /// <summary>
-        /// Trims every pot to num, collecting the overflow in pot order, then tops up the short
-        /// pots from that overflow in the same order. For example, pots of 6, 4 and 5 with num 5
+        /// Trims every pot to teamsPerPot, collecting the overflow in pot order, then tops up the short
+        /// pots from that overflow in the same order. For example, pots of 6, 4 and 5 with teamsPerPot 5
         /// move the sixth team of pot 0 into pot 1. The total must be enough to fill every pot.
         /// </summary>
-        public static void BalancePots(List<List<Team>> pots, int num)
+        public static void BalancePots(List<List<Team>> pots, int teamsPerPot)
         {
             List<Team> extra = new List<Team>();
             for (int i = 0; i < pots.Count; i++)
             {
                 var pot = pots[i];
-                if (pot.Count > num)
+                if (pot.Count > teamsPerPot)
                 {
-                    extra.AddRange(pot.GetRange(num, pot.Count - num));
-                    pot.RemoveRange(num, pot.Count - num);
+                    extra.AddRange(pot.GetRange(teamsPerPot, pot.Count - teamsPerPot));
+                    pot.RemoveRange(teamsPerPot, pot.Count - teamsPerPot);
                 }
             }
 
@@ -1420,9 +1416,9 @@ namespace FootballManagement
             for (int i = 0; i < pots.Count; i++)
             {
                 var pot = pots[i];
-                if (pot.Count < num)
+                if (pot.Count < teamsPerPot)
                 {
-                    int extraSteal = num - pot.Count;
+                    int extraSteal = teamsPerPot - pot.Count;
                     pot.AddRange(extra.GetRange(extraIndex, extraSteal));
                     extraIndex += extraSteal;
                 }

@@ -48,14 +48,14 @@ namespace FootballManagement {
         /// </summary>
         public bool CoppaItaliaQuickScheduling() {
             int backTimeOffset = -1;
-            List<TeamId> teams = CompetitionSchedulingUtils.GetLeagueDivisionBestClubsIds(this.countryId, inputLeagueType, 3, this.competitionInstance.Year + backTimeOffset, 1, 18);
-            List<Team> teams1 = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 2, this.competitionInstance.Year + backTimeOffset);
-            List<Team> teams2 = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 1, this.competitionInstance.Year + backTimeOffset);
-            List<Team> teams3 = new List<Team>();
-            teams3.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(teams, TeamNotFoundReaction.LoadTeamsAsset));
-            teams3.AddRange(teams1);
-            teams3.AddRange(teams2);
-            this.competitionInstance.AddToRanking(CompetitionSchedulingUtils.QuickSimulateTeamsRanking(teams3));
+            List<TeamId> division3ClubIds = CompetitionSchedulingUtils.GetLeagueDivisionBestClubsIds(this.countryId, inputLeagueType, 3, this.competitionInstance.Year + backTimeOffset, 1, 18);
+            List<Team> division2Clubs = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 2, this.competitionInstance.Year + backTimeOffset);
+            List<Team> division1Clubs = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, 1, this.competitionInstance.Year + backTimeOffset);
+            List<Team> allClubs = new List<Team>();
+            allClubs.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(division3ClubIds, TeamNotFoundReaction.LoadTeamsAsset));
+            allClubs.AddRange(division2Clubs);
+            allClubs.AddRange(division1Clubs);
+            this.competitionInstance.AddToRanking(CompetitionSchedulingUtils.QuickSimulateTeamsRanking(allClubs));
             return true;
         }
 
@@ -92,11 +92,11 @@ namespace FootballManagement {
             int year = competitionInstance.Year + backTimeOffset;
             List<Team> clubs2 = CompetitionSchedulingUtils.GetClubsInLeagueDivision(this.countryId, inputLeagueType, divisionNumber - 1, year);
             List<TeamId> bestLeagueClub1 = CompetitionSchedulingUtils.GetLeagueDivisionBestClubsIds(countryId, inputLeagueType, divisionNumber, year, 1, 18);
-            List<Team> lista = data.GetList(ListIdentifier.List1Group1);
+            List<Team> list1 = data.GetList(ListIdentifier.List1Group1);
             List<Team> list2 = data.GetList(ListIdentifier.List2Group1);
-            lista.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(bestLeagueClub1, TeamNotFoundReaction.LoadTeamsAsset));
+            list1.AddRange(ManagementDataManager.GetInstance().GetTeamsByIds(bestLeagueClub1, TeamNotFoundReaction.LoadTeamsAsset));
             list2.AddRange(clubs2);
-            CompetitionSchedulingUtils.ShuffleAndBalanceLists(lista, list2);
+            CompetitionSchedulingUtils.ShuffleAndBalanceLists(list1, list2);
             return true;
         }
  
@@ -104,43 +104,43 @@ namespace FootballManagement {
         /// Phase 1 winners meet division 1 clubs in direct matches, using the last season's tables.
         /// </summary>
         public bool CoppaItaliaR2(SchedulingData data) {
-            int snum = 1;
+            int inputPhaseNum = 1;
             int divisionNum = 1;
             int numQualifiedSerieAPerCountry = 9;
             int numPromotedPerCountry = 12;
             int backTimeOffset = -1;
-            return SchedulingTemplates.DivisionTeamsAndPhaseWinnersToDirectMatches(competitionInstance, data, snum, countryId, inputLeagueType, divisionNum, numQualifiedSerieAPerCountry, numPromotedPerCountry, backTimeOffset);
+            return SchedulingTemplates.DivisionTeamsAndPhaseWinnersToDirectMatches(competitionInstance, data, inputPhaseNum, countryId, inputLeagueType, divisionNum, numQualifiedSerieAPerCountry, numPromotedPerCountry, backTimeOffset);
         }
 
         public bool CoppaItaliaR3(SchedulingData data) {
-            int snum = 2;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 2;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         /// <summary>
         /// Phase 3 winners join an equal number of division teams for direct matches.
         /// </summary>
         public bool CoppaItalia8(SchedulingData data) {
-            int snum = 3;
+            int inputPhaseNum = 3;
             int numQualifiedSerieAPerCountry = 1;
             int numQualifiedSerieBPerCountry = 1;
             int backTimeOffset = -1;
-            return SchedulingTemplates.PhaseWinnersAndSameNumberOfDivisionTeamsToDirectMatches(competitionInstance, data, snum, countryId, inputLeagueType, numQualifiedSerieAPerCountry, numQualifiedSerieBPerCountry, backTimeOffset);
+            return SchedulingTemplates.PhaseWinnersAndSameNumberOfDivisionTeamsToDirectMatches(competitionInstance, data, inputPhaseNum, countryId, inputLeagueType, numQualifiedSerieAPerCountry, numQualifiedSerieBPerCountry, backTimeOffset);
         }
 
         public bool CoppaItaliaQuarterFinals(SchedulingData data) {
-            int snum = 4;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 4;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public bool CoppaItaliaSemiFinals(SchedulingData data) {
-            int snum = 5;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 5;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public bool CoppaItaliaFinal(SchedulingData data) {
-            int snum = 6;
-            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, snum);
+            int inputPhaseNum = 6;
+            return SchedulingTemplates.StandardKnockoutStage(competitionInstance, data, inputPhaseNum);
         }
 
         public override Competition GenerateInstance(CompetitionInstanceData instanceData) {

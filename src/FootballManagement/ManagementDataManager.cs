@@ -585,9 +585,9 @@ namespace FootballManagement
 		/// and onto every version of the Favelas and Street competitions. Both competition ids must
 		/// be in competitions, or the indexer throws.
 		/// </summary>
-		private void HandleMainPlayerOnUpdate(Player.PlayerChangeType obj)
+		private void HandleMainPlayerOnUpdate(Player.PlayerChangeType changeType)
 		{
-			if (obj == Player.PlayerChangeType.Personal)
+			if (changeType == Player.PlayerChangeType.Personal)
 			{
 				//Assign player's country to Favelas teams, Favelas competition
 				List<Team> streetClubs = GetStreetClubs();
@@ -1588,13 +1588,13 @@ namespace FootballManagement
 		
 		public int GetNumPlayerItemsByType(ItemType type)
 		{
-			int num = 0;
+			int numItems = 0;
 			foreach (KeyValuePair<int, PlayerItemData> itemData in playerItems)
 			{
 				if (itemData.Value.Type == type)
-					num++;
+					numItems++;
 			}
-			return num;
+			return numItems;
 		}
 		
 		public List<PlayerItemData> GetPlayerItemsByType(ItemType type)

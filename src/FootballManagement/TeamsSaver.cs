@@ -193,13 +193,13 @@ namespace FootballManagement
 
 		public void SaveElement(ref Dictionary<string, System.Object> itemToSave, IItemHash team)
 		{
-			TeamData teamRcast = (TeamData) team;
+			TeamData teamData = (TeamData) team;
 			
 			// Only club teams store leagueIds; the saved ints are read back directly in
 			// LoadAndJsonDeserializeTeamsDb.
-			if(teamRcast.MacroType == TeamMacroType.Club)
+			if(teamData.MacroType == TeamMacroType.Club)
 			{
-				itemToSave.Add("leagueIds", teamRcast.GetLeagueIds);
+				itemToSave.Add("leagueIds", teamData.GetLeagueIds);
 			}
 		}
 		
@@ -490,17 +490,14 @@ namespace FootballManagement
 		{
 			// Expects "r,g,b" on a 0..255 scale, e.g. "255,128,0" gives (1, 0.502, 0); extra parts
 			// are ignored, fewer throw.
-			string[] colored = colorString.Split(new char[1] { ',' });
-			Color color = new Color(float.Parse(colored[0]) / 255f, float.Parse(colored[1])/255f, float.Parse(colored[2]) / 255f);
-			
-			return color;
+			string[] colorParts = colorString.Split(new char[1] { ',' });
+			return new Color(float.Parse(colorParts[0]) / 255f, float.Parse(colorParts[1])/255f, float.Parse(colorParts[2]) / 255f);
 		}
 
 		private static string ColorToString(Color color)
 		{
 			// Inverse of StringToColor; float products may print fractions like "127.5".
-			string colorString = color.r*255 + "," + color.g*255 + "," + color.b*255; // Standard text to string here!
-			return colorString;
+			return color.r*255 + "," + color.g*255 + "," + color.b*255; // Standard text to string here!
 		}
 
 		public void Delete()
