@@ -60,9 +60,9 @@ namespace Achievements
         /// Other staff changes are ignored, since only the personal coach level affects this
         /// achievement.
         /// </summary>
-        static void StaffUpdate(PlayerData.PlayerStaffElement obj)
+        static void StaffUpdate(PlayerData.PlayerStaffElement staffElement)
         {
-            if (obj == PlayerData.PlayerStaffElement.PersonalCoach)
+            if (staffElement == PlayerData.PlayerStaffElement.PersonalCoach)
             {
                 CheckStaff();
             }

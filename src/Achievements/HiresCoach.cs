@@ -62,10 +62,10 @@ namespace Achievements
 			manager.Stop();
 		}
 
-		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement obj)
+		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement staffElement)
 		{
 			// Only PersonalCoach staff updates trigger the unlock, and the level is not rechecked.
-			if(obj == FootballManagement.PlayerData.PlayerStaffElement.PersonalCoach)
+			if(staffElement == FootballManagement.PlayerData.PlayerStaffElement.PersonalCoach)
 			{
 				CheckStaff();
 			}

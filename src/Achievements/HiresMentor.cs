@@ -62,10 +62,10 @@ namespace Achievements
 			manager.Stop();
 		}
 
-		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement obj)
+		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement staffElement)
 		{
 			// Only Mentor updates unlock, and the level itself is not read again here.
-			if(obj == FootballManagement.PlayerData.PlayerStaffElement.Mentor)
+			if(staffElement == FootballManagement.PlayerData.PlayerStaffElement.Mentor)
 			{
 				CheckStaff();
 			}

@@ -62,10 +62,10 @@ namespace Achievements
 			manager.Stop();
 		}
 
-		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement obj)
+		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement staffElement)
 		{
 			// Only PersonalTrainer updates unlock, without rereading the level.
-			if(obj == FootballManagement.PlayerData.PlayerStaffElement.PersonalTrainer)
+			if(staffElement == FootballManagement.PlayerData.PlayerStaffElement.PersonalTrainer)
 			{
 				CheckStaff();
 			}

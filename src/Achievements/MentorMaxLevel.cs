@@ -63,10 +63,10 @@ namespace Achievements
 			}
 		}
 
-		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement obj)
+		private static void StaffUpdate(FootballManagement.PlayerData.PlayerStaffElement staffElement)
 		{
 			// Only Mentor updates cause a recheck of the level.
-			if(obj == FootballManagement.PlayerData.PlayerStaffElement.Mentor)
+			if(staffElement == FootballManagement.PlayerData.PlayerStaffElement.Mentor)
 			{
 				CheckStaff();
 			}

@@ -64,9 +64,9 @@ namespace Achievements
         /// <summary>
         /// Reacts to staff updates but rechecks only when the personal trainer changed.
         /// </summary>
-        static void StaffUpdate (PlayerData.PlayerStaffElement obj)
+        static void StaffUpdate (PlayerData.PlayerStaffElement staffElement)
         {
-            if (obj == PlayerData.PlayerStaffElement.PersonalTrainer)
+            if (staffElement == PlayerData.PlayerStaffElement.PersonalTrainer)
             {
                 CheckStaff ();
             }
