@@ -54,12 +54,12 @@ namespace Achievements
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnConsumableUpdate += ConsumableUpdated;
 		}
 
-		private static void ConsumableUpdated (FootballManagement.PlayerData.ConsumableUpdateType arg1, int arg2)
+		private static void ConsumableUpdated (FootballManagement.PlayerData.ConsumableUpdateType updateType, int consumableId)
 		{
 			CheckSkill();
 		}
 
-		private static void FootballSkillUpdated (FootballManagement.PlayerData.PlayerFootballSkill obj)
+		private static void FootballSkillUpdated (FootballManagement.PlayerData.PlayerFootballSkill skill)
 		{
 			CheckSkill();
 		}
