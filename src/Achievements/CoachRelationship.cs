@@ -42,18 +42,18 @@ namespace Achievements
             ManagementDataManager.GetInstance().MainPlayer.OnContractUpdate += ContractUpdate;
         }
 
-        private static void ContractUpdate(PlayerData.ContractChangeType arg1, PlayerContract arg2)
+        private static void ContractUpdate(PlayerData.ContractChangeType changeType, PlayerContract contract)
         {
-            if (arg1 == PlayerData.ContractChangeType.RelationChanged)
+            if (changeType == PlayerData.ContractChangeType.RelationChanged)
             {
-                if (arg2.Data.phase == ContractPhase.Signed)
+                if (contract.Data.phase == ContractPhase.Signed)
                 {
                     // The contractor is cast to Team without a type check, so every contractor
                     // reaching this line must be a Team.
-                    var t = (Team)arg2.Contractor;
+                    var t = (Team)contract.Contractor;
                     if (t.Data.MacroType == TeamMacroType.Club)
                     {
-                        if (arg2.Data.relation >= 100)
+                        if (contract.Data.relation >= 100)
                         {
                             AchievementManager _mgr = new AchievementManager(achievement, controller);
                             _mgr.Start();

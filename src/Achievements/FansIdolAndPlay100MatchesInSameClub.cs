@@ -55,13 +55,13 @@ namespace Achievements
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnCompletedMatch += HandleOnCompletedMatch;
 		}
 
-		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType arg1, FootballManagement.PlayerContract arg2)
+		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType changeType, FootballManagement.PlayerContract contract)
 		{
 			// Only relation changes on a signed contract start the check; other contract change
 			// types are ignored.
-			if(arg1 == FootballManagement.PlayerData.ContractChangeType.RelationChanged)
+			if(changeType == FootballManagement.PlayerData.ContractChangeType.RelationChanged)
 			{
-				if(arg2.Data.phase == FootballManagement.ContractPhase.Signed)
+				if(contract.Data.phase == FootballManagement.ContractPhase.Signed)
 				{
 					CheckConditions();
 				}

@@ -49,21 +49,21 @@ namespace Achievements
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnContractUpdate += ContractUpdate;
 		}
 
-		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType arg1, FootballManagement.PlayerContract arg2)
+		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType changeType, FootballManagement.PlayerContract contract)
 		{
 			// Only a relation change on a signed contract is checked.
-			if(arg1 == FootballManagement.PlayerData.ContractChangeType.RelationChanged)
+			if(changeType == FootballManagement.PlayerData.ContractChangeType.RelationChanged)
 			{
-				if(arg2.Data.phase == FootballManagement.ContractPhase.Signed)
+				if(contract.Data.phase == FootballManagement.ContractPhase.Signed)
 				{
 					// The contractor is cast with as, and the result is used without a null test.
 					// The contractor is expected to be a Team.
-					FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;
+					FootballManagement.Team club = contract.Contractor as FootballManagement.Team;
 					// Only teams whose macro type is Club count; any other team type is skipped.
 					if(club.Data.MacroType == FootballManagement.TeamMacroType.Club)
 					{
 						// Any relation of 100 or more unlocks.
-						if(arg2.Data.auxiliaryRelation2 >= 100)
+						if(contract.Data.auxiliaryRelation2 >= 100)
 						{
 							AchievementManager manager = new AchievementManager(achievement, controller);
 							manager.Start();

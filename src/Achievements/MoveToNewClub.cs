@@ -49,14 +49,14 @@ namespace Achievements
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnContractUpdate += ContractUpdate;
 		}
 
-		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType arg1, FootballManagement.PlayerContract arg2)
+		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType changeType, FootballManagement.PlayerContract contract)
 		{
 			// Both a contract added already signed and a signing count. Relation-only changes
 			// are ignored.
-			if(arg1 == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
+			if(changeType == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || changeType == FootballManagement.PlayerData.ContractChangeType.Signed)
 			{
 				// The contractor is expected to be a Team, since the cast result is used directly.
-				FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;
+				FootballManagement.Team club = contract.Contractor as FootballManagement.Team;
 				// Only teams of type Club unlock; other team types never do.
 				if(club.Data.Type == FootballManagement.TeamType.Club)
 				{

@@ -50,12 +50,12 @@ namespace Achievements
 			FootballManagement.ManagementDataManager.GetInstance().MainPlayer.OnContractUpdate += ContractUpdate;
 		}
 
-		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType arg1, FootballManagement.PlayerContract arg2)
+		private static void ContractUpdate(FootballManagement.PlayerData.ContractChangeType changeType, FootballManagement.PlayerContract contract)
 		{
 			// Both a contract added already signed and a signing are checked.
-			if(arg1 == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
+			if(changeType == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || changeType == FootballManagement.PlayerData.ContractChangeType.Signed)
 			{
-				FootballManagement.Team club = arg2.Contractor as FootballManagement.Team;
+				FootballManagement.Team club = contract.Contractor as FootballManagement.Team;
 				// The league level of the new club is read at signing time. Level 1 is excluded,
 				// so a club at level 2 or deeper unlocks.
 				if(club.Data.Type == FootballManagement.TeamType.Club && club.CurrentLeague.Level > 1)

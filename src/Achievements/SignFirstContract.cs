@@ -50,10 +50,10 @@ namespace Achievements
         /// <summary>
         /// Only the Signed change type counts; other contract changes are ignored.
         /// </summary>
-        static void ContractUpdated (PlayerData.ContractChangeType arg1, PlayerContract arg2)
+        static void ContractUpdated (PlayerData.ContractChangeType changeType, PlayerContract contract)
         {
             // Any signed contract triggers this, so every later signing calls unlock again.
-            if (arg1 == FootballManagement.PlayerData.ContractChangeType.Signed)
+            if (changeType == FootballManagement.PlayerData.ContractChangeType.Signed)
             {
                 AchievementManager manager = new AchievementManager(achievement, controller);
                 manager.Start();

@@ -45,22 +45,22 @@ namespace Achievements
 			ManagementDataManager.GetInstance ().MainPlayer.OnContractUpdate += ContractUpdate;
 		}
 
-		static void ContractUpdate (PlayerData.ContractChangeType arg1, PlayerContract arg2)
+		static void ContractUpdate (PlayerData.ContractChangeType changeType, PlayerContract contract)
         {
             // Only relation changes are examined; signing or other changes do not check the
             // relation.
-            if (arg1 == FootballManagement.PlayerData.ContractChangeType.RelationChanged)
+            if (changeType == FootballManagement.PlayerData.ContractChangeType.RelationChanged)
             {
                 // The contract must already be signed for its relation to count.
-                if (arg2.Data.phase == ContractPhase.Signed)
+                if (contract.Data.phase == ContractPhase.Signed)
                 {
                     // The cast assumes the contractor is a Team and throws if it is not.
-                    Team team = (Team)arg2.Contractor;
+                    Team team = (Team)contract.Contractor;
                     // Only club teams qualify, so other team macro types are skipped.
                     if (team.Data.MacroType == TeamMacroType.Club)
                     {
                         // 100 or more in the auxiliary relation unlocks.
-                        if (arg2.Data.auxiliaryRelation >= 100)
+                        if (contract.Data.auxiliaryRelation >= 100)
                         {
 							AchievementManager manager = new AchievementManager(achievement, controller);
 							manager.Start();
