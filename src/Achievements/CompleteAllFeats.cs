@@ -62,7 +62,7 @@ namespace Achievements
         /// <summary>
         /// Both arguments are ignored, so every training event triggers a full recheck.
         /// </summary>
-        static void TrainedSkill(PlayerData.PlayerFootballSkill arg1, int arg2)
+        static void TrainedSkill(PlayerData.PlayerFootballSkill skill, int trainingLevel)
         {
             CheckSkill();
         }

@@ -58,9 +58,9 @@ namespace Achievements
             ManagementDataManager.GetInstance().MainPlayer.OnTrainedSkill += TrainedSkill;
         }
 
-        static void TrainedSkill(PlayerData.PlayerFootballSkill arg1, int arg2)
+        static void TrainedSkill(PlayerData.PlayerFootballSkill skill, int trainingLevel)
         {
-            if (arg1 == PlayerData.PlayerFootballSkill.Control && arg2 == 10)
+            if (skill == PlayerData.PlayerFootballSkill.Control && trainingLevel == 10)
             {
                 CheckSkill();
             }

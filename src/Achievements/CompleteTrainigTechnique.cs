@@ -58,9 +58,9 @@ namespace Achievements
             _mgr.Stop();
         }
 
-        static void TrainedSkill(PlayerData.PlayerFootballSkill arg1, int arg2)
+        static void TrainedSkill(PlayerData.PlayerFootballSkill skill, int trainingLevel)
         {
-            if (arg1 == PlayerData.PlayerFootballSkill.Technique && arg2 == 10)
+            if (skill == PlayerData.PlayerFootballSkill.Technique && trainingLevel == 10)
             {
                 CheckSkill();
             }

@@ -62,11 +62,11 @@ namespace Achievements
 			manager.Stop();
 		}
 
-		private static void TrainedSkill(FootballManagement.PlayerData.PlayerFootballSkill arg1, int arg2)
+		private static void TrainedSkill(FootballManagement.PlayerData.PlayerFootballSkill skill, int trainingLevel)
 		{
 			// Only ControlFeat training unlocks; the level argument is ignored, so any training
 			// event for it counts.
-			if(arg1 == FootballManagement.PlayerData.PlayerFootballSkill.ControlFeat)
+			if(skill == FootballManagement.PlayerData.PlayerFootballSkill.ControlFeat)
 			{
 				CheckSkill();
 			}

@@ -38,9 +38,9 @@ namespace Achievements {
 			mgr.Stop ();
 		}
 
-		static void TrainedSkill (FootballManagement.PlayerData.PlayerFootballSkill arg1, int arg2) 
+		static void TrainedSkill (FootballManagement.PlayerData.PlayerFootballSkill skill, int trainingLevel) 
 		{
-			if (arg1 == FootballManagement.PlayerData.PlayerFootballSkill.PowerFeat)
+			if (skill == FootballManagement.PlayerData.PlayerFootballSkill.PowerFeat)
 				CheckSkill ();
 		}
     }
