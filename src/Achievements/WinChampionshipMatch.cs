@@ -48,9 +48,9 @@ namespace Achievements
 		/// <summary>
 		/// The second argument is a competition instance id; the team id is not used.
 		/// </summary>
-		static void WonCompetition (TeamId arg1, int arg2)
+		static void WonCompetition (TeamId teamId, int competitionInstanceId)
 		{
-			CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+			CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
 			CompetitionData competition = competitionInstance.Competition;
 			// Any league level counts here, unlike the lower league check.
 			if (competition.Type == CompetitionType.League)

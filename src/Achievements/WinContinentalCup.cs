@@ -45,10 +45,10 @@ namespace Achievements
             ManagementDataManager.GetInstance ().MainPlayer.OnWonCompetition += WonCompetition;
         }
 
-        static void WonCompetition (TeamId arg1, int arg2)
+        static void WonCompetition (TeamId teamId, int competitionInstanceId)
         {
             // The instance id from the event is resolved to its competition data.
-            CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+            CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
             CompetitionData competition = competitionInstance.Competition;
             // Both tests must hold: continental locality and a Final subtype; global finals do not
             // count here.

@@ -67,9 +67,9 @@ namespace Achievements
 			manager.Stop();
 		}
 
-		static void WonCompetition (FootballManagement.TeamId arg1, int arg2)
+		static void WonCompetition (FootballManagement.TeamId teamId, int competitionInstanceId)
 		{
-			FootballManagement.CompetitionInstanceData competitionInstance = FootballManagement.ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+			FootballManagement.CompetitionInstanceData competitionInstance = FootballManagement.ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
 			FootballManagement.CompetitionData competition = competitionInstance.Competition;
 			// Both the StreetLeague type and level 2 are required for the unlock.
 			if (competition.Type == FootballManagement.CompetitionType.StreetLeague && competition.Level == 2)

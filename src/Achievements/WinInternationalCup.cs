@@ -48,9 +48,9 @@ namespace Achievements
         /// <summary>
         /// Only the instance id argument is used; the team id is ignored.
         /// </summary>
-        static void WonCompetition (TeamId arg1, int arg2)
+        static void WonCompetition (TeamId teamId, int competitionInstanceId)
         {
-            CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+            CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
             CompetitionData competition = competitionInstance.Competition;
             // Either locality qualifies, so this also fires on continental finals.
             if (competition.Locality == CompetitionLocality.Global || competition.Locality == CompetitionLocality.Continental)

@@ -46,9 +46,9 @@ namespace Achievements
 			ManagementDataManager.GetInstance ().MainPlayer.OnWonCompetition += WonCompetition;
 		}
 
-		static void WonCompetition (TeamId arg1, int arg2)
+		static void WonCompetition (TeamId teamId, int competitionInstanceId)
 		{
-			CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+			CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
 			CompetitionData competition = competitionInstance.Competition;
 			// Every league level qualifies; only the competition type is tested.
 			if (competition.Type == CompetitionType.League)

@@ -46,9 +46,9 @@ namespace Achievements
             ManagementDataManager.GetInstance ().MainPlayer.OnWonCompetition += WonCompetition;
         }
 
-		static void WonCompetition (TeamId arg1, int arg2)
+		static void WonCompetition (TeamId teamId, int competitionInstanceId)
 		{
-			CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+			CompetitionInstanceData competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
 			CompetitionData competition = competitionInstance.Competition;
 			// Level 1 leagues are excluded; level 2 and higher unlock.
 			if (competition.Type == CompetitionType.League && competition.Level > 1)

@@ -52,9 +52,9 @@ namespace Achievements {
             achMgr.Stop();
         }
         
-        static void WonCompetition(TeamId arg1, int arg2)
+        static void WonCompetition(TeamId teamId, int competitionInstanceId)
 		{
-			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
 			var competition = cid.Competition;
 			// Only a level 1 street league win counts.
 			if (competition.Type == CompetitionType.StreetLeague && competition.Level == 1)

@@ -31,11 +31,11 @@ namespace Achievements {
 		}
 		
 		/// <summary>
-		/// arg2 is the competition instance id used for the lookup.
+		/// competitionInstanceId is the competition instance id used for the lookup.
 		/// </summary>
-		static void WonCompetition(TeamId arg1, int arg2)
+		static void WonCompetition(TeamId teamId, int competitionInstanceId)
 		{
-			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
 			var competition = cid.Competition;
 			// Only the final of a club or nations cup unlocks; winning other cup competitions does
 			// not.

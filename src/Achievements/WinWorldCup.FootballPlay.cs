@@ -31,9 +31,9 @@ namespace Achievements {
 			ManagementDataManager.GetInstance ().MainPlayer.OnWonCompetition += WonCompetition;
 		}
 		
-		static void WonCompetition(TeamId arg1, int arg2)
+		static void WonCompetition(TeamId teamId, int competitionInstanceId)
 		{
-			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
+			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
 			var competition = cid.Competition;
 			// Matched on the competition's HashCode against the configured id, so only that one
 			// competition unlocks it.
