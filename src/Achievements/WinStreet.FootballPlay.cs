@@ -54,8 +54,8 @@ namespace Achievements {
         
         static void WonCompetition(TeamId teamId, int competitionInstanceId)
 		{
-			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
-			var competition = cid.Competition;
+			var competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
+			var competition = competitionInstance.Competition;
 			// Only a level 1 street league win counts.
 			if (competition.Type == CompetitionType.StreetLeague && competition.Level == 1)
 			{

@@ -35,8 +35,8 @@ namespace Achievements {
 		/// </summary>
 		static void WonCompetition(TeamId teamId, int competitionInstanceId)
 		{
-			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
-			var competition = cid.Competition;
+			var competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
+			var competition = competitionInstance.Competition;
 			// Only the final of a club or nations cup unlocks; winning other cup competitions does
 			// not.
 			if (competition.MacroType == CompetitionMacroType.ClubsCup

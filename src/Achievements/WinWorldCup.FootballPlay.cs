@@ -33,8 +33,8 @@ namespace Achievements {
 		
 		static void WonCompetition(TeamId teamId, int competitionInstanceId)
 		{
-			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
-			var competition = cid.Competition;
+			var competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
+			var competition = competitionInstance.Competition;
 			// Matched on the competition's HashCode against the configured id, so only that one
 			// competition unlocks it.
 			if (competition.HashCode == StaticConf.Management.CompetitionsIds.TORMETROWorldCup)
