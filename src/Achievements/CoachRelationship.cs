@@ -50,8 +50,8 @@ namespace Achievements
                 {
                     // The contractor is cast to Team without a type check, so every contractor
                     // reaching this line must be a Team.
-                    var t = (Team)contract.Contractor;
-                    if (t.Data.MacroType == TeamMacroType.Club)
+                    var team = (Team)contract.Contractor;
+                    if (team.Data.MacroType == TeamMacroType.Club)
                     {
                         if (contract.Data.relation >= 100)
                         {
