@@ -51,7 +51,7 @@ namespace Achievements
 		/// <summary>
 		/// The integer argument is not inspected; every added sponsor triggers the unlock.
 		/// </summary>
-		static void SponsorAddedUpdate (int obj)
+		static void SponsorAddedUpdate (int sponsorId)
 		{
 			AchievementManager manager = new AchievementManager(achievement, controller);
 			manager.Start();

@@ -25,7 +25,7 @@ namespace Achievements {
 			Scheduler.Instance.OnEndedYear += EndedYear;
 		}
 		
-		static void EndedYear(int obj)
+		static void EndedYear(int year)
 		{
 			PlayerCategoryStatistics currentSeasonStatistics = ManagementDataManager.GetInstance ().MainPlayer.Data.GetStatistics (GameModeCategory.Season);
 
