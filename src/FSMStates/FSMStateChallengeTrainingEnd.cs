@@ -63,7 +63,7 @@ namespace FSMStates
             }
         }
 
-        private void HandleOnLifeEventCompleted(LifeEvent arg1, LifeEventChoice arg2)
+        private void HandleOnLifeEventCompleted(LifeEvent lifeEvent, LifeEventChoice choice)
         {
             // The handler removes itself, so EndChallenge runs once, after every started event has
             // reported completion.

@@ -60,7 +60,7 @@ namespace FSMStates
 			}
 		}
 		
-		void OnEventCompleted(LifeEvents.LifeEvent arg1, LifeEvents.LifeEventChoice arg2)
+		void OnEventCompleted(LifeEvents.LifeEvent lifeEvent, LifeEvents.LifeEventChoice choice)
 		{
 			// Quito el evento, para ya no recibir mas
 			LifeEvents.LifeEventsManager.Instance.OnLifeEventCompleted -= OnEventCompleted;

@@ -59,7 +59,7 @@ namespace FSMStates
 			FootballManagement.StadiumConfigurator.RainyWeatherEnabled = RainConfigurator.RainyWeatherEnabled;
 		}
 		
-		void HandleOnAscentValueChange (int obj)
+		void HandleOnAscentValueChange (int ascentLevel)
 		{
 			AscentElemConfigurator.Instance.GoToAscentPage();
 		}

@@ -161,7 +161,7 @@ namespace FSMStates
 			return count;
 		}
 
-		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent arg1, LifeEvents.LifeEventChoice arg2)
+		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent lifeEvent, LifeEvents.LifeEventChoice choice)
 		{
 			// Waits for one completion per begun event; with 3 events, the menu opens on the third
 			// completion.

@@ -116,7 +116,7 @@ namespace FSMStates
             }
         }
         
-        private void HandleOnAscentValueChange(int obj)
+        private void HandleOnAscentValueChange(int ascentLevel)
         {
             
         }

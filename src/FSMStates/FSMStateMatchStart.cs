@@ -52,7 +52,7 @@ namespace FSMStates
             }            
         }
 
-        private void HandleOnLifeEventCompleted (LifeEvent arg1, LifeEventChoice arg2)
+        private void HandleOnLifeEventCompleted (LifeEvent lifeEvent, LifeEventChoice choice)
         {
             LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
 

@@ -141,7 +141,7 @@ namespace FSMStates
 			return count;
 		}
 		
-		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent arg1, LifeEvents.LifeEventChoice arg2)
+		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent lifeEvent, LifeEvents.LifeEventChoice choice)
 		{
 			// Counts completions down; the game menu opens once all begun events finish.
 			pendingEventsCount -= 1;

@@ -63,7 +63,7 @@ namespace FSMStates
 			}
         }
 
-        private void HandleOnLifeEventCompleted (LifeEvent arg1, LifeEventChoice arg2)
+        private void HandleOnLifeEventCompleted (LifeEvent lifeEvent, LifeEventChoice choice)
         {
 			pendingEventsCount--;
 			if(pendingEventsCount > 0)

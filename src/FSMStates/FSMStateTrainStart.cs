@@ -75,7 +75,7 @@ namespace FSMStates
 			}
 		}
 
-		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent arg1, LifeEvents.LifeEventChoice arg2)
+		void HandleOnLifeEventCompleted (LifeEvents.LifeEvent lifeEvent, LifeEvents.LifeEventChoice choice)
 		{
 			pendingEventsCount--;
 			if (pendingEventsCount > 0)
