@@ -29,14 +29,14 @@ namespace LifeEvents
         /// active match is in the main player's current league, and the match is not street league
         /// level 2. Any false term also disables it.
         /// </summary>
-        private void HandleOnCompletedMatch(FootballManagement.MatchSimulationType arg1, FootballManagement.Match arg2)
+        private void HandleOnCompletedMatch(FootballManagement.MatchSimulationType simulationType, FootballManagement.Match match)
         {
             activationWeek = FootballManagement.ManagementDataManager.GetInstance().MainPlayer.GetWeekWithNumLeagueRoundRobinMatchesLeft(3);
             this.enabled = available =
                 activationWeek.HasValue &&
                 activationWeek.Value.week == FootballManagement.ManagementDataManager.GetInstance().selectedGame.CurrentCalendarTime.week &&
                 FootballManagement.MatchPlayer.GetInstance().ActiveMatchInPlay.match.competition.Competition.HashCode == FootballManagement.ManagementDataManager.GetInstance().MainPlayer.CurrentLeague.HashCode&&
-                (arg2.competition.Competition.Type != FootballManagement.CompetitionType.StreetLeague || arg2.competition.Competition.Level != 2);
+                (match.competition.Competition.Type != FootballManagement.CompetitionType.StreetLeague || match.competition.Competition.Level != 2);
         }
 
         private void HandleOnMainPlayerChange()

@@ -133,7 +133,7 @@ namespace LifeEvents
             BeginEventsFrom(StaticConf.LifeEvents.ExtractorId.EndCompetition);
         }
 
-        private void HandleOnCompletedMatch(MatchSimulationType arg1, Match arg2)
+        private void HandleOnCompletedMatch(MatchSimulationType simulationType, Match match)
         {
             LifeEventsManager.Instance.EnableExtractor(StaticConf.LifeEvents.ExtractorId.EndMatch);
             BeginEventsFrom(StaticConf.LifeEvents.ExtractorId.EndMatch);

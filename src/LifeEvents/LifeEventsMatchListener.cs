@@ -43,7 +43,7 @@ namespace LifeEvents
             LifeEventsManager.Instance.EnableExtractor(StaticConf.LifeEvents.ExtractorId.EndCompetition);
         }
 
-        private void HandleOnCompletedMatch (FootballManagement.MatchSimulationType arg1, FootballManagement.Match arg2)
+        private void HandleOnCompletedMatch (FootballManagement.MatchSimulationType simulationType, FootballManagement.Match match)
         {
             LifeEventsManager.Instance.EnableExtractor(StaticConf.LifeEvents.ExtractorId.EndMatch);
         }
