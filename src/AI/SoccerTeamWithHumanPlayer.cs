@@ -114,8 +114,7 @@ namespace AI
         /// </summary>
         public override Player GetNearestTo (Vector3 point, params Player[] iPlayerToAvoid)
         {
-            var result = base.GetNearestTo (point, iPlayerToAvoid);
-            return result;
+            return base.GetNearestTo (point, iPlayerToAvoid);
         }
 
         public override void ResetPosePlayer ()

@@ -17,8 +17,7 @@ namespace AudioSet {
 		private string midbad   = "mid-bad";
 
 		public static CrowdClipsSetCollector Create(){
-			CrowdClipsSetCollector obj = ScriptableObject.CreateInstance<CrowdClipsSetCollector>();
-			return obj;
+			return ScriptableObject.CreateInstance<CrowdClipsSetCollector>();
 		}
 
 		/* Inizializza le strutture interne */

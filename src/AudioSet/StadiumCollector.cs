@@ -15,8 +15,7 @@ namespace AudioSet {
 		private string groundMaterialName = string.Empty;
 
 		public static StadiumCollector Create(){
-			StadiumCollector obj = ScriptableObject.CreateInstance<StadiumCollector>();
-			return obj;
+			return ScriptableObject.CreateInstance<StadiumCollector>();
 		}
 
 		/// <summary>

@@ -18,8 +18,7 @@ namespace AudioSet {
 		}
 
 		public static WhistleClipsSet Create(){
-			WhistleClipsSet obj = ScriptableObject.CreateInstance<WhistleClipsSet>();
-			return obj;
+			return ScriptableObject.CreateInstance<WhistleClipsSet>();
 		}
 
 		private void Init(int size){

@@ -17,8 +17,7 @@ namespace FSMStates
 		
 		public static FSMState Create()
 		{
-			FSMStateMatchReward ret = new FSMStateMatchReward ();
-			return ret;
+			return new FSMStateMatchReward ();
 		}
 
         public override void OnEnteringState()

@@ -23,8 +23,7 @@ namespace FSMStates
 
         public static FSMState Create()
         {
-            FSMStateMatchStart instance = new FSMStateMatchStart();
-            return instance;
+            return new FSMStateMatchStart();
         }
 
         public override void OnEnteringState()

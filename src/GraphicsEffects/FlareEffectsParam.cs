@@ -36,8 +36,7 @@ namespace GraphicsEffects
 		
 		protected override EffectParam CloneInternal ()
 		{
-			EffectParam param =  Create();
-			return param;
+			return Create();
 		}
 		
 		#endregion

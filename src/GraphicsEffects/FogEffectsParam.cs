@@ -35,8 +35,7 @@ namespace GraphicsEffects
 		
 		protected override EffectParam CloneInternal ()
 		{
-			EffectParam param =  Create();
-			return param;
+			return Create();
 		}
 		
 		#endregion
