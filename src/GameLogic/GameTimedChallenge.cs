@@ -52,8 +52,7 @@ namespace GameLogic
         private float GetCurrentChallengeTime(float savedTime)
         {
             TimeSpan diff = GetDateDifference();
-            float currentTime = savedTime - (float)diff.TotalSeconds;
-            return currentTime;
+            return savedTime - (float)diff.TotalSeconds;
         }
 
         private TimeSpan GetDateDifference()
@@ -64,8 +63,7 @@ namespace GameLogic
             // conversion fail.
             DateTime savedDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("savedDate")));
 
-            TimeSpan diff = currentTime.Subtract(savedDate);
-            return diff;
+            return currentTime.Subtract(savedDate);
         }
 
 

@@ -86,8 +86,7 @@ namespace GameLogic
 
             System.DateTime savedDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("savedDate")));
 
-            System.TimeSpan diff = currentTime.Subtract(savedDate);
-            return diff;
+            return currentTime.Subtract(savedDate);
         }
 
 

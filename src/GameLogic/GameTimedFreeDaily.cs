@@ -44,8 +44,7 @@ namespace GameLogic
         private float GetCurrentFreeDailyTime(float savedTime)
         {
             TimeSpan diff = GetDateDifference();
-            float currentTime = savedTime - (float)diff.TotalSeconds;
-            return currentTime;
+            return savedTime - (float)diff.TotalSeconds;
         }
 
         private TimeSpan GetDateDifference()
@@ -54,8 +53,7 @@ namespace GameLogic
 
             DateTime savedDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("savedDate")));
 
-            TimeSpan diff = currentTime.Subtract(savedDate);
-            return diff;
+            return currentTime.Subtract(savedDate);
         }
 
 
