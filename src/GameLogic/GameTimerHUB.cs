@@ -147,11 +147,11 @@ namespace GameLogic
 
         private int NumTimerEnable()
         {
-            int num = 0;
+            int enabledCount = 0;
             for (int i = 0; i < components.Count; ++i)
-                num = (components[i].IsEnable) ? ++num : num;
+                enabledCount = (components[i].IsEnable) ? ++enabledCount : enabledCount;
             
-            return num;
+            return enabledCount;
         }
         
         private void CheckStopGameClock()
