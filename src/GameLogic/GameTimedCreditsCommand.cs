@@ -46,14 +46,14 @@ namespace GameLogic
                 value = CalcElapsedTime(value, energyHUB.InitTime);
             }
             // Whole cycles passed: 2600 / 900 gives 2 credits.
-            int num = (int)(value / energyHUB.InitTime);
+            int earnedCredits = (int)(value / energyHUB.InitTime);
 
-            GameInfo.AddCredits(num);
+            GameInfo.AddCredits(earnedCredits);
 
             if (CheckStartTimerCondition())
             {
                 // Remaining time in the current cycle: 3 × 900 − 2600 = 100 seconds.
-                energyHUB.CurrentTime = (num + 1) * energyHUB.InitTime - value;
+                energyHUB.CurrentTime = (earnedCredits + 1) * energyHUB.InitTime - value;
                 GameTimerHUB.Instance.StartTimer(info.Id);
             }
             else
