@@ -73,20 +73,20 @@ namespace CameraBehavior {
         {
             // Progress ratio. It passes 1 after duration. Lerp and Slerp clamp it, so the camera
             // then locks to the head height and the ball.
-            float current = time / duration;
+            float progress = time / duration;
 
             Vector3 playerPos = head.position + head.TransformDirection(displaceFromHead);
             Vector3 pos = playerPos;
             // Only the height is blended from the start camera height. x and z snap to the head at
             // once.
-            pos.y = Mathf.Lerp(startPos.y, playerPos.y, current);
+            pos.y = Mathf.Lerp(startPos.y, playerPos.y, progress);
             cameraUsed.transform.position = pos;
 
             currentForward = param.ball.transform.position;
             currentForward -= playerPos;
             currentForward.Normalize();
 
-            cameraUsed.transform.forward = Vector3.Slerp(startForward, currentForward, current);
+            cameraUsed.transform.forward = Vector3.Slerp(startForward, currentForward, progress);
 
             time += Time.deltaTime;
         }
