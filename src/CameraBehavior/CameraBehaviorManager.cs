@@ -95,9 +95,9 @@ namespace CameraBehavior
 
         public void EditBehaviorKey(int oldKey, int newKey)
         {
-            FreeCameraBehavior temp = behaviorsList[oldKey];
+            FreeCameraBehavior behavior = behaviorsList[oldKey];
             behaviorsList.Remove(oldKey);
-            behaviorsList.Add(newKey, temp);
+            behaviorsList.Add(newKey, behavior);
         }
 
         public void Remove(int key)
