@@ -190,8 +190,8 @@ namespace Commentary{
 					if(CommentaryUtils.GetInstance().MatchStatus.ContainsKey(matchStatusID))	{
 						// The hashed status string is used as a phase id into the sentence
 						// dictionary.
-						int fake = (CommentaryUtils.GetInstance().MatchStatus[matchStatusID]).GetHashCode();
-						currMessage = buildMessage(fake);
+						int phaseId = (CommentaryUtils.GetInstance().MatchStatus[matchStatusID]).GetHashCode();
+						currMessage = buildMessage(phaseId);
 					}
 					
 					if(currMessage.GetHashCode() != String.Empty.GetHashCode())	{
@@ -379,8 +379,8 @@ namespace Commentary{
 				phaseHash 	= StaticConf.CommentaryJSON.SubstitutionOut_Tag;
 				if(playerStatus == PlayerStatusInMatch.BenchedForSubstitution)	{
 					FootballManagement.MatchInPlayTeamData myTeam = FootballManagement.MatchPlayer.GetInstance().ActiveMatchInPlay.TeamWithConvocatedPlayerOfType(PlayerType.Main);
-					FootballManagement.PlayerInMatch aux = myTeam.GetPlayerInMatchData(FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.HashCode);
-					switch (aux.SubstitutionReason){
+					FootballManagement.PlayerInMatch mainPlayerInMatch = myTeam.GetPlayerInMatchData(FootballManagement.ManagementDataManager.GetInstance().MainPlayer.Data.HashCode);
+					switch (mainPlayerInMatch.SubstitutionReason){
 						case SubstitutionReason.Injury:
 							phaseHash = StaticConf.CommentaryJSON.SubstitutionOutInjured_Tag;
 							break;
