@@ -25,11 +25,11 @@ namespace LifeEvents
         protected override void SetCustomization(ref EventCustomization customization)
         {
             Player player = ManagementDataManager.GetInstance().MainPlayer;
-            string text = LanguageLabelManager.Instance().GetText("injuriedEvent");
+            string pageText = LanguageLabelManager.Instance().GetText("injuriedEvent");
             // Shows the raw injuryLevel value in place of the <injury> tag.
             string injuryDesc = player.Data.Stats.injuryLevel.ToString();
-            text = text.Replace("<injury>", injuryDesc);
-            customization.SetPage("eventTutorialInjuriedTitle", text);
+            pageText = pageText.Replace("<injury>", injuryDesc);
+            customization.SetPage("eventTutorialInjuriedTitle", pageText);
         }
 
         protected override void SetRequirements(ref LifeEventDefaultRequirements requirements)

@@ -26,14 +26,14 @@ namespace LifeEvents
 		protected override void SetCustomization(ref EventCustomization customization)
 		{
 			FootballManagement.Player player = ManagementDataManager.GetInstance().MainPlayer;
-			string str = LanguageLabelManager.Instance().GetText("eventTutorialInjuriedPage");
-			string p;
+			string pageText = LanguageLabelManager.Instance().GetText("eventTutorialInjuriedPage");
+			string injuryDesc;
 			// The player's injury level fills the <injury> placeholder in the localized page text.
-			FootballManagement.PlayerStats stats= player.Data.Stats; p=(stats.injuryLevel.ToString());
+			FootballManagement.PlayerStats stats= player.Data.Stats; injuryDesc=(stats.injuryLevel.ToString());
 			
-			str = str.Replace("<injury>",p);
+			pageText = pageText.Replace("<injury>",injuryDesc);
 			
-			customization.SetPage("eventTutorialInjuriedTitle", str, "character_doctor");
+			customization.SetPage("eventTutorialInjuriedTitle", pageText, "character_doctor");
 		}
 		
 		
