@@ -114,14 +114,14 @@ namespace Blendshape
 		{
 			// Order matters: ids 1,2 and 2,1 give different strings and thus different ids;
 			// distinct lists may still share a hash.
-			string str = "BS";
+			string combinedKey = "BS";
 			for (int i = 0; i < ids.Count; i++) {
 				if (i > 0) {
-					str += "+";
+					combinedKey += "+";
 				}
-				str += ids [i];
+				combinedKey += ids [i];
 			}
-			return str.GetHashCode ();
+			return combinedKey.GetHashCode ();
 		}
 	}
 }
