@@ -72,12 +72,12 @@ namespace AI
 
         private string allStateNameDebug()
         {
-            string s = string.Empty;
+            string stateNames = string.Empty;
             foreach(EntityState eState in states.Values)
             {
-                s += eState.name + "\n";
+                stateNames += eState.name + "\n";
             }
-            return s;
+            return stateNames;
         }
 
         public EntityState GetStateByID(int id)
