@@ -22,7 +22,7 @@ namespace AI
 		private Vector3 ballPositionForRepel;
 		private float ballTimeForRepel;
 		private float minimumDistanceToBallForRepel = float.MaxValue;
-		private GameObject temp;
+		private GameObject scratchObject;
 		private GoalkeeperSkills skills = new GoalkeeperSkills();
 
 		public float DiveInfo
@@ -72,7 +72,7 @@ namespace AI
 		protected override void AwakeImplementation()
 		{
 			base.AwakeImplementation();
-			temp = new GameObject();
+			scratchObject = new GameObject();
 		}
 
 		public override void Dispose()
@@ -83,7 +83,7 @@ namespace AI
 
 		protected override void OnDestroy ()
 		{
-			temp = null;
+			scratchObject = null;
 			base.OnDestroy();
 		}
 
@@ -170,16 +170,16 @@ namespace AI
 		public void SelectPointForKeeper(float iTime, Vector3 iTrajectoryPoint, ref Vector3 ballPosition, ref float time, ref float minDistanceForRepel)
 		{
 			Vector3 alignTo = AnimationRef.PlayerAnimationRef.GetGoalkeeperOrientation();
-			Transform transTemp = temp.transform;
-			transTemp.position = AnimationRef.PlayerAnimationRef.transform.position;
+			Transform scratchTransform = scratchObject.transform;
+			scratchTransform.position = AnimationRef.PlayerAnimationRef.transform.position;
 			// The scratch transform takes the keeper's position with the goalkeeper orientation so
 			// InverseTransformPoint measures along that facing.
-			transTemp.rotation = Quaternion.LookRotation(alignTo, Vector3.up);
+			scratchTransform.rotation = Quaternion.LookRotation(alignTo, Vector3.up);
 
-			float distToBallPoint = Mathf.Abs( transTemp.position.x-iTrajectoryPoint.x );
+			float distToBallPoint = Mathf.Abs( scratchTransform.position.x-iTrajectoryPoint.x );
 
 			const float HEIGHT = 0.25f;
-			Vector3 diff = transTemp.InverseTransformPoint(iTrajectoryPoint);
+			Vector3 diff = scratchTransform.InverseTransformPoint(iTrajectoryPoint);
 			if( diff.z > HEIGHT )
 			{
 				ballPosition = iTrajectoryPoint;
