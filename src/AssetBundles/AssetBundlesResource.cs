@@ -66,10 +66,10 @@ namespace AssetBundles
             string keyName;
             GetKeyName(url, version, out keyName);
 
-            AssetBundleRef abupBundle;
-            if (dictAssetBundleRefs.TryGetValue(keyName, out abupBundle))
+            AssetBundleRef bundleRef;
+            if (dictAssetBundleRefs.TryGetValue(keyName, out bundleRef))
             {
-                return abupBundle.assetBundle;
+                return bundleRef.assetBundle;
             }
             else
             {
@@ -91,7 +91,7 @@ namespace AssetBundles
 
         public static bool AddBundleToDownloadList(string url, int version, int package, Action<string, float> progressCallback, Action<string, string, int, int> errorCallback, Action<AssetBundle> onComplete)
         {
-            bool bReturn = false;
+            bool added = false;
 
             // A key that is already downloaded or queued is refused (returns false), and the new
             // callbacks are discarded.
@@ -101,10 +101,10 @@ namespace AssetBundles
                 string keyName;
                 GetKeyName(url, version, out keyName);
                 AssetBundleToDownloadRefs.Add(keyName, request);
-                bReturn = true;
+                added = true;
             }
 
-            return bReturn;
+            return added;
         }
 
         private static WWW www_Downloading;
