@@ -61,7 +61,7 @@ namespace GameLogic
             SoccerResponseData data = (SoccerResponseData)val.SimulationData.ResponseData;
             // Nothing is charged for an injury outcome when the active player has flag bit 4 set.
             // lastTime is not moved, so that time is charged on the next event.
-            if (data.ActivePlayer != null && data.OutcomeId == MatchSimulator.StaticConf.ID.Outcome.injury && ((data.ActivePlayer.Flags & 4) > 0))
+            if (data.ActivePlayer != null && data.OutcomeId == MatchSimulator.StaticConf.ID.Outcome.injury && ((data.ActivePlayer.Flags & MatchPlayerFlags.Main) > 0))
                 return;
             
             SimulatorMatchData simulatorMatchData = val.MatchData as SimulatorMatchData;
