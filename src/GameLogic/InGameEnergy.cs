@@ -56,15 +56,15 @@ namespace GameLogic
             active = false;
         }
 
-        public void OnNext (Simulator val)
+        public void OnNext (Simulator simulator)
         {
-            SoccerResponseData data = (SoccerResponseData)val.SimulationData.ResponseData;
+            SoccerResponseData data = (SoccerResponseData)simulator.SimulationData.ResponseData;
             // Nothing is charged for an injury outcome when the active player has flag bit 4 set.
             // lastTime is not moved, so that time is charged on the next event.
             if (data.ActivePlayer != null && data.OutcomeId == MatchSimulator.StaticConf.ID.Outcome.injury && ((data.ActivePlayer.Flags & MatchPlayerFlags.Main) > 0))
                 return;
             
-            SimulatorMatchData simulatorMatchData = val.MatchData as SimulatorMatchData;
+            SimulatorMatchData simulatorMatchData = simulator.MatchData as SimulatorMatchData;
             TimeNotification (simulatorMatchData.MatchTime);
         }
 
