@@ -553,15 +553,15 @@ namespace LifeEvents
         /// </summary>
         public static string ApplyTags(string sentence, params string[] tagsValues)
         {
-            int t1 = 0;
-            int t2 = 1;
+            int tagIndex = 0;
+            int replacementIndex = 1;
 
-            // t1 points at a tag and t2 at its replacement, and both step by two.
-            while(t1 < tagsValues.Length)
+            // tagIndex points at a tag and replacementIndex at its replacement, and both step by two.
+            while(tagIndex < tagsValues.Length)
             {
-                sentence = sentence.Replace(tagsValues[t1], tagsValues[t2]);
-                t1 += 2;
-                t2 += 2;
+                sentence = sentence.Replace(tagsValues[tagIndex], tagsValues[replacementIndex]);
+                tagIndex += 2;
+                replacementIndex += 2;
             }
 
             return sentence;
