@@ -84,10 +84,10 @@ namespace GameLogic
 			FindIndex(id, ref index);
             return (index == -1) ? null : components[index];
         }
-        public void Subscribe(GameTimedComponent g, int id){
+        public void Subscribe(GameTimedComponent component, int id){
 			// Duplicate ids are ignored, so the first component registered under an id stays.
 			if (!componentsID.Contains(id)){
-            	components.Add(g);
+            	components.Add(component);
 				componentsID.Add(id);
 			}
         }
