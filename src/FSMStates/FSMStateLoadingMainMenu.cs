@@ -249,7 +249,7 @@ namespace FSMStates
 			((ChallengePrizesManager)resource).Init();
 			// If the free daily timer (id 2) still has time left, its countdown, which generates
 			// the next challenge, is restarted.
-			if(GameTimerHUB.Instance.GetGameTimedComponent(2).CurrentTime > 0)
+			if(GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.FREEDAILY).CurrentTime > 0)
             {
                 GameTimerHUB.Instance.StartTimer(GameTimerComponentsInfo.ComponentsID.FREEDAILY);
             }
