@@ -57,11 +57,11 @@ namespace CameraBehavior
         public override void SetTargets(object iTarList)
         {
             // Throws a NullReferenceException when iTarList is not a GameplayCameraManagerParam,
-            // because p is then null.
-            GameplayCameraManagerParam p = iTarList as GameplayCameraManagerParam;
+            // because gameplayParam is then null.
+            GameplayCameraManagerParam gameplayParam = iTarList as GameplayCameraManagerParam;
 
-            target = p.ball;
-            startFw = p.direction;
+            target = gameplayParam.ball;
+            startFw = gameplayParam.direction;
         }
 
         public override void DataFromLoad(Dictionary<string, object> obj)

@@ -127,20 +127,20 @@ namespace CameraBehavior
 
         public override void SetTargets(object iTarList)
         {
-            GameplayCameraManagerParam p = iTarList as GameplayCameraManagerParam;
+            GameplayCameraManagerParam gameplayParam = iTarList as GameplayCameraManagerParam;
 
             cameraUsed.fieldOfView = fov;
 
-            targetFirst = p.ball; // le ball target
+            targetFirst = gameplayParam.ball; // le ball target
 
             // The north goal wins when both are set; south is used only when north is null.
-            if(p.north != null)
+            if(gameplayParam.north != null)
             {
-                goalLimitPosition = p.north.goalCenter.position;
+                goalLimitPosition = gameplayParam.north.goalCenter.position;
             }
             else
             {
-                goalLimitPosition = p.south.goalCenter.position;
+                goalLimitPosition = gameplayParam.south.goalCenter.position;
             }
         }
 

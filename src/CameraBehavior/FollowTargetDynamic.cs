@@ -77,10 +77,10 @@ namespace CameraBehavior
 
 		public override void SetTargets(object iTarList)
 		{
-			GameplayCameraManagerParam p = iTarList as GameplayCameraManagerParam;
+			GameplayCameraManagerParam gameplayParam = iTarList as GameplayCameraManagerParam;
 
-			target = p.ball;
-			startFw = p.direction;
+			target = gameplayParam.ball;
+			startFw = gameplayParam.direction;
 
 			// The offsets are turned by the camera's current axes, not by startFw, because the
 			// base SetTargets is not called here.

@@ -29,11 +29,11 @@ namespace CameraBehavior
 
         public override void SetTargets(object iTarList)
         {
-			GameplayCameraManagerParam p = iTarList as GameplayCameraManagerParam;
-            target = p.ball;
+			GameplayCameraManagerParam gameplayParam = iTarList as GameplayCameraManagerParam;
+            target = gameplayParam.ball;
 			// The start position is a snapshot; later ball movement does not move the camera path.
-			startPos = p.ball.position;
-			startForward = p.direction;
+			startPos = gameplayParam.ball.position;
+			startForward = gameplayParam.direction;
 			// Flattened to the XZ plane so the offsets do not tilt with the ball's direction; a
 			// vertical direction gives a zero vector.
 			startForward.y = 0;

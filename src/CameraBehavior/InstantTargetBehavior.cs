@@ -52,9 +52,9 @@ namespace CameraBehavior
 
 		public override void SetTargets( object iTarList )
 		{
-			GameplayCameraManagerParam p = iTarList as GameplayCameraManagerParam;
+			GameplayCameraManagerParam gameplayParam = iTarList as GameplayCameraManagerParam;
 
-			target = p.ball;
+			target = gameplayParam.ball;
 		}
 		public override void DataFromLoad(Dictionary<string, object> obj)
 		{
