@@ -239,8 +239,8 @@ namespace FSMStates
 
         private void LoadChallengePrizeManager()
         {
-            LoadRequest r = ResourceLoaderUtils.BuildResourceRequest("ChallengePrizes/ChallengePrizesManager", OnLoadChallengePrizeManagerCompleted);
-			ResourceLoader.Instance.Load(r,0);    
+            LoadRequest request = ResourceLoaderUtils.BuildResourceRequest("ChallengePrizes/ChallengePrizesManager", OnLoadChallengePrizeManagerCompleted);
+			ResourceLoader.Instance.Load(request,0);    
 			Loading.Lock();
         }
 
@@ -258,8 +258,8 @@ namespace FSMStates
 
         private void LoadTrainingPrizeManager()
         {
-            LoadRequest r = ResourceLoaderUtils.BuildResourceRequest("TrainingPrizes/TrainingPrizesManager", OnLoadTrainingPrizeManagerCompleted);
-			ResourceLoader.Instance.Load(r,0);    
+            LoadRequest request = ResourceLoaderUtils.BuildResourceRequest("TrainingPrizes/TrainingPrizesManager", OnLoadTrainingPrizeManagerCompleted);
+			ResourceLoader.Instance.Load(request,0);    
 			Loading.Lock();
         }
 
@@ -271,8 +271,8 @@ namespace FSMStates
 
     	private void LoadSlotPrizeManager()
         {
-            LoadRequest r = ResourceLoaderUtils.BuildResourceRequest("SlotPrizes/SlotMachinePrizeManager", OnLoadSlotPrizeManagerCompleted);
-			ResourceLoader.Instance.Load(r,0);    
+            LoadRequest request = ResourceLoaderUtils.BuildResourceRequest("SlotPrizes/SlotMachinePrizeManager", OnLoadSlotPrizeManagerCompleted);
+			ResourceLoader.Instance.Load(request,0);    
 			Loading.Lock();
         }
 
