@@ -62,19 +62,19 @@ namespace LifeEvents
         /// </summary>
         protected override void SetRequirements(ref LifeEventBaseRequirements requirements)
         {
-            LifeEvents.LifeEventDefaultRequirements r = (LifeEvents.LifeEventDefaultRequirements)requirements;
-            SetRequirements(ref r);
+            LifeEvents.LifeEventDefaultRequirements defaultRequirements = (LifeEvents.LifeEventDefaultRequirements)requirements;
+            SetRequirements(ref defaultRequirements);
             // Written back through the ref so the caller keeps the object the hook worked on.
-            requirements = r;
+            requirements = defaultRequirements;
         }
 
         protected override void SetEnablingRequirements(ref LifeEventBaseRequirements requirements)
         {
             // This reads the enablingRequirements field rather than the parameter, and the result
             // is stored back into that field.
-            LifeEvents.LifeEventDefaultRequirements r = (LifeEvents.LifeEventDefaultRequirements)enablingRequirements;
-            SetEnablingRequirements(ref r);
-            enablingRequirements = r;
+            LifeEvents.LifeEventDefaultRequirements defaultRequirements = (LifeEvents.LifeEventDefaultRequirements)enablingRequirements;
+            SetEnablingRequirements(ref defaultRequirements);
+            enablingRequirements = defaultRequirements;
         }
 
         protected override LifeEventInfo CreateEventInfo()
