@@ -91,8 +91,8 @@ namespace FansEvents
 		{
 			// The status menu is set to show relations before it is opened, so the player sees the
 			// fan relation change.
-			UIMenu.PageStatusMenuContent pr = UIController.Menu.GetMenuContent<UIMenu.PageStatusMenuContent>("PageStatusMenuContent".GetHashCode());
-			pr.SetContentGridToShow("PageRelationContent");		
+			UIMenu.PageStatusMenuContent statusMenu = UIController.Menu.GetMenuContent<UIMenu.PageStatusMenuContent>("PageStatusMenuContent".GetHashCode());
+			statusMenu.SetContentGridToShow("PageRelationContent");		
 
 			choiceInfo.OpenMenuPage = "PageStatusMenuContent";
 			choiceInfo.AffectedTeamId = this.requirements.InvolvedTeam.Data.CompleteId;

@@ -89,8 +89,8 @@ namespace FansEvents
 		
 		protected override void SetOk(ref EventCustomization customization, ref LifeEventChoiceInfo choiceInfo) 
 		{
-			UIMenu.PageStatusMenuContent pr = UIController.Menu.GetMenuContent<UIMenu.PageStatusMenuContent>("PageStatusMenuContent".GetHashCode());
-			pr.SetContentGridToShow("PageRelationContent");		
+			UIMenu.PageStatusMenuContent statusMenu = UIController.Menu.GetMenuContent<UIMenu.PageStatusMenuContent>("PageStatusMenuContent".GetHashCode());
+			statusMenu.SetContentGridToShow("PageRelationContent");		
 
 			choiceInfo.OpenMenuPage = "PageStatusMenuContent";
 			
