@@ -31,10 +31,10 @@ namespace Achievements {
 			ManagementDataManager.GetInstance ().MainPlayer.OnWonCompetition += WonCompetition;
 		}
 		
-		static void WonCompetition(TeamId arg1, int arg2)
+		static void WonCompetition(TeamId teamId, int competitionInstanceId)
 		{
-			var cid = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (arg2);
-			var competition = cid.Competition;
+			var competitionInstance = ManagementDataManager.GetInstance ().GetCompetitionInstanceById (competitionInstanceId);
+			var competition = competitionInstance.Competition;
 			// Matched on the competition's HashCode against the configured id, so only that one
 			// competition unlocks it.
 			if (competition.HashCode == StaticConf.Management.CompetitionsIds.TORMETROWorldCup)

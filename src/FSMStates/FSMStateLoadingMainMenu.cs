@@ -239,8 +239,8 @@ namespace FSMStates
 
         private void LoadChallengePrizeManager()
         {
-            LoadRequest r = ResourceLoaderUtils.BuildResourceRequest("ChallengePrizes/ChallengePrizesManager", OnLoadChallengePrizeManagerCompleted);
-			ResourceLoader.Instance.Load(r,0);    
+            LoadRequest request = ResourceLoaderUtils.BuildResourceRequest("ChallengePrizes/ChallengePrizesManager", OnLoadChallengePrizeManagerCompleted);
+			ResourceLoader.Instance.Load(request,0);    
 			Loading.Lock();
         }
 
@@ -249,7 +249,7 @@ namespace FSMStates
 			((ChallengePrizesManager)resource).Init();
 			// If the free daily timer (id 2) still has time left, its countdown, which generates
 			// the next challenge, is restarted.
-			if(GameTimerHUB.Instance.GetGameTimedComponent(2).CurrentTime > 0)
+			if(GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.FREEDAILY).CurrentTime > 0)
             {
                 GameTimerHUB.Instance.StartTimer(GameTimerComponentsInfo.ComponentsID.FREEDAILY);
             }
@@ -258,8 +258,8 @@ namespace FSMStates
 
         private void LoadTrainingPrizeManager()
         {
-            LoadRequest r = ResourceLoaderUtils.BuildResourceRequest("TrainingPrizes/TrainingPrizesManager", OnLoadTrainingPrizeManagerCompleted);
-			ResourceLoader.Instance.Load(r,0);    
+            LoadRequest request = ResourceLoaderUtils.BuildResourceRequest("TrainingPrizes/TrainingPrizesManager", OnLoadTrainingPrizeManagerCompleted);
+			ResourceLoader.Instance.Load(request,0);    
 			Loading.Lock();
         }
 
@@ -271,8 +271,8 @@ namespace FSMStates
 
     	private void LoadSlotPrizeManager()
         {
-            LoadRequest r = ResourceLoaderUtils.BuildResourceRequest("SlotPrizes/SlotMachinePrizeManager", OnLoadSlotPrizeManagerCompleted);
-			ResourceLoader.Instance.Load(r,0);    
+            LoadRequest request = ResourceLoaderUtils.BuildResourceRequest("SlotPrizes/SlotMachinePrizeManager", OnLoadSlotPrizeManagerCompleted);
+			ResourceLoader.Instance.Load(request,0);    
 			Loading.Lock();
         }
 

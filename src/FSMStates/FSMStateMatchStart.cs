@@ -23,8 +23,7 @@ namespace FSMStates
 
         public static FSMState Create()
         {
-            FSMStateMatchStart instance = new FSMStateMatchStart();
-            return instance;
+            return new FSMStateMatchStart();
         }
 
         public override void OnEnteringState()
@@ -52,7 +51,7 @@ namespace FSMStates
             }            
         }
 
-        private void HandleOnLifeEventCompleted (LifeEvent arg1, LifeEventChoice arg2)
+        private void HandleOnLifeEventCompleted (LifeEvent lifeEvent, LifeEventChoice choice)
         {
             LifeEventsManager.Instance.OnLifeEventCompleted -= HandleOnLifeEventCompleted;
 
