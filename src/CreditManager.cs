@@ -106,7 +106,7 @@ public class CreditManager : MonoBehaviour
     /// </summary>
     public void IncreaseCreditsAnimation(int credits)
     {
-        GameTimerHUB.Instance.StopTimer(0);
+        GameTimerHUB.Instance.StopTimer(GameTimerComponentsInfo.ComponentsID.CREDITS);
         ClampCredits(ref credits);
         ConfigureIncreaseAnimations(currentCredit, credits);
         currentCredit = credits;
@@ -119,7 +119,7 @@ public class CreditManager : MonoBehaviour
     /// </summary>
     public void DecreaseCreditsAnimation(int credits)
     {
-        GameTimerHUB.Instance.StopTimer(0);
+        GameTimerHUB.Instance.StopTimer(GameTimerComponentsInfo.ComponentsID.CREDITS);
 
         ClampCredits(ref credits);
         ConfigureDecreaseAnimations(credits, currentCredit);
@@ -234,11 +234,11 @@ public class CreditManager : MonoBehaviour
 
         if (GameLogic.GameInfo.CanAddCredit())
         {
-            GameLogic.GameTimerHUB.Instance.StartTimer(0);
+            GameLogic.GameTimerHUB.Instance.StartTimer(GameTimerComponentsInfo.ComponentsID.CREDITS);
         }
         else
         {
-            GameLogic.GameTimedComponent timer = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(0);
+            GameLogic.GameTimedComponent timer = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CREDITS);
             timer.ResetInitTime();
         }
         SetVisibleCredits(currentCredit);

@@ -130,7 +130,7 @@ namespace UIMenu
 		{
 			// Timer component 0 updates the countdown each second. InternalDeactivate must
 			// unregister from the same index.
-			GameTimedComponent gtc = GameTimerHUB.Instance.GetGameTimedComponent(0);
+			GameTimedComponent gtc = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CREDITS);
 			gtc.RegisterUpdateSecond(UpdateUI);
 
 			// Buttons start disabled and the price blank until the store reports the product
@@ -147,7 +147,7 @@ namespace UIMenu
 		
 		protected override void InternalDeactivate ()
 		{
-			GameTimedComponent gtc = GameTimerHUB.Instance.GetGameTimedComponent(0);
+			GameTimedComponent gtc = GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CREDITS);
 			gtc.UnregisterUpdateSecond(UpdateUI);
 			this.gameObject.SetActive(false);
 		}

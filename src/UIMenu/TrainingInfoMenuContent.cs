@@ -170,7 +170,7 @@ namespace UIMenu
             ChallengeTimerUI = challengeTimerEnabled;
             // Timer 1 drives the challenge clock; the label is filled now so it is correct before
             // the first per-second update.
-            GameLogic.GameTimedComponent timerComponent = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(1);
+            GameLogic.GameTimedComponent timerComponent = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
             timerComponent.RegisterUpdateSecond(UpdateUILabel);
             challengeTimerLabel.text = GameLogic.GameTimerHUB.Instance.GetTimeWithFormat(GameTimerComponentsInfo.TIME_FORMAT.MINUTES, timerComponent.CurrentTime);
             
@@ -183,7 +183,7 @@ namespace UIMenu
             numBounce = 0;
             HitAreaWatcher hitAreaWatcher = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(StaticConf.GameComponentsID.TrainingWatcher).trainingWatcherComponents.hitAreaWatcher; ;
             hitAreaWatcher.OnHitArea -= OnBounceEventUpdate;
-            GameLogic.GameTimedComponent timerComponent = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(1);
+            GameLogic.GameTimedComponent timerComponent = GameLogic.GameTimerHUB.Instance.GetGameTimedComponent(GameTimerComponentsInfo.ComponentsID.CHALLENGE);
             timerComponent.UnregisterUpdateSecond(UpdateUILabel);
             // Unsubscribing from a handler that was never added does nothing, so all handlers can
             // be removed without checking which mode was active.
