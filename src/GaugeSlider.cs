@@ -115,13 +115,13 @@ public class GaugeSlider : MonoBehaviour
 	{
 		this.gaugeTexture.circleStart = Mathf.Clamp(circleStart, 0f, 360f);
 		
-		// Despite its name this is the full zone width; it is halved below. With 20+40 and wide
+		// The full zone width; it is halved below. With 20+40 and wide
 		// 0.01 the zone is 0.6 wide, e.g. centre 0.5 gives 0.2..0.8.
-		float halfWinZoneWide = (this.minGreenZoneWide + this.rangeGreenZoneWide) * wide;
+		float winZoneWide = (this.minGreenZoneWide + this.rangeGreenZoneWide) * wide;
 		
-		this.minWinRange = Mathf.Clamp01(centerPosition - (halfWinZoneWide / 2f));
+		this.minWinRange = Mathf.Clamp01(centerPosition - (winZoneWide / 2f));
 		
-		this.maxWinRange = Mathf.Clamp01(centerPosition + (halfWinZoneWide / 2f));
+		this.maxWinRange = Mathf.Clamp01(centerPosition + (winZoneWide / 2f));
 		
 		// Assign the color on index 0
 		this.gaugekey[0].color = this.firstColor;
