@@ -161,7 +161,7 @@ public class PlayerManager
         if (changeType == FootballManagement.PlayerData.ContractChangeType.Signed || changeType == FootballManagement.PlayerData.ContractChangeType.RosterPositionUpdated)
         {
             // The contractor of a signed or repositioned contract is assumed to be a Team; any
-            // other contractor type makes this cast throw.
+            // other contractor type makes Contractor's cast throw.
             FootballManagement.Team team = contract.Contractor;
             
             // Only equips automatically when the team's pool matches the current one, so signing

@@ -108,7 +108,7 @@ public class StadiumAmbienceManager {
     public void PlayCrowdSupport()
     {
         ManagementDataManager managementDataManager = ManagementDataManager.GetInstance();
-        // Assumes the first contract's contractor is a Team; the cast throws otherwise, and so
+        // Assumes the first contract's contractor is a Team; Contractor's cast throws otherwise, and so
         // does an empty contract list.
         Team mainTeam = managementDataManager.MainPlayer.Contracts[0].Contractor;
         float relationFromMainPlayer = managementDataManager.MainPlayer.GetTeamContract(mainTeam).Data.auxiliaryRelation2;

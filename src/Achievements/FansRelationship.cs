@@ -56,7 +56,7 @@ namespace Achievements
 			{
 				if(contract.Data.phase == FootballManagement.ContractPhase.Signed)
 				{
-					// The contractor is cast with as, and the result is used without a null test.
+					// Contractor casts the contractor to Team, and the result is used without a null test.
 					// The contractor is expected to be a Team.
 					FootballManagement.Team club = contract.Contractor;
 					// Only teams whose macro type is Club count; any other team type is skipped.

@@ -55,7 +55,7 @@ namespace Achievements
 			// are ignored.
 			if(changeType == FootballManagement.PlayerData.ContractChangeType.NewAutoSigned || changeType == FootballManagement.PlayerData.ContractChangeType.Signed)
 			{
-				// The contractor is expected to be a Team, since the cast result is used directly.
+				// The contractor is expected to be a Team: Contractor casts it, and the result is used directly.
 				FootballManagement.Team club = contract.Contractor;
 				// Only teams of type Club unlock; other team types never do.
 				if(club.Data.Type == FootballManagement.TeamType.Club)

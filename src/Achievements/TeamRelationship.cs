@@ -54,7 +54,7 @@ namespace Achievements
                 // The contract must already be signed for its relation to count.
                 if (contract.Data.phase == ContractPhase.Signed)
                 {
-                    // The cast assumes the contractor is a Team and throws if it is not.
+                    // Contractor casts the contractor to Team and throws if it is not one.
                     Team team = contract.Contractor;
                     // Only club teams qualify, so other team macro types are skipped.
                     if (team.Data.MacroType == TeamMacroType.Club)

@@ -141,7 +141,7 @@ namespace LifeEvents
 
         private void HandleOnContractUpdate(PlayerData.ContractChangeType changeType, PlayerContract contract)
         {
-            // Only signing with or leaving a club clears the gambling cache keys. The cast throws
+            // Only signing with or leaving a club clears the gambling cache keys. Contractor throws
             // if Contractor is not a Team.
             if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.ExpiredDueToOtherSigned)
             {

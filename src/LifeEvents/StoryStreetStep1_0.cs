@@ -37,7 +37,7 @@ namespace LifeEvents
 		{
 			if (changeType == PlayerData.ContractChangeType.Signed || changeType == PlayerData.ContractChangeType.NewAutoSigned)
 			{
-				// The cast assumes the contractor is a Team; another contractor type throws here.
+				// Contractor casts the contractor to Team; another contractor type throws here.
 				Team team = contract.Contractor;
 				if (team.Data.Type == TeamType.Club && team.InitialLeague.Level == 1)
 				{

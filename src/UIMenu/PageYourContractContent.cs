@@ -62,7 +62,7 @@ namespace UIMenu
             // The button follows the contract's renegotiable flag on each refresh.
             buttonNegotiate.isEnabled = yourContract.Data.renegotiable;
             offers.SetContractLabeled(yourContract, yourContract);
-            // Assumes the contractor is a Team. Any other type gives a null club here.
+            // Assumes the contractor is a Team. Any other type makes Contractor's cast throw.
             var club = yourContract.Contractor;
             var div = club.CurrentLeague.FullName;
             var country = ManagementDataManager.GetInstance().GetCountryById(club.CurrentLeague.CountryId).Data.Name;
