@@ -110,30 +110,7 @@ namespace FootballManagement {
         }
 
         public int VersionByFinalYear(int finalYear) {
-
-            int seasonVersion = ManagementDataManager.GetInstance().selectedGame.CompetitionsVersionInYear(finalYear);
-
-            for (int i = 0; i < competitions.Count; i++) {
-
-                CompetitionData c = competitions[i];
-
-                if (c.Version <= seasonVersion) {
-
-                    // As in the method above, the earlier of the phase offset and
-                    // DependenciesOffset is used, so the two pick the same version.
-                    int competitionFirstYear = Mathf.Min(c.EarliestPhasesYearOffset, c.DependenciesOffset);
-                    int initialYear = finalYear + competitionFirstYear;
-
-                    int initialYearVersion = ManagementDataManager.GetInstance().selectedGame.CompetitionsVersionInYear(initialYear);
-                    int competitionVersion = this.GetCompetitionVersion(initialYearVersion).Version;
-
-                    if (competitionVersion == c.Version) {
-                        return c.Version;
-                    }
-                }
-            }
-
-            return competitions[0].Version;
+            return GetCompetitionVersionForFinalYear(finalYear).Version;
         }
 
 
