@@ -551,17 +551,11 @@ namespace FootballManagement
                 if (qualifiedTeams == null) {
                     if (QualifiedTeamsR1 == null || QualifiedTeamsR2 == null || QualifiedTeamsR3Champions == null || QualifiedTeamsR3NonChampions == null || QualifiedTeamsNonChampionsPlayoff == null || QualifiedTeamsRoundRobin == null) return null;
                     qualifiedTeams = new List<TeamId>();
-                    if (QualifiedTeamsR1 == null) return null;
                     qualifiedTeams.AddRange(QualifiedTeamsR1);
-                    if (QualifiedTeamsR2 == null) return null;
                     qualifiedTeams.AddRange(QualifiedTeamsR2);
-                    if (QualifiedTeamsR3Champions == null) return null;
                     qualifiedTeams.AddRange(QualifiedTeamsR3Champions);
-                    if (QualifiedTeamsR3NonChampions == null) return null;
                     qualifiedTeams.AddRange(QualifiedTeamsR3NonChampions);
-                    if (QualifiedTeamsNonChampionsPlayoff == null) return null;
                     qualifiedTeams.AddRange(QualifiedTeamsNonChampionsPlayoff);
-                    if (QualifiedTeamsRoundRobin == null) return null;
                     qualifiedTeams.AddRange(QualifiedTeamsRoundRobin);
                 }
                 return qualifiedTeams; 
