@@ -205,7 +205,6 @@ public class BallForcesSystem : MonoBehaviour {
         rigidbody.AddTorque(GetInitialAngularVelocityTorque(Impulse, spinPosition), ForceMode.Impulse);
 		lastVelocity = Vector3.zero;
 		lastAngularVelocity = Vector3.zero;
-		rigidbody.isKinematic = false;
 		frameSkippedFromStartSystem = false;
 		enabled = true;
 		EventBallInPhysics();
