@@ -32,7 +32,6 @@ public class CrossbarTrainingSetup : InGameTrainingSetup
 
     private void OnSuccess(int priority)
     {
-        crossbar.GetComponent<CrossbarHitChecker>().OnSuccess -= OnSuccess;
         crossbar.GetComponent<GlowScript>().StopGlowAnimation();
         ExitWithSuccess();
     }
