@@ -126,8 +126,7 @@ namespace FootballManagement
 						mdm.selectedGame.ApplyData(weekOfYear);
 						// Crossing into a new year fires the end and start events around the
 						// yearly consequences, then requests competition generation for the new
-						// year. Being re-entrant, that request only sets the flags; the attempt
-						// count of this run is kept.
+						// year by setting the flags; the attempt count of this run is kept.
 						if(currentYear < mdm.selectedGame.CurrentCalendarTime.year)
 						{
 							if(OnEndedYear != null)
@@ -136,9 +135,8 @@ namespace FootballManagement
 							if(OnStartedNewYear != null)
 							{ OnStartedNewYear(mdm.selectedGame.CurrentCalendarTime.year); }
 							
-							int attemptsSoFar = numMatchesSchedulingAttempts;
-							ScheduleCompetitionsAndMatches();
-							numMatchesSchedulingAttempts = attemptsSoFar;
+							needToScheduleCompetitions = true;
+							needToScheduleMatches = true;
 						}
 					}
 				}
