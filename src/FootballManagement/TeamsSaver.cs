@@ -516,7 +516,7 @@ namespace FootballManagement
 
 					if(Path.GetExtension(filePath) == ".txt" && int.TryParse(suffix, out countryId))
 					{
-						FilesUtility.DeleteFileAtDataPath(resourcesPath + suffix + ".txt");
+						File.Delete(filePath);
 					}
 				}
 			}
