@@ -343,11 +343,6 @@ namespace FootballManagement
 		            }
 					
 					// A saved id missing from the catalogue is skipped.
-					if (found == false)
-					{
-						continue;
-					}
-					
 					if (found == true && savedItemDict.ContainsKey ("locked"))
 					{
 		                PlayerItemData.PlayerItemDataInfo data = dataList[itemIndex];
