@@ -31,17 +31,15 @@ public class HairController
 		if( loading == false )
 		{
 			HairSetLoaderParam hairParams = new HairSetLoaderParam();
+			Loading.Lock();
+			preloadFinished = onPreloadFinished;
 			if( FootballResourceManager.Instance.Contains(hairParams) == false )
 			{
-				Loading.Lock();
 				loading = true;
-				preloadFinished = onPreloadFinished;
 				FootballResourceManager.Instance.Create( hairParams, OnHairLoadComplete );
 			}
 			else
 			{
-				Loading.Lock();
-				preloadFinished = onPreloadFinished;
 				OnHairLoadComplete( hairParams );
 			}
 		}
