@@ -165,13 +165,10 @@ namespace Multiplayer
 					CreateProfile();
 					break;
 
-				case 1:
-					//Oh, found it
-					UpdateProfile();
-					break;
-
 				// With two or more profiles the first one is updated, as with a single profile.
+				case 1:
 				default:
+					//Oh, found it
 					UpdateProfile();
 					break;
 			}
