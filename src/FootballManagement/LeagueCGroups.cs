@@ -21,15 +21,10 @@ namespace FootballManagement
         {
         }
 
+        // numTeams 0 makes Init count the clubs for this league's id.
         public LeagueCGroups(string countryId)
+            : this(countryId, 0)
         {
-            this.countryFullId = countryId;
-            // This constructor leaves numTeams unset before Init. Init then counts clubs
-            // for this league's id.
-            this.countryId = countryFullId.GetHashCode();
-            this.fullId = countryId + "C";
-            this.id = fullId.GetHashCode();
-            Init();
         }
 
         public LeagueCGroups(string countryId, int numTeams)

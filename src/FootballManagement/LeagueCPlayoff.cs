@@ -19,14 +19,10 @@ namespace FootballManagement
         {
         }
 
+        // Without a team count (numTeams 0), Init counts the clubs registered for this league.
         public LeagueCPlayoff(string countryId)
+            : this(countryId, 0)
         {
-            this.countryFullId = countryId;
-            // Without a team count, Init counts the clubs registered for this league.
-            this.countryId = countryFullId.GetHashCode();
-            this.fullId = countryId + "C";
-            this.id = fullId.GetHashCode();
-            Init();
         }
 
         public LeagueCPlayoff(string countryId, int numTeams)

@@ -16,15 +16,11 @@ namespace FootballManagement
 		private int numGroupsInPhase1;
 
 		//Constructors
+		// With no team count given (numTeams 0), Init reads it from the clubs already stored for this
+		// league in year 1.
 		public Street()
+			: this(0)
 		{
-			// With no team count given, Init reads it from the clubs already stored for this
-			// league in year 1.
-            countryFullId = "Global";
-            countryId = countryFullId.GetHashCode();
-            fullId = "Street";
-            id = fullId.GetHashCode();
-			Init();
 		}
 
 		public Street(int numTeams)
