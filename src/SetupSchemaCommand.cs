@@ -549,7 +549,7 @@ public class SetupSchemaCommand : BaseCommand
     private void InstantiateObjectViaTagBag(GameObject obj, ref List<GameObject> outList, FootballArea area, Transform parentTransform, Dictionary<int, List<GameObject>> dictObjectsBehaviours)
     {
         TagBag bag = obj.GetComponent<TagBag>();
-        int start = outList.Count;
+        List<GameObject> added = new List<GameObject>();
         if (bag != null)
         {
             for (int j = 0; j < bag.tags.Count; j++)
@@ -561,6 +561,7 @@ public class SetupSchemaCommand : BaseCommand
                 Specular(t);
                 ObjectsPool.ManagedObject.SetActive(t, true);
                 outList.Add(t);
+                added.Add(t);
                 AddObjectToDictionary(dictObjectsBehaviours, bag.TagsID[j].GetHashCode(), t);
             }
             outList.Remove(obj);
@@ -570,7 +571,7 @@ public class SetupSchemaCommand : BaseCommand
         else {
             return;
         }
-        foreach (GameObject go in outList.GetRange(start, outList.Count - start))
+        foreach (GameObject go in added)
         {
             InstantiateObjectViaTagBag(go, ref outList, area, parentTransform, dictObjectsBehaviours);
         }

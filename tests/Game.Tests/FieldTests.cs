@@ -168,4 +168,33 @@ public class FieldTests : System.IDisposable
 		foreach (Vector3 edge in new[] { Vector3.forward, Vector3.back, -Vector3.right, Vector3.right })
 			Assert.True(InView(camera, ball.position + edge * behavior.firstTargetArea));
 	}
+
+	// A schema's tag bag that holds another tag bag: each bag gives its holder back and its objects take the holder's
+	// place, down to the plain objects, the inner bag's included.
+	[Fact]
+	public void NestedTagBagsArePlacedDownToTheirPlainObjects()
+	{
+		GameObject plain = new GameObject("plain");
+		GameObject leaf = new GameObject("leaf");
+		GameObject inner = Bag("nested-inner", "nested-leaf");
+		GameObject outer = Bag("nested-outer", "nested-inner", "nested-plain");
+		MatchResourcesManager.Instance.Set("nested-inner", inner);
+		MatchResourcesManager.Instance.Set("nested-plain", plain);
+		MatchResourcesManager.Instance.Set("nested-leaf", leaf);
+		SetupSchemaCommand command = SetupSchemaCommand.Create();
+		MenusTests.Set(command, "param", ScriptableObject.CreateInstance<SetupEnvironmentParam>());
+
+		object[] args = { outer, new List<GameObject> { outer }, new FootballArea(), null, new Dictionary<int, List<GameObject>>() };
+		typeof(SetupSchemaCommand).GetMethod("InstantiateObjectViaTagBag", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(command, args);
+		Assert.Equal(new[] { plain, leaf }, (List<GameObject>)args[1]);
+	}
+
+	static GameObject Bag(string name, params string[] tags)
+	{
+		GameObject holder = new GameObject(name);
+		TagBag bag = holder.AddComponent<TagBag>();
+		foreach (string tag in tags)
+			bag.tags.Add(new TagDefinitions { ID = tag });
+		return holder;
+	}
 }
