@@ -19,7 +19,6 @@ public class StandardTrainingSetup : InGameTrainingSetup
     int successReceived = 0;
     int highPriority = 0;
     int prioritySatisfied = 0;
-    TrainingWatcher trainingWatcher;
 
     public StandardTrainingSetup() : base(SetupsNames.Dummy)
     {}
@@ -82,9 +81,9 @@ public class StandardTrainingSetup : InGameTrainingSetup
     }
 
     /// <summary>
-    /// Each call replaces the list passed by ref, re-points trainingWatcher at the given watcher
-    /// and adds one to successNeeded. With both poles and cones present, successNeeded is 2 and
-    /// only the cones watcher stays in trainingWatcher, so Clean unhooks the poles watcher directly.
+    /// Each call replaces the list passed by ref, hooks the given watcher and adds one to
+    /// successNeeded. With both poles and cones present, successNeeded is 2; Clean unhooks both
+    /// watchers directly.
     /// </summary>
     void SetupPairOfTarget(ref List<PairOfTarget<Transform>> pairOfTarget, ref List<GameObject> targetList, TrainingWatcher trainingWatcher)
     {
@@ -98,10 +97,9 @@ public class StandardTrainingSetup : InGameTrainingSetup
             ActivateTrajectoryTrail(Training.GetPointsFromTargets(pairOfTarget));
         }
 
-        this.trainingWatcher = trainingWatcher;
-        this.trainingWatcher.Init(pairOfTarget);
-        this.trainingWatcher.OnSuccess += OnMultipleSuccess;
-        this.trainingWatcher.OnFailure += OnFailure;
+        trainingWatcher.Init(pairOfTarget);
+        trainingWatcher.OnSuccess += OnMultipleSuccess;
+        trainingWatcher.OnFailure += OnFailure;
 
         successNeeded++;
     }
@@ -234,7 +232,6 @@ public class StandardTrainingSetup : InGameTrainingSetup
         pairOfPoles = null;
         pairOfCones = null;
         ball = null;
-        trainingWatcher = null;
     }
 
     #region managers
@@ -398,13 +395,6 @@ public class StandardTrainingSetup : InGameTrainingSetup
     /// </summary>
     protected override void Clean()
     {
-        if (trainingWatcher != null)
-        {
-            trainingWatcher.OnSuccess -= OnMultipleSuccess;
-            trainingWatcher.OnFailure -= OnFailure;
-        }
-        trainingWatcher = null;
-
         TrainingWatcher poleWatcher = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(GameComponentsID.TrainingWatcher).trainingWatcherComponents.polesTrainingWatcher;
         if (poleWatcher != null)
         {
@@ -417,6 +407,8 @@ public class StandardTrainingSetup : InGameTrainingSetup
         if (coneWatcher != null)
         {
             coneWatcher.OnPairCompleted -= HandleOnPairConesCompleted;
+            coneWatcher.OnSuccess -= OnMultipleSuccess;
+            coneWatcher.OnFailure -= OnFailure;
         }
 
         TrainingWatcher outsideConesWatcher = GameplayComponents.Instance.GetObjectComponent<TrainingWatchers>(GameComponentsID.TrainingWatcher).trainingWatcherComponents.outOfAreaConesTrainingWatcher;
