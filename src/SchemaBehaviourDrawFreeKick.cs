@@ -79,7 +79,7 @@ public class SchemaBehaviourDrawFreeKick : MonoBehaviour {
         }
 	    // Takes the middle opponent; its distance sets how long the black line is.
 	    if (opponents.Length == 0) return;
-	    int idx = Mathf.Clamp(opponents.Length / 2, 0, opponents.Length - 1);
+	    int idx = opponents.Length / 2;
         float distance = Vector3.Distance(playerPosition, opponents[idx].transform.position);
         Vector3 lineEnd = playerPosition + distance * (aimPoint - playerPosition).normalized;
 
