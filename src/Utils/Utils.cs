@@ -249,14 +249,14 @@ namespace Utils
         {
             HashSet<int> exclude = new HashSet<int>(exludeCollection);
             // Enumerable.Range takes a start and a count, so this covers min through max - 1.
-            IEnumerable<int> range = Enumerable.Range(min, max - min).Where(i => !exclude.Contains(i));
+            List<int> range = Enumerable.Range(min, max - min).Where(i => !exclude.Contains(i)).ToList();
 
             System.Random rnd = new System.Random();
-            int index = rnd.Next(0, range.Count());
+            int index = rnd.Next(0, range.Count);
 
-            if (range.Count() > 0)
+            if (range.Count > 0)
             {
-                return range.ElementAt(index);
+                return range[index];
             }
 
             return Random.Range(min,max);
@@ -264,20 +264,7 @@ namespace Utils
 
         public static int RangeWithExclusion(int min, int max, int exludeValue)
         {
-            HashSet<int> exclude = new HashSet<int>();
-            exclude.Add(exludeValue);
-
-            IEnumerable<int> range = Enumerable.Range(min, max - min).Where(i => !exclude.Contains(i));
-
-            System.Random rnd = new System.Random();
-            int index = rnd.Next(0, range.Count());
-
-            if (range.Count() > 0)
-            {
-                return range.ElementAt(index);
-            }
-            
-            return Random.Range(min,max);
+            return RangeWithExclusion(min, max, new List<int> { exludeValue });
         }
 
         /// <summary>
