@@ -6,9 +6,9 @@ using UnityEngine;
 public class ChallengeStartVelocityControllerCommand : BaseCommand
 {
 	public bool enableVelocityCheck = true;
-	public static new StartVelocityControllerCommand Create()
+	public static new ChallengeStartVelocityControllerCommand Create()
 	{
-		return ScriptableObject.CreateInstance<StartVelocityControllerCommand>();
+		return ScriptableObject.CreateInstance<ChallengeStartVelocityControllerCommand>();
 	}
 	
 	protected override void Execute_pv()

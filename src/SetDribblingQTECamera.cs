@@ -13,11 +13,11 @@ public class SetDribblingQTECamera : BaseCommand
     public DribblingQTEParam dribblingParam;
 
     /// <summary>
-    /// Creates a SetTackleQTECameraCommand, not this type.
+    /// Creates this command.
     /// </summary>
-    public static SetTackleQTECameraCommand Create()
+    public static SetDribblingQTECamera Create()
     {
-        return ScriptableObject.CreateInstance<SetTackleQTECameraCommand>();
+        return ScriptableObject.CreateInstance<SetDribblingQTECamera>();
     }
 
     protected override void Execute_pv()

@@ -593,9 +593,9 @@ namespace CameraBehavior {
 		/// <summary>
 		/// Create this instance.
 		/// </summary>
-		public static KinematicShootCamera Create()
+		public static PreShootCameraDribbling Create()
 		{
-			return ScriptableObject.CreateInstance<KinematicShootCamera>();
+			return ScriptableObject.CreateInstance<PreShootCameraDribbling>();
 		}
 		/// <summary>
 		/// Raises the activated impl event.
@@ -891,9 +891,9 @@ namespace CameraBehavior {
 		/// <summary>
 		/// Create this instance.
 		/// </summary>
-		public static KinematicShootCamera Create()
+		public static ShootCameraDribbling Create()
 		{
-			return ScriptableObject.CreateInstance<KinematicShootCamera>();
+			return ScriptableObject.CreateInstance<ShootCameraDribbling>();
 		}
 
 		
@@ -1004,9 +1004,9 @@ namespace CameraBehavior {
 		/// <summary>
 		/// Create this instance.
 		/// </summary>
-		public static KinematicShootCamera Create ()
+		public static ShootCameraNearGoalMouth Create ()
 		{
-			return ScriptableObject.CreateInstance<KinematicShootCamera> ();
+			return ScriptableObject.CreateInstance<ShootCameraNearGoalMouth> ();
 		}
 
 		/// <summary>

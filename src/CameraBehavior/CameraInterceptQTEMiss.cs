@@ -42,9 +42,9 @@ namespace CameraBehavior {
             }
         }
 
-        public static CameraInterceptQTERun Create()
+        public static CameraInterceptQTEMiss Create()
         {
-            return ScriptableObject.CreateInstance<CameraInterceptQTERun>();
+            return ScriptableObject.CreateInstance<CameraInterceptQTEMiss>();
         }
         protected override void FixedUpdateImplementation()
         {

@@ -39,9 +39,9 @@ namespace CameraBehavior {
             }
         }
 
-        public static CameraInterceptQTERun Create()
+        public static CameraInterceptQTETackle Create()
         {
-            return ScriptableObject.CreateInstance<CameraInterceptQTERun>();
+            return ScriptableObject.CreateInstance<CameraInterceptQTETackle>();
         }
         protected override void FixedUpdateImplementation()
         {

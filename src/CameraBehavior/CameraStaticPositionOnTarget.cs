@@ -31,9 +31,9 @@ namespace CameraBehavior {
             }
         }
 
-        public static CameraStaticPosition Create()
+        public static CameraStaticPositionOnTarget Create()
         {
-            return ScriptableObject.CreateInstance<CameraStaticPosition>();
+            return ScriptableObject.CreateInstance<CameraStaticPositionOnTarget>();
         }
         protected override void FixedUpdateImplementation()
         {

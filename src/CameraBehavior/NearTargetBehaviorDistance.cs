@@ -7,11 +7,11 @@ namespace CameraBehavior
   	public class NearTargetBehaviorDistance : FreeCameraBehavior
 	{
   /// <summary>
-  /// This returns a NearTargetBehavior, not an instance of this class.
+  /// Create this instance.
   /// </summary>
-  public static NearTargetBehavior Create ()
+  public static NearTargetBehaviorDistance Create ()
 	{
-    return ScriptableObject.CreateInstance<NearTargetBehavior> ();
+    return ScriptableObject.CreateInstance<NearTargetBehaviorDistance> ();
 	}
 
   public Transform target;

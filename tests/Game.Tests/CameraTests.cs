@@ -22,4 +22,18 @@ public class CameraTests
 		Assert.Equal(50f, bottomRight.y, 2);
 		Assert.InRange(topLeft.z, camera.nearClipPlane, camera.nearClipPlane + 0.1f);
 	}
+
+	[Fact]
+	public void EachCameraFactoryCreatesAnInstanceOfItsOwnClass()
+	{
+		Assert.IsType<CameraBehavior.PreShootCameraDribbling>(CameraBehavior.PreShootCameraDribbling.Create());
+		Assert.IsType<CameraBehavior.ShootCameraDribbling>(CameraBehavior.ShootCameraDribbling.Create());
+		Assert.IsType<CameraBehavior.ShootCameraNearGoalMouth>(CameraBehavior.ShootCameraNearGoalMouth.Create());
+		Assert.IsType<CameraBehavior.CameraInterceptQTEMiss>(CameraBehavior.CameraInterceptQTEMiss.Create());
+		Assert.IsType<CameraBehavior.CameraInterceptQTETackle>(CameraBehavior.CameraInterceptQTETackle.Create());
+		Assert.IsType<CameraBehavior.CameraStaticPositionOnTarget>(CameraBehavior.CameraStaticPositionOnTarget.Create());
+		Assert.IsType<CameraBehavior.NearTargetBehaviorDistance>(CameraBehavior.NearTargetBehaviorDistance.Create());
+		Assert.IsType<SetDribblingQTECamera>(SetDribblingQTECamera.Create());
+		Assert.IsType<ChallengeStartVelocityControllerCommand>(ChallengeStartVelocityControllerCommand.Create());
+	}
 }
