@@ -556,7 +556,7 @@ namespace FootballManagement
 	}
 	
 	/// <summary>
-	/// OFC qualifying. Each phase scheduler entry is the same round 1 method.
+	/// OFC qualifying runs three rounds, each phase drawn by its own round method.
 	/// </summary>
 	public class TORMETROWorldCupOFCQualification : Competition
 	{
@@ -575,8 +575,8 @@ namespace FootballManagement
 		{
 			quickScheduling = TORMETROWorldCupOFCQuickScheduling;
 			phasesSchedulers.Add(TORMETROWorldCupOFCQualificationR1);
-			phasesSchedulers.Add(TORMETROWorldCupOFCQualificationR1);
-			phasesSchedulers.Add(TORMETROWorldCupOFCQualificationR1);
+			phasesSchedulers.Add(TORMETROWorldCupOFCQualificationR2);
+			phasesSchedulers.Add(TORMETROWorldCupOFCQualificationR3);
 		}
 		
 		public bool TORMETROWorldCupOFCQuickScheduling()

@@ -95,6 +95,20 @@ public class ManagementTests
 		Assert.Equal("ITAA".GetHashCode(), ItalianClub(data, "ITA_1").Data.GetLeagueIdInYear(2).leagueId);
 	}
 
+	// The OFC qualification's second phase is drawn by its own round, which waits for the first
+	// phase's groups (as the other qualifications' later rounds do), not by the first round again.
+	[Fact]
+	public void OfcQualificationSecondPhaseWaitsForTheFirst()
+	{
+		StartCareer();
+		CompetitionInstanceData.CompetitionInstanceDataInfo info = new CompetitionInstanceData.CompetitionInstanceDataInfo { id = "OFC_inst_year_1", year = 1,
+			phases = new List<CompetitionInstancePhaseData> { new CompetitionInstancePhaseData { status = CompetitionStatus.Running },
+				new CompetitionInstancePhaseData { status = CompetitionStatus.Uninitialized }, new CompetitionInstancePhaseData { status = CompetitionStatus.Uninitialized } } };
+		Competition ofc = new TORMETROWorldCupOFCQualification().GenerateInstance(new CompetitionInstanceData(info, false));
+
+		Assert.False(ofc.Schedule(2, new SchedulingData()));
+	}
+
 	static string Snapshot(ManagementDataManager data)
 	{
 		Player player = data.MainPlayer;
