@@ -113,7 +113,7 @@ namespace Multiplayer
         protected override ConverterError OnProtocolEncoding()
         {
             transport.protocolData.Clear();
-            transport.protocolData.url = "http://server-test.game-backend.example/api";
+            transport.protocolData.url = "https://server-test.game-backend.example/api";
             
             if (CheckMask(_encMask, EncodingElements.Auth))
             {

@@ -450,7 +450,7 @@ namespace Multiplayer
             /// Every REST address below is built on this base; changing it moves all endpoints at
             /// once.
             /// </summary>
-            public const string BASE_URL = "http://api-test.gameserver.example/api";
+            public const string BASE_URL = "https://api-test.gameserver.example/api";
 
             public static string Auth()
             {

@@ -21,7 +21,8 @@ namespace Game.Tests
 	/// Multiplayer through the game's own session, caches, policies and commands, against the
 	/// server stand-in (stubs/MultiplayerServer). The game's code names its own server addresses;
 	/// the requests reach the stand-in because HttpClient's default proxy (the setting that
-	/// HTTP_PROXY fills) points at it.
+	/// HTTP_PROXY and HTTPS_PROXY fill) points at it, and the WWW stand-in trusts the stand-in's
+	/// root certificate (UNITY_STANDIN_TRUSTED_CERT).
 	/// </summary>
 	[Collection("Multiplayer server")]
 	public class MultiplayerTests
@@ -33,6 +34,7 @@ namespace Game.Tests
 			server = new MultiplayerServer.GameServer();
 			server.Start();
 			HttpClient.DefaultProxy = new WebProxy(server.ProxyUrl);
+			Environment.SetEnvironmentVariable("UNITY_STANDIN_TRUSTED_CERT", server.CertificateFile);
 		}
 
 		/// <summary>
@@ -112,6 +114,13 @@ namespace Game.Tests
 			Assert.Equal(3, readBack.currentTurn.GetSlotByProfileId(homeProfile.serverId).PlayerGoal);
 			Assert.Equal(1, readBack.currentTurn.GetSlotByProfileId(homeProfile.serverId).OpponentGoal);
 			Assert.Equal("Home Player", readBack.GetProfileByServerId(homeProfile.serverId).name);
+		}
+
+		[Fact]
+		public void SessionAuthGoesOverTls()
+		{
+			Connect("fb-tls", "Tls");
+			Assert.Contains(server.Served, uri => uri.AbsolutePath == "/api/auth" && uri.Scheme == "https");
 		}
 
 		[Fact]

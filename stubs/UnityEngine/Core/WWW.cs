@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: WWW and WWWForm, making real HTTP requests with HttpClient (which honours the
-// HTTP_PROXY/HTTPS_PROXY/NO_PROXY variables), or reading file:// and jar:file:// urls from disk (a file,
+// HTTP_PROXY/HTTPS_PROXY/NO_PROXY variables; an https server's certificate may also chain to the root certificate
+// in the PEM file that UNITY_STANDIN_TRUSTED_CERT names), or reading file:// and jar:file:// urls from disk (a file,
 // or a folder of text assets that stands for a bundle). Asset bundles
 // download into a cache in the host's data folder.
 using System;
@@ -9,7 +10,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Security;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -17,7 +20,7 @@ namespace UnityEngine
 {
 	public class WWW : IDisposable, IStandInAwaitable
 	{
-		static readonly HttpClient s_Client = new HttpClient();
+		static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = CheckCertificate });
 
 		readonly string m_Url;
 		volatile bool m_Done;
@@ -59,6 +62,21 @@ namespace UnityEngine
 				Finish(File.ReadAllBytes(cacheFile), null);
 			else
 				Start(HttpMethod.Get, null, null, cacheFile);
+		}
+
+		// The usual checks; a chain that they cannot trust passes when it ends at the root in UNITY_STANDIN_TRUSTED_CERT.
+		static bool CheckCertificate(HttpRequestMessage request, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors errors)
+		{
+			string trusted = Environment.GetEnvironmentVariable("UNITY_STANDIN_TRUSTED_CERT");
+			if (errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(trusted))
+				return errors == SslPolicyErrors.None;
+			using (X509Chain own = new X509Chain())
+			{
+				own.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+				own.ChainPolicy.CustomTrustStore.Add(X509Certificate2.CreateFromPem(File.ReadAllText(trusted)));
+				own.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+				return own.Build(certificate);
+			}
 		}
 
 		// Downloads the bundle, or takes it from the cache when that version was downloaded before.
