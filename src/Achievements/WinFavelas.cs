@@ -41,11 +41,10 @@ namespace Achievements
 			
 			ManagementDataManager.GetInstance ().MainPlayer.OnWonCompetition += WonCompetition;
 			ManagementDataManager.GetInstance ().OnMainPlayerChange += MainPlayerChanged;
-			// At link time any recorded statistics for this league unlock straight away, without
-			// checking for a win.
+			// At link time a recorded first place in this league unlocks straight away.
 			List <FootballManagement.PlayerCompetitionStatistics> stats = ManagementDataManager.GetInstance ().MainPlayer.Data.GetCompetitionsStatisticsByCompetition (LeagueIds.Favelas);
-			// An empty list means no entry in this league yet, so nothing is unlocked.
-			if (stats.Count > 0)
+			// No entry in this league, or only places below the first, unlocks nothing.
+			if (stats.Exists (s => s.ranking == 1))
 			{
 				CheckCompetition ();
 			}

@@ -26,10 +26,10 @@ namespace Achievements {
 			ManagementDataManager.GetInstance ().MainPlayer.OnWonCompetition += WonCompetition;
 			ManagementDataManager.GetInstance ().OnMainPlayerChange += MainPlayerChanged;
 
-            // Existing street league statistics unlock the achievement straight away at link time;
-            // with none, it waits for WonCompetition.
+            // A recorded first place in the street league unlocks the achievement straight away at
+            // link time; without one, it waits for WonCompetition.
             List<PlayerCompetitionStatistics> playerCompetitionStatistic = ManagementDataManager.GetInstance().MainPlayer.Data.GetCompetitionsStatisticsByCompetition(StaticConf.Management.LeagueIds.Street);
-            if (playerCompetitionStatistic.Count > 0)
+            if (playerCompetitionStatistic.Exists(s => s.ranking == 1))
             {
                 CheckCompetition();
             }

@@ -105,4 +105,26 @@ public class AchievementsTests
 		Assert.Single(AchievementConnector.Instance.GetAllAchievements(), a => a.Identifier == "RELOADED");
 		SignOut();
 	}
+
+	// Linking reads the career's record of the street leagues: second places unlock neither league's win, a first
+	// place in the street league unlocks its win.
+	[Fact]
+	public void LinkingUnlocksAStreetLeagueWinOnlyForAFirstPlace()
+	{
+		PlayerData player = ManagementTests.StartCareer().MainPlayer.Data;
+		foreach (int league in new[] { StaticConf.Management.LeagueIds.Favelas, StaticConf.Management.LeagueIds.Street })
+			player.AddCompetitionStatistics(new PlayerCompetitionStatistics { competitionId = league, year = 1, teamId = StaticConf.Management.Team.FavelasStartingTeam, ranking = 2 });
+		GPGAchievementMetadata[] service = { new GPGAchievementMetadata { achievementId = "CgkI2dWK4pYSEAIQVA", state = 1, numberOfSteps = 1 },
+			new GPGAchievementMetadata { achievementId = "ACHIEVEMENT_ID_WIN_STREET", state = 1, numberOfSteps = 1 } };
+		SignInAndLoad(service);
+		Assert.False(AchievementConnector.Instance.GetAchievement("CgkI2dWK4pYSEAIQVA").Completed);
+		Assert.False(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_WIN_STREET").Completed);
+		SignOut();
+
+		player.AddCompetitionStatistics(new PlayerCompetitionStatistics { competitionId = StaticConf.Management.LeagueIds.Street, year = 2, teamId = StaticConf.Management.Team.FavelasStartingTeam, ranking = 1 });
+		SignInAndLoad(service);
+		Assert.False(AchievementConnector.Instance.GetAchievement("CgkI2dWK4pYSEAIQVA").Completed);
+		Assert.True(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_WIN_STREET").Completed);
+		SignOut();
+	}
 }
