@@ -4,7 +4,7 @@ using FootballManagement;
 namespace LifeEvents
 {
 	/// <summary>
-	/// After a won match with any active gamble, this event sets all three relations to -100 with
+	/// After a won match with an active bet, this event sets all three relations to -100 with
 	/// the involved team.
 	/// </summary>
 	public class EventMatchBetCaught : SoccerLifeEvent 
@@ -30,9 +30,8 @@ namespace LifeEvents
 
 			requirements.ContentId = "PageContinueMenuStadiumContent".GetHashCode();			
 			requirements.WonLastMatch = true;
-			// This keys on "generic_gamble" rather than the bet id, so it can also fire while a
-			// fix is active.
-			requirements.CacheKeyExists = "generic_gamble";
+			// This keys on the bet id, as EventMatchBetWin does, so a fix never fires it.
+			requirements.CacheKeyExists = "EventMatchBet";
 			
 			// The chance is 0.9, which makes this outcome likely whenever it competes with
 			// EventMatchBetWin.
