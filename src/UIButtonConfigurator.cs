@@ -45,7 +45,7 @@ public class UIButtonConfigurator : MonoBehaviour
 		this.buttonImage.spriteName = nSpriteName;
 
 		if(!nAtlasName.Equals(string.Empty))
-			this.buttonImage.atlas.name = nAtlasName;
+			this.buttonImage.atlas = UIAtlasComponent.Instance.GetAtlas(nAtlasName);
 	}
 
 	public void setLabel(string nLabelText)

@@ -342,4 +342,31 @@ public class MenusTests
 		page.uiTrainingSelector[3].SendMessage("OnClick");
 		Assert.Equal(-180f, Widget<UISprite>(page, "highLighter").transform.localPosition.y, 3);
 	}
+
+	// A button's setSprite with an atlas name shows the sprite from the atlas of that name (as the game's atlas registry
+	// holds it); the atlas that the button had keeps its name.
+	[Fact]
+	public void ButtonSpriteSwitchesToTheNamedAtlas()
+	{
+		Host.Reset();
+		UIAtlas shared = new GameObject("SharedAtlas").AddComponent<UIAtlas>();
+		UIAtlas named = new GameObject("NamedAtlas").AddComponent<UIAtlas>();
+		UIAtlasComponent.Instance.AddAtlas("ButtonTestAtlas", named);
+		try
+		{
+			UISprite image = new GameObject("image").AddComponent<UISprite>();
+			image.atlas = shared;
+			UIButtonConfigurator button = new GameObject("button").AddComponent<UIButtonConfigurator>();
+			Set(button, "buttonImage", image);
+
+			button.setSprite("icon", "ButtonTestAtlas");
+			Assert.Equal("icon", image.spriteName);
+			Assert.Same(named, image.atlas);
+			Assert.Equal("SharedAtlas", shared.name);
+		}
+		finally
+		{
+			UIAtlasComponent.Instance.RemoveAtlas("ButtonTestAtlas");
+		}
+	}
 }
