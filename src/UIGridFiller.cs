@@ -80,16 +80,20 @@ public class UIGridFiller : MonoBehaviour
 
 	public virtual GameObject EnableElem(string name)
 	{
-		// Finds the element by name and returns it; it does not change whether the element is
-		// active.
-		return elemsGameObject.Find( 
+		// Activates the first element with that name and returns it; the active list and the
+		// grid follow.
+		GameObject found = elemsGameObject.Find( 
 			delegate(GameObject elem) 
 		    {
 				if (elem.name == name) {
-					return elem;
+					elem.SetActive(true);
+					return true;
 				}
 				return false;
 			});
+		SetActiveElem();
+		Reposition();
+		return found;
 	}
 
 	public virtual void DisableElem(string name)

@@ -369,4 +369,26 @@ public class MenusTests
 			UIAtlasComponent.Instance.RemoveAtlas("ButtonTestAtlas");
 		}
 	}
+
+	// A grid filler's hidden element, enabled by its name, is shown, counted among the active ones and laid out
+	// in the grid after the one already shown.
+	[Fact]
+	public void GridElementEnabledByNameIsShownAndLaidOut()
+	{
+		Host.Reset();
+		UIGrid grid = new GameObject("grid").AddComponent<UIGrid>();
+		UIGridFiller filler = new GameObject("filler").AddComponent<UIGridFiller>();
+		Set(filler, "elemPrefab", new GameObject("elem"));
+		Set(filler, "grid", grid);
+		Set(filler, "elemsGameObject", new System.Collections.Generic.List<GameObject>());
+		GameObject[] elems = filler.AddElemRange(new[] { "a", "b" });
+		filler.DisactivateSubset("b");
+		Assert.Equal(1, filler.Count);
+
+		Assert.Same(elems[1], filler.EnableElem("b"));
+		Assert.True(elems[1].activeSelf);
+		Assert.Equal(2, filler.Count);
+		Assert.Same(elems[1], filler[1]);
+		Assert.Equal(new Vector3(grid.cellWidth, 0f, 0f), elems[1].transform.localPosition);
+	}
 }
