@@ -42,12 +42,12 @@ namespace UIMenu
         }
 
         /// <summary>
-        /// At quality "5" the button's collider is turned off so it takes no more presses; lower
-        /// values leave it as it is.
+        /// At quality "5" the button's collider is turned off so it takes no more presses, except
+        /// for the personal coach and trainer, whose levels go on to 41; lower values leave it as it is.
         /// </summary>
         public void UpdateElem(string iQuality)
         {
-            if (iQuality == "5")
+            if (iQuality == "5" && type != Staff.StaffType.PersonalCoach && type != Staff.StaffType.PersonalTrainer)
                 DisableUpgrade();
         }
 

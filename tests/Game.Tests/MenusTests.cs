@@ -391,4 +391,32 @@ public class MenusTests
 		Assert.Same(elems[1], filler[1]);
 		Assert.Equal(new Vector3(grid.cellWidth, 0f, 0f), elems[1].transform.localPosition);
 	}
+
+	// A personal coach pressed up from level 4 to 5 of his 41 keeps his staff button: it still takes presses once the
+	// staff grid is refreshed.
+	[Fact]
+	public void PersonalCoachAtLevelFiveKeepsHisUpgradeButton()
+	{
+		FootballManagement.ManagementGameInitializer.NewGame(0);
+		Host.Reset();
+		FootballManagement.Player player = FootballManagement.ManagementDataManager.GetInstance().MainPlayer;
+		PlayerStaffData staff = player.Data.Staff;
+		staff.personalCoachLevel = 4;
+		player.Data.ApplyData(staff);
+		GameObject elem = new GameObject("elem");
+		Set(elem.AddComponent<UIStaffElem>(), "icon", elem.AddComponent<UISprite>());
+		elem.AddComponent<BoxCollider>();
+		UIStaffFiller filler = new GameObject("filler").AddComponent<UIStaffFiller>();
+		Set(filler, "elemPrefab", elem);
+		Set(filler, "grid", new GameObject("grid").AddComponent<UIGrid>());
+		Set(filler, "elemsGameObject", new System.Collections.Generic.List<GameObject>());
+		Set(filler, "staffMatch", new[] { new StaffElem { type = Utils.Staff.StaffType.PersonalCoach, title = "Coach", bonusDesc = "CoachBonus" } });
+		UILabelLocalized label = new GameObject("label").AddComponent<UILabelLocalized>();
+		filler.AddStaffElem(Utils.Staff.StaffType.PersonalCoach, filler.IncreaseLevel, label, label, label);
+
+		filler[0].GetComponent<UIStaffElem>().OnStaffPressed(filler[0]);
+		Assert.Equal(5, player.Data.Staff.personalCoachLevel);
+		filler.UpdateAllElem(label, label, new StaffPrice(), label, 5, 41);
+		Assert.True(filler[0].collider.enabled);
+	}
 }
