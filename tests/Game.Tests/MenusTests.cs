@@ -342,4 +342,81 @@ public class MenusTests
 		page.uiTrainingSelector[3].SendMessage("OnClick");
 		Assert.Equal(-180f, Widget<UISprite>(page, "highLighter").transform.localPosition.y, 3);
 	}
+
+	// A button's setSprite with an atlas name shows the sprite from the atlas of that name (as the game's atlas registry
+	// holds it); the atlas that the button had keeps its name.
+	[Fact]
+	public void ButtonSpriteSwitchesToTheNamedAtlas()
+	{
+		Host.Reset();
+		UIAtlas shared = new GameObject("SharedAtlas").AddComponent<UIAtlas>();
+		UIAtlas named = new GameObject("NamedAtlas").AddComponent<UIAtlas>();
+		UIAtlasComponent.Instance.AddAtlas("ButtonTestAtlas", named);
+		try
+		{
+			UISprite image = new GameObject("image").AddComponent<UISprite>();
+			image.atlas = shared;
+			UIButtonConfigurator button = new GameObject("button").AddComponent<UIButtonConfigurator>();
+			Set(button, "buttonImage", image);
+
+			button.setSprite("icon", "ButtonTestAtlas");
+			Assert.Equal("icon", image.spriteName);
+			Assert.Same(named, image.atlas);
+			Assert.Equal("SharedAtlas", shared.name);
+		}
+		finally
+		{
+			UIAtlasComponent.Instance.RemoveAtlas("ButtonTestAtlas");
+		}
+	}
+
+	// A grid filler's hidden element, enabled by its name, is shown, counted among the active ones and laid out
+	// in the grid after the one already shown.
+	[Fact]
+	public void GridElementEnabledByNameIsShownAndLaidOut()
+	{
+		Host.Reset();
+		UIGrid grid = new GameObject("grid").AddComponent<UIGrid>();
+		UIGridFiller filler = new GameObject("filler").AddComponent<UIGridFiller>();
+		Set(filler, "elemPrefab", new GameObject("elem"));
+		Set(filler, "grid", grid);
+		Set(filler, "elemsGameObject", new System.Collections.Generic.List<GameObject>());
+		GameObject[] elems = filler.AddElemRange(new[] { "a", "b" });
+		filler.DisactivateSubset("b");
+		Assert.Equal(1, filler.Count);
+
+		Assert.Same(elems[1], filler.EnableElem("b"));
+		Assert.True(elems[1].activeSelf);
+		Assert.Equal(2, filler.Count);
+		Assert.Same(elems[1], filler[1]);
+		Assert.Equal(new Vector3(grid.cellWidth, 0f, 0f), elems[1].transform.localPosition);
+	}
+
+	// A personal coach pressed up from level 4 to 5 of his 41 keeps his staff button: it still takes presses once the
+	// staff grid is refreshed.
+	[Fact]
+	public void PersonalCoachAtLevelFiveKeepsHisUpgradeButton()
+	{
+		FootballManagement.ManagementGameInitializer.NewGame(0);
+		Host.Reset();
+		FootballManagement.Player player = FootballManagement.ManagementDataManager.GetInstance().MainPlayer;
+		PlayerStaffData staff = player.Data.Staff;
+		staff.personalCoachLevel = 4;
+		player.Data.ApplyData(staff);
+		GameObject elem = new GameObject("elem");
+		Set(elem.AddComponent<UIStaffElem>(), "icon", elem.AddComponent<UISprite>());
+		elem.AddComponent<BoxCollider>();
+		UIStaffFiller filler = new GameObject("filler").AddComponent<UIStaffFiller>();
+		Set(filler, "elemPrefab", elem);
+		Set(filler, "grid", new GameObject("grid").AddComponent<UIGrid>());
+		Set(filler, "elemsGameObject", new System.Collections.Generic.List<GameObject>());
+		Set(filler, "staffMatch", new[] { new StaffElem { type = Utils.Staff.StaffType.PersonalCoach, title = "Coach", bonusDesc = "CoachBonus" } });
+		UILabelLocalized label = new GameObject("label").AddComponent<UILabelLocalized>();
+		filler.AddStaffElem(Utils.Staff.StaffType.PersonalCoach, filler.IncreaseLevel, label, label, label);
+
+		filler[0].GetComponent<UIStaffElem>().OnStaffPressed(filler[0]);
+		Assert.Equal(5, player.Data.Staff.personalCoachLevel);
+		filler.UpdateAllElem(label, label, new StaffPrice(), label, 5, 41);
+		Assert.True(filler[0].collider.enabled);
+	}
 }
