@@ -127,4 +127,32 @@ public class AchievementsTests
 		Assert.True(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_WIN_STREET").Completed);
 		SignOut();
 	}
+
+	// The Favelas league, the street career's lower league, won by the main player's club: its win unlocks, the street
+	// league's does not.
+	[Fact]
+	public void WinningTheFavelasLeagueUnlocksItsWinOnly()
+	{
+		ManagementDataManager data = ManagementTests.StartCareer();
+		MainPlayerGeneration.MainPlayerFirstContract(data.GetTeamById(StaticConf.Management.Team.FavelasStartingTeam, TeamNotFoundReaction.LoadTeamsAsset));
+		SignInAndLoad(new GPGAchievementMetadata { achievementId = "CgkI2dWK4pYSEAIQVA", state = 1, numberOfSteps = 1 },
+			new GPGAchievementMetadata { achievementId = "ACHIEVEMENT_ID_WIN_STREET", state = 1, numberOfSteps = 1 });
+		Scheduler.Instance.ScheduleCompetitionsAndMatches();
+		CompetitionInstanceData league = data.GetCompetitionsInstances()["Favelas_inst_year_1".GetHashCode()];
+		foreach (Match match in league.GetMatches(1, 1).FindAll(m => !m.MainPlayerInMatch()))
+			MatchPlayer.GetInstance().CompleteMatch(match);
+		while (league.Status != CompetitionStatus.Completed)
+		{
+			ManagementScheduler.HandleDataOnPrePlayMatch();
+			Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+			match.matchData.goalsHomeTeam = match.HomeTeam.MainPlayerPlaysHere() ? 1 : 0;
+			match.matchData.goalsAwayTeam = 1 - match.matchData.goalsHomeTeam;
+			MatchPlayer.GetInstance().CompleteMatch(match);
+			Scheduler.Instance.ScheduleMatches();
+		}
+
+		Assert.True(AchievementConnector.Instance.GetAchievement("CgkI2dWK4pYSEAIQVA").Completed);
+		Assert.False(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_WIN_STREET").Completed);
+		SignOut();
+	}
 }
