@@ -107,9 +107,9 @@ namespace Schema
             pointToCheck.x = obj.transform.position.x;
             pointToCheck.y = obj.transform.position.z;
 
-            // An object is hidden when it lies inside the lane by either pair of opposite sides,
+            // An object is hidden when it lies inside the lane, between both pairs of opposite sides,
             // so it cannot block the pass; anything outside is made active again.
-            bool toDeactivate = (GeometryTool.BetweenTwoLine(line1Point1, line2Point1, line1Point2, line2Point2, pointToCheck) || GeometryTool.BetweenTwoLine(line1Point1, line1Point2, line2Point1, line2Point2, pointToCheck));
+            bool toDeactivate = (GeometryTool.BetweenTwoLine(line1Point1, line2Point1, line1Point2, line2Point2, pointToCheck) && GeometryTool.BetweenTwoLine(line1Point1, line1Point2, line2Point1, line2Point2, pointToCheck));
             obj.SetActive(!toDeactivate);
         }
 

@@ -189,6 +189,27 @@ public class FieldTests : System.IDisposable
 		Assert.Equal(new[] { plain, leaf }, (List<GameObject>)args[1]);
 	}
 
+	// The intercept's schema sets its two opponents across a passing lane and puts away the others that stand in the
+	// lane. Teammates all round the pitch, far from it, some only level with the lane or only in line with it, stay on.
+	[Fact]
+	public void InterceptSetupPutsAwayOnlyWhatStandsInTheLane()
+	{
+		Host.AssetProvider = Prefabs.Provide;
+		Stadium stadium = ((GameObject)Object.Instantiate(Resources.Load<GameObject>(StaticConf.Stadiums.StadiumPrefabFolder + "New_Stadium"))).GetComponent<Stadium>();
+		MatchResourcesManager.Instance.Set("Stadium", stadium.gameObject);
+		SchemaBehaviour intercept = Resources.Load<SchemaReference>("Schema/Intercept/Intercept_0").dataAreaList[0].behaviourListIns[0];
+		List<GameObject> mates = new List<GameObject>();
+		for (int angle = 0; angle < 360; angle++)
+		{
+			mates.Add(new GameObject("mate"));
+			mates[angle].transform.position = Quaternion.Euler(0f, angle, 0f) * Vector3.forward * 200f;
+		}
+		intercept.Execute(new FootballArea(), new Dictionary<int, List<GameObject>> {
+			{ "Opponents".GetHashCode(), new List<GameObject> { new GameObject("opponent"), new GameObject("opponent") } },
+			{ "Teammates".GetHashCode(), mates } });
+		Assert.All(mates, mate => Assert.True(mate.activeSelf));
+	}
+
 	static GameObject Bag(string name, params string[] tags)
 	{
 		GameObject holder = new GameObject(name);
