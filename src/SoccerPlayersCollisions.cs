@@ -18,11 +18,11 @@ public class SoccerPlayersCollisions {
 
 	private static Vector3 [] playersPos;
 	/// <summary>
-	/// Returns the offset to add to spa's rig root. players must be non-empty. When spa is
-	/// players[0], positions from the previous call are reused.
+	/// Returns the offset to add to spa's rig root. players must be non-empty. Positions are worked
+	/// out when spa is players[0], or the list has changed size, and reused by the other players.
 	/// </summary>
 	public static Vector3 Update (SoccerPlayerAnimation spa) {
-		if (spa != players [0]) {
+		if (spa == players [0] || playersPos == null || playersPos.Length != players.Count) {
 			playersPos = new Vector3 [players.Count];
 
 			for (int i = 0; i < players.Count; i++) {

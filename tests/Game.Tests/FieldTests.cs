@@ -126,6 +126,32 @@ public class FieldTests : System.IDisposable
 		Assert.Null(Host.LastException);
 	}
 
+	// Two footballers of the field half a metre apart, inside the 0.8 m that they keep between them: each is pushed
+	// away by half the overlap, whichever of them asks first.
+	[Fact]
+	public void OverlappingFootballersArePushedApartFromTheFirstAsk()
+	{
+		GameObject ball;
+		PredictBallTrajectory predictor;
+		BuildField(out ball, out predictor);
+		SoccerPlayerAnimation mate = MatchResourcesManager.Instance.GetObjectByID("Teammate").GetComponent<Player>().AnimationRef.PlayerAnimationRef;
+		SoccerPlayerAnimation opponent = MatchResourcesManager.Instance.GetObjectByID("Opponent").GetComponent<Player>().AnimationRef.PlayerAnimationRef;
+		mate.pathFinder.animationQueue.rigRoot.position = Vector3.zero;
+		opponent.pathFinder.animationQueue.rigRoot.position = new Vector3(0.5f, 0f, 0f);
+		SoccerPlayersCollisions.AddPlayer(mate);
+		SoccerPlayersCollisions.AddPlayer(opponent);
+		try
+		{
+			Assert.InRange(SoccerPlayersCollisions.Update(mate).x, -0.151f, -0.149f);
+			Assert.InRange(SoccerPlayersCollisions.Update(opponent).x, 0.149f, 0.151f);
+		}
+		finally
+		{
+			SoccerPlayersCollisions.RemovePlayer(mate);
+			SoccerPlayersCollisions.RemovePlayer(opponent);
+		}
+	}
+
 	static bool InView(Camera camera, Vector3 point)
 	{
 		Vector3 v = camera.WorldToViewportPoint(point);
