@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 
 /// <summary>
@@ -272,8 +273,8 @@ public class SchemaBind
                 bool  timeMul      = DictionaryTool.GetValueStruct<bool>(evnt, "timeout_mul", false);
                 // The defaults give a set time of 0 and a neutral multiplier of 1. Values are
                 // stored only when the matching flag is true.
-                float setVal       = float.Parse(DictionaryTool.GetValueString(evnt, "timeout_set_val", "0.0" ));
-                float mulVal       = float.Parse(DictionaryTool.GetValueString(evnt, "timeout_mul_val", "1.0" ));
+                float setVal       = System.Convert.ToSingle(DictionaryTool.GetValue(evnt, "timeout_set_val", "0.0" ), CultureInfo.InvariantCulture);
+                float mulVal       = System.Convert.ToSingle(DictionaryTool.GetValue(evnt, "timeout_mul_val", "1.0" ), CultureInfo.InvariantCulture);
                 
                 if(endCondition)
                 {

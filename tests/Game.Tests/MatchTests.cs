@@ -106,6 +106,40 @@ public class MatchTests
 		Assert.Equal(played.TeamGoals[played.Team2], result.goalsAwayTeam);
 	}
 
+	// A bind's events that set the action's timeout (to 2.5 s) or multiply it (with no multiplier given, so by 1), read
+	// on a device whose locale writes decimals with a comma and groups digits with a period.
+	[Fact]
+	public void SchemaBindTimeoutsReadTheSameUnderACommaLocale()
+	{
+		string resources = Host.ResourcesPath;
+		string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+		System.IO.Directory.CreateDirectory(folder);
+		System.IO.File.Copy(System.IO.Path.Combine(resources, "MatchSimulator", "schema_groups.json"), System.IO.Path.Combine(folder, "groups.json"));
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "binds.json"), "{ \"schema_binds\": [ { \"id\": \"shoot\", \"action\": \"RegularShoot\", \"schema\": \"Shoot\", \"type\": \"Shoot\", \"events\": [ "
+			+ "{ \"id\": \"Block\", \"timeout_set\": true, \"timeout_set_val\": 2.5 }, { \"id\": \"Save\", \"timeout_mul\": true } ] } ] }");
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		Host.ResourcesPath = folder;
+		try
+		{
+			SchemaBind.SchemaBindInfo shoot = new SchemaBind("binds", "groups").GetSchemaBindInfo("shoot".GetHashCode());
+			float set = 0f, mul = 0f;
+			Assert.True(shoot.GetTimeoutSetValue(GameEvent.Block, ref set));
+			Assert.True(shoot.GetTimeoutMulValue(GameEvent.Save, ref mul));
+			Assert.Equal(2.5f, set);
+			Assert.Equal(1f, mul);
+		}
+		finally
+		{
+			Host.ResourcesPath = resources;
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+			System.IO.Directory.Delete(folder, true);
+		}
+	}
+
 	// The time director: half time at the pause threshold and back, the final whistle at the end
 	// threshold, extra time instead when a cup match is drawn.
 	[Fact]
