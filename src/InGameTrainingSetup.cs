@@ -32,12 +32,14 @@ public abstract class InGameTrainingSetup
             
             this.gameEvents.NotifyEvent(GameEvent.Success);
             this.gameEventExecuted = true;
-            // Cleared after use; the exit flag keeps later exits from touching it.
-            this.gameEvents = null;
             this.Clean();
+            // Cleared once Clean has unsubscribed through it; the exit flag keeps later exits from
+            // notifying through it.
+            this.gameEvents = null;
             return true;
         }
-        // Repeat exits still run Clean, so Clean must handle being called more than once.
+        // Repeat exits still run Clean, with the game events already cleared, so Clean must handle
+        // being called more than once.
         this.Clean();
         return false;
     }
@@ -50,8 +52,8 @@ public abstract class InGameTrainingSetup
             
             this.gameEvents.NotifyEvent(GameEvent.Failure);
             this.gameEventExecuted = true;
-            this.gameEvents = null;
             this.Clean();
+            this.gameEvents = null;
             return true;
         }
 
