@@ -308,10 +308,12 @@ public abstract class ActionShoot : BaseActionHandler
     
     private void OnProcessQueue(int queueCount)
     {
-		// Unsubscribes at once, so this runs at most once per subscription. If the queue is not
-		// empty, the transition does not happen.
+		// Stays subscribed while the queue still holds events. Once it is empty it unsubscribes, so
+		// this transitions at most once per subscription.
+		if(queueCount > 0)
+			return;
 		this.footballGameEvents.OnProcessQueue -= this.OnProcessQueue;
-		if(this.endConditionReceived && queueCount <= 0)
+		if(this.endConditionReceived)
 		{
         	this.EndConditionReceived();
         }        
