@@ -126,6 +126,32 @@ public class FieldTests : System.IDisposable
 		Assert.Null(Host.LastException);
 	}
 
+	// Two footballers of the field half a metre apart, inside the 0.8 m that they keep between them: each is pushed
+	// away by half the overlap, whichever of them asks first.
+	[Fact]
+	public void OverlappingFootballersArePushedApartFromTheFirstAsk()
+	{
+		GameObject ball;
+		PredictBallTrajectory predictor;
+		BuildField(out ball, out predictor);
+		SoccerPlayerAnimation mate = MatchResourcesManager.Instance.GetObjectByID("Teammate").GetComponent<Player>().AnimationRef.PlayerAnimationRef;
+		SoccerPlayerAnimation opponent = MatchResourcesManager.Instance.GetObjectByID("Opponent").GetComponent<Player>().AnimationRef.PlayerAnimationRef;
+		mate.pathFinder.animationQueue.rigRoot.position = Vector3.zero;
+		opponent.pathFinder.animationQueue.rigRoot.position = new Vector3(0.5f, 0f, 0f);
+		SoccerPlayersCollisions.AddPlayer(mate);
+		SoccerPlayersCollisions.AddPlayer(opponent);
+		try
+		{
+			Assert.InRange(SoccerPlayersCollisions.Update(mate).x, -0.151f, -0.149f);
+			Assert.InRange(SoccerPlayersCollisions.Update(opponent).x, 0.149f, 0.151f);
+		}
+		finally
+		{
+			SoccerPlayersCollisions.RemovePlayer(mate);
+			SoccerPlayersCollisions.RemovePlayer(opponent);
+		}
+	}
+
 	static bool InView(Camera camera, Vector3 point)
 	{
 		Vector3 v = camera.WorldToViewportPoint(point);
@@ -187,6 +213,27 @@ public class FieldTests : System.IDisposable
 		object[] args = { outer, new List<GameObject> { outer }, new FootballArea(), null, new Dictionary<int, List<GameObject>>() };
 		typeof(SetupSchemaCommand).GetMethod("InstantiateObjectViaTagBag", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(command, args);
 		Assert.Equal(new[] { plain, leaf }, (List<GameObject>)args[1]);
+	}
+
+	// The intercept's schema sets its two opponents across a passing lane and puts away the others that stand in the
+	// lane. Teammates all round the pitch, far from it, some only level with the lane or only in line with it, stay on.
+	[Fact]
+	public void InterceptSetupPutsAwayOnlyWhatStandsInTheLane()
+	{
+		Host.AssetProvider = Prefabs.Provide;
+		Stadium stadium = ((GameObject)Object.Instantiate(Resources.Load<GameObject>(StaticConf.Stadiums.StadiumPrefabFolder + "New_Stadium"))).GetComponent<Stadium>();
+		MatchResourcesManager.Instance.Set("Stadium", stadium.gameObject);
+		SchemaBehaviour intercept = Resources.Load<SchemaReference>("Schema/Intercept/Intercept_0").dataAreaList[0].behaviourListIns[0];
+		List<GameObject> mates = new List<GameObject>();
+		for (int angle = 0; angle < 360; angle++)
+		{
+			mates.Add(new GameObject("mate"));
+			mates[angle].transform.position = Quaternion.Euler(0f, angle, 0f) * Vector3.forward * 200f;
+		}
+		intercept.Execute(new FootballArea(), new Dictionary<int, List<GameObject>> {
+			{ "Opponents".GetHashCode(), new List<GameObject> { new GameObject("opponent"), new GameObject("opponent") } },
+			{ "Teammates".GetHashCode(), mates } });
+		Assert.All(mates, mate => Assert.True(mate.activeSelf));
 	}
 
 	static GameObject Bag(string name, params string[] tags)
