@@ -142,14 +142,7 @@ public class AchievementsTests
 		foreach (Match match in league.GetMatches(1, 1).FindAll(m => !m.MainPlayerInMatch()))
 			MatchPlayer.GetInstance().CompleteMatch(match);
 		while (league.Status != CompetitionStatus.Completed)
-		{
-			ManagementScheduler.HandleDataOnPrePlayMatch();
-			Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
-			match.matchData.goalsHomeTeam = match.HomeTeam.MainPlayerPlaysHere() ? 1 : 0;
-			match.matchData.goalsAwayTeam = 1 - match.matchData.goalsHomeTeam;
-			MatchPlayer.GetInstance().CompleteMatch(match);
-			Scheduler.Instance.ScheduleMatches();
-		}
+			ManagementTests.WinMainPlayersNextMatch();
 
 		Assert.True(AchievementConnector.Instance.GetAchievement("CgkI2dWK4pYSEAIQVA").Completed);
 		Assert.False(AchievementConnector.Instance.GetAchievement("ACHIEVEMENT_ID_WIN_STREET").Completed);

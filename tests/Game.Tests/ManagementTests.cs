@@ -64,6 +64,17 @@ public class ManagementTests
 		MatchPlayer.GetInstance().CompleteMatch(match);
 	}
 
+	// The main player's next match is prepared as before a match, his club wins it 1-0, and the next matches are scheduled.
+	internal static void WinMainPlayersNextMatch()
+	{
+		ManagementScheduler.HandleDataOnPrePlayMatch();
+		Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
+		match.matchData.goalsHomeTeam = match.HomeTeam.MainPlayerPlaysHere() ? 1 : 0;
+		match.matchData.goalsAwayTeam = 1 - match.matchData.goalsHomeTeam;
+		MatchPlayer.GetInstance().CompleteMatch(match);
+		Scheduler.Instance.ScheduleMatches();
+	}
+
 	// The league is created and scheduled for the main player's club, every match gets its result,
 	// and the ranking follows the Avulsa rules: 2 and 3 both have 7 points, 3 wins the direct
 	// matches (4 points to 1) and goes ahead, though 2 has the better goal difference; 4 is relegated.

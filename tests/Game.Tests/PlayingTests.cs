@@ -269,14 +269,7 @@ frames 900
 			foreach (FootballManagement.Match match in matches.FindAll(m => !m.MainPlayerInMatch() && m.matchData.calendarTime != lastWeek))
 				MatchPlayer.GetInstance().CompleteMatch(match);
 			for (int i = 0; i < 5; i++)
-			{
-				ManagementScheduler.HandleDataOnPrePlayMatch();
-				FootballManagement.Match match = MatchPlayer.GetInstance().ActiveMatchInPlay.match;
-				match.matchData.goalsHomeTeam = match.HomeTeam.MainPlayerPlaysHere() ? 1 : 0;
-				match.matchData.goalsAwayTeam = 1 - match.matchData.goalsHomeTeam;
-				MatchPlayer.GetInstance().CompleteMatch(match);
-				Scheduler.Instance.ScheduleMatches();
-			}
+				ManagementTests.WinMainPlayersNextMatch();
 		});
 		Assert.Contains("match_end -> check_competition_won -> match_reward", log);
 		Assert.Equal(2, Regex.Matches(log, @"goalsHomeTeam: \d+\n").Count);
