@@ -101,11 +101,6 @@ namespace CameraBehavior
 
             startFov = cameraUsed.fieldOfView;
 
-            // Offsets are reset on every activation, so values read by SetParam are overwritten
-            // here before DefaultPos uses them.
-            defaultPosOffset = Vector3.zero;
-            defaultFwOffset = Vector3.zero;
-
             cameraUsed.fieldOfView = fov;
 
             endFov = fov;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -35,5 +36,36 @@ public class CameraTests
 		Assert.IsType<CameraBehavior.NearTargetBehaviorDistance>(CameraBehavior.NearTargetBehaviorDistance.Create());
 		Assert.IsType<SetDribblingQTECamera>(SetDribblingQTECamera.Create());
 		Assert.IsType<ChallengeStartVelocityControllerCommand>(ChallengeStartVelocityControllerCommand.Create());
+	}
+
+	[Fact]
+	public void TargetAreaInFrustumBehaviorEndsItsBlendAtTheLoadedDefaultPositionOffset()
+	{
+		Vector3 zeroOffsetEnd = TargetAreaInFrustumEndPosition("(0.0,0.0,0.0)");
+		Vector3 loadedOffsetEnd = TargetAreaInFrustumEndPosition("(1.0,2.0,3.0)");
+
+		Assert.Equal(1f, loadedOffsetEnd.x - zeroOffsetEnd.x, 2);
+		Assert.Equal(2f, loadedOffsetEnd.y - zeroOffsetEnd.y, 2);
+		Assert.Equal(3f, loadedOffsetEnd.z - zeroOffsetEnd.z, 2);
+	}
+
+	static Vector3 TargetAreaInFrustumEndPosition(string defaultPosOffset)
+	{
+		var behavior = CameraBehavior.TargetAreaInFrustumBehavior.Create();
+		behavior.DataFromLoad(new Dictionary<string, object> {
+			{ "name", "TargetAreaInFrustum" },
+			{ "param", new Dictionary<string, object> { { "defaultPosOffset", defaultPosOffset } } } });
+		var camera = new GameObject("camera").AddComponent<Camera>();
+		camera.transform.position = new Vector3(0f, 5f, -20f);
+		behavior.cameraUsed = camera;
+		var ball = new GameObject("ball").transform;
+		var goalPost = new GameObject("goalPostTL").transform;
+		goalPost.position = new Vector3(0f, 2.4f, 30f);
+		behavior.SetTargets(new GameplayCameraManagerParam { ball = ball, south = new Stadium.Info { goalPostTL = goalPost } });
+
+		behavior.OnActivated();
+		for (int i = 0; i < 200; i++)
+			behavior.Update();
+		return camera.transform.localPosition;
 	}
 }
