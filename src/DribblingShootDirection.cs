@@ -94,13 +94,14 @@ public class DribblingShootDirection : BaseCommand
 		// e.g. 1.5 for rank 1.
 		float interpolationFactor = Mathf.Clamp01(playerLevel / (float)currentSkill * adeguacyDelta);
 		// The last term adds level times delta divided by 100 / first speed limit *
-		// attenuacyMultiplier, 50 with the defaults.
+		// attenuacyMultiplier, 200 with the defaults.
 		float calculatedValue = (valuesArrow[1]-valuesArrow[0]) * interpolationFactor + valuesArrow[0] + ((float)playerLevel * adeguacyDelta / difficultyDivider);
 		
 		currentArrowSpeed = Mathf.Clamp(calculatedValue, rankLimitsSpeedArrow[0], rankLimitsSpeedArrow[rankLimitsSpeedArrow.Length-1]);
 		
 		//goal Error
-		difficultyDivider = 100f / rankLimitsGoalError[0] * attenuacyMultiplier;
+		// The first goal error limit is 0, so the divider takes the first non-zero one.
+		difficultyDivider = 100f / rankLimitsGoalError[1] * attenuacyMultiplier;
 		float[] valuesGoal = {rankLimitsGoalError[rank], rankLimitsGoalError[rank+1]};
 		calculatedValue = (valuesGoal[1]-valuesGoal[0]) * interpolationFactor + valuesGoal[0] + (playerLevel / difficultyDivider);
 		currentGoalError = Mathf.Clamp(calculatedValue, rankLimitsGoalError[0], rankLimitsGoalError[rankLimitsGoalError.Length-1]);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using FootballManagement;
 using SetupComponents;
 using Commentary;
@@ -175,5 +176,19 @@ public class MatchTests
 		Assert.Equal(0f, steering.GetIntegratedSpeed(0.5f));
 		Assert.InRange(steering.GetIntegratedSpeed(1.5f), 0.45f * maxSpeed, 0.55f * maxSpeed);
 		Assert.InRange(steering.GetIntegratedSpeed(2.5f) - steering.GetIntegratedSpeed(1.5f), 0.97f * maxSpeed, 1.03f * maxSpeed);
+	}
+
+	// The dribbling shot's aim outside a match: rank 0 of the goal error table, whose first entry is 0,
+	// plus the player's level over the divider (100 / 1 * 2 with the defaults), so the level widens
+	// the goal error as it speeds the arrow.
+	[Fact]
+	public void DribblingShotGoalErrorCountsThePlayersLevel()
+	{
+		TrainingTests.MainPlayer();
+		GameLogic.GameInfo.SetMainPlayer();
+		object[] results = new object[2];
+		typeof(DribblingShootDirection).GetMethod("CalculateTackleDifficulty", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(DribblingShootDirection.Create(), results);
+
+		Assert.Equal(GameLogic.GameInfo.PlayerLevel / 200f, (float)results[1], 5);
 	}
 }
