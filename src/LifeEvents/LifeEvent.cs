@@ -97,7 +97,6 @@ namespace LifeEvents
 
         protected virtual void SetRequirements(ref LifeEventBaseRequirements requirements)
         {
-            requirements = null;
         }
 
         protected virtual void CreateEnablingRequirements(out LifeEventBaseRequirements requirements)
@@ -107,7 +106,6 @@ namespace LifeEvents
 
         protected virtual void SetEnablingRequirements(ref LifeEventBaseRequirements requirements)
         {
-            requirements = null;
         }
 
         public virtual bool IsAvailable()

@@ -74,6 +74,76 @@ public class LifeEventsTests
 		}
 	}
 
+	// An event that makes its requirements in CreateRequirements and CreateEnablingRequirements, with no Set hook of
+	// its own, keeps both: it is enabled only if its enabling requirement holds when it is made, and available only
+	// while its requirement holds, on every call.
+	[Fact]
+	public void AnEventWithoutSetHooksKeepsAndChecksTheRequirementsItMade()
+	{
+		LifeEventsCache.Clear();
+		try
+		{
+			Assert.False(new CacheKeyEvent().IsAvailable());
+
+			LifeEventsCache.SetKey(CacheKeyEvent.EnablingKey);
+			LifeEvent lifeEvent = new CacheKeyEvent();
+			Assert.False(lifeEvent.IsAvailable());
+			Assert.False(lifeEvent.IsAvailable());
+
+			LifeEventsCache.SetKey(CacheKeyEvent.RequiredKey);
+			Assert.True(lifeEvent.IsAvailable());
+		}
+		finally
+		{
+			LifeEventsCache.Clear();
+		}
+	}
+
+	class CacheKeyRequirements : LifeEventBaseRequirements
+	{
+		readonly string key;
+
+		public CacheKeyRequirements(string key)
+		{
+			this.key = key;
+		}
+
+		protected override bool CheckRequirements()
+		{
+			return LifeEventsCache.KeyExists(key);
+		}
+
+		protected override void ResetRequirements()
+		{
+		}
+	}
+
+	class CacheKeyEvent : LifeEvent
+	{
+		public const string EnablingKey = "test_enabling_key";
+		public const string RequiredKey = "test_required_key";
+
+		public CacheKeyEvent()
+			: base("TestCacheKeyEvent", LifeEventStyle.Default)
+		{
+		}
+
+		protected override LifeEventInfo CreateEventInfo()
+		{
+			return null;
+		}
+
+		protected override void CreateRequirements(out LifeEventBaseRequirements requirements)
+		{
+			requirements = new CacheKeyRequirements(RequiredKey);
+		}
+
+		protected override void CreateEnablingRequirements(out LifeEventBaseRequirements requirements)
+		{
+			requirements = new CacheKeyRequirements(EnablingKey);
+		}
+	}
+
 	static LifeEvent LowEnergyWarning(float energy)
 	{
 		PlayerData player = ManagementDataManager.GetInstance().MainPlayer.Data;
