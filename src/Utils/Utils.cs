@@ -100,10 +100,11 @@ namespace Utils
 			float reds = redCardFactor * playerPerformance.redCard;
 			float tackles = playerPerformance.successfulTackle * tackleFactor;
 			float dribblings = playerPerformance.successfulDribbling * dribblingFactor;
-            // Skipped time up to 45 removes up to 80% of the raw rating. For example, skipTime 9
-            // gives a factor of 0.8 * (1 - 0.2) = 0.64, keeping 36%. At 45 or more the factor is
-            // 0, so nothing is removed.
-            float skipTimeFactor = playerPerformance.skipTime > 0f ? 0.8f * (1f - Mathf.Clamp01(playerPerformance.skipTime/45f)) : 0f;
+            // skipTime is the match minute of the skip (-1 when the match was not skipped), so a
+            // skip at minute 0 removes 80% of the raw rating. For example, skipTime 9 gives a factor
+            // of 0.8 * (1 - 0.2) = 0.64, keeping 36%. At 45 or more the factor is 0, so nothing is
+            // removed.
+            float skipTimeFactor = playerPerformance.skipTime >= 0f ? 0.8f * (1f - Mathf.Clamp01(playerPerformance.skipTime/45f)) : 0f;
 
             float result = (BASE_MATCH_SCORE + goals + assists + passes + failed + yellows + reds + tackles + dribblings) * (1f - skipTimeFactor);
             result = Mathf.Clamp(result, 0.0f, MAX_ALLOWED_MATCH_SCORE);

@@ -161,6 +161,19 @@ public class MatchTests
 		Assert.True(director.IsChangeFieldRequired(StaticConf.MatchStatus.regular_time, StaticConf.MatchStatus.regular_pause));
 	}
 
+	// A skip cuts the main player's rating by the part of the first half still to play at the minute he skips (up to
+	// 80%), so a skip at kickoff (minute 0) cuts the most, and a match that he does not skip (skipTime -1) keeps it.
+	[Fact]
+	public void SkippingAtKickoffCutsTheRatingTheMost()
+	{
+		FootballPlayerMatchPerformance performance = new FootballPlayerMatchPerformance();
+		Assert.Equal(5f, Utils.Game.GetMatchScore(performance));
+		performance.skipTime = 9f;
+		Assert.Equal(1.8f, Utils.Game.GetMatchScore(performance), 3);
+		performance.skipTime = 0f;
+		Assert.Equal(1f, Utils.Game.GetMatchScore(performance), 3);
+	}
+
 	// The field AI's run to the ball: nothing before the move delay, then the player speeds up
 	// along the acceleration curve (here 0 to full speed in 1 s) and runs on at full speed.
 	[Fact]
