@@ -267,9 +267,12 @@ namespace FootballManagement
             phaseData1.maxNumTeamsPerGroup = numTeams;
             phaseData1.name = "League";
             // The 4 potential winners below the 2 winners are the 4 teams PlayoffSemifinal reads.
-            // The loser counts that Playout uses are not set on this phase.
+            // The 2 potential losers above the 2 directly relegated deep losers are the 2 teams
+            // Playout reads.
             phaseData1.numWinnersPerGroup = 2;
             phaseData1.numPotentialWinnersPerGroup = 4;
+            phaseData1.numPotentialLoosersPerGroup = 2;
+            phaseData1.numDeepLoosersPerGroup = 2;
             phaseData1.outcome = CompetitionPhaseOutcome.Final;
             phaseData1.rankingTieSolutionType = RankingTieSolutionType.Avulsa;
             info.phases.Add(phaseData1);

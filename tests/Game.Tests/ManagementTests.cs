@@ -120,6 +120,28 @@ public class ManagementTests
 		Assert.False(ofc.Schedule(2, new SchedulingData()));
 	}
 
+	// The second-division league with playoff and playout, made by its template for a country, has
+	// its league completed: the playout pairs the two clubs just above the two relegated directly.
+	[Fact]
+	public void PlayoutPairsTheTwoClubsAboveTheRelegatedOnes()
+	{
+		ManagementDataManager data = StartCareer();
+		LeagueBPlayoffPlayout template = new LeagueBPlayoffPlayout("SUI", 8);
+		CompetitionData league = template.GenerateCompetitionData();
+		data.competitionsSaver.ItemList.Add(league);
+		data.InitCompetitions();
+		List<RankingData> ranking = Enumerable.Range(1, 8).Select(i => new RankingData { teamId = ItalianClub(data, "ITA_" + i).Data.CompleteId }).ToList();
+		CompetitionInstanceData.CompetitionInstanceDataInfo info = new CompetitionInstanceData.CompetitionInstanceDataInfo { id = "SUIB_inst_year_1",
+			competitionId = league.HashCode, year = 1, phases = new List<CompetitionInstancePhaseData> { new CompetitionInstancePhaseData {
+				status = CompetitionStatus.Completed, groups = new List<CompetitionInstanceGroup> { new CompetitionInstanceGroup { ranking = ranking } } } } };
+		Competition playoffs = template.GenerateInstance(new CompetitionInstanceData(info, false));
+		SchedulingData scheduling = new SchedulingData();
+
+		Assert.True(playoffs.Schedule(4, scheduling));
+		Assert.Equal("ITA_6", Assert.Single(scheduling.GetList(ListIdentifier.List1Group1)).Data.ID);
+		Assert.Equal("ITA_5", Assert.Single(scheduling.GetList(ListIdentifier.List2Group1)).Data.ID);
+	}
+
 	static string Snapshot(ManagementDataManager data)
 	{
 		Player player = data.MainPlayer;
