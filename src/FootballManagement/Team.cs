@@ -200,8 +200,8 @@ namespace FootballManagement
 
 		/// <summary>
 		/// Each club skill is capped by division: 20 in division 1 and any other division, 16 in
-		/// division 2, 13 in division 3. Non-clubs are not capped. This throws if a club has no
-		/// current league.
+		/// division 2, 13 in division 3. Non-clubs are not capped. A club with no current league
+		/// gets 20 too.
 		/// </summary>
 		public TeamSkills SkillsModifiedByLeague { get
 		{
@@ -209,7 +209,8 @@ namespace FootballManagement
 			if(Data.MacroType == TeamMacroType.Club)
 			{
 				int limit;
-				switch(CurrentLeague.LeagueDivisionNumber)
+				CompetitionData leag = CurrentLeague;
+				switch(leag == null ? 1 : leag.LeagueDivisionNumber)
 				{
 				case 2:
 					{

@@ -142,6 +142,20 @@ public class ManagementTests
 		Assert.Equal("ITA_5", Assert.Single(scheduling.GetList(ListIdentifier.List2Group1)).Data.ID);
 	}
 
+	// A club with no league this year has its skills capped as in the first division, at 20.
+	[Fact]
+	public void ClubWithoutLeagueHasItsSkillsCappedAtTwenty()
+	{
+		StartCareer();
+		TeamData.TeamDataInfo info = new TeamData.TeamDataInfo { id = "ITA_free", type = TeamType.Club, leagueIds = new List<int>() };
+		info.skills.attack = 25;
+		info.skills.midfield = 8;
+		info.skills.defense = 7;
+		Team club = new Team(new TeamData(info, "ITA".GetHashCode()));
+
+		Assert.Equal(35, club.TotalSkill);
+	}
+
 	static string Snapshot(ManagementDataManager data)
 	{
 		Player player = data.MainPlayer;
