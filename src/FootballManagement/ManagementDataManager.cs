@@ -1425,10 +1425,9 @@ namespace FootballManagement
 			// an empty list.
 			int minPrestige = clubsInLeague[0].Prestige;
 			
-			// The factor multiplies the lowest prestige, so it is a ratio and not an added margin.
-			// Example: lowest 20 with 1.5 gives a cap of 30, while 0.5 gives a cap of 10, which
-			// drops every club, the lowest included.
-			int maxPrestige = (int)(minPrestige * maxDeltaPrestigePercentage);
+			// Clubs are kept while their prestige stays within the lowest prestige plus that
+			// fraction of it. Example: lowest 20 with 0.5 gives a cap of 30.
+			int maxPrestige = (int)(minPrestige * (1 + maxDeltaPrestigePercentage));
 			
 			for (int i = 0; i < clubsInLeague.Count; ++i)
 			{

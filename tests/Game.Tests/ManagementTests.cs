@@ -156,6 +156,16 @@ public class ManagementTests
 		Assert.Equal(35, club.TotalSkill);
 	}
 
+	// A delta of 20% keeps the first division's clubs whose prestige is at most a fifth above the
+	// lowest (22, 24 and 26 of 22 .. 28).
+	[Fact]
+	public void ClubsInLeagueWithinAPrestigeDeltaPercentage()
+	{
+		ManagementDataManager data = StartCareer();
+
+		Assert.Equal(new List<string> { "ITA_4", "ITA_3", "ITA_2" }, data.GetClubsInLeague("ITAA".GetHashCode(), 1, 0.2f).ConvertAll(t => t.Data.ID));
+	}
+
 	static string Snapshot(ManagementDataManager data)
 	{
 		Player player = data.MainPlayer;
