@@ -241,7 +241,7 @@ public class SchemaBind
 
     ~SchemaBind()
     {
-        Dispose();
+        Unload();
     }
 
     #region JSON Parser

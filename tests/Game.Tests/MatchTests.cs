@@ -140,6 +140,16 @@ public class MatchTests
 		}
 	}
 
+	// Schema binds unloaded and then collected: the finalizer finds the lists already released and throws nothing.
+	[Fact]
+	public void SchemaBindUnloadedThenFinalizedThrowsNothing()
+	{
+		SchemaBind bind = new SchemaBind("MatchSimulator/schema_binds", "MatchSimulator/schema_groups");
+		bind.Unload();
+		typeof(SchemaBind).GetMethod("Finalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bind, null);
+		Assert.False(bind.IsInitialized());
+	}
+
 	// The time director: half time at the pause threshold and back, the final whistle at the end
 	// threshold, extra time instead when a cup match is drawn.
 	[Fact]
