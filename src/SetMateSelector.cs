@@ -2,7 +2,7 @@ using UnityEngine;
 using ObjectsPool;
 
 /// <summary>
-/// Shows or hides every active mate marker according to activate.
+/// Shows or hides every mate marker according to activate.
 /// </summary>
 public class SetMateSelector : BaseCommand
 {
@@ -17,9 +17,8 @@ public class SetMateSelector : BaseCommand
 
     protected override void Execute_pv()
     {
-        // Only active markers are listed, so a hide followed by a show may find none to show
-        // again.
-        System.Collections.Generic.List<GameObject> goList = MatchResourcesManager.Instance.GetActiveObjectsByTag("MateSelector");
+        // Hidden markers are listed too, so a hide followed by a show shows them again.
+        System.Collections.Generic.List<GameObject> goList = MatchResourcesManager.Instance.GetAllObjectsByTag("MateSelector");
 
         for (int i = 0; i < goList.Count; i++)
         {

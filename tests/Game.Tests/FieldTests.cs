@@ -236,6 +236,27 @@ public class FieldTests : System.IDisposable
 		Assert.All(mates, mate => Assert.True(mate.activeSelf));
 	}
 
+	// The mate markers hidden by the command and then shown by it again: the marker that a schema placed (and gave
+	// back to its tag) is shown again.
+	[Fact]
+	public void MateMarkerHiddenThenShownIsShownAgain()
+	{
+		TagBag tags = new GameObject("TagBag").AddComponent<TagBag>();
+		tags.tags.Add(new TagDefinitions("MateSelector") { Obj = new GameObject("MateSelector"), Group = "" });
+		MatchResourcesManager.Instance.FlushGroup("");
+		MatchResourcesManager.Instance.SetTagBag(tags);
+		MatchResourcesManager.Instance.LoadGroup("");
+		GameObject marker = MatchResourcesManager.Instance.GetObjectByID("MateSelector");
+		MatchResourcesManager.Instance.ReleaseObject(marker);
+		foreach (bool activate in new[] { false, true })
+		{
+			SetMateSelector command = SetMateSelector.Create();
+			MenusTests.Set(command, "activate", activate);
+			command.Execute(() => { });
+		}
+		Assert.True(marker.activeSelf);
+	}
+
 	static GameObject Bag(string name, params string[] tags)
 	{
 		GameObject holder = new GameObject(name);
