@@ -508,14 +508,14 @@ public class SetupSchemaCommand : BaseCommand
     }
 
     /// <summary>
-    /// The pivot is applied to the position with TransformDirection, so it is rotated and scaled but
-    /// not translated; the pivot's rotation is composed with the object's rotation.
+    /// The position is taken in the pivot's frame and moved to world space with TransformPoint; the
+    /// pivot's rotation is composed with the object's rotation.
     /// </summary>
     private void TransformCoordinates(FootballArea area, Transform pivot, GameObject obj) //localizza il parent in coordinate world (per area)
     {
         if (area.UseParentTransform && pivot != null)
         {
-            Vector3 transfPos = pivot.TransformDirection(obj.transform.position);
+            Vector3 transfPos = pivot.TransformPoint(obj.transform.position);
             obj.transform.position = transfPos;
 
             obj.transform.forward = area.Forward;

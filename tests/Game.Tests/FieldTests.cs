@@ -215,6 +215,26 @@ public class FieldTests : System.IDisposable
 		Assert.Equal(new[] { plain, leaf }, (List<GameObject>)args[1]);
 	}
 
+	// An area placed on its parent, a parent away from the world's origin and turned: the spawn point, given in the
+	// parent's frame, is turned and moved with the parent.
+	[Fact]
+	public void AreaOnAParentAwayFromTheOriginSpawnsAtTheParent()
+	{
+		GameObject parent = new GameObject("parent");
+		parent.transform.position = new Vector3(30f, 0f, -10f);
+		parent.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		GameObject spawned = new GameObject("spawned");
+		MatchResourcesManager.Instance.Set("parented-spawn", spawned);
+		SetupSchemaCommand command = SetupSchemaCommand.Create();
+		MenusTests.Set(command, "param", ScriptableObject.CreateInstance<SetupEnvironmentParam>());
+		FootballArea area = new FootballArea();
+		area.SetParentTransform(true, "parent");
+
+		object[] args = { "parented-spawn", new Vector3(2f, 0f, 0f), area, parent.transform, new Dictionary<int, List<GameObject>>() };
+		typeof(SetupSchemaCommand).GetMethod("GetObjectsByParentId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(command, args);
+		Assert.True(Vector3.Distance(new Vector3(30f, 0f, -12f), spawned.transform.position) < 0.001f, spawned.transform.position.ToString());
+	}
+
 	// The intercept's schema sets its two opponents across a passing lane and puts away the others that stand in the
 	// lane. Teammates all round the pitch, far from it, some only level with the lane or only in line with it, stay on.
 	[Fact]
