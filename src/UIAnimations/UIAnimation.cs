@@ -178,15 +178,15 @@ namespace UIAnimations
             {
                 foreach (var tween in currentAnimationsInfo.tweenAnimations)
                 {
-                    // A tween restarts from its beginning unless a newly forced direction differs
-                    // from the last one, in which case it reverses from where it is.
+                    // Every tween of the group restarts from its beginning unless a newly forced
+                    // direction differs from the last one, in which case each reverses from where
+                    // it is; the direction is recorded once all of them have started.
                     if (forcedAnimDir == ANIMATION_DIRECTION.DEFAULT || previousAnimDir == forcedAnimDir)
                     {
                         tween.ResetToBeginning();
                     }
                      bool iPlayAnimForward = GetCurrentAnimDirection();
                     tween.Play(iPlayAnimForward);
-                    ResetAnimationDirection();
                     // An inactive tween never raises onFinished, so it is counted as finished
                     // here.
                     if (!tween.gameObject.activeInHierarchy)
@@ -194,6 +194,7 @@ namespace UIAnimations
                         NotifyAnimationFinished();
                     }
                 }
+                ResetAnimationDirection();
             }
         }
 

@@ -419,4 +419,37 @@ public class MenusTests
 		filler.UpdateAllElem(label, label, new StaffPrice(), label, 5, 41);
 		Assert.True(filler[0].collider.enabled);
 	}
+
+	// A group of two fades (UIColorsAnimation's tween list) played forward for a while and then forced backwards turns
+	// both round where they stand: neither jumps back to its start.
+	[Fact]
+	public void AnimationGroupForcedBackwardsTurnsEveryTweenRoundInPlace()
+	{
+		Host.Reset();
+		GameObject group = new GameObject("group");
+		group.SetActive(false);
+		UIAnimations.UIColorsAnimation animation = group.AddComponent<UIAnimations.UIColorsAnimation>();
+		UISprite[] sprites = new UISprite[2];
+		TweenAlpha[] fades = new TweenAlpha[2];
+		for (int i = 0; i < 2; i++)
+		{
+			sprites[i] = new GameObject("fade" + i).AddComponent<UISprite>();
+			fades[i] = sprites[i].gameObject.AddComponent<TweenAlpha>();
+			fades[i].from = 0f;
+		}
+		animation.tweenOnceAnimations = fades;
+		animation.frameOnceAnimations = new UIAnimations.UIAnimationFrame[0];
+		group.SetActive(true);
+		for (int i = 0; i < 10; i++)
+			Host.Frame();
+		float alpha = sprites[0].alpha;
+		Assert.InRange(alpha, 0.1f, 0.9f);
+
+		animation.ForceAnimationDirectionTo(UIAnimations.ANIMATION_DIRECTION.BACKWARDS);
+		animation.PlayAnimation();
+		Assert.Equal(alpha, sprites[1].alpha, 3);
+		Host.Frame();
+		Assert.True(sprites[0].alpha < alpha);
+		Assert.Equal(sprites[0].alpha, sprites[1].alpha, 3);
+	}
 }
