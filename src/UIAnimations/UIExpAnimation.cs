@@ -81,11 +81,11 @@ namespace UIAnimations
         {
             currentIndex = (int)(iFrom * 100);
             lastIndex = (int)(iTo * 100);
-            // 0 and 100 are replaced by 1, because a lastIndex equal to the start index would only
-            // end after a full lap of the table.
+            // 0 and 100 stop one entry further on (at 1, and at 0 after the wrap), so the empty
+            // and the full bar are drawn last.
             if(lastIndex == 100 || lastIndex == 0)
             {
-                lastIndex = 1;
+                lastIndex = (lastIndex + 1) % (expValLength + 1);
             }
         }
 

@@ -452,4 +452,25 @@ public class MenusTests
 		Assert.True(sprites[0].alpha < alpha);
 		Assert.Equal(sprites[0].alpha, sprites[1].alpha, 3);
 	}
+
+	// The experience bar animated from half to a full bar (a target fraction of one) ends drawn full: its shader value
+	// is the table's last entry, 1 - (1 + 0.3) * 0.7.
+	[Fact]
+	public void ExperienceBarAnimatedToFullEndsFull()
+	{
+		Host.Reset();
+		GameObject bar = new GameObject("bar");
+		bar.AddComponent<UIPanel>();
+		UITexture texture = new GameObject("texture").AddComponent<UITexture>();
+		texture.transform.parent = bar.transform;
+		texture.material = new Material((Shader)null);
+		UIAnimations.UIExpAnimation exp = bar.AddComponent<UIAnimations.UIExpAnimation>();
+		Set(exp, "textureExp", texture);
+		exp.InitializeUIExp();
+
+		exp.SetValuesForAnimation(0.5f, 1f);
+		exp.Play();
+		Assert.True(Host.RunUntil(() => !exp.enabled, 200));
+		Assert.Equal(0.09f, texture.material.GetFloat("_ExpValue"), 3);
+	}
 }
