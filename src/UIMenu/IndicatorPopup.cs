@@ -32,10 +32,10 @@ namespace UIMenu
 		}
 		
 		/// <summary>
-		/// Declared with new, this hides the base method and does not override it. Calls through a
-		/// base reference still run the base version with its animations.
+		/// Overrides the base activation, so the popup's own NextPage shows the first page and sets
+		/// up its indicator.
 		/// </summary>
-		protected new void InternalPopUpActivate()
+		protected override void InternalPopUpActivate()
 		{
 			// Actualizar las etiquetas (Textos e idconos también)
 			SetChoices();

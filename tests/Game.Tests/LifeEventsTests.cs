@@ -84,4 +84,52 @@ public class LifeEventsTests
 		LifeEventsManager.Instance.ExtractEventFrom(StaticConf.LifeEvents.ExtractorId.Mandatory, out events);
 		return events == null ? null : events.FirstOrDefault(e => e.EventID == EventLowEnergy.eventId);
 	}
+
+	// A two-page event shown in an indicator popup (IndicatorPopup) as the menus show a life event's: its first page,
+	// keyed in the indicators, puts the arrow (ArrowIndicator, from the match resources) over its target; the next
+	// page, without one, hides it.
+	[Fact]
+	public void IndicatorPopupPointsItsPagesArrowAtTheTarget()
+	{
+		Host.Reset();
+		MenusTests.LoadMenuScene();
+		GameObject arrow = new GameObject("ArrowIndicator");
+		arrow.transform.parent = new GameObject("arrowPivot").transform;
+		arrow.transform.parent.parent = new GameObject("arrowRoot").transform;
+		Prefabs.Fill(arrow.AddComponent<UIIndicatorManagedObject>(), 2);
+		arrow.SetActive(false);
+		MatchResourcesManager.Instance.Set(StaticConf.Tags.ArrowIndicator, arrow);
+		GameObject panel = new GameObject("IndicatorPopup");
+		panel.AddComponent<UIPanel>();
+		IndicatorPopup popup = panel.AddComponent<IndicatorPopup>();
+		popup.contentIdName = "IndicatorPopup";
+		Prefabs.Fill(popup, 4);
+		popup.Initialize();
+		Transform target = new GameObject("target").transform;
+		target.position = new Vector3(3f, 4f, 0f);
+		EventCustomization pages = new EventCustomization(2);
+		pages.SetPage("IndicatorTitle1", "IndicatorText1");
+		pages.SetPage("IndicatorTitle2", "IndicatorText2");
+		try
+		{
+			UIController.Menu.ShowPopup("IndicatorPopup".GetHashCode(), new PopupEventParam
+			{
+				eventId = "IndicatorEvent",
+				eventInfo = new LifeEventInfo(pages, new LifeEventChoice(Choices.Ok)),
+				indicators = new System.Collections.Generic.Dictionary<int, IndicatorInfo> { { 0, new IndicatorInfo(target) } },
+			});
+			Host.Frame();
+			Assert.True(popup.IsActive);
+			Assert.True(arrow.activeSelf);
+			Assert.Equal(target.position, arrow.transform.parent.position);
+
+			popup.SendMessage("NextPressed");
+			Assert.False(arrow.activeSelf);
+		}
+		finally
+		{
+			UIController.Menu.UnSubscribePopupContent(popup);
+			Host.Reset();
+		}
+	}
 }
