@@ -32,9 +32,9 @@ namespace UIMenu
 
 		[SerializeField] private UILabel 			buttonNoLabel;
 
-		[SerializeField] private UILabel 			titleLabel;
+		[SerializeField] protected UILabel 			titleLabel;
 
-		[SerializeField] private UILabel 			descriptionLabel;
+		[SerializeField] protected UILabel 			descriptionLabel;
 		
 		[SerializeField] private UILabelLocalized 	titlePopup;
 
@@ -470,7 +470,7 @@ namespace UIMenu
 			}
 		}
 		
-		private void SetTypewriterText(string text)
+		protected void SetTypewriterText(string text)
 		{
 			if( textAnim != null )
 			{

@@ -77,8 +77,12 @@ namespace UIMenu
             string message = string.Empty;
             string pageTitle = string.Empty;
 
-            // The two-out overload is used here, and the page text is not written to any label.
-            eventInfo.Customization.GetPage(pageIdx, ref message, ref pageTitle);
+            // The page's title and text are shown as the base class shows them, the text through
+            // the typewriter.
+            eventInfo.Customization.GetPage(pageIdx, ref pageTitle, ref message);
+            titleLabel.text = pageTitle;
+            descriptionLabel.text = message;
+            SetTypewriterText(message);
 
             // Actualizar los botones
             ActivateChoicesButton(false);

@@ -85,11 +85,11 @@ public class LifeEventsTests
 		return events == null ? null : events.FirstOrDefault(e => e.EventID == EventLowEnergy.eventId);
 	}
 
-	// A two-page event shown in an indicator popup (IndicatorPopup) as the menus show a life event's: its first page,
-	// keyed in the indicators, puts the arrow (ArrowIndicator, from the match resources) over its target; the next
-	// page, without one, hides it.
+	// A two-page event shown in an indicator popup (IndicatorPopup) as the menus show a life event's: each page shows
+	// its title and text; the first, keyed in the indicators, puts the arrow (ArrowIndicator, from the match resources)
+	// over its target, and the next, without one, hides it.
 	[Fact]
-	public void IndicatorPopupPointsItsPagesArrowAtTheTarget()
+	public void IndicatorPopupShowsEachPageWithItsArrow()
 	{
 		Host.Reset();
 		MenusTests.LoadMenuScene();
@@ -122,9 +122,13 @@ public class LifeEventsTests
 			Assert.True(popup.IsActive);
 			Assert.True(arrow.activeSelf);
 			Assert.Equal(target.position, arrow.transform.parent.position);
+			Assert.Equal("IndicatorTitle1", MenusTests.Widget<UILabel>(popup, "titleLabel").text);
+			Assert.Equal("IndicatorText1", MenusTests.Widget<UILabel>(popup, "descriptionLabel").text);
 
 			popup.SendMessage("NextPressed");
 			Assert.False(arrow.activeSelf);
+			Assert.Equal("IndicatorTitle2", MenusTests.Widget<UILabel>(popup, "titleLabel").text);
+			Assert.Equal("IndicatorText2", MenusTests.Widget<UILabel>(popup, "descriptionLabel").text);
 		}
 		finally
 		{
