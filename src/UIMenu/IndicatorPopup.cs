@@ -109,22 +109,25 @@ namespace UIMenu
 
         public new void OkPressed()
         {
+            bool closing = !SkipTyperAnim();
             base.OkPressed();
-            // The arrow goes back to the pool after the base press, even when the press only
-            // skipped the typewriter.
-            if (currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
+            // The arrow goes back to the pool only when the press closes the popup, not when it
+            // only skipped the typewriter.
+            if (closing && currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
         }
 
         public new void YesPressed()
         {
+            bool closing = !SkipTyperAnim();
             base.YesPressed();
-            if (currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
+            if (closing && currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
         }
 
         public new void NoPressed()
         {
+            bool closing = !SkipTyperAnim();
             base.NoPressed();
-            if (currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
+            if (closing && currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
         }
 
         protected void GetAndSetupIndicatorObj(IndicatorInfo indicator)

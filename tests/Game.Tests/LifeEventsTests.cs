@@ -86,8 +86,9 @@ public class LifeEventsTests
 	}
 
 	// A two-page event shown in an indicator popup (IndicatorPopup) as the menus show a life event's: each page shows
-	// its title and text; the first, keyed in the indicators, puts the arrow (ArrowIndicator, from the match resources)
-	// over its target, and the next, without one, hides it.
+	// its title and text and puts the arrow (ArrowIndicator, from the match resources) over the target that the
+	// indicators key to it. An OK pressed while the last page's text is still typed only completes the text: the
+	// popup stays with its arrow; the next OK closes it and gives the arrow back.
 	[Fact]
 	public void IndicatorPopupShowsEachPageWithItsArrow()
 	{
@@ -107,6 +108,8 @@ public class LifeEventsTests
 		popup.Initialize();
 		Transform target = new GameObject("target").transform;
 		target.position = new Vector3(3f, 4f, 0f);
+		Transform okButton = new GameObject("okButton").transform;
+		okButton.position = new Vector3(-2f, -5f, 0f);
 		EventCustomization pages = new EventCustomization(2);
 		pages.SetPage("IndicatorTitle1", "IndicatorText1");
 		pages.SetPage("IndicatorTitle2", "IndicatorText2");
@@ -116,7 +119,7 @@ public class LifeEventsTests
 			{
 				eventId = "IndicatorEvent",
 				eventInfo = new LifeEventInfo(pages, new LifeEventChoice(Choices.Ok)),
-				indicators = new System.Collections.Generic.Dictionary<int, IndicatorInfo> { { 0, new IndicatorInfo(target) } },
+				indicators = new System.Collections.Generic.Dictionary<int, IndicatorInfo> { { 0, new IndicatorInfo(target) }, { 1, new IndicatorInfo(okButton) } },
 			});
 			Host.Frame();
 			Assert.True(popup.IsActive);
@@ -126,9 +129,19 @@ public class LifeEventsTests
 			Assert.Equal("IndicatorText1", MenusTests.Widget<UILabel>(popup, "descriptionLabel").text);
 
 			popup.SendMessage("NextPressed");
-			Assert.False(arrow.activeSelf);
+			Assert.True(arrow.activeSelf);
+			Assert.Equal(okButton.position, arrow.transform.parent.position);
 			Assert.Equal("IndicatorTitle2", MenusTests.Widget<UILabel>(popup, "titleLabel").text);
 			Assert.Equal("IndicatorText2", MenusTests.Widget<UILabel>(popup, "descriptionLabel").text);
+
+			System.Reflection.FieldInfo held = typeof(IndicatorPopup).GetField("currIndicatorGO", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			popup.SendMessage("OkPressed");
+			Host.Frame();
+			Assert.True(popup.IsActive);
+			Assert.Same(arrow, held.GetValue(popup));
+			popup.SendMessage("OkPressed");
+			Assert.True(Host.RunUntil(() => !popup.IsActive, 100));
+			Assert.Null(held.GetValue(popup));
 		}
 		finally
 		{
