@@ -32,10 +32,10 @@ namespace UIMenu
 		}
 		
 		/// <summary>
-		/// Declared with new, this hides the base method and does not override it. Calls through a
-		/// base reference still run the base version with its animations.
+		/// Overrides the base activation, so the popup's own NextPage shows the first page and sets
+		/// up its indicator.
 		/// </summary>
-		protected new void InternalPopUpActivate()
+		protected override void InternalPopUpActivate()
 		{
 			// Actualizar las etiquetas (Textos e idconos también)
 			SetChoices();
@@ -77,8 +77,12 @@ namespace UIMenu
             string message = string.Empty;
             string pageTitle = string.Empty;
 
-            // The two-out overload is used here, and the page text is not written to any label.
-            eventInfo.Customization.GetPage(pageIdx, ref message, ref pageTitle);
+            // The page's title and text are shown as the base class shows them, the text through
+            // the typewriter.
+            eventInfo.Customization.GetPage(pageIdx, ref pageTitle, ref message);
+            titleLabel.text = pageTitle;
+            descriptionLabel.text = message;
+            SetTypewriterText(message);
 
             // Actualizar los botones
             ActivateChoicesButton(false);
@@ -105,22 +109,25 @@ namespace UIMenu
 
         public new void OkPressed()
         {
+            bool closing = !SkipTyperAnim();
             base.OkPressed();
-            // The arrow goes back to the pool after the base press, even when the press only
-            // skipped the typewriter.
-            if (currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
+            // The arrow goes back to the pool only when the press closes the popup, not when it
+            // only skipped the typewriter.
+            if (closing && currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
         }
 
         public new void YesPressed()
         {
+            bool closing = !SkipTyperAnim();
             base.YesPressed();
-            if (currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
+            if (closing && currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
         }
 
         public new void NoPressed()
         {
+            bool closing = !SkipTyperAnim();
             base.NoPressed();
-            if (currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
+            if (closing && currIndicatorInfo != null) ReleaseCurrentIndicatorObj();
         }
 
         protected void GetAndSetupIndicatorObj(IndicatorInfo indicator)
